@@ -1,0 +1,36 @@
+using System;
+
+namespace Corgi.GameLogic
+{
+    [Serializable]
+    public class DamageMaxHPPercentSkillComp : DamageSkillComp
+    {
+        public DamageMaxHPPercentSkillComp(IUnit owner, IUnit caster, ISkillActor actor) : base(owner, caster, actor) { }
+
+        public override bool DoApply(IUnit target, ActionInput actionInput, CombatLogNode logNode)
+        {
+            SkillOutputActive output = CreateSkillOutput(target);
+            // Example: MaxHP 8000, AmountPercent 5 and _activeCount 2 give 800 before StackCount.
+            // There is no raid split here.
+            output.Amount = ((float)target.MaxHP) * AmountPercent / 100.0f * _activeCount;
+            output.Amount *= StackCount;
+            
+            // 데미지는 방어력과 무시한다.
+            output.IgnoreDefence = true;
+            output.IgnoreEnhance = true;
+            output.IgnoreCritical = true;
+
+            DungeonLogType logType = DungeonLogType.DamageHP;
+
+            DamageSkillCompLogNode dmgNode = new DamageSkillCompLogNode(logType, output);
+            logNode.AddResult(dmgNode);
+            bool beDead = DamageSkillComp.ApplyDamage(this, output, actionInput, dmgNode);
+            if (beDead == false)
+            {
+                return false;
+            }
+
+            return true;
+        }
+    }
+}

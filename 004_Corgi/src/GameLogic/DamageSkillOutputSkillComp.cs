@@ -1,0 +1,39 @@
+using System;
+
+namespace Corgi.GameLogic
+{
+    [Serializable]
+    public class DamageSkillOutputSkillComp : DamageSkillComp
+    {
+        public DamageSkillOutputSkillComp(IUnit owner, IUnit caster, ISkillActor actor) : base(owner, caster, actor) { }
+
+        /// <summary>
+        /// Only the overload that receives a source output does anything; this plain call always
+        /// fails.
+        /// </summary>
+        public override bool DoApply(IUnit target, ActionInput actionInput, CombatLogNode logNode)
+        {
+            return false;
+        }
+
+        public override bool DoApply(IUnit target, ActionInput actionInput, ISkillOutput skillOutput, CombatLogNode logNode)
+        {
+            SkillOutputActive outputActive = skillOutput as SkillOutputActive;
+            if (outputActive == null)
+            {
+                return false;
+            }
+            SkillOutputActive output = CreateSkillOutput(target);
+            output.Load(Code);
+            // 참조한 것에 일정 비율로 적용
+            output.Amount = outputActive.Amount * AmountPercent / 100.0f + AmountAbsolute;
+
+            // These flags are set on the source output, not on the new one.
+            outputActive.IgnoreEnhance = true;
+            outputActive.IgnoreCritical = true;
+
+            return DoApply(output, actionInput, logNode);
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no fields or methods, so adding it changes nothing at runtime.
+/// </summary>
+public class SortingLayerExposed : MonoBehaviour
+{
+
+}

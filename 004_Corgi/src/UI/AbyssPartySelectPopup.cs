@@ -1,0 +1,26 @@
+//
+//  CLASS
+//  - AbyssPartySelectPopup
+//
+//  NOTES:
+//  - 계곡 전용 파티 선택 팝업
+//
+using UnityEngine;
+
+namespace Corgi.UI
+{
+    public class AbyssPartySelectPopup : NewPartySelectPopup
+    {
+        void Awake()
+        {
+            // This must be set before base.Awake so the type is in place when base setup runs.
+            CorgiWidgetType = UIWidgetType.AbyssPartyPopup;
+            base.Awake();
+        }
+
+        public override void Open()
+        {
+            base.Open();
+        }
+    }
+}

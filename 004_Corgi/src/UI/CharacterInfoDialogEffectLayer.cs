@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Corgi.UI
+{
+    public class CharacterInfoDialogEffectLayer : CharacterInfoDialog
+    {
+        protected override void Awake()
+        {
+            // Set before base Awake so the type is already in place. OnPreLoadComplete may still
+            // change it by layer.
+            CorgiWidgetType = UIWidgetType.UIWIDGETTYPE_CHARACTER_INFO_BLUR_EFFECT;
+            base.Awake();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Corgi.UI
+{
+    public class GNBShop : GNBAnimationWidget
+    {
+        public GNBShop()
+        {
+        }
+
+        protected override void Awake()
+        {
+            // The widget type is set before base.Awake, as in the other widgets.
+            CorgiWidgetType = UIWidgetType.WND_GNB_SHOP;
+            base.Awake();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Corgi.UI
+{
+	public class GlobalCover : SimpleCover
+	{
+		protected override void Awake()
+		{
+			// The widget type is set before base.Awake so it is already in place when that runs.
+			CorgiWidgetType = UIWidgetType.GLOBAL_COVER;
+
+			base.Awake();
+		}
+	}
+}

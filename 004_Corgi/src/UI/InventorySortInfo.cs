@@ -1,0 +1,21 @@
+using Corgi.GameLogic;
+using Corgi.Protocol;
+using UnityEngine;
+
+namespace Corgi.UI
+{
+    /// <summary>
+    /// Pairs a sort dropdown entry's label with the ItemSortType it selects.
+    /// </summary>
+    public class InventorySortInfo
+    {
+        public string dropDownName;
+        public ItemSortType sortType;
+
+        public InventorySortInfo(string name, ItemSortType type)
+        {
+            dropDownName = name;
+            sortType = type;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using CorgiSpec;
+
+namespace Corgi.UI
+{
+    /// <summary>
+    /// Inherits all behaviour from MonsterPositionEditor unchanged.
+    /// </summary>
+    public class SkillEffectVectorEditor : MonsterPositionEditor
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using Corgi.GameLogic;
+using Corgi.Spec;
+using CorgiSpec;
+using Corgi.Common;
+
+namespace Corgi.UI
+{
+	public class SoulStoneSlot : MonoBehaviour
+    {
+        public UILabel LevelLabel;
+
+        /// <summary>
+        /// Shows the bare number with no prefix; LevelLabel must be assigned.
+        /// </summary>
+        public void SetLevel(int level)
+        {
+            LevelLabel.text = level.ToString();
+        }
+    }
+}

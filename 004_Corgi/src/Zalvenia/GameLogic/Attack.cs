@@ -1,0 +1,31 @@
+namespace Zalvenia.GameLogic
+{
+    [System.Serializable()]
+    public class Attack : SkillActive
+    {
+        public Attack(IUnit owner) : base(owner, null) {
+            _actionIndex = 1;
+        }
+
+        public override ActionType ActionType
+        {
+            get { return ActionType.Active; }
+        }
+
+        /// <summary>
+        /// Allowed only while the owner is alive and its action state permits Attack.
+        /// </summary>
+        public override bool CanAction()
+        {
+            if (!Owner.IsAlive()) {
+                return false;
+            }
+
+            if ( !Owner.CheckUnitActionState(UnitActionState.Attack)) {
+                return false;
+            }
+
+            return true;
+        }
+    }
+}
