@@ -79,7 +79,7 @@ public static class CorgiJson {
     /// <summary>
     /// Returns null both when the field is missing or not a string and when it holds JSON null.
     /// </summary>
-    public static string ParseString(JSONObject json, string key) {
+    public static string ParseString(this JSONObject json, string key) {
         if(!IsValidString(json, key))
             return null;
 
@@ -345,7 +345,7 @@ public static class CorgiJson {
         return list;
     }
 
-    public static List<JSONObject> ParseArray(JSONObject json, string key) {
+    public static List<JSONObject> ParseArray(this JSONObject json, string key) {
         if(!IsValid(json, key) || json.GetField(key).type != JSONObject.Type.ARRAY)
         {
             if (IsValid(json, key) && json.GetField(key).type == JSONObject.Type.NULL)
@@ -426,7 +426,7 @@ public static class CorgiJson {
     /// <summary>
     /// Accepts an array as well as an object. A JSON null, or any other type, gives null.
     /// </summary>
-    public static JSONObject ParseObject(JSONObject json, string key) {
+    public static JSONObject ParseObject(this JSONObject json, string key) {
         if(!(IsValid(json, key) && (json.GetField(key).type == JSONObject.Type.OBJECT || json.GetField(key).type == JSONObject.Type.ARRAY)))
 		{
             return null;

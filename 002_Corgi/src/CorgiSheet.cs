@@ -16,6 +16,7 @@ namespace Corgi
         public static string GUIDE_INFO = "guideInfo";
         public static string BROADCAST_LIST_INFO = "broadcastListInfo";
         public static string STAGE_INFO = "stageInfo";
+        public static string CHARACTER_INFO = "characterInfo";
         public static string CHAPTER_TITLE_INFO = "chapterTitleInfo";
         public static string DEFAULT_GRAPHIC_INFO = "defaultGraphicQuality";
         //guild

@@ -138,6 +138,7 @@ namespace Corgi
 		OpenPrologueS2,
 
 		GotoWorldmapS2,
+		STOP_INPUT,
     }
 
 
@@ -207,6 +208,7 @@ namespace Corgi
         BottomGNBLeft,
 
         BottomGNBRight,
+        Bottom,
     }
 
     public enum TutorialPopupType
@@ -216,6 +218,9 @@ namespace Corgi
         Sequencial,
 
         Instant,
+        STORY,
+        CONTENTS,
+        Full,
     }
 
     public enum TutorialSceneType
@@ -274,6 +279,7 @@ namespace Corgi
         Etc,
     }
 
+#if false // built once: the screens bind to Corgi.UI.UIShortTopltipButtonType (004_Corgi/src/UI/ShortTooltip.cs, same values 0-23)
     public enum UIShortTopltipButtonType
     {
         EquipEnhance,
@@ -309,6 +315,7 @@ namespace Corgi
 
 		SoulStoneManage,
 	}
+#endif
 
     /// <summary>
     /// Each block starts at a fixed multiple of 100, and members inside a block count up from it.
@@ -464,6 +471,9 @@ namespace Corgi
         MonsterModelSet = 3000,
         MaterialPopup,
         MileageAccomplishDialog,
+        WorldmapCover = 3003,
+        NetworkGlobalCover = 3004,
+        WORLDMAP_PANEL = 3005,
     }
 
     /// <summary>
@@ -541,6 +551,8 @@ namespace Corgi
         Character,
 
         Monster,
+        ATTACKER,
+        Boss,
     }
 
     /// <summary>
@@ -576,6 +588,36 @@ namespace Corgi
         BossRaidSummon,
         BossRaidSummonParticipate,
         NewLine,
+        Associated_Number_Unit,
+        AUTO_BATTLE,
+        Automatic_Interlude_Deduction_Reduction,
+        Character_Experience_Step,
+        Continuous_Skill_Cultivation_Unit,
+        Continuous_Strength_Unit,
+        DUNGEON_BATTLE_GOLD_GET_RATIO,
+        DUNGEON_BATTLE_WINGS_COUNT,
+        DUNGEON_JUMP,
+        EXP_RESTORE,
+        Free_Recursive_Unit,
+        GACHA_LUCKY,
+        GEM,
+        GOLD_GACHA_RESET,
+        GOLD_RESTORE,
+        Luxury_CostumePiece_Enhancement_Reduction,
+        MapRecharge_Step,
+        Progressive_Reinforcement_Raw_Material_Cost_Reduction,
+        RAID_COUNT,
+        RAID_TICKET_RESET,
+        Resource_Reward_Ratio,
+        Room_Recharge_Reduction,
+        Skill_Refine_Raw_Material_Cost_Reduction,
+        STAMINA_RESTORE,
+        Timely_Energy_Recharge_Unit,
+        Treasure_CostumePiece_Enhancement_Reduction,
+        UBS_Battle_Unit,
+        UBS_Summons_Unit,
+        WAVE_GOLD,
+        WAVE_PROPERTY,
     }
 
     /// <summary>
@@ -603,6 +645,20 @@ namespace Corgi
         Noble2,
         Noble3,
         Noble4,
+        BLACKMAGIC = 19,
+        CORGI = 20,
+        CROWN = 21,
+        DIVINITY = 22,
+        DRAGON = 23,
+        DRAGONARMS = 24,
+        GODMAGIC = 25,
+        JEWEL = 26,
+        LASER = 27,
+        LEGEND = 28,
+        MASTERCODE = 29,
+        MEMORY = 30,
+        ROYAL = 31,
+        TORPEDO = 32,
     }
 
     public enum WorldmapType
@@ -610,6 +666,8 @@ namespace Corgi
         Normal,
         Heroic,
         Unknown,
+        Field,
+        WORLD,
     }
 
 

@@ -218,7 +218,7 @@ namespace Corgi.Spec
 					break;
 
 				default:
-					var spec = StaticSpecData.GetInstance(StaticDataType.langSkillInfo) as SpecLangInfo;
+					var spec = StaticSpecData.GetInstance(StaticDataType.langInfo) as SpecLangInfo;
 					
 					if (spec == null) {
 						return;
@@ -420,7 +420,7 @@ namespace Corgi.Spec
 								
 							default:
 								
-								var spec = StaticSpecData.GetInstance(StaticDataType.langSkillInfo) as SpecLangInfo;
+								var spec = StaticSpecData.GetInstance(StaticDataType.langInfo) as SpecLangInfo;
 								
 								if(spec == null){
 									return;

@@ -12,6 +12,16 @@ namespace Corgi
 		Channeling,
 		Blank5,
 		Blank10,
+		ACTIVE_COMBO,
+		Active1,
+		Active2,
+		CONDITION,
+		HIDDEN,
+		PASSIVE_TRIGGER,
+		PassiveCasting,
+		PassiveTiming,
+		Reserving,
+		Timeline,
 	}
 
 	public enum ActionIndexType
@@ -32,6 +42,7 @@ namespace Corgi
 		Doing,
 		Hold,
 		Error,
+		STAGE_OVER,
 	}
 
 	public enum ActionResultType
@@ -54,6 +65,11 @@ namespace Corgi
 		DispelDebuff,
 		Immune,
 		Etc,
+		BaseAttack,
+		Expired,
+		RemoveAllContinuous,
+		RemoveContinuous,
+		RemoveRandomContinuous,
 	}
 
 	public enum ActionState
@@ -126,6 +142,7 @@ namespace Corgi
 		ConsumePower,
 		DamageSkillOutput,
 		HealSkillOutput,
+		Active,
 	}
 
 	public enum ActiveSkillConditionType
@@ -263,6 +280,9 @@ namespace Corgi
 		Grade_3,
 		Grade_Start = Grade_0,
 		Grade_End = Grade_3,
+		C = 4,
+		Universal = 5,
+		Grade4 = 6,
 	}
 
 	/// <summary>
@@ -286,6 +306,10 @@ namespace Corgi
 		Flagship = 20,
 		Tutorial = 30,
 		Combat = 40,
+		CHARACTER_BONUS = 41,
+		EVOLUTION_CAM = 42,
+		INVENTORY = 43,
+		User = 44,
 	}
 
 	/// <summary>
@@ -324,7 +348,12 @@ namespace Corgi
 		NoPower,
 		CoolDown,
 		ActiveLuck,
-		guildRaidBuff
+		guildRaidBuff,
+		CHARACTER_VOICE_REVIVE,
+		COMBAT_ATTACK,
+		COMBAT_BIRTH,
+		DUNGEON_SKILL,
+		UNLOCK,
 	}
 
 	/// <summary>
@@ -455,7 +484,55 @@ namespace Corgi
 		OKOnlyTempError6 = 114,
 		OKOnlyTempError7 = 115,
 		OKOnlyTempError8 = 116,
-		OKOnlyTempError9 = 117
+		OKOnlyTempError9 = 117,
+		REQUEST_FAIL_RECONNECT = 118,
+		BACK_REQUEST_ERROR = 119,
+		ACCESS_DENIED = 120,
+		TERMINATED_GAME_MASTER = 121,
+		BAD_USER = 122,
+		CHECK_UPDATE_ERR_INVAL_PRODUCT = 123,
+		INVALID_FRIENDNO = 124,
+		NOT_FRIEND_STATUS = 125,
+		FRIEND_STRING_SEND_ADD_LIMIT = 126,
+		DB_ERROR_INSERT_PROTO = 127,
+		INVALID_EXCHANGE_ITEM = 128,
+		LIMIT_EXCHANGE_ITEM = 129,
+		PARAMS_REQUIRE_NOTNULL = 130,
+		USER_AIRBITLIMIT_EXCHANGE = 131,
+		INVALID_EXCHANGE_CONDITION = 132,
+		FAIL_IAP_VERIFYR_RECEIPT_NOT_FOUND = 133,
+		HIVE_INVALID_RECEIPT = 134,
+		FAIL_IAP_INAPP_NOT_BUY = 135,
+		FAIL_IAP_INAPP_ALREADY_BUY = 136,
+		CANNOT_CHALENGE_CLEARED_DUNGEON = 137,
+		INVALID_CONTENT = 138,
+		CANNOT_CONNECT_HIVE_SERVER = 139,
+		HIVE_EXCEPTION_REQUEST = 140,
+		HIVE_REQUEST_TIMEOUT = 141,
+		HIVE_REQUEST_TIMEOUT_OVER = 142,
+		NOT_VERIFIED_PURCHASE = 143,
+		HIVE_CANNOT_SENDGIFT_NOFRIEND = 144,
+		INVALID_NICKNAME = 145,
+		CANNOT_JOIN_FOR_SOMETIME = 146,
+		CANNOT_JOIN_BUSINESS_HOUR = 147,
+		CANNOT_JOIN_DAY_OF_WEEK = 148,
+		DB_CANNOT_JOIN_ONE_HOUR = 149,
+		INVALID_TOKEN = 150,
+		INVALID_ACCESSTOKEN = 151,
+		INVALID_BATTLE_TOKEN = 152,
+		HIVE_ADD_GUILD_MEMBER_EXCEPTION = 153,
+		TIME_ADJUST_ERROR = 154,
+		REQUEST_FAIL_GOTOTITLE = 155,
+		CODE_TYPE_RC_ERROR_RETURN_TO_TITLE = 156,
+		CODE_TYPE_RC_ERROR_USER_IS_BANNED = 157,
+		CODE_TYPE_RC_ERROR_USER_IS_BLOCKED = 158,
+		CODE_TYPE_RC_ERROR_USER_IS_MUTED = 159,
+		CODE_TYPE_RC_ERROR_USER_ALREADY_EXISTS_USER_ID = 160,
+		ERROR_GUILD_NO_INVITE = 161,
+		ERROR_GUILD_RAID_NOT_START = 162,
+		ERROR_TIMEOUT = 163,
+		GUILD_RAID_1156 = 164,
+		SystemError = 165,
 	}
 
 	public enum CombatEventType
@@ -528,6 +605,18 @@ namespace Corgi
 		OnCounter,
 		OnRelic,
 		OnParry,
+		OnCasterTurnOver,
+		OnCasterPhaseOver,
+		UpdateStat,
+		RemoveAccessoryItem,
+		ACTIVE_CURRENT,
+		COMBO_SUCCESS,
+		COMBO_MELEE_SUCCESS,
+		COMBO_RANGED_SUCCESS,
+		SUPPORT_SUCCESS,
+		CONTRIBUTE_ON_ACTIVE,
+		UNIT_APPLY,
+		UNIT_CHANGE_EFFECT,
 	}
 
 	public enum CompareType
@@ -638,6 +727,7 @@ namespace Corgi
 		Ignore,
 		Unknown,
 		Reconnect,
+		Disconnected,
 	}
 
 	public enum DialogSubType
@@ -648,6 +738,9 @@ namespace Corgi
 		ConfirmSlot10Set,
 		ConfirmPackageItemBuy,
 		ConfirmSubscriptionInfo,
+		ItemList,
+		EquipEnhanceConfirm,
+		Image,
 	}
 
 	public enum DialogType
@@ -734,6 +827,32 @@ namespace Corgi
 		Parry,
 		Bitter,
 		Counter,
+		BaseAttack,
+		BaseAttacked,
+		ClonePassiveSkill,
+		ConsumePower,
+		Critical,
+		CriticalAttacked,
+		CriticalHealAttacked,
+		DamageHP,
+		Dungeon_Skill_NotImplemented,
+		HealAttacked,
+		HealHP,
+		LEVEL_UP,
+		MagicAbsorb,
+		MagicMonster,
+		MagicPlayer,
+		MASTER,
+		None,
+		ON_PASSIVE_USED,
+		PhysicalAbsorb,
+		PhysicalMonster,
+		PhysicalPlayer,
+		Recover,
+		REWARD_NEVER_SURRENDER,
+		REWARD_NEVER_SURRENDER_EX,
+		SafetyShield,
+		SkillCompProc,
 	}
 
 	public enum DungeonRankingState
@@ -757,5 +876,8 @@ namespace Corgi
 		Helper = 103,
 		Gold = 104,
 		Score = 105,
+		Combo = 106,
+		Point1 = 107,
+		Point2 = 108,
 	}
 }

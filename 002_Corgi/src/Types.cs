@@ -26,7 +26,9 @@ namespace Corgi
 		Reward,
 		FinishReward,
 		GameOver,
-		Destroy
+		Destroy,
+		None,
+		Lose,
 	}
 
 	[Serializable]
@@ -40,7 +42,9 @@ namespace Corgi
 		Periodic,
 		Tier,
 		TierGroup,
-		Unknown
+		Unknown,
+		CHALLENGE,
+		RAID,
 	}
 
 	[Serializable]
@@ -81,7 +85,29 @@ namespace Corgi
 		/// <summary>
 		/// Unknown is fixed at 99 so that it stays out of the numbered blocks above it.
 		/// </summary>
-		Unknown = 99
+		Unknown = 99,
+		Equipment = 12,
+		MainCombat = 31,
+		WorldCombat = 32,
+		MultiBossCombat = 33,
+		MultiBossRaid = 34,
+		ExactDungeon = 44,
+		DungeonIntro = 45,
+		LoadWorldMap = 46,
+		WaitIntroMovie = 47,
+		Loading = 3,
+		WaitForServer = 4,
+		AccountCreation = 5,
+		Connect = 6,
+		GAME_EXPEDITION = 100,
+		INGAME_QUEST = 101,
+		INSTANCE_RANK = 102,
+		EGP_SELECT_REWARD = 103,
+		Login_OutLobby = 104,
+		GLOBAL_NAVIGATION = 105,
+		GAME_LOAD_SCENE = 106,
+		GAME_BACK_LOAD_SCENE = 107,
+		DIGIMON_MERGE_SCENE = 108,
 	}
 
 	[Serializable]
@@ -93,7 +119,16 @@ namespace Corgi
 		Stage,
 		CustomInUnit,
 		CustomInAll,
-		None
+		None,
+		ANIMATION,
+		ATTACK,
+		BASE,
+		Behavior,
+		BONE,
+		CONTAINER,
+		MonsterDeath,
+		MULTIPLE,
+		Target,
 	}
 
 	[Serializable]
@@ -111,7 +146,25 @@ namespace Corgi
 		DungeonBGColor,
 		MonsterCutIn,
 		AnimationTrigger,
-		CustomProjectile
+		CustomProjectile,
+		ApplyEffectByDirectEvent,
+		BeingHit,
+		CameraShake,
+		CASTING_FOR_SKILL_SCENE,
+		Control,
+		CURVED_PROJECTILE,
+		DAMAGE,
+		Flash,
+		Fog,
+		HIT,
+		HPChange,
+		PointToPoint,
+		PRE_VIEW,
+		ProjectileAndStop,
+		SCT,
+		Shader,
+		Skin,
+		Returnable,
 	}
 
 	[Serializable]
@@ -156,7 +209,18 @@ namespace Corgi
 		PowerCost,
 		ParryModifier,
 		BitterChance,
-		CounterChance
+		CounterChance,
+		AmountDirect,
+		AmountIndirect,
+		BuffDamageChange,
+		Drain,
+		DrainInput,
+		DrainOutput,
+		InputDamageBuffChange,
+		InputMaxHPHealChange,
+		MaxHPHealChange,
+		CantAttack,
+		None,
 	}
 
 	/// <summary>
@@ -170,7 +234,9 @@ namespace Corgi
 		Rare,
 		Epic,
 		Fabled,
-		Legendary
+		Legendary,
+		BETTER,
+		UNCOMMON,
 	}
 
 	[Serializable]
@@ -226,7 +292,15 @@ namespace Corgi
 		Glove,
 		Boots,
 		HonorFlag,
-		Relic
+		Relic,
+		BRASS,
+		LUXURY,
+		SKILL,
+		SoulStone,
+		SPECIAL_BOOK,
+		TYPE_5,
+		Crown,
+		Gem,
 	}
 
 	[Serializable]
@@ -260,7 +334,14 @@ namespace Corgi
 		damage,
 		heal,
 		enhance,
-		weaken
+		weaken,
+		MATERIAL_01,
+		MATERIAL_02,
+		MATERIAL_03,
+		MATERIAL_04,
+		NORMAL_01,
+		NORMAL_02,
+		NORMAL_03,
 	}
 
 	[Serializable]
@@ -303,7 +384,12 @@ namespace Corgi
 		InAnyGuild,
 		MaxSmeltEquipOnSmeltDialog,
 		HaveEquippedRelic,
-		Test
+		Test,
+		Battle,
+		DISABLE4COMBAT,
+		DS_PARTY_DECK,
+		DUNGEON_GIVEUP,
+		FLAGSHIP_SELECT,
 	}
 
 	[Serializable]
@@ -319,7 +405,11 @@ namespace Corgi
 		HaveNewMail,
 		ActiveCharacterCanUpgrade,
 		WorldmapOpenComplete,
-		UIUpdate
+		UIUpdate,
+		COMBAT_SKILL_SLOT_INIT,
+		EventTutoStartFinish,
+		MoveToWorldmap,
+		SEASON_CHANGED,
 	}
 
 	[Serializable]
@@ -408,7 +498,14 @@ namespace Corgi
 		Unkown,
 		Guild,
 		Personal,
-		Special
+		Special,
+		Gear,
+		Item,
+		Material,
+		SPECIAL1,
+		STORE,
+		UserDayLimit,
+		UserOnce,
 	}
 
 	[Serializable]
@@ -432,7 +529,9 @@ namespace Corgi
 		GuildGold,
 		BothItemGold,
 		FirstGoldGem,
-		Item
+		Item,
+		TicketSetOrPotion,
+		Free,
 	}
 
 	[Serializable]
@@ -499,7 +598,12 @@ namespace Corgi
 		/// None is set to 99, away from the implicit range 0 to 17, so appending new kinds does not
 		/// move it; the kind added after SoulPiece would take 18.
 		/// </summary>
-		None = 99
+		None = 99,
+		Material = 100,
+		RAID_INVITE_ITEM = 101,
+		SoulStoneUpgradeStone = 102,
+		StoryItem = 103,
+		Upgrade = 104,
 	}
 
 	[Serializable]
@@ -518,7 +622,10 @@ namespace Corgi
 		All,
 		Equip,
 		Skill,
-		ETC
+		ETC,
+		eMax,
+		Self,
+		SortByItemType,
 	}
 
 	[Serializable]
@@ -565,7 +672,21 @@ namespace Corgi
 		FortuneCoin,
 		Luxury,
 		FortuneEquip,
-		SoulStone
+		SoulStone,
+		Normal,
+		BySkillEnhance,
+		E_SORT_ENABLE_SKILLBOOK,
+		eClosed,
+		eOpenend,
+		Equip_Fav,
+		Equip_Honor,
+		Equip_UnHonor,
+		Etc_Aura,
+		Etc_Crystal,
+		Skill_EnhanceHigh,
+		Skill_EnhanceLow,
+		Skill_EnhanceSchoolHigh,
+		EquipType,
 	}
 
 	[Serializable]
@@ -641,7 +762,8 @@ namespace Corgi
 		tierDungeonInfo,
 		tierDungeonGroupInfo,
 		bossRaidDungeonInfo,
-		soulStoneInfo
+		soulStoneInfo,
+		NETWORK,
 	}
 
 	[Serializable]
@@ -692,7 +814,13 @@ namespace Corgi
 		Silence,
 		DisableAttack,
 		Confuse,
-		Casting
+		Casting,
+		Chaos,
+		Fear,
+		Pacify,
+		RemoveMez,
+		STAT,
+		TAUNTED,
 	}
 
 	[Serializable]
@@ -731,7 +859,33 @@ namespace Corgi
 		/// Max equals the number of icon kinds before it, including None, only as long as it is the
 		/// last member.
 		/// </summary>
-		Max
+		Max,
+		accessory,
+		armor,
+		Attendance,
+		ComboMenu,
+		DlgHeroSelect,
+		FriendMemberIcon,
+		GameMenu_CharacterSortie,
+		GameMenu_Menu,
+		GameMenu_Quest,
+		GuildInvite,
+		GuildLobby,
+		GuildLobbyInvite,
+		IntroduceMenu,
+		Inventory_Card,
+		Inventory_Cat,
+		Inventory_Item,
+		Inventory_Push,
+		Inventory_Weapon,
+		LOBBY_POST,
+		MailItem,
+		MenuInEtc,
+		RaidListPopupGuild,
+		RequestedFriendMemberIcon,
+		SHOP_POST,
+		stone,
+		weapon,
 	}
 
 	[Serializable]
@@ -754,7 +908,17 @@ namespace Corgi
 		EquipFuseBoost,
 		EquipSmeltDiscount,
 		RelicEnhanceDiscount,
-		LuxuryEnhanceDiscount
+		LuxuryEnhanceDiscount,
+		CHAR_EQUIP_ATTR_EXP_PLUS,
+		CHAR_EQUIP_GACHA_GRADE_PLUS,
+		CHAR_EQUIP_GACHA_TYPE_PLUS,
+		CHAR_EQUIP_REINF_END_TIME_MINUS,
+		CHAR_EQUIP_UPG_END_TIME_MINUS,
+		CHAR_SKILL_SCHOOL_EXP_PLUS,
+		DROP_ITEM_EVENT,
+		DROP_SPECIFIC_ITEM_RATE_EVENT,
+		DUNGEON_EQUIP_EXP_PLUS,
+		DUNGEON_REWARD,
 	}
 
 	[Serializable]
@@ -775,7 +939,10 @@ namespace Corgi
 		monthly,
 		once,
 		monthlyProduct,
-		monthlyProductEtc
+		monthlyProductEtc,
+		Weekly,
+		MonthlyInstance,
+		Permanent,
 	}
 
 	[Serializable]
@@ -812,7 +979,21 @@ namespace Corgi
 		ClonePassiveTargetSkill,
 		ChangeActionWaste,
 		ChangeCastingTurn,
-		IgnoreStatMezResist
+		IgnoreStatMezResist,
+		BreakMez,
+		Buff,
+		CannotBeCrowdControlled,
+		ChangeContinuousSkillDamage,
+		ChangeContinuousSkillHeal,
+		IgnoreResistDebuff,
+		ImmuneBreak,
+		ImmuneDebuffWhenDeath,
+		INSTANT_ACTION,
+		SET_UNIT_GRADE,
+		Sleep,
+		StatModifier,
+		StatMultiplier,
+		Stealth,
 	}
 
 	[Serializable]
@@ -843,7 +1024,10 @@ namespace Corgi
 	{
 		Gem,
 		Gold,
-		Fp
+		Fp,
+		Cash,
+		PT_COUNT,
+		ROBY,
 	}
 
 	[Serializable]
@@ -913,7 +1097,8 @@ namespace Corgi
 		Gacha,
 		Token,
 		Gem,
-		Etc
+		Etc,
+		MonthlyRewardShop,
 	}
 
 	[Serializable]
@@ -969,7 +1154,16 @@ namespace Corgi
 		None,
 		Buff,
 		Debuff,
-		All
+		All,
+		ADD_STATE,
+		Aura,
+		Damage,
+		Heal,
+		Passive,
+		SKILL_AURA,
+		TAUNT,
+		UNIT_GRADE,
+		Unknown,
 	}
 
 	[Serializable]
@@ -1024,7 +1218,8 @@ namespace Corgi
 		Expert,
 		Master,
 		GrandMaster,
-		All
+		All,
+		Awaken,
 	}
 
 	[Serializable]
@@ -1032,7 +1227,8 @@ namespace Corgi
 	{
 		Ready,
 		Live,
-		Dead
+		Dead,
+		Instant,
 	}
 
 	/// <summary>
@@ -1061,7 +1257,18 @@ namespace Corgi
 		Nature,
 		Holy,
 		Prime,
-		All
+		All,
+		Attack,
+		Buff,
+		Common,
+		Dex,
+		Gut,
+		Int,
+		Luk,
+		Spr,
+		Str,
+		Unique,
+		Vit,
 	}
 
 	[Serializable]
@@ -1120,7 +1327,10 @@ namespace Corgi
 		EnemyIndex1,
 		EnemyIndex2,
 		EnemyIndex3,
-		EnemyIndex4
+		EnemyIndex4,
+		Enemy,
+		Friend,
+		UnitOwnerSearch,
 	}
 
 	[Serializable]
@@ -1237,7 +1447,85 @@ namespace Corgi
 		PowerRegenPercent,
 		AttackModifier,
 		EnhanceEarningGold,
-		EnhanceEarningExp
+		EnhanceEarningExp,
+		AdditionalHealOfOthersByHealSkillEnhanceRate,
+		AttackModifierDex,
+		AttackModifierGut,
+		AttackModifierHeal,
+		AttackModifierInt,
+		AttackModifierLuk,
+		AttackModifierSpr,
+		AttackModifierStr,
+		AttackModifierUnique,
+		AttackModifierVit,
+		bleeding_duration_rate,
+		blind_duration_rate,
+		BlockRatingRatio,
+		boss_attack,
+		boss_damage,
+		ChangeSkillCoolTimeBeforeUseUltimateSkillEnhanceRate,
+		control_duration_rate_spell,
+		CreateDamageSelfHP,
+		CritResist,
+		CRITICAL_RELIEF,
+		CriticalDamageReductionRate,
+		CriticalResistRateBreak,
+		dark_resist,
+		DebuffResistance,
+		DecreaseDamageEnhance,
+		DecreaseUseStaminaRateOfMoonLightSweepEnhance,
+		DECRIT_PROB,
+		DodgeRatingRatio,
+		EvadeEnhance,
+		exp_increase,
+		gold_increase,
+		IgnorDefence,
+		IgnorResist,
+		IncreaseDamageEnhance,
+		IncreaseHealEnhance,
+		IncreaseStatEnhance,
+		knockback_duration_rate,
+		MagicCritProb,
+		MagicResistBlock,
+		MagicResistBreak,
+		MASTERY_POINT,
+		MIN_ELE_ATK,
+		MIN_HOLY_ATK,
+		MIN_MAGIC_AMP,
+		MIN_NATURE_ATK,
+		MIN_PRIMAL_MAGIC_ATK,
+		MIN_PROJECTILE_ATK,
+		MIN_SHADOW_ATK,
+		MOVE_SPEED,
+		move_speed_boss,
+		None,
+		PhysicCritProb,
+		PhysicResist,
+		PowerCostReductionRate,
+		RaiserSkillBonus,
+		READY_TIME,
+		ShieldHP,
+		SKILL_ACC,
+		skill_recover_time,
+		SpellHealerResist,
+		SpellPunisherBonus,
+		stun_duration_rate,
+		TrueDamage,
+		WEIGHT_DOWN,
+		ACC_POINT,
+		ATK_POINT,
+		ATK_POWER,
+		AtkOrSpell,
+		DEF_POINT,
+		DEF_RATE,
+		DODGE_RATE,
+		HP_POINT,
+		MATK_POINT,
+		MDEF_POINT,
+		PVP_HP,
+		PVP_MATK_POINT,
+		PVP_SP_REGEN,
+		SP_REGEN,
 	}
 
 	[Serializable]
@@ -1464,7 +1752,10 @@ namespace Corgi
 		Blind = 241,
 		Silence = 251,
 		DisableAttack = 261,
-		Confuse = 271
+		Confuse = 271,
+		CancelCast = 272,
+		CodeMezChaos = 273,
+		Interrupt = 274,
 	}
 
 	[Serializable]
@@ -1484,7 +1775,9 @@ namespace Corgi
 		All,
 		Friend,
 		Enemy,
-		Self
+		Self,
+		Dynamic,
+		Others,
 	}
 
 	[Serializable]
@@ -1493,7 +1786,11 @@ namespace Corgi
 		None,
 		Targeting,
 		All,
-		Random
+		Random,
+		Enemy,
+		Protector,
+		Self,
+		WHOLE_UNIT_CHOOSE,
 	}
 
 	[Serializable]

@@ -155,7 +155,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             // a reader that needs to tell 0 from unset cannot.
             if (value != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
                 global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -163,7 +163,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             var value = obj.tokenCode;
             if (value != default(long))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
                 global::ProtoBuf.ProtoWriter.WriteInt64(value, dest);
             }
         }
@@ -171,7 +171,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             var value = obj.tokenAmount;
             if (value != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
                 global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -182,36 +182,36 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             // default.
             if (value != (global::Corgi.EquipType)0)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
                 // Enum values are mapped explicitly instead of cast, so the wire numbers stay
                 // fixed even if the C# enum values are reordered.
                 switch (value)
                 {
-                    case EquipType.None:
+                    case EquipType.Weapon:
                         global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                         break;
-                    case EquipType.Weapon:
+                    case EquipType.Armor:
                         global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case EquipType.Armor:
+                    case EquipType.Cloak:
                         global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                         break;
-                    case EquipType.Hat:
+                    case EquipType.Trinket:
                         global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                         break;
-                    case EquipType.Accessory:
+                    case EquipType.Helmet:
                         global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                         break;
-                    case EquipType.Wing:
+                    case EquipType.Glove:
                         global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
                         break;
-                    case EquipType.SubWeapon:
+                    case EquipType.Boots:
                         global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                         break;
-                    case EquipType.Potion:
+                    case EquipType.HonorFlag:
                         global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                         break;
-                    case EquipType.Joker:
+                    case EquipType.Relic:
                         global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                         break;
                     default:
@@ -227,7 +227,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             var value = obj.equipCode;
             if (value != default(long))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
                 global::ProtoBuf.ProtoWriter.WriteInt64(value, dest);
             }
         }
@@ -242,58 +242,58 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 {
                     // The header is written before the switch, so an unknown value throws only
                     // after the header has been emitted and the output is left partial.
-                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, dest);
+                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
                     switch (item)
                     {
-                        case CharacterType.Saber:
+                        case CharacterType.None:
                             global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                             break;
-                        case CharacterType.Archer:
+                        case CharacterType.Guardian:
                             global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                             break;
-                        case CharacterType.Lancer:
+                        case CharacterType.Assassin:
                             global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                             break;
-                        case CharacterType.Rider:
+                        case CharacterType.Wizard:
                             global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                             break;
-                        case CharacterType.Cast:
+                        case CharacterType.Cleric:
                             global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                             break;
-                        case CharacterType.Berserker:
+                        case CharacterType.Ranger:
                             global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
                             break;
-                        case CharacterType.Mystic:
+                        case CharacterType.Druid:
                             global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                             break;
-                        case CharacterType.Avenger:
+                        case CharacterType.Paladin:
                             global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                             break;
-                        case CharacterType.EarthChaos:
+                        case CharacterType.Berserker:
                             global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                             break;
-                        case CharacterType.WebChaos:
+                        case CharacterType.Reaver:
                             global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
                             break;
-                        case CharacterType.RubyChaos:
+                        case CharacterType.Warlock:
                             global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                             break;
-                        case CharacterType.FuuChaos:
+                        case CharacterType.Illusionist:
                             global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
                             break;
-                        case CharacterType.SkullChaos:
+                        case CharacterType.Mystic:
                             global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                             break;
-                        case CharacterType.WarChaos:
+                        case CharacterType.Brigand:
                             global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
                             break;
-                        case CharacterType.MoonChaos:
+                        case CharacterType.Bard:
                             global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
                             break;
-                        case CharacterType.ErdChaos:
+                        case CharacterType.Defiler:
                             global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
                             break;
-                        case CharacterType.ColdChaos:
+                        case CharacterType.Monk:
                             global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
                             break;
                         // All is written as 99, matching the reader's mapping; the numbers here
@@ -312,7 +312,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             var value = obj.group;
             if (value != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, dest);
                 global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -372,15 +372,15 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                         global::Corgi.EquipType value;
                         switch(raw)
                         {
-                            case 0: value = EquipType.None; break;
-                            case 1: value = EquipType.Weapon; break;
-                            case 2: value = EquipType.Armor; break;
-                            case 3: value = EquipType.Hat; break;
-                            case 4: value = EquipType.Accessory; break;
-                            case 5: value = EquipType.Wing; break;
-                            case 6: value = EquipType.SubWeapon; break;
-                            case 7: value = EquipType.Potion; break;
-                            case 8: value = EquipType.Joker; break;
+                            case 0: value = EquipType.Weapon; break;
+                            case 1: value = EquipType.Armor; break;
+                            case 2: value = EquipType.Cloak; break;
+                            case 3: value = EquipType.Trinket; break;
+                            case 4: value = EquipType.Helmet; break;
+                            case 5: value = EquipType.Glove; break;
+                            case 6: value = EquipType.Boots; break;
+                            case 7: value = EquipType.HonorFlag; break;
+                            case 8: value = EquipType.Relic; break;
                             // An unknown equip type number throws; the assignment to default
                             // exists only so the compiler sees value as definitely assigned.
                             default: source.ThrowEnumException(typeof(global::Corgi.EquipType), raw); value = default; break;
@@ -428,23 +428,23 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                                 int raw = source.ReadInt32();
                                 switch(raw)
                                 {
-                                    case 0: tmp.Add(CharacterType.Saber); break;
-                                    case 1: tmp.Add(CharacterType.Archer); break;
-                                    case 2: tmp.Add(CharacterType.Lancer); break;
-                                    case 3: tmp.Add(CharacterType.Rider); break;
-                                    case 4: tmp.Add(CharacterType.Cast); break;
-                                    case 5: tmp.Add(CharacterType.Berserker); break;
-                                    case 6: tmp.Add(CharacterType.Mystic); break;
-                                    case 7: tmp.Add(CharacterType.Avenger); break;
-                                    case 8: tmp.Add(CharacterType.EarthChaos); break;
-                                    case 9: tmp.Add(CharacterType.WebChaos); break;
-                                    case 10: tmp.Add(CharacterType.RubyChaos); break;
-                                    case 11: tmp.Add(CharacterType.FuuChaos); break;
-                                    case 12: tmp.Add(CharacterType.SkullChaos); break;
-                                    case 13: tmp.Add(CharacterType.WarChaos); break;
-                                    case 14: tmp.Add(CharacterType.MoonChaos); break;
-                                    case 15: tmp.Add(CharacterType.ErdChaos); break;
-                                    case 16: tmp.Add(CharacterType.ColdChaos); break;
+                                    case 0: tmp.Add(CharacterType.None); break;
+                                    case 1: tmp.Add(CharacterType.Guardian); break;
+                                    case 2: tmp.Add(CharacterType.Assassin); break;
+                                    case 3: tmp.Add(CharacterType.Wizard); break;
+                                    case 4: tmp.Add(CharacterType.Cleric); break;
+                                    case 5: tmp.Add(CharacterType.Ranger); break;
+                                    case 6: tmp.Add(CharacterType.Druid); break;
+                                    case 7: tmp.Add(CharacterType.Paladin); break;
+                                    case 8: tmp.Add(CharacterType.Berserker); break;
+                                    case 9: tmp.Add(CharacterType.Reaver); break;
+                                    case 10: tmp.Add(CharacterType.Warlock); break;
+                                    case 11: tmp.Add(CharacterType.Illusionist); break;
+                                    case 12: tmp.Add(CharacterType.Mystic); break;
+                                    case 13: tmp.Add(CharacterType.Brigand); break;
+                                    case 14: tmp.Add(CharacterType.Bard); break;
+                                    case 15: tmp.Add(CharacterType.Defiler); break;
+                                    case 16: tmp.Add(CharacterType.Monk); break;
                                     // Character types use 99 for All, not 17, so the wire
                                     // numbering has a gap; a reader or writer that assumes
                                     // contiguous values would misread it.
@@ -465,28 +465,28 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                             // Reads elements until the packed block's bytes are used up; an empty
                             // block adds nothing but still leaves enableChar non-null if it was
                             // null.
-                            while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, source))
+                            while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
                             {
                                 int raw = source.ReadInt32();
                                 switch(raw)
                                 {
-                                    case 0: tmp.Add(CharacterType.Saber); break;
-                                    case 1: tmp.Add(CharacterType.Archer); break;
-                                    case 2: tmp.Add(CharacterType.Lancer); break;
-                                    case 3: tmp.Add(CharacterType.Rider); break;
-                                    case 4: tmp.Add(CharacterType.Cast); break;
-                                    case 5: tmp.Add(CharacterType.Berserker); break;
-                                    case 6: tmp.Add(CharacterType.Mystic); break;
-                                    case 7: tmp.Add(CharacterType.Avenger); break;
-                                    case 8: tmp.Add(CharacterType.EarthChaos); break;
-                                    case 9: tmp.Add(CharacterType.WebChaos); break;
-                                    case 10: tmp.Add(CharacterType.RubyChaos); break;
-                                    case 11: tmp.Add(CharacterType.FuuChaos); break;
-                                    case 12: tmp.Add(CharacterType.SkullChaos); break;
-                                    case 13: tmp.Add(CharacterType.WarChaos); break;
-                                    case 14: tmp.Add(CharacterType.MoonChaos); break;
-                                    case 15: tmp.Add(CharacterType.ErdChaos); break;
-                                    case 16: tmp.Add(CharacterType.ColdChaos); break;
+                                    case 0: tmp.Add(CharacterType.None); break;
+                                    case 1: tmp.Add(CharacterType.Guardian); break;
+                                    case 2: tmp.Add(CharacterType.Assassin); break;
+                                    case 3: tmp.Add(CharacterType.Wizard); break;
+                                    case 4: tmp.Add(CharacterType.Cleric); break;
+                                    case 5: tmp.Add(CharacterType.Ranger); break;
+                                    case 6: tmp.Add(CharacterType.Druid); break;
+                                    case 7: tmp.Add(CharacterType.Paladin); break;
+                                    case 8: tmp.Add(CharacterType.Berserker); break;
+                                    case 9: tmp.Add(CharacterType.Reaver); break;
+                                    case 10: tmp.Add(CharacterType.Warlock); break;
+                                    case 11: tmp.Add(CharacterType.Illusionist); break;
+                                    case 12: tmp.Add(CharacterType.Mystic); break;
+                                    case 13: tmp.Add(CharacterType.Brigand); break;
+                                    case 14: tmp.Add(CharacterType.Bard); break;
+                                    case 15: tmp.Add(CharacterType.Defiler); break;
+                                    case 16: tmp.Add(CharacterType.Monk); break;
                                     case 99: tmp.Add(CharacterType.All); break;
                                     default: source.ThrowEnumException(typeof(CharacterType), raw); break;
                                 }
@@ -542,7 +542,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             // A tier of 0 is omitted, so it reads back as the default.
             if (value != default(int))
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
                 global::ProtoBuf.ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -554,58 +554,58 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 {
                     // Field 3 is written once per element; a null or empty list writes no field 3
                     // at all.
-                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
                     switch (item)
                     {
-                        case CharacterType.Saber:
+                        case CharacterType.None:
                             global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                             break;
-                        case CharacterType.Archer:
+                        case CharacterType.Guardian:
                             global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                             break;
-                        case CharacterType.Lancer:
+                        case CharacterType.Assassin:
                             global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                             break;
-                        case CharacterType.Rider:
+                        case CharacterType.Wizard:
                             global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                             break;
-                        case CharacterType.Cast:
+                        case CharacterType.Cleric:
                             global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                             break;
-                        case CharacterType.Berserker:
+                        case CharacterType.Ranger:
                             global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
                             break;
-                        case CharacterType.Mystic:
+                        case CharacterType.Druid:
                             global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                             break;
-                        case CharacterType.Avenger:
+                        case CharacterType.Paladin:
                             global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                             break;
-                        case CharacterType.EarthChaos:
+                        case CharacterType.Berserker:
                             global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                             break;
-                        case CharacterType.WebChaos:
+                        case CharacterType.Reaver:
                             global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
                             break;
-                        case CharacterType.RubyChaos:
+                        case CharacterType.Warlock:
                             global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                             break;
-                        case CharacterType.FuuChaos:
+                        case CharacterType.Illusionist:
                             global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
                             break;
-                        case CharacterType.SkullChaos:
+                        case CharacterType.Mystic:
                             global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                             break;
-                        case CharacterType.WarChaos:
+                        case CharacterType.Brigand:
                             global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
                             break;
-                        case CharacterType.MoonChaos:
+                        case CharacterType.Bard:
                             global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
                             break;
-                        case CharacterType.ErdChaos:
+                        case CharacterType.Defiler:
                             global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
                             break;
-                        case CharacterType.ColdChaos:
+                        case CharacterType.Monk:
                             global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
                             break;
                         case CharacterType.All:

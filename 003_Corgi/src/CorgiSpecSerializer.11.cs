@@ -54,61 +54,61 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 							switch (value)
 							{
 							case 0:
-								character = global::Corgi.CharacterType.Isabelle;
+								character = global::Corgi.CharacterType.None;
 								break;
 							case 1:
-								character = global::Corgi.CharacterType.Keaton;
+								character = global::Corgi.CharacterType.Guardian;
 								break;
 							case 2:
-								character = global::Corgi.CharacterType.Scamp;
+								character = global::Corgi.CharacterType.Assassin;
 								break;
 							case 3:
-								character = global::Corgi.CharacterType.Pom;
+								character = global::Corgi.CharacterType.Wizard;
 								break;
 							case 4:
-								character = global::Corgi.CharacterType.Ramsay;
+								character = global::Corgi.CharacterType.Cleric;
 								break;
 							case 5:
-								character = global::Corgi.CharacterType.Kilo;
+								character = global::Corgi.CharacterType.Ranger;
 								break;
 							case 6:
-								character = global::Corgi.CharacterType.Sydney;
+								character = global::Corgi.CharacterType.Druid;
 								break;
 							case 7:
-								character = global::Corgi.CharacterType.Philip;
+								character = global::Corgi.CharacterType.Paladin;
 								break;
 							case 8:
-								character = global::Corgi.CharacterType.Fenfen;
+								character = global::Corgi.CharacterType.Berserker;
 								break;
 							case 9:
-								character = global::Corgi.CharacterType.Josephine;
+								character = global::Corgi.CharacterType.Reaver;
 								break;
 							case 10:
-								character = global::Corgi.CharacterType.Tubs;
+								character = global::Corgi.CharacterType.Warlock;
 								break;
 							case 11:
-								character = global::Corgi.CharacterType.Tutu;
+								character = global::Corgi.CharacterType.Illusionist;
 								break;
 							case 12:
-								character = global::Corgi.CharacterType.Kitchen;
+								character = global::Corgi.CharacterType.Mystic;
 								break;
 							case 13:
-								character = global::Corgi.CharacterType.Flappy;
+								character = global::Corgi.CharacterType.Brigand;
 								break;
 							case 14:
-								character = global::Corgi.CharacterType.Bao;
+								character = global::Corgi.CharacterType.Bard;
 								break;
 							case 15:
-								character = global::Corgi.CharacterType.Bingo;
+								character = global::Corgi.CharacterType.Defiler;
 								break;
 							case 16:
-								character = global::Corgi.CharacterType.Kiki;
+								character = global::Corgi.CharacterType.Monk;
 								break;
 							// Wire value 99 maps to NumCharacters, so the count sentinel is
 							// accepted as a stored value; values 17 to 98 and anything above 99 or
 							// negative are rejected.
 							case 99:
-								character = global::Corgi.CharacterType.NumCharacters;
+								character = global::Corgi.CharacterType.All;
 								break;
 							default:
 								// Unknown wire values throw here, so the list never receives an
@@ -133,58 +133,58 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 							switch (value)
 							{
 							case 0:
-								character = global::Corgi.CharacterType.Isabelle;
+								character = global::Corgi.CharacterType.None;
 								break;
 							case 1:
-								character = global::Corgi.CharacterType.Keaton;
+								character = global::Corgi.CharacterType.Guardian;
 								break;
 							case 2:
-								character = global::Corgi.CharacterType.Scamp;
+								character = global::Corgi.CharacterType.Assassin;
 								break;
 							case 3:
-								character = global::Corgi.CharacterType.Pom;
+								character = global::Corgi.CharacterType.Wizard;
 								break;
 							case 4:
-								character = global::Corgi.CharacterType.Ramsay;
+								character = global::Corgi.CharacterType.Cleric;
 								break;
 							case 5:
-								character = global::Corgi.CharacterType.Kilo;
+								character = global::Corgi.CharacterType.Ranger;
 								break;
 							case 6:
-								character = global::Corgi.CharacterType.Sydney;
+								character = global::Corgi.CharacterType.Druid;
 								break;
 							case 7:
-								character = global::Corgi.CharacterType.Philip;
+								character = global::Corgi.CharacterType.Paladin;
 								break;
 							case 8:
-								character = global::Corgi.CharacterType.Fenfen;
+								character = global::Corgi.CharacterType.Berserker;
 								break;
 							case 9:
-								character = global::Corgi.CharacterType.Josephine;
+								character = global::Corgi.CharacterType.Reaver;
 								break;
 							case 10:
-								character = global::Corgi.CharacterType.Tubs;
+								character = global::Corgi.CharacterType.Warlock;
 								break;
 							case 11:
-								character = global::Corgi.CharacterType.Tutu;
+								character = global::Corgi.CharacterType.Illusionist;
 								break;
 							case 12:
-								character = global::Corgi.CharacterType.Kitchen;
+								character = global::Corgi.CharacterType.Mystic;
 								break;
 							case 13:
-								character = global::Corgi.CharacterType.Flappy;
+								character = global::Corgi.CharacterType.Brigand;
 								break;
 							case 14:
-								character = global::Corgi.CharacterType.Bao;
+								character = global::Corgi.CharacterType.Bard;
 								break;
 							case 15:
-								character = global::Corgi.CharacterType.Bingo;
+								character = global::Corgi.CharacterType.Defiler;
 								break;
 							case 16:
-								character = global::Corgi.CharacterType.Kiki;
+								character = global::Corgi.CharacterType.Monk;
 								break;
 							case 99:
-								character = global::Corgi.CharacterType.NumCharacters;
+								character = global::Corgi.CharacterType.All;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.CharacterType), value);
@@ -242,87 +242,87 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		}
 		// HitAtLeast is wire value 0, the default, so it is never written; the matching case
 		// inside the switch is never reached.
-		if (obj.skillConditionType != global::Corgi.SkillConditionType.HitAtLeast)
+		if (obj.skillConditionType != global::Corgi.SkillConditionType.CurHP)
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 			switch (obj.skillConditionType)
 			{
-			case global::Corgi.SkillConditionType.HitAtLeast:
+			case global::Corgi.SkillConditionType.CurHP:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 				break;
-			case global::Corgi.SkillConditionType.HitAtMost:
+			case global::Corgi.SkillConditionType.PerDamagedHP:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				break;
-			case global::Corgi.SkillConditionType.DamageAtLeast:
+			case global::Corgi.SkillConditionType.Aggro:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 				break;
-			case global::Corgi.SkillConditionType.DamageAtMost:
+			case global::Corgi.SkillConditionType.Initiative:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 				break;
-			case global::Corgi.SkillConditionType.ComboAtLeast:
+			case global::Corgi.SkillConditionType.Target:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 				break;
-			case global::Corgi.SkillConditionType.ComboAtMost:
+			case global::Corgi.SkillConditionType.Attacker:
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 				break;
-			case global::Corgi.SkillConditionType.MonsterLevelAtLeast:
+			case global::Corgi.SkillConditionType.Immune:
 				global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
 				break;
-			case global::Corgi.SkillConditionType.MonsterLevelAtMost:
+			case global::Corgi.SkillConditionType.ContinuousGroupType:
 				global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
 				break;
-			case global::Corgi.SkillConditionType.SkillOnTurn:
+			case global::Corgi.SkillConditionType.PerContinuousGroupType:
 				global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
 				break;
-			case global::Corgi.SkillConditionType.SkillPreUseCounter:
+			case global::Corgi.SkillConditionType.Debuff:
 				global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
 				break;
-			case global::Corgi.SkillConditionType.TotalDamageAtLeast:
+			case global::Corgi.SkillConditionType.PerDebuff:
 				global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
 				break;
-			case global::Corgi.SkillConditionType.TotalDamageAtMost:
+			case global::Corgi.SkillConditionType.CriticalChance:
 				global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
 				break;
-			case global::Corgi.SkillConditionType.Speed:
+			case global::Corgi.SkillConditionType.CurPower:
 				global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
 				break;
-			case global::Corgi.SkillConditionType.Targeting:
+			case global::Corgi.SkillConditionType.Mez:
 				global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
 				break;
-			case global::Corgi.SkillConditionType.MinBlastCount:
+			case global::Corgi.SkillConditionType.NoMez:
 				global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
 				break;
-			case global::Corgi.SkillConditionType.MinComboOrbCount:
+			case global::Corgi.SkillConditionType.ActiveSkillComp:
 				global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
 				break;
-			case global::Corgi.SkillConditionType.MinAmountOrb:
+			case global::Corgi.SkillConditionType.CheckSkillOutput:
 				global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
 				break;
-			case global::Corgi.SkillConditionType.AmountOrb:
+			case global::Corgi.SkillConditionType.SkillType:
 				global::ProtoBuf.ProtoWriter.WriteInt32(17, dest);
 				break;
-			case global::Corgi.SkillConditionType.IsMonsterAlive:
+			case global::Corgi.SkillConditionType.Damage:
 				global::ProtoBuf.ProtoWriter.WriteInt32(18, dest);
 				break;
-			case global::Corgi.SkillConditionType.IsMonsterType:
+			case global::Corgi.SkillConditionType.SkillActor:
 				global::ProtoBuf.ProtoWriter.WriteInt32(19, dest);
 				break;
-			case global::Corgi.SkillConditionType.IsMonsterAffinty:
+			case global::Corgi.SkillConditionType.SkillActionType:
 				global::ProtoBuf.ProtoWriter.WriteInt32(20, dest);
 				break;
-			case global::Corgi.SkillConditionType.HasMonsterStatus:
+			case global::Corgi.SkillConditionType.CheckEnemyAlive:
 				global::ProtoBuf.ProtoWriter.WriteInt32(21, dest);
 				break;
-			case global::Corgi.SkillConditionType.HasPetGear:
+			case global::Corgi.SkillConditionType.SkillCode:
 				global::ProtoBuf.ProtoWriter.WriteInt32(22, dest);
 				break;
-			case global::Corgi.SkillConditionType.IsMonsterHPLowToHigh:
+			case global::Corgi.SkillConditionType.TargetFriend:
 				global::ProtoBuf.ProtoWriter.WriteInt32(23, dest);
 				break;
-			case global::Corgi.SkillConditionType.IsMonsterHPHighToLow:
+			case global::Corgi.SkillConditionType.TargetRelationType:
 				global::ProtoBuf.ProtoWriter.WriteInt32(24, dest);
 				break;
-			case global::Corgi.SkillConditionType.IsMonsterHPLowerThan:
+			case global::Corgi.SkillConditionType.BaseSkillCode:
 				global::ProtoBuf.ProtoWriter.WriteInt32(25, dest);
 				break;
 			default:
@@ -333,24 +333,24 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			}
 		}
 		// Equal is wire value 0 and is skipped like other defaults.
-		if (obj.criteriaType != global::Corgi.CriteriaType.Equal)
+		if (obj.criteriaType != global::Corgi.CriteriaType.Self)
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
 			switch (obj.criteriaType)
 			{
-			case global::Corgi.CriteriaType.Equal:
+			case global::Corgi.CriteriaType.Self:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 				break;
-			case global::Corgi.CriteriaType.NotEqual:
+			case global::Corgi.CriteriaType.Caster:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				break;
-			case global::Corgi.CriteriaType.LessThan:
+			case global::Corgi.CriteriaType.Target:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 				break;
-			case global::Corgi.CriteriaType.GreaterThan:
+			case global::Corgi.CriteriaType.Attacker:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 				break;
-			case global::Corgi.CriteriaType.IsIn:
+			case global::Corgi.CriteriaType.AggroTarget:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 				break;
 			default:
@@ -425,82 +425,82 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				switch (value)
 				{
 				case 0:
-					conditionType = global::Corgi.SkillConditionType.HitAtLeast;
+					conditionType = global::Corgi.SkillConditionType.CurHP;
 					break;
 				case 1:
-					conditionType = global::Corgi.SkillConditionType.HitAtMost;
+					conditionType = global::Corgi.SkillConditionType.PerDamagedHP;
 					break;
 				case 2:
-					conditionType = global::Corgi.SkillConditionType.DamageAtLeast;
+					conditionType = global::Corgi.SkillConditionType.Aggro;
 					break;
 				case 3:
-					conditionType = global::Corgi.SkillConditionType.DamageAtMost;
+					conditionType = global::Corgi.SkillConditionType.Initiative;
 					break;
 				case 4:
-					conditionType = global::Corgi.SkillConditionType.ComboAtLeast;
+					conditionType = global::Corgi.SkillConditionType.Target;
 					break;
 				case 5:
-					conditionType = global::Corgi.SkillConditionType.ComboAtMost;
+					conditionType = global::Corgi.SkillConditionType.Attacker;
 					break;
 				case 6:
-					conditionType = global::Corgi.SkillConditionType.MonsterLevelAtLeast;
+					conditionType = global::Corgi.SkillConditionType.Immune;
 					break;
 				case 7:
-					conditionType = global::Corgi.SkillConditionType.MonsterLevelAtMost;
+					conditionType = global::Corgi.SkillConditionType.ContinuousGroupType;
 					break;
 				case 8:
-					conditionType = global::Corgi.SkillConditionType.SkillOnTurn;
+					conditionType = global::Corgi.SkillConditionType.PerContinuousGroupType;
 					break;
 				case 9:
-					conditionType = global::Corgi.SkillConditionType.SkillPreUseCounter;
+					conditionType = global::Corgi.SkillConditionType.Debuff;
 					break;
 				case 10:
-					conditionType = global::Corgi.SkillConditionType.TotalDamageAtLeast;
+					conditionType = global::Corgi.SkillConditionType.PerDebuff;
 					break;
 				case 11:
-					conditionType = global::Corgi.SkillConditionType.TotalDamageAtMost;
+					conditionType = global::Corgi.SkillConditionType.CriticalChance;
 					break;
 				case 12:
-					conditionType = global::Corgi.SkillConditionType.Speed;
+					conditionType = global::Corgi.SkillConditionType.CurPower;
 					break;
 				case 13:
-					conditionType = global::Corgi.SkillConditionType.Targeting;
+					conditionType = global::Corgi.SkillConditionType.Mez;
 					break;
 				case 14:
-					conditionType = global::Corgi.SkillConditionType.MinBlastCount;
+					conditionType = global::Corgi.SkillConditionType.NoMez;
 					break;
 				case 15:
-					conditionType = global::Corgi.SkillConditionType.MinComboOrbCount;
+					conditionType = global::Corgi.SkillConditionType.ActiveSkillComp;
 					break;
 				case 16:
-					conditionType = global::Corgi.SkillConditionType.MinAmountOrb;
+					conditionType = global::Corgi.SkillConditionType.CheckSkillOutput;
 					break;
 				case 17:
-					conditionType = global::Corgi.SkillConditionType.AmountOrb;
+					conditionType = global::Corgi.SkillConditionType.SkillType;
 					break;
 				case 18:
-					conditionType = global::Corgi.SkillConditionType.IsMonsterAlive;
+					conditionType = global::Corgi.SkillConditionType.Damage;
 					break;
 				case 19:
-					conditionType = global::Corgi.SkillConditionType.IsMonsterType;
+					conditionType = global::Corgi.SkillConditionType.SkillActor;
 					break;
 				case 20:
-					conditionType = global::Corgi.SkillConditionType.IsMonsterAffinty;
+					conditionType = global::Corgi.SkillConditionType.SkillActionType;
 					break;
 				case 21:
-					conditionType = global::Corgi.SkillConditionType.HasMonsterStatus;
+					conditionType = global::Corgi.SkillConditionType.CheckEnemyAlive;
 					break;
 				case 22:
-					conditionType = global::Corgi.SkillConditionType.HasPetGear;
+					conditionType = global::Corgi.SkillConditionType.SkillCode;
 					break;
 				case 23:
-					conditionType = global::Corgi.SkillConditionType.IsMonsterHPLowToHigh;
+					conditionType = global::Corgi.SkillConditionType.TargetFriend;
 					break;
 				case 24:
-					conditionType = global::Corgi.SkillConditionType.IsMonsterHPHighToLow;
+					conditionType = global::Corgi.SkillConditionType.TargetRelationType;
 					break;
 				case 25:
-					conditionType = global::Corgi.SkillConditionType.IsMonsterHPLowerThan;
+					conditionType = global::Corgi.SkillConditionType.BaseSkillCode;
 					break;
 				default:
 					// An undefined condition kind throws, so out-of-range data fails the whole
@@ -523,19 +523,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				switch (value)
 				{
 				case 0:
-					criteriaType = global::Corgi.CriteriaType.Equal;
+					criteriaType = global::Corgi.CriteriaType.Self;
 					break;
 				case 1:
-					criteriaType = global::Corgi.CriteriaType.NotEqual;
+					criteriaType = global::Corgi.CriteriaType.Caster;
 					break;
 				case 2:
-					criteriaType = global::Corgi.CriteriaType.LessThan;
+					criteriaType = global::Corgi.CriteriaType.Target;
 					break;
 				case 3:
-					criteriaType = global::Corgi.CriteriaType.GreaterThan;
+					criteriaType = global::Corgi.CriteriaType.Attacker;
 					break;
 				case 4:
-					criteriaType = global::Corgi.CriteriaType.IsIn;
+					criteriaType = global::Corgi.CriteriaType.AggroTarget;
 					break;
 				default:
 					// Only wire values 0 to 4 are accepted for the comparison; anything else

@@ -21,22 +21,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		SkillContinuousType benefitType = obj.benefitType;
 		if (benefitType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			switch (benefitType)
 			{
 			default:
 				ProtoWriter.ThrowEnumException(writer, benefitType);
 				break;
-			case SkillContinuousType.Both:
+			case SkillContinuousType.None:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case SkillContinuousType.Positive:
+			case SkillContinuousType.Buff:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case SkillContinuousType.Negative:
+			case SkillContinuousType.Debuff:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case SkillContinuousType.NotUse:
+			case SkillContinuousType.All:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
 			}
@@ -44,7 +44,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		SkillType type = obj.type;
 		if (type != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			switch (type)
 			{
 			default:
@@ -53,22 +53,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			case SkillType.None:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case SkillType.Physical:
+			case SkillType.Damage:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case SkillType.Magic:
+			case SkillType.Heal:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case SkillType.Passive:
+			case SkillType.Enhance:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case SkillType.Genetic:
+			case SkillType.Weaken:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case SkillType.Continuous:
+			case SkillType.Material:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
-			case SkillType.Disposable:
+			case SkillType.All:
 				ProtoWriter.WriteInt32(6, writer);
 				break;
 			}
@@ -76,7 +76,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		SkillSchoolType schoolType = obj.schoolType;
 		if (schoolType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			switch (schoolType)
 			{
 			default:
@@ -85,31 +85,31 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			case SkillSchoolType.None:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case SkillSchoolType.Earth:
+			case SkillSchoolType.Physical:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case SkillSchoolType.Fire:
+			case SkillSchoolType.Spirit:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case SkillSchoolType.Water:
+			case SkillSchoolType.MarksmanShip:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case SkillSchoolType.Wind:
+			case SkillSchoolType.Elemental:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case SkillSchoolType.Lightning:
+			case SkillSchoolType.Shadow:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
-			case SkillSchoolType.Light:
+			case SkillSchoolType.Nature:
 				ProtoWriter.WriteInt32(6, writer);
 				break;
-			case SkillSchoolType.Dark:
+			case SkillSchoolType.Holy:
 				ProtoWriter.WriteInt32(7, writer);
 				break;
-			case SkillSchoolType.Meta:
+			case SkillSchoolType.Prime:
 				ProtoWriter.WriteInt32(8, writer);
 				break;
-			case SkillSchoolType.Heart:
+			case SkillSchoolType.All:
 				ProtoWriter.WriteInt32(9, writer);
 				break;
 			}
@@ -117,55 +117,55 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		ContinuousGroupType groupType = obj.groupType;
 		if (groupType != 0)
 		{
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
 			switch (groupType)
 			{
 			default:
 				ProtoWriter.ThrowEnumException(writer, groupType);
 				break;
-			case ContinuousGroupType.Hold:
+			case ContinuousGroupType.None:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case ContinuousGroupType.Freeze:
+			case ContinuousGroupType.IncMaxHP:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case ContinuousGroupType.Burn:
+			case ContinuousGroupType.Bleed:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case ContinuousGroupType.DecreaseAttackPower:
+			case ContinuousGroupType.IronSkin:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case ContinuousGroupType.DecreaseActionGauge:
+			case ContinuousGroupType.Salvation:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case ContinuousGroupType.Legendary:
+			case ContinuousGroupType.ContinuousGroup01:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
-			case ContinuousGroupType.DecreaseDexterity:
+			case ContinuousGroupType.ContinuousGroup02:
 				ProtoWriter.WriteInt32(6, writer);
 				break;
-			case ContinuousGroupType.DecreaseInteractDevice:
+			case ContinuousGroupType.ContinuousGroup03:
 				ProtoWriter.WriteInt32(7, writer);
 				break;
-			case ContinuousGroupType.DecreaseSkillHits:
+			case ContinuousGroupType.ContinuousGroup04:
 				ProtoWriter.WriteInt32(8, writer);
 				break;
-			case ContinuousGroupType.Hatred:
+			case ContinuousGroupType.ContinuousGroup05:
 				ProtoWriter.WriteInt32(9, writer);
 				break;
-			case ContinuousGroupType.Curse:
+			case ContinuousGroupType.ContinuousGroup06:
 				ProtoWriter.WriteInt32(10, writer);
 				break;
-			case ContinuousGroupType.Poison:
+			case ContinuousGroupType.ContinuousGroup07:
 				ProtoWriter.WriteInt32(11, writer);
 				break;
-			case ContinuousGroupType.DOT:
+			case ContinuousGroupType.ContinuousGroup08:
 				ProtoWriter.WriteInt32(12, writer);
 				break;
-			case ContinuousGroupType.HOT:
+			case ContinuousGroupType.ContinuousGroup09:
 				ProtoWriter.WriteInt32(13, writer);
 				break;
-			case ContinuousGroupType.Etc:
+			case ContinuousGroupType.ContinuousGroup10:
 				ProtoWriter.WriteInt32(14, writer);
 				break;
 			}
@@ -173,55 +173,55 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		int duration = obj.duration;
 		if (duration != 0)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(duration, writer);
 		}
 		int coolTime = obj.coolTime;
 		if (coolTime != 0)
 		{
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(coolTime, writer);
 		}
 		bool coverable = obj.coverable;
 		if (coverable)
 		{
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(coverable, writer);
 		}
 		bool stackable = obj.stackable;
 		if (stackable)
 		{
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(stackable, writer);
 		}
 		int initStack = obj.initStack;
 		if (initStack != 0)
 		{
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(initStack, writer);
 		}
 		int maxStack = obj.maxStack;
 		if (maxStack != 0)
 		{
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(maxStack, writer);
 		}
 		int stackSpend = obj.stackSpend;
 		if (stackSpend != 0)
 		{
-			ProtoWriter.WriteFieldHeader(13, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(stackSpend, writer);
 		}
 		bool visible = obj.visible;
 		if (visible)
 		{
-			ProtoWriter.WriteFieldHeader(14, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(14, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(visible, writer);
 		}
 		bool isDispel = obj.isDispel;
 		if (isDispel)
 		{
-			ProtoWriter.WriteFieldHeader(15, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(15, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(isDispel, writer);
 		}
 		NestedList<SkillTargetType> onEventTargets = obj.onEventTargets;
@@ -257,19 +257,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		bool unique = obj.unique;
 		if (unique)
 		{
-			ProtoWriter.WriteFieldHeader(20, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(20, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(unique, writer);
 		}
 		bool combatMessage = obj.combatMessage;
 		if (combatMessage)
 		{
-			ProtoWriter.WriteFieldHeader(21, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(21, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(combatMessage, writer);
 		}
 		bool combatLog = obj.combatLog;
 		if (combatLog)
 		{
-			ProtoWriter.WriteFieldHeader(22, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(22, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(combatLog, writer);
 		}
 		List<long> effectCodes = obj.effectCodes;
@@ -281,7 +281,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				while (enumerator2.MoveNext())
 				{
 					long current2 = enumerator2.Current;
-					ProtoWriter.WriteFieldHeader(23, WireType.Varint, writer);
+					ProtoWriter.WriteFieldHeader(23, WireType.Variant, writer);
 					ProtoWriter.WriteInt64(current2, writer);
 				}
 			}
@@ -289,13 +289,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		bool checkBaseSkill = obj.checkBaseSkill;
 		if (checkBaseSkill)
 		{
-			ProtoWriter.WriteFieldHeader(24, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(24, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(checkBaseSkill, writer);
 		}
 		int visiblePriority = obj.visiblePriority;
 		if (visiblePriority != 0)
 		{
-			ProtoWriter.WriteFieldHeader(25, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(25, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(visiblePriority, writer);
 		}
 		List<long> activeConditionCodes = obj.activeConditionCodes;
@@ -307,7 +307,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				while (enumerator3.MoveNext())
 				{
 					long current3 = enumerator3.Current;
-					ProtoWriter.WriteFieldHeader(26, WireType.Varint, writer);
+					ProtoWriter.WriteFieldHeader(26, WireType.Variant, writer);
 					ProtoWriter.WriteInt64(current3, writer);
 				}
 			}
@@ -315,7 +315,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		bool isActiveConditionCheckType_OR = obj.isActiveConditionCheckType_OR;
 		if (isActiveConditionCheckType_OR)
 		{
-			ProtoWriter.WriteFieldHeader(27, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(27, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(isActiveConditionCheckType_OR, writer);
 		}
 	}

@@ -40,10 +40,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                     // ThrowEnumException fail the whole read instead of storing an unknown value.
                     switch(value)            
                     {
-                        case (int)global::Corgi.SkillContinuousType.Start: continuousType = global::Corgi.SkillContinuousType.Start; break;         
-                        case (int)global::Corgi.SkillContinuousType.Middle: continuousType = global::Corgi.SkillContinuousType.Middle; break;
-                        case (int)global::Corgi.SkillContinuousType.End: continuousType = global::Corgi.SkillContinuousType.End; break;
-                        case (int)global::Corgi.SkillContinuousType.Ignore: continuousType = global::Corgi.SkillContinuousType.Ignore; break;
+                        case (int)global::Corgi.SkillContinuousType.None: continuousType = global::Corgi.SkillContinuousType.None; break;         
+                        case (int)global::Corgi.SkillContinuousType.Buff: continuousType = global::Corgi.SkillContinuousType.Buff; break;
+                        case (int)global::Corgi.SkillContinuousType.Debuff: continuousType = global::Corgi.SkillContinuousType.Debuff; break;
+                        case (int)global::Corgi.SkillContinuousType.All: continuousType = global::Corgi.SkillContinuousType.All; break;
                         default: source.ThrowEnumException(typeof(global::Corgi.SkillContinuousType), value); break;
                     }
                     obj.benefitType = (continuousType);     
@@ -56,12 +56,12 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         // None is listed explicitly, so a zero on the wire is accepted for this
                         // field.
                         case (int)global::Corgi.SkillType.None: skillType = global::Corgi.SkillType.None; break;            
-                        case (int)global::Corgi.SkillType.Active: skillType = global::Corgi.SkillType.Active; break;           
-                        case (int)global::Corgi.SkillType.Passive: skillType = global::Corgi.SkillType.Passive; break;         
-                        case (int)global::Corgi.SkillType.Attacked: skillType = global::Corgi.SkillType.Attacked; break;       
-                        case (int)global::Corgi.SkillType.Affairs: skillType = global::Corgi.SkillType.Affairs; break;         
-                        case (int)global::Corgi.SkillType.InGame: skillType = global::Corgi.SkillType.InGame; break;           
-                        case (int)global::Corgi.SkillType.Educate: skillType = global::Corgi.SkillType.Educate; break;         
+                        case (int)global::Corgi.SkillType.Damage: skillType = global::Corgi.SkillType.Damage; break;           
+                        case (int)global::Corgi.SkillType.Heal: skillType = global::Corgi.SkillType.Heal; break;         
+                        case (int)global::Corgi.SkillType.Enhance: skillType = global::Corgi.SkillType.Enhance; break;       
+                        case (int)global::Corgi.SkillType.Weaken: skillType = global::Corgi.SkillType.Weaken; break;         
+                        case (int)global::Corgi.SkillType.Material: skillType = global::Corgi.SkillType.Material; break;           
+                        case (int)global::Corgi.SkillType.All: skillType = global::Corgi.SkillType.All; break;         
                         default: source.ThrowEnumException(typeof(global::Corgi.SkillType), value); break;
                     }
                     obj.type = (skillType);            
@@ -71,16 +71,16 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                     value = source.ReadInt32();
                     switch(value)            
                     {
-                        case (int)global::Corgi.SkillSchoolType.InGame: schoolType = global::Corgi.SkillSchoolType.InGame; break;               
-                        case (int)global::Corgi.SkillSchoolType.Warrior: schoolType = global::Corgi.SkillSchoolType.Warrior; break;            
-                        case (int)global::Corgi.SkillSchoolType.Thief: schoolType = global::Corgi.SkillSchoolType.Thief; break;                
-                        case (int)global::Corgi.SkillSchoolType.Archer: schoolType = global::Corgi.SkillSchoolType.Archer; break;              
-                        case (int)global::Corgi.SkillSchoolType.Taoist: schoolType = global::Corgi.SkillSchoolType.Taoist; break;              
-                        case (int)global::Corgi.SkillSchoolType.Cleric: schoolType = global::Corgi.SkillSchoolType.Cleric; break;              
-                        case (int)global::Corgi.SkillSchoolType.Wizard: schoolType = global::Corgi.SkillSchoolType.Wizard; break;              
-                        case (int)global::Corgi.SkillSchoolType.Necromancer: schoolType = global::Corgi.SkillSchoolType.Necromancer; break;    
-                        case (int)global::Corgi.SkillSchoolType.Stage: schoolType = global::Corgi.SkillSchoolType.Stage; break;                
-                        case (int)global::Corgi.SkillSchoolType.Singer: schoolType = global::Corgi.SkillSchoolType.Singer; break;              
+                        case (int)global::Corgi.SkillSchoolType.None: schoolType = global::Corgi.SkillSchoolType.None; break;               
+                        case (int)global::Corgi.SkillSchoolType.Physical: schoolType = global::Corgi.SkillSchoolType.Physical; break;            
+                        case (int)global::Corgi.SkillSchoolType.Spirit: schoolType = global::Corgi.SkillSchoolType.Spirit; break;                
+                        case (int)global::Corgi.SkillSchoolType.MarksmanShip: schoolType = global::Corgi.SkillSchoolType.MarksmanShip; break;              
+                        case (int)global::Corgi.SkillSchoolType.Elemental: schoolType = global::Corgi.SkillSchoolType.Elemental; break;              
+                        case (int)global::Corgi.SkillSchoolType.Shadow: schoolType = global::Corgi.SkillSchoolType.Shadow; break;              
+                        case (int)global::Corgi.SkillSchoolType.Nature: schoolType = global::Corgi.SkillSchoolType.Nature; break;              
+                        case (int)global::Corgi.SkillSchoolType.Holy: schoolType = global::Corgi.SkillSchoolType.Holy; break;    
+                        case (int)global::Corgi.SkillSchoolType.Prime: schoolType = global::Corgi.SkillSchoolType.Prime; break;                
+                        case (int)global::Corgi.SkillSchoolType.All: schoolType = global::Corgi.SkillSchoolType.All; break;              
                         default: source.ThrowEnumException(typeof(global::Corgi.SkillSchoolType), value); break;
                     }
                     obj.schoolType = (schoolType);      
@@ -91,20 +91,20 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                     switch(value)            
                     {
                         case (int)global::Corgi.ContinuousGroupType.None: groupType = global::Corgi.ContinuousGroupType.None; break; 
-                        case (int)global::Corgi.ContinuousGroupType.Damage: groupType = global::Corgi.ContinuousGroupType.Damage; break;
-                        case (int)global::Corgi.ContinuousGroupType.Poison: groupType = global::Corgi.ContinuousGroupType.Poison; break;
-                        case (int)global::Corgi.ContinuousGroupType.Recovery: groupType = global::Corgi.ContinuousGroupType.Recovery; break;
-                        case (int)global::Corgi.ContinuousGroupType.Stun: groupType = global::Corgi.ContinuousGroupType.Stun; break;
-                        case (int)global::Corgi.ContinuousGroupType.Sleep: groupType = global::Corgi.ContinuousGroupType.Sleep; break;
-                        case (int)global::Corgi.ContinuousGroupType.Freeze: groupType = global::Corgi.ContinuousGroupType.Freeze; break;
-                        case (int)global::Corgi.ContinuousGroupType.Silent: groupType = global::Corgi.ContinuousGroupType.Silent; break;
-                        case (int)global::Corgi.ContinuousGroupType.MPSilent: groupType = global::Corgi.ContinuousGroupType.MPSilent; break;
-                        case (int)global::Corgi.ContinuousGroupType.Invisible: groupType = global::Corgi.ContinuousGroupType.Invisible; break;
-                        case (int)global::Corgi.ContinuousGroupType.Reset: groupType = global::Corgi.ContinuousGroupType.Reset; break;
-                        case (int)global::Corgi.ContinuousGroupType.Mark: groupType = global::Corgi.ContinuousGroupType.Mark; break;
-                        case (int)global::Corgi.ContinuousGroupType.Memory: groupType = global::Corgi.ContinuousGroupType.Memory; break;
-                        case (int)global::Corgi.ContinuousGroupType.Ideal: groupType = global::Corgi.ContinuousGroupType.Ideal; break;
-                        case (int)global::Corgi.ContinuousGroupType.Pause: groupType = global::Corgi.ContinuousGroupType.Pause; break;
+                        case (int)global::Corgi.ContinuousGroupType.IncMaxHP: groupType = global::Corgi.ContinuousGroupType.IncMaxHP; break;
+                        case (int)global::Corgi.ContinuousGroupType.Bleed: groupType = global::Corgi.ContinuousGroupType.Bleed; break;
+                        case (int)global::Corgi.ContinuousGroupType.IronSkin: groupType = global::Corgi.ContinuousGroupType.IronSkin; break;
+                        case (int)global::Corgi.ContinuousGroupType.Salvation: groupType = global::Corgi.ContinuousGroupType.Salvation; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup01: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup01; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup02: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup02; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup03: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup03; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup04: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup04; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup05: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup05; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup06: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup06; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup07: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup07; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup08: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup08; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup09: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup09; break;
+                        case (int)global::Corgi.ContinuousGroupType.ContinuousGroup10: groupType = global::Corgi.ContinuousGroupType.ContinuousGroup10; break;
                         default: source.ThrowEnumException(typeof(global::Corgi.ContinuousGroupType), value); break;
                     }
                     obj.groupType = (groupType);

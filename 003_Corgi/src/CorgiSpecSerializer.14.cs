@@ -27,43 +27,43 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 switch(e0)
                 {
                     case 0:
-                        n0 = Corgi.EffectType.TARGETEFFECT;
+                        n0 = Corgi.EffectType.Casting;
                         break;
                     case 1:
-                        n0 = Corgi.EffectType.TARGETSPOTEFFECT;
+                        n0 = Corgi.EffectType.Area;
                         break;
                     case 2:
-                        n0 = Corgi.EffectType.ATTACKEFFECT;
+                        n0 = Corgi.EffectType.Projectile;
                         break;
                     case 3:
-                        n0 = Corgi.EffectType.STARTEFFECT;
+                        n0 = Corgi.EffectType.ReverseProjectile;
                         break;
                     case 4:
-                        n0 = Corgi.EffectType.CASTINGEFFECT;
+                        n0 = Corgi.EffectType.Attacked;
                         break;
                     case 5:
-                        n0 = Corgi.EffectType.RUNNINGEFFECT;
+                        n0 = Corgi.EffectType.Status;
                         break;
                     case 6:
-                        n0 = Corgi.EffectType.PARTICLEEFFECT;
+                        n0 = Corgi.EffectType.Alarm;
                         break;
                     case 7:
-                        n0 = Corgi.EffectType.ATTACKEEFFECT;
+                        n0 = Corgi.EffectType.Camera;
                         break;
                     case 8:
-                        n0 = Corgi.EffectType.HIT;
+                        n0 = Corgi.EffectType.GameSpeed;
                         break;
                     case 9:
-                        n0 = Corgi.EffectType.PROJECTILE;
+                        n0 = Corgi.EffectType.DungeonBGColor;
                         break;
                     case 10:
-                        n0 = Corgi.EffectType.STATUS;
+                        n0 = Corgi.EffectType.MonsterCutIn;
                         break;
                     case 11:
-                        n0 = Corgi.EffectType.CAMERA;
+                        n0 = Corgi.EffectType.AnimationTrigger;
                         break;
                     case 12:
-                        n0 = Corgi.EffectType.GAMESPEED;
+                        n0 = Corgi.EffectType.CustomProjectile;
                         break;
                     default:
                         reader.ThrowEnumException(typeof(Corgi.EffectType), e0);
@@ -235,25 +235,25 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 switch(e1)
                 {
                     case 0:
-                        n1 = Corgi.EffectAnchorType.ENTITY;
+                        n1 = Corgi.EffectAnchorType.UnitCenter;
                         break;
                     case 1:
-                        n1 = Corgi.EffectAnchorType.LWEAPON;
+                        n1 = Corgi.EffectAnchorType.UnitHead;
                         break;
                     case 2:
-                        n1 = Corgi.EffectAnchorType.RWEAPON;
+                        n1 = Corgi.EffectAnchorType.UnitFoot;
                         break;
                     case 3:
-                        n1 = Corgi.EffectAnchorType.HEAD;
+                        n1 = Corgi.EffectAnchorType.Stage;
                         break;
                     case 4:
-                        n1 = Corgi.EffectAnchorType.BODY;
+                        n1 = Corgi.EffectAnchorType.CustomInUnit;
                         break;
                     case 5:
-                        n1 = Corgi.EffectAnchorType.FOOT;
+                        n1 = Corgi.EffectAnchorType.CustomInAll;
                         break;
                     case 6:
-                        n1 = Corgi.EffectAnchorType.SPOT;
+                        n1 = Corgi.EffectAnchorType.None;
                         break;
                     default:
                         reader.ThrowEnumException(typeof(Corgi.EffectAnchorType), e1);
@@ -376,16 +376,16 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         Corgi.OrbitCurveType x0 = obj.orbitCurveType;
         // STRAIGHTLINE is treated as the default and never written, which makes the STRAIGHTLINE
         // case inside the switch unreachable from here.
-        if(x0 != Corgi.OrbitCurveType.STRAIGHTLINE)
+        if(x0 != Corgi.OrbitCurveType.AnimationCurve)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             switch(x0)
             {
-                case Corgi.OrbitCurveType.STRAIGHTLINE:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.OrbitCurveType.STRAIGHTLINE, writer);
+                case Corgi.OrbitCurveType.AnimationCurve:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.OrbitCurveType.AnimationCurve, writer);
                 break;
-                case Corgi.OrbitCurveType.PARABOLA:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.OrbitCurveType.PARABOLA, writer);
+                case Corgi.OrbitCurveType.Ease:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.OrbitCurveType.Ease, writer);
                 break;
                 default:
                 // An enum value outside the named members throws rather than writing a number Read
@@ -414,31 +414,31 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         }
         Corgi.EffectAnchorType x4 = obj.startAnchor;
         // ENTITY is the omitted default for startAnchor, matching value 0 in Read.
-        if(x4 != Corgi.EffectAnchorType.ENTITY)
+        if(x4 != Corgi.EffectAnchorType.UnitCenter)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
             switch(x4)
             {
-                case Corgi.EffectAnchorType.ENTITY:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.ENTITY, writer);
+                case Corgi.EffectAnchorType.UnitCenter:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.UnitCenter, writer);
                 break;
-                case Corgi.EffectAnchorType.LWEAPON:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.LWEAPON, writer);
+                case Corgi.EffectAnchorType.UnitHead:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.UnitHead, writer);
                 break;
-                case Corgi.EffectAnchorType.RWEAPON:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.RWEAPON, writer);
+                case Corgi.EffectAnchorType.UnitFoot:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.UnitFoot, writer);
                 break;
-                case Corgi.EffectAnchorType.HEAD:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.HEAD, writer);
+                case Corgi.EffectAnchorType.Stage:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.Stage, writer);
                 break;
-                case Corgi.EffectAnchorType.BODY:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.BODY, writer);
+                case Corgi.EffectAnchorType.CustomInUnit:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.CustomInUnit, writer);
                 break;
-                case Corgi.EffectAnchorType.FOOT:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.FOOT, writer);
+                case Corgi.EffectAnchorType.CustomInAll:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.CustomInAll, writer);
                 break;
-                case Corgi.EffectAnchorType.SPOT:
-                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.SPOT, writer);
+                case Corgi.EffectAnchorType.None:
+                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.EffectAnchorType.None, writer);
                 break;
                 default:
                 ProtoBuf.ProtoWriter.ThrowEnumException(writer, x4);
@@ -493,10 +493,10 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 switch(e0)
                 {
                     case 0:
-                        n0 = Corgi.OrbitCurveType.STRAIGHTLINE;
+                        n0 = Corgi.OrbitCurveType.AnimationCurve;
                         break;
                     case 1:
-                        n0 = Corgi.OrbitCurveType.PARABOLA;
+                        n0 = Corgi.OrbitCurveType.Ease;
                         break;
                     default:
                         reader.ThrowEnumException(typeof(Corgi.OrbitCurveType), e0);
@@ -525,25 +525,25 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 switch(e1)
                 {
                     case 0:
-                        n1 = Corgi.EffectAnchorType.ENTITY;
+                        n1 = Corgi.EffectAnchorType.UnitCenter;
                         break;
                     case 1:
-                        n1 = Corgi.EffectAnchorType.LWEAPON;
+                        n1 = Corgi.EffectAnchorType.UnitHead;
                         break;
                     case 2:
-                        n1 = Corgi.EffectAnchorType.RWEAPON;
+                        n1 = Corgi.EffectAnchorType.UnitFoot;
                         break;
                     case 3:
-                        n1 = Corgi.EffectAnchorType.HEAD;
+                        n1 = Corgi.EffectAnchorType.Stage;
                         break;
                     case 4:
-                        n1 = Corgi.EffectAnchorType.BODY;
+                        n1 = Corgi.EffectAnchorType.CustomInUnit;
                         break;
                     case 5:
-                        n1 = Corgi.EffectAnchorType.FOOT;
+                        n1 = Corgi.EffectAnchorType.CustomInAll;
                         break;
                     case 6:
-                        n1 = Corgi.EffectAnchorType.SPOT;
+                        n1 = Corgi.EffectAnchorType.None;
                         break;
                     default:
                         reader.ThrowEnumException(typeof(Corgi.EffectAnchorType), e1);

@@ -82,18 +82,18 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		// The enum's default value is never written, so `none` is never put on the wire by this
 		// branch and a reader that sees no field 21 leaves the field at its default.
 		if (typeInstance != default(Corgi.CameraEffectType)) {
-			ProtoWriter.WriteFieldHeader(21, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(21, WireType.Variant, dest);
 			switch (typeInstance) {
-				case Corgi.CameraEffectType.none:
+				case Corgi.CameraEffectType.None:
 					ProtoWriter.WriteInt32(0, dest);
 					break;
-				case Corgi.CameraEffectType.shakeAdd:
+				case Corgi.CameraEffectType.ZoomInOnTarget:
 					ProtoWriter.WriteInt32(1, dest);
 					break;
-				case Corgi.CameraEffectType.shakeSet:
+				case Corgi.CameraEffectType.ZoomOutFromTarget:
 					ProtoWriter.WriteInt32(2, dest);
 					break;
-				case Corgi.CameraEffectType.set:
+				case Corgi.CameraEffectType.CameraShake:
 					ProtoWriter.WriteInt32(3, dest);
 					break;
 				default:
@@ -118,7 +118,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		}
 		bool num34 = instance.rollBack;
 		if (num34 != default(bool)) {
-			ProtoWriter.WriteFieldHeader(24, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(24, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(num34, dest);
 		}
 	}
@@ -136,16 +136,16 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 					int typeValue = source.ReadInt32();
 					switch (typeValue) {
 						case 0:
-							typeInstance = Corgi.CameraEffectType.none;
+							typeInstance = Corgi.CameraEffectType.None;
 							break;
 						case 1:
-							typeInstance = Corgi.CameraEffectType.shakeAdd;
+							typeInstance = Corgi.CameraEffectType.ZoomInOnTarget;
 							break;
 						case 2:
-							typeInstance = Corgi.CameraEffectType.shakeSet;
+							typeInstance = Corgi.CameraEffectType.ZoomOutFromTarget;
 							break;
 						case 3:
-							typeInstance = Corgi.CameraEffectType.set;
+							typeInstance = Corgi.CameraEffectType.CameraShake;
 							break;
 						default:
 							// Any wire value outside 0 to 3 throws here rather than being cast, so
@@ -198,19 +198,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		// Each int is skipped when zero; level 0, exp 0 or cost 0 all read back as zero through
 		// the defaults.
 		if (num3 != default(int)) {
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			// Negative values are written as plain varints, which take ten bytes each, so keeping
 			// these fields non-negative keeps the output small.
 			ProtoWriter.WriteInt32(num3, dest);
 		}
 		int num5 = instance.exp;
 		if (num5 != default(int)) {
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num5, dest);
 		}
 		int num7 = instance.cost;
 		if (num7 != default(int)) {
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(num7, dest);
 		}
 		String num9 = instance.expType;
@@ -274,24 +274,24 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		// The default member is skipped, so `Default` round-trips only because Read leaves the
 		// field at its own default.
 		if (typeInstance != default(Corgi.SkillFeatureType)) {
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			switch (typeInstance) {
-				case Corgi.SkillFeatureType.Default:
+				case Corgi.SkillFeatureType.AmplifyingDamage:
 					ProtoWriter.WriteInt32(0, dest);
 					break;
-				case Corgi.SkillFeatureType.Add:
+				case Corgi.SkillFeatureType.Ignore:
 					ProtoWriter.WriteInt32(1, dest);
 					break;
-				case Corgi.SkillFeatureType.Modify:
+				case Corgi.SkillFeatureType.DrainHP:
 					ProtoWriter.WriteInt32(2, dest);
 					break;
-				case Corgi.SkillFeatureType.EX:
+				case Corgi.SkillFeatureType.Force:
 					ProtoWriter.WriteInt32(3, dest);
 					break;
-				case Corgi.SkillFeatureType.SkillEffect_Remove:
+				case Corgi.SkillFeatureType.Enhance:
 					ProtoWriter.WriteInt32(4, dest);
 					break;
-				case Corgi.SkillFeatureType.SkillEffect_Add:
+				case Corgi.SkillFeatureType.AmountFactor:
 					ProtoWriter.WriteInt32(5, dest);
 					break;
 				default:
@@ -328,7 +328,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		// The 64-bit condition code uses a plain varint, so a negative code costs ten bytes; zero
 		// means absent.
 		if (num19 != default(long)) {
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 			ProtoWriter.WriteInt64(num19, dest);
 		}
 	}
@@ -353,22 +353,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 					int typeValue = source.ReadInt32();
 					switch (typeValue) {
 						case 0:
-							typeInstance = Corgi.SkillFeatureType.Default;
+							typeInstance = Corgi.SkillFeatureType.AmplifyingDamage;
 							break;
 						case 1:
-							typeInstance = Corgi.SkillFeatureType.Add;
+							typeInstance = Corgi.SkillFeatureType.Ignore;
 							break;
 						case 2:
-							typeInstance = Corgi.SkillFeatureType.Modify;
+							typeInstance = Corgi.SkillFeatureType.DrainHP;
 							break;
 						case 3:
-							typeInstance = Corgi.SkillFeatureType.EX;
+							typeInstance = Corgi.SkillFeatureType.Force;
 							break;
 						case 4:
-							typeInstance = Corgi.SkillFeatureType.SkillEffect_Remove;
+							typeInstance = Corgi.SkillFeatureType.Enhance;
 							break;
 						case 5:
-							typeInstance = Corgi.SkillFeatureType.SkillEffect_Add;
+							typeInstance = Corgi.SkillFeatureType.AmountFactor;
 							break;
 						default:
 							// Wire values above 5 or below 0 are rejected, so adding a

@@ -67,8 +67,8 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                             case Corgi.CharacterType.None:
                                 ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.None, dest);
                                 break;
-                            case Corgi.CharacterType.Warrior:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Warrior, dest);
+                            case Corgi.CharacterType.Guardian:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Guardian, dest);
                                 break;
                             case Corgi.CharacterType.Ranger:
                                 ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Ranger, dest);
@@ -76,44 +76,44 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                             case Corgi.CharacterType.Wizard:
                                 ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Wizard, dest);
                                 break;
-                            case Corgi.CharacterType.Priest:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Priest, dest);
+                            case Corgi.CharacterType.Assassin:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Assassin, dest);
                                 break;
-                            case Corgi.CharacterType.Darkling:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Darkling, dest);
+                            case Corgi.CharacterType.Cleric:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Cleric, dest);
                                 break;
-                            case Corgi.CharacterType.Ranger7Fusiliers:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Ranger7Fusiliers, dest);
+                            case Corgi.CharacterType.Druid:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Druid, dest);
                                 break;
-                            case Corgi.CharacterType.Ranger7Varanus:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Ranger7Varanus, dest);
+                            case Corgi.CharacterType.Berserker:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Berserker, dest);
                                 break;
-                            case Corgi.CharacterType.Ranger7Coyote:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Ranger7Coyote, dest);
+                            case Corgi.CharacterType.Reaver:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Reaver, dest);
                                 break;
-                            case Corgi.CharacterType.Hunter:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Hunter, dest);
+                            case Corgi.CharacterType.Warlock:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Warlock, dest);
                                 break;
                             case Corgi.CharacterType.Paladin:
                                 ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Paladin, dest);
                                 break;
-                            case Corgi.CharacterType.Exorcist:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Exorcist, dest);
+                            case Corgi.CharacterType.Illusionist:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Illusionist, dest);
                                 break;
-                            case Corgi.CharacterType.Duelist:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Duelist, dest);
+                            case Corgi.CharacterType.Mystic:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Mystic, dest);
                                 break;
-                            case Corgi.CharacterType.Lorekeeper:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Lorekeeper, dest);
+                            case Corgi.CharacterType.Brigand:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Brigand, dest);
                                 break;
-                            case Corgi.CharacterType.Headliner:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Headliner, dest);
+                            case Corgi.CharacterType.Bard:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Bard, dest);
                                 break;
-                            case Corgi.CharacterType.Graceling:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Graceling, dest);
+                            case Corgi.CharacterType.Defiler:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Defiler, dest);
                                 break;
-                            case Corgi.CharacterType.Alice:
-                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Alice, dest);
+                            case Corgi.CharacterType.Monk:
+                                ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.Monk, dest);
                                 break;
                             case Corgi.CharacterType.All:
                                 ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.CharacterType.All, dest);
@@ -152,20 +152,20 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                     case Corgi.ActionType.None:
                         ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.None, dest);
                         break;
-                    case Corgi.ActionType.OneTimePassive:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.OneTimePassive, dest);
+                    case Corgi.ActionType.Hold:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Hold, dest);
                         break;
-                    case Corgi.ActionType.RealTimePassive:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.RealTimePassive, dest);
+                    case Corgi.ActionType.Skip:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Skip, dest);
                         break;
-                    case Corgi.ActionType.Reactive:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Reactive, dest);
+                    case Corgi.ActionType.Attack:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Attack, dest);
                         break;
-                    case Corgi.ActionType.Aggressive:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Aggressive, dest);
+                    case Corgi.ActionType.Skill:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Skill, dest);
                         break;
-                    case Corgi.ActionType.Support:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.Support, dest);
+                    case Corgi.ActionType.SkillInst:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionType.SkillInst, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);
@@ -180,26 +180,26 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, dest);
                 switch (val)
                 {
-                    case Corgi.SkillType.Resonance:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Resonance, dest);
+                    case Corgi.SkillType.None:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.None, dest);
                         break;
-                    case Corgi.SkillType.Reaction:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Reaction, dest);
+                    case Corgi.SkillType.Damage:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Damage, dest);
                         break;
-                    case Corgi.SkillType.Chase:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Chase, dest);
+                    case Corgi.SkillType.Heal:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Heal, dest);
                         break;
-                    case Corgi.SkillType.Tag:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Tag, dest);
+                    case Corgi.SkillType.Enhance:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Enhance, dest);
                         break;
-                    case Corgi.SkillType.Precise:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Precise, dest);
+                    case Corgi.SkillType.Weaken:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Weaken, dest);
                         break;
-                    case Corgi.SkillType.FactorImproved:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.FactorImproved, dest);
+                    case Corgi.SkillType.Material:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.Material, dest);
                         break;
-                    case Corgi.SkillType.MultiCase:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.MultiCase, dest);
+                    case Corgi.SkillType.All:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillType.All, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);
@@ -227,32 +227,32 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                     case Corgi.SkillSchoolType.None:
                         ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.None, dest);
                         break;
-                    case Corgi.SkillSchoolType.Blunt:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Blunt, dest);
+                    case Corgi.SkillSchoolType.Physical:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Physical, dest);
                         break;
-                    case Corgi.SkillSchoolType.Blade:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Blade, dest);
+                    case Corgi.SkillSchoolType.Spirit:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Spirit, dest);
                         break;
-                    case Corgi.SkillSchoolType.Sting:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Sting, dest);
+                    case Corgi.SkillSchoolType.MarksmanShip:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.MarksmanShip, dest);
                         break;
-                    case Corgi.SkillSchoolType.Projectile:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Projectile, dest);
+                    case Corgi.SkillSchoolType.Elemental:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Elemental, dest);
                         break;
-                    case Corgi.SkillSchoolType.Cast:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Cast, dest);
+                    case Corgi.SkillSchoolType.Shadow:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Shadow, dest);
                         break;
-                    case Corgi.SkillSchoolType.Status:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Status, dest);
+                    case Corgi.SkillSchoolType.Nature:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Nature, dest);
                         break;
-                    case Corgi.SkillSchoolType.Skill:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Skill, dest);
+                    case Corgi.SkillSchoolType.Holy:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Holy, dest);
                         break;
-                    case Corgi.SkillSchoolType.Noblesse:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Noblesse, dest);
+                    case Corgi.SkillSchoolType.Prime:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Prime, dest);
                         break;
-                    case Corgi.SkillSchoolType.Unique:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.Unique, dest);
+                    case Corgi.SkillSchoolType.All:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.SkillSchoolType.All, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);
@@ -314,26 +314,26 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Variant, dest);
                 switch (val)
                 {
-                    case Corgi.ActionActivateType.All:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.All, dest);
+                    case Corgi.ActionActivateType.None:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.None, dest);
                         break;
-                    case Corgi.ActionActivateType.Once:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Once, dest);
+                    case Corgi.ActionActivateType.Active:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Active, dest);
                         break;
-                    case Corgi.ActionActivateType.Quantity:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Quantity, dest);
+                    case Corgi.ActionActivateType.Passive:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Passive, dest);
                         break;
-                    case Corgi.ActionActivateType.Accumulate:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Accumulate, dest);
+                    case Corgi.ActionActivateType.Toggle:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Toggle, dest);
                         break;
-                    case Corgi.ActionActivateType.Dead:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Dead, dest);
+                    case Corgi.ActionActivateType.Channeling:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Channeling, dest);
                         break;
-                    case Corgi.ActionActivateType.ExceptDead:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.ExceptDead, dest);
+                    case Corgi.ActionActivateType.Blank5:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Blank5, dest);
                         break;
-                    case Corgi.ActionActivateType.Time:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Time, dest);
+                    case Corgi.ActionActivateType.Blank10:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.ActionActivateType.Blank10, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);
@@ -351,17 +351,17 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Variant, dest);
                 switch (val)
                 {
-                    case Corgi.TargetType.Single:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.Single, dest);
+                    case Corgi.TargetType.None:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.None, dest);
                         break;
-                    case Corgi.TargetType.Group:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.Group, dest);
+                    case Corgi.TargetType.Targeting:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.Targeting, dest);
                         break;
-                    case Corgi.TargetType.Self:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.Self, dest);
+                    case Corgi.TargetType.All:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.All, dest);
                         break;
-                    case Corgi.TargetType.Attacker:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.Attacker, dest);
+                    case Corgi.TargetType.Random:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetType.Random, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);
@@ -376,20 +376,20 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Variant, dest);
                 switch (val)
                 {
-                    case Corgi.TargetRelationType.Ally:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.Ally, dest);
+                    case Corgi.TargetRelationType.None:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.None, dest);
                         break;
                     case Corgi.TargetRelationType.Enemy:
                         ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.Enemy, dest);
                         break;
-                    case Corgi.TargetRelationType.FriendlyForce:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.FriendlyForce, dest);
+                    case Corgi.TargetRelationType.All:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.All, dest);
                         break;
-                    case Corgi.TargetRelationType.EnemyForce:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.EnemyForce, dest);
+                    case Corgi.TargetRelationType.Friend:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.Friend, dest);
                         break;
-                    case Corgi.TargetRelationType.Summon:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.Summon, dest);
+                    case Corgi.TargetRelationType.Self:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetRelationType.Self, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);
@@ -413,11 +413,11 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                     case Corgi.TargetAliveType.Dead:
                         ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetAliveType.Dead, dest);
                         break;
-                    case Corgi.TargetAliveType.CaptivityAlive:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetAliveType.CaptivityAlive, dest);
+                    case Corgi.TargetAliveType.None:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetAliveType.None, dest);
                         break;
-                    case Corgi.TargetAliveType.CaptivityDead:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetAliveType.CaptivityDead, dest);
+                    case Corgi.TargetAliveType.Available:
+                        ProtoBuf.ProtoWriter.WriteInt32((int)Corgi.TargetAliveType.Available, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, val);

@@ -4,7 +4,7 @@ using Corgi;
 using Corgi.Spec;
 using ProtoBuf.Meta;
 
-public sealed class CorgiSpecSerializer : TypeModel {
+public sealed partial class CorgiSpecSerializer : TypeModel {
 
 /// <summary>
 /// Fills an existing instance when one is passed, otherwise creates one on the first field read.

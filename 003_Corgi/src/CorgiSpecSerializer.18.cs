@@ -19,33 +19,33 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         // Default values are never written. On read, an absent field leaves the target's current
         // value, so NONE, 0, false, null and 0.0 are restored only on a fresh instance.
         SkillType skillType = info.type;
-        if (skillType != SkillType.NONE)
+        if (skillType != SkillType.None)
         {
             // The wire number comes from this switch, not from the enum's underlying values.
             // Adding a member needs a case here and in Read, otherwise both sides throw. The
             // header for field 2 as a varint is the single byte 16 ((2 << 3) | 0).
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
             switch (skillType)
             {
-                case SkillType.NONE:
+                case SkillType.None:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case SkillType.NORMAL:
+                case SkillType.Damage:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case SkillType.ENCHANT:
+                case SkillType.Heal:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case SkillType.TOTEM:
+                case SkillType.Enhance:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case SkillType.BUFF:
+                case SkillType.Weaken:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
-                case SkillType.TRIGGER:
+                case SkillType.Material:
                     ProtoWriter.WriteInt32(5, writer);
                     break;
-                case SkillType.PASSIVE:
+                case SkillType.All:
                     ProtoWriter.WriteInt32(6, writer);
                     break;
                 // A value outside the listed members, such as an integer cast to the enum, throws
@@ -56,39 +56,39 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             }
         }
         SkillSchoolType skillSchoolType = info.schoolType;
-        if (skillSchoolType != SkillSchoolType.SkillSchool_None)
+        if (skillSchoolType != SkillSchoolType.None)
         {
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
             switch (skillSchoolType)
             {
-                case SkillSchoolType.SkillSchool_None:
+                case SkillSchoolType.None:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Water:
+                case SkillSchoolType.Physical:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Fire:
+                case SkillSchoolType.Spirit:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Earth:
+                case SkillSchoolType.MarksmanShip:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Wind:
+                case SkillSchoolType.Elemental:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Normal:
+                case SkillSchoolType.Shadow:
                     ProtoWriter.WriteInt32(5, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Dark:
+                case SkillSchoolType.Nature:
                     ProtoWriter.WriteInt32(6, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Holy:
+                case SkillSchoolType.Holy:
                     ProtoWriter.WriteInt32(7, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Soul:
+                case SkillSchoolType.Prime:
                     ProtoWriter.WriteInt32(8, writer);
                     break;
-                case SkillSchoolType.SkillSchool_Ice:
+                case SkillSchoolType.All:
                     ProtoWriter.WriteInt32(9, writer);
                     break;
                 default:
@@ -101,7 +101,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         int coolTime = info.coolTime;
         if (coolTime != 0)
         {
-            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteInt32(coolTime, writer);
         }
         // Only true is written, so false is carried by the field's absence. The same holds for
@@ -109,123 +109,123 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         bool stackable = info.stackable;
         if (stackable)
         {
-            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteBoolean(stackable, writer);
         }
         bool sctVisible = info.sctVisible;
         if (sctVisible)
         {
-            ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteBoolean(sctVisible, writer);
         }
         bool sctPositive = info.sctPositive;
         if (sctPositive)
         {
-            ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteBoolean(sctPositive, writer);
         }
         // Wire values run from 0 to 31 in declaration order. Read must map the same numbers back
         // to the same members.
         PassiveEffectType passiveEffectType = info.effectType;
-        if (passiveEffectType != PassiveEffectType.PASSIVE_EFFECT_NONE)
+        if (passiveEffectType != PassiveEffectType.Stat)
         {
-            ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
             switch (passiveEffectType)
             {
-                case PassiveEffectType.PASSIVE_EFFECT_NONE:
+                case PassiveEffectType.Stat:
                     ProtoWriter.WriteInt32(0, writer);
                     break;
-                case PassiveEffectType.ALL_POINT:
+                case PassiveEffectType.Enhance:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case PassiveEffectType.STR:
+                case PassiveEffectType.DisableEnhance:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case PassiveEffectType.STA:
+                case PassiveEffectType.DisableTarget:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case PassiveEffectType.AGI:
+                case PassiveEffectType.Duration:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
-                case PassiveEffectType.INT:
+                case PassiveEffectType.MezGrade:
                     ProtoWriter.WriteInt32(5, writer);
                     break;
-                case PassiveEffectType.DEX:
+                case PassiveEffectType.Barrier:
                     ProtoWriter.WriteInt32(6, writer);
                     break;
-                case PassiveEffectType.HP_MAX:
+                case PassiveEffectType.Mez:
                     ProtoWriter.WriteInt32(7, writer);
                     break;
-                case PassiveEffectType.HP_MAX_PER_LEVEL:
+                case PassiveEffectType.Taunt:
                     ProtoWriter.WriteInt32(8, writer);
                     break;
-                case PassiveEffectType.MP_MAX:
+                case PassiveEffectType.Targeting:
                     ProtoWriter.WriteInt32(9, writer);
                     break;
-                case PassiveEffectType.MP_MAX_PER_LEVEL:
+                case PassiveEffectType.IgnoreArmor:
                     ProtoWriter.WriteInt32(10, writer);
                     break;
-                case PassiveEffectType.DAMAGE:
+                case PassiveEffectType.IgnoreInitial:
                     ProtoWriter.WriteInt32(11, writer);
                     break;
-                case PassiveEffectType.DEFENSIVE:
+                case PassiveEffectType.Immune:
                     ProtoWriter.WriteInt32(12, writer);
                     break;
-                case PassiveEffectType.HIT:
+                case PassiveEffectType.EnableMez:
                     ProtoWriter.WriteInt32(13, writer);
                     break;
-                case PassiveEffectType.AVOID:
+                case PassiveEffectType.PowerCost:
                     ProtoWriter.WriteInt32(14, writer);
                     break;
-                case PassiveEffectType.CRITICAL:
+                case PassiveEffectType.SaveFromDeath:
                     ProtoWriter.WriteInt32(15, writer);
                     break;
-                case PassiveEffectType.ASPD:
+                case PassiveEffectType.HoldTarget:
                     ProtoWriter.WriteInt32(16, writer);
                     break;
-                case PassiveEffectType.HP_RECOVER:
+                case PassiveEffectType.AdditionalSkillComp:
                     ProtoWriter.WriteInt32(17, writer);
                     break;
-                case PassiveEffectType.MP_RECOVER:
+                case PassiveEffectType.SwitchAttack:
                     ProtoWriter.WriteInt32(18, writer);
                     break;
-                case PassiveEffectType.HP_HEAL:
+                case PassiveEffectType.CloneAction:
                     ProtoWriter.WriteInt32(19, writer);
                     break;
-                case PassiveEffectType.MP_HEAL:
+                case PassiveEffectType.Unique:
                     ProtoWriter.WriteInt32(20, writer);
                     break;
-                case PassiveEffectType.WEIGHT:
+                case PassiveEffectType.TransferDamage:
                     ProtoWriter.WriteInt32(21, writer);
                     break;
-                case PassiveEffectType.DESTROY:
+                case PassiveEffectType.TransferHeal:
                     ProtoWriter.WriteInt32(22, writer);
                     break;
-                case PassiveEffectType.VITALITY:
+                case PassiveEffectType.AccumulateDamage:
                     ProtoWriter.WriteInt32(23, writer);
                     break;
-                case PassiveEffectType.MOVEMENT:
+                case PassiveEffectType.AccDamageHP:
                     ProtoWriter.WriteInt32(24, writer);
                     break;
-                case PassiveEffectType.MANA:
+                case PassiveEffectType.Amount:
                     ProtoWriter.WriteInt32(25, writer);
                     break;
-                case PassiveEffectType.BARRIER:
+                case PassiveEffectType.Salvation:
                     ProtoWriter.WriteInt32(26, writer);
                     break;
-                case PassiveEffectType.MAGIC_RESIST:
+                case PassiveEffectType.AdditionalAttackToHoldTarget:
                     ProtoWriter.WriteInt32(27, writer);
                     break;
-                case PassiveEffectType.DASH_DAMAGE:
+                case PassiveEffectType.ClonePassiveTargetSkill:
                     ProtoWriter.WriteInt32(28, writer);
                     break;
-                case PassiveEffectType.ATTACK_SPEED:
+                case PassiveEffectType.ChangeActionWaste:
                     ProtoWriter.WriteInt32(29, writer);
                     break;
-                case PassiveEffectType.HP_REGENERATE:
+                case PassiveEffectType.ChangeCastingTurn:
                     ProtoWriter.WriteInt32(30, writer);
                     break;
-                case PassiveEffectType.MP_REGENERATE:
+                case PassiveEffectType.IgnoreStatMezResist:
                     ProtoWriter.WriteInt32(31, writer);
                     break;
                 default:
@@ -289,7 +289,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         {
             foreach (long value in effectCodes)
             {
-                ProtoWriter.WriteFieldHeader(17, global::ProtoBuf.WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(17, global::ProtoBuf.WireType.Variant, writer);
                 ProtoWriter.WriteInt64(value, writer);
             }
         }
@@ -300,14 +300,14 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         {
             foreach (long value2 in activeConditionCodes)
             {
-                ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Variant, writer);
                 ProtoWriter.WriteInt64(value2, writer);
             }
         }
         bool isActiveConditionCheckType_OR = info.isActiveConditionCheckType_OR;
         if (isActiveConditionCheckType_OR)
         {
-            ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Variant, writer);
             ProtoWriter.WriteBoolean(isActiveConditionCheckType_OR, writer);
         }
     }
@@ -345,25 +345,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     switch (intValue)
                     {
                         case 0:
-                            skillType = SkillType.NONE;
+                            skillType = SkillType.None;
                             break;
                         case 1:
-                            skillType = SkillType.NORMAL;
+                            skillType = SkillType.Damage;
                             break;
                         case 2:
-                            skillType = SkillType.ENCHANT;
+                            skillType = SkillType.Heal;
                             break;
                         case 3:
-                            skillType = SkillType.TOTEM;
+                            skillType = SkillType.Enhance;
                             break;
                         case 4:
-                            skillType = SkillType.BUFF;
+                            skillType = SkillType.Weaken;
                             break;
                         case 5:
-                            skillType = SkillType.TRIGGER;
+                            skillType = SkillType.Material;
                             break;
                         case 6:
-                            skillType = SkillType.PASSIVE;
+                            skillType = SkillType.All;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(SkillType), intValue);
@@ -383,34 +383,34 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     switch (intValue)
                     {
                         case 0:
-                            skillSchoolType = SkillSchoolType.SkillSchool_None;
+                            skillSchoolType = SkillSchoolType.None;
                             break;
                         case 1:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Water;
+                            skillSchoolType = SkillSchoolType.Physical;
                             break;
                         case 2:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Fire;
+                            skillSchoolType = SkillSchoolType.Spirit;
                             break;
                         case 3:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Earth;
+                            skillSchoolType = SkillSchoolType.MarksmanShip;
                             break;
                         case 4:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Wind;
+                            skillSchoolType = SkillSchoolType.Elemental;
                             break;
                         case 5:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Normal;
+                            skillSchoolType = SkillSchoolType.Shadow;
                             break;
                         case 6:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Dark;
+                            skillSchoolType = SkillSchoolType.Nature;
                             break;
                         case 7:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Holy;
+                            skillSchoolType = SkillSchoolType.Holy;
                             break;
                         case 8:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Soul;
+                            skillSchoolType = SkillSchoolType.Prime;
                             break;
                         case 9:
-                            skillSchoolType = SkillSchoolType.SkillSchool_Ice;
+                            skillSchoolType = SkillSchoolType.All;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(SkillSchoolType), intValue);
@@ -477,100 +477,100 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     switch (intValue)
                     {
                         case 0:
-                            passiveEffectType = PassiveEffectType.PASSIVE_EFFECT_NONE;
+                            passiveEffectType = PassiveEffectType.Stat;
                             break;
                         case 1:
-                            passiveEffectType = PassiveEffectType.ALL_POINT;
+                            passiveEffectType = PassiveEffectType.Enhance;
                             break;
                         case 2:
-                            passiveEffectType = PassiveEffectType.STR;
+                            passiveEffectType = PassiveEffectType.DisableEnhance;
                             break;
                         case 3:
-                            passiveEffectType = PassiveEffectType.STA;
+                            passiveEffectType = PassiveEffectType.DisableTarget;
                             break;
                         case 4:
-                            passiveEffectType = PassiveEffectType.AGI;
+                            passiveEffectType = PassiveEffectType.Duration;
                             break;
                         case 5:
-                            passiveEffectType = PassiveEffectType.INT;
+                            passiveEffectType = PassiveEffectType.MezGrade;
                             break;
                         case 6:
-                            passiveEffectType = PassiveEffectType.DEX;
+                            passiveEffectType = PassiveEffectType.Barrier;
                             break;
                         case 7:
-                            passiveEffectType = PassiveEffectType.HP_MAX;
+                            passiveEffectType = PassiveEffectType.Mez;
                             break;
                         case 8:
-                            passiveEffectType = PassiveEffectType.HP_MAX_PER_LEVEL;
+                            passiveEffectType = PassiveEffectType.Taunt;
                             break;
                         case 9:
-                            passiveEffectType = PassiveEffectType.MP_MAX;
+                            passiveEffectType = PassiveEffectType.Targeting;
                             break;
                         case 10:
-                            passiveEffectType = PassiveEffectType.MP_MAX_PER_LEVEL;
+                            passiveEffectType = PassiveEffectType.IgnoreArmor;
                             break;
                         case 11:
-                            passiveEffectType = PassiveEffectType.DAMAGE;
+                            passiveEffectType = PassiveEffectType.IgnoreInitial;
                             break;
                         case 12:
-                            passiveEffectType = PassiveEffectType.DEFENSIVE;
+                            passiveEffectType = PassiveEffectType.Immune;
                             break;
                         case 13:
-                            passiveEffectType = PassiveEffectType.HIT;
+                            passiveEffectType = PassiveEffectType.EnableMez;
                             break;
                         case 14:
-                            passiveEffectType = PassiveEffectType.AVOID;
+                            passiveEffectType = PassiveEffectType.PowerCost;
                             break;
                         case 15:
-                            passiveEffectType = PassiveEffectType.CRITICAL;
+                            passiveEffectType = PassiveEffectType.SaveFromDeath;
                             break;
                         case 16:
-                            passiveEffectType = PassiveEffectType.ASPD;
+                            passiveEffectType = PassiveEffectType.HoldTarget;
                             break;
                         case 17:
-                            passiveEffectType = PassiveEffectType.HP_RECOVER;
+                            passiveEffectType = PassiveEffectType.AdditionalSkillComp;
                             break;
                         case 18:
-                            passiveEffectType = PassiveEffectType.MP_RECOVER;
+                            passiveEffectType = PassiveEffectType.SwitchAttack;
                             break;
                         case 19:
-                            passiveEffectType = PassiveEffectType.HP_HEAL;
+                            passiveEffectType = PassiveEffectType.CloneAction;
                             break;
                         case 20:
-                            passiveEffectType = PassiveEffectType.MP_HEAL;
+                            passiveEffectType = PassiveEffectType.Unique;
                             break;
                         case 21:
-                            passiveEffectType = PassiveEffectType.WEIGHT;
+                            passiveEffectType = PassiveEffectType.TransferDamage;
                             break;
                         case 22:
-                            passiveEffectType = PassiveEffectType.DESTROY;
+                            passiveEffectType = PassiveEffectType.TransferHeal;
                             break;
                         case 23:
-                            passiveEffectType = PassiveEffectType.VITALITY;
+                            passiveEffectType = PassiveEffectType.AccumulateDamage;
                             break;
                         case 24:
-                            passiveEffectType = PassiveEffectType.MOVEMENT;
+                            passiveEffectType = PassiveEffectType.AccDamageHP;
                             break;
                         case 25:
-                            passiveEffectType = PassiveEffectType.MANA;
+                            passiveEffectType = PassiveEffectType.Amount;
                             break;
                         case 26:
-                            passiveEffectType = PassiveEffectType.BARRIER;
+                            passiveEffectType = PassiveEffectType.Salvation;
                             break;
                         case 27:
-                            passiveEffectType = PassiveEffectType.MAGIC_RESIST;
+                            passiveEffectType = PassiveEffectType.AdditionalAttackToHoldTarget;
                             break;
                         case 28:
-                            passiveEffectType = PassiveEffectType.DASH_DAMAGE;
+                            passiveEffectType = PassiveEffectType.ClonePassiveTargetSkill;
                             break;
                         case 29:
-                            passiveEffectType = PassiveEffectType.ATTACK_SPEED;
+                            passiveEffectType = PassiveEffectType.ChangeActionWaste;
                             break;
                         case 30:
-                            passiveEffectType = PassiveEffectType.HP_REGENERATE;
+                            passiveEffectType = PassiveEffectType.ChangeCastingTurn;
                             break;
                         case 31:
-                            passiveEffectType = PassiveEffectType.MP_REGENERATE;
+                            passiveEffectType = PassiveEffectType.IgnoreStatMezResist;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(PassiveEffectType), intValue);
@@ -697,7 +697,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                         // Packed form: varints are read until the length-delimited block is used
                         // up, and EndSubItem checks that the block was consumed exactly.
                         global::ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, reader))
                         {
                             long item2 = reader.ReadInt64();
                             source.Add(item2);
@@ -738,7 +738,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     else
                     {
                         global::ProtoBuf.SubItemToken token2 = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, reader))
                         {
                             long item4 = reader.ReadInt64();
                             source2.Add(item4);

@@ -15,7 +15,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		{
 			// Field numbers begin at 2 and nothing is written as field 1. On read, a field 1 falls
 			// to the default branch and is skipped.
-			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
 			Corgi.SkillType skillTypeValue = skillType;
 			// Only the listed values 0 to 6 are encoded. Any other cast value throws here after
 			// the field header has already gone to the writer, so the output must be discarded.
@@ -67,7 +67,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		// The same rule as skillType applies. Zero is omitted, and only 0 to 9 are accepted.
 		if (school != ((Corgi.SkillSchoolType)0))
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 			Corgi.SkillSchoolType schoolValue = school;
 			switch (schoolValue)
 			{
@@ -141,13 +141,13 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		// takes ten bytes.
 		if (baseSkillCode != 0L)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt64(baseSkillCode, writer);
 		}
 		int skillGrade = obj.skillGrade;
 		if (skillGrade != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
 			// A negative int32 is sign-extended to a 64-bit varint, ten bytes long. The reader's
 			// ReadInt32 narrows it back, so -5 round-trips as -5.
 			ProtoBuf.ProtoWriter.WriteInt32(skillGrade, writer);
@@ -156,13 +156,13 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		// Only true is written. False is the default, so its absence reads back as false.
 		if (maxSkillGrade)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteBoolean(maxSkillGrade, writer);
 		}
 		int enhanceCost = obj.enhanceCost;
 		if (enhanceCost != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(enhanceCost, writer);
 		}
 		System.Collections.Generic.List<long> enhancerCodes = obj.enhancerCodes;
@@ -176,7 +176,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 				long code = codeList[i];
 				// Nothing here ties the length of this list to enhancerCount. Each is written on
 				// its own from its own list.
-				ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt64(code, writer);
 			}
 		}
@@ -189,26 +189,26 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 				int count = countList[i];
 				// Elements are written in list order. The reader appends in arrival order, so
 				// order is kept. Duplicates are kept as well.
-				ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, writer);
 				ProtoBuf.ProtoWriter.WriteInt32(count, writer);
 			}
 		}
 		int maxSkillLevel = obj.maxSkillLevel;
 		if (maxSkillLevel != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(maxSkillLevel, writer);
 		}
 		int materialExp = obj.materialExp;
 		if (materialExp != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(materialExp, writer);
 		}
 		bool inscribable = obj.inscribable;
 		if (inscribable)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteBoolean(inscribable, writer);
 		}
 		System.Collections.Generic.List<Corgi.CharacterType> enableChar = obj.enableChar;
@@ -220,7 +220,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 			for (int i = 0; i < charList.Count; i++)
 			{
 				Corgi.CharacterType character = charList[i];
-				ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Varint, writer);
+				ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Variant, writer);
 				Corgi.CharacterType characterValue = character;
 				switch (characterValue)
 				{
@@ -329,7 +329,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		int sellingPrice = obj.sellingPrice;
 		if (sellingPrice != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(sellingPrice, writer);
 		}
 		string skillExpTable = obj.skillExpTable;
@@ -341,19 +341,19 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		bool awakenable = obj.awakenable;
 		if (awakenable)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteBoolean(awakenable, writer);
 		}
 		int awakenCost = obj.awakenCost;
 		if (awakenCost != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(awakenCost, writer);
 		}
 		int neededScrollCount = obj.neededScrollCount;
 		if (neededScrollCount != 0)
 		{
-			ProtoBuf.ProtoWriter.WriteFieldHeader(19, ProtoBuf.WireType.Varint, writer);
+			ProtoBuf.ProtoWriter.WriteFieldHeader(19, ProtoBuf.WireType.Variant, writer);
 			ProtoBuf.ProtoWriter.WriteInt32(neededScrollCount, writer);
 		}
 	}
@@ -594,7 +594,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 						// A packed block must be closed with EndSubItem even when it holds no
 						// values. Otherwise the reader's position and limits stay wrong.
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							list.Add(reader.ReadInt64());
 						}
@@ -636,7 +636,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 					else
 					{
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							list.Add(reader.ReadInt32());
 						}
@@ -810,7 +810,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 					else
 					{
 						ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+						while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
 						{
 							System.Collections.Generic.List<Corgi.CharacterType> target = list;
 							int value = reader.ReadInt32();

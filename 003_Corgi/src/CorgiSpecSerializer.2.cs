@@ -134,6 +134,6 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         // example, code 5 becomes the bytes 08 05, and code 300 becomes 08 AC 02. A negative code
         // is written as a plain int64 varint, not zigzag, so it always takes 10 bytes after the
         // header.
-        if (code != default(long)) { ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest); ProtoWriter.WriteInt64(code, dest); }
+        if (code != default(long)) { ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest); ProtoWriter.WriteInt64(code, dest); }
     }
 }

@@ -1,30 +1,6 @@
 using System.Collections.Generic;
 using Corgi;
-using Corgi.Arena;
-using Corgi.Battle.BattleCommand;
-using Corgi.Battle.BattleCommand.Effect;
-using Corgi.Battle.BattleCommand.Wave;
-using Corgi.BattleAction;
-using Corgi.Dungeon;
-using Corgi.Dungeon.Inherits;
-using Corgi.Formation;
-using Corgi.Scenario;
 using Corgi.Spec;
-using Corgi.Spec.Serializer;
-using Corgi.Spec.Serializer.CommonType;
-using Corgi.Spec.Serializer.CommonType.Arena;
-using Corgi.Spec.Serializer.CommonType.Item;
-using Corgi.Spec.Serializer.CommonType.MastarStage;
-using Corgi.Spec.Serializer.CommonType.Unit;
-using Corgi.Spec.Serializer.CommonType.Unit.Growth;
-using Corgi.Spec.Serializer.CommonType.Unit.Skill;
-using Corgi.Spec.Serializer.CommonType.Unit.Status;
-using Corgi.Spec.Serializer.CommonType.Unit.TerrainStatus;
-using Corgi.Spec.Serializer.CommonType.Unit.Transform;
-using Corgi.Spec.Serializer.Dungeon;
-using Corgi.Spec.Serializer.Dungeon.Condition;
-using Corgi.Spec.Serializer.Dungeon.Result;
-using Corgi.Spec.Serializer.Formation;
 using ProtoBuf;
 
 public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeModel {
@@ -142,13 +118,13 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							switch (value)
 							{
 							case 0:
-								item = global::Corgi.PhaseSwitchType.STANDARD_COMMAND;
+								item = global::Corgi.PhaseSwitchType.None;
 								break;
 							case 1:
-								item = global::Corgi.PhaseSwitchType.ACTION;
+								item = global::Corgi.PhaseSwitchType.HPPercent;
 								break;
 							case 2:
-								item = global::Corgi.PhaseSwitchType.AFTER_ACTION;
+								item = global::Corgi.PhaseSwitchType.LinkedDead;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.PhaseSwitchType), value);
@@ -170,13 +146,13 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							switch (value)
 							{
 							case 0:
-								item = global::Corgi.PhaseSwitchType.STANDARD_COMMAND;
+								item = global::Corgi.PhaseSwitchType.None;
 								break;
 							case 1:
-								item = global::Corgi.PhaseSwitchType.ACTION;
+								item = global::Corgi.PhaseSwitchType.HPPercent;
 								break;
 							case 2:
-								item = global::Corgi.PhaseSwitchType.AFTER_ACTION;
+								item = global::Corgi.PhaseSwitchType.LinkedDead;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.PhaseSwitchType), value);
@@ -357,31 +333,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 						// written.
 						switch (current5)
 						{
-						case global::Corgi.PatternType.CENTER:
+						case global::Corgi.PatternType.None:
 							ProtoWriter.WriteInt32(0, dest);
 							break;
-						case global::Corgi.PatternType.ALL:
+						case global::Corgi.PatternType.Self:
 							ProtoWriter.WriteInt32(1, dest);
 							break;
-						case global::Corgi.PatternType.FRONT:
+						case global::Corgi.PatternType.Aggro:
 							ProtoWriter.WriteInt32(2, dest);
 							break;
-						case global::Corgi.PatternType.BACK:
+						case global::Corgi.PatternType.Random:
 							ProtoWriter.WriteInt32(3, dest);
 							break;
-						case global::Corgi.PatternType.DIAGONAL_F:
+						case global::Corgi.PatternType.RandomButAggro:
 							ProtoWriter.WriteInt32(4, dest);
 							break;
-						case global::Corgi.PatternType.DIAGONAL_B:
+						case global::Corgi.PatternType.LowestHP:
 							ProtoWriter.WriteInt32(5, dest);
 							break;
-						case global::Corgi.PatternType.CROSS:
+						case global::Corgi.PatternType.LowestAggro:
 							ProtoWriter.WriteInt32(6, dest);
 							break;
-						case global::Corgi.PatternType.MAZE:
+						case global::Corgi.PatternType.TargetLink:
 							ProtoWriter.WriteInt32(7, dest);
 							break;
-						case global::Corgi.PatternType.ROUND:
+						case global::Corgi.PatternType.LinkedAggro:
 							ProtoWriter.WriteInt32(8, dest);
 							break;
 						default:
@@ -405,16 +381,16 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 						// Read expects. Any other value throws.
 						switch (current6)
 						{
-						case global::Corgi.PatternConType.TOTAL_SPEED_HIGH:
+						case global::Corgi.PatternConType.None:
 							ProtoWriter.WriteInt32(0, dest);
 							break;
-						case global::Corgi.PatternConType.TOTAL_SPEED_LOW:
+						case global::Corgi.PatternConType.LiveAlone:
 							ProtoWriter.WriteInt32(1, dest);
 							break;
-						case global::Corgi.PatternConType.TOTAL_TARGET_LOW:
+						case global::Corgi.PatternConType.HpLow:
 							ProtoWriter.WriteInt32(2, dest);
 							break;
-						case global::Corgi.PatternConType.FIRST:
+						case global::Corgi.PatternConType.LiveLink:
 							ProtoWriter.WriteInt32(3, dest);
 							break;
 						default:
@@ -641,31 +617,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							switch (value)
 							{
 							case 0:
-								item = global::Corgi.PatternType.CENTER;
+								item = global::Corgi.PatternType.None;
 								break;
 							case 1:
-								item = global::Corgi.PatternType.ALL;
+								item = global::Corgi.PatternType.Self;
 								break;
 							case 2:
-								item = global::Corgi.PatternType.FRONT;
+								item = global::Corgi.PatternType.Aggro;
 								break;
 							case 3:
-								item = global::Corgi.PatternType.BACK;
+								item = global::Corgi.PatternType.Random;
 								break;
 							case 4:
-								item = global::Corgi.PatternType.DIAGONAL_F;
+								item = global::Corgi.PatternType.RandomButAggro;
 								break;
 							case 5:
-								item = global::Corgi.PatternType.DIAGONAL_B;
+								item = global::Corgi.PatternType.LowestHP;
 								break;
 							case 6:
-								item = global::Corgi.PatternType.CROSS;
+								item = global::Corgi.PatternType.LowestAggro;
 								break;
 							case 7:
-								item = global::Corgi.PatternType.MAZE;
+								item = global::Corgi.PatternType.TargetLink;
 								break;
 							case 8:
-								item = global::Corgi.PatternType.ROUND;
+								item = global::Corgi.PatternType.LinkedAggro;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.PatternType), value);
@@ -685,31 +661,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							switch (value)
 							{
 							case 0:
-								item = global::Corgi.PatternType.CENTER;
+								item = global::Corgi.PatternType.None;
 								break;
 							case 1:
-								item = global::Corgi.PatternType.ALL;
+								item = global::Corgi.PatternType.Self;
 								break;
 							case 2:
-								item = global::Corgi.PatternType.FRONT;
+								item = global::Corgi.PatternType.Aggro;
 								break;
 							case 3:
-								item = global::Corgi.PatternType.BACK;
+								item = global::Corgi.PatternType.Random;
 								break;
 							case 4:
-								item = global::Corgi.PatternType.DIAGONAL_F;
+								item = global::Corgi.PatternType.RandomButAggro;
 								break;
 							case 5:
-								item = global::Corgi.PatternType.DIAGONAL_B;
+								item = global::Corgi.PatternType.LowestHP;
 								break;
 							case 6:
-								item = global::Corgi.PatternType.CROSS;
+								item = global::Corgi.PatternType.LowestAggro;
 								break;
 							case 7:
-								item = global::Corgi.PatternType.MAZE;
+								item = global::Corgi.PatternType.TargetLink;
 								break;
 							case 8:
-								item = global::Corgi.PatternType.ROUND;
+								item = global::Corgi.PatternType.LinkedAggro;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.PatternType), value);
@@ -751,16 +727,16 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							switch (value)
 							{
 							case 0:
-								item2 = global::Corgi.PatternConType.TOTAL_SPEED_HIGH;
+								item2 = global::Corgi.PatternConType.None;
 								break;
 							case 1:
-								item2 = global::Corgi.PatternConType.TOTAL_SPEED_LOW;
+								item2 = global::Corgi.PatternConType.LiveAlone;
 								break;
 							case 2:
-								item2 = global::Corgi.PatternConType.TOTAL_TARGET_LOW;
+								item2 = global::Corgi.PatternConType.HpLow;
 								break;
 							case 3:
-								item2 = global::Corgi.PatternConType.FIRST;
+								item2 = global::Corgi.PatternConType.LiveLink;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.PatternConType), value);
@@ -780,16 +756,16 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							switch (value)
 							{
 							case 0:
-								item2 = global::Corgi.PatternConType.TOTAL_SPEED_HIGH;
+								item2 = global::Corgi.PatternConType.None;
 								break;
 							case 1:
-								item2 = global::Corgi.PatternConType.TOTAL_SPEED_LOW;
+								item2 = global::Corgi.PatternConType.LiveAlone;
 								break;
 							case 2:
-								item2 = global::Corgi.PatternConType.TOTAL_TARGET_LOW;
+								item2 = global::Corgi.PatternConType.HpLow;
 								break;
 							case 3:
-								item2 = global::Corgi.PatternConType.FIRST;
+								item2 = global::Corgi.PatternConType.LiveLink;
 								break;
 							default:
 								source.ThrowEnumException(typeof(global::Corgi.PatternConType), value);

@@ -348,7 +348,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
 			switch(type)
 			{
-				case global::Corgi.LoginRewardType.Unknown:
+				case global::Corgi.LoginRewardType.None:
 					ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
 					break;
 				case global::Corgi.LoginRewardType.Gold:
@@ -357,16 +357,16 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 				case global::Corgi.LoginRewardType.Gem:
 					ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
 					break;
-				case global::Corgi.LoginRewardType.Stamina:
+				case global::Corgi.LoginRewardType.Fp:
 					ProtoBuf.ProtoWriter.WriteInt32((int)3, dest);
 					break;
 				case global::Corgi.LoginRewardType.Item:
 					ProtoBuf.ProtoWriter.WriteInt32((int)4, dest);
 					break;
-				case global::Corgi.LoginRewardType.Skill:
+				case global::Corgi.LoginRewardType.Ticket:
 					ProtoBuf.ProtoWriter.WriteInt32((int)5, dest);
 					break;
-				case global::Corgi.LoginRewardType.Equip:
+				case global::Corgi.LoginRewardType.Stamina:
 					ProtoBuf.ProtoWriter.WriteInt32((int)6, dest);
 					break;
 				default:
@@ -432,13 +432,13 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 				int value = reader.ReadInt32();
 				switch(value)
 				{
-					case 0: type = global::Corgi.LoginRewardType.Unknown; break;
+					case 0: type = global::Corgi.LoginRewardType.None; break;
 					case 1: type = global::Corgi.LoginRewardType.Gold; break;
 					case 2: type = global::Corgi.LoginRewardType.Gem; break;
-					case 3: type = global::Corgi.LoginRewardType.Stamina; break;
+					case 3: type = global::Corgi.LoginRewardType.Fp; break;
 					case 4: type = global::Corgi.LoginRewardType.Item; break;
-					case 5: type = global::Corgi.LoginRewardType.Skill; break;
-					case 6: type = global::Corgi.LoginRewardType.Equip; break;
+					case 5: type = global::Corgi.LoginRewardType.Ticket; break;
+					case 6: type = global::Corgi.LoginRewardType.Stamina; break;
 					default:
 						reader.ThrowEnumException(typeof(global::Corgi.LoginRewardType), value); break;
 				}

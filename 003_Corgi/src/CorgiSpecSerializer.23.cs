@@ -728,22 +728,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 				// leaves the stored values unchanged; a value outside the six listed members
 				// throws instead of being written.
 				switch (val) {
-					case Corgi.PackageLimitType.NONE:
+					case Corgi.PackageLimitType.none:
 						ProtoWriter.WriteInt32((int)0, writer);
 						break;
-					case Corgi.PackageLimitType.DAY:
+					case Corgi.PackageLimitType.daily:
 						ProtoWriter.WriteInt32((int)1, writer);
 						break;
-					case Corgi.PackageLimitType.WEEK:
+					case Corgi.PackageLimitType.monthly:
 						ProtoWriter.WriteInt32((int)2, writer);
 						break;
-					case Corgi.PackageLimitType.MONTH:
+					case Corgi.PackageLimitType.once:
 						ProtoWriter.WriteInt32((int)3, writer);
 						break;
-					case Corgi.PackageLimitType.INFINITE:
+					case Corgi.PackageLimitType.monthlyProduct:
 						ProtoWriter.WriteInt32((int)4, writer);
 						break;
-					case Corgi.PackageLimitType.BEFORE:
+					case Corgi.PackageLimitType.monthlyProductEtc:
 						ProtoWriter.WriteInt32((int)5, writer);
 						break;
 					default:

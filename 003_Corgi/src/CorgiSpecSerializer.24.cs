@@ -729,7 +729,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
             // Sword is treated as the default and never written, so a reader that finds no field 6
             // keeps whatever equipType the instance already had. The member's default must stay
             // Sword, or Sword values will not round-trip.
-            if(instance.equipType != global::Corgi.EquipType.Sword)
+            if(instance.equipType != global::Corgi.EquipType.Weapon)
             {
                 proto::ProtoWriter.WriteFieldHeader(6, proto::WireType.Variant, dest);
                 // Each enum member is mapped to a fixed wire number rather than cast. Reordering
@@ -739,31 +739,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                 switch (instance.equipType)
                 {
 
-                    case global::Corgi.EquipType.Sword:
+                    case global::Corgi.EquipType.Weapon:
                         proto::ProtoWriter.WriteInt32(0, dest);
                         break;
-                    case global::Corgi.EquipType.Wand:
+                    case global::Corgi.EquipType.Armor:
                         proto::ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case global::Corgi.EquipType.Gauntlet:
+                    case global::Corgi.EquipType.Cloak:
                         proto::ProtoWriter.WriteInt32(2, dest);
                         break;
-                    case global::Corgi.EquipType.Axe:
+                    case global::Corgi.EquipType.Trinket:
                         proto::ProtoWriter.WriteInt32(3, dest);
                         break;
-                    case global::Corgi.EquipType.Catalyst:
+                    case global::Corgi.EquipType.Helmet:
                         proto::ProtoWriter.WriteInt32(4, dest);
                         break;
-                    case global::Corgi.EquipType.Shield:
+                    case global::Corgi.EquipType.Glove:
                         proto::ProtoWriter.WriteInt32(5, dest);
                         break;
-                    case global::Corgi.EquipType.Suit:
+                    case global::Corgi.EquipType.Boots:
                         proto::ProtoWriter.WriteInt32(6, dest);
                         break;
-                    case global::Corgi.EquipType.Common:
+                    case global::Corgi.EquipType.HonorFlag:
                         proto::ProtoWriter.WriteInt32(7, dest);
                         break;
-                    case global::Corgi.EquipType.NonEquipable:
+                    case global::Corgi.EquipType.Relic:
                         proto::ProtoWriter.WriteInt32(8, dest);
                         break;
                     default:

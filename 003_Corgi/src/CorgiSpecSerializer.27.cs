@@ -101,7 +101,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             // Each entry is written with its own header (unpacked), one varint per code.
             foreach (var item in tmp)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(item, dest);
             }
         }
@@ -109,7 +109,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         int tmp2 = obj.@keyCharacterCode;
         if (tmp2 != 0)
         {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp2, dest);
         }
 
@@ -117,7 +117,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         // False is the default and is left out; only true is written.
         if (!global::System.Collections.Generic.EqualityComparer<bool>.Default.Equals(tmp3, default(bool)))
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteBoolean(tmp3, dest);
         }
 
@@ -163,7 +163,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken token1 = ProtoReader.StartSubItem(source);
-                        while (ProtoReader.HasSubValue(WireType.Varint, source))
+                        while (ProtoReader.HasSubValue(WireType.Variant, source))
                             tmp.Add(source.ReadInt64());
                         ProtoReader.EndSubItem(token1, source);
                     }
@@ -213,28 +213,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         long tmp = obj.@charCode;
         if (tmp != 0L)
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             ProtoWriter.WriteInt64(tmp, dest);
         }
 
         int tmp2 = obj.@charLevel;
         if (tmp2 != 0)
         {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp2, dest);
         }
 
         int tmp3 = obj.@additionalLevel;
         if (tmp3 != 0)
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp3, dest);
         }
 
         int tmp4 = obj.@charGrade;
         if (tmp4 != 0)
         {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp4, dest);
         }
 
@@ -243,7 +243,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp5 = ((System.Collections.Generic.List<System.Int32>)obj.statGrade);
             foreach (var item in tmp5)
             {
-                ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item, dest);
             }
         }
@@ -253,7 +253,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp6 = ((System.Collections.Generic.List<System.Int64>)obj.skillSlots);
             foreach (var item1 in tmp6)
             {
-                ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(item1, dest);
             }
         }
@@ -263,7 +263,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp7 = ((System.Collections.Generic.List<System.Int32>)obj.skillLevel);
             foreach (var item2 in tmp7)
             {
-                ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item2, dest);
             }
         }
@@ -273,7 +273,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp8 = ((System.Collections.Generic.List<System.Int64>)obj.equipSlots);
             foreach (var item3 in tmp8)
             {
-                ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(item3, dest);
             }
         }
@@ -283,7 +283,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp9 = ((System.Collections.Generic.List<System.Int32>)obj.equipEnhance);
             foreach (var item4 in tmp9)
             {
-                ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item4, dest);
             }
         }
@@ -308,7 +308,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp11 = ((System.Collections.Generic.List<System.Int32>)obj.weaponStatValueList);
             foreach (var item6 in tmp11)
             {
-                ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item6, dest);
             }
         }
@@ -328,7 +328,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp13 = ((System.Collections.Generic.List<System.Int32>)obj.armorStatValueList);
             foreach (var item8 in tmp13)
             {
-                ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item8, dest);
             }
         }
@@ -348,7 +348,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp15 = ((System.Collections.Generic.List<System.Int32>)obj.cloakStatValueList);
             foreach (var item10 in tmp15)
             {
-                ProtoWriter.WriteFieldHeader(16, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item10, dest);
             }
         }
@@ -368,7 +368,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp17 = ((System.Collections.Generic.List<System.Int32>)obj.trinketStatValueList);
             foreach (var item12 in tmp17)
             {
-                ProtoWriter.WriteFieldHeader(18, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(18, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item12, dest);
             }
         }
@@ -380,7 +380,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp18 = ((System.Collections.Generic.List<System.Int64>)obj.equipJewelCodeList);
             foreach (var item13 in tmp18)
             {
-                ProtoWriter.WriteFieldHeader(19, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(19, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(item13, dest);
             }
         }
@@ -390,7 +390,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             var tmp19 = ((System.Collections.Generic.List<System.Int64>)obj.equipJewelConditionList);
             foreach (var item14 in tmp19)
             {
-                ProtoWriter.WriteFieldHeader(20, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(20, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(item14, dest);
             }
         }
@@ -400,7 +400,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         int tmp20 = obj.@CS;
         if (tmp20 != 0)
         {
-            ProtoWriter.WriteFieldHeader(21, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(21, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp20, dest);
         }
     }

@@ -10,7 +10,7 @@ using ProtoBuf.Meta;
 /// and each Write leaves out default values, so adding a field needs matching changes in both
 /// directions with the same field number and wire type.
 /// </summary>
-public sealed class CorgiSpecSerializer : TypeModel
+public sealed partial class CorgiSpecSerializer : TypeModel
 {
 	/// <summary>
 	/// Reads a SpecPresetCharaInfo from fields 2 to 21 until the end of the current message or
@@ -771,7 +771,7 @@ public sealed class CorgiSpecSerializer : TypeModel
 		GuildBenefitType benefitType = obj.benefitType;
 		// GuildCapacity is the wire default 0, so it is never written; the matching case in the
 		// switch below is therefore never reached but keeps the mapping complete.
-		if (benefitType != GuildBenefitType.GuildCapacity)
+		if (benefitType != GuildBenefitType.Unkown)
 		{
 			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			// Enum members are mapped to explicit wire numbers rather than cast, so reordering the
@@ -779,22 +779,22 @@ public sealed class CorgiSpecSerializer : TypeModel
 			// writing an arbitrary number.
 			switch (benefitType)
 			{
-			case GuildBenefitType.GuildCapacity:
+			case GuildBenefitType.Unkown:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case GuildBenefitType.QuestPartySharedRate:
+			case GuildBenefitType.SellingPriceBonus:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case GuildBenefitType.UnionPartySharedRate:
+			case GuildBenefitType.SkillEnhanceIncrease:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case GuildBenefitType.ProductLimitTime:
+			case GuildBenefitType.EquipEnhanceIncrease:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case GuildBenefitType.PartyLimitCountIncrement:
+			case GuildBenefitType.GuildShopLevel:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case GuildBenefitType.AmuletEffectPeriod:
+			case GuildBenefitType.ExploreTimeDiscount:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
 			default:
@@ -822,7 +822,7 @@ public sealed class CorgiSpecSerializer : TypeModel
 	{
 		// Starts at GuildCapacity so that a message without field 5 leaves the wire default,
 		// matching the writer that leaves out GuildCapacity.
-		GuildBenefitType benefitType = GuildBenefitType.GuildCapacity;
+		GuildBenefitType benefitType = GuildBenefitType.Unkown;
 		for (;;)
 		{
 			int field = reader.ReadFieldHeader();
@@ -877,22 +877,22 @@ public sealed class CorgiSpecSerializer : TypeModel
 				switch (enumValue)
 				{
 				case 0:
-					benefitType = GuildBenefitType.GuildCapacity;
+					benefitType = GuildBenefitType.Unkown;
 					break;
 				case 1:
-					benefitType = GuildBenefitType.QuestPartySharedRate;
+					benefitType = GuildBenefitType.SellingPriceBonus;
 					break;
 				case 2:
-					benefitType = GuildBenefitType.UnionPartySharedRate;
+					benefitType = GuildBenefitType.SkillEnhanceIncrease;
 					break;
 				case 3:
-					benefitType = GuildBenefitType.ProductLimitTime;
+					benefitType = GuildBenefitType.EquipEnhanceIncrease;
 					break;
 				case 4:
-					benefitType = GuildBenefitType.PartyLimitCountIncrement;
+					benefitType = GuildBenefitType.GuildShopLevel;
 					break;
 				case 5:
-					benefitType = GuildBenefitType.AmuletEffectPeriod;
+					benefitType = GuildBenefitType.ExploreTimeDiscount;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(GuildBenefitType), enumValue);
@@ -954,29 +954,29 @@ public sealed class CorgiSpecSerializer : TypeModel
 		GuildMissionType missionType = obj.missionType;
 		// None corresponds to 0 and is the default, so it is left out; a reader must treat a
 		// missing field 3 as None.
-		if (missionType != GuildMissionType.None)
+		if (missionType != GuildMissionType.Unkown)
 		{
 			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			// Mission types are written through an explicit mapping for the same reason as benefit
 			// types; an undefined value throws.
 			switch (missionType)
 			{
-			case GuildMissionType.None:
+			case GuildMissionType.Unkown:
 				ProtoWriter.WriteInt32(0, writer);
 				break;
-			case GuildMissionType.FollowTheInvoker:
+			case GuildMissionType.GuildGoldStack:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case GuildMissionType.DefeatQuestBoss:
+			case GuildMissionType.GuerillaClear:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case GuildMissionType.AccumulateSomething:
+			case GuildMissionType.ExploreFinish:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case GuildMissionType.TreatQuestMonster:
+			case GuildMissionType.AreaClear:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case GuildMissionType.DailyQuest:
+			case GuildMissionType.AttendanceCount:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
 			default:

@@ -91,22 +91,22 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 				switch (value)
 				{
 				case 0:
-					missionType_ = global::Corgi.GuildMissionType.CMT_REACH_LEVEL;
+					missionType_ = global::Corgi.GuildMissionType.Unkown;
 					break;
 				case 1:
-					missionType_ = global::Corgi.GuildMissionType.CMT_REACH_EQUIP_GRADE;
+					missionType_ = global::Corgi.GuildMissionType.GuildGoldStack;
 					break;
 				case 2:
-					missionType_ = global::Corgi.GuildMissionType.CMT_LAIR_INVASION_COUNT;
+					missionType_ = global::Corgi.GuildMissionType.GuerillaClear;
 					break;
 				case 3:
-					missionType_ = global::Corgi.GuildMissionType.CMT_LAIR_RAID_COUNT;
+					missionType_ = global::Corgi.GuildMissionType.ExploreFinish;
 					break;
 				case 4:
-					missionType_ = global::Corgi.GuildMissionType.CMT_PVE_CLEAR;
+					missionType_ = global::Corgi.GuildMissionType.AreaClear;
 					break;
 				case 5:
-					missionType_ = global::Corgi.GuildMissionType.CMT_DELIVER_ITEM_COUNT;
+					missionType_ = global::Corgi.GuildMissionType.AttendanceCount;
 					break;
 				default:
 					protoReader_.ThrowEnumException(typeof(global::Corgi.GuildMissionType), value);
@@ -175,22 +175,22 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 			// decodes. A value outside the enum's named members throws.
 			switch (missionType_)
 			{
-			case global::Corgi.GuildMissionType.CMT_REACH_LEVEL:
+			case global::Corgi.GuildMissionType.Unkown:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, protoWriter_);
 				break;
-			case global::Corgi.GuildMissionType.CMT_REACH_EQUIP_GRADE:
+			case global::Corgi.GuildMissionType.GuildGoldStack:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, protoWriter_);
 				break;
-			case global::Corgi.GuildMissionType.CMT_LAIR_INVASION_COUNT:
+			case global::Corgi.GuildMissionType.GuerillaClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, protoWriter_);
 				break;
-			case global::Corgi.GuildMissionType.CMT_LAIR_RAID_COUNT:
+			case global::Corgi.GuildMissionType.ExploreFinish:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, protoWriter_);
 				break;
-			case global::Corgi.GuildMissionType.CMT_PVE_CLEAR:
+			case global::Corgi.GuildMissionType.AreaClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, protoWriter_);
 				break;
-			case global::Corgi.GuildMissionType.CMT_DELIVER_ITEM_COUNT:
+			case global::Corgi.GuildMissionType.AttendanceCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, protoWriter_);
 				break;
 			default:
@@ -273,22 +273,22 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 				switch (value)
 				{
 				case 0:
-					missionType_ = global::Corgi.GuildMissionType.CMT_REACH_LEVEL;
+					missionType_ = global::Corgi.GuildMissionType.Unkown;
 					break;
 				case 1:
-					missionType_ = global::Corgi.GuildMissionType.CMT_REACH_EQUIP_GRADE;
+					missionType_ = global::Corgi.GuildMissionType.GuildGoldStack;
 					break;
 				case 2:
-					missionType_ = global::Corgi.GuildMissionType.CMT_LAIR_INVASION_COUNT;
+					missionType_ = global::Corgi.GuildMissionType.GuerillaClear;
 					break;
 				case 3:
-					missionType_ = global::Corgi.GuildMissionType.CMT_LAIR_RAID_COUNT;
+					missionType_ = global::Corgi.GuildMissionType.ExploreFinish;
 					break;
 				case 4:
-					missionType_ = global::Corgi.GuildMissionType.CMT_PVE_CLEAR;
+					missionType_ = global::Corgi.GuildMissionType.AreaClear;
 					break;
 				case 5:
-					missionType_ = global::Corgi.GuildMissionType.CMT_DELIVER_ITEM_COUNT;
+					missionType_ = global::Corgi.GuildMissionType.AttendanceCount;
 					break;
 				default:
 					protoReader_.ThrowEnumException(typeof(global::Corgi.GuildMissionType), value);
@@ -445,25 +445,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 			// This order must match the readers below.
 			switch (missionType_)
 			{
-			case global::Corgi.GuildPersonalMissionType.GPMT_REACH_LEVEL:
+			case global::Corgi.GuildPersonalMissionType.Unkown:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_REACH_EQUIP_GRADE:
+			case global::Corgi.GuildPersonalMissionType.GoldStack:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_LAIR_INVASION_COUNT:
+			case global::Corgi.GuildPersonalMissionType.AccumulationPeriodicDungeonClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_LAIR_RAID_COUNT:
+			case global::Corgi.GuildPersonalMissionType.ExploreFinish:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_PVE_CLEAR:
+			case global::Corgi.GuildPersonalMissionType.AbyssStageClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_MONSTER_HUNT_COUNT:
+			case global::Corgi.GuildPersonalMissionType.EquipEnhanceCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_DELIVER_ITEM_COUNT:
+			case global::Corgi.GuildPersonalMissionType.ScrollCombineCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(6, protoWriter_);
 				break;
 			default:
@@ -543,25 +543,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 				switch (value)
 				{
 				case 0:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_REACH_LEVEL;
+					missionType_ = global::Corgi.GuildPersonalMissionType.Unkown;
 					break;
 				case 1:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_REACH_EQUIP_GRADE;
+					missionType_ = global::Corgi.GuildPersonalMissionType.GoldStack;
 					break;
 				case 2:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_LAIR_INVASION_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.AccumulationPeriodicDungeonClear;
 					break;
 				case 3:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_LAIR_RAID_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.ExploreFinish;
 					break;
 				case 4:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_PVE_CLEAR;
+					missionType_ = global::Corgi.GuildPersonalMissionType.AbyssStageClear;
 					break;
 				case 5:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_MONSTER_HUNT_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.EquipEnhanceCount;
 					break;
 				case 6:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_DELIVER_ITEM_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.ScrollCombineCount;
 					break;
 				default:
 					protoReader_.ThrowEnumException(typeof(global::Corgi.GuildPersonalMissionType), value);
@@ -618,25 +618,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, protoWriter_);
 			switch (missionType_)
 			{
-			case global::Corgi.GuildPersonalMissionType.GPMT_REACH_LEVEL:
+			case global::Corgi.GuildPersonalMissionType.Unkown:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_REACH_EQUIP_GRADE:
+			case global::Corgi.GuildPersonalMissionType.GoldStack:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_LAIR_INVASION_COUNT:
+			case global::Corgi.GuildPersonalMissionType.AccumulationPeriodicDungeonClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_LAIR_RAID_COUNT:
+			case global::Corgi.GuildPersonalMissionType.ExploreFinish:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_PVE_CLEAR:
+			case global::Corgi.GuildPersonalMissionType.AbyssStageClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_MONSTER_HUNT_COUNT:
+			case global::Corgi.GuildPersonalMissionType.EquipEnhanceCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, protoWriter_);
 				break;
-			case global::Corgi.GuildPersonalMissionType.GPMT_DELIVER_ITEM_COUNT:
+			case global::Corgi.GuildPersonalMissionType.ScrollCombineCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(6, protoWriter_);
 				break;
 			default:
@@ -716,25 +716,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 				switch (value)
 				{
 				case 0:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_REACH_LEVEL;
+					missionType_ = global::Corgi.GuildPersonalMissionType.Unkown;
 					break;
 				case 1:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_REACH_EQUIP_GRADE;
+					missionType_ = global::Corgi.GuildPersonalMissionType.GoldStack;
 					break;
 				case 2:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_LAIR_INVASION_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.AccumulationPeriodicDungeonClear;
 					break;
 				case 3:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_LAIR_RAID_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.ExploreFinish;
 					break;
 				case 4:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_PVE_CLEAR;
+					missionType_ = global::Corgi.GuildPersonalMissionType.AbyssStageClear;
 					break;
 				case 5:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_MONSTER_HUNT_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.EquipEnhanceCount;
 					break;
 				case 6:
-					missionType_ = global::Corgi.GuildPersonalMissionType.GPMT_DELIVER_ITEM_COUNT;
+					missionType_ = global::Corgi.GuildPersonalMissionType.ScrollCombineCount;
 					break;
 				default:
 					protoReader_.ThrowEnumException(typeof(global::Corgi.GuildPersonalMissionType), value);

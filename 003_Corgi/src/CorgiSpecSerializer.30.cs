@@ -22,7 +22,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 			if(val1 != (Corgi.GuildShopItemType)0){
 				// Numbers on the wire are fixed by these headers. Renumbering a field makes
 				// previously stored data land in the wrong member or be skipped.
-				ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 				// Only members 0 to 6 are encoded. Any other value cast into the enum throws
 				// instead of writing a number the reader's switch would reject.
 				switch (val1) {
@@ -58,14 +58,14 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 			// avoid truncation.
 			long val2 = obj.itemCode;
 			if(val2 != default(long)){
-				ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 				ProtoWriter.WriteInt64(val2, dest);
 			}
 		}
 		{
 			Corgi.GuildShopCategory val3 = obj.category;
 			if(val3 != (Corgi.GuildShopCategory)0){
-				ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 				switch (val3) {
 					case (Corgi.GuildShopCategory)0:
 						ProtoWriter.WriteInt32((int)0, dest);
@@ -88,7 +88,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		{
 			int val4 = obj.itemAmount;
 			if(val4 != default(int)){
-				ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 				// Protobuf int32 sign-extends negatives, so -1 takes 10 bytes while 300 takes 2
 				// (0xAC 0x02). Negative stats and prices are legal but cost more space.
 				ProtoWriter.WriteInt32(val4, dest);
@@ -97,21 +97,21 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		{
 			int val5 = obj.itemGrade;
 			if(val5 != default(int)){
-				ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val5, dest);
 			}
 		}
 		{
 			int val6 = obj.shopLevelCode;
 			if(val6 != default(int)){
-				ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val6, dest);
 			}
 		}
 		{
 			Corgi.GuildShopSellType val7 = obj.sellType;
 			if(val7 != (Corgi.GuildShopSellType)0){
-				ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 				switch (val7) {
 					case (Corgi.GuildShopSellType)0:
 						ProtoWriter.WriteInt32((int)0, dest);
@@ -143,28 +143,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		{
 			int val8 = obj.firstGoldPrice;
 			if(val8 != default(int)){
-				ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val8, dest);
 			}
 		}
 		{
 			int val9 = obj.guildGoldPrice;
 			if(val9 != default(int)){
-				ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val9, dest);
 			}
 		}
 		{
 			int val10 = obj.goldPrice;
 			if(val10 != default(int)){
-				ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val10, dest);
 			}
 		}
 		{
 			int val11 = obj.gemPrice;
 			if(val11 != default(int)){
-				ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val11, dest);
 			}
 		}
@@ -185,28 +185,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		{
 			int val13 = obj.limitedCount;
 			if(val13 != default(int)){
-				ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val13, dest);
 			}
 		}
 		{
 			int val14 = obj.limitTimeMin;
 			if(val14 != default(int)){
-				ProtoWriter.WriteFieldHeader(15, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val14, dest);
 			}
 		}
 		{
 			int val15 = obj.firstBuyTimeMin;
 			if(val15 != default(int)){
-				ProtoWriter.WriteFieldHeader(16, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val15, dest);
 			}
 		}
 		{
 			int val16 = obj.priority;
 			if(val16 != default(int)){
-				ProtoWriter.WriteFieldHeader(17, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(17, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val16, dest);
 			}
 		}
@@ -413,105 +413,105 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		{
 			int val1 = obj.level;
 			if(val1 != default(int)){
-				ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val1, dest);
 			}
 		}
 		{
 			int val2 = obj.exp;
 			if(val2 != default(int)){
-				ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val2, dest);
 			}
 		}
 		{
 			int val3 = obj.attackPower;
 			if(val3 != default(int)){
-				ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val3, dest);
 			}
 		}
 		{
 			int val4 = obj.armor;
 			if(val4 != default(int)){
-				ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val4, dest);
 			}
 		}
 		{
 			int val5 = obj.spellPower;
 			if(val5 != default(int)){
-				ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val5, dest);
 			}
 		}
 		{
 			int val6 = obj.spellResist;
 			if(val6 != default(int)){
-				ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val6, dest);
 			}
 		}
 		{
 			int val7 = obj.hp;
 			if(val7 != default(int)){
-				ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val7, dest);
 			}
 		}
 		{
 			int val8 = obj.hpRegen;
 			if(val8 != default(int)){
-				ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val8, dest);
 			}
 		}
 		{
 			int val9 = obj.stamina;
 			if(val9 != default(int)){
-				ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val9, dest);
 			}
 		}
 		{
 			int val10 = obj.critRating;
 			if(val10 != default(int)){
-				ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val10, dest);
 			}
 		}
 		{
 			int val11 = obj.luckRating;
 			if(val11 != default(int)){
-				ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val11, dest);
 			}
 		}
 		{
 			int val12 = obj.initiative;
 			if(val12 != default(int)){
-				ProtoWriter.WriteFieldHeader(13, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(13, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val12, dest);
 			}
 		}
 		{
 			int val13 = obj.dodge;
 			if(val13 != default(int)){
-				ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val13, dest);
 			}
 		}
 		{
 			int val14 = obj.powerRegen;
 			if(val14 != default(int)){
-				ProtoWriter.WriteFieldHeader(15, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val14, dest);
 			}
 		}
 		{
 			int val15 = obj.parryModifier;
 			if(val15 != default(int)){
-				ProtoWriter.WriteFieldHeader(16, WireType.Varint, dest);
+				ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
 				ProtoWriter.WriteInt32(val15, dest);
 			}
 		}

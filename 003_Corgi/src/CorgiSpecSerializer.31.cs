@@ -36,11 +36,11 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 // The wire numbers are mapped explicitly per member rather than by casting.
                 // Reordering or renumbering the C# enum therefore does not change the stored data,
                 // but each new member needs a branch here and in Read or it throws.
-                if(e == global::Corgi.BlessingProductType.Guild)
+                if(e == global::Corgi.BlessingProductType.Unkown)
                     ProtoWriter.WriteInt32((int)0, b);
-                else if(e == global::Corgi.BlessingProductType.Crystal)
+                else if(e == global::Corgi.BlessingProductType.Blessing)
                     ProtoWriter.WriteInt32((int)1, b);
-                else if(e == global::Corgi.BlessingProductType.ReviveOnce)
+                else if(e == global::Corgi.BlessingProductType.GuildBlessing)
                     ProtoWriter.WriteInt32((int)2, b);
                 else
                     ProtoWriter.ThrowEnumException(b, e);
@@ -60,21 +60,21 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, b);
             {
                 BlessingType h = g;
-                if(h == global::Corgi.BlessingType.ExpDouble)
+                if(h == global::Corgi.BlessingType.Unkown)
                     ProtoWriter.WriteInt32((int)0, b);
-                else if(h == global::Corgi.BlessingType.GoldDouble)
+                else if(h == global::Corgi.BlessingType.EnhanceEarningExp)
                     ProtoWriter.WriteInt32((int)1, b);
-                else if(h == global::Corgi.BlessingType.StarDouble)
+                else if(h == global::Corgi.BlessingType.EnhanceMaxHP)
                     ProtoWriter.WriteInt32((int)2, b);
-                else if(h == global::Corgi.BlessingType.GuildMaterialDouble)
+                else if(h == global::Corgi.BlessingType.EnhanceDamage)
                     ProtoWriter.WriteInt32((int)3, b);
-                else if(h == global::Corgi.BlessingType.Exp)
+                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidMaxHP)
                     ProtoWriter.WriteInt32((int)4, b);
-                else if(h == global::Corgi.BlessingType.Gold)
+                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidHealReceived)
                     ProtoWriter.WriteInt32((int)5, b);
-                else if(h == global::Corgi.BlessingType.Divine)
+                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidDamage)
                     ProtoWriter.WriteInt32((int)6, b);
-                else if(h == global::Corgi.BlessingType.GuildMaterial)
+                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidArmor)
                     ProtoWriter.WriteInt32((int)7, b);
                 else
                     ProtoWriter.ThrowEnumException(b, h);
@@ -141,13 +141,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 switch(enumValue)
                 {
                     case 0:
-                        collectionAdded = (global::Corgi.BlessingProductType)(global::Corgi.BlessingProductType.Guild);
+                        collectionAdded = (global::Corgi.BlessingProductType)(global::Corgi.BlessingProductType.Unkown);
                         break;
                     case 1:
-                        collectionAdded = (global::Corgi.BlessingProductType)(global::Corgi.BlessingProductType.Crystal);
+                        collectionAdded = (global::Corgi.BlessingProductType)(global::Corgi.BlessingProductType.Blessing);
                         break;
                     case 2:
-                        collectionAdded = (global::Corgi.BlessingProductType)(global::Corgi.BlessingProductType.ReviveOnce);
+                        collectionAdded = (global::Corgi.BlessingProductType)(global::Corgi.BlessingProductType.GuildBlessing);
                         break;
                     default:
                         // Wire values outside the mapped range throw rather than producing an
@@ -187,28 +187,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 switch(enumValue)
                 {
                     case 0:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.ExpDouble);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.Unkown);
                         break;
                     case 1:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.GoldDouble);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceEarningExp);
                         break;
                     case 2:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.StarDouble);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceMaxHP);
                         break;
                     case 3:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.GuildMaterialDouble);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceDamage);
                         break;
                     case 4:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.Exp);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceGuildRaidMaxHP);
                         break;
                     case 5:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.Gold);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceGuildRaidHealReceived);
                         break;
                     case 6:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.Divine);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceGuildRaidDamage);
                         break;
                     case 7:
-                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.GuildMaterial);
+                        collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceGuildRaidArmor);
                         break;
                     default:
                         b.ThrowEnumException(typeof(BlessingType), enumValue);
@@ -787,19 +787,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, b);
             {
                 GuildAchievementType h = g;
-                if(h == global::Corgi.GuildAchievementType.Kill)
+                if(h == global::Corgi.GuildAchievementType.Unkown)
                     ProtoWriter.WriteInt32((int)0, b);
-                else if(h == global::Corgi.GuildAchievementType.Contribution)
+                else if(h == global::Corgi.GuildAchievementType.RaidGroupClear)
                     ProtoWriter.WriteInt32((int)1, b);
-                else if(h == global::Corgi.GuildAchievementType.Expedition)
+                else if(h == global::Corgi.GuildAchievementType.TotalRankingPoint)
                     ProtoWriter.WriteInt32((int)2, b);
-                else if(h == global::Corgi.GuildAchievementType.Arena)
+                else if(h == global::Corgi.GuildAchievementType.GuildGoldStack)
                     ProtoWriter.WriteInt32((int)3, b);
-                else if(h == global::Corgi.GuildAchievementType.Fosterage)
+                else if(h == global::Corgi.GuildAchievementType.PurchaseCount)
                     ProtoWriter.WriteInt32((int)4, b);
-                else if(h == global::Corgi.GuildAchievementType.Battle)
+                else if(h == global::Corgi.GuildAchievementType.GuildLevel)
                     ProtoWriter.WriteInt32((int)5, b);
-                else if(h == global::Corgi.GuildAchievementType.Normal)
+                else if(h == global::Corgi.GuildAchievementType.GuildMissionCount)
                     ProtoWriter.WriteInt32((int)6, b);
                 else
                     ProtoWriter.ThrowEnumException(b, h);
@@ -871,25 +871,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 switch(enumValue)
                 {
                     case 0:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Kill);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Unkown);
                         break;
                     case 1:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Contribution);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.RaidGroupClear);
                         break;
                     case 2:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Expedition);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.TotalRankingPoint);
                         break;
                     case 3:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Arena);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.GuildGoldStack);
                         break;
                     case 4:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Fosterage);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.PurchaseCount);
                         break;
                     case 5:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Battle);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.GuildLevel);
                         break;
                     case 6:
-                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.Normal);
+                        collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.GuildMissionCount);
                         break;
                     default:
                         b.ThrowEnumException(typeof(GuildAchievementType), enumValue);

@@ -38,7 +38,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		// Player is treated as the default and is omitted. Records with no field 4 must therefore
 		// load back as Player.
 		global::Corgi.CharacterType charType = obj.charType;
-		bool flag4 = charType != global::Corgi.CharacterType.Player;
+		bool flag4 = charType != global::Corgi.CharacterType.None;
 		if (flag4)
 		{
 			// The header is written before the enum value is checked. An unrecognised value throws
@@ -47,7 +47,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			// Each enum member is mapped to an explicit wire number rather than cast to int.
 			// Reordering or renumbering the C# enum leaves the stream unchanged, but adding a
 			// member needs a new branch here or it throws.
-			bool flag5 = charType == global::Corgi.CharacterType.Player;
+			bool flag5 = charType == global::Corgi.CharacterType.None;
 			if (flag5)
 			{
 				// Inside the outer check, charType can no longer be Player, so this branch does
@@ -56,119 +56,119 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			}
 			else
 			{
-				bool flag6 = charType == global::Corgi.CharacterType.Ch1_Monster;
+				bool flag6 = charType == global::Corgi.CharacterType.Guardian;
 				if (flag6)
 				{
 					global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				}
 				else
 				{
-					bool flag7 = charType == global::Corgi.CharacterType.Ch2_Monster;
+					bool flag7 = charType == global::Corgi.CharacterType.Assassin;
 					if (flag7)
 					{
 						global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 					}
 					else
 					{
-						bool flag8 = charType == global::Corgi.CharacterType.Ch6_Monster;
+						bool flag8 = charType == global::Corgi.CharacterType.Wizard;
 						if (flag8)
 						{
 							global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 						}
 						else
 						{
-							bool flag9 = charType == global::Corgi.CharacterType.Ch7_Monster;
+							bool flag9 = charType == global::Corgi.CharacterType.Cleric;
 							if (flag9)
 							{
 								global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 							}
 							else
 							{
-								bool flag10 = charType == global::Corgi.CharacterType.Ch11_Monster;
+								bool flag10 = charType == global::Corgi.CharacterType.Ranger;
 								if (flag10)
 								{
 									global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 								}
 								else
 								{
-									bool flag11 = charType == global::Corgi.CharacterType.Tutorial_Monster;
+									bool flag11 = charType == global::Corgi.CharacterType.Druid;
 									if (flag11)
 									{
 										global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
 									}
 									else
 									{
-										bool flag12 = charType == global::Corgi.CharacterType.Ch15_Monster;
+										bool flag12 = charType == global::Corgi.CharacterType.Paladin;
 										if (flag12)
 										{
 											global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
 										}
 										else
 										{
-											bool flag13 = charType == global::Corgi.CharacterType.Ch16_Monster;
+											bool flag13 = charType == global::Corgi.CharacterType.Berserker;
 											if (flag13)
 											{
 												global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
 											}
 											else
 											{
-												bool flag14 = charType == global::Corgi.CharacterType.World_Monster;
+												bool flag14 = charType == global::Corgi.CharacterType.Reaver;
 												if (flag14)
 												{
 													global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
 												}
 												else
 												{
-													bool flag15 = charType == global::Corgi.CharacterType.Ch30_Monster;
+													bool flag15 = charType == global::Corgi.CharacterType.Warlock;
 													if (flag15)
 													{
 														global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
 													}
 													else
 													{
-														bool flag16 = charType == global::Corgi.CharacterType.Arena_Monster;
+														bool flag16 = charType == global::Corgi.CharacterType.Illusionist;
 														if (flag16)
 														{
 															global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
 														}
 														else
 														{
-															bool flag17 = charType == global::Corgi.CharacterType.Guild_Monster;
+															bool flag17 = charType == global::Corgi.CharacterType.Mystic;
 															if (flag17)
 															{
 																global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
 															}
 															else
 															{
-																bool flag18 = charType == global::Corgi.CharacterType.Raid_Monster;
+																bool flag18 = charType == global::Corgi.CharacterType.Brigand;
 																if (flag18)
 																{
 																	global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
 																}
 																else
 																{
-																	bool flag19 = charType == global::Corgi.CharacterType.OSTower_Monster;
+																	bool flag19 = charType == global::Corgi.CharacterType.Bard;
 																	if (flag19)
 																	{
 																		global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
 																	}
 																	else
 																	{
-																		bool flag20 = charType == global::Corgi.CharacterType.Ch18_Monster;
+																		bool flag20 = charType == global::Corgi.CharacterType.Defiler;
 																		if (flag20)
 																		{
 																			global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
 																		}
 																		else
 																		{
-																			bool flag21 = charType == global::Corgi.CharacterType.Ch20_Monster;
+																			bool flag21 = charType == global::Corgi.CharacterType.Monk;
 																			if (flag21)
 																			{
 																				global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
 																			}
 																			else
 																			{
-																				bool flag22 = charType == global::Corgi.CharacterType.Robot_Monster;
+																				bool flag22 = charType == global::Corgi.CharacterType.All;
 																				if (flag22)
 																				{
 																					// Robot_Monster maps to 99, not 17. Wire values 17
@@ -217,11 +217,11 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		}
 		// CR_NONE is the default that gets omitted, unlike charType, where Player is the default.
 		global::Corgi.CharRoleType type2 = obj.type;
-		bool flag25 = type2 != global::Corgi.CharRoleType.CR_NONE;
+		bool flag25 = type2 != global::Corgi.CharRoleType.Tank;
 		if (flag25)
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
-			bool flag26 = type2 == global::Corgi.CharRoleType.CT_Unknown;
+			bool flag26 = type2 == global::Corgi.CharRoleType.None;
 			if (flag26)
 			{
 				// CT_Unknown is sent as -1. WriteInt32 sign-extends negatives to 64 bits, so this
@@ -232,28 +232,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			{
 				// Inside the outer check, type2 can no longer be CR_NONE, so this branch does not
 				// run.
-				bool flag27 = type2 == global::Corgi.CharRoleType.CR_NONE;
+				bool flag27 = type2 == global::Corgi.CharRoleType.Tank;
 				if (flag27)
 				{
 					global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 				}
 				else
 				{
-					bool flag28 = type2 == global::Corgi.CharRoleType.CR_Player;
+					bool flag28 = type2 == global::Corgi.CharRoleType.Dealer;
 					if (flag28)
 					{
 						global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 					}
 					else
 					{
-						bool flag29 = type2 == global::Corgi.CharRoleType.CR_Pet;
+						bool flag29 = type2 == global::Corgi.CharRoleType.Heal;
 						if (flag29)
 						{
 							global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 						}
 						else
 						{
-							bool flag30 = type2 == global::Corgi.CharRoleType.CR_Monster;
+							bool flag30 = type2 == global::Corgi.CharRoleType.Support;
 							if (flag30)
 							{
 								global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
@@ -296,280 +296,280 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				// stat in the middle of the list throws with the earlier entries already written.
 				global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, dest);
 				global::Corgi.StatType statType2 = statType;
-				bool flag33 = statType2 == global::Corgi.StatType.STAT_ATTACK;
+				bool flag33 = statType2 == global::Corgi.StatType.All;
 				if (flag33)
 				{
 					global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 				}
 				else
 				{
-					bool flag34 = statType2 == global::Corgi.StatType.STAT_REFLECT;
+					bool flag34 = statType2 == global::Corgi.StatType.CurHP;
 					if (flag34)
 					{
 						global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 					}
 					else
 					{
-						bool flag35 = statType2 == global::Corgi.StatType.STAT_CRIT_DAM_INC;
+						bool flag35 = statType2 == global::Corgi.StatType.MaxHP;
 						if (flag35)
 						{
 							global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 						}
 						else
 						{
-							bool flag36 = statType2 == global::Corgi.StatType.STAT_CRIT_CHANCE;
+							bool flag36 = statType2 == global::Corgi.StatType.CurPower;
 							if (flag36)
 							{
 								global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 							}
 							else
 							{
-								bool flag37 = statType2 == global::Corgi.StatType.STAT_COUNTER_ATTACK;
+								bool flag37 = statType2 == global::Corgi.StatType.MaxPower;
 								if (flag37)
 								{
 									global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 								}
 								else
 								{
-									bool flag38 = statType2 == global::Corgi.StatType.STAT_DAMAGE;
+									bool flag38 = statType2 == global::Corgi.StatType.HPRegen;
 									if (flag38)
 									{
 										global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 									}
 									else
 									{
-										bool flag39 = statType2 == global::Corgi.StatType.STAT_HP;
+										bool flag39 = statType2 == global::Corgi.StatType.Initiative;
 										if (flag39)
 										{
 											global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
 										}
 										else
 										{
-											bool flag40 = statType2 == global::Corgi.StatType.STAT_BLOCK_PENETRATION;
+											bool flag40 = statType2 == global::Corgi.StatType.AttackPower;
 											if (flag40)
 											{
 												global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
 											}
 											else
 											{
-												bool flag41 = statType2 == global::Corgi.StatType.STAT_BLOCK;
+												bool flag41 = statType2 == global::Corgi.StatType.Armor;
 												if (flag41)
 												{
 													global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
 												}
 												else
 												{
-													bool flag42 = statType2 == global::Corgi.StatType.STAT_CC_ACCURACY;
+													bool flag42 = statType2 == global::Corgi.StatType.SpellPower;
 													if (flag42)
 													{
 														global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
 													}
 													else
 													{
-														bool flag43 = statType2 == global::Corgi.StatType.STAT_CC_RESISTANCE;
+														bool flag43 = statType2 == global::Corgi.StatType.SpellResist;
 														if (flag43)
 														{
 															global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
 														}
 														else
 														{
-															bool flag44 = statType2 == global::Corgi.StatType.STAT_HIT_RATIO;
+															bool flag44 = statType2 == global::Corgi.StatType.CritRating;
 															if (flag44)
 															{
 																global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
 															}
 															else
 															{
-																bool flag45 = statType2 == global::Corgi.StatType.STAT_INCOME_GOLD;
+																bool flag45 = statType2 == global::Corgi.StatType.CritModifier;
 																if (flag45)
 																{
 																	global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
 																}
 																else
 																{
-																	bool flag46 = statType2 == global::Corgi.StatType.STAT_INCOME_GOLD_ADDED;
+																	bool flag46 = statType2 == global::Corgi.StatType.LuckRating;
 																	if (flag46)
 																	{
 																		global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
 																	}
 																	else
 																	{
-																		bool flag47 = statType2 == global::Corgi.StatType.STAT_INCOME_EXP;
+																		bool flag47 = statType2 == global::Corgi.StatType.PowerRegen;
 																		if (flag47)
 																		{
 																			global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
 																		}
 																		else
 																		{
-																			bool flag48 = statType2 == global::Corgi.StatType.STAT_INCOME_EXP_ADDED;
+																			bool flag48 = statType2 == global::Corgi.StatType.Dodge;
 																			if (flag48)
 																			{
 																				global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
 																			}
 																			else
 																			{
-																				bool flag49 = statType2 == global::Corgi.StatType.STAT_DROP;
+																				bool flag49 = statType2 == global::Corgi.StatType.HigherPower;
 																				if (flag49)
 																				{
 																					global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
 																				}
 																				else
 																				{
-																					bool flag50 = statType2 == global::Corgi.StatType.STAT_DROP_ADDED;
+																					bool flag50 = statType2 == global::Corgi.StatType.BitterRating;
 																					if (flag50)
 																					{
 																						global::ProtoBuf.ProtoWriter.WriteInt32(17, dest);
 																					}
 																					else
 																					{
-																						bool flag51 = statType2 == global::Corgi.StatType.STAT_COST;
+																						bool flag51 = statType2 == global::Corgi.StatType.CounterRating;
 																						if (flag51)
 																						{
 																							global::ProtoBuf.ProtoWriter.WriteInt32(18, dest);
 																						}
 																						else
 																						{
-																							bool flag52 = statType2 == global::Corgi.StatType.STAT_COST_ADDED;
+																							bool flag52 = statType2 == global::Corgi.StatType.PhysicalPenetrate;
 																							if (flag52)
 																							{
 																								global::ProtoBuf.ProtoWriter.WriteInt32(19, dest);
 																							}
 																							else
 																							{
-																								bool flag53 = statType2 == global::Corgi.StatType.STAT_PREMIUM_GOLD;
+																								bool flag53 = statType2 == global::Corgi.StatType.MagicalPenetrate;
 																								if (flag53)
 																								{
 																									global::ProtoBuf.ProtoWriter.WriteInt32(20, dest);
 																								}
 																								else
 																								{
-																									bool flag54 = statType2 == global::Corgi.StatType.STAT_PREMIUM_GOLD_ADDED;
+																									bool flag54 = statType2 == global::Corgi.StatType.ParryRating;
 																									if (flag54)
 																									{
 																										global::ProtoBuf.ProtoWriter.WriteInt32(21, dest);
 																									}
 																									else
 																									{
-																										bool flag55 = statType2 == global::Corgi.StatType.STAT_ONLINE_TIME;
+																										bool flag55 = statType2 == global::Corgi.StatType.PhysicalMastery;
 																										if (flag55)
 																										{
 																											global::ProtoBuf.ProtoWriter.WriteInt32(22, dest);
 																										}
 																										else
 																										{
-																											bool flag56 = statType2 == global::Corgi.StatType.STAT_OFFLINE_TIME;
+																											bool flag56 = statType2 == global::Corgi.StatType.ElementalMastery;
 																											if (flag56)
 																											{
 																												global::ProtoBuf.ProtoWriter.WriteInt32(23, dest);
 																											}
 																											else
 																											{
-																												bool flag57 = statType2 == global::Corgi.StatType.STAT_HP_HEAL;
+																												bool flag57 = statType2 == global::Corgi.StatType.MarksmanshipMastery;
 																												if (flag57)
 																												{
 																													global::ProtoBuf.ProtoWriter.WriteInt32(24, dest);
 																												}
 																												else
 																												{
-																													bool flag58 = statType2 == global::Corgi.StatType.STAT_MP_HEAL;
+																													bool flag58 = statType2 == global::Corgi.StatType.NatureMastery;
 																													if (flag58)
 																													{
 																														global::ProtoBuf.ProtoWriter.WriteInt32(25, dest);
 																													}
 																													else
 																													{
-																														bool flag59 = statType2 == global::Corgi.StatType.STAT_POWER;
+																														bool flag59 = statType2 == global::Corgi.StatType.ShadowMastery;
 																														if (flag59)
 																														{
 																															global::ProtoBuf.ProtoWriter.WriteInt32(26, dest);
 																														}
 																														else
 																														{
-																															bool flag60 = statType2 == global::Corgi.StatType.STAT_VIP_NEW_MONSTER;
+																															bool flag60 = statType2 == global::Corgi.StatType.HolyMastery;
 																															if (flag60)
 																															{
 																																global::ProtoBuf.ProtoWriter.WriteInt32(27, dest);
 																															}
 																															else
 																															{
-																																bool flag61 = statType2 == global::Corgi.StatType.STAT_VIP_NEW_MONSTER_GET;
+																																bool flag61 = statType2 == global::Corgi.StatType.PrimalMastery;
 																																if (flag61)
 																																{
 																																	global::ProtoBuf.ProtoWriter.WriteInt32(28, dest);
 																																}
 																																else
 																																{
-																																	bool flag62 = statType2 == global::Corgi.StatType.STAT_VIP_NEW_MONSTER_DIE;
+																																	bool flag62 = statType2 == global::Corgi.StatType.SpritMastery;
 																																	if (flag62)
 																																	{
 																																		global::ProtoBuf.ProtoWriter.WriteInt32(29, dest);
 																																	}
 																																	else
 																																	{
-																																		bool flag63 = statType2 == global::Corgi.StatType.STAT_VIP_MONSTER_REINFORCE;
+																																		bool flag63 = statType2 == global::Corgi.StatType.PowerConsumption;
 																																		if (flag63)
 																																		{
 																																			global::ProtoBuf.ProtoWriter.WriteInt32(30, dest);
 																																		}
 																																		else
 																																		{
-																																			bool flag64 = statType2 == global::Corgi.StatType.STAT_VIP_TIME_CHARGE;
+																																			bool flag64 = statType2 == global::Corgi.StatType.Toughness;
 																																			if (flag64)
 																																			{
 																																				global::ProtoBuf.ProtoWriter.WriteInt32(31, dest);
 																																			}
 																																			else
 																																			{
-																																				bool flag65 = statType2 == global::Corgi.StatType.STAT_VIP_TIME_ADMIN;
+																																				bool flag65 = statType2 == global::Corgi.StatType.MezResist;
 																																				if (flag65)
 																																				{
 																																					global::ProtoBuf.ProtoWriter.WriteInt32(32, dest);
 																																				}
 																																				else
 																																				{
-																																					bool flag66 = statType2 == global::Corgi.StatType.STAT_VIP_TIME_ADMIN2;
+																																					bool flag66 = statType2 == global::Corgi.StatType.ParryModifier;
 																																					if (flag66)
 																																					{
 																																						global::ProtoBuf.ProtoWriter.WriteInt32(33, dest);
 																																					}
 																																					else
 																																					{
-																																						bool flag67 = statType2 == global::Corgi.StatType.STAT_VIP_COST;
+																																						bool flag67 = statType2 == global::Corgi.StatType.MaxHpPercent;
 																																						if (flag67)
 																																						{
 																																							global::ProtoBuf.ProtoWriter.WriteInt32(34, dest);
 																																						}
 																																						else
 																																						{
-																																							bool flag68 = statType2 == global::Corgi.StatType.STAT_VIP_CLEAR_WORLD;
+																																							bool flag68 = statType2 == global::Corgi.StatType.MaxPowerPercent;
 																																							if (flag68)
 																																							{
 																																								global::ProtoBuf.ProtoWriter.WriteInt32(35, dest);
 																																							}
 																																							else
 																																							{
-																																								bool flag69 = statType2 == global::Corgi.StatType.STAT_VIP_EVIL_DROP;
+																																								bool flag69 = statType2 == global::Corgi.StatType.PowerRegenPercent;
 																																								if (flag69)
 																																								{
 																																									global::ProtoBuf.ProtoWriter.WriteInt32(36, dest);
 																																								}
 																																								else
 																																								{
-																																									bool flag70 = statType2 == global::Corgi.StatType.STAT_VIP_VAMPIRE;
+																																									bool flag70 = statType2 == global::Corgi.StatType.AttackModifier;
 																																									if (flag70)
 																																									{
 																																										global::ProtoBuf.ProtoWriter.WriteInt32(37, dest);
 																																									}
 																																									else
 																																									{
-																																										bool flag71 = statType2 == global::Corgi.StatType.STAT_BOSS_RAID_TIME_ADMIN;
+																																										bool flag71 = statType2 == global::Corgi.StatType.EnhanceEarningGold;
 																																										if (flag71)
 																																										{
 																																											global::ProtoBuf.ProtoWriter.WriteInt32(38, dest);
 																																										}
 																																										else
 																																										{
-																																											bool flag72 = statType2 == global::Corgi.StatType.STAT_BOSS_RAID_GOLD_ADD;
+																																											bool flag72 = statType2 == global::Corgi.StatType.EnhanceEarningExp;
 																																											if (flag72)
 																																											{
 																																												global::ProtoBuf.ProtoWriter.WriteInt32(39, dest);

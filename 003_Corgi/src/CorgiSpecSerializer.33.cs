@@ -106,7 +106,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		}
 		long characterCode = instance.characterCode;
 		if (characterCode != 0L) {
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteInt64(characterCode, dest);
 		}
 		string model = instance.model;
@@ -168,7 +168,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		}
 		bool onSkinShop = instance.onSkinShop;
 		if (onSkinShop) {
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(onSkinShop, dest);
 		}
 		string classMark = instance.classMark;
@@ -186,7 +186,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		}
 		int combatStopFrame = instance.combatStopFrame;
 		if (combatStopFrame != 0) {
-			ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(combatStopFrame, dest);
 		}
 		List<string> partName = instance.partName;
@@ -535,22 +535,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		}
 		bool disposeWhenCombatEnter = instance.disposeWhenCombatEnter;
 		if (disposeWhenCombatEnter) {
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(disposeWhenCombatEnter, dest);
 		}
 		bool disposeWhenCombatExit = instance.disposeWhenCombatExit;
 		if (disposeWhenCombatExit) {
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(disposeWhenCombatExit, dest);
 		}
 		bool preload = instance.preload;
 		if (preload) {
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(preload, dest);
 		}
 		bool guaranteedSetIcon = instance.guaranteedSetIcon;
 		if (guaranteedSetIcon) {
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(guaranteedSetIcon, dest);
 		}
 	}
@@ -735,34 +735,34 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		}
 		int level = instance.level;
 		if (level != 0) {
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			// WriteInt32 uses a plain varint, so a negative value takes 10 bytes on the wire
 			// rather than being zigzag-encoded.
 			ProtoWriter.WriteInt32(level, dest);
 		}
 		int maxEnchance = instance.maxEnchance;
 		if (maxEnchance != 0) {
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(maxEnchance, dest);
 		}
 		int goldCost = instance.goldCost;
 		if (goldCost != 0) {
-			ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(goldCost, dest);
 		}
 		int goldCostIncrease = instance.goldCostIncrease;
 		if (goldCostIncrease != 0) {
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(goldCostIncrease, dest);
 		}
 		int statValue = instance.statValue;
 		if (statValue != 0) {
-			ProtoWriter.WriteFieldHeader(15, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(statValue, dest);
 		}
 		int enhanceValue = instance.enhanceValue;
 		if (enhanceValue != 0) {
-			ProtoWriter.WriteFieldHeader(16, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(enhanceValue, dest);
 		}
 	}

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// Write must match the same number in the matching Read or values land in the wrong member on
 /// round trip.
 /// </summary>
-public sealed class CorgiSpecSerializer : TypeModel
+public sealed partial class CorgiSpecSerializer : TypeModel
 {
     /// <summary>
     /// Fills an existing SpecExploreInfo or creates one, reading field headers until the reader
@@ -93,7 +93,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                         // element, and EndSubItem must be called to restore the outer message
                         // boundary.
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list1.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -148,7 +148,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list3.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -180,7 +180,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list5.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -212,7 +212,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list7.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -276,7 +276,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         int luxuryGrade = obj.luxuryGrade;
         if (luxuryGrade != 0)
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             ProtoWriter.WriteInt32(luxuryGrade, dest);
         }
         // List elements are written one header per value, unpacked; the reader accepts this as
@@ -299,7 +299,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         {
             foreach (long num in weaponStatValueList)
             {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(num, dest);
             }
         }
@@ -317,7 +317,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         {
             foreach (long num in armorStatValueList)
             {
-                ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(num, dest);
             }
         }
@@ -335,7 +335,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         {
             foreach (long num in cloakStatValueList)
             {
-                ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(num, dest);
             }
         }
@@ -353,7 +353,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         {
             foreach (long num in helmetStatValueList)
             {
-                ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(num, dest);
             }
         }
@@ -371,7 +371,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         {
             foreach (long num in gloveStatValueList)
             {
-                ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(num, dest);
             }
         }
@@ -389,7 +389,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         {
             foreach (long num in bootsStatValueList)
             {
-                ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
                 ProtoWriter.WriteInt64(num, dest);
             }
         }
@@ -398,7 +398,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         long advanceCode = obj.advanceCode;
         if (advanceCode != 0L)
         {
-            ProtoWriter.WriteFieldHeader(15, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
             ProtoWriter.WriteInt64(advanceCode, dest);
         }
         string dotIcon = obj.dotIcon;
@@ -410,7 +410,7 @@ public sealed class CorgiSpecSerializer : TypeModel
         int luxuryType = obj.luxuryType;
         if (luxuryType != 0)
         {
-            ProtoWriter.WriteFieldHeader(17, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(17, WireType.Variant, dest);
             ProtoWriter.WriteInt32(luxuryType, dest);
         }
     }
@@ -482,7 +482,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list3.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -538,7 +538,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list7.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -594,7 +594,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list11.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -650,7 +650,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list15.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -706,7 +706,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list19.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }
@@ -762,7 +762,7 @@ public sealed class CorgiSpecSerializer : TypeModel
                     else
                     {
                         SubItemToken subItem = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader))
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             list23.Add(reader.ReadInt64());
                         ProtoReader.EndSubItem(subItem, reader);
                     }

@@ -21,67 +21,67 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		int level = obj.level;
 		if (level != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(level, writer);
 		}
 		int common = obj.common;
 		if (common != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(common, writer);
 		}
 		int rare = obj.rare;
 		if (rare != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(rare, writer);
 		}
 		int epic = obj.epic;
 		if (epic != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(epic, writer);
 		}
 		int fabled = obj.fabled;
 		if (fabled != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(fabled, writer);
 		}
 		int legendary = obj.legendary;
 		if (legendary != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(legendary, writer);
 		}
 		int commonGold = obj.commonGold;
 		if (commonGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(commonGold, writer);
 		}
 		int rareGold = obj.rareGold;
 		if (rareGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(rareGold, writer);
 		}
 		int epicGold = obj.epicGold;
 		if (epicGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(epicGold, writer);
 		}
 		int fabledGold = obj.fabledGold;
 		if (fabledGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(fabledGold, writer);
 		}
 		int legendaryGold = obj.legendaryGold;
 		if (legendaryGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(legendaryGold, writer);
 		}
 	}
@@ -165,37 +165,37 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		int luxuryGrade = obj.luxuryGrade;
 		if (luxuryGrade != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luxuryGrade, writer);
 		}
 		int luxuryType = obj.luxuryType;
 		if (luxuryType != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luxuryType, writer);
 		}
 		int luxuryAdvanceValue = obj.luxuryAdvanceValue;
 		if (luxuryAdvanceValue != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luxuryAdvanceValue, writer);
 		}
 		int luxuryAdvanceGold = obj.luxuryAdvanceGold;
 		if (luxuryAdvanceGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luxuryAdvanceGold, writer);
 		}
 		int luxuryFusionGold = obj.luxuryFusionGold;
 		if (luxuryFusionGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luxuryFusionGold, writer);
 		}
 		int luxuryClearBindGem = obj.luxuryClearBindGem;
 		if (luxuryClearBindGem != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luxuryClearBindGem, writer);
 		}
 	}
@@ -261,30 +261,30 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		global::Corgi.GuildAchievementType achievementType = obj.achievementType;
 		// The member mapped to 0 is never written, so the case for it below is never reached. Read
 		// yields it by default.
-		if (achievementType != global::Corgi.GuildAchievementType._가입)
+		if (achievementType != global::Corgi.GuildAchievementType.Unkown)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 			switch (achievementType)
 			{
-			case global::Corgi.GuildAchievementType._가입:
+			case global::Corgi.GuildAchievementType.Unkown:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
-			case global::Corgi.GuildAchievementType._출첵:
+			case global::Corgi.GuildAchievementType.RaidGroupClear:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case global::Corgi.GuildAchievementType._매칭:
+			case global::Corgi.GuildAchievementType.TotalRankingPoint:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case global::Corgi.GuildAchievementType._필드보스:
+			case global::Corgi.GuildAchievementType.GuildGoldStack:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
-			case global::Corgi.GuildAchievementType._결투:
+			case global::Corgi.GuildAchievementType.PurchaseCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 				break;
-			case global::Corgi.GuildAchievementType._새유저:
+			case global::Corgi.GuildAchievementType.GuildLevel:
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 				break;
-			case global::Corgi.GuildAchievementType._축복:
+			case global::Corgi.GuildAchievementType.GuildMissionCount:
 				global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 				break;
 			// A value outside the mapped members makes the write fail instead of storing a number
@@ -305,7 +305,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		int conditionValue = obj.conditionValue;
 		if (conditionValue != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(conditionValue, writer);
 		}
 		List<int> conditionArray = obj.conditionArray;
@@ -319,28 +319,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				while (enumerator.MoveNext())
 				{
 					int current = enumerator.Current;
-					global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+					global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 					global::ProtoBuf.ProtoWriter.WriteInt32(current, writer);
 				}
 			}
 		}
 		global::Corgi.GuildAchievementCategory category = obj.category;
 		// The category mapped to 0 is omitted like the type above.
-		if (category != global::Corgi.GuildAchievementCategory.__NONE)
+		if (category != global::Corgi.GuildAchievementCategory.Unkown)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 			switch (category)
 			{
-			case global::Corgi.GuildAchievementCategory.__NONE:
+			case global::Corgi.GuildAchievementCategory.Unkown:
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 				break;
-			case global::Corgi.GuildAchievementCategory.일:
+			case global::Corgi.GuildAchievementCategory.Honor:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case global::Corgi.GuildAchievementCategory.주:
+			case global::Corgi.GuildAchievementCategory.Capital:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case global::Corgi.GuildAchievementCategory.월:
+			case global::Corgi.GuildAchievementCategory.Authority:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
 			default:
@@ -352,14 +352,14 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		long guildMarkCode = obj.guildMarkCode;
 		if (guildMarkCode != 0L)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt64(guildMarkCode, writer);
 		}
 		bool broadcastingAchievement = obj.broadcastingAchievement;
 		// Only true is written. False is the default and is left out.
 		if (broadcastingAchievement)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteBoolean(broadcastingAchievement, writer);
 		}
 		string broadcastMessageCode = obj.broadcastMessageCode;
@@ -392,25 +392,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				switch (value)
 				{
 				case 0:
-					obj.achievementType = global::Corgi.GuildAchievementType._가입;
+					obj.achievementType = global::Corgi.GuildAchievementType.Unkown;
 					break;
 				case 1:
-					obj.achievementType = global::Corgi.GuildAchievementType._출첵;
+					obj.achievementType = global::Corgi.GuildAchievementType.RaidGroupClear;
 					break;
 				case 2:
-					obj.achievementType = global::Corgi.GuildAchievementType._매칭;
+					obj.achievementType = global::Corgi.GuildAchievementType.TotalRankingPoint;
 					break;
 				case 3:
-					obj.achievementType = global::Corgi.GuildAchievementType._필드보스;
+					obj.achievementType = global::Corgi.GuildAchievementType.GuildGoldStack;
 					break;
 				case 4:
-					obj.achievementType = global::Corgi.GuildAchievementType._결투;
+					obj.achievementType = global::Corgi.GuildAchievementType.PurchaseCount;
 					break;
 				case 5:
-					obj.achievementType = global::Corgi.GuildAchievementType._새유저;
+					obj.achievementType = global::Corgi.GuildAchievementType.GuildLevel;
 					break;
 				case 6:
-					obj.achievementType = global::Corgi.GuildAchievementType._축복;
+					obj.achievementType = global::Corgi.GuildAchievementType.GuildMissionCount;
 					break;
 				// An unknown number throws rather than store an undefined enum value.
 				default:
@@ -458,7 +458,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 					// Packed form: reads varints until the block ends. EndSubItem must follow to
 					// return the reader to the outer message.
 					SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-					while (global::ProtoBuf.ProtoReader.HasSubValue(WireType.Varint, reader))
+					while (global::ProtoBuf.ProtoReader.HasSubValue(WireType.Variant, reader))
 					{
 						list.Add(reader.ReadInt32());
 					}
@@ -479,16 +479,16 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				switch (value)
 				{
 				case 0:
-					obj.category = global::Corgi.GuildAchievementCategory.__NONE;
+					obj.category = global::Corgi.GuildAchievementCategory.Unkown;
 					break;
 				case 1:
-					obj.category = global::Corgi.GuildAchievementCategory.일;
+					obj.category = global::Corgi.GuildAchievementCategory.Honor;
 					break;
 				case 2:
-					obj.category = global::Corgi.GuildAchievementCategory.주;
+					obj.category = global::Corgi.GuildAchievementCategory.Capital;
 					break;
 				case 3:
-					obj.category = global::Corgi.GuildAchievementCategory.월;
+					obj.category = global::Corgi.GuildAchievementCategory.Authority;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(global::Corgi.GuildAchievementCategory), value);
@@ -538,133 +538,133 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		int level = obj.level;
 		if (level != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(level, writer);
 		}
 		int critRating = obj.critRating;
 		if (critRating != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(critRating, writer);
 		}
 		int luckRating = obj.luckRating;
 		if (luckRating != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(luckRating, writer);
 		}
 		int bitterRating = obj.bitterRating;
 		if (bitterRating != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(bitterRating, writer);
 		}
 		int counterRating = obj.counterRating;
 		if (counterRating != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(counterRating, writer);
 		}
 		int physicalPenetrate = obj.physicalPenetrate;
 		if (physicalPenetrate != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(physicalPenetrate, writer);
 		}
 		int magicalPenetrate = obj.magicalPenetrate;
 		if (magicalPenetrate != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(magicalPenetrate, writer);
 		}
 		int parryRating = obj.parryRating;
 		if (parryRating != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(parryRating, writer);
 		}
 		int physicalMastery = obj.physicalMastery;
 		if (physicalMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(physicalMastery, writer);
 		}
 		int elementalMastery = obj.elementalMastery;
 		if (elementalMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(elementalMastery, writer);
 		}
 		int marksmanshipMastery = obj.marksmanshipMastery;
 		if (marksmanshipMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(marksmanshipMastery, writer);
 		}
 		int natureMastery = obj.natureMastery;
 		if (natureMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(natureMastery, writer);
 		}
 		int shadowMastery = obj.shadowMastery;
 		if (shadowMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(shadowMastery, writer);
 		}
 		int holyMastery = obj.holyMastery;
 		if (holyMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(holyMastery, writer);
 		}
 		int primalMastery = obj.primalMastery;
 		if (primalMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(16, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(16, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(primalMastery, writer);
 		}
 		int spritMastery = obj.spritMastery;
 		if (spritMastery != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(17, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(17, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(spritMastery, writer);
 		}
 		int hpRegen = obj.hpRegen;
 		if (hpRegen != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(18, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(18, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(hpRegen, writer);
 		}
 		int powerConsumption = obj.powerConsumption;
 		if (powerConsumption != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(19, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(19, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(powerConsumption, writer);
 		}
 		int toughness = obj.toughness;
 		if (toughness != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(20, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(20, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(toughness, writer);
 		}
 		int mezResist = obj.mezResist;
 		if (mezResist != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(mezResist, writer);
 		}
 		int enhanceEarningExp = obj.enhanceEarningExp;
 		if (enhanceEarningExp != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(enhanceEarningExp, writer);
 		}
 		int enhanceEarningGold = obj.enhanceEarningGold;
 		if (enhanceEarningGold != 0)
 		{
-			global::ProtoBuf.ProtoWriter.WriteFieldHeader(23, global::ProtoBuf.WireType.Varint, writer);
+			global::ProtoBuf.ProtoWriter.WriteFieldHeader(23, global::ProtoBuf.WireType.Variant, writer);
 			global::ProtoBuf.ProtoWriter.WriteInt32(enhanceEarningGold, writer);
 		}
 	}

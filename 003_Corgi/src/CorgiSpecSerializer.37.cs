@@ -203,7 +203,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
             int value = instance.enhanceExp;
             // Omitting zero keeps the message small. A missing field reads back as 0.
             if (value != 0) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -249,10 +249,10 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
             // Common is 0, the default, so it is never written. Reading without field 2 gives
             // Common again.
             if (value != default(Corgi.EquipSubType)) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 // Values outside the declared range throw. The header has already been written by
                 // then, so the output is left partial.
-                if (value >= Corgi.EquipSubType.Common && value <= Corgi.EquipSubType.Shotgun) ProtoWriter.WriteInt32((int)value, dest);
+                if (value >= Corgi.EquipSubType.Etc && value <= Corgi.EquipSubType.HonorFlag) ProtoWriter.WriteInt32((int)value, dest);
                 else ProtoWriter.ThrowEnumException(dest, value);
             }
         }
@@ -281,11 +281,11 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                 // can match entries by position with statValueList.
                 for (int i = 0; i < _size; ++i) {
                     {
-                        ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+                        ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                         Corgi.StatType statType = list[i];
                         // Any value outside this range throws once its header has already been
                         // written.
-                        if (statType >= Corgi.StatType.None && statType <= Corgi.StatType.SkillAttackRandomMax) ProtoWriter.WriteInt32((int)statType, dest);
+                        if (statType >= Corgi.StatType.All && statType <= Corgi.StatType.EnhanceEarningExp) ProtoWriter.WriteInt32((int)statType, dest);
                         else ProtoWriter.ThrowEnumException(dest, statType);
                     }
                 }

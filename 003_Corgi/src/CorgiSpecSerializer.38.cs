@@ -1,4 +1,4 @@
-public sealed class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
+public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 {
 #pragma warning disable 1591
 	#region Read ConcreteTypes

@@ -771,7 +771,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                     SubItemToken token = ProtoReader.StartSubItem(source);
                     // Passing null makes each child a new object, so list entries are never reused
                     // or merged.
-                    JSONObject item = Read(null, source);
+                    JSONObject item = Read((JSONObject)null, source);
                     ProtoReader.EndSubItem(token, source);
                     // Children are appended after any entries already in the list.
                     list.Add(item);

@@ -1,6 +1,6 @@
 using System;
 
-public sealed class CorgiSpecSerializer: ProtoBuf.Meta.TypeModel
+public sealed partial class CorgiSpecSerializer: ProtoBuf.Meta.TypeModel
 {
     private static void Write(Corgi.Spec.SpecGuildRaidDungeon obj, global::ProtoBuf.ProtoWriter dest)
     {
@@ -362,7 +362,7 @@ public sealed class CorgiSpecSerializer: ProtoBuf.Meta.TypeModel
             // 10 keeps whatever guerillaType the object already holds. On a fresh object that is
             // normally NORMAL, so the case for NORMAL inside this switch is never reached from
             // here.
-            if (val != global::Corgi.GuerillaType.NORMAL)
+            if (val != global::Corgi.GuerillaType.none)
             {
                 global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, dest);
                 // Each enum member is mapped to a fixed wire number rather than cast, so
@@ -370,28 +370,28 @@ public sealed class CorgiSpecSerializer: ProtoBuf.Meta.TypeModel
                 // both here and in Read, otherwise writing it throws.
                 switch (val)
                 {
-                    case global::Corgi.GuerillaType.NORMAL:
+                    case global::Corgi.GuerillaType.none:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)0), dest);
                         break;
-                    case global::Corgi.GuerillaType.SPECIAL_POINT:
+                    case global::Corgi.GuerillaType.exp:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)1), dest);
                         break;
-                    case global::Corgi.GuerillaType.SPECIAL_PERCENT:
+                    case global::Corgi.GuerillaType.gold:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)2), dest);
                         break;
-                    case global::Corgi.GuerillaType.GOLD_POINT:
+                    case global::Corgi.GuerillaType.scroll:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)3), dest);
                         break;
-                    case global::Corgi.GuerillaType.GOLD_PERCENT:
+                    case global::Corgi.GuerillaType.damage:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)4), dest);
                         break;
-                    case global::Corgi.GuerillaType.FRIENDLY_POINT:
+                    case global::Corgi.GuerillaType.heal:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)5), dest);
                         break;
-                    case global::Corgi.GuerillaType.FRIENDLY_PERCENT:
+                    case global::Corgi.GuerillaType.enhance:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)6), dest);
                         break;
-                    case global::Corgi.GuerillaType.COMBAT_TYPE:
+                    case global::Corgi.GuerillaType.weaken:
                         global::ProtoBuf.ProtoWriter.WriteInt32(((int)7), dest);
                         break;
                     default:
@@ -583,28 +583,28 @@ public sealed class CorgiSpecSerializer: ProtoBuf.Meta.TypeModel
                         switch (enumVal)
                         {
                             case 0:
-                                obj.guerillaType = global::Corgi.GuerillaType.NORMAL;
+                                obj.guerillaType = global::Corgi.GuerillaType.none;
                                 break;
                             case 1:
-                                obj.guerillaType = global::Corgi.GuerillaType.SPECIAL_POINT;
+                                obj.guerillaType = global::Corgi.GuerillaType.exp;
                                 break;
                             case 2:
-                                obj.guerillaType = global::Corgi.GuerillaType.SPECIAL_PERCENT;
+                                obj.guerillaType = global::Corgi.GuerillaType.gold;
                                 break;
                             case 3:
-                                obj.guerillaType = global::Corgi.GuerillaType.GOLD_POINT;
+                                obj.guerillaType = global::Corgi.GuerillaType.scroll;
                                 break;
                             case 4:
-                                obj.guerillaType = global::Corgi.GuerillaType.GOLD_PERCENT;
+                                obj.guerillaType = global::Corgi.GuerillaType.damage;
                                 break;
                             case 5:
-                                obj.guerillaType = global::Corgi.GuerillaType.FRIENDLY_POINT;
+                                obj.guerillaType = global::Corgi.GuerillaType.heal;
                                 break;
                             case 6:
-                                obj.guerillaType = global::Corgi.GuerillaType.FRIENDLY_PERCENT;
+                                obj.guerillaType = global::Corgi.GuerillaType.enhance;
                                 break;
                             case 7:
-                                obj.guerillaType = global::Corgi.GuerillaType.COMBAT_TYPE;
+                                obj.guerillaType = global::Corgi.GuerillaType.weaken;
                                 break;
                             // Wire numbers outside 0 to 7 throw instead of being stored. A stream
                             // from a newer schema with extra guerilla types will therefore fail to

@@ -14,65 +14,65 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     // The header is field 1 with wire type Varint, which encodes as the single byte 0x08, from (1
     // << 3) | 0. It is written before the switch checks the value, so a rejected value leaves a
     // header with no value after it in the writer.
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     // Each case writes the member's own number, so the switch leaves the wire value unchanged. It
     // only limits output to the 18 named members. A member added to the enum needs a case here and
     // in Read, or both sides reject it. Two members that share one number cannot both have a case,
     // because C# rejects duplicate case values at compile time.
     switch (a) {
-      case CharacterType.UNKNOWN:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.UNKNOWN, b);
+      case CharacterType.None:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.None, b);
         break;
-      case CharacterType.BERSERKER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.BERSERKER, b);
+      case CharacterType.Guardian:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Guardian, b);
         break;
-      case CharacterType.GOLEM:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.GOLEM, b);
+      case CharacterType.Assassin:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Assassin, b);
         break;
-      case CharacterType.SORCERER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.SORCERER, b);
+      case CharacterType.Wizard:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Wizard, b);
         break;
-      case CharacterType.THIEF:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.THIEF, b);
+      case CharacterType.Cleric:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Cleric, b);
         break;
-      case CharacterType.GHOST:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.GHOST, b);
+      case CharacterType.Ranger:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Ranger, b);
         break;
-      case CharacterType.MERCHANT:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.MERCHANT, b);
+      case CharacterType.Druid:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Druid, b);
         break;
-      case CharacterType.VIKING:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.VIKING, b);
+      case CharacterType.Paladin:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Paladin, b);
         break;
-      case CharacterType.ASSASSIN:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.ASSASSIN, b);
+      case CharacterType.Berserker:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Berserker, b);
         break;
-      case CharacterType.SHELLCLOPS:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.SHELLCLOPS, b);
+      case CharacterType.Reaver:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Reaver, b);
         break;
-      case CharacterType.LHEKKO:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.LHEKKO, b);
+      case CharacterType.Warlock:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Warlock, b);
         break;
-      case CharacterType.BYZANTIAN_CUTIE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.BYZANTIAN_CUTIE, b);
+      case CharacterType.Illusionist:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Illusionist, b);
         break;
-      case CharacterType.SUM_O_PHONE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.SUM_O_PHONE, b);
+      case CharacterType.Mystic:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Mystic, b);
         break;
-      case CharacterType.BLOOP:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.BLOOP, b);
+      case CharacterType.Brigand:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Brigand, b);
         break;
-      case CharacterType.GLUNK:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.GLUNK, b);
+      case CharacterType.Bard:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Bard, b);
         break;
-      case CharacterType.R0B0T:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.R0B0T, b);
+      case CharacterType.Defiler:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Defiler, b);
         break;
-      case CharacterType.AB4A:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.AB4A, b);
+      case CharacterType.Monk:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.Monk, b);
         break;
-      case CharacterType.ALL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.ALL, b);
+      case CharacterType.All:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharacterType.All, b);
         break;
       // Reached by any integer cast to CharacterType that is not a named member, including a
       // combination of members that is not itself a named value. The header above is already
@@ -99,59 +99,59 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     // Mirrors the writer's switch case for case. A value round-trips to the same member only while
     // both lists name the same members.
     switch (pb) {
-      case CharacterType.UNKNOWN:
-        result = CharacterType.UNKNOWN;
+      case CharacterType.None:
+        result = CharacterType.None;
         break;
-      case CharacterType.BERSERKER:
-        result = CharacterType.BERSERKER;
+      case CharacterType.Guardian:
+        result = CharacterType.Guardian;
         break;
-      case CharacterType.GOLEM:
-        result = CharacterType.GOLEM;
+      case CharacterType.Assassin:
+        result = CharacterType.Assassin;
         break;
-      case CharacterType.SORCERER:
-        result = CharacterType.SORCERER;
+      case CharacterType.Wizard:
+        result = CharacterType.Wizard;
         break;
-      case CharacterType.THIEF:
-        result = CharacterType.THIEF;
+      case CharacterType.Cleric:
+        result = CharacterType.Cleric;
         break;
-      case CharacterType.GHOST:
-        result = CharacterType.GHOST;
+      case CharacterType.Ranger:
+        result = CharacterType.Ranger;
         break;
-      case CharacterType.MERCHANT:
-        result = CharacterType.MERCHANT;
+      case CharacterType.Druid:
+        result = CharacterType.Druid;
         break;
-      case CharacterType.VIKING:
-        result = CharacterType.VIKING;
+      case CharacterType.Paladin:
+        result = CharacterType.Paladin;
         break;
-      case CharacterType.ASSASSIN:
-        result = CharacterType.ASSASSIN;
+      case CharacterType.Berserker:
+        result = CharacterType.Berserker;
         break;
-      case CharacterType.SHELLCLOPS:
-        result = CharacterType.SHELLCLOPS;
+      case CharacterType.Reaver:
+        result = CharacterType.Reaver;
         break;
-      case CharacterType.LHEKKO:
-        result = CharacterType.LHEKKO;
+      case CharacterType.Warlock:
+        result = CharacterType.Warlock;
         break;
-      case CharacterType.BYZANTIAN_CUTIE:
-        result = CharacterType.BYZANTIAN_CUTIE;
+      case CharacterType.Illusionist:
+        result = CharacterType.Illusionist;
         break;
-      case CharacterType.SUM_O_PHONE:
-        result = CharacterType.SUM_O_PHONE;
+      case CharacterType.Mystic:
+        result = CharacterType.Mystic;
         break;
-      case CharacterType.BLOOP:
-        result = CharacterType.BLOOP;
+      case CharacterType.Brigand:
+        result = CharacterType.Brigand;
         break;
-      case CharacterType.GLUNK:
-        result = CharacterType.GLUNK;
+      case CharacterType.Bard:
+        result = CharacterType.Bard;
         break;
-      case CharacterType.R0B0T:
-        result = CharacterType.R0B0T;
+      case CharacterType.Defiler:
+        result = CharacterType.Defiler;
         break;
-      case CharacterType.AB4A:
-        result = CharacterType.AB4A;
+      case CharacterType.Monk:
+        result = CharacterType.Monk;
         break;
-      case CharacterType.ALL:
-        result = CharacterType.ALL;
+      case CharacterType.All:
+        result = CharacterType.All;
         break;
       default:
         // Throws, so an unknown number never reaches the return. A number outside the named
@@ -169,22 +169,22 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   /// five named CharRoleType members.
   /// </summary>
   private static void Write(CharRoleType a, global::ProtoBuf.ProtoWriter b) {
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case CharRoleType.NONE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.NONE, b);
+      case CharRoleType.None:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.None, b);
         break;
-      case CharRoleType.TANK:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.TANK, b);
+      case CharRoleType.Tank:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.Tank, b);
         break;
-      case CharRoleType.DPS:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.DPS, b);
+      case CharRoleType.Dealer:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.Dealer, b);
         break;
-      case CharRoleType.SUPPORT:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.SUPPORT, b);
+      case CharRoleType.Heal:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.Heal, b);
         break;
-      case CharRoleType.ALL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.ALL, b);
+      case CharRoleType.Support:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) CharRoleType.Support, b);
         break;
       default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(b, a);
@@ -200,20 +200,20 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     CharRoleType result = default(CharRoleType);
     CharRoleType pb = (CharRoleType) b.ReadInt32();
     switch (pb) {
-      case CharRoleType.NONE:
-        result = CharRoleType.NONE;
+      case CharRoleType.None:
+        result = CharRoleType.None;
         break;
-      case CharRoleType.TANK:
-        result = CharRoleType.TANK;
+      case CharRoleType.Tank:
+        result = CharRoleType.Tank;
         break;
-      case CharRoleType.DPS:
-        result = CharRoleType.DPS;
+      case CharRoleType.Dealer:
+        result = CharRoleType.Dealer;
         break;
-      case CharRoleType.SUPPORT:
-        result = CharRoleType.SUPPORT;
+      case CharRoleType.Heal:
+        result = CharRoleType.Heal;
         break;
-      case CharRoleType.ALL:
-        result = CharRoleType.ALL;
+      case CharRoleType.Support:
+        result = CharRoleType.Support;
         break;
       default:
         b.ThrowEnumException(typeof(CharRoleType), (int)pb);
@@ -228,127 +228,127 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   /// which member stored data reads back as.
   /// </summary>
   private static void Write(StatType a, global::ProtoBuf.ProtoWriter b) {
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case StatType.BODY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.BODY, b);
+      case StatType.All:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.All, b);
         break;
-      case StatType.REFLEXES:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.REFLEXES, b);
+      case StatType.CurHP:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CurHP, b);
         break;
-      case StatType.TENACITY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.TENACITY, b);
+      case StatType.MaxHP:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MaxHP, b);
         break;
-      case StatType.COGNITION:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.COGNITION, b);
+      case StatType.CurPower:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CurPower, b);
         break;
-      case StatType.PIETY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PIETY, b);
+      case StatType.MaxPower:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MaxPower, b);
         break;
-      case StatType.MAX_HP:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MAX_HP, b);
+      case StatType.HPRegen:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.HPRegen, b);
         break;
-      case StatType.DEFENSE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.DEFENSE, b);
+      case StatType.Initiative:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.Initiative, b);
         break;
-      case StatType.MAGIC_RESIST:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MAGIC_RESIST, b);
+      case StatType.AttackPower:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.AttackPower, b);
         break;
-      case StatType.EVASION:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.EVASION, b);
+      case StatType.Armor:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.Armor, b);
         break;
-      case StatType.MAGIC_EVASION:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MAGIC_EVASION, b);
+      case StatType.SpellPower:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.SpellPower, b);
         break;
-      case StatType.BLOCK:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.BLOCK, b);
+      case StatType.SpellResist:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.SpellResist, b);
         break;
-      case StatType.BLOCK_BREAK:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.BLOCK_BREAK, b);
+      case StatType.CritRating:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CritRating, b);
         break;
-      case StatType.HP_REGEN:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.HP_REGEN, b);
+      case StatType.CritModifier:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CritModifier, b);
         break;
-      case StatType.COUNTER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.COUNTER, b);
+      case StatType.LuckRating:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.LuckRating, b);
         break;
-      case StatType.CRIT_RATE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CRIT_RATE, b);
+      case StatType.PowerRegen:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PowerRegen, b);
         break;
-      case StatType.CRIT_DAMAGE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CRIT_DAMAGE, b);
+      case StatType.Dodge:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.Dodge, b);
         break;
-      case StatType.ATTACK_DAMAGE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ATTACK_DAMAGE, b);
+      case StatType.HigherPower:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.HigherPower, b);
         break;
-      case StatType.ABILITY_POWER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ABILITY_POWER, b);
+      case StatType.BitterRating:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.BitterRating, b);
         break;
-      case StatType.HEALING_POWER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.HEALING_POWER, b);
+      case StatType.CounterRating:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CounterRating, b);
         break;
-      case StatType.ARMOR_PEN:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ARMOR_PEN, b);
+      case StatType.PhysicalPenetrate:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PhysicalPenetrate, b);
         break;
-      case StatType.CD_DECREASE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CD_DECREASE, b);
+      case StatType.MagicalPenetrate:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MagicalPenetrate, b);
         break;
-      case StatType.MOVE_SPEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MOVE_SPEED, b);
+      case StatType.ParryRating:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ParryRating, b);
         break;
-      case StatType.GUERILLA_SPAWN_RATE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.GUERILLA_SPAWN_RATE, b);
+      case StatType.PhysicalMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PhysicalMastery, b);
         break;
-      case StatType.GOLD_REWARD:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.GOLD_REWARD, b);
+      case StatType.ElementalMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ElementalMastery, b);
         break;
-      case StatType.AUGMENT_REWARD:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.AUGMENT_REWARD, b);
+      case StatType.MarksmanshipMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MarksmanshipMastery, b);
         break;
-      case StatType.SILVER_CHANCE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.SILVER_CHANCE, b);
+      case StatType.NatureMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.NatureMastery, b);
         break;
-      case StatType.RARE_CHANCE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.RARE_CHANCE, b);
+      case StatType.ShadowMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ShadowMastery, b);
         break;
-      case StatType.CURRENT_HP:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CURRENT_HP, b);
+      case StatType.HolyMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.HolyMastery, b);
         break;
-      case StatType.CURRENT_TOUGHNESS:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.CURRENT_TOUGHNESS, b);
+      case StatType.PrimalMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PrimalMastery, b);
         break;
-      case StatType.DUNGEON_DAMAGE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.DUNGEON_DAMAGE, b);
+      case StatType.SpritMastery:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.SpritMastery, b);
         break;
-      case StatType.OMNI_BLEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.OMNI_BLEED, b);
+      case StatType.PowerConsumption:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PowerConsumption, b);
         break;
-      case StatType.BODY_BLEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.BODY_BLEED, b);
+      case StatType.Toughness:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.Toughness, b);
         break;
-      case StatType.REFLEXES_BLEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.REFLEXES_BLEED, b);
+      case StatType.MezResist:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MezResist, b);
         break;
-      case StatType.TENACITY_BLEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.TENACITY_BLEED, b);
+      case StatType.ParryModifier:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.ParryModifier, b);
         break;
-      case StatType.COGNITION_BLEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.COGNITION_BLEED, b);
+      case StatType.MaxHpPercent:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MaxHpPercent, b);
         break;
-      case StatType.PIETY_BLEED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PIETY_BLEED, b);
+      case StatType.MaxPowerPercent:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MaxPowerPercent, b);
         break;
-      case StatType.MAX_TOUGHNESS:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.MAX_TOUGHNESS, b);
+      case StatType.PowerRegenPercent:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.PowerRegenPercent, b);
         break;
-      case StatType.TOUGHNESS_REGEN:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.TOUGHNESS_REGEN, b);
+      case StatType.AttackModifier:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.AttackModifier, b);
         break;
-      case StatType.LIFE_STEAL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.LIFE_STEAL, b);
+      case StatType.EnhanceEarningGold:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.EnhanceEarningGold, b);
         break;
-      case StatType.EXP_REWARD:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.EXP_REWARD, b);
+      case StatType.EnhanceEarningExp:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) StatType.EnhanceEarningExp, b);
         break;
       default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(b, a);
@@ -364,125 +364,125 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     StatType result = default(StatType);
     StatType pb = (StatType) b.ReadInt32();
     switch (pb) {
-      case StatType.BODY:
-        result = StatType.BODY;
+      case StatType.All:
+        result = StatType.All;
         break;
-      case StatType.REFLEXES:
-        result = StatType.REFLEXES;
+      case StatType.CurHP:
+        result = StatType.CurHP;
         break;
-      case StatType.TENACITY:
-        result = StatType.TENACITY;
+      case StatType.MaxHP:
+        result = StatType.MaxHP;
         break;
-      case StatType.COGNITION:
-        result = StatType.COGNITION;
+      case StatType.CurPower:
+        result = StatType.CurPower;
         break;
-      case StatType.PIETY:
-        result = StatType.PIETY;
+      case StatType.MaxPower:
+        result = StatType.MaxPower;
         break;
-      case StatType.MAX_HP:
-        result = StatType.MAX_HP;
+      case StatType.HPRegen:
+        result = StatType.HPRegen;
         break;
-      case StatType.DEFENSE:
-        result = StatType.DEFENSE;
+      case StatType.Initiative:
+        result = StatType.Initiative;
         break;
-      case StatType.MAGIC_RESIST:
-        result = StatType.MAGIC_RESIST;
+      case StatType.AttackPower:
+        result = StatType.AttackPower;
         break;
-      case StatType.EVASION:
-        result = StatType.EVASION;
+      case StatType.Armor:
+        result = StatType.Armor;
         break;
-      case StatType.MAGIC_EVASION:
-        result = StatType.MAGIC_EVASION;
+      case StatType.SpellPower:
+        result = StatType.SpellPower;
         break;
-      case StatType.BLOCK:
-        result = StatType.BLOCK;
+      case StatType.SpellResist:
+        result = StatType.SpellResist;
         break;
-      case StatType.BLOCK_BREAK:
-        result = StatType.BLOCK_BREAK;
+      case StatType.CritRating:
+        result = StatType.CritRating;
         break;
-      case StatType.HP_REGEN:
-        result = StatType.HP_REGEN;
+      case StatType.CritModifier:
+        result = StatType.CritModifier;
         break;
-      case StatType.COUNTER:
-        result = StatType.COUNTER;
+      case StatType.LuckRating:
+        result = StatType.LuckRating;
         break;
-      case StatType.CRIT_RATE:
-        result = StatType.CRIT_RATE;
+      case StatType.PowerRegen:
+        result = StatType.PowerRegen;
         break;
-      case StatType.CRIT_DAMAGE:
-        result = StatType.CRIT_DAMAGE;
+      case StatType.Dodge:
+        result = StatType.Dodge;
         break;
-      case StatType.ATTACK_DAMAGE:
-        result = StatType.ATTACK_DAMAGE;
+      case StatType.HigherPower:
+        result = StatType.HigherPower;
         break;
-      case StatType.ABILITY_POWER:
-        result = StatType.ABILITY_POWER;
+      case StatType.BitterRating:
+        result = StatType.BitterRating;
         break;
-      case StatType.HEALING_POWER:
-        result = StatType.HEALING_POWER;
+      case StatType.CounterRating:
+        result = StatType.CounterRating;
         break;
-      case StatType.ARMOR_PEN:
-        result = StatType.ARMOR_PEN;
+      case StatType.PhysicalPenetrate:
+        result = StatType.PhysicalPenetrate;
         break;
-      case StatType.CD_DECREASE:
-        result = StatType.CD_DECREASE;
+      case StatType.MagicalPenetrate:
+        result = StatType.MagicalPenetrate;
         break;
-      case StatType.MOVE_SPEED:
-        result = StatType.MOVE_SPEED;
+      case StatType.ParryRating:
+        result = StatType.ParryRating;
         break;
-      case StatType.GUERILLA_SPAWN_RATE:
-        result = StatType.GUERILLA_SPAWN_RATE;
+      case StatType.PhysicalMastery:
+        result = StatType.PhysicalMastery;
         break;
-      case StatType.GOLD_REWARD:
-        result = StatType.GOLD_REWARD;
+      case StatType.ElementalMastery:
+        result = StatType.ElementalMastery;
         break;
-      case StatType.AUGMENT_REWARD:
-        result = StatType.AUGMENT_REWARD;
+      case StatType.MarksmanshipMastery:
+        result = StatType.MarksmanshipMastery;
         break;
-      case StatType.SILVER_CHANCE:
-        result = StatType.SILVER_CHANCE;
+      case StatType.NatureMastery:
+        result = StatType.NatureMastery;
         break;
-      case StatType.RARE_CHANCE:
-        result = StatType.RARE_CHANCE;
+      case StatType.ShadowMastery:
+        result = StatType.ShadowMastery;
         break;
-      case StatType.CURRENT_HP:
-        result = StatType.CURRENT_HP;
+      case StatType.HolyMastery:
+        result = StatType.HolyMastery;
         break;
-      case StatType.CURRENT_TOUGHNESS:
-        result = StatType.CURRENT_TOUGHNESS;
+      case StatType.PrimalMastery:
+        result = StatType.PrimalMastery;
         break;
-      case StatType.DUNGEON_DAMAGE:
-        result = StatType.DUNGEON_DAMAGE;
+      case StatType.SpritMastery:
+        result = StatType.SpritMastery;
         break;
-      case StatType.OMNI_BLEED:
-        result = StatType.OMNI_BLEED;
+      case StatType.PowerConsumption:
+        result = StatType.PowerConsumption;
         break;
-      case StatType.BODY_BLEED:
-        result = StatType.BODY_BLEED;
+      case StatType.Toughness:
+        result = StatType.Toughness;
         break;
-      case StatType.REFLEXES_BLEED:
-        result = StatType.REFLEXES_BLEED;
+      case StatType.MezResist:
+        result = StatType.MezResist;
         break;
-      case StatType.TENACITY_BLEED:
-        result = StatType.TENACITY_BLEED;
+      case StatType.ParryModifier:
+        result = StatType.ParryModifier;
         break;
-      case StatType.COGNITION_BLEED:
-        result = StatType.COGNITION_BLEED;
+      case StatType.MaxHpPercent:
+        result = StatType.MaxHpPercent;
         break;
-      case StatType.PIETY_BLEED:
-        result = StatType.PIETY_BLEED;
+      case StatType.MaxPowerPercent:
+        result = StatType.MaxPowerPercent;
         break;
-      case StatType.MAX_TOUGHNESS:
-        result = StatType.MAX_TOUGHNESS;
+      case StatType.PowerRegenPercent:
+        result = StatType.PowerRegenPercent;
         break;
-      case StatType.TOUGHNESS_REGEN:
-        result = StatType.TOUGHNESS_REGEN;
+      case StatType.AttackModifier:
+        result = StatType.AttackModifier;
         break;
-      case StatType.LIFE_STEAL:
-        result = StatType.LIFE_STEAL;
+      case StatType.EnhanceEarningGold:
+        result = StatType.EnhanceEarningGold;
         break;
-      case StatType.EXP_REWARD:
-        result = StatType.EXP_REWARD;
+      case StatType.EnhanceEarningExp:
+        result = StatType.EnhanceEarningExp;
         break;
       default:
         b.ThrowEnumException(typeof(StatType), (int)pb);
@@ -497,31 +497,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   /// the argument's static type.
   /// </summary>
   private static void Write(GuerillaType a, global::ProtoBuf.ProtoWriter b) {
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case GuerillaType.ANGRY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.ANGRY, b);
+      case GuerillaType.none:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.none, b);
         break;
-      case GuerillaType.BOMB:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.BOMB, b);
+      case GuerillaType.exp:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.exp, b);
         break;
-      case GuerillaType.BOOMERANG:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.BOOMERANG, b);
+      case GuerillaType.gold:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.gold, b);
         break;
-      case GuerillaType.GUARD:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.GUARD, b);
+      case GuerillaType.scroll:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.scroll, b);
         break;
-      case GuerillaType.RAGING:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.RAGING, b);
+      case GuerillaType.damage:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.damage, b);
         break;
-      case GuerillaType.ROGUE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.ROGUE, b);
+      case GuerillaType.heal:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.heal, b);
         break;
-      case GuerillaType.SORCERER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.SORCERER, b);
+      case GuerillaType.enhance:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.enhance, b);
         break;
-      case GuerillaType.SPIKY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.SPIKY, b);
+      case GuerillaType.weaken:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) GuerillaType.weaken, b);
         break;
       default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(b, a);
@@ -537,29 +537,29 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     GuerillaType result = default(GuerillaType);
     GuerillaType pb = (GuerillaType) b.ReadInt32();
     switch (pb) {
-      case GuerillaType.ANGRY:
-        result = GuerillaType.ANGRY;
+      case GuerillaType.none:
+        result = GuerillaType.none;
         break;
-      case GuerillaType.BOMB:
-        result = GuerillaType.BOMB;
+      case GuerillaType.exp:
+        result = GuerillaType.exp;
         break;
-      case GuerillaType.BOOMERANG:
-        result = GuerillaType.BOOMERANG;
+      case GuerillaType.gold:
+        result = GuerillaType.gold;
         break;
-      case GuerillaType.GUARD:
-        result = GuerillaType.GUARD;
+      case GuerillaType.scroll:
+        result = GuerillaType.scroll;
         break;
-      case GuerillaType.RAGING:
-        result = GuerillaType.RAGING;
+      case GuerillaType.damage:
+        result = GuerillaType.damage;
         break;
-      case GuerillaType.ROGUE:
-        result = GuerillaType.ROGUE;
+      case GuerillaType.heal:
+        result = GuerillaType.heal;
         break;
-      case GuerillaType.SORCERER:
-        result = GuerillaType.SORCERER;
+      case GuerillaType.enhance:
+        result = GuerillaType.enhance;
         break;
-      case GuerillaType.SPIKY:
-        result = GuerillaType.SPIKY;
+      case GuerillaType.weaken:
+        result = GuerillaType.weaken;
         break;
       default:
         b.ThrowEnumException(typeof(GuerillaType), (int)pb);
@@ -573,19 +573,19 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   /// EquipGrade.NORMAL, and the two may differ in number.
   /// </summary>
   private static void Write(DungeonGrade a, global::ProtoBuf.ProtoWriter b) {
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case DungeonGrade.NORMAL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.NORMAL, b);
+      case DungeonGrade.None:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.None, b);
         break;
-      case DungeonGrade.HARD:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.HARD, b);
+      case DungeonGrade.Normal:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.Normal, b);
         break;
-      case DungeonGrade.INSANE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.INSANE, b);
+      case DungeonGrade.Heroic:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.Heroic, b);
         break;
-      case DungeonGrade.EXTREME:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.EXTREME, b);
+      case DungeonGrade.Legendary:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) DungeonGrade.Legendary, b);
         break;
       default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(b, a);
@@ -600,17 +600,17 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     DungeonGrade result = default(DungeonGrade);
     DungeonGrade pb = (DungeonGrade) b.ReadInt32();
     switch (pb) {
-      case DungeonGrade.NORMAL:
-        result = DungeonGrade.NORMAL;
+      case DungeonGrade.None:
+        result = DungeonGrade.None;
         break;
-      case DungeonGrade.HARD:
-        result = DungeonGrade.HARD;
+      case DungeonGrade.Normal:
+        result = DungeonGrade.Normal;
         break;
-      case DungeonGrade.INSANE:
-        result = DungeonGrade.INSANE;
+      case DungeonGrade.Heroic:
+        result = DungeonGrade.Heroic;
         break;
-      case DungeonGrade.EXTREME:
-        result = DungeonGrade.EXTREME;
+      case DungeonGrade.Legendary:
+        result = DungeonGrade.Legendary;
         break;
       default:
         b.ThrowEnumException(typeof(DungeonGrade), (int)pb);
@@ -624,25 +624,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   /// like any other member, so it is never treated as an absent value here.
   /// </summary>
   private static void Write(EquipGrade a, global::ProtoBuf.ProtoWriter b) {
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case EquipGrade.UNKNOWN:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.UNKNOWN, b);
+      case EquipGrade.None:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.None, b);
         break;
-      case EquipGrade.NORMAL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.NORMAL, b);
+      case EquipGrade.Common:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.Common, b);
         break;
-      case EquipGrade.RARE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.RARE, b);
+      case EquipGrade.Rare:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.Rare, b);
         break;
-      case EquipGrade.EPIC:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.EPIC, b);
+      case EquipGrade.Epic:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.Epic, b);
         break;
-      case EquipGrade.LEGEND:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.LEGEND, b);
+      case EquipGrade.Fabled:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.Fabled, b);
         break;
-      case EquipGrade.HERO:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.HERO, b);
+      case EquipGrade.Legendary:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipGrade.Legendary, b);
         break;
       default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(b, a);
@@ -658,23 +658,23 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     EquipGrade result = default(EquipGrade);
     EquipGrade pb = (EquipGrade) b.ReadInt32();
     switch (pb) {
-      case EquipGrade.UNKNOWN:
-        result = EquipGrade.UNKNOWN;
+      case EquipGrade.None:
+        result = EquipGrade.None;
         break;
-      case EquipGrade.NORMAL:
-        result = EquipGrade.NORMAL;
+      case EquipGrade.Common:
+        result = EquipGrade.Common;
         break;
-      case EquipGrade.RARE:
-        result = EquipGrade.RARE;
+      case EquipGrade.Rare:
+        result = EquipGrade.Rare;
         break;
-      case EquipGrade.EPIC:
-        result = EquipGrade.EPIC;
+      case EquipGrade.Epic:
+        result = EquipGrade.Epic;
         break;
-      case EquipGrade.LEGEND:
-        result = EquipGrade.LEGEND;
+      case EquipGrade.Fabled:
+        result = EquipGrade.Fabled;
         break;
-      case EquipGrade.HERO:
-        result = EquipGrade.HERO;
+      case EquipGrade.Legendary:
+        result = EquipGrade.Legendary;
         break;
       default:
         b.ThrowEnumException(typeof(EquipGrade), (int)pb);
@@ -689,34 +689,34 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   /// this code ties those names to the same numbers in both enums.
   /// </summary>
   private static void Write(EquipType a, global::ProtoBuf.ProtoWriter b) {
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case EquipType.NONE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.NONE, b);
+      case EquipType.Weapon:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Weapon, b);
         break;
-      case EquipType.WEAPON:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.WEAPON, b);
+      case EquipType.Armor:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Armor, b);
         break;
-      case EquipType.CHEST:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.CHEST, b);
+      case EquipType.Cloak:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Cloak, b);
         break;
-      case EquipType.BOOTS:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.BOOTS, b);
+      case EquipType.Trinket:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Trinket, b);
         break;
-      case EquipType.TRINKET:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.TRINKET, b);
+      case EquipType.Helmet:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Helmet, b);
         break;
-      case EquipType.ACCESSORY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.ACCESSORY, b);
+      case EquipType.Glove:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Glove, b);
         break;
-      case EquipType.LOCKED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.LOCKED, b);
+      case EquipType.Boots:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Boots, b);
         break;
-      case EquipType.ANY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.ANY, b);
+      case EquipType.HonorFlag:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.HonorFlag, b);
         break;
-      case EquipType.REROLL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.REROLL, b);
+      case EquipType.Relic:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipType.Relic, b);
         break;
       default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(b, a);
@@ -732,32 +732,32 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     EquipType result = default(EquipType);
     EquipType pb = (EquipType) b.ReadInt32();
     switch (pb) {
-      case EquipType.NONE:
-        result = EquipType.NONE;
+      case EquipType.Weapon:
+        result = EquipType.Weapon;
         break;
-      case EquipType.WEAPON:
-        result = EquipType.WEAPON;
+      case EquipType.Armor:
+        result = EquipType.Armor;
         break;
-      case EquipType.CHEST:
-        result = EquipType.CHEST;
+      case EquipType.Cloak:
+        result = EquipType.Cloak;
         break;
-      case EquipType.BOOTS:
-        result = EquipType.BOOTS;
+      case EquipType.Trinket:
+        result = EquipType.Trinket;
         break;
-      case EquipType.TRINKET:
-        result = EquipType.TRINKET;
+      case EquipType.Helmet:
+        result = EquipType.Helmet;
         break;
-      case EquipType.ACCESSORY:
-        result = EquipType.ACCESSORY;
+      case EquipType.Glove:
+        result = EquipType.Glove;
         break;
-      case EquipType.LOCKED:
-        result = EquipType.LOCKED;
+      case EquipType.Boots:
+        result = EquipType.Boots;
         break;
-      case EquipType.ANY:
-        result = EquipType.ANY;
+      case EquipType.HonorFlag:
+        result = EquipType.HonorFlag;
         break;
-      case EquipType.REROLL:
-        result = EquipType.REROLL;
+      case EquipType.Relic:
+        result = EquipType.Relic;
         break;
       default:
         b.ThrowEnumException(typeof(EquipType), (int)pb);
@@ -773,67 +773,67 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   private static void Write(EquipSubType a, global::ProtoBuf.ProtoWriter b) {
     // Field 1 with a varint wire type, the same as every writer in this class, so the header byte
     // here is also 0x08.
-    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, b);
+    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
     switch (a) {
-      case EquipSubType.NONE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.NONE, b);
+      case EquipSubType.Etc:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Etc, b);
         break;
-      case EquipSubType.SIMPLE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.SIMPLE, b);
+      case EquipSubType.OneHanded:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.OneHanded, b);
         break;
-      case EquipSubType.SWORD:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.SWORD, b);
+      case EquipSubType.TwoHanded:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.TwoHanded, b);
         break;
-      case EquipSubType.OTHER:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.OTHER, b);
+      case EquipSubType.Scepter:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Scepter, b);
         break;
-      case EquipSubType.CHEST:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.CHEST, b);
+      case EquipSubType.Staff:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Staff, b);
         break;
-      case EquipSubType.TIGHTS:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.TIGHTS, b);
+      case EquipSubType.Bow:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Bow, b);
         break;
-      case EquipSubType.NECKLACE:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.NECKLACE, b);
+      case EquipSubType.Dagger:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Dagger, b);
         break;
-      case EquipSubType.EARRING:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.EARRING, b);
+      case EquipSubType.Heavy:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Heavy, b);
         break;
-      case EquipSubType.RING:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.RING, b);
+      case EquipSubType.Medium:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Medium, b);
         break;
-      case EquipSubType.LEFT:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.LEFT, b);
+      case EquipSubType.Robe:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Robe, b);
         break;
-      case EquipSubType.RIGHT:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.RIGHT, b);
+      case EquipSubType.Helm:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Helm, b);
         break;
-      case EquipSubType.BTRINKET:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.BTRINKET, b);
+      case EquipSubType.Hood:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Hood, b);
         break;
-      case EquipSubType.PET:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.PET, b);
+      case EquipSubType.Gauntlet:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Gauntlet, b);
         break;
-      case EquipSubType.PET2:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.PET2, b);
+      case EquipSubType.Mitt:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Mitt, b);
         break;
-      case EquipSubType.MOUNT:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.MOUNT, b);
+      case EquipSubType.PlateBoots:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.PlateBoots, b);
         break;
-      case EquipSubType.ANY:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.ANY, b);
+      case EquipSubType.Shoes:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Shoes, b);
         break;
-      case EquipSubType.LOCKED:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.LOCKED, b);
+      case EquipSubType.BlueCloak:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.BlueCloak, b);
         break;
-      case EquipSubType.REROLL:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.REROLL, b);
+      case EquipSubType.RedCloak:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.RedCloak, b);
         break;
-      case EquipSubType.BELT:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.BELT, b);
+      case EquipSubType.Trinket:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.Trinket, b);
         break;
-      case EquipSubType.GLOVES:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.GLOVES, b);
+      case EquipSubType.HonorFlag:
+        global::ProtoBuf.ProtoWriter.WriteInt32((int) EquipSubType.HonorFlag, b);
         break;
       // Throws after the field header has already gone out, the same as the other writers.
       default:

@@ -18,28 +18,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch (num)
         {
-            case 0: result = EquipSubType.Weapon_Sword; break;
-            case 1: result = EquipSubType.Weapon_Blunt; break;
-            case 2: result = EquipSubType.Weapon_Bow; break;
-            case 3: result = EquipSubType.Weapon_Staff; break;
-            case 4: result = EquipSubType.Weapon_SoulBook; break;
-            case 5: result = EquipSubType.Weapon_TwinAxe; break;
-            case 6: result = EquipSubType.Weapon_TwinBlade; break;
-            case 7: result = EquipSubType.Weapon_ThrowingWeapon; break;
-            case 8: result = EquipSubType.Weapon_Chakram; break;
-            case 9: result = EquipSubType.Weapon_Spear; break;
-            case 10: result = EquipSubType.Weapon_CrystalKatana; break;
-            case 11: result = EquipSubType.Weapon_WonderStick; break;
+            case 0: result = EquipSubType.Etc; break;
+            case 1: result = EquipSubType.OneHanded; break;
+            case 2: result = EquipSubType.TwoHanded; break;
+            case 3: result = EquipSubType.Scepter; break;
+            case 4: result = EquipSubType.Staff; break;
+            case 5: result = EquipSubType.Bow; break;
+            case 6: result = EquipSubType.Dagger; break;
+            case 7: result = EquipSubType.Heavy; break;
+            case 8: result = EquipSubType.Medium; break;
+            case 9: result = EquipSubType.Robe; break;
+            case 10: result = EquipSubType.Helm; break;
+            case 11: result = EquipSubType.Hood; break;
             // The Usable_* kinds here use 12–19, while InventoryItemType gives the same names
             // 5–12. The two tables are independent and must not be merged.
-            case 12: result = EquipSubType.Usable_CostBelt; break;
-            case 13: result = EquipSubType.Usable_CosumptionBoot; break;
-            case 14: result = EquipSubType.Usable_Badge; break;
-            case 15: result = EquipSubType.Usable_Ticket; break;
-            case 16: result = EquipSubType.Usable_ColaRemote; break;
-            case 17: result = EquipSubType.Usable_Shield; break;
-            case 18: result = EquipSubType.Usable_Light; break;
-            case 19: result = EquipSubType.Usable_Necklace; break;
+            case 12: result = EquipSubType.Gauntlet; break;
+            case 13: result = EquipSubType.Mitt; break;
+            case 14: result = EquipSubType.PlateBoots; break;
+            case 15: result = EquipSubType.Shoes; break;
+            case 16: result = EquipSubType.BlueCloak; break;
+            case 17: result = EquipSubType.RedCloak; break;
+            case 18: result = EquipSubType.Trinket; break;
+            case 19: result = EquipSubType.HonorFlag; break;
             // Any number outside 0–19 throws instead of yielding an enum value that has no name.
             default: reader.ThrowEnumException(typeof(EquipSubType), num); break;
         }
@@ -56,13 +56,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1,WireType.Variant, dest);
         switch (data)
         {
-            case GuideSceneType.MI_Default: ProtoWriter.WriteInt32(0,dest);break;
-            case GuideSceneType.MI_AfterTutorial: ProtoWriter.WriteInt32(1,dest);break;
-            case GuideSceneType.MI_AfterIntro: ProtoWriter.WriteInt32(2,dest);break;
-            case GuideSceneType.SS_ReaverTraining: ProtoWriter.WriteInt32(3,dest);break;
-            case GuideSceneType.IG_Default: ProtoWriter.WriteInt32(4,dest);break;
-            case GuideSceneType.IG_AfterTutorial: ProtoWriter.WriteInt32(5,dest);break;
-            case GuideSceneType.IG_AfterIntro: ProtoWriter.WriteInt32(6,dest);break;
+            case GuideSceneType.None: ProtoWriter.WriteInt32(0,dest);break;
+            case GuideSceneType.Lobby: ProtoWriter.WriteInt32(1,dest);break;
+            case GuideSceneType.MainMenu: ProtoWriter.WriteInt32(2,dest);break;
+            case GuideSceneType.Character: ProtoWriter.WriteInt32(3,dest);break;
+            case GuideSceneType.WorldMap: ProtoWriter.WriteInt32(4,dest);break;
+            case GuideSceneType.Shop: ProtoWriter.WriteInt32(5,dest);break;
+            case GuideSceneType.Combat: ProtoWriter.WriteInt32(6,dest);break;
             // A value with no case here, such as a cast integer, throws rather than writing a
             // number Read would reject.
             default: ProtoWriter.ThrowEnumException(dest,data); break;
@@ -74,13 +74,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch (num)
         {
-            case 0: result = GuideSceneType.MI_Default; break;
-            case 1: result = GuideSceneType.MI_AfterTutorial; break;
-            case 2: result = GuideSceneType.MI_AfterIntro; break;
-            case 3: result = GuideSceneType.SS_ReaverTraining; break;
-            case 4: result = GuideSceneType.IG_Default; break;
-            case 5: result = GuideSceneType.IG_AfterTutorial; break;
-            case 6: result = GuideSceneType.IG_AfterIntro; break;
+            case 0: result = GuideSceneType.None; break;
+            case 1: result = GuideSceneType.Lobby; break;
+            case 2: result = GuideSceneType.MainMenu; break;
+            case 3: result = GuideSceneType.Character; break;
+            case 4: result = GuideSceneType.WorldMap; break;
+            case 5: result = GuideSceneType.Shop; break;
+            case 6: result = GuideSceneType.Combat; break;
             default: reader.ThrowEnumException(typeof(GuideSceneType), num); break;
         }
         return result;
@@ -243,9 +243,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (data)
         {
-            case GuideCommandType.Dialogue: ProtoWriter.WriteInt32(0, dest);break;
-            case GuideCommandType.ButtonRush: ProtoWriter.WriteInt32(1, dest);break;
-            case GuideCommandType.DraggingRush: ProtoWriter.WriteInt32(2, dest);break;
+            case GuideCommandType.None: ProtoWriter.WriteInt32(0, dest);break;
+            case GuideCommandType.ShowMessage: ProtoWriter.WriteInt32(1, dest);break;
+            case GuideCommandType.ExecuteInstantTutorial: ProtoWriter.WriteInt32(2, dest);break;
             default: ProtoWriter.ThrowEnumException(dest, data); break;
         }
     }
@@ -255,9 +255,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch (num)
         {
-            case 0: result = GuideCommandType.Dialogue; break;
-            case 1: result = GuideCommandType.ButtonRush; break;
-            case 2: result = GuideCommandType.DraggingRush; break;
+            case 0: result = GuideCommandType.None; break;
+            case 1: result = GuideCommandType.ShowMessage; break;
+            case 2: result = GuideCommandType.ExecuteInstantTutorial; break;
             default: reader.ThrowEnumException(typeof(GuideCommandType), num); break;
         }
         return result;
@@ -272,25 +272,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (data)
         {
-            case InventoryItemType.Weapon: ProtoWriter.WriteInt32(0, dest);break;
-            case InventoryItemType.Armor_Head: ProtoWriter.WriteInt32(1, dest);break;
-            case InventoryItemType.Armor_Body: ProtoWriter.WriteInt32(2, dest);break;
-            case InventoryItemType.Armor_Glove: ProtoWriter.WriteInt32(3, dest);break;
-            case InventoryItemType.Armor_Boot: ProtoWriter.WriteInt32(4, dest);break;
-            case InventoryItemType.Usable_CostBelt: ProtoWriter.WriteInt32(5, dest);break;
-            case InventoryItemType.Usable_CosumptionBoot: ProtoWriter.WriteInt32(6, dest);break;
-            case InventoryItemType.Usable_Badge: ProtoWriter.WriteInt32(7, dest);break;
-            case InventoryItemType.Usable_Ticket: ProtoWriter.WriteInt32(8, dest);break;
-            case InventoryItemType.Usable_ColaRemote: ProtoWriter.WriteInt32(9, dest);break;
-            case InventoryItemType.Usable_Shield: ProtoWriter.WriteInt32(10, dest);break;
-            case InventoryItemType.Usable_Light: ProtoWriter.WriteInt32(11, dest);break;
-            case InventoryItemType.Usable_Necklace: ProtoWriter.WriteInt32(12, dest);break;
-            case InventoryItemType.Material_Equip: ProtoWriter.WriteInt32(13, dest);break;
-            case InventoryItemType.Material_Growth: ProtoWriter.WriteInt32(14, dest);break;
-            case InventoryItemType.Material_Mobility: ProtoWriter.WriteInt32(15, dest);break;
-            case InventoryItemType.Material_ExchangeCafe: ProtoWriter.WriteInt32(16, dest);break;
-            case InventoryItemType.Possession: ProtoWriter.WriteInt32(17, dest);break;
-            case InventoryItemType.Unknown: ProtoWriter.WriteInt32(99, dest);break;
+            case InventoryItemType.Skill: ProtoWriter.WriteInt32(0, dest);break;
+            case InventoryItemType.Equip: ProtoWriter.WriteInt32(1, dest);break;
+            case InventoryItemType.Dust: ProtoWriter.WriteInt32(2, dest);break;
+            case InventoryItemType.Scroll: ProtoWriter.WriteInt32(3, dest);break;
+            case InventoryItemType.Token: ProtoWriter.WriteInt32(4, dest);break;
+            case InventoryItemType.Essence: ProtoWriter.WriteInt32(5, dest);break;
+            case InventoryItemType.Enhancer: ProtoWriter.WriteInt32(6, dest);break;
+            case InventoryItemType.Summons: ProtoWriter.WriteInt32(7, dest);break;
+            case InventoryItemType.Item: ProtoWriter.WriteInt32(8, dest);break;
+            case InventoryItemType.Jewel: ProtoWriter.WriteInt32(9, dest);break;
+            case InventoryItemType.Boost: ProtoWriter.WriteInt32(10, dest);break;
+            case InventoryItemType.Stamina: ProtoWriter.WriteInt32(11, dest);break;
+            case InventoryItemType.Relic: ProtoWriter.WriteInt32(12, dest);break;
+            case InventoryItemType.FortuneCoin: ProtoWriter.WriteInt32(13, dest);break;
+            case InventoryItemType.Luxury: ProtoWriter.WriteInt32(14, dest);break;
+            case InventoryItemType.FortuneEquip: ProtoWriter.WriteInt32(15, dest);break;
+            case InventoryItemType.SoulStone: ProtoWriter.WriteInt32(16, dest);break;
+            case InventoryItemType.SoulPiece: ProtoWriter.WriteInt32(17, dest);break;
+            case InventoryItemType.None: ProtoWriter.WriteInt32(99, dest);break;
             default: ProtoWriter.ThrowEnumException(dest, data); break;
         }
     }
@@ -300,24 +300,24 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch(num)
         {
-            case 0: result = InventoryItemType.Weapon; break;
-            case 1: result = InventoryItemType.Armor_Head; break;
-            case 2: result = InventoryItemType.Armor_Body; break;
-            case 3: result = InventoryItemType.Armor_Glove; break;
-            case 4: result = InventoryItemType.Armor_Boot; break;
-            case 5: result = InventoryItemType.Usable_CostBelt; break;
-            case 6: result = InventoryItemType.Usable_CosumptionBoot; break;
-            case 7: result = InventoryItemType.Usable_Badge; break;
-            case 8: result = InventoryItemType.Usable_Ticket; break;
-            case 9: result = InventoryItemType.Usable_ColaRemote; break;
-            case 10: result = InventoryItemType.Usable_Shield; break;
-            case 11: result = InventoryItemType.Usable_Light; break;
-            case 12: result = InventoryItemType.Usable_Necklace; break;
-            case 13: result = InventoryItemType.Material_Equip; break;
-            case 14: result = InventoryItemType.Material_Growth; break;
-            case 15: result = InventoryItemType.Material_Mobility; break;
-            case 16: result = InventoryItemType.Material_ExchangeCafe; break;
-            case 17: result = InventoryItemType.Possession; break;
+            case 0: result = InventoryItemType.Skill; break;
+            case 1: result = InventoryItemType.Equip; break;
+            case 2: result = InventoryItemType.Dust; break;
+            case 3: result = InventoryItemType.Scroll; break;
+            case 4: result = InventoryItemType.Token; break;
+            case 5: result = InventoryItemType.Essence; break;
+            case 6: result = InventoryItemType.Enhancer; break;
+            case 7: result = InventoryItemType.Summons; break;
+            case 8: result = InventoryItemType.Item; break;
+            case 9: result = InventoryItemType.Jewel; break;
+            case 10: result = InventoryItemType.Boost; break;
+            case 11: result = InventoryItemType.Stamina; break;
+            case 12: result = InventoryItemType.Relic; break;
+            case 13: result = InventoryItemType.FortuneCoin; break;
+            case 14: result = InventoryItemType.Luxury; break;
+            case 15: result = InventoryItemType.FortuneEquip; break;
+            case 16: result = InventoryItemType.SoulStone; break;
+            case 17: result = InventoryItemType.SoulPiece; break;
             // 99 is the only value accepted outside 0–17, and every other number throws. A new
             // kind therefore needs a matching case in both Write and Read.
             default:
@@ -327,7 +327,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 }
                 else
                 {
-                    result = InventoryItemType.Unknown;
+                    result = InventoryItemType.None;
                 }
                 break;
         }
@@ -485,32 +485,32 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch(data)
         {
-            case SkillConditionType.Ground: ProtoWriter.WriteInt32(0, dest); break;
-            case SkillConditionType.AirBecauseJump: ProtoWriter.WriteInt32(1, dest); break;
-            case SkillConditionType.AirBecauseFall: ProtoWriter.WriteInt32(2, dest); break;
-            case SkillConditionType.AirBecauseInAirSkill: ProtoWriter.WriteInt32(3, dest); break;
-            case SkillConditionType.BeforeLand: ProtoWriter.WriteInt32(4, dest); break;
-            case SkillConditionType.AfterLand: ProtoWriter.WriteInt32(5, dest); break;
-            case SkillConditionType.BeforeSkillMotionEnd: ProtoWriter.WriteInt32(6, dest); break;
-            case SkillConditionType.AfterSkillMotionEnd: ProtoWriter.WriteInt32(7, dest); break;
-            case SkillConditionType.AfteropSkillMotionEnd: ProtoWriter.WriteInt32(8, dest); break;
-            case SkillConditionType.TouchWall: ProtoWriter.WriteInt32(9, dest); break;
-            case SkillConditionType.SafeTime: ProtoWriter.WriteInt32(10, dest); break;
-            case SkillConditionType.ConstAfterSkillMotionEnd: ProtoWriter.WriteInt32(11, dest); break;
-            case SkillConditionType.SliderStart: ProtoWriter.WriteInt32(12, dest); break;
-            case SkillConditionType.SliderEnd: ProtoWriter.WriteInt32(13, dest); break;
-            case SkillConditionType.DashStart: ProtoWriter.WriteInt32(14, dest); break;
-            case SkillConditionType.DashEnd: ProtoWriter.WriteInt32(15, dest); break;
-            case SkillConditionType.SwordSlashS2: ProtoWriter.WriteInt32(16, dest); break;
-            case SkillConditionType.BowMoveStart: ProtoWriter.WriteInt32(17, dest); break;
-            case SkillConditionType.BowMoveEnd: ProtoWriter.WriteInt32(18, dest); break;
-            case SkillConditionType.SpearSlashS2: ProtoWriter.WriteInt32(19, dest); break;
-            case SkillConditionType.AirAfterAirSkill: ProtoWriter.WriteInt32(20, dest); break;
-            case SkillConditionType.Underwater: ProtoWriter.WriteInt32(21, dest); break;
-            case SkillConditionType.Event7_D_S1_1_End_Kill: ProtoWriter.WriteInt32(22, dest); break;
-            case SkillConditionType.Event8_N_A4: ProtoWriter.WriteInt32(23, dest); break;
-            case SkillConditionType.Event7_D_S3_All_End: ProtoWriter.WriteInt32(24, dest); break;
-            case SkillConditionType.TwinBladeS2: ProtoWriter.WriteInt32(25, dest); break;
+            case SkillConditionType.CurHP: ProtoWriter.WriteInt32(0, dest); break;
+            case SkillConditionType.PerDamagedHP: ProtoWriter.WriteInt32(1, dest); break;
+            case SkillConditionType.Aggro: ProtoWriter.WriteInt32(2, dest); break;
+            case SkillConditionType.Initiative: ProtoWriter.WriteInt32(3, dest); break;
+            case SkillConditionType.Target: ProtoWriter.WriteInt32(4, dest); break;
+            case SkillConditionType.Attacker: ProtoWriter.WriteInt32(5, dest); break;
+            case SkillConditionType.Immune: ProtoWriter.WriteInt32(6, dest); break;
+            case SkillConditionType.ContinuousGroupType: ProtoWriter.WriteInt32(7, dest); break;
+            case SkillConditionType.PerContinuousGroupType: ProtoWriter.WriteInt32(8, dest); break;
+            case SkillConditionType.Debuff: ProtoWriter.WriteInt32(9, dest); break;
+            case SkillConditionType.PerDebuff: ProtoWriter.WriteInt32(10, dest); break;
+            case SkillConditionType.CriticalChance: ProtoWriter.WriteInt32(11, dest); break;
+            case SkillConditionType.CurPower: ProtoWriter.WriteInt32(12, dest); break;
+            case SkillConditionType.Mez: ProtoWriter.WriteInt32(13, dest); break;
+            case SkillConditionType.NoMez: ProtoWriter.WriteInt32(14, dest); break;
+            case SkillConditionType.ActiveSkillComp: ProtoWriter.WriteInt32(15, dest); break;
+            case SkillConditionType.CheckSkillOutput: ProtoWriter.WriteInt32(16, dest); break;
+            case SkillConditionType.SkillType: ProtoWriter.WriteInt32(17, dest); break;
+            case SkillConditionType.Damage: ProtoWriter.WriteInt32(18, dest); break;
+            case SkillConditionType.SkillActor: ProtoWriter.WriteInt32(19, dest); break;
+            case SkillConditionType.SkillActionType: ProtoWriter.WriteInt32(20, dest); break;
+            case SkillConditionType.CheckEnemyAlive: ProtoWriter.WriteInt32(21, dest); break;
+            case SkillConditionType.SkillCode: ProtoWriter.WriteInt32(22, dest); break;
+            case SkillConditionType.TargetFriend: ProtoWriter.WriteInt32(23, dest); break;
+            case SkillConditionType.TargetRelationType: ProtoWriter.WriteInt32(24, dest); break;
+            case SkillConditionType.BaseSkillCode: ProtoWriter.WriteInt32(25, dest); break;
             default: ProtoWriter.ThrowEnumException(dest, data); break;
         }
     }
@@ -523,32 +523,32 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch(num)
         {
-            case 0: result = SkillConditionType.Ground; break;
-            case 1: result = SkillConditionType.AirBecauseJump; break;
-            case 2: result = SkillConditionType.AirBecauseFall; break;
-            case 3: result = SkillConditionType.AirBecauseInAirSkill; break;
-            case 4: result = SkillConditionType.BeforeLand; break;
-            case 5: result = SkillConditionType.AfterLand; break;
-            case 6: result = SkillConditionType.BeforeSkillMotionEnd; break;
-            case 7: result = SkillConditionType.AfterSkillMotionEnd; break;
-            case 8: result = SkillConditionType.AfteropSkillMotionEnd; break;
-            case 9: result = SkillConditionType.TouchWall; break;
-            case 10: result = SkillConditionType.SafeTime; break;
-            case 11: result = SkillConditionType.ConstAfterSkillMotionEnd; break;
-            case 12: result = SkillConditionType.SliderStart; break;
-            case 13: result = SkillConditionType.SliderEnd; break;
-            case 14: result = SkillConditionType.DashStart; break;
-            case 15: result = SkillConditionType.DashEnd; break;
-            case 16: result = SkillConditionType.SwordSlashS2; break;
-            case 17: result = SkillConditionType.BowMoveStart; break;
-            case 18: result = SkillConditionType.BowMoveEnd; break;
-            case 19: result = SkillConditionType.SpearSlashS2; break;
-            case 20: result = SkillConditionType.AirAfterAirSkill; break;
-            case 21: result = SkillConditionType.Underwater; break;
-            case 22: result = SkillConditionType.Event7_D_S1_1_End_Kill; break;
-            case 23: result = SkillConditionType.Event8_N_A4; break;
-            case 24: result = SkillConditionType.Event7_D_S3_All_End; break;
-            case 25: result = SkillConditionType.TwinBladeS2; break;
+            case 0: result = SkillConditionType.CurHP; break;
+            case 1: result = SkillConditionType.PerDamagedHP; break;
+            case 2: result = SkillConditionType.Aggro; break;
+            case 3: result = SkillConditionType.Initiative; break;
+            case 4: result = SkillConditionType.Target; break;
+            case 5: result = SkillConditionType.Attacker; break;
+            case 6: result = SkillConditionType.Immune; break;
+            case 7: result = SkillConditionType.ContinuousGroupType; break;
+            case 8: result = SkillConditionType.PerContinuousGroupType; break;
+            case 9: result = SkillConditionType.Debuff; break;
+            case 10: result = SkillConditionType.PerDebuff; break;
+            case 11: result = SkillConditionType.CriticalChance; break;
+            case 12: result = SkillConditionType.CurPower; break;
+            case 13: result = SkillConditionType.Mez; break;
+            case 14: result = SkillConditionType.NoMez; break;
+            case 15: result = SkillConditionType.ActiveSkillComp; break;
+            case 16: result = SkillConditionType.CheckSkillOutput; break;
+            case 17: result = SkillConditionType.SkillType; break;
+            case 18: result = SkillConditionType.Damage; break;
+            case 19: result = SkillConditionType.SkillActor; break;
+            case 20: result = SkillConditionType.SkillActionType; break;
+            case 21: result = SkillConditionType.CheckEnemyAlive; break;
+            case 22: result = SkillConditionType.SkillCode; break;
+            case 23: result = SkillConditionType.TargetFriend; break;
+            case 24: result = SkillConditionType.TargetRelationType; break;
+            case 25: result = SkillConditionType.BaseSkillCode; break;
             default: reader.ThrowEnumException(typeof(SkillConditionType), num); break;
         }
         return result;
@@ -562,11 +562,11 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch(data)
         {
-            case CriteriaType.None: ProtoWriter.WriteInt32(0, dest); break;
-            case CriteriaType.Ground: ProtoWriter.WriteInt32(1, dest); break;
-            case CriteriaType.InAir: ProtoWriter.WriteInt32(2, dest); break;
-            case CriteriaType.HitWall: ProtoWriter.WriteInt32(3, dest); break;
-            case CriteriaType.DashOver1s: ProtoWriter.WriteInt32(4, dest); break;
+            case CriteriaType.Self: ProtoWriter.WriteInt32(0, dest); break;
+            case CriteriaType.Caster: ProtoWriter.WriteInt32(1, dest); break;
+            case CriteriaType.Target: ProtoWriter.WriteInt32(2, dest); break;
+            case CriteriaType.Attacker: ProtoWriter.WriteInt32(3, dest); break;
+            case CriteriaType.AggroTarget: ProtoWriter.WriteInt32(4, dest); break;
             default: ProtoWriter.ThrowEnumException(dest,data); break;
         }
     }
@@ -576,11 +576,11 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch(num)
         {
-            case 0: result = CriteriaType.None; break;
-            case 1: result = CriteriaType.Ground; break;
-            case 2: result = CriteriaType.InAir; break;
-            case 3: result = CriteriaType.HitWall; break;
-            case 4: result = CriteriaType.DashOver1s; break;
+            case 0: result = CriteriaType.Self; break;
+            case 1: result = CriteriaType.Caster; break;
+            case 2: result = CriteriaType.Target; break;
+            case 3: result = CriteriaType.Attacker; break;
+            case 4: result = CriteriaType.AggroTarget; break;
             default: reader.ThrowEnumException(typeof(CriteriaType), num); break;
         }
         return result;
@@ -594,10 +594,10 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch(data)
         {
-            case SkillContinuousType.NoContinued: ProtoWriter.WriteInt32(0, dest); break;
-            case SkillContinuousType.InputOnly: ProtoWriter.WriteInt32(1, dest); break;
-            case SkillContinuousType.EarlyInputOnly: ProtoWriter.WriteInt32(2, dest); break;
-            case SkillContinuousType.InputOrAutoCombo: ProtoWriter.WriteInt32(3, dest); break;
+            case SkillContinuousType.None: ProtoWriter.WriteInt32(0, dest); break;
+            case SkillContinuousType.Buff: ProtoWriter.WriteInt32(1, dest); break;
+            case SkillContinuousType.Debuff: ProtoWriter.WriteInt32(2, dest); break;
+            case SkillContinuousType.All: ProtoWriter.WriteInt32(3, dest); break;
             default: ProtoWriter.ThrowEnumException(dest, data); break;
         }
     }
@@ -607,10 +607,10 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         var num = reader.ReadInt32();
         switch(num)
         {
-            case 0: result = SkillContinuousType.NoContinued; break;
-            case 1: result = SkillContinuousType.InputOnly; break;
-            case 2: result = SkillContinuousType.EarlyInputOnly; break;
-            case 3: result = SkillContinuousType.InputOrAutoCombo; break;
+            case 0: result = SkillContinuousType.None; break;
+            case 1: result = SkillContinuousType.Buff; break;
+            case 2: result = SkillContinuousType.Debuff; break;
+            case 3: result = SkillContinuousType.All; break;
             default: reader.ThrowEnumException(typeof(SkillContinuousType), num); break;
         }
         return result;

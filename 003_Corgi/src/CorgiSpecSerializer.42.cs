@@ -13,25 +13,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
   /// </summary>
   private static void Write(global::Corgi.SkillType value, ProtoWriter writer) {
     ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
-    if (value==Corgi.SkillType.Physical) {
+    if (value==Corgi.SkillType.None) {
       ProtoWriter.WriteInt32(0, writer);
     }
-    else if (value==Corgi.SkillType.Magical) {
+    else if (value==Corgi.SkillType.Damage) {
       ProtoWriter.WriteInt32(1, writer);
     }
-    else if (value==Corgi.SkillType.Healing) {
+    else if (value==Corgi.SkillType.Heal) {
       ProtoWriter.WriteInt32(2, writer);
     }
-    else if (value==Corgi.SkillType.Buff) {
+    else if (value==Corgi.SkillType.Enhance) {
       ProtoWriter.WriteInt32(3, writer);
     }
-    else if (value==Corgi.SkillType.Debuff) {
+    else if (value==Corgi.SkillType.Weaken) {
       ProtoWriter.WriteInt32(4, writer);
     }
-    else if (value==Corgi.SkillType.Item) {
+    else if (value==Corgi.SkillType.Material) {
       ProtoWriter.WriteInt32(5, writer);
     }
-    else if (value==Corgi.SkillType.Random) {
+    else if (value==Corgi.SkillType.All) {
       ProtoWriter.WriteInt32(6, writer);
     }
     else
@@ -46,19 +46,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
     global::Corgi.SkillType result =  default(global::Corgi.SkillType);
     int raw = reader.ReadInt32();
     if (raw==0)
-      result = Corgi.SkillType.Physical;
+      result = Corgi.SkillType.None;
     else if (raw==1)
-      result = Corgi.SkillType.Magical;
+      result = Corgi.SkillType.Damage;
     else if (raw==2)
-      result = Corgi.SkillType.Healing;
+      result = Corgi.SkillType.Heal;
     else if (raw==3)
-      result = Corgi.SkillType.Buff;
+      result = Corgi.SkillType.Enhance;
     else if (raw==4)
-      result = Corgi.SkillType.Debuff;
+      result = Corgi.SkillType.Weaken;
     else if (raw==5)
-      result = Corgi.SkillType.Item;
+      result = Corgi.SkillType.Material;
     else if (raw==6)
-      result = Corgi.SkillType.Random;
+      result = Corgi.SkillType.All;
     else
       reader.ThrowEnumException(typeof(global::Corgi.SkillType), raw);
     return result;
@@ -68,34 +68,34 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
   /// </summary>
   private static void Write(global::Corgi.SkillSchoolType value, ProtoWriter writer) {
     ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
-    if (value==Corgi.SkillSchoolType.Blunt) {
+    if (value==Corgi.SkillSchoolType.None) {
       ProtoWriter.WriteInt32(0, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Slash) {
+    else if (value==Corgi.SkillSchoolType.Physical) {
       ProtoWriter.WriteInt32(1, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Pierce) {
+    else if (value==Corgi.SkillSchoolType.Spirit) {
       ProtoWriter.WriteInt32(2, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Acid) {
+    else if (value==Corgi.SkillSchoolType.MarksmanShip) {
       ProtoWriter.WriteInt32(3, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Void) {
+    else if (value==Corgi.SkillSchoolType.Elemental) {
       ProtoWriter.WriteInt32(4, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Fire) {
+    else if (value==Corgi.SkillSchoolType.Shadow) {
       ProtoWriter.WriteInt32(5, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Ice) {
+    else if (value==Corgi.SkillSchoolType.Nature) {
       ProtoWriter.WriteInt32(6, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Static) {
+    else if (value==Corgi.SkillSchoolType.Holy) {
       ProtoWriter.WriteInt32(7, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Soul) {
+    else if (value==Corgi.SkillSchoolType.Prime) {
       ProtoWriter.WriteInt32(8, writer);
     }
-    else if (value==Corgi.SkillSchoolType.Exotic) {
+    else if (value==Corgi.SkillSchoolType.All) {
       ProtoWriter.WriteInt32(9, writer);
     }
     else
@@ -108,25 +108,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
     global::Corgi.SkillSchoolType result =  default(global::Corgi.SkillSchoolType);
     int raw = reader.ReadInt32();
     if (raw==0)
-      result = Corgi.SkillSchoolType.Blunt;
+      result = Corgi.SkillSchoolType.None;
     else if (raw==1)
-      result = Corgi.SkillSchoolType.Slash;
+      result = Corgi.SkillSchoolType.Physical;
     else if (raw==2)
-      result = Corgi.SkillSchoolType.Pierce;
+      result = Corgi.SkillSchoolType.Spirit;
     else if (raw==3)
-      result = Corgi.SkillSchoolType.Acid;
+      result = Corgi.SkillSchoolType.MarksmanShip;
     else if (raw==4)
-      result = Corgi.SkillSchoolType.Void;
+      result = Corgi.SkillSchoolType.Elemental;
     else if (raw==5)
-      result = Corgi.SkillSchoolType.Fire;
+      result = Corgi.SkillSchoolType.Shadow;
     else if (raw==6)
-      result = Corgi.SkillSchoolType.Ice;
+      result = Corgi.SkillSchoolType.Nature;
     else if (raw==7)
-      result = Corgi.SkillSchoolType.Static;
+      result = Corgi.SkillSchoolType.Holy;
     else if (raw==8)
-      result = Corgi.SkillSchoolType.Soul;
+      result = Corgi.SkillSchoolType.Prime;
     else if (raw==9)
-      result = Corgi.SkillSchoolType.Exotic;
+      result = Corgi.SkillSchoolType.All;
     else
       reader.ThrowEnumException(typeof(global::Corgi.SkillSchoolType), raw);
     return result;
@@ -137,49 +137,49 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
   /// </summary>
   private static void Write(global::Corgi.ContinuousGroupType value, ProtoWriter writer) {
     ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
-    if (value==Corgi.ContinuousGroupType.Miscellaneous) {
+    if (value==Corgi.ContinuousGroupType.None) {
       ProtoWriter.WriteInt32(0, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Weapon) {
+    else if (value==Corgi.ContinuousGroupType.IncMaxHP) {
       ProtoWriter.WriteInt32(1, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Gauntlet) {
+    else if (value==Corgi.ContinuousGroupType.Bleed) {
       ProtoWriter.WriteInt32(2, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Slash) {
+    else if (value==Corgi.ContinuousGroupType.IronSkin) {
       ProtoWriter.WriteInt32(3, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Blunt) {
+    else if (value==Corgi.ContinuousGroupType.Salvation) {
       ProtoWriter.WriteInt32(4, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Pierce) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup01) {
       ProtoWriter.WriteInt32(5, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Healing) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup02) {
       ProtoWriter.WriteInt32(6, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.SwordIncant) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup03) {
       ProtoWriter.WriteInt32(7, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.TomeIncant) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup04) {
       ProtoWriter.WriteInt32(8, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.EarringIncant) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup05) {
       ProtoWriter.WriteInt32(9, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.BraceletIncant) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup06) {
       ProtoWriter.WriteInt32(10, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Scroll) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup07) {
       ProtoWriter.WriteInt32(11, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.Core) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup08) {
       ProtoWriter.WriteInt32(12, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.LevelUpOrb) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup09) {
       ProtoWriter.WriteInt32(13, writer);
     }
-    else if (value==Corgi.ContinuousGroupType.BuffDebuffMelee) {
+    else if (value==Corgi.ContinuousGroupType.ContinuousGroup10) {
       ProtoWriter.WriteInt32(14, writer);
     }
     else
@@ -192,35 +192,35 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
     global::Corgi.ContinuousGroupType result =  default(global::Corgi.ContinuousGroupType);
     int raw = reader.ReadInt32();
     if (raw==0)
-      result = Corgi.ContinuousGroupType.Miscellaneous;
+      result = Corgi.ContinuousGroupType.None;
     else if (raw==1)
-      result = Corgi.ContinuousGroupType.Weapon;
+      result = Corgi.ContinuousGroupType.IncMaxHP;
     else if (raw==2)
-      result = Corgi.ContinuousGroupType.Gauntlet;
+      result = Corgi.ContinuousGroupType.Bleed;
     else if (raw==3)
-      result = Corgi.ContinuousGroupType.Slash;
+      result = Corgi.ContinuousGroupType.IronSkin;
     else if (raw==4)
-      result = Corgi.ContinuousGroupType.Blunt;
+      result = Corgi.ContinuousGroupType.Salvation;
     else if (raw==5)
-      result = Corgi.ContinuousGroupType.Pierce;
+      result = Corgi.ContinuousGroupType.ContinuousGroup01;
     else if (raw==6)
-      result = Corgi.ContinuousGroupType.Healing;
+      result = Corgi.ContinuousGroupType.ContinuousGroup02;
     else if (raw==7)
-      result = Corgi.ContinuousGroupType.SwordIncant;
+      result = Corgi.ContinuousGroupType.ContinuousGroup03;
     else if (raw==8)
-      result = Corgi.ContinuousGroupType.TomeIncant;
+      result = Corgi.ContinuousGroupType.ContinuousGroup04;
     else if (raw==9)
-      result = Corgi.ContinuousGroupType.EarringIncant;
+      result = Corgi.ContinuousGroupType.ContinuousGroup05;
     else if (raw==10)
-      result = Corgi.ContinuousGroupType.BraceletIncant;
+      result = Corgi.ContinuousGroupType.ContinuousGroup06;
     else if (raw==11)
-      result = Corgi.ContinuousGroupType.Scroll;
+      result = Corgi.ContinuousGroupType.ContinuousGroup07;
     else if (raw==12)
-      result = Corgi.ContinuousGroupType.Core;
+      result = Corgi.ContinuousGroupType.ContinuousGroup08;
     else if (raw==13)
-      result = Corgi.ContinuousGroupType.LevelUpOrb;
+      result = Corgi.ContinuousGroupType.ContinuousGroup09;
     else if (raw==14)
-      result = Corgi.ContinuousGroupType.BuffDebuffMelee;
+      result = Corgi.ContinuousGroupType.ContinuousGroup10;
     else
       reader.ThrowEnumException(typeof(global::Corgi.ContinuousGroupType), raw);
     return result;

@@ -74,133 +74,133 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
             // outside 0..42 aborts the read.
             switch (((int)(num2 = reader.ReadInt32()))) {
             case 0:
-              value = Corgi.SkillTargetType.Selected;
+              value = Corgi.SkillTargetType.None;
               break;
             case 1:
               value = Corgi.SkillTargetType.Self;
               break;
             case 2:
-              value = Corgi.SkillTargetType.Enemy;
+              value = Corgi.SkillTargetType.Caster;
               break;
             case 3:
-              value = Corgi.SkillTargetType.Friend;
+              value = Corgi.SkillTargetType.Target;
               break;
             case 4:
-              value = Corgi.SkillTargetType.Hero;
+              value = Corgi.SkillTargetType.InputTarget;
               break;
             case 5:
-              value = Corgi.SkillTargetType.NPC;
+              value = Corgi.SkillTargetType.Attacker;
               break;
             case 6:
-              value = Corgi.SkillTargetType.Monster;
+              value = Corgi.SkillTargetType.LatestAttacker;
               break;
             case 7:
-              value = Corgi.SkillTargetType.SelfA;
+              value = Corgi.SkillTargetType.NearTarget;
               break;
             case 8:
-              value = Corgi.SkillTargetType.EnemyA;
+              value = Corgi.SkillTargetType.FriendTarget;
               break;
             case 9:
-              value = Corgi.SkillTargetType.SelfB;
+              value = Corgi.SkillTargetType.FriendAll;
               break;
             case 10:
-              value = Corgi.SkillTargetType.EnemyB;
+              value = Corgi.SkillTargetType.FriendAllButSelf;
               break;
             case 11:
-              value = Corgi.SkillTargetType.SelfC;
+              value = Corgi.SkillTargetType.FriendAllButTarget;
               break;
             case 12:
-              value = Corgi.SkillTargetType.EnemyC;
+              value = Corgi.SkillTargetType.FriendButSelf;
               break;
             case 13:
-              value = Corgi.SkillTargetType.EnemyD;
+              value = Corgi.SkillTargetType.RandomFriendButSelf;
               break;
             case 14:
-              value = Corgi.SkillTargetType.EnemyE;
+              value = Corgi.SkillTargetType.RandomFriend;
               break;
             case 15:
-              value = Corgi.SkillTargetType.EnemyF;
+              value = Corgi.SkillTargetType.EnemyTarget;
               break;
             case 16:
-              value = Corgi.SkillTargetType.EnemyG;
+              value = Corgi.SkillTargetType.EnemyAll;
               break;
             case 17:
-              value = Corgi.SkillTargetType.SelfBS;
+              value = Corgi.SkillTargetType.EnemyAllButTarget;
               break;
             case 18:
-              value = Corgi.SkillTargetType.SelfAS;
+              value = Corgi.SkillTargetType.RandomEnemy;
               break;
             case 19:
-              value = Corgi.SkillTargetType.SelfCS;
+              value = Corgi.SkillTargetType.RandomTwoEnemy;
               break;
             case 20:
-              value = Corgi.SkillTargetType.SelfDS;
+              value = Corgi.SkillTargetType.RandomThreeEnemy;
               break;
             case 21:
-              value = Corgi.SkillTargetType.SelfDA;
+              value = Corgi.SkillTargetType.RandomEnemyButTarget;
               break;
             case 22:
-              value = Corgi.SkillTargetType.SelfDB;
+              value = Corgi.SkillTargetType.RandomTwoEnemyButTarget;
               break;
             case 23:
-              value = Corgi.SkillTargetType.SelfDC;
+              value = Corgi.SkillTargetType.Aggro;
               break;
             case 24:
-              value = Corgi.SkillTargetType.Null;
+              value = Corgi.SkillTargetType.AggroOfTarget;
               break;
             case 25:
-              value = Corgi.SkillTargetType.EnemyDA;
+              value = Corgi.SkillTargetType.AggroSecond;
               break;
             case 26:
-              value = Corgi.SkillTargetType.EnemyDB;
+              value = Corgi.SkillTargetType.AggroThird;
               break;
             case 27:
-              value = Corgi.SkillTargetType.EnemyDC;
+              value = Corgi.SkillTargetType.LowestHPFriend;
               break;
             case 28:
-              value = Corgi.SkillTargetType.EnemyDD;
+              value = Corgi.SkillTargetType.HighestHPFriend;
               break;
             case 29:
-              value = Corgi.SkillTargetType.EnemyDE;
+              value = Corgi.SkillTargetType.TurnListNextEnemy;
               break;
             case 30:
-              value = Corgi.SkillTargetType.EnemyDF;
+              value = Corgi.SkillTargetType.TurnListPrevEnemy;
               break;
             case 31:
-              value = Corgi.SkillTargetType.EnemyDG;
+              value = Corgi.SkillTargetType.TurnListNextFriend;
               break;
             case 32:
-              value = Corgi.SkillTargetType.SelfDD;
+              value = Corgi.SkillTargetType.TurnListPrevFriend;
               break;
             case 33:
-              value = Corgi.SkillTargetType.SelfDE;
+              value = Corgi.SkillTargetType.AggroFourth;
               break;
             case 34:
-              value = Corgi.SkillTargetType.Pick;
+              value = Corgi.SkillTargetType.LowestAggro;
               break;
             case 35:
-              value = Corgi.SkillTargetType.MagicBall;
+              value = Corgi.SkillTargetType.TurnListNextEnemyAll;
               break;
             case 36:
-              value = Corgi.SkillTargetType.SelfM;
+              value = Corgi.SkillTargetType.TurnListPrevEnemyAll;
               break;
             case 37:
-              value = Corgi.SkillTargetType.SelfMS;
+              value = Corgi.SkillTargetType.TurnListNextFriendAll;
               break;
             case 38:
-              value = Corgi.SkillTargetType.NearEnemy;
+              value = Corgi.SkillTargetType.TurnListPrevFriendAll;
               break;
             case 39:
-              value = Corgi.SkillTargetType.EnemyE2;
+              value = Corgi.SkillTargetType.EnemyIndex1;
               break;
             case 40:
-              value = Corgi.SkillTargetType.InjuredFriend;
+              value = Corgi.SkillTargetType.EnemyIndex2;
               break;
             case 41:
-              value = Corgi.SkillTargetType.RageRoot;
+              value = Corgi.SkillTargetType.EnemyIndex3;
               break;
             case 42:
-              value = Corgi.SkillTargetType.CustomTarget;
+              value = Corgi.SkillTargetType.EnemyIndex4;
               break;
             default:
               reader.ThrowEnumException(typeof(Corgi.SkillTargetType), num2);
@@ -214,133 +214,133 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
             // Same mapping as the unpacked branch above; both must be changed together.
             switch (((int)(num2 = reader.ReadInt32()))) {
             case 0:
-              value = Corgi.SkillTargetType.Selected;
+              value = Corgi.SkillTargetType.None;
               break;
             case 1:
               value = Corgi.SkillTargetType.Self;
               break;
             case 2:
-              value = Corgi.SkillTargetType.Enemy;
+              value = Corgi.SkillTargetType.Caster;
               break;
             case 3:
-              value = Corgi.SkillTargetType.Friend;
+              value = Corgi.SkillTargetType.Target;
               break;
             case 4:
-              value = Corgi.SkillTargetType.Hero;
+              value = Corgi.SkillTargetType.InputTarget;
               break;
             case 5:
-              value = Corgi.SkillTargetType.NPC;
+              value = Corgi.SkillTargetType.Attacker;
               break;
             case 6:
-              value = Corgi.SkillTargetType.Monster;
+              value = Corgi.SkillTargetType.LatestAttacker;
               break;
             case 7:
-              value = Corgi.SkillTargetType.SelfA;
+              value = Corgi.SkillTargetType.NearTarget;
               break;
             case 8:
-              value = Corgi.SkillTargetType.EnemyA;
+              value = Corgi.SkillTargetType.FriendTarget;
               break;
             case 9:
-              value = Corgi.SkillTargetType.SelfB;
+              value = Corgi.SkillTargetType.FriendAll;
               break;
             case 10:
-              value = Corgi.SkillTargetType.EnemyB;
+              value = Corgi.SkillTargetType.FriendAllButSelf;
               break;
             case 11:
-              value = Corgi.SkillTargetType.SelfC;
+              value = Corgi.SkillTargetType.FriendAllButTarget;
               break;
             case 12:
-              value = Corgi.SkillTargetType.EnemyC;
+              value = Corgi.SkillTargetType.FriendButSelf;
               break;
             case 13:
-              value = Corgi.SkillTargetType.EnemyD;
+              value = Corgi.SkillTargetType.RandomFriendButSelf;
               break;
             case 14:
-              value = Corgi.SkillTargetType.EnemyE;
+              value = Corgi.SkillTargetType.RandomFriend;
               break;
             case 15:
-              value = Corgi.SkillTargetType.EnemyF;
+              value = Corgi.SkillTargetType.EnemyTarget;
               break;
             case 16:
-              value = Corgi.SkillTargetType.EnemyG;
+              value = Corgi.SkillTargetType.EnemyAll;
               break;
             case 17:
-              value = Corgi.SkillTargetType.SelfBS;
+              value = Corgi.SkillTargetType.EnemyAllButTarget;
               break;
             case 18:
-              value = Corgi.SkillTargetType.SelfAS;
+              value = Corgi.SkillTargetType.RandomEnemy;
               break;
             case 19:
-              value = Corgi.SkillTargetType.SelfCS;
+              value = Corgi.SkillTargetType.RandomTwoEnemy;
               break;
             case 20:
-              value = Corgi.SkillTargetType.SelfDS;
+              value = Corgi.SkillTargetType.RandomThreeEnemy;
               break;
             case 21:
-              value = Corgi.SkillTargetType.SelfDA;
+              value = Corgi.SkillTargetType.RandomEnemyButTarget;
               break;
             case 22:
-              value = Corgi.SkillTargetType.SelfDB;
+              value = Corgi.SkillTargetType.RandomTwoEnemyButTarget;
               break;
             case 23:
-              value = Corgi.SkillTargetType.SelfDC;
+              value = Corgi.SkillTargetType.Aggro;
               break;
             case 24:
-              value = Corgi.SkillTargetType.Null;
+              value = Corgi.SkillTargetType.AggroOfTarget;
               break;
             case 25:
-              value = Corgi.SkillTargetType.EnemyDA;
+              value = Corgi.SkillTargetType.AggroSecond;
               break;
             case 26:
-              value = Corgi.SkillTargetType.EnemyDB;
+              value = Corgi.SkillTargetType.AggroThird;
               break;
             case 27:
-              value = Corgi.SkillTargetType.EnemyDC;
+              value = Corgi.SkillTargetType.LowestHPFriend;
               break;
             case 28:
-              value = Corgi.SkillTargetType.EnemyDD;
+              value = Corgi.SkillTargetType.HighestHPFriend;
               break;
             case 29:
-              value = Corgi.SkillTargetType.EnemyDE;
+              value = Corgi.SkillTargetType.TurnListNextEnemy;
               break;
             case 30:
-              value = Corgi.SkillTargetType.EnemyDF;
+              value = Corgi.SkillTargetType.TurnListPrevEnemy;
               break;
             case 31:
-              value = Corgi.SkillTargetType.EnemyDG;
+              value = Corgi.SkillTargetType.TurnListNextFriend;
               break;
             case 32:
-              value = Corgi.SkillTargetType.SelfDD;
+              value = Corgi.SkillTargetType.TurnListPrevFriend;
               break;
             case 33:
-              value = Corgi.SkillTargetType.SelfDE;
+              value = Corgi.SkillTargetType.AggroFourth;
               break;
             case 34:
-              value = Corgi.SkillTargetType.Pick;
+              value = Corgi.SkillTargetType.LowestAggro;
               break;
             case 35:
-              value = Corgi.SkillTargetType.MagicBall;
+              value = Corgi.SkillTargetType.TurnListNextEnemyAll;
               break;
             case 36:
-              value = Corgi.SkillTargetType.SelfM;
+              value = Corgi.SkillTargetType.TurnListPrevEnemyAll;
               break;
             case 37:
-              value = Corgi.SkillTargetType.SelfMS;
+              value = Corgi.SkillTargetType.TurnListNextFriendAll;
               break;
             case 38:
-              value = Corgi.SkillTargetType.NearEnemy;
+              value = Corgi.SkillTargetType.TurnListPrevFriendAll;
               break;
             case 39:
-              value = Corgi.SkillTargetType.EnemyE2;
+              value = Corgi.SkillTargetType.EnemyIndex1;
               break;
             case 40:
-              value = Corgi.SkillTargetType.InjuredFriend;
+              value = Corgi.SkillTargetType.EnemyIndex2;
               break;
             case 41:
-              value = Corgi.SkillTargetType.RageRoot;
+              value = Corgi.SkillTargetType.EnemyIndex3;
               break;
             case 42:
-              value = Corgi.SkillTargetType.CustomTarget;
+              value = Corgi.SkillTargetType.EnemyIndex4;
               break;
             default:
               reader.ThrowEnumException(typeof(Corgi.SkillTargetType), num2);
@@ -558,31 +558,31 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
     int value = reader.ReadInt32();
     switch (value) {
     case 0:
-      return Corgi.EffectType.Global;
+      return Corgi.EffectType.Casting;
     case 1:
-      return Corgi.EffectType.Model;
+      return Corgi.EffectType.Area;
     case 2:
       return Corgi.EffectType.Projectile;
     case 3:
-      return Corgi.EffectType.Blink;
+      return Corgi.EffectType.ReverseProjectile;
     case 4:
-      return Corgi.EffectType.TiedDamage;
+      return Corgi.EffectType.Attacked;
     case 5:
-      return Corgi.EffectType.Trigger;
+      return Corgi.EffectType.Status;
     case 6:
-      return Corgi.EffectType.ScreenText;
+      return Corgi.EffectType.Alarm;
     case 7:
-      return Corgi.EffectType.BodyText;
+      return Corgi.EffectType.Camera;
     case 8:
-      return Corgi.EffectType.AttachToCamera;
+      return Corgi.EffectType.GameSpeed;
     case 9:
-      return Corgi.EffectType.Car;
+      return Corgi.EffectType.DungeonBGColor;
     case 10:
-      return Corgi.EffectType.GorillaCar;
+      return Corgi.EffectType.MonsterCutIn;
     case 11:
-      return Corgi.EffectType.ScreenBlackOut;
+      return Corgi.EffectType.AnimationTrigger;
     case 12:
-      return Corgi.EffectType.ArcherTowerScaffolding;
+      return Corgi.EffectType.CustomProjectile;
     default:
       reader.ThrowEnumException(typeof(Corgi.EffectType), value);
       // This return exists only because C# needs every path to return. ThrowEnumException does not
@@ -631,19 +631,19 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
     int value = reader.ReadInt32();
     switch (value) {
     case 0:
-      return Corgi.EffectAnchorType.Root;
+      return Corgi.EffectAnchorType.UnitCenter;
     case 1:
-      return Corgi.EffectAnchorType.Impact;
+      return Corgi.EffectAnchorType.UnitHead;
     case 2:
-      return Corgi.EffectAnchorType.Head;
+      return Corgi.EffectAnchorType.UnitFoot;
     case 3:
-      return Corgi.EffectAnchorType.Hand;
+      return Corgi.EffectAnchorType.Stage;
     case 4:
-      return Corgi.EffectAnchorType.Weapon;
+      return Corgi.EffectAnchorType.CustomInUnit;
     case 5:
-      return Corgi.EffectAnchorType.Rope;
+      return Corgi.EffectAnchorType.CustomInAll;
     case 6:
-      return Corgi.EffectAnchorType.Rl;
+      return Corgi.EffectAnchorType.None;
     default:
       reader.ThrowEnumException(typeof(Corgi.EffectAnchorType), value);
       return default(Corgi.EffectAnchorType);
@@ -681,13 +681,13 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
     int value = reader.ReadInt32();
     switch (value) {
     case 0:
-      return Corgi.CameraEffectType.ShakeFull;
+      return Corgi.CameraEffectType.None;
     case 1:
-      return Corgi.CameraEffectType.ShakeVertical;
+      return Corgi.CameraEffectType.ZoomInOnTarget;
     case 2:
-      return Corgi.CameraEffectType.ShakeHorizontal;
+      return Corgi.CameraEffectType.ZoomOutFromTarget;
     case 3:
-      return Corgi.CameraEffectType.CameraScale;
+      return Corgi.CameraEffectType.CameraShake;
     default:
       reader.ThrowEnumException(typeof(Corgi.CameraEffectType), value);
       return default(Corgi.CameraEffectType);
@@ -719,9 +719,9 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
     int value = reader.ReadInt32();
     switch (value) {
     case 0:
-      return Corgi.OrbitCurveType.Bezier;
+      return Corgi.OrbitCurveType.AnimationCurve;
     case 1:
-      return Corgi.OrbitCurveType.CatmullRom;
+      return Corgi.OrbitCurveType.Ease;
     default:
       reader.ThrowEnumException(typeof(Corgi.OrbitCurveType), value);
       return default(Corgi.OrbitCurveType);
@@ -765,17 +765,17 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel {
     int value = reader.ReadInt32();
     switch (value) {
     case 0:
-      return Corgi.SkillFeatureType.Melee;
+      return Corgi.SkillFeatureType.AmplifyingDamage;
     case 1:
-      return Corgi.SkillFeatureType.AIMove;
+      return Corgi.SkillFeatureType.Ignore;
     case 2:
-      return Corgi.SkillFeatureType.ProjectileSplit;
+      return Corgi.SkillFeatureType.DrainHP;
     case 3:
-      return Corgi.SkillFeatureType.ProjectileDissipate;
+      return Corgi.SkillFeatureType.Force;
     case 4:
-      return Corgi.SkillFeatureType.Homing;
+      return Corgi.SkillFeatureType.Enhance;
     case 5:
-      return Corgi.SkillFeatureType.EventJump;
+      return Corgi.SkillFeatureType.AmountFactor;
     default:
       reader.ThrowEnumException(typeof(Corgi.SkillFeatureType), value);
       return default(Corgi.SkillFeatureType);

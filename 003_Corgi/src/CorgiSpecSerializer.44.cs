@@ -26,31 +26,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.ActionType.Melee;
+				result = global::Corgi.ActionType.Hold;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.ActionType.Ranged;
+					result = global::Corgi.ActionType.Skip;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.ActionType.Spell;
+						result = global::Corgi.ActionType.Attack;
 					}
 					else
 					{
 						if (num == 4)
 						{
-							result = global::Corgi.ActionType.Item;
+							result = global::Corgi.ActionType.Skill;
 						}
 						else
 						{
 							if (num == 5)
 							{
-								result = global::Corgi.ActionType.Move;
+								result = global::Corgi.ActionType.SkillInst;
 							}
 							else
 							{
@@ -85,37 +85,37 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		}
 		else
 		{
-			if (a == global::Corgi.ActionActivateType.Self)
+			if (a == global::Corgi.ActionActivateType.Active)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.ActionActivateType.Target)
+				if (a == global::Corgi.ActionActivateType.Passive)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.ActionActivateType.SelfGround)
+					if (a == global::Corgi.ActionActivateType.Toggle)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
 					else
 					{
-						if (a == global::Corgi.ActionActivateType.TargetGround)
+						if (a == global::Corgi.ActionActivateType.Channeling)
 						{
 							ProtoWriter.WriteInt32(4, b);
 						}
 						else
 						{
-							if (a == global::Corgi.ActionActivateType.TargetProjectile)
+							if (a == global::Corgi.ActionActivateType.Blank5)
 							{
 								ProtoWriter.WriteInt32(5, b);
 							}
 							else
 							{
-								if (a == global::Corgi.ActionActivateType.Position)
+								if (a == global::Corgi.ActionActivateType.Blank10)
 								{
 									ProtoWriter.WriteInt32(6, b);
 								}
@@ -151,37 +151,37 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.ActionActivateType.Self;
+				result = global::Corgi.ActionActivateType.Active;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.ActionActivateType.Target;
+					result = global::Corgi.ActionActivateType.Passive;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.ActionActivateType.SelfGround;
+						result = global::Corgi.ActionActivateType.Toggle;
 					}
 					else
 					{
 						if (num == 4)
 						{
-							result = global::Corgi.ActionActivateType.TargetGround;
+							result = global::Corgi.ActionActivateType.Channeling;
 						}
 						else
 						{
 							if (num == 5)
 							{
-								result = global::Corgi.ActionActivateType.TargetProjectile;
+								result = global::Corgi.ActionActivateType.Blank5;
 							}
 							else
 							{
 								if (num == 6)
 								{
-									result = global::Corgi.ActionActivateType.Position;
+									result = global::Corgi.ActionActivateType.Blank10;
 								}
 								else
 								{
@@ -205,25 +205,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
 		// Self takes 0, the protobuf default value. A reader that treats a missing field as 0
 		// therefore sees Self.
-		if (a == global::Corgi.TargetType.Self)
+		if (a == global::Corgi.TargetType.None)
 		{
 			ProtoWriter.WriteInt32(0, b);
 		}
 		else
 		{
-			if (a == global::Corgi.TargetType.Target)
+			if (a == global::Corgi.TargetType.Targeting)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.TargetType.Area)
+				if (a == global::Corgi.TargetType.All)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.TargetType.Ground)
+					if (a == global::Corgi.TargetType.Random)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
@@ -248,25 +248,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		int num = b.ReadInt32();
 		if (num == 0)
 		{
-			result = global::Corgi.TargetType.Self;
+			result = global::Corgi.TargetType.None;
 		}
 		else
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.TargetType.Target;
+				result = global::Corgi.TargetType.Targeting;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.TargetType.Area;
+					result = global::Corgi.TargetType.All;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.TargetType.Ground;
+						result = global::Corgi.TargetType.Random;
 					}
 					else
 					{
@@ -291,25 +291,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		}
 		else
 		{
-			if (a == global::Corgi.TargetRelationType.Ally)
+			if (a == global::Corgi.TargetRelationType.All)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.TargetRelationType.Enemy)
+				if (a == global::Corgi.TargetRelationType.Friend)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.TargetRelationType.Neutral)
+					if (a == global::Corgi.TargetRelationType.Enemy)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
 					else
 					{
-						if (a == global::Corgi.TargetRelationType.Other)
+						if (a == global::Corgi.TargetRelationType.Self)
 						{
 							ProtoWriter.WriteInt32(4, b);
 						}
@@ -339,25 +339,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.TargetRelationType.Ally;
+				result = global::Corgi.TargetRelationType.All;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.TargetRelationType.Enemy;
+					result = global::Corgi.TargetRelationType.Friend;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.TargetRelationType.Neutral;
+						result = global::Corgi.TargetRelationType.Enemy;
 					}
 					else
 					{
 						if (num == 4)
 						{
-							result = global::Corgi.TargetRelationType.Other;
+							result = global::Corgi.TargetRelationType.Self;
 						}
 						else
 						{
@@ -379,31 +379,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	{
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
 		// Alive takes the default wire value 0, so an absent or zero value reads as Alive.
-		if (a == global::Corgi.TargetAliveType.Alive)
+		if (a == global::Corgi.TargetAliveType.None)
 		{
 			ProtoWriter.WriteInt32(0, b);
 		}
 		else
 		{
-			if (a == global::Corgi.TargetAliveType.Dead)
+			if (a == global::Corgi.TargetAliveType.All)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.TargetAliveType.Corpse)
+				if (a == global::Corgi.TargetAliveType.Alive)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.TargetAliveType.Any)
+					if (a == global::Corgi.TargetAliveType.Available)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
 					else
 					{
-						if (a == global::Corgi.TargetAliveType.None)
+						if (a == global::Corgi.TargetAliveType.Dead)
 						{
 							ProtoWriter.WriteInt32(4, b);
 						}
@@ -427,31 +427,31 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		int num = b.ReadInt32();
 		if (num == 0)
 		{
-			result = global::Corgi.TargetAliveType.Alive;
+			result = global::Corgi.TargetAliveType.None;
 		}
 		else
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.TargetAliveType.Dead;
+				result = global::Corgi.TargetAliveType.All;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.TargetAliveType.Corpse;
+					result = global::Corgi.TargetAliveType.Alive;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.TargetAliveType.Any;
+						result = global::Corgi.TargetAliveType.Available;
 					}
 					else
 					{
 						if (num == 4)
 						{
-							result = global::Corgi.TargetAliveType.None;
+							result = global::Corgi.TargetAliveType.Dead;
 						}
 						else
 						{
@@ -478,217 +478,217 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		}
 		else
 		{
-			if (a == global::Corgi.ActiveEffectType.AbsoluteDamage)
+			if (a == global::Corgi.ActiveEffectType.InstantDamage)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.ActiveEffectType.AbsoluteHealing)
+				if (a == global::Corgi.ActiveEffectType.DamageCurHPPercent)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.ActiveEffectType.Damage)
+					if (a == global::Corgi.ActiveEffectType.DamageMaxHPPercent)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
 					else
 					{
-						if (a == global::Corgi.ActiveEffectType.PercentDamage)
+						if (a == global::Corgi.ActiveEffectType.DamageCurPowerPercent)
 						{
 							ProtoWriter.WriteInt32(4, b);
 						}
 						else
 						{
-							if (a == global::Corgi.ActiveEffectType.Healing)
+							if (a == global::Corgi.ActiveEffectType.InstantHeal)
 							{
 								ProtoWriter.WriteInt32(5, b);
 							}
 							else
 							{
-								if (a == global::Corgi.ActiveEffectType.PercentHealing)
+								if (a == global::Corgi.ActiveEffectType.InstantAggro)
 								{
 									ProtoWriter.WriteInt32(6, b);
 								}
 								else
 								{
-									if (a == global::Corgi.ActiveEffectType.Restore)
+									if (a == global::Corgi.ActiveEffectType.DrainHPDamagePercent)
 									{
 										ProtoWriter.WriteInt32(7, b);
 									}
 									else
 									{
-										if (a == global::Corgi.ActiveEffectType.SetActionCount)
+										if (a == global::Corgi.ActiveEffectType.Resurrection)
 										{
 											ProtoWriter.WriteInt32(8, b);
 										}
 										else
 										{
-											if (a == global::Corgi.ActiveEffectType.RestoreActionCount)
+											if (a == global::Corgi.ActiveEffectType.DispelBuff)
 											{
 												ProtoWriter.WriteInt32(9, b);
 											}
 											else
 											{
-												if (a == global::Corgi.ActiveEffectType.ActionTimeFactor)
+												if (a == global::Corgi.ActiveEffectType.DispelDebuff)
 												{
 													ProtoWriter.WriteInt32(10, b);
 												}
 												else
 												{
-													if (a == global::Corgi.ActiveEffectType.Aggro)
+													if (a == global::Corgi.ActiveEffectType.DispelContinuous)
 													{
 														ProtoWriter.WriteInt32(11, b);
 													}
 													else
 													{
-														if (a == global::Corgi.ActiveEffectType.RestoreAggro)
+														if (a == global::Corgi.ActiveEffectType.DispelSelfContinuous)
 														{
 															ProtoWriter.WriteInt32(12, b);
 														}
 														else
 														{
-															if (a == global::Corgi.ActiveEffectType.AggroTarget)
+															if (a == global::Corgi.ActiveEffectType.DispelOwnContinuous)
 															{
 																ProtoWriter.WriteInt32(13, b);
 															}
 															else
 															{
-																if (a == global::Corgi.ActiveEffectType.Threat)
+																if (a == global::Corgi.ActiveEffectType.DispelMez)
 																{
 																	ProtoWriter.WriteInt32(14, b);
 																}
 																else
 																{
-																	if (a == global::Corgi.ActiveEffectType.Velocity)
+																	if (a == global::Corgi.ActiveEffectType.HealMaxHPPercent)
 																	{
 																		ProtoWriter.WriteInt32(15, b);
 																	}
 																	else
 																	{
-																		if (a == global::Corgi.ActiveEffectType.Impulse)
+																		if (a == global::Corgi.ActiveEffectType.HealDamagePercent)
 																		{
 																			ProtoWriter.WriteInt32(16, b);
 																		}
 																		else
 																		{
-																			if (a == global::Corgi.ActiveEffectType.AddBuff)
+																			if (a == global::Corgi.ActiveEffectType.InstantKill)
 																			{
 																				ProtoWriter.WriteInt32(17, b);
 																			}
 																			else
 																			{
-																				if (a == global::Corgi.ActiveEffectType.RemoveBuff)
+																				if (a == global::Corgi.ActiveEffectType.AggroPercent)
 																				{
 																					ProtoWriter.WriteInt32(18, b);
 																				}
 																				else
 																				{
-																					if (a == global::Corgi.ActiveEffectType.AddBuffs)
+																					if (a == global::Corgi.ActiveEffectType.AggroPercentOnMe)
 																					{
 																						ProtoWriter.WriteInt32(19, b);
 																					}
 																					else
 																					{
-																						if (a == global::Corgi.ActiveEffectType.RemoveBuffs)
+																						if (a == global::Corgi.ActiveEffectType.AggroCurTarget)
 																						{
 																							ProtoWriter.WriteInt32(20, b);
 																						}
 																						else
 																						{
-																							if (a == global::Corgi.ActiveEffectType.AddDebuff)
+																							if (a == global::Corgi.ActiveEffectType.ReduceCooldown)
 																							{
 																								ProtoWriter.WriteInt32(21, b);
 																							}
 																							else
 																							{
-																								if (a == global::Corgi.ActiveEffectType.RemoveDebuff)
+																								if (a == global::Corgi.ActiveEffectType.ReduceCooldownSelf)
 																								{
 																									ProtoWriter.WriteInt32(22, b);
 																								}
 																								else
 																								{
-																									if (a == global::Corgi.ActiveEffectType.AddDebuffs)
+																									if (a == global::Corgi.ActiveEffectType.ReduceCooldownAll)
 																									{
 																										ProtoWriter.WriteInt32(23, b);
 																									}
 																									else
 																									{
-																										if (a == global::Corgi.ActiveEffectType.RemoveDebuffs)
+																										if (a == global::Corgi.ActiveEffectType.ResetCooldown)
 																										{
 																											ProtoWriter.WriteInt32(24, b);
 																										}
 																										else
 																										{
-																											if (a == global::Corgi.ActiveEffectType.AddStatus)
+																											if (a == global::Corgi.ActiveEffectType.ReflectDamage)
 																											{
 																												ProtoWriter.WriteInt32(25, b);
 																											}
 																											else
 																											{
-																												if (a == global::Corgi.ActiveEffectType.RemoveStatus)
+																												if (a == global::Corgi.ActiveEffectType.ResetAggroList)
 																												{
 																													ProtoWriter.WriteInt32(26, b);
 																												}
 																												else
 																												{
-																													if (a == global::Corgi.ActiveEffectType.AddIdol)
+																													if (a == global::Corgi.ActiveEffectType.SwitchAggro)
 																													{
 																														ProtoWriter.WriteInt32(27, b);
 																													}
 																													else
 																													{
-																														if (a == global::Corgi.ActiveEffectType.RemoveIdol)
+																														if (a == global::Corgi.ActiveEffectType.RestorePower)
 																														{
 																															ProtoWriter.WriteInt32(28, b);
 																														}
 																														else
 																														{
-																															if (a == global::Corgi.ActiveEffectType.AddIdols)
+																															if (a == global::Corgi.ActiveEffectType.RestoreCurPowerPercent)
 																															{
 																																ProtoWriter.WriteInt32(29, b);
 																															}
 																															else
 																															{
-																																if (a == global::Corgi.ActiveEffectType.RemoveIdols)
+																																if (a == global::Corgi.ActiveEffectType.RestorePowerRegenPercent)
 																																{
 																																	ProtoWriter.WriteInt32(30, b);
 																																}
 																																else
 																																{
-																																	if (a == global::Corgi.ActiveEffectType.Stop)
+																																	if (a == global::Corgi.ActiveEffectType.Interrupt)
 																																	{
 																																		ProtoWriter.WriteInt32(31, b);
 																																	}
 																																	else
 																																	{
-																																		if (a == global::Corgi.ActiveEffectType.Path)
+																																		if (a == global::Corgi.ActiveEffectType.Infection)
 																																		{
 																																			ProtoWriter.WriteInt32(32, b);
 																																		}
 																																		else
 																																		{
-																																			if (a == global::Corgi.ActiveEffectType.PathToPosition)
+																																			if (a == global::Corgi.ActiveEffectType.ResetContinuous)
 																																			{
 																																				ProtoWriter.WriteInt32(33, b);
 																																			}
 																																			else
 																																			{
-																																				if (a == global::Corgi.ActiveEffectType.Chase)
+																																				if (a == global::Corgi.ActiveEffectType.ConsumePower)
 																																				{
 																																					ProtoWriter.WriteInt32(34, b);
 																																				}
 																																				else
 																																				{
-																																					if (a == global::Corgi.ActiveEffectType.Dislocation)
+																																					if (a == global::Corgi.ActiveEffectType.DamageSkillOutput)
 																																					{
 																																						ProtoWriter.WriteInt32(35, b);
 																																					}
 																																					else
 																																					{
-																																						if (a == global::Corgi.ActiveEffectType.Transpose)
+																																						if (a == global::Corgi.ActiveEffectType.HealSkillOutput)
 																																						{
 																																							ProtoWriter.WriteInt32(36, b);
 																																						}
@@ -756,217 +756,217 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.ActiveEffectType.AbsoluteDamage;
+				result = global::Corgi.ActiveEffectType.InstantDamage;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.ActiveEffectType.AbsoluteHealing;
+					result = global::Corgi.ActiveEffectType.DamageCurHPPercent;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.ActiveEffectType.Damage;
+						result = global::Corgi.ActiveEffectType.DamageMaxHPPercent;
 					}
 					else
 					{
 						if (num == 4)
 						{
-							result = global::Corgi.ActiveEffectType.PercentDamage;
+							result = global::Corgi.ActiveEffectType.DamageCurPowerPercent;
 						}
 						else
 						{
 							if (num == 5)
 							{
-								result = global::Corgi.ActiveEffectType.Healing;
+								result = global::Corgi.ActiveEffectType.InstantHeal;
 							}
 							else
 							{
 								if (num == 6)
 								{
-									result = global::Corgi.ActiveEffectType.PercentHealing;
+									result = global::Corgi.ActiveEffectType.InstantAggro;
 								}
 								else
 								{
 									if (num == 7)
 									{
-										result = global::Corgi.ActiveEffectType.Restore;
+										result = global::Corgi.ActiveEffectType.DrainHPDamagePercent;
 									}
 									else
 									{
 										if (num == 8)
 										{
-											result = global::Corgi.ActiveEffectType.SetActionCount;
+											result = global::Corgi.ActiveEffectType.Resurrection;
 										}
 										else
 										{
 											if (num == 9)
 											{
-												result = global::Corgi.ActiveEffectType.RestoreActionCount;
+												result = global::Corgi.ActiveEffectType.DispelBuff;
 											}
 											else
 											{
 												if (num == 10)
 												{
-													result = global::Corgi.ActiveEffectType.ActionTimeFactor;
+													result = global::Corgi.ActiveEffectType.DispelDebuff;
 												}
 												else
 												{
 													if (num == 11)
 													{
-														result = global::Corgi.ActiveEffectType.Aggro;
+														result = global::Corgi.ActiveEffectType.DispelContinuous;
 													}
 													else
 													{
 														if (num == 12)
 														{
-															result = global::Corgi.ActiveEffectType.RestoreAggro;
+															result = global::Corgi.ActiveEffectType.DispelSelfContinuous;
 														}
 														else
 														{
 															if (num == 13)
 															{
-																result = global::Corgi.ActiveEffectType.AggroTarget;
+																result = global::Corgi.ActiveEffectType.DispelOwnContinuous;
 															}
 															else
 															{
 																if (num == 14)
 																{
-																	result = global::Corgi.ActiveEffectType.Threat;
+																	result = global::Corgi.ActiveEffectType.DispelMez;
 																}
 																else
 																{
 																	if (num == 15)
 																	{
-																		result = global::Corgi.ActiveEffectType.Velocity;
+																		result = global::Corgi.ActiveEffectType.HealMaxHPPercent;
 																	}
 																	else
 																	{
 																		if (num == 16)
 																		{
-																			result = global::Corgi.ActiveEffectType.Impulse;
+																			result = global::Corgi.ActiveEffectType.HealDamagePercent;
 																		}
 																		else
 																		{
 																			if (num == 17)
 																			{
-																				result = global::Corgi.ActiveEffectType.AddBuff;
+																				result = global::Corgi.ActiveEffectType.InstantKill;
 																			}
 																			else
 																			{
 																				if (num == 18)
 																				{
-																					result = global::Corgi.ActiveEffectType.RemoveBuff;
+																					result = global::Corgi.ActiveEffectType.AggroPercent;
 																				}
 																				else
 																				{
 																					if (num == 19)
 																					{
-																						result = global::Corgi.ActiveEffectType.AddBuffs;
+																						result = global::Corgi.ActiveEffectType.AggroPercentOnMe;
 																					}
 																					else
 																					{
 																						if (num == 20)
 																						{
-																							result = global::Corgi.ActiveEffectType.RemoveBuffs;
+																							result = global::Corgi.ActiveEffectType.AggroCurTarget;
 																						}
 																						else
 																						{
 																							if (num == 21)
 																							{
-																								result = global::Corgi.ActiveEffectType.AddDebuff;
+																								result = global::Corgi.ActiveEffectType.ReduceCooldown;
 																							}
 																							else
 																							{
 																								if (num == 22)
 																								{
-																									result = global::Corgi.ActiveEffectType.RemoveDebuff;
+																									result = global::Corgi.ActiveEffectType.ReduceCooldownSelf;
 																								}
 																								else
 																								{
 																									if (num == 23)
 																									{
-																										result = global::Corgi.ActiveEffectType.AddDebuffs;
+																										result = global::Corgi.ActiveEffectType.ReduceCooldownAll;
 																									}
 																									else
 																									{
 																										if (num == 24)
 																										{
-																											result = global::Corgi.ActiveEffectType.RemoveDebuffs;
+																											result = global::Corgi.ActiveEffectType.ResetCooldown;
 																										}
 																										else
 																										{
 																											if (num == 25)
 																											{
-																												result = global::Corgi.ActiveEffectType.AddStatus;
+																												result = global::Corgi.ActiveEffectType.ReflectDamage;
 																											}
 																											else
 																											{
 																												if (num == 26)
 																												{
-																													result = global::Corgi.ActiveEffectType.RemoveStatus;
+																													result = global::Corgi.ActiveEffectType.ResetAggroList;
 																												}
 																												else
 																												{
 																													if (num == 27)
 																													{
-																														result = global::Corgi.ActiveEffectType.AddIdol;
+																														result = global::Corgi.ActiveEffectType.SwitchAggro;
 																													}
 																													else
 																													{
 																														if (num == 28)
 																														{
-																															result = global::Corgi.ActiveEffectType.RemoveIdol;
+																															result = global::Corgi.ActiveEffectType.RestorePower;
 																														}
 																														else
 																														{
 																															if (num == 29)
 																															{
-																																result = global::Corgi.ActiveEffectType.AddIdols;
+																																result = global::Corgi.ActiveEffectType.RestoreCurPowerPercent;
 																															}
 																															else
 																															{
 																																if (num == 30)
 																																{
-																																	result = global::Corgi.ActiveEffectType.RemoveIdols;
+																																	result = global::Corgi.ActiveEffectType.RestorePowerRegenPercent;
 																																}
 																																else
 																																{
 																																	if (num == 31)
 																																	{
-																																		result = global::Corgi.ActiveEffectType.Stop;
+																																		result = global::Corgi.ActiveEffectType.Interrupt;
 																																	}
 																																	else
 																																	{
 																																		if (num == 32)
 																																		{
-																																			result = global::Corgi.ActiveEffectType.Path;
+																																			result = global::Corgi.ActiveEffectType.Infection;
 																																		}
 																																		else
 																																		{
 																																			if (num == 33)
 																																			{
-																																				result = global::Corgi.ActiveEffectType.PathToPosition;
+																																				result = global::Corgi.ActiveEffectType.ResetContinuous;
 																																			}
 																																			else
 																																			{
 																																				if (num == 34)
 																																				{
-																																					result = global::Corgi.ActiveEffectType.Chase;
+																																					result = global::Corgi.ActiveEffectType.ConsumePower;
 																																				}
 																																				else
 																																				{
 																																					if (num == 35)
 																																					{
-																																						result = global::Corgi.ActiveEffectType.Dislocation;
+																																						result = global::Corgi.ActiveEffectType.DamageSkillOutput;
 																																					}
 																																					else
 																																					{
 																																						if (num == 36)
 																																						{
-																																							result = global::Corgi.ActiveEffectType.Transpose;
+																																							result = global::Corgi.ActiveEffectType.HealSkillOutput;
 																																						}
 																																						else
 																																						{
@@ -1024,13 +1024,13 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		}
 		else
 		{
-			if (a == global::Corgi.ActiveAmountType.Constant)
+			if (a == global::Corgi.ActiveAmountType.Physical)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.ActiveAmountType.Percentage)
+				if (a == global::Corgi.ActiveAmountType.Magical)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
@@ -1057,13 +1057,13 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.ActiveAmountType.Constant;
+				result = global::Corgi.ActiveAmountType.Physical;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.ActiveAmountType.Percentage;
+					result = global::Corgi.ActiveAmountType.Magical;
 				}
 				else
 				{
@@ -1081,25 +1081,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	private static void Write(global::Corgi.ActiveAggroTargetType a, global::ProtoBuf.ProtoWriter b)
 	{
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		if (a == global::Corgi.ActiveAggroTargetType.AllCasted)
+		if (a == global::Corgi.ActiveAggroTargetType.Caster)
 		{
 			ProtoWriter.WriteInt32(0, b);
 		}
 		else
 		{
-			if (a == global::Corgi.ActiveAggroTargetType.MainCasted)
+			if (a == global::Corgi.ActiveAggroTargetType.None)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.ActiveAggroTargetType.AllSpecified)
+				if (a == global::Corgi.ActiveAggroTargetType.Self)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.ActiveAggroTargetType.MainSpecified)
+					if (a == global::Corgi.ActiveAggroTargetType.Attacker)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
@@ -1122,25 +1122,25 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		int num = b.ReadInt32();
 		if (num == 0)
 		{
-			result = global::Corgi.ActiveAggroTargetType.AllCasted;
+			result = global::Corgi.ActiveAggroTargetType.Caster;
 		}
 		else
 		{
 			if (num == 1)
 			{
-				result = global::Corgi.ActiveAggroTargetType.MainCasted;
+				result = global::Corgi.ActiveAggroTargetType.None;
 			}
 			else
 			{
 				if (num == 2)
 				{
-					result = global::Corgi.ActiveAggroTargetType.AllSpecified;
+					result = global::Corgi.ActiveAggroTargetType.Self;
 				}
 				else
 				{
 					if (num == 3)
 					{
-						result = global::Corgi.ActiveAggroTargetType.MainSpecified;
+						result = global::Corgi.ActiveAggroTargetType.Attacker;
 					}
 					else
 					{
@@ -1162,193 +1162,193 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 		// As with the other writers, field 1 with varint encoding is written first, and the value
 		// follows only if it is a named member.
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		if (a == global::Corgi.PassiveEffectType.None)
+		if (a == global::Corgi.PassiveEffectType.Stat)
 		{
 			ProtoWriter.WriteInt32(0, b);
 		}
 		else
 		{
-			if (a == global::Corgi.PassiveEffectType.Attributes)
+			if (a == global::Corgi.PassiveEffectType.Enhance)
 			{
 				ProtoWriter.WriteInt32(1, b);
 			}
 			else
 			{
-				if (a == global::Corgi.PassiveEffectType.Vitals)
+				if (a == global::Corgi.PassiveEffectType.DisableEnhance)
 				{
 					ProtoWriter.WriteInt32(2, b);
 				}
 				else
 				{
-					if (a == global::Corgi.PassiveEffectType.VitalRegenerations)
+					if (a == global::Corgi.PassiveEffectType.DisableTarget)
 					{
 						ProtoWriter.WriteInt32(3, b);
 					}
 					else
 					{
-						if (a == global::Corgi.PassiveEffectType.Attacks)
+						if (a == global::Corgi.PassiveEffectType.Duration)
 						{
 							ProtoWriter.WriteInt32(4, b);
 						}
 						else
 						{
-							if (a == global::Corgi.PassiveEffectType.Defends)
+							if (a == global::Corgi.PassiveEffectType.MezGrade)
 							{
 								ProtoWriter.WriteInt32(5, b);
 							}
 							else
 							{
-								if (a == global::Corgi.PassiveEffectType.Tags)
+								if (a == global::Corgi.PassiveEffectType.Barrier)
 								{
 									ProtoWriter.WriteInt32(6, b);
 								}
 								else
 								{
-									if (a == global::Corgi.PassiveEffectType.AbsoluteTags)
+									if (a == global::Corgi.PassiveEffectType.Mez)
 									{
 										ProtoWriter.WriteInt32(7, b);
 									}
 									else
 									{
-										if (a == global::Corgi.PassiveEffectType.Immunities)
+										if (a == global::Corgi.PassiveEffectType.Taunt)
 										{
 											ProtoWriter.WriteInt32(8, b);
 										}
 										else
 										{
-											if (a == global::Corgi.PassiveEffectType.AbsoluteImmunities)
+											if (a == global::Corgi.PassiveEffectType.Targeting)
 											{
 												ProtoWriter.WriteInt32(9, b);
 											}
 											else
 											{
-												if (a == global::Corgi.PassiveEffectType.Weaknesses)
+												if (a == global::Corgi.PassiveEffectType.IgnoreArmor)
 												{
 													ProtoWriter.WriteInt32(10, b);
 												}
 												else
 												{
-													if (a == global::Corgi.PassiveEffectType.AbsoluteWeaknesses)
+													if (a == global::Corgi.PassiveEffectType.IgnoreInitial)
 													{
 														ProtoWriter.WriteInt32(11, b);
 													}
 													else
 													{
-														if (a == global::Corgi.PassiveEffectType.Resistances)
+														if (a == global::Corgi.PassiveEffectType.Immune)
 														{
 															ProtoWriter.WriteInt32(12, b);
 														}
 														else
 														{
-															if (a == global::Corgi.PassiveEffectType.AbsoluteResistances)
+															if (a == global::Corgi.PassiveEffectType.EnableMez)
 															{
 																ProtoWriter.WriteInt32(13, b);
 															}
 															else
 															{
-																if (a == global::Corgi.PassiveEffectType.Equipment)
+																if (a == global::Corgi.PassiveEffectType.PowerCost)
 																{
 																	ProtoWriter.WriteInt32(14, b);
 																}
 																else
 																{
-																	if (a == global::Corgi.PassiveEffectType.EquipmentTags)
+																	if (a == global::Corgi.PassiveEffectType.SaveFromDeath)
 																	{
 																		ProtoWriter.WriteInt32(15, b);
 																	}
 																	else
 																	{
-																		if (a == global::Corgi.PassiveEffectType.Buff)
+																		if (a == global::Corgi.PassiveEffectType.HoldTarget)
 																		{
 																			ProtoWriter.WriteInt32(16, b);
 																		}
 																		else
 																		{
-																			if (a == global::Corgi.PassiveEffectType.Debuff)
+																			if (a == global::Corgi.PassiveEffectType.AdditionalSkillComp)
 																			{
 																				ProtoWriter.WriteInt32(17, b);
 																			}
 																			else
 																			{
-																				if (a == global::Corgi.PassiveEffectType.Status)
+																				if (a == global::Corgi.PassiveEffectType.SwitchAttack)
 																				{
 																					ProtoWriter.WriteInt32(18, b);
 																				}
 																				else
 																				{
-																					if (a == global::Corgi.PassiveEffectType.Damage)
+																					if (a == global::Corgi.PassiveEffectType.CloneAction)
 																					{
 																						ProtoWriter.WriteInt32(19, b);
 																					}
 																					else
 																					{
-																						if (a == global::Corgi.PassiveEffectType.Healing)
+																						if (a == global::Corgi.PassiveEffectType.Unique)
 																						{
 																							ProtoWriter.WriteInt32(20, b);
 																						}
 																						else
 																						{
-																							if (a == global::Corgi.PassiveEffectType.TimeRestore)
+																							if (a == global::Corgi.PassiveEffectType.TransferDamage)
 																							{
 																								ProtoWriter.WriteInt32(21, b);
 																							}
 																							else
 																							{
-																								if (a == global::Corgi.PassiveEffectType.Restores)
+																								if (a == global::Corgi.PassiveEffectType.TransferHeal)
 																								{
 																									ProtoWriter.WriteInt32(22, b);
 																								}
 																								else
 																								{
-																									if (a == global::Corgi.PassiveEffectType.Death)
+																									if (a == global::Corgi.PassiveEffectType.AccumulateDamage)
 																									{
 																										ProtoWriter.WriteInt32(23, b);
 																									}
 																									else
 																									{
-																										if (a == global::Corgi.PassiveEffectType.CollectOnDeath)
+																										if (a == global::Corgi.PassiveEffectType.AccDamageHP)
 																										{
 																											ProtoWriter.WriteInt32(24, b);
 																										}
 																										else
 																										{
-																											if (a == global::Corgi.PassiveEffectType.Yield)
+																											if (a == global::Corgi.PassiveEffectType.Amount)
 																											{
 																												ProtoWriter.WriteInt32(25, b);
 																											}
 																											else
 																											{
-																												if (a == global::Corgi.PassiveEffectType.PathFind)
+																												if (a == global::Corgi.PassiveEffectType.Salvation)
 																												{
 																													ProtoWriter.WriteInt32(26, b);
 																												}
 																												else
 																												{
-																													if (a == global::Corgi.PassiveEffectType.PathChase)
+																													if (a == global::Corgi.PassiveEffectType.AdditionalAttackToHoldTarget)
 																													{
 																														ProtoWriter.WriteInt32(27, b);
 																													}
 																													else
 																													{
-																														if (a == global::Corgi.PassiveEffectType.PathStop)
+																														if (a == global::Corgi.PassiveEffectType.ClonePassiveTargetSkill)
 																														{
 																															ProtoWriter.WriteInt32(28, b);
 																														}
 																														else
 																														{
-																															if (a == global::Corgi.PassiveEffectType.Speed)
+																															if (a == global::Corgi.PassiveEffectType.ChangeActionWaste)
 																															{
 																																ProtoWriter.WriteInt32(29, b);
 																															}
 																															else
 																															{
-																																if (a == global::Corgi.PassiveEffectType.Flying)
+																																if (a == global::Corgi.PassiveEffectType.ChangeCastingTurn)
 																																{
 																																	ProtoWriter.WriteInt32(30, b);
 																																}
 																																else
 																																{
-																																	if (a == global::Corgi.PassiveEffectType.Aggro)
+																																	if (a == global::Corgi.PassiveEffectType.IgnoreStatMezResist)
 																																	{
 																																		ProtoWriter.WriteInt32(31, b);
 																																	}

@@ -19,25 +19,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildAchievementType.TotalMemberCount:
+            case GuildAchievementType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildAchievementType.TotalActiveMemberCount:
+            case GuildAchievementType.RaidGroupClear:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildAchievementType.ServerFirstProgress:
+            case GuildAchievementType.TotalRankingPoint:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildAchievementType.TotalWarTroopCount:
+            case GuildAchievementType.GuildGoldStack:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case GuildAchievementType.TotalAttack:
+            case GuildAchievementType.PurchaseCount:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case GuildAchievementType.TotalDefend:
+            case GuildAchievementType.GuildLevel:
                 ProtoWriter.WriteInt32(5, b);
                 break;
-            case GuildAchievementType.TotalWarPoint:
+            case GuildAchievementType.GuildMissionCount:
                 ProtoWriter.WriteInt32(6, b);
                 break;
             default:
@@ -62,25 +62,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildAchievementType.TotalMemberCount;
+                value = GuildAchievementType.Unkown;
                 break;
             case 1:
-                value = GuildAchievementType.TotalActiveMemberCount;
+                value = GuildAchievementType.RaidGroupClear;
                 break;
             case 2:
-                value = GuildAchievementType.ServerFirstProgress;
+                value = GuildAchievementType.TotalRankingPoint;
                 break;
             case 3:
-                value = GuildAchievementType.TotalWarTroopCount;
+                value = GuildAchievementType.GuildGoldStack;
                 break;
             case 4:
-                value = GuildAchievementType.TotalAttack;
+                value = GuildAchievementType.PurchaseCount;
                 break;
             case 5:
-                value = GuildAchievementType.TotalDefend;
+                value = GuildAchievementType.GuildLevel;
                 break;
             case 6:
-                value = GuildAchievementType.TotalWarPoint;
+                value = GuildAchievementType.GuildMissionCount;
                 break;
             default:
                 // The raw number is passed along with the type so the error names what was
@@ -102,22 +102,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildBenefitType.MaterialStoreIncreasePercent:
+            case GuildBenefitType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildBenefitType.CoinStoreIncreasePercent:
+            case GuildBenefitType.SellingPriceBonus:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildBenefitType.MineProductionIncreasePercent:
+            case GuildBenefitType.SkillEnhanceIncrease:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildBenefitType.MineProtectionIncreasePercent:
+            case GuildBenefitType.EquipEnhanceIncrease:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case GuildBenefitType.BuildSpeedIncreasePercent:
+            case GuildBenefitType.GuildShopLevel:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case GuildBenefitType.TrainingSpeedIncreasePercent:
+            case GuildBenefitType.ExploreTimeDiscount:
                 ProtoWriter.WriteInt32(5, b);
                 break;
             default:
@@ -137,22 +137,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildBenefitType.MaterialStoreIncreasePercent;
+                value = GuildBenefitType.Unkown;
                 break;
             case 1:
-                value = GuildBenefitType.CoinStoreIncreasePercent;
+                value = GuildBenefitType.SellingPriceBonus;
                 break;
             case 2:
-                value = GuildBenefitType.MineProductionIncreasePercent;
+                value = GuildBenefitType.SkillEnhanceIncrease;
                 break;
             case 3:
-                value = GuildBenefitType.MineProtectionIncreasePercent;
+                value = GuildBenefitType.EquipEnhanceIncrease;
                 break;
             case 4:
-                value = GuildBenefitType.BuildSpeedIncreasePercent;
+                value = GuildBenefitType.GuildShopLevel;
                 break;
             case 5:
-                value = GuildBenefitType.TrainingSpeedIncreasePercent;
+                value = GuildBenefitType.ExploreTimeDiscount;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildBenefitType), num);
@@ -170,22 +170,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildMissionType.MaterialExchange:
+            case GuildMissionType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildMissionType.CoinExchange:
+            case GuildMissionType.GuildGoldStack:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildMissionType.SkillPoints:
+            case GuildMissionType.GuerillaClear:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildMissionType.UpgradeBuilding:
+            case GuildMissionType.ExploreFinish:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case GuildMissionType.UpgradeResearch:
+            case GuildMissionType.AreaClear:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case GuildMissionType.Attack:
+            case GuildMissionType.AttendanceCount:
                 ProtoWriter.WriteInt32(5, b);
                 break;
             default:
@@ -201,22 +201,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildMissionType.MaterialExchange;
+                value = GuildMissionType.Unkown;
                 break;
             case 1:
-                value = GuildMissionType.CoinExchange;
+                value = GuildMissionType.GuildGoldStack;
                 break;
             case 2:
-                value = GuildMissionType.SkillPoints;
+                value = GuildMissionType.GuerillaClear;
                 break;
             case 3:
-                value = GuildMissionType.UpgradeBuilding;
+                value = GuildMissionType.ExploreFinish;
                 break;
             case 4:
-                value = GuildMissionType.UpgradeResearch;
+                value = GuildMissionType.AreaClear;
                 break;
             case 5:
-                value = GuildMissionType.Attack;
+                value = GuildMissionType.AttendanceCount;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildMissionType), num);
@@ -234,25 +234,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildPersonalMissionType.MaterialExchange:
+            case GuildPersonalMissionType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildPersonalMissionType.CoinExchange:
+            case GuildPersonalMissionType.GoldStack:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildPersonalMissionType.SkillPoints:
+            case GuildPersonalMissionType.AccumulationPeriodicDungeonClear:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildPersonalMissionType.UpgradeBuilding:
+            case GuildPersonalMissionType.ExploreFinish:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case GuildPersonalMissionType.UpgradeResearch:
+            case GuildPersonalMissionType.AbyssStageClear:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case GuildPersonalMissionType.Attack:
+            case GuildPersonalMissionType.EquipEnhanceCount:
                 ProtoWriter.WriteInt32(5, b);
                 break;
-            case GuildPersonalMissionType.Present:
+            case GuildPersonalMissionType.ScrollCombineCount:
                 ProtoWriter.WriteInt32(6, b);
                 break;
             default:
@@ -268,25 +268,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildPersonalMissionType.MaterialExchange;
+                value = GuildPersonalMissionType.Unkown;
                 break;
             case 1:
-                value = GuildPersonalMissionType.CoinExchange;
+                value = GuildPersonalMissionType.GoldStack;
                 break;
             case 2:
-                value = GuildPersonalMissionType.SkillPoints;
+                value = GuildPersonalMissionType.AccumulationPeriodicDungeonClear;
                 break;
             case 3:
-                value = GuildPersonalMissionType.UpgradeBuilding;
+                value = GuildPersonalMissionType.ExploreFinish;
                 break;
             case 4:
-                value = GuildPersonalMissionType.UpgradeResearch;
+                value = GuildPersonalMissionType.AbyssStageClear;
                 break;
             case 5:
-                value = GuildPersonalMissionType.Attack;
+                value = GuildPersonalMissionType.EquipEnhanceCount;
                 break;
             case 6:
-                value = GuildPersonalMissionType.Present;
+                value = GuildPersonalMissionType.ScrollCombineCount;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildPersonalMissionType), num);
@@ -305,25 +305,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildShopItemType.Material:
+            case GuildShopItemType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildShopItemType.Coin:
+            case GuildShopItemType.Item:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildShopItemType.Mineral:
+            case GuildShopItemType.Equip:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildShopItemType.Blood:
+            case GuildShopItemType.Ticket:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case GuildShopItemType.StatItem:
+            case GuildShopItemType.InstantStamina:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case GuildShopItemType.CoinBoost:
+            case GuildShopItemType.Blessing:
                 ProtoWriter.WriteInt32(5, b);
                 break;
-            case GuildShopItemType.MaterialBoost:
+            case GuildShopItemType.GuildBlessing:
                 ProtoWriter.WriteInt32(6, b);
                 break;
             default:
@@ -339,25 +339,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildShopItemType.Material;
+                value = GuildShopItemType.Unkown;
                 break;
             case 1:
-                value = GuildShopItemType.Coin;
+                value = GuildShopItemType.Item;
                 break;
             case 2:
-                value = GuildShopItemType.Mineral;
+                value = GuildShopItemType.Equip;
                 break;
             case 3:
-                value = GuildShopItemType.Blood;
+                value = GuildShopItemType.Ticket;
                 break;
             case 4:
-                value = GuildShopItemType.StatItem;
+                value = GuildShopItemType.InstantStamina;
                 break;
             case 5:
-                value = GuildShopItemType.CoinBoost;
+                value = GuildShopItemType.Blessing;
                 break;
             case 6:
-                value = GuildShopItemType.MaterialBoost;
+                value = GuildShopItemType.GuildBlessing;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildShopItemType), num);
@@ -375,16 +375,16 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildShopCategory.Immediate:
+            case GuildShopCategory.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildShopCategory.MaterialLimit:
+            case GuildShopCategory.Guild:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildShopCategory.CoinLimit:
+            case GuildShopCategory.Personal:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildShopCategory.StatLimit:
+            case GuildShopCategory.Special:
                 ProtoWriter.WriteInt32(3, b);
                 break;
             default:
@@ -400,16 +400,16 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildShopCategory.Immediate;
+                value = GuildShopCategory.Unkown;
                 break;
             case 1:
-                value = GuildShopCategory.MaterialLimit;
+                value = GuildShopCategory.Guild;
                 break;
             case 2:
-                value = GuildShopCategory.CoinLimit;
+                value = GuildShopCategory.Personal;
                 break;
             case 3:
-                value = GuildShopCategory.StatLimit;
+                value = GuildShopCategory.Special;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildShopCategory), num);
@@ -427,25 +427,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case GuildShopSellType.Material:
+            case GuildShopSellType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case GuildShopSellType.Coin:
+            case GuildShopSellType.Gold:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case GuildShopSellType.Commitment:
+            case GuildShopSellType.Gem:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case GuildShopSellType.Totem:
+            case GuildShopSellType.GuildGold:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case GuildShopSellType.Karma:
+            case GuildShopSellType.BothItemGold:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case GuildShopSellType.Mineral:
+            case GuildShopSellType.FirstGoldGem:
                 ProtoWriter.WriteInt32(5, b);
                 break;
-            case GuildShopSellType.Blood:
+            case GuildShopSellType.Item:
                 ProtoWriter.WriteInt32(6, b);
                 break;
             default:
@@ -461,25 +461,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = GuildShopSellType.Material;
+                value = GuildShopSellType.Unkown;
                 break;
             case 1:
-                value = GuildShopSellType.Coin;
+                value = GuildShopSellType.Gold;
                 break;
             case 2:
-                value = GuildShopSellType.Commitment;
+                value = GuildShopSellType.Gem;
                 break;
             case 3:
-                value = GuildShopSellType.Totem;
+                value = GuildShopSellType.GuildGold;
                 break;
             case 4:
-                value = GuildShopSellType.Karma;
+                value = GuildShopSellType.BothItemGold;
                 break;
             case 5:
-                value = GuildShopSellType.Mineral;
+                value = GuildShopSellType.FirstGoldGem;
                 break;
             case 6:
-                value = GuildShopSellType.Blood;
+                value = GuildShopSellType.Item;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildShopSellType), num);
@@ -496,13 +496,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case BlessingProductType.Gem:
+            case BlessingProductType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case BlessingProductType.Fixed:
+            case BlessingProductType.Blessing:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case BlessingProductType.Strategic:
+            case BlessingProductType.GuildBlessing:
                 ProtoWriter.WriteInt32(2, b);
                 break;
             default:
@@ -518,13 +518,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = BlessingProductType.Gem;
+                value = BlessingProductType.Unkown;
                 break;
             case 1:
-                value = BlessingProductType.Fixed;
+                value = BlessingProductType.Blessing;
                 break;
             case 2:
-                value = BlessingProductType.Strategic;
+                value = BlessingProductType.GuildBlessing;
                 break;
             default:
                 b.ThrowEnumException(typeof(BlessingProductType), num);
@@ -541,28 +541,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case BlessingType.CoinProduction:
+            case BlessingType.Unkown:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case BlessingType.MaterialProduction:
+            case BlessingType.EnhanceEarningExp:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case BlessingType.Protection:
+            case BlessingType.EnhanceMaxHP:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case BlessingType.CoinLimit:
+            case BlessingType.EnhanceDamage:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case BlessingType.MaterialLimit:
+            case BlessingType.EnhanceGuildRaidMaxHP:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case BlessingType.ResearchTimeReduce:
+            case BlessingType.EnhanceGuildRaidHealReceived:
                 ProtoWriter.WriteInt32(5, b);
                 break;
-            case BlessingType.BattleSkill:
+            case BlessingType.EnhanceGuildRaidDamage:
                 ProtoWriter.WriteInt32(6, b);
                 break;
-            case BlessingType.Training:
+            case BlessingType.EnhanceGuildRaidArmor:
                 ProtoWriter.WriteInt32(7, b);
                 break;
             default:
@@ -578,28 +578,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = BlessingType.CoinProduction;
+                value = BlessingType.Unkown;
                 break;
             case 1:
-                value = BlessingType.MaterialProduction;
+                value = BlessingType.EnhanceEarningExp;
                 break;
             case 2:
-                value = BlessingType.Protection;
+                value = BlessingType.EnhanceMaxHP;
                 break;
             case 3:
-                value = BlessingType.CoinLimit;
+                value = BlessingType.EnhanceDamage;
                 break;
             case 4:
-                value = BlessingType.MaterialLimit;
+                value = BlessingType.EnhanceGuildRaidMaxHP;
                 break;
             case 5:
-                value = BlessingType.ResearchTimeReduce;
+                value = BlessingType.EnhanceGuildRaidHealReceived;
                 break;
             case 6:
-                value = BlessingType.BattleSkill;
+                value = BlessingType.EnhanceGuildRaidDamage;
                 break;
             case 7:
-                value = BlessingType.Training;
+                value = BlessingType.EnhanceGuildRaidArmor;
                 break;
             default:
                 b.ThrowEnumException(typeof(BlessingType), num);
@@ -617,19 +617,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case RelicType.Broken:
+            case RelicType.None:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case RelicType.Rare:
+            case RelicType.Damage:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case RelicType.Epic:
+            case RelicType.Heal:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case RelicType.Magic:
+            case RelicType.Enhance:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case RelicType.Ancient:
+            case RelicType.Weaken:
                 ProtoWriter.WriteInt32(4, b);
                 break;
             default:
@@ -645,19 +645,19 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = RelicType.Broken;
+                value = RelicType.None;
                 break;
             case 1:
-                value = RelicType.Rare;
+                value = RelicType.Damage;
                 break;
             case 2:
-                value = RelicType.Epic;
+                value = RelicType.Heal;
                 break;
             case 3:
-                value = RelicType.Magic;
+                value = RelicType.Enhance;
                 break;
             case 4:
-                value = RelicType.Ancient;
+                value = RelicType.Weaken;
                 break;
             default:
                 b.ThrowEnumException(typeof(RelicType), num);
@@ -675,22 +675,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (a)
         {
-            case JSONObject.Type.Object:
+            case JSONObject.Type.OBJECT:
                 ProtoWriter.WriteInt32(0, b);
                 break;
-            case JSONObject.Type.Array:
+            case JSONObject.Type.ARRAY:
                 ProtoWriter.WriteInt32(1, b);
                 break;
-            case JSONObject.Type.String:
+            case JSONObject.Type.STRING:
                 ProtoWriter.WriteInt32(2, b);
                 break;
-            case JSONObject.Type.Number:
+            case JSONObject.Type.NUMBER:
                 ProtoWriter.WriteInt32(3, b);
                 break;
-            case JSONObject.Type.Boolean:
+            case JSONObject.Type.BOOL:
                 ProtoWriter.WriteInt32(4, b);
                 break;
-            case JSONObject.Type.Null:
+            case JSONObject.Type.NULL:
                 ProtoWriter.WriteInt32(5, b);
                 break;
             default:
@@ -710,22 +710,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         switch (num)
         {
             case 0:
-                value = JSONObject.Type.Object;
+                value = JSONObject.Type.OBJECT;
                 break;
             case 1:
-                value = JSONObject.Type.Array;
+                value = JSONObject.Type.ARRAY;
                 break;
             case 2:
-                value = JSONObject.Type.String;
+                value = JSONObject.Type.STRING;
                 break;
             case 3:
-                value = JSONObject.Type.Number;
+                value = JSONObject.Type.NUMBER;
                 break;
             case 4:
-                value = JSONObject.Type.Boolean;
+                value = JSONObject.Type.BOOL;
                 break;
             case 5:
-                value = JSONObject.Type.Null;
+                value = JSONObject.Type.NULL;
                 break;
             default:
                 // As with the other Read overloads, this refuses any number outside 0 to 5.

@@ -29,49 +29,49 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		// Any value not listed, such as a cast integer or a newly added member, falls through to
 		// ThrowEnumException. New members need a new, unused number both here and in Read.
-		if (value == SkillTargetType.TargetByOuterIdx) ProtoWriter.WriteInt32(0, writer); else
-		if (value == SkillTargetType.TargetByOuterPointIdx) ProtoWriter.WriteInt32(1, writer); else
-		if (value == SkillTargetType.TargetByInnerIdx) ProtoWriter.WriteInt32(2, writer); else
-		if (value == SkillTargetType.TargetByInnerIdAndPtIdx) ProtoWriter.WriteInt32(3, writer); else
-		if (value == SkillTargetType.TargetByInnerIdAndField) ProtoWriter.WriteInt32(4, writer); else
-		if (value == SkillTargetType.TargetByInnerIdAndAddPt) ProtoWriter.WriteInt32(5, writer); else
-		if (value == SkillTargetType.TargetByInnerIdAndAddPtList) ProtoWriter.WriteInt32(6, writer); else
-		if (value == SkillTargetType.TargetAllByInnerIdAndField) ProtoWriter.WriteInt32(7, writer); else
-		if (value == SkillTargetType.RandomInnerFieldIndex) ProtoWriter.WriteInt32(8, writer); else
-		if (value == SkillTargetType.AoeInner) ProtoWriter.WriteInt32(9, writer); else
-		if (value == SkillTargetType.AoeInnerList) ProtoWriter.WriteInt32(10, writer); else
-		if (value == SkillTargetType.MonsterWillAttackPlayer) ProtoWriter.WriteInt32(11, writer); else
-		if (value == SkillTargetType.MonsterWillAttackPlayerIdx) ProtoWriter.WriteInt32(12, writer); else
-		if (value == SkillTargetType.AoeOuter) ProtoWriter.WriteInt32(13, writer); else
-		if (value == SkillTargetType.AoeOuterList) ProtoWriter.WriteInt32(14, writer); else
-		if (value == SkillTargetType.TargetByModelIdx) ProtoWriter.WriteInt32(15, writer); else
-		if (value == SkillTargetType.OuterIntField) ProtoWriter.WriteInt32(16, writer); else
-		if (value == SkillTargetType.OuterFloatField) ProtoWriter.WriteInt32(17, writer); else
-		if (value == SkillTargetType.RebirthShift) ProtoWriter.WriteInt32(18, writer); else
-		if (value == SkillTargetType.Static) ProtoWriter.WriteInt32(19, writer); else
-		if (value == SkillTargetType.List) ProtoWriter.WriteInt32(20, writer); else
-		if (value == SkillTargetType.Field) ProtoWriter.WriteInt32(21, writer); else
-		if (value == SkillTargetType.StaticTree) ProtoWriter.WriteInt32(22, writer); else
-		if (value == SkillTargetType.Attacker) ProtoWriter.WriteInt32(23, writer); else
-		if (value == SkillTargetType.Defender) ProtoWriter.WriteInt32(24, writer); else
-		if (value == SkillTargetType.AllShielders) ProtoWriter.WriteInt32(25, writer); else
-		if (value == SkillTargetType.Range) ProtoWriter.WriteInt32(26, writer); else
-		if (value == SkillTargetType.SkillTree) ProtoWriter.WriteInt32(27, writer); else
-		if (value == SkillTargetType.Sequence) ProtoWriter.WriteInt32(28, writer); else
-		if (value == SkillTargetType.Append) ProtoWriter.WriteInt32(29, writer); else
-		if (value == SkillTargetType.Index) ProtoWriter.WriteInt32(30, writer); else
-		if (value == SkillTargetType.Inner) ProtoWriter.WriteInt32(31, writer); else
-		if (value == SkillTargetType.RebirthSrc) ProtoWriter.WriteInt32(32, writer); else
-		if (value == SkillTargetType.Class) ProtoWriter.WriteInt32(33, writer); else
-		if (value == SkillTargetType.Id) ProtoWriter.WriteInt32(34, writer); else
-		if (value == SkillTargetType.SpecTxIt) ProtoWriter.WriteInt32(35, writer); else
-		if (value == SkillTargetType.FieldInt) ProtoWriter.WriteInt32(36, writer); else
-		if (value == SkillTargetType.FieldBool) ProtoWriter.WriteInt32(37, writer); else
-		if (value == SkillTargetType.FieldFloat) ProtoWriter.WriteInt32(38, writer); else
-		if (value == SkillTargetType.Key) ProtoWriter.WriteInt32(39, writer); else
-		if (value == SkillTargetType.Action) ProtoWriter.WriteInt32(40, writer); else
-		if (value == SkillTargetType.Self) ProtoWriter.WriteInt32(41, writer); else
-		if (value == SkillTargetType.Custom) ProtoWriter.WriteInt32(42, writer); else
+		if (value == SkillTargetType.None) ProtoWriter.WriteInt32(0, writer); else
+		if (value == SkillTargetType.Self) ProtoWriter.WriteInt32(1, writer); else
+		if (value == SkillTargetType.Caster) ProtoWriter.WriteInt32(2, writer); else
+		if (value == SkillTargetType.Target) ProtoWriter.WriteInt32(3, writer); else
+		if (value == SkillTargetType.InputTarget) ProtoWriter.WriteInt32(4, writer); else
+		if (value == SkillTargetType.Attacker) ProtoWriter.WriteInt32(5, writer); else
+		if (value == SkillTargetType.LatestAttacker) ProtoWriter.WriteInt32(6, writer); else
+		if (value == SkillTargetType.NearTarget) ProtoWriter.WriteInt32(7, writer); else
+		if (value == SkillTargetType.FriendTarget) ProtoWriter.WriteInt32(8, writer); else
+		if (value == SkillTargetType.FriendAll) ProtoWriter.WriteInt32(9, writer); else
+		if (value == SkillTargetType.FriendAllButSelf) ProtoWriter.WriteInt32(10, writer); else
+		if (value == SkillTargetType.FriendAllButTarget) ProtoWriter.WriteInt32(11, writer); else
+		if (value == SkillTargetType.FriendButSelf) ProtoWriter.WriteInt32(12, writer); else
+		if (value == SkillTargetType.RandomFriendButSelf) ProtoWriter.WriteInt32(13, writer); else
+		if (value == SkillTargetType.RandomFriend) ProtoWriter.WriteInt32(14, writer); else
+		if (value == SkillTargetType.EnemyTarget) ProtoWriter.WriteInt32(15, writer); else
+		if (value == SkillTargetType.EnemyAll) ProtoWriter.WriteInt32(16, writer); else
+		if (value == SkillTargetType.EnemyAllButTarget) ProtoWriter.WriteInt32(17, writer); else
+		if (value == SkillTargetType.RandomEnemy) ProtoWriter.WriteInt32(18, writer); else
+		if (value == SkillTargetType.RandomTwoEnemy) ProtoWriter.WriteInt32(19, writer); else
+		if (value == SkillTargetType.RandomThreeEnemy) ProtoWriter.WriteInt32(20, writer); else
+		if (value == SkillTargetType.RandomEnemyButTarget) ProtoWriter.WriteInt32(21, writer); else
+		if (value == SkillTargetType.RandomTwoEnemyButTarget) ProtoWriter.WriteInt32(22, writer); else
+		if (value == SkillTargetType.Aggro) ProtoWriter.WriteInt32(23, writer); else
+		if (value == SkillTargetType.AggroOfTarget) ProtoWriter.WriteInt32(24, writer); else
+		if (value == SkillTargetType.AggroSecond) ProtoWriter.WriteInt32(25, writer); else
+		if (value == SkillTargetType.AggroThird) ProtoWriter.WriteInt32(26, writer); else
+		if (value == SkillTargetType.LowestHPFriend) ProtoWriter.WriteInt32(27, writer); else
+		if (value == SkillTargetType.HighestHPFriend) ProtoWriter.WriteInt32(28, writer); else
+		if (value == SkillTargetType.TurnListNextEnemy) ProtoWriter.WriteInt32(29, writer); else
+		if (value == SkillTargetType.TurnListPrevEnemy) ProtoWriter.WriteInt32(30, writer); else
+		if (value == SkillTargetType.TurnListNextFriend) ProtoWriter.WriteInt32(31, writer); else
+		if (value == SkillTargetType.TurnListPrevFriend) ProtoWriter.WriteInt32(32, writer); else
+		if (value == SkillTargetType.AggroFourth) ProtoWriter.WriteInt32(33, writer); else
+		if (value == SkillTargetType.LowestAggro) ProtoWriter.WriteInt32(34, writer); else
+		if (value == SkillTargetType.TurnListNextEnemyAll) ProtoWriter.WriteInt32(35, writer); else
+		if (value == SkillTargetType.TurnListPrevEnemyAll) ProtoWriter.WriteInt32(36, writer); else
+		if (value == SkillTargetType.TurnListNextFriendAll) ProtoWriter.WriteInt32(37, writer); else
+		if (value == SkillTargetType.TurnListPrevFriendAll) ProtoWriter.WriteInt32(38, writer); else
+		if (value == SkillTargetType.EnemyIndex1) ProtoWriter.WriteInt32(39, writer); else
+		if (value == SkillTargetType.EnemyIndex2) ProtoWriter.WriteInt32(40, writer); else
+		if (value == SkillTargetType.EnemyIndex3) ProtoWriter.WriteInt32(41, writer); else
+		if (value == SkillTargetType.EnemyIndex4) ProtoWriter.WriteInt32(42, writer); else
 		ProtoWriter.ThrowEnumException(writer, value);
 	}
 
@@ -92,49 +92,49 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		// This table must mirror Write exactly: each integer here must map back to the member that
 		// Write emits for it, or a round trip will change a skill's target kind. Example: Static
 		// is written as 19 and read back from 19.
-		if (raw == 0) result = SkillTargetType.TargetByOuterIdx; else
-		if (raw == 1) result = SkillTargetType.TargetByOuterPointIdx; else
-		if (raw == 2) result = SkillTargetType.TargetByInnerIdx; else
-		if (raw == 3) result = SkillTargetType.TargetByInnerIdAndPtIdx; else
-		if (raw == 4) result = SkillTargetType.TargetByInnerIdAndField; else
-		if (raw == 5) result = SkillTargetType.TargetByInnerIdAndAddPt; else
-		if (raw == 6) result = SkillTargetType.TargetByInnerIdAndAddPtList; else
-		if (raw == 7) result = SkillTargetType.TargetAllByInnerIdAndField; else
-		if (raw == 8) result = SkillTargetType.RandomInnerFieldIndex; else
-		if (raw == 9) result = SkillTargetType.AoeInner; else
-		if (raw == 10) result = SkillTargetType.AoeInnerList; else
-		if (raw == 11) result = SkillTargetType.MonsterWillAttackPlayer; else
-		if (raw == 12) result = SkillTargetType.MonsterWillAttackPlayerIdx; else
-		if (raw == 13) result = SkillTargetType.AoeOuter; else
-		if (raw == 14) result = SkillTargetType.AoeOuterList; else
-		if (raw == 15) result = SkillTargetType.TargetByModelIdx; else
-		if (raw == 16) result = SkillTargetType.OuterIntField; else
-		if (raw == 17) result = SkillTargetType.OuterFloatField; else
-		if (raw == 18) result = SkillTargetType.RebirthShift; else
-		if (raw == 19) result = SkillTargetType.Static; else
-		if (raw == 20) result = SkillTargetType.List; else
-		if (raw == 21) result = SkillTargetType.Field; else
-		if (raw == 22) result = SkillTargetType.StaticTree; else
-		if (raw == 23) result = SkillTargetType.Attacker; else
-		if (raw == 24) result = SkillTargetType.Defender; else
-		if (raw == 25) result = SkillTargetType.AllShielders; else
-		if (raw == 26) result = SkillTargetType.Range; else
-		if (raw == 27) result = SkillTargetType.SkillTree; else
-		if (raw == 28) result = SkillTargetType.Sequence; else
-		if (raw == 29) result = SkillTargetType.Append; else
-		if (raw == 30) result = SkillTargetType.Index; else
-		if (raw == 31) result = SkillTargetType.Inner; else
-		if (raw == 32) result = SkillTargetType.RebirthSrc; else
-		if (raw == 33) result = SkillTargetType.Class; else
-		if (raw == 34) result = SkillTargetType.Id; else
-		if (raw == 35) result = SkillTargetType.SpecTxIt; else
-		if (raw == 36) result = SkillTargetType.FieldInt; else
-		if (raw == 37) result = SkillTargetType.FieldBool; else
-		if (raw == 38) result = SkillTargetType.FieldFloat; else
-		if (raw == 39) result = SkillTargetType.Key; else
-		if (raw == 40) result = SkillTargetType.Action; else
-		if (raw == 41) result = SkillTargetType.Self; else
-		if (raw == 42) result = SkillTargetType.Custom; else
+		if (raw == 0) result = SkillTargetType.None; else
+		if (raw == 1) result = SkillTargetType.Self; else
+		if (raw == 2) result = SkillTargetType.Caster; else
+		if (raw == 3) result = SkillTargetType.Target; else
+		if (raw == 4) result = SkillTargetType.InputTarget; else
+		if (raw == 5) result = SkillTargetType.Attacker; else
+		if (raw == 6) result = SkillTargetType.LatestAttacker; else
+		if (raw == 7) result = SkillTargetType.NearTarget; else
+		if (raw == 8) result = SkillTargetType.FriendTarget; else
+		if (raw == 9) result = SkillTargetType.FriendAll; else
+		if (raw == 10) result = SkillTargetType.FriendAllButSelf; else
+		if (raw == 11) result = SkillTargetType.FriendAllButTarget; else
+		if (raw == 12) result = SkillTargetType.FriendButSelf; else
+		if (raw == 13) result = SkillTargetType.RandomFriendButSelf; else
+		if (raw == 14) result = SkillTargetType.RandomFriend; else
+		if (raw == 15) result = SkillTargetType.EnemyTarget; else
+		if (raw == 16) result = SkillTargetType.EnemyAll; else
+		if (raw == 17) result = SkillTargetType.EnemyAllButTarget; else
+		if (raw == 18) result = SkillTargetType.RandomEnemy; else
+		if (raw == 19) result = SkillTargetType.RandomTwoEnemy; else
+		if (raw == 20) result = SkillTargetType.RandomThreeEnemy; else
+		if (raw == 21) result = SkillTargetType.RandomEnemyButTarget; else
+		if (raw == 22) result = SkillTargetType.RandomTwoEnemyButTarget; else
+		if (raw == 23) result = SkillTargetType.Aggro; else
+		if (raw == 24) result = SkillTargetType.AggroOfTarget; else
+		if (raw == 25) result = SkillTargetType.AggroSecond; else
+		if (raw == 26) result = SkillTargetType.AggroThird; else
+		if (raw == 27) result = SkillTargetType.LowestHPFriend; else
+		if (raw == 28) result = SkillTargetType.HighestHPFriend; else
+		if (raw == 29) result = SkillTargetType.TurnListNextEnemy; else
+		if (raw == 30) result = SkillTargetType.TurnListPrevEnemy; else
+		if (raw == 31) result = SkillTargetType.TurnListNextFriend; else
+		if (raw == 32) result = SkillTargetType.TurnListPrevFriend; else
+		if (raw == 33) result = SkillTargetType.AggroFourth; else
+		if (raw == 34) result = SkillTargetType.LowestAggro; else
+		if (raw == 35) result = SkillTargetType.TurnListNextEnemyAll; else
+		if (raw == 36) result = SkillTargetType.TurnListPrevEnemyAll; else
+		if (raw == 37) result = SkillTargetType.TurnListNextFriendAll; else
+		if (raw == 38) result = SkillTargetType.TurnListPrevFriendAll; else
+		if (raw == 39) result = SkillTargetType.EnemyIndex1; else
+		if (raw == 40) result = SkillTargetType.EnemyIndex2; else
+		if (raw == 41) result = SkillTargetType.EnemyIndex3; else
+		if (raw == 42) result = SkillTargetType.EnemyIndex4; else
 		reader.ThrowEnumException(typeof(SkillTargetType), raw);
 		return result;
 	}

@@ -25,7 +25,7 @@ try {	while(stageEnumerator.MoveNext()) {
 long stage = stageEnumerator.Current;
 // Each element gets its own header, which is the unpacked form. The reader below also accepts the
 // packed form of field 2.
-ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt64((long)stage, writer);
 }
 } finally {
@@ -35,22 +35,22 @@ int stamina = (int)value.stamina;
 // Zero is the skipped default for every numeric field here. A record whose field is zero reads
 // back with whatever value the constructor gives that field.
 if (stamina != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)stamina, writer);
 }
 int rewardExp = (int)value.rewardExp;
 if (rewardExp != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)rewardExp, writer);
 }
 int rewardGold = (int)value.rewardGold;
 if (rewardGold != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)rewardGold, writer);
 }
 int recommendedLevel = (int)value.recommendedLevel;
 if (recommendedLevel != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)recommendedLevel, writer);
 }
 string rankingReward = value.rankingReward;
@@ -61,54 +61,54 @@ ProtoBuf.ProtoWriter.WriteString((string)rankingReward, writer);
 }
 int recommendedCS = (int)value.recommendedCS;
 if (recommendedCS != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)recommendedCS, writer);
 }
 int reqCS = (int)value.reqCS;
 if (reqCS != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)reqCS, writer);
 }
 int rankLimit = (int)value.rankLimit;
 if (rankLimit != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)rankLimit, writer);
 }
 long sequence = (long)value.sequence;
 if (sequence != (long)0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt64((long)sequence, writer);
 }
 int rewardGold2 = (int)value.rewardGold2;
 if (rewardGold2 != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)rewardGold2, writer);
 }
 int rewardGold3 = (int)value.rewardGold3;
 if (rewardGold3 != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)rewardGold3, writer);
 }
 int maxFriendCS = (int)value.maxFriendCS;
 if (maxFriendCS != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)maxFriendCS, writer);
 }
 Corgi.DungeonGrade grade = value.grade;
 // The default grade is never written, so the zero branch below is unreachable from here.
 if (grade != default(Corgi.DungeonGrade)) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(15, global::ProtoBuf.WireType.Variant, writer);
 Corgi.DungeonGrade gradeValue = grade;
 // The wire numbers are fixed by this mapping, not by the enum's underlying values. Reordering the
 // enum does not change the format, but a new member must be added here and in the reader, or it
 // throws.
 if (gradeValue == default(Corgi.DungeonGrade))
 	ProtoBuf.ProtoWriter.WriteInt32((int)0, writer);
-else if (gradeValue == Corgi.DungeonGrade.GREEN)
+else if (gradeValue == Corgi.DungeonGrade.Normal)
 	ProtoBuf.ProtoWriter.WriteInt32((int)1, writer);
-else if (gradeValue == Corgi.DungeonGrade.BLUE)
+else if (gradeValue == Corgi.DungeonGrade.Heroic)
 	ProtoBuf.ProtoWriter.WriteInt32((int)2, writer);
-else if (gradeValue == Corgi.DungeonGrade.PURPLE)
+else if (gradeValue == Corgi.DungeonGrade.Legendary)
 	ProtoBuf.ProtoWriter.WriteInt32((int)3, writer);
 else ProtoBuf.ProtoWriter.ThrowEnumException(writer, gradeValue);
 }
@@ -144,7 +144,7 @@ if (stages == null) stages = new System.Collections.Generic.List<long>();
 // consecutive field-2 entries are read in one pass.
 if (reader.WireType == global::ProtoBuf.WireType.String) {
 ProtoBuf.SubItemToken packedToken = ProtoBuf.ProtoReader.StartSubItem(reader);
-while (ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, reader)) {
+while (ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, reader)) {
 stages.Add((long)reader.ReadInt64());
 }
 ProtoBuf.ProtoReader.EndSubItem(packedToken, reader);
@@ -234,13 +234,13 @@ case (int)(0): {
 value.grade = default(Corgi.DungeonGrade);
 break; }
 case (int)1: {
-value.grade = Corgi.DungeonGrade.GREEN;
+value.grade = Corgi.DungeonGrade.Normal;
 break; }
 case (int)2: {
-value.grade = Corgi.DungeonGrade.BLUE;
+value.grade = Corgi.DungeonGrade.Heroic;
 break; }
 case (int)3: {
-value.grade = Corgi.DungeonGrade.PURPLE;
+value.grade = Corgi.DungeonGrade.Legendary;
 break; }
 default:
 	reader.ThrowEnumException(typeof(Corgi.DungeonGrade), gradeNumber);
@@ -307,7 +307,7 @@ if (presetChar != null) {
 System.Collections.Generic.List<int>.Enumerator presetEnumerator = presetChar.GetEnumerator();
 try {	while(presetEnumerator.MoveNext()) {
 int preset = presetEnumerator.Current;
-ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)preset, writer);
 }
 } finally {
@@ -316,7 +316,7 @@ presetEnumerator.Dispose();}
 bool openedEpisode = (bool)value.openedEpisode;
 // Only true is written. False, being the default, is omitted.
 if (openedEpisode) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteBoolean((bool)openedEpisode, writer);
 }
 }    private static Corgi.Spec.SpecSubStoryDungeonInfo Read(Corgi.Spec.SpecSubStoryDungeonInfo value, ProtoBuf.ProtoReader reader){
@@ -331,7 +331,7 @@ System.Collections.Generic.List<int> oldPresetChar = presetChar;
 if (presetChar == null) presetChar = new System.Collections.Generic.List<int>();
 if (reader.WireType == global::ProtoBuf.WireType.String) {
 ProtoBuf.SubItemToken packedToken = ProtoBuf.ProtoReader.StartSubItem(reader);
-while (ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, reader)) {
+while (ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, reader)) {
 presetChar.Add((int)reader.ReadInt32());
 }
 ProtoBuf.ProtoReader.EndSubItem(packedToken, reader);
@@ -365,17 +365,17 @@ if (value.GetType() != typeof(Corgi.Spec.SpecEquipEnhanceInfo))
 	ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Corgi.Spec.SpecEquipEnhanceInfo), value.GetType());
 int goldCost = (int)value.goldCost;
 if (goldCost != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)goldCost, writer);
 }
 int dustCountModifier = (int)value.dustCountModifier;
 if (dustCountModifier != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)dustCountModifier, writer);
 }
 int valueIncrease = (int)value.valueIncrease;
 if (valueIncrease != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)valueIncrease, writer);
 }
 float dustRatio = (float)value.dustRatio;
@@ -387,12 +387,12 @@ ProtoBuf.ProtoWriter.WriteSingle((float)dustRatio, writer);
 }
 int valueIncreaseT6 = (int)value.valueIncreaseT6;
 if (valueIncreaseT6 != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)valueIncreaseT6, writer);
 }
 int enhanceExp = (int)value.enhanceExp;
 if (enhanceExp != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)enhanceExp, writer);
 }
 }    private static Corgi.Spec.SpecEquipEnhanceInfo Read(Corgi.Spec.SpecEquipEnhanceInfo value, ProtoBuf.ProtoReader reader){
@@ -450,25 +450,25 @@ ProtoBuf.ProtoWriter.WriteSingle((float)valueFactor, writer);
 Corgi.EquipGrade grade = value.grade;
 // Equipment grades map to wire numbers 1 to 5. Zero is the skipped default, so it is never sent.
 if (grade != default(Corgi.EquipGrade)) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, writer);
 Corgi.EquipGrade gradeValue = grade;
 if (gradeValue == default(Corgi.EquipGrade))
 	ProtoBuf.ProtoWriter.WriteInt32((int)0, writer);
-else if (gradeValue == Corgi.EquipGrade.E_WHITE)
+else if (gradeValue == Corgi.EquipGrade.Common)
 	ProtoBuf.ProtoWriter.WriteInt32((int)1, writer);
-else if (gradeValue == Corgi.EquipGrade.D_GREEN)
+else if (gradeValue == Corgi.EquipGrade.Rare)
 	ProtoBuf.ProtoWriter.WriteInt32((int)2, writer);
-else if (gradeValue == Corgi.EquipGrade.C_BLUE)
+else if (gradeValue == Corgi.EquipGrade.Epic)
 	ProtoBuf.ProtoWriter.WriteInt32((int)3, writer);
-else if (gradeValue == Corgi.EquipGrade.B_PURPLE)
+else if (gradeValue == Corgi.EquipGrade.Fabled)
 	ProtoBuf.ProtoWriter.WriteInt32((int)4, writer);
-else if (gradeValue == Corgi.EquipGrade.A_ORANGE)
+else if (gradeValue == Corgi.EquipGrade.Legendary)
 	ProtoBuf.ProtoWriter.WriteInt32((int)5, writer);
 else ProtoBuf.ProtoWriter.ThrowEnumException(writer, gradeValue);
 }
 bool bindable = (bool)value.bindable;
 if (bindable) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteBoolean((bool)bindable, writer);
 }
 string clearBindType = value.clearBindType;
@@ -478,12 +478,12 @@ ProtoBuf.ProtoWriter.WriteString((string)clearBindType, writer);
 }
 int clearBindCost = (int)value.clearBindCost;
 if (clearBindCost != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)clearBindCost, writer);
 }
 int maxEnhance = (int)value.maxEnhance;
 if (maxEnhance != 0) {
-ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)maxEnhance, writer);
 }
 float fuseItemValue = (float)value.fuseItemValue;
@@ -498,7 +498,7 @@ if (enhancerCodes != null) {
 System.Collections.Generic.List<int>.Enumerator codeEnumerator = enhancerCodes.GetEnumerator();
 try {	while(codeEnumerator.MoveNext()) {
 int code = codeEnumerator.Current;
-ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)code, writer);
 }
 } finally {
@@ -509,7 +509,7 @@ if (enhancerCount != null) {
 System.Collections.Generic.List<int>.Enumerator countEnumerator = enhancerCount.GetEnumerator();
 try {	while(countEnumerator.MoveNext()) {
 int count = countEnumerator.Current;
-ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, writer);
+ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, writer);
 ProtoBuf.ProtoWriter.WriteInt32((int)count, writer);
 }
 } finally {

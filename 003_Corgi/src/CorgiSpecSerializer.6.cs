@@ -23,28 +23,28 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         case Corgi.EquipType.Weapon:
           ProtoWriter.WriteInt32(0, dest);
           break;
-        case Corgi.EquipType.Head:
+        case Corgi.EquipType.Armor:
           ProtoWriter.WriteInt32(1, dest);
           break;
-        case Corgi.EquipType.Body:
+        case Corgi.EquipType.Cloak:
           ProtoWriter.WriteInt32(2, dest);
           break;
-        case Corgi.EquipType.Arms:
+        case Corgi.EquipType.Trinket:
           ProtoWriter.WriteInt32(3, dest);
           break;
-        case Corgi.EquipType.Leg:
+        case Corgi.EquipType.Helmet:
           ProtoWriter.WriteInt32(4, dest);
           break;
-        case Corgi.EquipType.Necklace:
+        case Corgi.EquipType.Glove:
           ProtoWriter.WriteInt32(5, dest);
           break;
-        case Corgi.EquipType.Ring:
+        case Corgi.EquipType.Boots:
           ProtoWriter.WriteInt32(6, dest);
           break;
-        case Corgi.EquipType.Shield:
+        case Corgi.EquipType.HonorFlag:
           ProtoWriter.WriteInt32(7, dest);
           break;
-        case Corgi.EquipType.Artfact:
+        case Corgi.EquipType.Relic:
           ProtoWriter.WriteInt32(8, dest);
           break;
         default:
@@ -58,64 +58,64 @@ public sealed partial class CorgiSpecSerializer : TypeModel
       ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
       switch (subType)
       {
-        case Corgi.EquipSubType.Body:
+        case Corgi.EquipSubType.Etc:
           ProtoWriter.WriteInt32(0, dest);
           break;
-        case Corgi.EquipSubType.Head:
+        case Corgi.EquipSubType.OneHanded:
           ProtoWriter.WriteInt32(1, dest);
           break;
-        case Corgi.EquipSubType.Hair:
+        case Corgi.EquipSubType.TwoHanded:
           ProtoWriter.WriteInt32(2, dest);
           break;
-        case Corgi.EquipSubType.Arms:
+        case Corgi.EquipSubType.Scepter:
           ProtoWriter.WriteInt32(3, dest);
           break;
-        case Corgi.EquipSubType.Leg:
+        case Corgi.EquipSubType.Staff:
           ProtoWriter.WriteInt32(4, dest);
           break;
-        case Corgi.EquipSubType.Bracelet:
+        case Corgi.EquipSubType.Bow:
           ProtoWriter.WriteInt32(5, dest);
           break;
-        case Corgi.EquipSubType.Necklace:
+        case Corgi.EquipSubType.Dagger:
           ProtoWriter.WriteInt32(6, dest);
           break;
-        case Corgi.EquipSubType.Ring:
+        case Corgi.EquipSubType.Heavy:
           ProtoWriter.WriteInt32(7, dest);
           break;
-        case Corgi.EquipSubType.Shield:
+        case Corgi.EquipSubType.Medium:
           ProtoWriter.WriteInt32(8, dest);
           break;
-        case Corgi.EquipSubType.Artifact:
+        case Corgi.EquipSubType.Robe:
           ProtoWriter.WriteInt32(9, dest);
           break;
-        case Corgi.EquipSubType.OneHandSword:
+        case Corgi.EquipSubType.Helm:
           ProtoWriter.WriteInt32(10, dest);
           break;
-        case Corgi.EquipSubType.TwoHandSword:
+        case Corgi.EquipSubType.Hood:
           ProtoWriter.WriteInt32(11, dest);
           break;
-        case Corgi.EquipSubType.Knuckle:
+        case Corgi.EquipSubType.Gauntlet:
           ProtoWriter.WriteInt32(12, dest);
           break;
-        case Corgi.EquipSubType.Spear:
+        case Corgi.EquipSubType.Mitt:
           ProtoWriter.WriteInt32(13, dest);
           break;
-        case Corgi.EquipSubType.Staff:
+        case Corgi.EquipSubType.PlateBoots:
           ProtoWriter.WriteInt32(14, dest);
           break;
-        case Corgi.EquipSubType.Wand:
+        case Corgi.EquipSubType.Shoes:
           ProtoWriter.WriteInt32(15, dest);
           break;
-        case Corgi.EquipSubType.Pistol:
+        case Corgi.EquipSubType.BlueCloak:
           ProtoWriter.WriteInt32(16, dest);
           break;
-        case Corgi.EquipSubType.Bow:
+        case Corgi.EquipSubType.RedCloak:
           ProtoWriter.WriteInt32(17, dest);
           break;
-        case Corgi.EquipSubType.Talisman:
+        case Corgi.EquipSubType.Trinket:
           ProtoWriter.WriteInt32(18, dest);
           break;
-        case Corgi.EquipSubType.SummonStone:
+        case Corgi.EquipSubType.HonorFlag:
           ProtoWriter.WriteInt32(19, dest);
           break;
         default:
@@ -129,22 +129,22 @@ public sealed partial class CorgiSpecSerializer : TypeModel
       ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
       switch (equipGrade)
       {
-        case Corgi.EquipGrade.Normal:
+        case Corgi.EquipGrade.None:
           ProtoWriter.WriteInt32(0, dest);
           break;
-        case Corgi.EquipGrade.Rare:
+        case Corgi.EquipGrade.Common:
           ProtoWriter.WriteInt32(1, dest);
           break;
-        case Corgi.EquipGrade.Epic:
+        case Corgi.EquipGrade.Rare:
           ProtoWriter.WriteInt32(2, dest);
           break;
-        case Corgi.EquipGrade.Unique:
+        case Corgi.EquipGrade.Epic:
           ProtoWriter.WriteInt32(3, dest);
           break;
-        case Corgi.EquipGrade.Legendery:
+        case Corgi.EquipGrade.Fabled:
           ProtoWriter.WriteInt32(4, dest);
           break;
-        case Corgi.EquipGrade.Mythical:
+        case Corgi.EquipGrade.Legendary:
           ProtoWriter.WriteInt32(5, dest);
           break;
         default:
@@ -172,55 +172,55 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             case Corgi.CharacterType.None:
               ProtoWriter.WriteInt32(0, dest);
               break;
-            case Corgi.CharacterType.Warrior:
+            case Corgi.CharacterType.Guardian:
               ProtoWriter.WriteInt32(1, dest);
               break;
-            case Corgi.CharacterType.Magician:
+            case Corgi.CharacterType.Assassin:
               ProtoWriter.WriteInt32(2, dest);
               break;
-            case Corgi.CharacterType.Archer:
+            case Corgi.CharacterType.Wizard:
               ProtoWriter.WriteInt32(3, dest);
               break;
-            case Corgi.CharacterType.Monk:
+            case Corgi.CharacterType.Cleric:
               ProtoWriter.WriteInt32(4, dest);
               break;
-            case Corgi.CharacterType.Thief:
+            case Corgi.CharacterType.Ranger:
               ProtoWriter.WriteInt32(5, dest);
               break;
-            case Corgi.CharacterType.Fighter:
+            case Corgi.CharacterType.Druid:
               ProtoWriter.WriteInt32(6, dest);
               break;
-            case Corgi.CharacterType.Esper:
+            case Corgi.CharacterType.Paladin:
               ProtoWriter.WriteInt32(7, dest);
               break;
-            case Corgi.CharacterType.Dark:
+            case Corgi.CharacterType.Berserker:
               ProtoWriter.WriteInt32(8, dest);
               break;
-            case Corgi.CharacterType.Force:
+            case Corgi.CharacterType.Reaver:
               ProtoWriter.WriteInt32(9, dest);
               break;
-            case Corgi.CharacterType.Hunter:
+            case Corgi.CharacterType.Warlock:
               ProtoWriter.WriteInt32(10, dest);
               break;
-            case Corgi.CharacterType.Techer:
+            case Corgi.CharacterType.Illusionist:
               ProtoWriter.WriteInt32(11, dest);
               break;
-            case Corgi.CharacterType.Necromancer:
+            case Corgi.CharacterType.Mystic:
               ProtoWriter.WriteInt32(12, dest);
               break;
-            case Corgi.CharacterType.Valkyrie:
+            case Corgi.CharacterType.Brigand:
               ProtoWriter.WriteInt32(13, dest);
               break;
-            case Corgi.CharacterType.NoName1:
+            case Corgi.CharacterType.Bard:
               ProtoWriter.WriteInt32(14, dest);
               break;
-            case Corgi.CharacterType.NoName2:
+            case Corgi.CharacterType.Defiler:
               ProtoWriter.WriteInt32(15, dest);
               break;
-            case Corgi.CharacterType.NoName3:
+            case Corgi.CharacterType.Monk:
               ProtoWriter.WriteInt32(16, dest);
               break;
-            case Corgi.CharacterType.EnableAll:
+            case Corgi.CharacterType.All:
               ProtoWriter.WriteInt32(99, dest);
               break;
             default:
@@ -313,124 +313,124 @@ public sealed partial class CorgiSpecSerializer : TypeModel
           ProtoWriter.WriteFieldHeader(20, WireType.Variant, dest);
           switch (current)
           {
-            case Corgi.StatType.None:
+            case Corgi.StatType.All:
               ProtoWriter.WriteInt32(0, dest);
               break;
-            case Corgi.StatType.Strength:
+            case Corgi.StatType.CurHP:
               ProtoWriter.WriteInt32(1, dest);
               break;
-            case Corgi.StatType.Dexterity:
+            case Corgi.StatType.MaxHP:
               ProtoWriter.WriteInt32(2, dest);
               break;
-            case Corgi.StatType.Intellgence:
+            case Corgi.StatType.CurPower:
               ProtoWriter.WriteInt32(3, dest);
               break;
-            case Corgi.StatType.Concentration:
+            case Corgi.StatType.MaxPower:
               ProtoWriter.WriteInt32(4, dest);
               break;
-            case Corgi.StatType.Vitality:
+            case Corgi.StatType.HPRegen:
               ProtoWriter.WriteInt32(5, dest);
               break;
-            case Corgi.StatType.AttackPower:
+            case Corgi.StatType.Initiative:
               ProtoWriter.WriteInt32(6, dest);
               break;
-            case Corgi.StatType.Armor:
+            case Corgi.StatType.AttackPower:
               ProtoWriter.WriteInt32(7, dest);
               break;
-            case Corgi.StatType.SpellPower:
+            case Corgi.StatType.Armor:
               ProtoWriter.WriteInt32(8, dest);
               break;
-            case Corgi.StatType.SpellResist:
+            case Corgi.StatType.SpellPower:
               ProtoWriter.WriteInt32(9, dest);
               break;
-            case Corgi.StatType.HP:
+            case Corgi.StatType.SpellResist:
               ProtoWriter.WriteInt32(10, dest);
               break;
-            case Corgi.StatType.HPRegen:
+            case Corgi.StatType.CritRating:
               ProtoWriter.WriteInt32(11, dest);
               break;
-            case Corgi.StatType.ExpMBonus:
+            case Corgi.StatType.CritModifier:
               ProtoWriter.WriteInt32(12, dest);
               break;
-            case Corgi.StatType.GoldMBonus:
+            case Corgi.StatType.LuckRating:
               ProtoWriter.WriteInt32(13, dest);
               break;
-            case Corgi.StatType.ExpSBonus:
+            case Corgi.StatType.PowerRegen:
               ProtoWriter.WriteInt32(14, dest);
               break;
-            case Corgi.StatType.GoldSBonus:
+            case Corgi.StatType.Dodge:
               ProtoWriter.WriteInt32(15, dest);
               break;
-            case Corgi.StatType.CritRating:
+            case Corgi.StatType.HigherPower:
               ProtoWriter.WriteInt32(16, dest);
               break;
-            case Corgi.StatType.CritDamage:
+            case Corgi.StatType.BitterRating:
               ProtoWriter.WriteInt32(17, dest);
               break;
-            case Corgi.StatType.HitRating:
+            case Corgi.StatType.CounterRating:
               ProtoWriter.WriteInt32(18, dest);
               break;
-            case Corgi.StatType.LuckRating:
+            case Corgi.StatType.PhysicalPenetrate:
               ProtoWriter.WriteInt32(19, dest);
               break;
-            case Corgi.StatType.EvadeRating:
+            case Corgi.StatType.MagicalPenetrate:
               ProtoWriter.WriteInt32(20, dest);
               break;
-            case Corgi.StatType.Initiative:
+            case Corgi.StatType.ParryRating:
               ProtoWriter.WriteInt32(21, dest);
               break;
-            case Corgi.StatType.PowerRegen:
+            case Corgi.StatType.PhysicalMastery:
               ProtoWriter.WriteInt32(22, dest);
               break;
-            case Corgi.StatType.PassiveTrigger:
+            case Corgi.StatType.ElementalMastery:
               ProtoWriter.WriteInt32(23, dest);
               break;
-            case Corgi.StatType.PassiveHPEffect:
+            case Corgi.StatType.MarksmanshipMastery:
               ProtoWriter.WriteInt32(24, dest);
               break;
-            case Corgi.StatType.PassivePowerEffect:
+            case Corgi.StatType.NatureMastery:
               ProtoWriter.WriteInt32(25, dest);
               break;
-            case Corgi.StatType.IncreaseDuration:
+            case Corgi.StatType.ShadowMastery:
               ProtoWriter.WriteInt32(26, dest);
               break;
-            case Corgi.StatType.ReduceDuration:
+            case Corgi.StatType.HolyMastery:
               ProtoWriter.WriteInt32(27, dest);
               break;
-            case Corgi.StatType.IncreasePowerDamage:
+            case Corgi.StatType.PrimalMastery:
               ProtoWriter.WriteInt32(28, dest);
               break;
-            case Corgi.StatType.ReducePowerDamage:
+            case Corgi.StatType.SpritMastery:
               ProtoWriter.WriteInt32(29, dest);
               break;
-            case Corgi.StatType.Status:
+            case Corgi.StatType.PowerConsumption:
               ProtoWriter.WriteInt32(30, dest);
               break;
-            case Corgi.StatType.Elem_Physical:
+            case Corgi.StatType.Toughness:
               ProtoWriter.WriteInt32(31, dest);
               break;
-            case Corgi.StatType.Elem_Gold:
+            case Corgi.StatType.MezResist:
               ProtoWriter.WriteInt32(32, dest);
               break;
-            case Corgi.StatType.Elem_Wood:
+            case Corgi.StatType.ParryModifier:
               ProtoWriter.WriteInt32(33, dest);
               break;
-            case Corgi.StatType.Elem_Water:
+            case Corgi.StatType.MaxHpPercent:
               ProtoWriter.WriteInt32(34, dest);
               break;
-            case Corgi.StatType.Elem_Fire:
+            case Corgi.StatType.MaxPowerPercent:
               ProtoWriter.WriteInt32(35, dest);
               break;
-            case Corgi.StatType.Elem_Earth:
+            case Corgi.StatType.PowerRegenPercent:
               ProtoWriter.WriteInt32(36, dest);
               break;
-            case Corgi.StatType.Elem_Holy:
+            case Corgi.StatType.AttackModifier:
               ProtoWriter.WriteInt32(37, dest);
               break;
-            case Corgi.StatType.Elem_Unholy:
+            case Corgi.StatType.EnhanceEarningGold:
               ProtoWriter.WriteInt32(38, dest);
               break;
-            case Corgi.StatType.Elem_Divine:
+            case Corgi.StatType.EnhanceEarningExp:
               ProtoWriter.WriteInt32(39, dest);
               break;
             default:

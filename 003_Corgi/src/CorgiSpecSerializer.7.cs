@@ -179,37 +179,37 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         GuideSceneType guideSceneType = obj.guideSceneType;
         // MIN is the default and is not written. The MIN case inside the switch is therefore never
         // reached from this branch.
-        if (guideSceneType != GuideSceneType.MIN) {
+        if (guideSceneType != GuideSceneType.None) {
             ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             // Enum members are mapped to explicit wire numbers rather than cast, so renumbering
             // the C# enum does not change the stored data. A value outside the listed members
             // throws instead of writing an unknown number.
             switch (guideSceneType) {
-                case GuideSceneType.MIN: {
+                case GuideSceneType.None: {
                     ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
-                case GuideSceneType.TOWN: {
+                case GuideSceneType.Lobby: {
                     ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
-                case GuideSceneType.INGAME: {
+                case GuideSceneType.MainMenu: {
                     ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
-                case GuideSceneType.COMMON: {
+                case GuideSceneType.Character: {
                     ProtoWriter.WriteInt32(3, writer);
                     break;
                 }
-                case GuideSceneType.RESULT: {
+                case GuideSceneType.WorldMap: {
                     ProtoWriter.WriteInt32(4, writer);
                     break;
                 }
-                case GuideSceneType.EDITOR: {
+                case GuideSceneType.Shop: {
                     ProtoWriter.WriteInt32(5, writer);
                     break;
                 }
-                case GuideSceneType.TITLE: {
+                case GuideSceneType.Combat: {
                     ProtoWriter.WriteInt32(6, writer);
                     break;
                 }
@@ -255,18 +255,18 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         
         GuideCommandType guideCommandType = obj.guideCommand;
         // CLOSE is the default (0) and is omitted, like MIN above.
-        if (guideCommandType != GuideCommandType.CLOSE) {
+        if (guideCommandType != GuideCommandType.None) {
             ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             switch (guideCommandType) {
-                case GuideCommandType.CLOSE: {
+                case GuideCommandType.None: {
                     ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
-                case GuideCommandType.SWAP_TO_NEXT: {
+                case GuideCommandType.ShowMessage: {
                     ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
-                case GuideCommandType.WAIT_FOR_EVENTFLOW: {
+                case GuideCommandType.ExecuteInstantTutorial: {
                     ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
@@ -354,31 +354,31 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                 num1 = source.ReadInt32();
                 switch (num1) {
                     case 0: {
-                        guideSceneType = GuideSceneType.MIN;
+                        guideSceneType = GuideSceneType.None;
                         break;
                     }
                     case 1: {
-                        guideSceneType = GuideSceneType.TOWN;
+                        guideSceneType = GuideSceneType.Lobby;
                         break;
                     }
                     case 2: {
-                        guideSceneType = GuideSceneType.INGAME;
+                        guideSceneType = GuideSceneType.MainMenu;
                         break;
                     }
                     case 3: {
-                        guideSceneType = GuideSceneType.COMMON;
+                        guideSceneType = GuideSceneType.Character;
                         break;
                     }
                     case 4: {
-                        guideSceneType = GuideSceneType.RESULT;
+                        guideSceneType = GuideSceneType.WorldMap;
                         break;
                     }
                     case 5: {
-                        guideSceneType = GuideSceneType.EDITOR;
+                        guideSceneType = GuideSceneType.Shop;
                         break;
                     }
                     case 6: {
-                        guideSceneType = GuideSceneType.TITLE;
+                        guideSceneType = GuideSceneType.Combat;
                         break;
                     }
                     default: {
@@ -458,15 +458,15 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                 num1 = source.ReadInt32();
                 switch (num1) {
                     case 0: {
-                        guideCommandType = GuideCommandType.CLOSE;
+                        guideCommandType = GuideCommandType.None;
                         break;
                     }
                     case 1: {
-                        guideCommandType = GuideCommandType.SWAP_TO_NEXT;
+                        guideCommandType = GuideCommandType.ShowMessage;
                         break;
                     }
                     case 2: {
-                        guideCommandType = GuideCommandType.WAIT_FOR_EVENTFLOW;
+                        guideCommandType = GuideCommandType.ExecuteInstantTutorial;
                         break;
                     }
                     default: {
@@ -647,84 +647,84 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         
         // NONE is the default and is omitted.
         InventoryItemType inventoryItemType = obj.itemType;
-        if (inventoryItemType != InventoryItemType.NONE) {
+        if (inventoryItemType != InventoryItemType.Skill) {
             ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             switch (inventoryItemType) {
-                case InventoryItemType.NONE: {
+                case InventoryItemType.Skill: {
                     ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
-                case InventoryItemType.WEAPON: {
+                case InventoryItemType.Equip: {
                     ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
-                case InventoryItemType.ARMOR: {
+                case InventoryItemType.Dust: {
                     ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
-                case InventoryItemType.ACCESSORY: {
+                case InventoryItemType.Scroll: {
                     ProtoWriter.WriteInt32(3, writer);
                     break;
                 }
-                case InventoryItemType.POWER_SOURCE: {
+                case InventoryItemType.Token: {
                     ProtoWriter.WriteInt32(4, writer);
                     break;
                 }
-                case InventoryItemType.OPTION: {
+                case InventoryItemType.Essence: {
                     ProtoWriter.WriteInt32(5, writer);
                     break;
                 }
-                case InventoryItemType.REINFORCEMENT_ITEM: {
+                case InventoryItemType.Enhancer: {
                     ProtoWriter.WriteInt32(6, writer);
                     break;
                 }
-                case InventoryItemType.FRAME_PARTS: {
+                case InventoryItemType.Summons: {
                     ProtoWriter.WriteInt32(7, writer);
                     break;
                 }
-                case InventoryItemType.CHEST: {
+                case InventoryItemType.Item: {
                     ProtoWriter.WriteInt32(8, writer);
                     break;
                 }
-                case InventoryItemType.CRAFT_MATERIAL: {
+                case InventoryItemType.Jewel: {
                     ProtoWriter.WriteInt32(9, writer);
                     break;
                 }
-                case InventoryItemType.MATERIAL: {
+                case InventoryItemType.Boost: {
                     ProtoWriter.WriteInt32(10, writer);
                     break;
                 }
-                case InventoryItemType.USABLE_CONSUMABLE: {
+                case InventoryItemType.Stamina: {
                     ProtoWriter.WriteInt32(11, writer);
                     break;
                 }
-                case InventoryItemType.USABLE: {
+                case InventoryItemType.Relic: {
                     ProtoWriter.WriteInt32(12, writer);
                     break;
                 }
-                case InventoryItemType.CONSUMABLE: {
+                case InventoryItemType.FortuneCoin: {
                     ProtoWriter.WriteInt32(13, writer);
                     break;
                 }
-                case InventoryItemType.MONEY: {
+                case InventoryItemType.Luxury: {
                     ProtoWriter.WriteInt32(14, writer);
                     break;
                 }
-                case InventoryItemType.MEDAL: {
+                case InventoryItemType.FortuneEquip: {
                     ProtoWriter.WriteInt32(15, writer);
                     break;
                 }
-                case InventoryItemType.CONUMABLE_ITEM: {
+                case InventoryItemType.SoulStone: {
                     ProtoWriter.WriteInt32(16, writer);
                     break;
                 }
-                case InventoryItemType.WORD: {
+                case InventoryItemType.SoulPiece: {
                     ProtoWriter.WriteInt32(17, writer);
                     break;
                 }
                 // ETC is stored as 99, not 18, leaving a gap after WORD. Any new member must be
                 // given its own wire number in both this table and the reader's.
-                case InventoryItemType.ETC: {
+                case InventoryItemType.None: {
                     ProtoWriter.WriteInt32(99, writer);
                     break;
                 }
@@ -747,30 +747,30 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         
         EquipGrade equipGrade = obj.grade;
         // MIN is the default grade and is not written.
-        if (equipGrade != EquipGrade.MIN) {
+        if (equipGrade != EquipGrade.None) {
             ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             switch (equipGrade) {
-                case EquipGrade.MIN: {
+                case EquipGrade.None: {
                     ProtoWriter.WriteInt32(0, writer);
                     break;
                 }
-                case EquipGrade.NORMAL: {
+                case EquipGrade.Common: {
                     ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
-                case EquipGrade.SPECIAL: {
+                case EquipGrade.Rare: {
                     ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
-                case EquipGrade.UNIQUE: {
+                case EquipGrade.Epic: {
                     ProtoWriter.WriteInt32(3, writer);
                     break;
                 }
-                case EquipGrade.STAR: {
+                case EquipGrade.Fabled: {
                     ProtoWriter.WriteInt32(4, writer);
                     break;
                 }
-                case EquipGrade.STAR_EQUAL: {
+                case EquipGrade.Legendary: {
                     ProtoWriter.WriteInt32(5, writer);
                     break;
                 }
@@ -833,80 +833,80 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                 num1 = source.ReadInt32();
                 switch (num1) {
                     case 0: {
-                        inventoryItemType = InventoryItemType.NONE;
+                        inventoryItemType = InventoryItemType.Skill;
                         break;
                     }
                     case 1: {
-                        inventoryItemType = InventoryItemType.WEAPON;
+                        inventoryItemType = InventoryItemType.Equip;
                         break;
                     }
                     case 2: {
-                        inventoryItemType = InventoryItemType.ARMOR;
+                        inventoryItemType = InventoryItemType.Dust;
                         break;
                     }
                     case 3: {
-                        inventoryItemType = InventoryItemType.ACCESSORY;
+                        inventoryItemType = InventoryItemType.Scroll;
                         break;
                     }
                     case 4: {
-                        inventoryItemType = InventoryItemType.POWER_SOURCE;
+                        inventoryItemType = InventoryItemType.Token;
                         break;
                     }
                     case 5: {
-                        inventoryItemType = InventoryItemType.OPTION;
+                        inventoryItemType = InventoryItemType.Essence;
                         break;
                     }
                     case 6: {
-                        inventoryItemType = InventoryItemType.REINFORCEMENT_ITEM;
+                        inventoryItemType = InventoryItemType.Enhancer;
                         break;
                     }
                     case 7: {
-                        inventoryItemType = InventoryItemType.FRAME_PARTS;
+                        inventoryItemType = InventoryItemType.Summons;
                         break;
                     }
                     case 8: {
-                        inventoryItemType = InventoryItemType.CHEST;
+                        inventoryItemType = InventoryItemType.Item;
                         break;
                     }
                     case 9: {
-                        inventoryItemType = InventoryItemType.CRAFT_MATERIAL;
+                        inventoryItemType = InventoryItemType.Jewel;
                         break;
                     }
                     case 10: {
-                        inventoryItemType = InventoryItemType.MATERIAL;
+                        inventoryItemType = InventoryItemType.Boost;
                         break;
                     }
                     case 11: {
-                        inventoryItemType = InventoryItemType.USABLE_CONSUMABLE;
+                        inventoryItemType = InventoryItemType.Stamina;
                         break;
                     }
                     case 12: {
-                        inventoryItemType = InventoryItemType.USABLE;
+                        inventoryItemType = InventoryItemType.Relic;
                         break;
                     }
                     case 13: {
-                        inventoryItemType = InventoryItemType.CONSUMABLE;
+                        inventoryItemType = InventoryItemType.FortuneCoin;
                         break;
                     }
                     case 14: {
-                        inventoryItemType = InventoryItemType.MONEY;
+                        inventoryItemType = InventoryItemType.Luxury;
                         break;
                     }
                     case 15: {
-                        inventoryItemType = InventoryItemType.MEDAL;
+                        inventoryItemType = InventoryItemType.FortuneEquip;
                         break;
                     }
                     case 16: {
-                        inventoryItemType = InventoryItemType.CONUMABLE_ITEM;
+                        inventoryItemType = InventoryItemType.SoulStone;
                         break;
                     }
                     case 17: {
-                        inventoryItemType = InventoryItemType.WORD;
+                        inventoryItemType = InventoryItemType.SoulPiece;
                         break;
                     }
                     // Wire value 99 maps back to ETC. Every number from 18 to 98 throws.
                     case 99: {
-                        inventoryItemType = InventoryItemType.ETC;
+                        inventoryItemType = InventoryItemType.None;
                         break;
                     }
                     default: {
@@ -940,27 +940,27 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                 num1 = source.ReadInt32();
                 switch (num1) {
                     case 0: {
-                        equipGrade = EquipGrade.MIN;
+                        equipGrade = EquipGrade.None;
                         break;
                     }
                     case 1: {
-                        equipGrade = EquipGrade.NORMAL;
+                        equipGrade = EquipGrade.Common;
                         break;
                     }
                     case 2: {
-                        equipGrade = EquipGrade.SPECIAL;
+                        equipGrade = EquipGrade.Rare;
                         break;
                     }
                     case 3: {
-                        equipGrade = EquipGrade.UNIQUE;
+                        equipGrade = EquipGrade.Epic;
                         break;
                     }
                     case 4: {
-                        equipGrade = EquipGrade.STAR;
+                        equipGrade = EquipGrade.Fabled;
                         break;
                     }
                     case 5: {
-                        equipGrade = EquipGrade.STAR_EQUAL;
+                        equipGrade = EquipGrade.Legendary;
                         break;
                     }
                     default: {

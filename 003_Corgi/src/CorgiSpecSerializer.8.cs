@@ -106,124 +106,124 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
       // numeric value. This table must match the one in Read exactly. Adding a StatType member
       // without adding a case here makes the write throw.
       switch (statType) {
-        case global::Corgi.StatType.LIFE:
+        case global::Corgi.StatType.All:
           ProtoWriter.WriteInt32(0, writer);
           break;
-        case global::Corgi.StatType.VIT:
+        case global::Corgi.StatType.CurHP:
           ProtoWriter.WriteInt32(1, writer);
           break;
-        case global::Corgi.StatType.ENERGY:
+        case global::Corgi.StatType.MaxHP:
           ProtoWriter.WriteInt32(2, writer);
           break;
-        case global::Corgi.StatType.STR:
+        case global::Corgi.StatType.CurPower:
           ProtoWriter.WriteInt32(3, writer);
           break;
-        case global::Corgi.StatType.STR_ATK:
+        case global::Corgi.StatType.MaxPower:
           ProtoWriter.WriteInt32(4, writer);
           break;
-        case global::Corgi.StatType.MAGIC_ATK:
+        case global::Corgi.StatType.HPRegen:
           ProtoWriter.WriteInt32(5, writer);
           break;
-        case global::Corgi.StatType.STR_DEF:
+        case global::Corgi.StatType.Initiative:
           ProtoWriter.WriteInt32(6, writer);
           break;
-        case global::Corgi.StatType.MAGIC_DEF:
+        case global::Corgi.StatType.AttackPower:
           ProtoWriter.WriteInt32(7, writer);
           break;
-        case global::Corgi.StatType.ACCURACY:
+        case global::Corgi.StatType.Armor:
           ProtoWriter.WriteInt32(8, writer);
           break;
-        case global::Corgi.StatType.EVASION:
+        case global::Corgi.StatType.SpellPower:
           ProtoWriter.WriteInt32(9, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_POINT:
+        case global::Corgi.StatType.SpellResist:
           ProtoWriter.WriteInt32(10, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_RESIST:
+        case global::Corgi.StatType.CritRating:
           ProtoWriter.WriteInt32(11, writer);
           break;
-        case global::Corgi.StatType.CONDITION:
+        case global::Corgi.StatType.CritModifier:
           ProtoWriter.WriteInt32(12, writer);
           break;
-        case global::Corgi.StatType.TOLERANCE:
+        case global::Corgi.StatType.LuckRating:
           ProtoWriter.WriteInt32(13, writer);
           break;
-        case global::Corgi.StatType.DRAIN_RESIST:
+        case global::Corgi.StatType.PowerRegen:
           ProtoWriter.WriteInt32(14, writer);
           break;
-        case global::Corgi.StatType.EXP_POINT:
+        case global::Corgi.StatType.Dodge:
           ProtoWriter.WriteInt32(15, writer);
           break;
-        case global::Corgi.StatType.CEILING_DMG:
+        case global::Corgi.StatType.HigherPower:
           ProtoWriter.WriteInt32(16, writer);
           break;
-        case global::Corgi.StatType.CEILING_HP_RECOV:
+        case global::Corgi.StatType.BitterRating:
           ProtoWriter.WriteInt32(17, writer);
           break;
-        case global::Corgi.StatType.STR_LINK:
+        case global::Corgi.StatType.CounterRating:
           ProtoWriter.WriteInt32(18, writer);
           break;
-        case global::Corgi.StatType.DMG:
+        case global::Corgi.StatType.PhysicalPenetrate:
           ProtoWriter.WriteInt32(19, writer);
           break;
-        case global::Corgi.StatType.FATAL:
+        case global::Corgi.StatType.MagicalPenetrate:
           ProtoWriter.WriteInt32(20, writer);
           break;
-        case global::Corgi.StatType.DRAIN:
+        case global::Corgi.StatType.ParryRating:
           ProtoWriter.WriteInt32(21, writer);
           break;
-        case global::Corgi.StatType.SPEED:
+        case global::Corgi.StatType.PhysicalMastery:
           ProtoWriter.WriteInt32(22, writer);
           break;
-        case global::Corgi.StatType.HATE_SCALE:
+        case global::Corgi.StatType.ElementalMastery:
           ProtoWriter.WriteInt32(23, writer);
           break;
-        case global::Corgi.StatType.HATE:
+        case global::Corgi.StatType.MarksmanshipMastery:
           ProtoWriter.WriteInt32(24, writer);
           break;
-        case global::Corgi.StatType.CEILING_HATE:
+        case global::Corgi.StatType.NatureMastery:
           ProtoWriter.WriteInt32(25, writer);
           break;
-        case global::Corgi.StatType.DOT_DMG:
+        case global::Corgi.StatType.ShadowMastery:
           ProtoWriter.WriteInt32(26, writer);
           break;
-        case global::Corgi.StatType.LIFE_START:
+        case global::Corgi.StatType.HolyMastery:
           ProtoWriter.WriteInt32(27, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_POINT_ADD:
+        case global::Corgi.StatType.PrimalMastery:
           ProtoWriter.WriteInt32(28, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_RESIST_ADD:
+        case global::Corgi.StatType.SpritMastery:
           ProtoWriter.WriteInt32(29, writer);
           break;
-        case global::Corgi.StatType.CONDITION_ADD:
+        case global::Corgi.StatType.PowerConsumption:
           ProtoWriter.WriteInt32(30, writer);
           break;
-        case global::Corgi.StatType.TOLERANCE_ADD:
+        case global::Corgi.StatType.Toughness:
           ProtoWriter.WriteInt32(31, writer);
           break;
-        case global::Corgi.StatType.DRAIN_RESIST_ADD:
+        case global::Corgi.StatType.MezResist:
           ProtoWriter.WriteInt32(32, writer);
           break;
-        case global::Corgi.StatType.MOVE_TILE:
+        case global::Corgi.StatType.ParryModifier:
           ProtoWriter.WriteInt32(33, writer);
           break;
-        case global::Corgi.StatType.HEAL_AMT:
+        case global::Corgi.StatType.MaxHpPercent:
           ProtoWriter.WriteInt32(34, writer);
           break;
-        case global::Corgi.StatType.COST_TABLE:
+        case global::Corgi.StatType.MaxPowerPercent:
           ProtoWriter.WriteInt32(35, writer);
           break;
-        case global::Corgi.StatType.SEARCH_MISS:
+        case global::Corgi.StatType.PowerRegenPercent:
           ProtoWriter.WriteInt32(36, writer);
           break;
-        case global::Corgi.StatType.CEILING_HATE_ON:
+        case global::Corgi.StatType.AttackModifier:
           ProtoWriter.WriteInt32(37, writer);
           break;
-        case global::Corgi.StatType.DMG_MAXIMUM:
+        case global::Corgi.StatType.EnhanceEarningGold:
           ProtoWriter.WriteInt32(38, writer);
           break;
-        case global::Corgi.StatType.LUK_ASCEND_DAMAGE:
+        case global::Corgi.StatType.EnhanceEarningExp:
           ProtoWriter.WriteInt32(39, writer);
           break;
         // A value that is not in the table throws an exception instead of writing an unknown
@@ -255,124 +255,124 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
     if (statType2 != 0) {
       ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, writer);
       switch (statType2) {
-        case global::Corgi.StatType.LIFE:
+        case global::Corgi.StatType.All:
           ProtoWriter.WriteInt32(0, writer);
           break;
-        case global::Corgi.StatType.VIT:
+        case global::Corgi.StatType.CurHP:
           ProtoWriter.WriteInt32(1, writer);
           break;
-        case global::Corgi.StatType.ENERGY:
+        case global::Corgi.StatType.MaxHP:
           ProtoWriter.WriteInt32(2, writer);
           break;
-        case global::Corgi.StatType.STR:
+        case global::Corgi.StatType.CurPower:
           ProtoWriter.WriteInt32(3, writer);
           break;
-        case global::Corgi.StatType.STR_ATK:
+        case global::Corgi.StatType.MaxPower:
           ProtoWriter.WriteInt32(4, writer);
           break;
-        case global::Corgi.StatType.MAGIC_ATK:
+        case global::Corgi.StatType.HPRegen:
           ProtoWriter.WriteInt32(5, writer);
           break;
-        case global::Corgi.StatType.STR_DEF:
+        case global::Corgi.StatType.Initiative:
           ProtoWriter.WriteInt32(6, writer);
           break;
-        case global::Corgi.StatType.MAGIC_DEF:
+        case global::Corgi.StatType.AttackPower:
           ProtoWriter.WriteInt32(7, writer);
           break;
-        case global::Corgi.StatType.ACCURACY:
+        case global::Corgi.StatType.Armor:
           ProtoWriter.WriteInt32(8, writer);
           break;
-        case global::Corgi.StatType.EVASION:
+        case global::Corgi.StatType.SpellPower:
           ProtoWriter.WriteInt32(9, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_POINT:
+        case global::Corgi.StatType.SpellResist:
           ProtoWriter.WriteInt32(10, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_RESIST:
+        case global::Corgi.StatType.CritRating:
           ProtoWriter.WriteInt32(11, writer);
           break;
-        case global::Corgi.StatType.CONDITION:
+        case global::Corgi.StatType.CritModifier:
           ProtoWriter.WriteInt32(12, writer);
           break;
-        case global::Corgi.StatType.TOLERANCE:
+        case global::Corgi.StatType.LuckRating:
           ProtoWriter.WriteInt32(13, writer);
           break;
-        case global::Corgi.StatType.DRAIN_RESIST:
+        case global::Corgi.StatType.PowerRegen:
           ProtoWriter.WriteInt32(14, writer);
           break;
-        case global::Corgi.StatType.EXP_POINT:
+        case global::Corgi.StatType.Dodge:
           ProtoWriter.WriteInt32(15, writer);
           break;
-        case global::Corgi.StatType.CEILING_DMG:
+        case global::Corgi.StatType.HigherPower:
           ProtoWriter.WriteInt32(16, writer);
           break;
-        case global::Corgi.StatType.CEILING_HP_RECOV:
+        case global::Corgi.StatType.BitterRating:
           ProtoWriter.WriteInt32(17, writer);
           break;
-        case global::Corgi.StatType.STR_LINK:
+        case global::Corgi.StatType.CounterRating:
           ProtoWriter.WriteInt32(18, writer);
           break;
-        case global::Corgi.StatType.DMG:
+        case global::Corgi.StatType.PhysicalPenetrate:
           ProtoWriter.WriteInt32(19, writer);
           break;
-        case global::Corgi.StatType.FATAL:
+        case global::Corgi.StatType.MagicalPenetrate:
           ProtoWriter.WriteInt32(20, writer);
           break;
-        case global::Corgi.StatType.DRAIN:
+        case global::Corgi.StatType.ParryRating:
           ProtoWriter.WriteInt32(21, writer);
           break;
-        case global::Corgi.StatType.SPEED:
+        case global::Corgi.StatType.PhysicalMastery:
           ProtoWriter.WriteInt32(22, writer);
           break;
-        case global::Corgi.StatType.HATE_SCALE:
+        case global::Corgi.StatType.ElementalMastery:
           ProtoWriter.WriteInt32(23, writer);
           break;
-        case global::Corgi.StatType.HATE:
+        case global::Corgi.StatType.MarksmanshipMastery:
           ProtoWriter.WriteInt32(24, writer);
           break;
-        case global::Corgi.StatType.CEILING_HATE:
+        case global::Corgi.StatType.NatureMastery:
           ProtoWriter.WriteInt32(25, writer);
           break;
-        case global::Corgi.StatType.DOT_DMG:
+        case global::Corgi.StatType.ShadowMastery:
           ProtoWriter.WriteInt32(26, writer);
           break;
-        case global::Corgi.StatType.LIFE_START:
+        case global::Corgi.StatType.HolyMastery:
           ProtoWriter.WriteInt32(27, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_POINT_ADD:
+        case global::Corgi.StatType.PrimalMastery:
           ProtoWriter.WriteInt32(28, writer);
           break;
-        case global::Corgi.StatType.CRITICAL_RESIST_ADD:
+        case global::Corgi.StatType.SpritMastery:
           ProtoWriter.WriteInt32(29, writer);
           break;
-        case global::Corgi.StatType.CONDITION_ADD:
+        case global::Corgi.StatType.PowerConsumption:
           ProtoWriter.WriteInt32(30, writer);
           break;
-        case global::Corgi.StatType.TOLERANCE_ADD:
+        case global::Corgi.StatType.Toughness:
           ProtoWriter.WriteInt32(31, writer);
           break;
-        case global::Corgi.StatType.DRAIN_RESIST_ADD:
+        case global::Corgi.StatType.MezResist:
           ProtoWriter.WriteInt32(32, writer);
           break;
-        case global::Corgi.StatType.MOVE_TILE:
+        case global::Corgi.StatType.ParryModifier:
           ProtoWriter.WriteInt32(33, writer);
           break;
-        case global::Corgi.StatType.HEAL_AMT:
+        case global::Corgi.StatType.MaxHpPercent:
           ProtoWriter.WriteInt32(34, writer);
           break;
-        case global::Corgi.StatType.COST_TABLE:
+        case global::Corgi.StatType.MaxPowerPercent:
           ProtoWriter.WriteInt32(35, writer);
           break;
-        case global::Corgi.StatType.SEARCH_MISS:
+        case global::Corgi.StatType.PowerRegenPercent:
           ProtoWriter.WriteInt32(36, writer);
           break;
-        case global::Corgi.StatType.CEILING_HATE_ON:
+        case global::Corgi.StatType.AttackModifier:
           ProtoWriter.WriteInt32(37, writer);
           break;
-        case global::Corgi.StatType.DMG_MAXIMUM:
+        case global::Corgi.StatType.EnhanceEarningGold:
           ProtoWriter.WriteInt32(38, writer);
           break;
-        case global::Corgi.StatType.LUK_ASCEND_DAMAGE:
+        case global::Corgi.StatType.EnhanceEarningExp:
           ProtoWriter.WriteInt32(39, writer);
           break;
         default:
@@ -418,124 +418,124 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
           num = reader.ReadInt32();
           switch (num) {
             case 0:
-              statType = global::Corgi.StatType.LIFE;
+              statType = global::Corgi.StatType.All;
               break;
             case 1:
-              statType = global::Corgi.StatType.VIT;
+              statType = global::Corgi.StatType.CurHP;
               break;
             case 2:
-              statType = global::Corgi.StatType.ENERGY;
+              statType = global::Corgi.StatType.MaxHP;
               break;
             case 3:
-              statType = global::Corgi.StatType.STR;
+              statType = global::Corgi.StatType.CurPower;
               break;
             case 4:
-              statType = global::Corgi.StatType.STR_ATK;
+              statType = global::Corgi.StatType.MaxPower;
               break;
             case 5:
-              statType = global::Corgi.StatType.MAGIC_ATK;
+              statType = global::Corgi.StatType.HPRegen;
               break;
             case 6:
-              statType = global::Corgi.StatType.STR_DEF;
+              statType = global::Corgi.StatType.Initiative;
               break;
             case 7:
-              statType = global::Corgi.StatType.MAGIC_DEF;
+              statType = global::Corgi.StatType.AttackPower;
               break;
             case 8:
-              statType = global::Corgi.StatType.ACCURACY;
+              statType = global::Corgi.StatType.Armor;
               break;
             case 9:
-              statType = global::Corgi.StatType.EVASION;
+              statType = global::Corgi.StatType.SpellPower;
               break;
             case 10:
-              statType = global::Corgi.StatType.CRITICAL_POINT;
+              statType = global::Corgi.StatType.SpellResist;
               break;
             case 11:
-              statType = global::Corgi.StatType.CRITICAL_RESIST;
+              statType = global::Corgi.StatType.CritRating;
               break;
             case 12:
-              statType = global::Corgi.StatType.CONDITION;
+              statType = global::Corgi.StatType.CritModifier;
               break;
             case 13:
-              statType = global::Corgi.StatType.TOLERANCE;
+              statType = global::Corgi.StatType.LuckRating;
               break;
             case 14:
-              statType = global::Corgi.StatType.DRAIN_RESIST;
+              statType = global::Corgi.StatType.PowerRegen;
               break;
             case 15:
-              statType = global::Corgi.StatType.EXP_POINT;
+              statType = global::Corgi.StatType.Dodge;
               break;
             case 16:
-              statType = global::Corgi.StatType.CEILING_DMG;
+              statType = global::Corgi.StatType.HigherPower;
               break;
             case 17:
-              statType = global::Corgi.StatType.CEILING_HP_RECOV;
+              statType = global::Corgi.StatType.BitterRating;
               break;
             case 18:
-              statType = global::Corgi.StatType.STR_LINK;
+              statType = global::Corgi.StatType.CounterRating;
               break;
             case 19:
-              statType = global::Corgi.StatType.DMG;
+              statType = global::Corgi.StatType.PhysicalPenetrate;
               break;
             case 20:
-              statType = global::Corgi.StatType.FATAL;
+              statType = global::Corgi.StatType.MagicalPenetrate;
               break;
             case 21:
-              statType = global::Corgi.StatType.DRAIN;
+              statType = global::Corgi.StatType.ParryRating;
               break;
             case 22:
-              statType = global::Corgi.StatType.SPEED;
+              statType = global::Corgi.StatType.PhysicalMastery;
               break;
             case 23:
-              statType = global::Corgi.StatType.HATE_SCALE;
+              statType = global::Corgi.StatType.ElementalMastery;
               break;
             case 24:
-              statType = global::Corgi.StatType.HATE;
+              statType = global::Corgi.StatType.MarksmanshipMastery;
               break;
             case 25:
-              statType = global::Corgi.StatType.CEILING_HATE;
+              statType = global::Corgi.StatType.NatureMastery;
               break;
             case 26:
-              statType = global::Corgi.StatType.DOT_DMG;
+              statType = global::Corgi.StatType.ShadowMastery;
               break;
             case 27:
-              statType = global::Corgi.StatType.LIFE_START;
+              statType = global::Corgi.StatType.HolyMastery;
               break;
             case 28:
-              statType = global::Corgi.StatType.CRITICAL_POINT_ADD;
+              statType = global::Corgi.StatType.PrimalMastery;
               break;
             case 29:
-              statType = global::Corgi.StatType.CRITICAL_RESIST_ADD;
+              statType = global::Corgi.StatType.SpritMastery;
               break;
             case 30:
-              statType = global::Corgi.StatType.CONDITION_ADD;
+              statType = global::Corgi.StatType.PowerConsumption;
               break;
             case 31:
-              statType = global::Corgi.StatType.TOLERANCE_ADD;
+              statType = global::Corgi.StatType.Toughness;
               break;
             case 32:
-              statType = global::Corgi.StatType.DRAIN_RESIST_ADD;
+              statType = global::Corgi.StatType.MezResist;
               break;
             case 33:
-              statType = global::Corgi.StatType.MOVE_TILE;
+              statType = global::Corgi.StatType.ParryModifier;
               break;
             case 34:
-              statType = global::Corgi.StatType.HEAL_AMT;
+              statType = global::Corgi.StatType.MaxHpPercent;
               break;
             case 35:
-              statType = global::Corgi.StatType.COST_TABLE;
+              statType = global::Corgi.StatType.MaxPowerPercent;
               break;
             case 36:
-              statType = global::Corgi.StatType.SEARCH_MISS;
+              statType = global::Corgi.StatType.PowerRegenPercent;
               break;
             case 37:
-              statType = global::Corgi.StatType.CEILING_HATE_ON;
+              statType = global::Corgi.StatType.AttackModifier;
               break;
             case 38:
-              statType = global::Corgi.StatType.DMG_MAXIMUM;
+              statType = global::Corgi.StatType.EnhanceEarningGold;
               break;
             case 39:
-              statType = global::Corgi.StatType.LUK_ASCEND_DAMAGE;
+              statType = global::Corgi.StatType.EnhanceEarningExp;
               break;
             default:
               reader.ThrowEnumException(typeof(global::Corgi.StatType), num);
@@ -592,124 +592,124 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
           num = reader.ReadInt32();
           switch (num) {
             case 0:
-              statType = global::Corgi.StatType.LIFE;
+              statType = global::Corgi.StatType.All;
               break;
             case 1:
-              statType = global::Corgi.StatType.VIT;
+              statType = global::Corgi.StatType.CurHP;
               break;
             case 2:
-              statType = global::Corgi.StatType.ENERGY;
+              statType = global::Corgi.StatType.MaxHP;
               break;
             case 3:
-              statType = global::Corgi.StatType.STR;
+              statType = global::Corgi.StatType.CurPower;
               break;
             case 4:
-              statType = global::Corgi.StatType.STR_ATK;
+              statType = global::Corgi.StatType.MaxPower;
               break;
             case 5:
-              statType = global::Corgi.StatType.MAGIC_ATK;
+              statType = global::Corgi.StatType.HPRegen;
               break;
             case 6:
-              statType = global::Corgi.StatType.STR_DEF;
+              statType = global::Corgi.StatType.Initiative;
               break;
             case 7:
-              statType = global::Corgi.StatType.MAGIC_DEF;
+              statType = global::Corgi.StatType.AttackPower;
               break;
             case 8:
-              statType = global::Corgi.StatType.ACCURACY;
+              statType = global::Corgi.StatType.Armor;
               break;
             case 9:
-              statType = global::Corgi.StatType.EVASION;
+              statType = global::Corgi.StatType.SpellPower;
               break;
             case 10:
-              statType = global::Corgi.StatType.CRITICAL_POINT;
+              statType = global::Corgi.StatType.SpellResist;
               break;
             case 11:
-              statType = global::Corgi.StatType.CRITICAL_RESIST;
+              statType = global::Corgi.StatType.CritRating;
               break;
             case 12:
-              statType = global::Corgi.StatType.CONDITION;
+              statType = global::Corgi.StatType.CritModifier;
               break;
             case 13:
-              statType = global::Corgi.StatType.TOLERANCE;
+              statType = global::Corgi.StatType.LuckRating;
               break;
             case 14:
-              statType = global::Corgi.StatType.DRAIN_RESIST;
+              statType = global::Corgi.StatType.PowerRegen;
               break;
             case 15:
-              statType = global::Corgi.StatType.EXP_POINT;
+              statType = global::Corgi.StatType.Dodge;
               break;
             case 16:
-              statType = global::Corgi.StatType.CEILING_DMG;
+              statType = global::Corgi.StatType.HigherPower;
               break;
             case 17:
-              statType = global::Corgi.StatType.CEILING_HP_RECOV;
+              statType = global::Corgi.StatType.BitterRating;
               break;
             case 18:
-              statType = global::Corgi.StatType.STR_LINK;
+              statType = global::Corgi.StatType.CounterRating;
               break;
             case 19:
-              statType = global::Corgi.StatType.DMG;
+              statType = global::Corgi.StatType.PhysicalPenetrate;
               break;
             case 20:
-              statType = global::Corgi.StatType.FATAL;
+              statType = global::Corgi.StatType.MagicalPenetrate;
               break;
             case 21:
-              statType = global::Corgi.StatType.DRAIN;
+              statType = global::Corgi.StatType.ParryRating;
               break;
             case 22:
-              statType = global::Corgi.StatType.SPEED;
+              statType = global::Corgi.StatType.PhysicalMastery;
               break;
             case 23:
-              statType = global::Corgi.StatType.HATE_SCALE;
+              statType = global::Corgi.StatType.ElementalMastery;
               break;
             case 24:
-              statType = global::Corgi.StatType.HATE;
+              statType = global::Corgi.StatType.MarksmanshipMastery;
               break;
             case 25:
-              statType = global::Corgi.StatType.CEILING_HATE;
+              statType = global::Corgi.StatType.NatureMastery;
               break;
             case 26:
-              statType = global::Corgi.StatType.DOT_DMG;
+              statType = global::Corgi.StatType.ShadowMastery;
               break;
             case 27:
-              statType = global::Corgi.StatType.LIFE_START;
+              statType = global::Corgi.StatType.HolyMastery;
               break;
             case 28:
-              statType = global::Corgi.StatType.CRITICAL_POINT_ADD;
+              statType = global::Corgi.StatType.PrimalMastery;
               break;
             case 29:
-              statType = global::Corgi.StatType.CRITICAL_RESIST_ADD;
+              statType = global::Corgi.StatType.SpritMastery;
               break;
             case 30:
-              statType = global::Corgi.StatType.CONDITION_ADD;
+              statType = global::Corgi.StatType.PowerConsumption;
               break;
             case 31:
-              statType = global::Corgi.StatType.TOLERANCE_ADD;
+              statType = global::Corgi.StatType.Toughness;
               break;
             case 32:
-              statType = global::Corgi.StatType.DRAIN_RESIST_ADD;
+              statType = global::Corgi.StatType.MezResist;
               break;
             case 33:
-              statType = global::Corgi.StatType.MOVE_TILE;
+              statType = global::Corgi.StatType.ParryModifier;
               break;
             case 34:
-              statType = global::Corgi.StatType.HEAL_AMT;
+              statType = global::Corgi.StatType.MaxHpPercent;
               break;
             case 35:
-              statType = global::Corgi.StatType.COST_TABLE;
+              statType = global::Corgi.StatType.MaxPowerPercent;
               break;
             case 36:
-              statType = global::Corgi.StatType.SEARCH_MISS;
+              statType = global::Corgi.StatType.PowerRegenPercent;
               break;
             case 37:
-              statType = global::Corgi.StatType.CEILING_HATE_ON;
+              statType = global::Corgi.StatType.AttackModifier;
               break;
             case 38:
-              statType = global::Corgi.StatType.DMG_MAXIMUM;
+              statType = global::Corgi.StatType.EnhanceEarningGold;
               break;
             case 39:
-              statType = global::Corgi.StatType.LUK_ASCEND_DAMAGE;
+              statType = global::Corgi.StatType.EnhanceEarningExp;
               break;
             default:
               reader.ThrowEnumException(typeof(global::Corgi.StatType), num);

@@ -11,7 +11,7 @@ using ProtoBuf.Meta;
 /// Renaming a member is harmless. Changing a field number or a wire type breaks data that is
 /// already stored.
 /// </summary>
-public sealed class CorgiSpecSerializer : TypeModel {
+public sealed partial class CorgiSpecSerializer : TypeModel {
 	/// <summary>
 	/// Merges fields into obj when a caller passes one in. Otherwise it builds a new instance on
 	/// the first field it sees. Field 1 is never read, so a field 1 in the stream is skipped like
@@ -101,7 +101,7 @@ public sealed class CorgiSpecSerializer : TypeModel {
 							// The sub-item token bounds the packed block. EndSubItem must follow
 							// the loop, or the reader's position and limit stay inside the block.
 							SubItemToken token = ProtoReader.StartSubItem(reader);
-							while (ProtoReader.HasSubValue(WireType.Varint, reader))
+							while (ProtoReader.HasSubValue(WireType.Variant, reader))
 							{
 								stageCode.Add(reader.ReadInt64());
 							}
@@ -315,19 +315,19 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		long set = obj.set2;
 		if (set != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(set, writer);
 		}
 		long set2 = obj.set3;
 		if (set2 != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(set2, writer);
 		}
 		long set3 = obj.set4;
 		if (set3 != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(set3, writer);
 		}
 		// The member set6 goes to field 5. The field number, not the member name, is what the
@@ -335,7 +335,7 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		long set4 = obj.set6;
 		if (set4 != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(set4, writer);
 		}
 		// A null list writes nothing and ends the method. An empty list also writes nothing.
@@ -487,19 +487,19 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		int count = obj.count;
 		if (count != 0)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(count, writer);
 		}
 		int gemPrice = obj.gemPrice;
 		if (gemPrice != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(gemPrice, writer);
 		}
 		int goldPrice = obj.goldPrice;
 		if (goldPrice != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(goldPrice, writer);
 		}
 	}
@@ -578,7 +578,7 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		long sellCharaID = obj.sellCharaID;
 		if (sellCharaID != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(sellCharaID, writer);
 		}
 	}
@@ -630,7 +630,7 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		long itemCode = obj.itemCode;
 		if (itemCode != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(itemCode, writer);
 		}
 		// A null itemType is skipped, but an empty string is written as a zero-length field and
@@ -644,7 +644,7 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		int itemGrade = obj.itemGrade;
 		if (itemGrade != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(itemGrade, writer);
 		}
 	}
@@ -731,7 +731,7 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		int value = obj.value;
 		if (value != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(value, writer);
 		}
 	}
@@ -888,20 +888,20 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		int productCode = obj.productCode;
 		if (productCode != 0)
 		{
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(productCode, writer);
 		}
 		int gemAmount = obj.gemAmount;
 		if (gemAmount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(gemAmount, writer);
 		}
 		// A bool is written only when true, so false and absent read back the same.
 		bool monthlyProduct = obj.monthlyProduct;
 		if (monthlyProduct)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 			ProtoWriter.WriteBoolean(monthlyProduct, writer);
 		}
 		string productSprite = obj.productSprite;
@@ -913,19 +913,19 @@ public sealed class CorgiSpecSerializer : TypeModel {
 		int bonusAmount = obj.bonusAmount;
 		if (bonusAmount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(bonusAmount, writer);
 		}
 		int firstBonusAmount = obj.firstBonusAmount;
 		if (firstBonusAmount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(firstBonusAmount, writer);
 		}
 		int dailyGemAmount = obj.dailyGemAmount;
 		if (dailyGemAmount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(dailyGemAmount, writer);
 		}
 		// As above, the early return on a null inAppID must stay last. A field added after it

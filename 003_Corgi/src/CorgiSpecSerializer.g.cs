@@ -84,52 +84,52 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                                 characterType = global::Corgi.CharacterType.None;
                                 break;
                             case 1:
-                                characterType = global::Corgi.CharacterType.Light;
-                                break;
-                            case 2:
-                                characterType = global::Corgi.CharacterType.Storm;
-                                break;
-                            case 3:
-                                characterType = global::Corgi.CharacterType.Soul;
-                                break;
-                            case 4:
-                                characterType = global::Corgi.CharacterType.Mech;
-                                break;
-                            case 5:
-                                characterType = global::Corgi.CharacterType.Sun;
-                                break;
-                            case 6:
-                                characterType = global::Corgi.CharacterType.Bone;
-                                break;
-                            case 7:
-                                characterType = global::Corgi.CharacterType.Dark;
-                                break;
-                            case 8:
-                                characterType = global::Corgi.CharacterType.Doboks;
-                                break;
-                            case 9:
-                                characterType = global::Corgi.CharacterType.Slime;
-                                break;
-                            case 10:
-                                characterType = global::Corgi.CharacterType.Chicken;
-                                break;
-                            case 11:
-                                characterType = global::Corgi.CharacterType.Hyena;
-                                break;
-                            case 12:
                                 characterType = global::Corgi.CharacterType.Guardian;
                                 break;
+                            case 2:
+                                characterType = global::Corgi.CharacterType.Assassin;
+                                break;
+                            case 3:
+                                characterType = global::Corgi.CharacterType.Wizard;
+                                break;
+                            case 4:
+                                characterType = global::Corgi.CharacterType.Cleric;
+                                break;
+                            case 5:
+                                characterType = global::Corgi.CharacterType.Ranger;
+                                break;
+                            case 6:
+                                characterType = global::Corgi.CharacterType.Druid;
+                                break;
+                            case 7:
+                                characterType = global::Corgi.CharacterType.Paladin;
+                                break;
+                            case 8:
+                                characterType = global::Corgi.CharacterType.Berserker;
+                                break;
+                            case 9:
+                                characterType = global::Corgi.CharacterType.Reaver;
+                                break;
+                            case 10:
+                                characterType = global::Corgi.CharacterType.Warlock;
+                                break;
+                            case 11:
+                                characterType = global::Corgi.CharacterType.Illusionist;
+                                break;
+                            case 12:
+                                characterType = global::Corgi.CharacterType.Mystic;
+                                break;
                             case 13:
-                                characterType = global::Corgi.CharacterType.Worm;
+                                characterType = global::Corgi.CharacterType.Brigand;
                                 break;
                             case 14:
-                                characterType = global::Corgi.CharacterType.Corgi;
+                                characterType = global::Corgi.CharacterType.Bard;
                                 break;
                             case 15:
-                                characterType = global::Corgi.CharacterType.Shaman;
+                                characterType = global::Corgi.CharacterType.Defiler;
                                 break;
                             case 16:
-                                characterType = global::Corgi.CharacterType.Dog;
+                                characterType = global::Corgi.CharacterType.Monk;
                                 break;
                             case 99:
                                 characterType = global::Corgi.CharacterType.All;
@@ -154,52 +154,52 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                                 characterType = global::Corgi.CharacterType.None;
                                 break;
                             case 1:
-                                characterType = global::Corgi.CharacterType.Light;
-                                break;
-                            case 2:
-                                characterType = global::Corgi.CharacterType.Storm;
-                                break;
-                            case 3:
-                                characterType = global::Corgi.CharacterType.Soul;
-                                break;
-                            case 4:
-                                characterType = global::Corgi.CharacterType.Mech;
-                                break;
-                            case 5:
-                                characterType = global::Corgi.CharacterType.Sun;
-                                break;
-                            case 6:
-                                characterType = global::Corgi.CharacterType.Bone;
-                                break;
-                            case 7:
-                                characterType = global::Corgi.CharacterType.Dark;
-                                break;
-                            case 8:
-                                characterType = global::Corgi.CharacterType.Doboks;
-                                break;
-                            case 9:
-                                characterType = global::Corgi.CharacterType.Slime;
-                                break;
-                            case 10:
-                                characterType = global::Corgi.CharacterType.Chicken;
-                                break;
-                            case 11:
-                                characterType = global::Corgi.CharacterType.Hyena;
-                                break;
-                            case 12:
                                 characterType = global::Corgi.CharacterType.Guardian;
                                 break;
+                            case 2:
+                                characterType = global::Corgi.CharacterType.Assassin;
+                                break;
+                            case 3:
+                                characterType = global::Corgi.CharacterType.Wizard;
+                                break;
+                            case 4:
+                                characterType = global::Corgi.CharacterType.Cleric;
+                                break;
+                            case 5:
+                                characterType = global::Corgi.CharacterType.Ranger;
+                                break;
+                            case 6:
+                                characterType = global::Corgi.CharacterType.Druid;
+                                break;
+                            case 7:
+                                characterType = global::Corgi.CharacterType.Paladin;
+                                break;
+                            case 8:
+                                characterType = global::Corgi.CharacterType.Berserker;
+                                break;
+                            case 9:
+                                characterType = global::Corgi.CharacterType.Reaver;
+                                break;
+                            case 10:
+                                characterType = global::Corgi.CharacterType.Warlock;
+                                break;
+                            case 11:
+                                characterType = global::Corgi.CharacterType.Illusionist;
+                                break;
+                            case 12:
+                                characterType = global::Corgi.CharacterType.Mystic;
+                                break;
                             case 13:
-                                characterType = global::Corgi.CharacterType.Worm;
+                                characterType = global::Corgi.CharacterType.Brigand;
                                 break;
                             case 14:
-                                characterType = global::Corgi.CharacterType.Corgi;
+                                characterType = global::Corgi.CharacterType.Bard;
                                 break;
                             case 15:
-                                characterType = global::Corgi.CharacterType.Shaman;
+                                characterType = global::Corgi.CharacterType.Defiler;
                                 break;
                             case 16:
-                                characterType = global::Corgi.CharacterType.Dog;
+                                characterType = global::Corgi.CharacterType.Monk;
                                 break;
                             case 99:
                                 characterType = global::Corgi.CharacterType.All;
@@ -252,19 +252,19 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                         actionType = global::Corgi.ActionType.None;
                         break;
                     case 1:
-                        actionType = global::Corgi.ActionType.Physics;
+                        actionType = global::Corgi.ActionType.Hold;
                         break;
                     case 2:
-                        actionType = global::Corgi.ActionType.Magic;
+                        actionType = global::Corgi.ActionType.Skip;
                         break;
                     case 3:
-                        actionType = global::Corgi.ActionType.Distance;
+                        actionType = global::Corgi.ActionType.Attack;
                         break;
                     case 4:
-                        actionType = global::Corgi.ActionType.Alignment;
+                        actionType = global::Corgi.ActionType.Skill;
                         break;
                     case 5:
-                        actionType = global::Corgi.ActionType.Defend;
+                        actionType = global::Corgi.ActionType.SkillInst;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.ActionType), value);
@@ -287,25 +287,25 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 switch (value)
                 {
                     case 0:
-                        skillType = global::Corgi.SkillType.Action;
+                        skillType = global::Corgi.SkillType.None;
                         break;
                     case 1:
-                        skillType = global::Corgi.SkillType.Buff;
+                        skillType = global::Corgi.SkillType.Damage;
                         break;
                     case 2:
-                        skillType = global::Corgi.SkillType.DeBuff;
+                        skillType = global::Corgi.SkillType.Heal;
                         break;
                     case 3:
-                        skillType = global::Corgi.SkillType.DOT;
+                        skillType = global::Corgi.SkillType.Enhance;
                         break;
                     case 4:
-                        skillType = global::Corgi.SkillType.HOT;
+                        skillType = global::Corgi.SkillType.Weaken;
                         break;
                     case 5:
-                        skillType = global::Corgi.SkillType.Passive;
+                        skillType = global::Corgi.SkillType.Material;
                         break;
                     case 6:
-                        skillType = global::Corgi.SkillType.Summon;
+                        skillType = global::Corgi.SkillType.All;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.SkillType), value);
@@ -345,34 +345,34 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                 switch (value)
                 {
                     case 0:
-                        schoolType = global::Corgi.SkillSchoolType.Fire;
+                        schoolType = global::Corgi.SkillSchoolType.None;
                         break;
                     case 1:
-                        schoolType = global::Corgi.SkillSchoolType.Ice;
+                        schoolType = global::Corgi.SkillSchoolType.Physical;
                         break;
                     case 2:
-                        schoolType = global::Corgi.SkillSchoolType.Earth;
+                        schoolType = global::Corgi.SkillSchoolType.Spirit;
                         break;
                     case 3:
-                        schoolType = global::Corgi.SkillSchoolType.Wind;
+                        schoolType = global::Corgi.SkillSchoolType.MarksmanShip;
                         break;
                     case 4:
-                        schoolType = global::Corgi.SkillSchoolType.Light;
+                        schoolType = global::Corgi.SkillSchoolType.Elemental;
                         break;
                     case 5:
-                        schoolType = global::Corgi.SkillSchoolType.Dark;
+                        schoolType = global::Corgi.SkillSchoolType.Shadow;
                         break;
                     case 6:
-                        schoolType = global::Corgi.SkillSchoolType.Neutral;
+                        schoolType = global::Corgi.SkillSchoolType.Nature;
                         break;
                     case 7:
-                        schoolType = global::Corgi.SkillSchoolType.Melee;
+                        schoolType = global::Corgi.SkillSchoolType.Holy;
                         break;
                     case 8:
-                        schoolType = global::Corgi.SkillSchoolType.Range;
+                        schoolType = global::Corgi.SkillSchoolType.Prime;
                         break;
                     case 9:
-                        schoolType = global::Corgi.SkillSchoolType.Magic;
+                        schoolType = global::Corgi.SkillSchoolType.All;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.SkillSchoolType), value);
@@ -463,22 +463,22 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                         activateType = global::Corgi.ActionActivateType.None;
                         break;
                     case 1:
-                        activateType = global::Corgi.ActionActivateType.Physics;
+                        activateType = global::Corgi.ActionActivateType.Active;
                         break;
                     case 2:
-                        activateType = global::Corgi.ActionActivateType.Magic;
+                        activateType = global::Corgi.ActionActivateType.Passive;
                         break;
                     case 3:
-                        activateType = global::Corgi.ActionActivateType.Distance;
+                        activateType = global::Corgi.ActionActivateType.Toggle;
                         break;
                     case 4:
-                        activateType = global::Corgi.ActionActivateType.Dodge;
+                        activateType = global::Corgi.ActionActivateType.Channeling;
                         break;
                     case 5:
-                        activateType = global::Corgi.ActionActivateType.Block;
+                        activateType = global::Corgi.ActionActivateType.Blank5;
                         break;
                     case 6:
-                        activateType = global::Corgi.ActionActivateType.Any;
+                        activateType = global::Corgi.ActionActivateType.Blank10;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.ActionActivateType), value);
@@ -504,13 +504,13 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                         targetType = global::Corgi.TargetType.None;
                         break;
                     case 1:
-                        targetType = global::Corgi.TargetType.Splash;
+                        targetType = global::Corgi.TargetType.Targeting;
                         break;
                     case 2:
-                        targetType = global::Corgi.TargetType.Single;
+                        targetType = global::Corgi.TargetType.All;
                         break;
                     case 3:
-                        targetType = global::Corgi.TargetType.Area;
+                        targetType = global::Corgi.TargetType.Random;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.TargetType), value);
@@ -536,16 +536,16 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                         targetRelation = global::Corgi.TargetRelationType.None;
                         break;
                     case 1:
-                        targetRelation = global::Corgi.TargetRelationType.OnlyAlly;
+                        targetRelation = global::Corgi.TargetRelationType.All;
                         break;
                     case 2:
-                        targetRelation = global::Corgi.TargetRelationType.OnlyEnemy;
+                        targetRelation = global::Corgi.TargetRelationType.Friend;
                         break;
                     case 3:
-                        targetRelation = global::Corgi.TargetRelationType.Ally;
+                        targetRelation = global::Corgi.TargetRelationType.Enemy;
                         break;
                     case 4:
-                        targetRelation = global::Corgi.TargetRelationType.Enemy;
+                        targetRelation = global::Corgi.TargetRelationType.Self;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.TargetRelationType), value);
@@ -571,16 +571,16 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
                         targetAlive = global::Corgi.TargetAliveType.None;
                         break;
                     case 1:
-                        targetAlive = global::Corgi.TargetAliveType.Alive;
+                        targetAlive = global::Corgi.TargetAliveType.All;
                         break;
                     case 2:
-                        targetAlive = global::Corgi.TargetAliveType.Dead;
+                        targetAlive = global::Corgi.TargetAliveType.Alive;
                         break;
                     case 3:
-                        targetAlive = global::Corgi.TargetAliveType.Front;
+                        targetAlive = global::Corgi.TargetAliveType.Available;
                         break;
                     case 4:
-                        targetAlive = global::Corgi.TargetAliveType.Back;
+                        targetAlive = global::Corgi.TargetAliveType.Dead;
                         break;
                     default:
                         source.ThrowEnumException(typeof(global::Corgi.TargetAliveType), value);

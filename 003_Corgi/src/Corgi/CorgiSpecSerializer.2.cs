@@ -1,8 +1,8 @@
 #pragma warning disable 1591, 0612, 3021, 8981
 using ProtoBuf;
 
-namespace Corgi
-{
+using Corgi;
+using Corgi.Spec;
     #region Manual serializer
     using global::ProtoBuf.Meta;
 
@@ -79,7 +79,7 @@ namespace Corgi
             // The header goes out before the value is checked. If the default branch throws, dest
             // already holds a header with no value after it, so output from a failed write should
             // be discarded.
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             // The switch checks that the value is a listed member as well as converting it. A
             // plain cast to int would let any number through.
             switch(value)
@@ -128,7 +128,7 @@ namespace Corgi
         {
             // As in the other writers, the header comes before the range check, so a rejected
             // value leaves a header without a value in dest.
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.TutorialCommandType)0:
@@ -337,7 +337,7 @@ namespace Corgi
         /// </summary>
         private static void Write(Corgi.PhaseSwitchType value, ProtoWriter dest)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.PhaseSwitchType)0:
@@ -377,7 +377,7 @@ namespace Corgi
         /// </summary>
         private static void Write(Corgi.PatternType value, ProtoWriter dest)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.PatternType)0:
@@ -440,7 +440,7 @@ namespace Corgi
         /// </summary>
         private static void Write(Corgi.PatternConType value, ProtoWriter dest)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.PatternConType)0:
@@ -483,7 +483,7 @@ namespace Corgi
         /// </summary>
         private static void Write(Corgi.LoginRewardType value, ProtoWriter dest)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.LoginRewardType)0:
@@ -538,7 +538,7 @@ namespace Corgi
         /// </summary>
         private static void Write(Corgi.PackageLimitType value, ProtoWriter dest)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.PackageLimitType)0:
@@ -589,7 +589,7 @@ namespace Corgi
         /// </summary>
         private static void Write(Corgi.GuildAchievementCategory value, ProtoWriter dest)
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
             switch(value)
             {
                 case (Corgi.GuildAchievementCategory)0:
@@ -629,5 +629,4 @@ namespace Corgi
         }
     }
     #endregion
-}
 #pragma warning restore 1591, 0612, 3021, 8981

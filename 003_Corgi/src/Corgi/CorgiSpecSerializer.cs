@@ -1,8 +1,8 @@
 #pragma warning disable CS1591, CS0612
 using System.Collections.Generic;
 
-namespace Corgi
-{
+using Corgi;
+using Corgi.Spec;
 	public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeModel
 	{
 		/// <summary>
@@ -869,5 +869,4 @@ namespace Corgi
 			global::ProtoBuf.ProtoWriter.WriteInt64(soulStoneCode, dest);
 		}
 	}
-}
 #pragma warning restore CS1591, CS0612

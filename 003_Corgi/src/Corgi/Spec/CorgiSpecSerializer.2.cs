@@ -5,8 +5,6 @@ using Corgi.Spec;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
-namespace Corgi.Spec
-{
     public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -822,4 +820,3 @@ namespace Corgi.Spec
             }
         }
     }
-}

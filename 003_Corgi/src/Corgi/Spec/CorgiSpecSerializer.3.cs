@@ -1,5 +1,5 @@
-namespace Corgi.Spec
-{
+using Corgi;
+using Corgi.Spec;
     public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -801,4 +801,3 @@ namespace Corgi.Spec
             }
         }
     }
-}

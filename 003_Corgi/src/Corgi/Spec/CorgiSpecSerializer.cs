@@ -1,6 +1,6 @@
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-namespace Corgi.Spec
-{
+using Corgi;
+using Corgi.Spec;
     public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeModel
     {
         /// <summary>
@@ -49,15 +49,15 @@ namespace Corgi.Spec
                         var val2 = source.ReadInt32();
                         switch(val2)
                         {
-                            case 0: tmp2 = global::Corgi.EquipType.Unknown; break;
-                            case 1: tmp2 = global::Corgi.EquipType.Weapon; break;
-                            case 2: tmp2 = global::Corgi.EquipType.Armor; break;
-                            case 3: tmp2 = global::Corgi.EquipType.Helmet; break;
-                            case 4: tmp2 = global::Corgi.EquipType.Shoes; break;
-                            case 5: tmp2 = global::Corgi.EquipType.Amulet; break;
-                            case 6: tmp2 = global::Corgi.EquipType.Ring; break;
-                            case 7: tmp2 = global::Corgi.EquipType.Trinket; break;
-                            case 8: tmp2 = global::Corgi.EquipType.Set; break;
+                            case 0: tmp2 = global::Corgi.EquipType.Weapon; break;
+                            case 1: tmp2 = global::Corgi.EquipType.Armor; break;
+                            case 2: tmp2 = global::Corgi.EquipType.Cloak; break;
+                            case 3: tmp2 = global::Corgi.EquipType.Trinket; break;
+                            case 4: tmp2 = global::Corgi.EquipType.Helmet; break;
+                            case 5: tmp2 = global::Corgi.EquipType.Glove; break;
+                            case 6: tmp2 = global::Corgi.EquipType.Boots; break;
+                            case 7: tmp2 = global::Corgi.EquipType.HonorFlag; break;
+                            case 8: tmp2 = global::Corgi.EquipType.Relic; break;
                             // An unlisted number throws instead of storing a cast value. Adding an
                             // EquipType member also needs a case here, or data that uses it fails
                             // to load.
@@ -77,26 +77,26 @@ namespace Corgi.Spec
                         // 19 with no gaps, and anything outside that range throws.
                         switch(val3)
                         {
-                            case 0: tmp3 = global::Corgi.EquipSubType.Unknown; break;
-                            case 1: tmp3 = global::Corgi.EquipSubType.Sword; break;
-                            case 2: tmp3 = global::Corgi.EquipSubType.Wand; break;
-                            case 3: tmp3 = global::Corgi.EquipSubType.Spear; break;
-                            case 4: tmp3 = global::Corgi.EquipSubType.LightArmor; break;
-                            case 5: tmp3 = global::Corgi.EquipSubType.HeavyArmor; break;
-                            case 6: tmp3 = global::Corgi.EquipSubType.RobeArmor; break;
-                            case 7: tmp3 = global::Corgi.EquipSubType.LightHelmet; break;
-                            case 8: tmp3 = global::Corgi.EquipSubType.HeavyHelmet; break;
-                            case 9: tmp3 = global::Corgi.EquipSubType.Hat; break;
-                            case 10: tmp3 = global::Corgi.EquipSubType.LightShoes; break;
-                            case 11: tmp3 = global::Corgi.EquipSubType.HeavyShoes; break;
-                            case 12: tmp3 = global::Corgi.EquipSubType.SoftShoes; break;
-                            case 13: tmp3 = global::Corgi.EquipSubType.Earrings; break;
-                            case 14: tmp3 = global::Corgi.EquipSubType.Necklace; break;
-                            case 15: tmp3 = global::Corgi.EquipSubType.Rosary; break;
-                            case 16: tmp3 = global::Corgi.EquipSubType.Bangle; break;
-                            case 17: tmp3 = global::Corgi.EquipSubType.Ring; break;
-                            case 18: tmp3 = global::Corgi.EquipSubType.Brooch; break;
-                            case 19: tmp3 = global::Corgi.EquipSubType.Cloak; break;
+                            case 0: tmp3 = global::Corgi.EquipSubType.Etc; break;
+                            case 1: tmp3 = global::Corgi.EquipSubType.OneHanded; break;
+                            case 2: tmp3 = global::Corgi.EquipSubType.TwoHanded; break;
+                            case 3: tmp3 = global::Corgi.EquipSubType.Scepter; break;
+                            case 4: tmp3 = global::Corgi.EquipSubType.Staff; break;
+                            case 5: tmp3 = global::Corgi.EquipSubType.Bow; break;
+                            case 6: tmp3 = global::Corgi.EquipSubType.Dagger; break;
+                            case 7: tmp3 = global::Corgi.EquipSubType.Heavy; break;
+                            case 8: tmp3 = global::Corgi.EquipSubType.Medium; break;
+                            case 9: tmp3 = global::Corgi.EquipSubType.Robe; break;
+                            case 10: tmp3 = global::Corgi.EquipSubType.Helm; break;
+                            case 11: tmp3 = global::Corgi.EquipSubType.Hood; break;
+                            case 12: tmp3 = global::Corgi.EquipSubType.Gauntlet; break;
+                            case 13: tmp3 = global::Corgi.EquipSubType.Mitt; break;
+                            case 14: tmp3 = global::Corgi.EquipSubType.PlateBoots; break;
+                            case 15: tmp3 = global::Corgi.EquipSubType.Shoes; break;
+                            case 16: tmp3 = global::Corgi.EquipSubType.BlueCloak; break;
+                            case 17: tmp3 = global::Corgi.EquipSubType.RedCloak; break;
+                            case 18: tmp3 = global::Corgi.EquipSubType.Trinket; break;
+                            case 19: tmp3 = global::Corgi.EquipSubType.HonorFlag; break;
                             default: source.ThrowEnumException(typeof(global::Corgi.EquipSubType), val3); break;
                         }
                         instance.subType = tmp3;
@@ -113,12 +113,12 @@ namespace Corgi.Spec
                         // behind if the field is never sent.
                         switch(val4)
                         {
-                            case 0: tmp4 = global::Corgi.EquipGrade.Normal; break;
-                            case 1: tmp4 = global::Corgi.EquipGrade.Rare; break;
-                            case 2: tmp4 = global::Corgi.EquipGrade.Epic; break;
-                            case 3: tmp4 = global::Corgi.EquipGrade.Unique; break;
-                            case 4: tmp4 = global::Corgi.EquipGrade.Legend; break;
-                            case 5: tmp4 = global::Corgi.EquipGrade.Special; break;
+                            case 0: tmp4 = global::Corgi.EquipGrade.None; break;
+                            case 1: tmp4 = global::Corgi.EquipGrade.Common; break;
+                            case 2: tmp4 = global::Corgi.EquipGrade.Rare; break;
+                            case 3: tmp4 = global::Corgi.EquipGrade.Epic; break;
+                            case 4: tmp4 = global::Corgi.EquipGrade.Fabled; break;
+                            case 5: tmp4 = global::Corgi.EquipGrade.Legendary; break;
                             default: source.ThrowEnumException(typeof(global::Corgi.EquipGrade), val4); break;
                         }
                         instance.equipGrade = tmp4;
@@ -160,22 +160,22 @@ namespace Corgi.Spec
                                 switch(val7)
                                 {
                                     case 0: tmp7 = global::Corgi.CharacterType.None; break;
-                                    case 1: tmp7 = global::Corgi.CharacterType.Warrior; break;
-                                    case 2: tmp7 = global::Corgi.CharacterType.Priest; break;
-                                    case 3: tmp7 = global::Corgi.CharacterType.Mage; break;
-                                    case 4: tmp7 = global::Corgi.CharacterType.Rogue; break;
-                                    case 5: tmp7 = global::Corgi.CharacterType.Valkyrie; break;
-                                    case 6: tmp7 = global::Corgi.CharacterType.Monk; break;
-                                    case 7: tmp7 = global::Corgi.CharacterType.Kunoichi; break;
-                                    case 8: tmp7 = global::Corgi.CharacterType.Druid; break;
-                                    case 9: tmp7 = global::Corgi.CharacterType.Thief; break;
-                                    case 10: tmp7 = global::Corgi.CharacterType.Sharpshooter; break;
-                                    case 11: tmp7 = global::Corgi.CharacterType.Hwarang; break;
-                                    case 12: tmp7 = global::Corgi.CharacterType.Trickster; break;
-                                    case 13: tmp7 = global::Corgi.CharacterType.Mystic; break;
-                                    case 14: tmp7 = global::Corgi.CharacterType.DarkPriest; break;
-                                    case 15: tmp7 = global::Corgi.CharacterType.Spellblade; break;
-                                    case 16: tmp7 = global::Corgi.CharacterType.BladeMaster; break;
+                                    case 1: tmp7 = global::Corgi.CharacterType.Guardian; break;
+                                    case 2: tmp7 = global::Corgi.CharacterType.Assassin; break;
+                                    case 3: tmp7 = global::Corgi.CharacterType.Wizard; break;
+                                    case 4: tmp7 = global::Corgi.CharacterType.Cleric; break;
+                                    case 5: tmp7 = global::Corgi.CharacterType.Ranger; break;
+                                    case 6: tmp7 = global::Corgi.CharacterType.Druid; break;
+                                    case 7: tmp7 = global::Corgi.CharacterType.Paladin; break;
+                                    case 8: tmp7 = global::Corgi.CharacterType.Berserker; break;
+                                    case 9: tmp7 = global::Corgi.CharacterType.Reaver; break;
+                                    case 10: tmp7 = global::Corgi.CharacterType.Warlock; break;
+                                    case 11: tmp7 = global::Corgi.CharacterType.Illusionist; break;
+                                    case 12: tmp7 = global::Corgi.CharacterType.Mystic; break;
+                                    case 13: tmp7 = global::Corgi.CharacterType.Brigand; break;
+                                    case 14: tmp7 = global::Corgi.CharacterType.Bard; break;
+                                    case 15: tmp7 = global::Corgi.CharacterType.Defiler; break;
+                                    case 16: tmp7 = global::Corgi.CharacterType.Monk; break;
                                     // CharacterType is not contiguous: 0 to 16 are single classes,
                                     // and 99 maps to All. Any code in between, such as 17, throws.
                                     case 99: tmp7 = global::Corgi.CharacterType.All; break;
@@ -202,22 +202,22 @@ namespace Corgi.Spec
                                 switch(val10)
                                 {
                                     case 0: tmp10 = global::Corgi.CharacterType.None; break;
-                                    case 1: tmp10 = global::Corgi.CharacterType.Warrior; break;
-                                    case 2: tmp10 = global::Corgi.CharacterType.Priest; break;
-                                    case 3: tmp10 = global::Corgi.CharacterType.Mage; break;
-                                    case 4: tmp10 = global::Corgi.CharacterType.Rogue; break;
-                                    case 5: tmp10 = global::Corgi.CharacterType.Valkyrie; break;
-                                    case 6: tmp10 = global::Corgi.CharacterType.Monk; break;
-                                    case 7: tmp10 = global::Corgi.CharacterType.Kunoichi; break;
-                                    case 8: tmp10 = global::Corgi.CharacterType.Druid; break;
-                                    case 9: tmp10 = global::Corgi.CharacterType.Thief; break;
-                                    case 10: tmp10 = global::Corgi.CharacterType.Sharpshooter; break;
-                                    case 11: tmp10 = global::Corgi.CharacterType.Hwarang; break;
-                                    case 12: tmp10 = global::Corgi.CharacterType.Trickster; break;
-                                    case 13: tmp10 = global::Corgi.CharacterType.Mystic; break;
-                                    case 14: tmp10 = global::Corgi.CharacterType.DarkPriest; break;
-                                    case 15: tmp10 = global::Corgi.CharacterType.Spellblade; break;
-                                    case 16: tmp10 = global::Corgi.CharacterType.BladeMaster; break;
+                                    case 1: tmp10 = global::Corgi.CharacterType.Guardian; break;
+                                    case 2: tmp10 = global::Corgi.CharacterType.Assassin; break;
+                                    case 3: tmp10 = global::Corgi.CharacterType.Wizard; break;
+                                    case 4: tmp10 = global::Corgi.CharacterType.Cleric; break;
+                                    case 5: tmp10 = global::Corgi.CharacterType.Ranger; break;
+                                    case 6: tmp10 = global::Corgi.CharacterType.Druid; break;
+                                    case 7: tmp10 = global::Corgi.CharacterType.Paladin; break;
+                                    case 8: tmp10 = global::Corgi.CharacterType.Berserker; break;
+                                    case 9: tmp10 = global::Corgi.CharacterType.Reaver; break;
+                                    case 10: tmp10 = global::Corgi.CharacterType.Warlock; break;
+                                    case 11: tmp10 = global::Corgi.CharacterType.Illusionist; break;
+                                    case 12: tmp10 = global::Corgi.CharacterType.Mystic; break;
+                                    case 13: tmp10 = global::Corgi.CharacterType.Brigand; break;
+                                    case 14: tmp10 = global::Corgi.CharacterType.Bard; break;
+                                    case 15: tmp10 = global::Corgi.CharacterType.Defiler; break;
+                                    case 16: tmp10 = global::Corgi.CharacterType.Monk; break;
                                     case 99: tmp10 = global::Corgi.CharacterType.All; break;
                                     default: source.ThrowEnumException(typeof(global::Corgi.CharacterType), val10); break;
                                 }tmp9.Add(tmp10);
@@ -352,46 +352,46 @@ namespace Corgi.Spec
                                 // unpacked one below.
                                 switch(val13)
                                 {
-                                    case 0: tmp13 = global::Corgi.StatType.HP_Flat; break;
-                                    case 1: tmp13 = global::Corgi.StatType.HP_Increased; break;
-                                    case 2: tmp13 = global::Corgi.StatType.AttackPower_Flat; break;
-                                    case 3: tmp13 = global::Corgi.StatType.AttackPower_Increased; break;
-                                    case 4: tmp13 = global::Corgi.StatType.SpellPower_Flat; break;
-                                    case 5: tmp13 = global::Corgi.StatType.SpellPower_Increased; break;
-                                    case 6: tmp13 = global::Corgi.StatType.Armor_Flat; break;
-                                    case 7: tmp13 = global::Corgi.StatType.Armor_Increased; break;
-                                    case 8: tmp13 = global::Corgi.StatType.SpellResist_Flat; break;
-                                    case 9: tmp13 = global::Corgi.StatType.SpellResist_Increased; break;
-                                    case 10: tmp13 = global::Corgi.StatType.CriticalRating; break;
-                                    case 11: tmp13 = global::Corgi.StatType.CriticalRes; break;
-                                    case 12: tmp13 = global::Corgi.StatType.CriticalReduceRate; break;
-                                    case 13: tmp13 = global::Corgi.StatType.CriticalResRed; break;
-                                    case 14: tmp13 = global::Corgi.StatType.Initiative; break;
-                                    case 15: tmp13 = global::Corgi.StatType.HPRegen_flat; break;
-                                    case 16: tmp13 = global::Corgi.StatType.PowerRegen_flat; break;
-                                    case 17: tmp13 = global::Corgi.StatType.TriggerSkillLVUP; break;
-                                    case 18: tmp13 = global::Corgi.StatType.PR_Decrease_Percent; break;
-                                    case 19: tmp13 = global::Corgi.StatType.Absorb_Amout; break;
-                                    case 20: tmp13 = global::Corgi.StatType.TriggerBonusSkillRange; break;
-                                    case 21: tmp13 = global::Corgi.StatType.Skill_Critical; break;
-                                    case 22: tmp13 = global::Corgi.StatType.SpExp_Increased; break;
-                                    case 23: tmp13 = global::Corgi.StatType.WanderingExp_Increased; break;
-                                    case 24: tmp13 = global::Corgi.StatType.PowerRegen_Percent; break;
-                                    case 25: tmp13 = global::Corgi.StatType.LuckyRating; break;
-                                    case 26: tmp13 = global::Corgi.StatType.KillGold_Increased; break;
-                                    case 27: tmp13 = global::Corgi.StatType.Power_Increased; break;
-                                    case 28: tmp13 = global::Corgi.StatType.PR_Decrease_Percent_Val; break;
-                                    case 29: tmp13 = global::Corgi.StatType.Active_CD_Dec_per; break;
-                                    case 30: tmp13 = global::Corgi.StatType.Turn_CD_Dec_value; break;
-                                    case 31: tmp13 = global::Corgi.StatType.Root_RATE_Dec_per; break;
-                                    case 32: tmp13 = global::Corgi.StatType.Dark_Reduce_per; break;
-                                    case 33: tmp13 = global::Corgi.StatType.Bleed_Reduce_per; break;
-                                    case 34: tmp13 = global::Corgi.StatType.Insect_damage_per; break;
-                                    case 35: tmp13 = global::Corgi.StatType.Frost_damage_per; break;
-                                    case 36: tmp13 = global::Corgi.StatType.Fire_damage_per; break;
-                                    case 37: tmp13 = global::Corgi.StatType.Discharge_damage_per; break;
-                                    case 38: tmp13 = global::Corgi.StatType.Rotten_damage_per; break;
-                                    case 39: tmp13 = global::Corgi.StatType.Earth_damage_per; break;
+                                    case 0: tmp13 = global::Corgi.StatType.All; break;
+                                    case 1: tmp13 = global::Corgi.StatType.CurHP; break;
+                                    case 2: tmp13 = global::Corgi.StatType.MaxHP; break;
+                                    case 3: tmp13 = global::Corgi.StatType.CurPower; break;
+                                    case 4: tmp13 = global::Corgi.StatType.MaxPower; break;
+                                    case 5: tmp13 = global::Corgi.StatType.HPRegen; break;
+                                    case 6: tmp13 = global::Corgi.StatType.Initiative; break;
+                                    case 7: tmp13 = global::Corgi.StatType.AttackPower; break;
+                                    case 8: tmp13 = global::Corgi.StatType.Armor; break;
+                                    case 9: tmp13 = global::Corgi.StatType.SpellPower; break;
+                                    case 10: tmp13 = global::Corgi.StatType.SpellResist; break;
+                                    case 11: tmp13 = global::Corgi.StatType.CritRating; break;
+                                    case 12: tmp13 = global::Corgi.StatType.CritModifier; break;
+                                    case 13: tmp13 = global::Corgi.StatType.LuckRating; break;
+                                    case 14: tmp13 = global::Corgi.StatType.PowerRegen; break;
+                                    case 15: tmp13 = global::Corgi.StatType.Dodge; break;
+                                    case 16: tmp13 = global::Corgi.StatType.HigherPower; break;
+                                    case 17: tmp13 = global::Corgi.StatType.BitterRating; break;
+                                    case 18: tmp13 = global::Corgi.StatType.CounterRating; break;
+                                    case 19: tmp13 = global::Corgi.StatType.PhysicalPenetrate; break;
+                                    case 20: tmp13 = global::Corgi.StatType.MagicalPenetrate; break;
+                                    case 21: tmp13 = global::Corgi.StatType.ParryRating; break;
+                                    case 22: tmp13 = global::Corgi.StatType.PhysicalMastery; break;
+                                    case 23: tmp13 = global::Corgi.StatType.ElementalMastery; break;
+                                    case 24: tmp13 = global::Corgi.StatType.MarksmanshipMastery; break;
+                                    case 25: tmp13 = global::Corgi.StatType.NatureMastery; break;
+                                    case 26: tmp13 = global::Corgi.StatType.ShadowMastery; break;
+                                    case 27: tmp13 = global::Corgi.StatType.HolyMastery; break;
+                                    case 28: tmp13 = global::Corgi.StatType.PrimalMastery; break;
+                                    case 29: tmp13 = global::Corgi.StatType.SpritMastery; break;
+                                    case 30: tmp13 = global::Corgi.StatType.PowerConsumption; break;
+                                    case 31: tmp13 = global::Corgi.StatType.Toughness; break;
+                                    case 32: tmp13 = global::Corgi.StatType.MezResist; break;
+                                    case 33: tmp13 = global::Corgi.StatType.ParryModifier; break;
+                                    case 34: tmp13 = global::Corgi.StatType.MaxHpPercent; break;
+                                    case 35: tmp13 = global::Corgi.StatType.MaxPowerPercent; break;
+                                    case 36: tmp13 = global::Corgi.StatType.PowerRegenPercent; break;
+                                    case 37: tmp13 = global::Corgi.StatType.AttackModifier; break;
+                                    case 38: tmp13 = global::Corgi.StatType.EnhanceEarningGold; break;
+                                    case 39: tmp13 = global::Corgi.StatType.EnhanceEarningExp; break;
                                     default: source.ThrowEnumException(typeof(global::Corgi.StatType), val13); break;
                                 }tmp12.Add(tmp13);
                             }
@@ -410,46 +410,46 @@ namespace Corgi.Spec
                                 var val15 = source.ReadInt32();
                                 switch(val15)
                                 {
-                                    case 0: tmp15 = global::Corgi.StatType.HP_Flat; break;
-                                    case 1: tmp15 = global::Corgi.StatType.HP_Increased; break;
-                                    case 2: tmp15 = global::Corgi.StatType.AttackPower_Flat; break;
-                                    case 3: tmp15 = global::Corgi.StatType.AttackPower_Increased; break;
-                                    case 4: tmp15 = global::Corgi.StatType.SpellPower_Flat; break;
-                                    case 5: tmp15 = global::Corgi.StatType.SpellPower_Increased; break;
-                                    case 6: tmp15 = global::Corgi.StatType.Armor_Flat; break;
-                                    case 7: tmp15 = global::Corgi.StatType.Armor_Increased; break;
-                                    case 8: tmp15 = global::Corgi.StatType.SpellResist_Flat; break;
-                                    case 9: tmp15 = global::Corgi.StatType.SpellResist_Increased; break;
-                                    case 10: tmp15 = global::Corgi.StatType.CriticalRating; break;
-                                    case 11: tmp15 = global::Corgi.StatType.CriticalRes; break;
-                                    case 12: tmp15 = global::Corgi.StatType.CriticalReduceRate; break;
-                                    case 13: tmp15 = global::Corgi.StatType.CriticalResRed; break;
-                                    case 14: tmp15 = global::Corgi.StatType.Initiative; break;
-                                    case 15: tmp15 = global::Corgi.StatType.HPRegen_flat; break;
-                                    case 16: tmp15 = global::Corgi.StatType.PowerRegen_flat; break;
-                                    case 17: tmp15 = global::Corgi.StatType.TriggerSkillLVUP; break;
-                                    case 18: tmp15 = global::Corgi.StatType.PR_Decrease_Percent; break;
-                                    case 19: tmp15 = global::Corgi.StatType.Absorb_Amout; break;
-                                    case 20: tmp15 = global::Corgi.StatType.TriggerBonusSkillRange; break;
-                                    case 21: tmp15 = global::Corgi.StatType.Skill_Critical; break;
-                                    case 22: tmp15 = global::Corgi.StatType.SpExp_Increased; break;
-                                    case 23: tmp15 = global::Corgi.StatType.WanderingExp_Increased; break;
-                                    case 24: tmp15 = global::Corgi.StatType.PowerRegen_Percent; break;
-                                    case 25: tmp15 = global::Corgi.StatType.LuckyRating; break;
-                                    case 26: tmp15 = global::Corgi.StatType.KillGold_Increased; break;
-                                    case 27: tmp15 = global::Corgi.StatType.Power_Increased; break;
-                                    case 28: tmp15 = global::Corgi.StatType.PR_Decrease_Percent_Val; break;
-                                    case 29: tmp15 = global::Corgi.StatType.Active_CD_Dec_per; break;
-                                    case 30: tmp15 = global::Corgi.StatType.Turn_CD_Dec_value; break;
-                                    case 31: tmp15 = global::Corgi.StatType.Root_RATE_Dec_per; break;
-                                    case 32: tmp15 = global::Corgi.StatType.Dark_Reduce_per; break;
-                                    case 33: tmp15 = global::Corgi.StatType.Bleed_Reduce_per; break;
-                                    case 34: tmp15 = global::Corgi.StatType.Insect_damage_per; break;
-                                    case 35: tmp15 = global::Corgi.StatType.Frost_damage_per; break;
-                                    case 36: tmp15 = global::Corgi.StatType.Fire_damage_per; break;
-                                    case 37: tmp15 = global::Corgi.StatType.Discharge_damage_per; break;
-                                    case 38: tmp15 = global::Corgi.StatType.Rotten_damage_per; break;
-                                    case 39: tmp15 = global::Corgi.StatType.Earth_damage_per; break;
+                                    case 0: tmp15 = global::Corgi.StatType.All; break;
+                                    case 1: tmp15 = global::Corgi.StatType.CurHP; break;
+                                    case 2: tmp15 = global::Corgi.StatType.MaxHP; break;
+                                    case 3: tmp15 = global::Corgi.StatType.CurPower; break;
+                                    case 4: tmp15 = global::Corgi.StatType.MaxPower; break;
+                                    case 5: tmp15 = global::Corgi.StatType.HPRegen; break;
+                                    case 6: tmp15 = global::Corgi.StatType.Initiative; break;
+                                    case 7: tmp15 = global::Corgi.StatType.AttackPower; break;
+                                    case 8: tmp15 = global::Corgi.StatType.Armor; break;
+                                    case 9: tmp15 = global::Corgi.StatType.SpellPower; break;
+                                    case 10: tmp15 = global::Corgi.StatType.SpellResist; break;
+                                    case 11: tmp15 = global::Corgi.StatType.CritRating; break;
+                                    case 12: tmp15 = global::Corgi.StatType.CritModifier; break;
+                                    case 13: tmp15 = global::Corgi.StatType.LuckRating; break;
+                                    case 14: tmp15 = global::Corgi.StatType.PowerRegen; break;
+                                    case 15: tmp15 = global::Corgi.StatType.Dodge; break;
+                                    case 16: tmp15 = global::Corgi.StatType.HigherPower; break;
+                                    case 17: tmp15 = global::Corgi.StatType.BitterRating; break;
+                                    case 18: tmp15 = global::Corgi.StatType.CounterRating; break;
+                                    case 19: tmp15 = global::Corgi.StatType.PhysicalPenetrate; break;
+                                    case 20: tmp15 = global::Corgi.StatType.MagicalPenetrate; break;
+                                    case 21: tmp15 = global::Corgi.StatType.ParryRating; break;
+                                    case 22: tmp15 = global::Corgi.StatType.PhysicalMastery; break;
+                                    case 23: tmp15 = global::Corgi.StatType.ElementalMastery; break;
+                                    case 24: tmp15 = global::Corgi.StatType.MarksmanshipMastery; break;
+                                    case 25: tmp15 = global::Corgi.StatType.NatureMastery; break;
+                                    case 26: tmp15 = global::Corgi.StatType.ShadowMastery; break;
+                                    case 27: tmp15 = global::Corgi.StatType.HolyMastery; break;
+                                    case 28: tmp15 = global::Corgi.StatType.PrimalMastery; break;
+                                    case 29: tmp15 = global::Corgi.StatType.SpritMastery; break;
+                                    case 30: tmp15 = global::Corgi.StatType.PowerConsumption; break;
+                                    case 31: tmp15 = global::Corgi.StatType.Toughness; break;
+                                    case 32: tmp15 = global::Corgi.StatType.MezResist; break;
+                                    case 33: tmp15 = global::Corgi.StatType.ParryModifier; break;
+                                    case 34: tmp15 = global::Corgi.StatType.MaxHpPercent; break;
+                                    case 35: tmp15 = global::Corgi.StatType.MaxPowerPercent; break;
+                                    case 36: tmp15 = global::Corgi.StatType.PowerRegenPercent; break;
+                                    case 37: tmp15 = global::Corgi.StatType.AttackModifier; break;
+                                    case 38: tmp15 = global::Corgi.StatType.EnhanceEarningGold; break;
+                                    case 39: tmp15 = global::Corgi.StatType.EnhanceEarningExp; break;
                                     default: source.ThrowEnumException(typeof(global::Corgi.StatType), val15); break;
                                 }tmp14.Add(tmp15);
                             } while(source.TryReadFieldHeader(field16));
@@ -704,5 +704,4 @@ namespace Corgi.Spec
             return instance;
         }
     }
-}
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006
