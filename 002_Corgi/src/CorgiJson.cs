@@ -33,13 +33,13 @@ public static class CorgiJson {
         else
             return false;
     }
-    public static bool IsValidBool(JSONObject json, string key) {
+    public static bool IsValidBool(this JSONObject json, string key) {
         if(IsValid(json, key) && (json.GetField(key).type == JSONObject.Type.BOOL || json.GetField(key).type == JSONObject.Type.NULL))
             return true;
         else
             return false;
     }
-    public static bool IsValidInt(JSONObject json, string key) {
+    public static bool IsValidInt(this JSONObject json, string key) {
         if(IsValid(json, key) && (json.GetField(key).type == JSONObject.Type.NUMBER || json.GetField(key).type == JSONObject.Type.NULL))
             return true;
         else
@@ -110,7 +110,7 @@ public static class CorgiJson {
     /// -1 covers a missing field, a wrong type and JSON null, so a real -1 cannot be told apart.
     /// The cast truncates toward zero: 2.9 gives 2 and -2.9 gives -2.
     /// </summary>
-    public static int ParseInt(JSONObject json, string key) {
+    public static int ParseInt(this JSONObject json, string key) {
         if(!IsValidInt(json, key))
             return -1;
 

@@ -185,6 +185,9 @@ namespace Corgi
         CombatMonster,
 
         CombatCharacter,
+        COVER_MOVED,
+        COVER_TUTORIAL_ABOVEUI_CHARACTER,
+        COVER_TUTORIAL_UI_CHARACTER,
     }
 
     public enum TutorialMessagePosition
@@ -230,6 +233,8 @@ namespace Corgi
         Lobby,
 
         Combat,
+        All,
+        STORY,
     }
 
     public enum TutorialState
@@ -241,6 +246,8 @@ namespace Corgi
         Paused,
 
         Playing,
+        TRANSITION_NEXT,
+        TRANSITION_TO_CHAPTER_START,
     }
 
     /// <summary>
@@ -494,6 +501,10 @@ namespace Corgi
         Skill = 1 << 3,
         Targeting = 1 << 4,
         TargetingDead = 1 << 5,
+        Passive = 1 << 6,
+        RESERVED = 1 << 7,
+        Silence = 1 << 8,
+        Unavailable = 1 << 9,
     }
 
     /// <summary>
@@ -542,6 +553,15 @@ namespace Corgi
         /// unit can carry Dead together with any other state.
         /// </summary>
         Dead = 1 << 8,
+        HIDDEN = 1 << 9,
+        MAX_CP = 1 << 10,
+        MezChaos = 1 << 11,
+        MezFear = 1 << 12,
+        MezPacify = 1 << 13,
+        MezRemove = 1 << 14,
+        RELIC_ONLY = 1 << 15,
+        Switch = 1 << 16,
+        WAIT = 1 << 17,
     }
 
     public enum UnitType

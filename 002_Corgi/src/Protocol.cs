@@ -76,6 +76,8 @@ namespace Corgi
 	{
 		Ready,
 		Casting,
+		ReadyToDelete,
+		Start,
 	}
 
 	public enum ActionType
@@ -86,6 +88,13 @@ namespace Corgi
 		Attack,
 		Skill,
 		SkillInst,
+		ACTIVE,
+		Buff,
+		Debuff,
+		DebuffEffect,
+		Etc,
+		SUPPORT,
+		Ultimate,
 	}
 
 	public enum ActiveAggroTargetType
@@ -94,6 +103,9 @@ namespace Corgi
 		None,
 		Self,
 		Attacker,
+		OriginCaster,
+		OriginUnit,
+		Target,
 	}
 
 	public enum ActiveAmountType
@@ -101,6 +113,8 @@ namespace Corgi
 		None,
 		Physical,
 		Magical,
+		Damage,
+		Heal,
 	}
 
 	public enum ActiveEffectType
@@ -154,6 +168,8 @@ namespace Corgi
 	{
 		None,
 		Sequential,
+		ActionTarget,
+		Self,
 	}
 
 	/// <summary>
@@ -165,6 +181,9 @@ namespace Corgi
 		Green,
 		Orange,
 		Red,
+		Aggro = 3,
+		Normal = 4,
+		Universal = 5,
 	}
 
 	public enum Axis
@@ -198,6 +217,7 @@ namespace Corgi
 		EnhanceGuildRaidHealReceived,
 		EnhanceGuildRaidDamage,
 		EnhanceGuildRaidArmor,
+		TITLE,
 	}
 
 	public enum BroadcastParamType
@@ -234,6 +254,7 @@ namespace Corgi
 		ZoomInOnTarget,
 		ZoomOutFromTarget,
 		CameraShake,
+		Loop,
 	}
 
 	public enum CharEnhanceStat
@@ -251,6 +272,7 @@ namespace Corgi
 	{
 		Training,
 		Stat,
+		CHARENAHNECETYPE_GEM,
 	}
 
 	public enum CharModelDialogType
@@ -265,7 +287,8 @@ namespace Corgi
 		Tank,
 		Dealer,
 		Heal,
-		Support
+		Support,
+		Universal = 4,
 	}
 
 	/// <summary>
@@ -335,7 +358,10 @@ namespace Corgi
 		Bard = 14,
 		Defiler = 15,
 		Monk = 16,
-		All = 99
+		All = 99,
+		QuestNewComer = 100,
+		WARRIOR = 101,
+		Worker = 102,
 	}
 
 	public enum CharacterVoiceType
@@ -769,6 +795,8 @@ namespace Corgi
 		Normal,
 		Heroic,
 		Legendary,
+		A,
+		DIFF_B,
 	}
 
 	public enum DungeonJoinRelation
@@ -860,6 +888,7 @@ namespace Corgi
 		None,
 		Current,
 		Finished,
+		Prev,
 	}
 
 	/// <summary>

@@ -278,7 +278,11 @@ namespace Corgi
 		BlueCloak,
 		RedCloak,
 		Trinket,
-		HonorFlag
+		HonorFlag,
+		Axe,
+		Gun,
+		Spear,
+		Sword,
 	}
 
 	[Serializable]
@@ -390,6 +394,7 @@ namespace Corgi
 		DS_PARTY_DECK,
 		DUNGEON_GIVEUP,
 		FLAGSHIP_SELECT,
+		DUNGEON_PLAY,
 	}
 
 	[Serializable]
@@ -421,7 +426,10 @@ namespace Corgi
 		Character,
 		WorldMap,
 		Shop,
-		Combat
+		Combat,
+		Adventure,
+		All,
+		Login,
 	}
 
 	[Serializable]
@@ -430,7 +438,8 @@ namespace Corgi
 		Unkown,
 		Honor,
 		Capital,
-		Authority
+		Authority,
+		SEASON,
 	}
 
 	[Serializable]
@@ -442,7 +451,8 @@ namespace Corgi
 		GuildGoldStack,
 		PurchaseCount,
 		GuildLevel,
-		GuildMissionCount
+		GuildMissionCount,
+		GuildBuff,
 	}
 
 	[Serializable]
@@ -570,7 +580,11 @@ namespace Corgi
 		DebuffMez,
 		DebuffDispelable,
 		Stun,
-		Interrupt
+		Interrupt,
+		All,
+		CONTINUOUS_GOOD,
+		SpecifiedEffectType,
+		TRUE,
 	}
 
 	[Serializable]
@@ -925,7 +939,8 @@ namespace Corgi
 	public enum OrbitCurveType
 	{
 		AnimationCurve,
-		Ease
+		Ease,
+		Magnetic,
 	}
 
 	[Serializable]
@@ -1035,7 +1050,8 @@ namespace Corgi
 	{
 		None,
 		HPPercent,
-		LinkedDead
+		LinkedDead,
+		OnServer,
 	}
 
 	[Serializable]
@@ -1055,7 +1071,8 @@ namespace Corgi
 		Gold,
 		Gem,
 		FP,
-		VIP
+		VIP,
+		GOLD_GACHA_COUNT,
 	}
 
 	[Serializable]
@@ -1087,7 +1104,8 @@ namespace Corgi
 		Event,
 		Limited,
 		All,
-		Etc
+		Etc,
+		BEST,
 	}
 
 	[Serializable]
@@ -1111,7 +1129,8 @@ namespace Corgi
 	[Serializable]
 	public enum SkillConditionAggroType
 	{
-		Free
+		Free,
+		NotAggro,
 	}
 
 	[Serializable]
@@ -1142,7 +1161,10 @@ namespace Corgi
 		SkillCode,
 		TargetFriend,
 		TargetRelationType,
-		BaseSkillCode
+		BaseSkillCode,
+		ContinuousGroupTypeStackable,
+		DebuffStackable,
+		SkillSchoolType,
 	}
 
 	[Serializable]
@@ -1174,7 +1196,8 @@ namespace Corgi
 		FadeIn,
 		Duration,
 		FadeOut,
-		End
+		End,
+		Hide,
 	}
 
 	[Serializable]
@@ -1239,7 +1262,9 @@ namespace Corgi
 		NotLearn,
 		HighLevel,
 		SameLevel,
-		LowerLevel
+		LowerLevel,
+		Active,
+		E_SKILL_NOT_ENABLE_BOOK,
 	}
 
 	[Serializable]
@@ -1345,7 +1370,19 @@ namespace Corgi
 		Enhance,
 		Weaken,
 		Material,
-		All
+		All,
+		Active,
+		Attack,
+		Etc,
+		Guardian,
+		MELEE_ATTACK,
+		MID_CASTLOCK_INTERRUPT,
+		PASSIVE_CHARACTER,
+		Passemon,
+		RANGED_ATTACK,
+		SKILL_BOOK,
+		Summon,
+		TEST,
 	}
 
 	[Serializable]
@@ -1398,7 +1435,20 @@ namespace Corgi
 		ShadowMastery,
 		HolyMastery,
 		PrimalMastery,
-		SpritMastery
+		SpritMastery,
+		Crit,
+		CritPow,
+		Def,
+		Gui,
+		HP,
+		Luck,
+		Men,
+		None,
+		Pow,
+		Pro,
+		Res,
+		Spe,
+		Tec,
 	}
 
 	[Serializable]
@@ -1765,7 +1815,8 @@ namespace Corgi
 		All,
 		Alive,
 		Available,
-		Dead
+		Dead,
+		DieAndNoCreate,
 	}
 
 	[Serializable]
@@ -1797,7 +1848,9 @@ namespace Corgi
 	public enum TargetingConditionType
 	{
 		NoStunnedTarget,
-		LinkedTargetsTarget
+		LinkedTargetsTarget,
+		CheckFor_Hit_Me,
+		CheckFor_You_Hit_Me,
 	}
 
 	[Serializable]

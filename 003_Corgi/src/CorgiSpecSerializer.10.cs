@@ -177,7 +177,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         }
         {
             var value = obj.equipType;
-            // Zero (None) is treated as the default and omitted, so the None case inside the
+            // Zero (Weapon) is treated as the default and omitted, so the Weapon case inside the
             // switch is never reached; a reader sees a missing field 5 and keeps the object's
             // default.
             if (value != (global::Corgi.EquipType)0)

@@ -104,7 +104,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 							case 16:
 								character = global::Corgi.CharacterType.Monk;
 								break;
-							// Wire value 99 maps to NumCharacters, so the count sentinel is
+							// Wire value 99 maps to All, so the count sentinel is
 							// accepted as a stored value; values 17 to 98 and anything above 99 or
 							// negative are rejected.
 							case 99:
@@ -224,8 +224,8 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		return obj;
 	}
 	/// <summary>
-	/// Writes a SpecSkillConditionInfo. Default values are omitted: null strings, HitAtLeast (0),
-	/// Equal (0) and zero floats produce no field, and Read leaves such fields at their defaults.
+	/// Writes a SpecSkillConditionInfo. Default values are omitted: null strings, CurHP (0),
+	/// Self (0) and zero floats produce no field, and Read leaves such fields at their defaults.
 	/// </summary>
 	private static void Write(Corgi.Spec.SpecSkillConditionInfo obj, global::ProtoBuf.ProtoWriter dest)
 	{
@@ -240,7 +240,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
 			global::ProtoBuf.ProtoWriter.WriteString(obj.name, dest);
 		}
-		// HitAtLeast is wire value 0, the default, so it is never written; the matching case
+		// CurHP is wire value 0, the default, so it is never written; the matching case
 		// inside the switch is never reached.
 		if (obj.skillConditionType != global::Corgi.SkillConditionType.CurHP)
 		{
@@ -332,7 +332,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 				break;
 			}
 		}
-		// Equal is wire value 0 and is skipped like other defaults.
+		// Self is wire value 0 and is skipped like other defaults.
 		if (obj.criteriaType != global::Corgi.CriteriaType.Self)
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);

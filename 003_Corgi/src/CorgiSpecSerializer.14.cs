@@ -364,8 +364,8 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
     }
 
     /// <summary>
-    /// Writes only the projectile-specific fields. A field equal to its default (STRAIGHTLINE,
-    /// ENTITY, null, 0) is omitted, and Read then leaves the member at its constructed value.
+    /// Writes only the projectile-specific fields. A field equal to its default (AnimationCurve,
+    /// UnitCenter, null, 0) is omitted, and Read then leaves the member at its constructed value.
     /// Round-trips are therefore lossless only if the constructors use those same defaults.
     /// </summary>
     private static void Write(Corgi.Spec.SpecProjectileSkillEffectObjectInfo obj, ProtoBuf.ProtoWriter writer)
@@ -374,7 +374,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         // belong to the derived type, so it is rejected instead.
         if(obj.GetType() != typeof(Corgi.Spec.SpecProjectileSkillEffectObjectInfo)) TypeModel.ThrowUnexpectedSubtype(typeof(Corgi.Spec.SpecProjectileSkillEffectObjectInfo), obj.GetType());
         Corgi.OrbitCurveType x0 = obj.orbitCurveType;
-        // STRAIGHTLINE is treated as the default and never written, which makes the STRAIGHTLINE
+        // AnimationCurve is treated as the default and never written, which makes the AnimationCurve
         // case inside the switch unreachable from here.
         if(x0 != Corgi.OrbitCurveType.AnimationCurve)
         {
@@ -413,7 +413,7 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteString(x3, writer);
         }
         Corgi.EffectAnchorType x4 = obj.startAnchor;
-        // ENTITY is the omitted default for startAnchor, matching value 0 in Read.
+        // UnitCenter is the omitted default for startAnchor, matching value 0 in Read.
         if(x4 != Corgi.EffectAnchorType.UnitCenter)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);

@@ -79,7 +79,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 		if (instance.GetType() != typeof(Corgi.Spec.SpecCameraSkillEffectObjectInfo))
 			TypeModel.ThrowUnexpectedSubtype(typeof(Corgi.Spec.SpecCameraSkillEffectObjectInfo), instance.GetType());
 		Corgi.CameraEffectType typeInstance = instance.cameraEffectType;
-		// The enum's default value is never written, so `none` is never put on the wire by this
+		// The enum's default value is never written, so `None` is never put on the wire by this
 		// branch and a reader that sees no field 21 leaves the field at its default.
 		if (typeInstance != default(Corgi.CameraEffectType)) {
 			ProtoWriter.WriteFieldHeader(21, WireType.Variant, dest);
@@ -271,7 +271,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 			ProtoWriter.WriteString(num3, dest);
 		}
 		Corgi.SkillFeatureType typeInstance = instance.type;
-		// The default member is skipped, so `Default` round-trips only because Read leaves the
+		// The default member is skipped, so `AmplifyingDamage` round-trips only because Read leaves the
 		// field at its own default.
 		if (typeInstance != default(Corgi.SkillFeatureType)) {
 			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);

@@ -17,7 +17,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         if (info.GetType() != typeof(SpecSkillOnPassiveInfo))
             ThrowUnexpectedSubtype(typeof(SpecSkillOnPassiveInfo), info.GetType());
         // Default values are never written. On read, an absent field leaves the target's current
-        // value, so NONE, 0, false, null and 0.0 are restored only on a fresh instance.
+        // value, so None, 0, false, null and 0.0 are restored only on a fresh instance.
         SkillType skillType = info.type;
         if (skillType != SkillType.None)
         {

@@ -327,8 +327,8 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 					{
 						global::Corgi.PatternType current5 = enumerator.Current;
 						ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
-						// Each PatternType is written as a fixed wire number: CENTER is 0, ALL is
-						// 1, and so on up to ROUND, which is 8. This matches the reverse mapping
+						// Each PatternType is written as a fixed wire number: None is 0, Self is
+						// 1, and so on up to LinkedAggro, which is 8. This matches the reverse mapping
 						// in Read. A value outside the nine named members throws and is never
 						// written.
 						switch (current5)

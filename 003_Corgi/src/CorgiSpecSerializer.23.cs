@@ -718,8 +718,8 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 			}
 		}
 		{
-			// Zero is never written, so NONE (the default) and an absent field read back the same;
-			// the switch below only ever sees DAY through BEFORE, plus any out-of-range value,
+			// Zero is never written, so none (the default) and an absent field read back the same;
+			// the switch below only ever sees daily through monthlyProductEtc, plus any out-of-range value,
 			// which throws.
 			global::Corgi.PackageLimitType val = obj.limitType;
 			if (!(((global::Corgi.PackageLimitType)val) == ((global::Corgi.PackageLimitType)default(global::Corgi.PackageLimitType)))) {

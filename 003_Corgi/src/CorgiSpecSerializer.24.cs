@@ -726,9 +726,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                 proto::ProtoWriter.WriteFieldHeader(5, proto::WireType.Variant, dest);
                 proto::ProtoWriter.WriteInt32(instance.jewelFusionCost, dest);
             }
-            // Sword is treated as the default and never written, so a reader that finds no field 6
+            // Weapon is treated as the default and never written, so a reader that finds no field 6
             // keeps whatever equipType the instance already had. The member's default must stay
-            // Sword, or Sword values will not round-trip.
+            // Weapon, or Weapon values will not round-trip.
             if(instance.equipType != global::Corgi.EquipType.Weapon)
             {
                 proto::ProtoWriter.WriteFieldHeader(6, proto::WireType.Variant, dest);

@@ -741,7 +741,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 	}
 
 	/// <summary>
-	/// Writes a SpecGuildBenefit as fields 2 to 6, leaving out zero numbers and the GuildCapacity
+	/// Writes a SpecGuildBenefit as fields 2 to 6, leaving out zero numbers and the Unkown
 	/// enum value, which maps to 0 on the wire.
 	/// </summary>
 	private static void Write(SpecGuildBenefit obj, ProtoWriter writer)
@@ -769,7 +769,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			ProtoWriter.WriteInt32(requestGuildLevel, writer);
 		}
 		GuildBenefitType benefitType = obj.benefitType;
-		// GuildCapacity is the wire default 0, so it is never written; the matching case in the
+		// Unkown is the wire default 0, so it is never written; the matching case in the
 		// switch below is therefore never reached but keeps the mapping complete.
 		if (benefitType != GuildBenefitType.Unkown)
 		{
@@ -820,8 +820,8 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 	/// </summary>
 	private static SpecGuildBenefit Read(SpecGuildBenefit obj, ProtoReader reader)
 	{
-		// Starts at GuildCapacity so that a message without field 5 leaves the wire default,
-		// matching the writer that leaves out GuildCapacity.
+		// Starts at Unkown so that a message without field 5 leaves the wire default,
+		// matching the writer that leaves out Unkown.
 		GuildBenefitType benefitType = GuildBenefitType.Unkown;
 		for (;;)
 		{

@@ -35,8 +35,8 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
 			global::ProtoBuf.ProtoWriter.WriteString(modelName, dest);
 		}
-		// Player is treated as the default and is omitted. Records with no field 4 must therefore
-		// load back as Player.
+		// None is treated as the default and is omitted. Records with no field 4 must therefore
+		// load back as None.
 		global::Corgi.CharacterType charType = obj.charType;
 		bool flag4 = charType != global::Corgi.CharacterType.None;
 		if (flag4)
@@ -50,7 +50,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			bool flag5 = charType == global::Corgi.CharacterType.None;
 			if (flag5)
 			{
-				// Inside the outer check, charType can no longer be Player, so this branch does
+				// Inside the outer check, charType can no longer be None, so this branch does
 				// not run.
 				global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 			}
@@ -171,7 +171,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 																				bool flag22 = charType == global::Corgi.CharacterType.All;
 																				if (flag22)
 																				{
-																					// Robot_Monster maps to 99, not 17. Wire values 17
+																					// All maps to 99, not 17. Wire values 17
 																					// to 98 are unused for this field. 99 is below 128,
 																					// so it still takes a single varint byte.
 																					global::ProtoBuf.ProtoWriter.WriteInt32(99, dest);
@@ -215,7 +215,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.String, dest);
 			global::ProtoBuf.ProtoWriter.WriteString(portrait, dest);
 		}
-		// CR_NONE is the default that gets omitted, unlike charType, where Player is the default.
+		// Tank is the default that gets omitted, unlike charType, where None is the default.
 		global::Corgi.CharRoleType type2 = obj.type;
 		bool flag25 = type2 != global::Corgi.CharRoleType.Tank;
 		if (flag25)
@@ -224,13 +224,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 			bool flag26 = type2 == global::Corgi.CharRoleType.None;
 			if (flag26)
 			{
-				// CT_Unknown is sent as -1. WriteInt32 sign-extends negatives to 64 bits, so this
+				// None is sent as -1. WriteInt32 sign-extends negatives to 64 bits, so this
 				// value takes ten varint bytes on the wire.
 				global::ProtoBuf.ProtoWriter.WriteInt32(-1, dest);
 			}
 			else
 			{
-				// Inside the outer check, type2 can no longer be CR_NONE, so this branch does not
+				// Inside the outer check, type2 can no longer be Tank, so this branch does not
 				// run.
 				bool flag27 = type2 == global::Corgi.CharRoleType.Tank;
 				if (flag27)

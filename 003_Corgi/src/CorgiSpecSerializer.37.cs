@@ -246,8 +246,8 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         if (instance.GetType() != typeof(Corgi.Spec.SpecEquipSubTypeInfo)) TypeModel.ThrowUnexpectedSubtype(typeof (Corgi.Spec.SpecEquipSubTypeInfo), instance.GetType());
         {
             Corgi.EquipSubType value = instance.subType;
-            // Common is 0, the default, so it is never written. Reading without field 2 gives
-            // Common again.
+            // Etc is 0, the default, so it is never written. Reading without field 2 gives
+            // Etc again.
             if (value != default(Corgi.EquipSubType)) {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 // Values outside the declared range throw. The header has already been written by

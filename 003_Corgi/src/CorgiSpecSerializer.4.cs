@@ -358,9 +358,9 @@ public sealed partial class CorgiSpecSerializer: ProtoBuf.Meta.TypeModel
         }
         {    // guerillaType
             global::Corgi.GuerillaType val = obj.guerillaType;
-            // NORMAL is treated as the default and is never written. A reader that finds no field
+            // none is treated as the default and is never written. A reader that finds no field
             // 10 keeps whatever guerillaType the object already holds. On a fresh object that is
-            // normally NORMAL, so the case for NORMAL inside this switch is never reached from
+            // normally none, so the case for none inside this switch is never reached from
             // here.
             if (val != global::Corgi.GuerillaType.none)
             {

@@ -620,7 +620,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   }
 
   /// <summary>
-  /// Writes an EquipGrade limited to its six named members, UNKNOWN included. UNKNOWN is written
+  /// Writes an EquipGrade limited to its six named members, None included. None is written
   /// like any other member, so it is never treated as an absent value here.
   /// </summary>
   private static void Write(EquipGrade a, global::ProtoBuf.ProtoWriter b) {
@@ -651,7 +651,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
   }
 
   /// <summary>
-  /// Reverse of the EquipGrade writer. UNKNOWN is accepted like any other named member, and any
+  /// Reverse of the EquipGrade writer. None is accepted like any other named member, and any
   /// unnamed number throws.
   /// </summary>
   private static Corgi.EquipGrade Read(EquipGrade a, global::ProtoBuf.ProtoReader b) {

@@ -264,7 +264,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     }
 
     /// <summary>
-    /// Wire numbers 0–17 run without gaps, and then Unknown jumps to 99. That still fits in one
+    /// Wire numbers 0–17 run without gaps, and then None jumps to 99. That still fits in one
     /// varint byte, since 99 &lt; 128.
     /// </summary>
     private static void Write(InventoryItemType data, ProtoWriter dest)
@@ -555,7 +555,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     }
 
     /// <summary>
-    /// None is written as 0, and only values 0–4 are valid in either direction.
+    /// Self is written as 0, and only values 0–4 are valid in either direction.
     /// </summary>
     private static void Write(CriteriaType data, ProtoWriter dest)
     {

@@ -141,7 +141,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	private static global::Corgi.ActionActivateType Read(global::Corgi.ActionActivateType a, global::ProtoBuf.ProtoReader b)
 	{
 		global::Corgi.ActionActivateType result = default(global::Corgi.ActionActivateType);
-		// Only 0 to 6 are accepted. For example, 6 comes back as Position, and 7 throws.
+		// Only 0 to 6 are accepted. For example, 6 comes back as Blank10, and 7 throws.
 		int num = b.ReadInt32();
 		if (num == 0)
 		{
@@ -229,7 +229,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 					}
 					else
 					{
-						// Values outside Self, Target, Area and Ground throw after the header has
+						// Values outside Self, Target, All and Random throw after the header has
 						// already been written.
 						ProtoWriter.ThrowEnumException(b, (object)a);
 					}
@@ -324,8 +324,8 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	}
 
 	/// <summary>
-	/// Reads a TargetRelationType. The pairs must stay identical to the writer above: 4 is Other
-	/// and 3 is Neutral.
+	/// Reads a TargetRelationType. The pairs must stay identical to the writer above: 4 is Self
+	/// and 3 is Enemy.
 	/// </summary>
 	private static global::Corgi.TargetRelationType Read(global::Corgi.TargetRelationType a, global::ProtoBuf.ProtoReader b)
 	{
@@ -378,7 +378,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	private static void Write(global::Corgi.TargetAliveType a, global::ProtoBuf.ProtoWriter b)
 	{
 		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		// Alive takes the default wire value 0, so an absent or zero value reads as Alive.
+		// None takes the default wire value 0, so an absent or zero value reads as None.
 		if (a == global::Corgi.TargetAliveType.None)
 		{
 			ProtoWriter.WriteInt32(0, b);
@@ -418,7 +418,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	}
 
 	/// <summary>
-	/// Reads a TargetAliveType. 4 maps to None and 3 maps to Any. Swapping either one changes which
+	/// Reads a TargetAliveType. 4 maps to None and 3 maps to Available. Swapping either one changes which
 	/// targets a loaded rule accepts.
 	/// </summary>
 	private static global::Corgi.TargetAliveType Read(global::Corgi.TargetAliveType a, global::ProtoBuf.ProtoReader b)
@@ -740,7 +740,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 
 	/// <summary>
 	/// Reads an ActiveEffectType. This must mirror the writer one-for-one across all 37 numbers.
-	/// For example, 17 is AddBuff, 21 is AddDebuff, and 36 is Transpose.
+	/// For example, 17 is InstantKill, 21 is ReduceCooldown, and 36 is HealSkillOutput.
 	/// </summary>
 	private static global::Corgi.ActiveEffectType Read(global::Corgi.ActiveEffectType a, global::ProtoBuf.ProtoReader b)
 	{
@@ -1012,7 +1012,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	}
 
 	/// <summary>
-	/// Writes an ActiveAmountType: None is 0, Constant is 1, Percentage is 2. This is the smallest
+	/// Writes an ActiveAmountType: None is 0, Physical is 1, Magical is 2. This is the smallest
 	/// enum here, and any addition must take 3.
 	/// </summary>
 	private static void Write(global::Corgi.ActiveAmountType a, global::ProtoBuf.ProtoWriter b)
@@ -1075,7 +1075,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	}
 
 	/// <summary>
-	/// Writes an ActiveAggroTargetType. There is no None member, so AllCasted takes 0 and is what
+	/// Writes an ActiveAggroTargetType. There is no None member, so Caster takes 0 and is what
 	/// an unset value reads as.
 	/// </summary>
 	private static void Write(global::Corgi.ActiveAggroTargetType a, global::ProtoBuf.ProtoWriter b)
@@ -1113,7 +1113,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	}
 
 	/// <summary>
-	/// Reads an ActiveAggroTargetType from 0 to 3. 0 is AllCasted, so a missing value selects all
+	/// Reads an ActiveAggroTargetType from 0 to 3. 0 is Caster, so a missing value selects all
 	/// casted targets.
 	/// </summary>
 	private static global::Corgi.ActiveAggroTargetType Read(global::Corgi.ActiveAggroTargetType a, global::ProtoBuf.ProtoReader b)

@@ -226,7 +226,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     }
 
     /// <summary>
-    /// Present (6) exists only in the personal kind. A personal mission with that value has no
+    /// ScrollCombineCount (6) exists only in the personal kind. A personal mission with that value has no
     /// matching GuildMissionType number and cannot be read back as that kind.
     /// </summary>
     private static void Write(GuildPersonalMissionType a, ProtoWriter b)

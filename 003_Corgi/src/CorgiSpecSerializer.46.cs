@@ -90,7 +90,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
 		int raw = reader.ReadInt32();
 
 		// This table must mirror Write exactly: each integer here must map back to the member that
-		// Write emits for it, or a round trip will change a skill's target kind. Example: Static
+		// Write emits for it, or a round trip will change a skill's target kind. Example: RandomTwoEnemy
 		// is written as 19 and read back from 19.
 		if (raw == 0) result = SkillTargetType.None; else
 		if (raw == 1) result = SkillTargetType.Self; else

@@ -177,7 +177,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         }
         
         GuideSceneType guideSceneType = obj.guideSceneType;
-        // MIN is the default and is not written. The MIN case inside the switch is therefore never
+        // None is the default and is not written. The None case inside the switch is therefore never
         // reached from this branch.
         if (guideSceneType != GuideSceneType.None) {
             ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
@@ -254,7 +254,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         }
         
         GuideCommandType guideCommandType = obj.guideCommand;
-        // CLOSE is the default (0) and is omitted, like MIN above.
+        // None is the default (0) and is omitted, like None above.
         if (guideCommandType != GuideCommandType.None) {
             ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             switch (guideCommandType) {
@@ -645,7 +645,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         else {
         }
         
-        // NONE is the default and is omitted.
+        // Skill is the default and is omitted.
         InventoryItemType inventoryItemType = obj.itemType;
         if (inventoryItemType != InventoryItemType.Skill) {
             ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
@@ -722,7 +722,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                     ProtoWriter.WriteInt32(17, writer);
                     break;
                 }
-                // ETC is stored as 99, not 18, leaving a gap after WORD. Any new member must be
+                // None is stored as 99, not 18, leaving a gap after SoulPiece. Any new member must be
                 // given its own wire number in both this table and the reader's.
                 case InventoryItemType.None: {
                     ProtoWriter.WriteInt32(99, writer);
@@ -746,7 +746,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
         }
         
         EquipGrade equipGrade = obj.grade;
-        // MIN is the default grade and is not written.
+        // None is the default grade and is not written.
         if (equipGrade != EquipGrade.None) {
             ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             switch (equipGrade) {
@@ -904,7 +904,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
                         inventoryItemType = InventoryItemType.SoulPiece;
                         break;
                     }
-                    // Wire value 99 maps back to ETC. Every number from 18 to 98 throws.
+                    // Wire value 99 maps back to None. Every number from 18 to 98 throws.
                     case 99: {
                         inventoryItemType = InventoryItemType.None;
                         break;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XisDataSheets;
 using Corgi;
 using Corgi.GameLogic;
 using Corgi.UI;
@@ -90,13 +89,13 @@ public class AggroDebugUI : MonoBehaviour
 		}
 		
 		int labelIndex = 0;
-		if(ownerUnit.UnitType == UnitType.UNITTYPE_MONSTER)
+		if(ownerUnit.UnitType == UnitType.Monster)
 		{			
 			// aggroStateLabelList needs at least as many labels as AggroList has entries, or the
 			// index runs past the list.
 			foreach(UnitAggro aggroUnit in ownerUnit.AggroList)
 			{				
-				Character charAggroUnit = aggroUnit.Unit as Character;			
+				Corgi.GameLogic.Character charAggroUnit = aggroUnit.Unit as Corgi.GameLogic.Character;			
 				string aggroState = string.Empty;
 				
 				// "[F]" marks friendly units, and ">" marks the unit that is the current
@@ -132,17 +131,17 @@ public class AggroDebugUI : MonoBehaviour
 			
 			goAggrowDebugUI.transform.parent = ownerTransform;
 			
-			if(unit.UnitType == UnitType.UNITTYPE_MONSTER)
+			if(unit.UnitType == UnitType.Monster)
 			{
 				goAggrowDebugUI.transform.localScale = new Vector3(1.5f, 1.5f, 1.0f);
 				goAggrowDebugUI.transform.localPosition = new Vector3(0.0f, 200.0f, 0.0f);
-				goAggrowDebugUI.SetLayer(CorgiLayer.HUD_EFFECT_CAMERA, true);
+				goAggrowDebugUI.SetLayer(CorgiLayer.EffectLayer, true);
 			}
 			else
 			{
 				goAggrowDebugUI.transform.localScale = new Vector3(1.2f, 1.2f, 1.0f);
 				goAggrowDebugUI.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-				goAggrowDebugUI.SetLayer(CorgiLayer.HUD_GUI_CAMERA, true);				
+				goAggrowDebugUI.SetLayer(CorgiLayer.UILayer, true);				
 			}
 					
 			AggroDebugUI aggroDebug = goAggrowDebugUI.GetComponent<AggroDebugUI>();			
@@ -177,7 +176,7 @@ public class AggroDebugUI : MonoBehaviour
 		
 		UpdateAggrowState();
 				
-		if(ownerUnit.UnitType == UnitType.UNITTYPE_MONSTER)
+		if(ownerUnit.UnitType == UnitType.Monster)
 		{
 			if(inputDamageLabel != null)
 				inputDamageLabel.gameObject.SetActive(true);

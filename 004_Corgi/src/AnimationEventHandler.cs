@@ -1,6 +1,4 @@
 using UnityEngine;
-using Corgi.Sound;
-using Corgi.Resource;
 
 public class AnimationEventHandler : MonoBehaviour 
 {

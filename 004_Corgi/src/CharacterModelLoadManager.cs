@@ -215,7 +215,7 @@ namespace Corgi
                     // A model is a candidate only when it is CMT_DEFAULT or its type ranks below
                     // the type now loading. Models of the same or a higher type are never picked
                     // here.
-                    if (weightInfo.ModelType == CharacterModelType.CMT_DEFAULT || weightInfo.ModelType < currentModelType) {
+                    if (weightInfo.ModelType == CharacterModelType.Normal || weightInfo.ModelType < currentModelType) {
                         lowValueModelList.Add(weightInfo);
                     }
                 }
@@ -371,8 +371,8 @@ namespace Corgi
                 // they can be candidates for any load type.
                 for (int i = 0; i < _characterModelWeightInfoList.Count; i++) {
                     CharacterModelWeightInfo weightInfo = _characterModelWeightInfoList[i];
-                    if (weightInfo != null && weightInfo.ModelType == CharacterModelType.CMT_COMBAT)
-                        weightInfo.ModelType = CharacterModelType.CMT_DEFAULT;
+                    if (weightInfo != null && weightInfo.ModelType == CharacterModelType.Combat)
+                        weightInfo.ModelType = CharacterModelType.Normal;
                 }
             }
         }

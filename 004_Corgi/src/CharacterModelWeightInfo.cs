@@ -7,7 +7,7 @@ namespace Corgi
  */
 public class CharacterModelWeightInfo
 {
-	private CharacterModelType  _modelType  = CharacterModelType.NORMAL;
+	private CharacterModelType  _modelType  = CharacterModelType.Normal;
 	private long			    _minorWeight;
 	private int				    _hitCount   = 0;
 	private string				_modelPrefab;

@@ -1,6 +1,7 @@
 using System;
 using Corgi.Spec;
 using Corgi;
+using Corgi.GameLogic;
 
 namespace Corgi
 {
@@ -159,7 +160,7 @@ namespace Corgi
 				// The entry is [skill grade, count]. A missing grade falls back to Common, and a
 				// missing count to 0, which is always met.
 				SkillGradeType eRequireSkillGradeType = cReuqireSkillGradeType.list.Count <=0 || cReuqireSkillGradeType.list[ 0 ] == null ?
-                    SkillGradeType.Common : (SkillGradeType)CorgiJson.ParseInt(cReuqireSkillGradeType.list[0]);
+                    SkillGradeType.Apprentice : (SkillGradeType)CorgiJson.ParseInt(cReuqireSkillGradeType.list[0]);
 				int nRequireSkillCount = cReuqireSkillGradeType.list.Count <=1 || cReuqireSkillGradeType.list[ 1 ] == null ?
 					0 : CorgiJson.ParseInt( cReuqireSkillGradeType.list[ 1 ]);
 
@@ -208,7 +209,7 @@ namespace Corgi
 			get
 			{
 				// A character already at the top grade can never upgrade, whatever else holds.
-				if( m_eNowCharGrade == CharacterGrade.Grade_Max )
+				if( m_eNowCharGrade == CharacterGrade.Grade_End )
 					return false;
 
 				if( ConditionLevel.bIsCondition == false )

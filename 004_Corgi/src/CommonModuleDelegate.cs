@@ -107,6 +107,11 @@ public static class CommonModuleDelegate
     {
         get { return "android"; }
     }
+#else
+    public static string DeviceInfo
+    {
+        get { return "standalone"; }
+    }
 #endif
     public static bool isStaging
     {

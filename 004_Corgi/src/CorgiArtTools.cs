@@ -153,7 +153,7 @@ namespace Corgi
 		/// <param name="go">LayerИІ МГСЄЧв ПРКъСЇЦЎ</param>
 		/// <param name="corgiLayer">Corgi Layer</param>
 		/// <param name="applyToChildren">РкНФ ПРКъСЇЦЎЕЕ ЧиДч ЗЙРЬОюИІ РћПыЧвСі ПЉКЮ</param>
-		public static void SetLayer( GameObject go, CorgiLayer corgiLayer, bool applyToChildren )
+		public static void SetLayer( this GameObject go, CorgiLayer corgiLayer, bool applyToChildren = true )
 		{
 			// The enum value is used directly as the layer index, which Unity limits to 0–31.
 			SetLayer( go, (int)corgiLayer, applyToChildren );
@@ -165,20 +165,20 @@ namespace Corgi
 		/// </summary>
 		/// <param name="go">Layer МГСЄЧв ПРКъСЇЦЎ</param>
 		/// <param name="layerIndex">Layer ЙјШЃ</param>
-		/// <param name="applyToChildren">РкНФ ПРКъСЇЦЎЕЕ ЧиДч ЗЙРЬОюИІ РћПыЧвСі ПЉКЮ</param>
-		public static void SetLayer( GameObject go, int layerIndex, bool applyToChildren )
+		/// <param name="isIncludeChildren">РкНФ ПРКъСЇЦЎЕЕ ЧиДч ЗЙРЬОюИІ РћПыЧвСі ПЉКЮ</param>
+		public static void SetLayer( this GameObject go, int layerIndex, bool isIncludeChildren = true )
 		{
 			if( null == go )
 				return;
 
 			go.layer = layerIndex;
-			if( applyToChildren )
+			if( isIncludeChildren )
 			{
 				// Enumerating a Transform also yields inactive children, so the whole subtree is
 				// set depth-first.
 				foreach( Transform child in go.transform )
 				{
-					SetLayer( child.gameObject, layerIndex, applyToChildren );
+					SetLayer( child.gameObject, layerIndex, isIncludeChildren );
 				}
 			}
 		}
@@ -192,7 +192,7 @@ namespace Corgi
 		public static CorgiLayer GetLayer( GameObject go )
 		{
 			// A null object yields CorgiLayer.None.
-			return ( null != go ) ? (CorgiLayer)go.layer : CorgiLayer.None;
+			return ( null != go ) ? (CorgiLayer)go.layer : CorgiLayer.NullLayer;
 		}
 
 

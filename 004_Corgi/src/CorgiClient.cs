@@ -125,7 +125,7 @@ public class CorgiClient : Singleton<CorgiClient>
         get
         {
             int index = m_cConnectInfo.CURRENT_SERVER_INDEX;
-            if (m_cConnectInfo.COUNT > index)
+            if (m_cConnectInfo.COUNT > index && m_cConnectInfo.COUNT > 0)
             {
 				// -1 means no server chosen yet and maps to the first entry.
 				if(index == -1)
@@ -242,43 +242,43 @@ public class CorgiClient : Singleton<CorgiClient>
         {
             // Picks the name field for the current UI language. Any language not listed gets the
             // English name.
-            if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_KOREAN)
+            if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.ko)
             {
                 rtStrs.Add(e.strNameKorea);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_JAPANESE)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.ja)
             {
                 rtStrs.Add(e.strNameJapan);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_CHINESE)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.zh)
             {
                 rtStrs.Add(e.strNameChina);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_TAIWANESE)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.tw)
             {
                 rtStrs.Add(e.strNameChinaTw);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_SPANISH)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.es)
             {
                 rtStrs.Add(e.strNameSpanish);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_FRENCH)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.fr)
             {
                 rtStrs.Add(e.strNameFrench);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_GERMAN)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.de)
             {
                 rtStrs.Add(e.strNameGerman);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_ITALIAN)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.it)
             {
                 rtStrs.Add(e.strNameItalian);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_RUSSIAN)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.ru)
             {
                 rtStrs.Add(e.strNameRussian);
             }
-            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.LANG_TYPE_PORTUGUESE)
+            else if (Singleton<CorgiStaticStringData>.Instance.Lang == LangType.pt)
             {
                 rtStrs.Add(e.strNamePortuguese);
             }
@@ -479,7 +479,10 @@ public class CorgiClient : Singleton<CorgiClient>
         {
             string serverURL = serverAddress + req.Url;
 
-            var request = (HttpWebRequest)WebRequest.Create(serverURL);
+            HttpWebRequest request;
+            try
+            {
+            request = (HttpWebRequest)WebRequest.Create(serverURL);
             request.Timeout = req.Timeout;
             request.ReadWriteTimeout = req.Timeout;
             request.Method = "POST";
@@ -493,6 +496,7 @@ public class CorgiClient : Singleton<CorgiClient>
             {
                 if (Singleton<CorgiUserInfo>.Instance.userId == null || Singleton<CorgiUserInfo>.Instance.authToken == null)
                 {
+                    _processor.SetError("no auth token");
                     return;
                 }
 
@@ -502,6 +506,8 @@ public class CorgiClient : Singleton<CorgiClient>
                 string headerStrings = makeAuthHeader(UID, AID, req.Params);
                 request.Headers.Add("Authentication", headerStrings);         // parameter sign
             }
+            }
+            catch (Exception e) { _processor.SetError(e.Message); return; }
 
             try
             {

@@ -84,6 +84,8 @@ namespace Corgi {
         /// 통합 아틀라스 파일 이름.
         /// </summary>
         public static string ICON_ATLAS_UNIFIED = "icon_atlas_unified";
+        public static string ICON_ATLAS_UNIFIED2 = "icon_atlas_unified2";
+        public static string ICON_ATLAS_UNIFIED3 = "icon_atlas_unified3";
 
         /// <summary>
         /// 스킬, 아이템 아이콘 경로.

@@ -8,20 +8,20 @@ namespace Corgi {
             switch (gamePhase) {
                 case EGamePhase.WorldMap:
                     return GuideSceneType.WorldMap;
-                case EGamePhase.AreaMap:
-                    return GuideSceneType.AreaList;
+                case EGamePhase.Dungeon:
+                    return GuideSceneType.WorldMap;
 
                 case EGamePhase.Login:
                     return GuideSceneType.Login;
 
-                case EGamePhase.DungeonCombat:
-                    return GuideSceneType.Dungeon;
+                case EGamePhase.Combat:
+                    return GuideSceneType.Combat;
 
                 case EGamePhase.WorldCombat:
-                    return GuideSceneType.Dungeon;
+                    return GuideSceneType.Combat;
                 case EGamePhase.MultiBossCombat:
                 case EGamePhase.MultiBossRaid:
-                    return GuideSceneType.MultiBoss;
+                    return GuideSceneType.Combat;
 
                 default:
                     return GuideSceneType.None;

@@ -7,7 +7,6 @@ using Corgi.UI;
 using System.Security.Cryptography;
 using System.Text;
 using System.Globalization;
-using Corgi.Localization;
 
 namespace Corgi {
 	public class CorgiHiveHelper : Singleton<CorgiHiveHelper> {	

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using CorgiSpec;
 
 public static class CorgiMobileNativeHelper
 {

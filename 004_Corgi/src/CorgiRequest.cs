@@ -63,7 +63,7 @@ public class CorgiRequest
     public void InitRequest()
     {
         _errorMsg = null;
-        _resultCode = CodeType.NONE;
+        _resultCode = CodeType.UnknownError;
     }
 
     /// <summary>
@@ -97,9 +97,9 @@ public class CorgiRequest
         CodeType code = (CodeType)Corgi.Spec.CorgiSpecHelper.ParseEnum(typeof(CodeType), codeValue);
         // Success is assumed before the check, so ResultCode reads SUCCESS on the normal path. A
         // failing code replaces it just below.
-        _resultCode = CodeType.SUCCESS;
+        _resultCode = CodeType.Ok;
 
-        if (code != CodeType.SUCCESS) 
+        if (code != CodeType.Ok) 
         {
             _resultCode = code;
 
@@ -116,7 +116,7 @@ public class CorgiRequest
             // Records the raw code string for the guide system. RetryProtocol, ReconnectHandler,
             // ReconnectAndHiveInitHandler, ReInapFinishHandler and OKHandler remove it again.
             // Paths that show none of these dialogs leave it in place.
-            Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.RESPONSE_FAIL, 
+            Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.RequestError, 
                                                                 new string[] { codeValue });
 
             SetError(msg);
@@ -169,7 +169,7 @@ public class CorgiRequest
         Dialog dialogUI = Singleton<GamePhaseManager>.Instance.GetDialogUI();
         if (dialogUI != null)
         {
-            dialogUI.ShowDialog(errorMsg, DialogType.RECONNECT, ReconnectHandler);
+            dialogUI.ShowDialog(errorMsg, DialogType.Reconnect, ReconnectHandler);
         }
     }
 
@@ -186,12 +186,12 @@ public class CorgiRequest
         {
             if (retryNum < maxRetryNum)
             {     
-                dialogUI.ShowDialog(errorMsg, DialogType.RETRY,  RetryProtocol);
+                dialogUI.ShowDialog(errorMsg, DialogType.Retry,  RetryProtocol);
                 retryNum++;
             }
             else
             {
-                dialogUI.ShowDialog(errorMsg, DialogType.RECONNECT,  ReconnectHandler);
+                dialogUI.ShowDialog(errorMsg, DialogType.Reconnect,  ReconnectHandler);
                 retryNum = 0;
             }
         }
@@ -205,7 +205,7 @@ public class CorgiRequest
         Dialog dialogUI = Singleton<GamePhaseManager>.Instance.GetDialogUI();
         if (dialogUI != null)
         {
-            dialogUI.ShowDialog(errorMsg, DialogType.RETRY,  RetryProtocol);
+            dialogUI.ShowDialog(errorMsg, DialogType.Retry,  RetryProtocol);
         }
     }
 
@@ -221,7 +221,7 @@ public class CorgiRequest
         string errorString = null;
 
         // A successful result shows nothing. Only the end event above takes effect.
-        if (_resultCode == CodeType.SUCCESS)
+        if (_resultCode == CodeType.Ok)
             return;
 
 		string errorMsgUpper = (msg != null) ? msg.ToUpper() : null;
@@ -280,7 +280,7 @@ public class CorgiRequest
                 }
                 return;
             }
-            else if (errorMsgUpper.Contains("CONNECTFAILURE") && _resultCode == CodeType.NONE)
+            else if (errorMsgUpper.Contains("CONNECTFAILURE") && _resultCode == CodeType.UnknownError)
             {
                 if (IgnoreTimeout() == false)
                 {
@@ -303,8 +303,8 @@ public class CorgiRequest
             switch (_resultCode)
             {
                 #region basic error code
-                case CodeType.ERROR: // 디비 또는 Redis 문제
-                case CodeType.INTERNAL_SERVER_ERROR:
+                case CodeType.Error: // 디비 또는 Redis 문제
+                case CodeType.Exception:
                 case CodeType.REQUEST_FAIL_RECONNECT:
                 case CodeType.BACK_REQUEST_ERROR:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode001");
@@ -313,149 +313,149 @@ public class CorgiRequest
                 #endregion
 
                 #region request header error
-                case  CodeType.INVALID_AUTH:
+                case  CodeType.InvalidAuth:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCodeInvalidAuth");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
                     
-                 case CodeType.TIMESTAMP_ERROR:
+                 case CodeType.TimestampError:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCodeTimestampError");
                     RetryRequest(errorString);
                     break;
                     
-                case CodeType.INVALID_NONCE:
+                case CodeType.NonceError:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCodeNonceError");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
                     
-                case CodeType.NO_AUTHTOKEN:
+                case CodeType.NoAuthToken:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCodeNoAuthToken");
                     // The only code that also resets CommonModuleDelegate before restarting.
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectAndHiveInitHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectAndHiveInitHandler);
                     break;
                 #endregion
                 
                 #region game error code
                 case CodeType.ACCESS_DENIED:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode025");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
                 case CodeType.TERMINATED_GAME_MASTER:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode003");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
                     
                 case CodeType.BAD_USER: //차단 계정
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode004");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
                 #endregion
 
                 #region etc
                 case CodeType.CHECK_UPDATE_ERR_INVAL_PRODUCT: // 없는 상품
-                case CodeType.INVALID_PARAMS:
+                case CodeType.InvalidParameter:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode005");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.INVALID_USERNO: // 없는 유저
+                case CodeType.UserNotExists: // 없는 유저
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode006");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.INVALID_FRIENDNO: // 없는 친구
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode007");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.ALREADY_FRIEND:
+                case CodeType.AlreadyFriend:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode008");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.NOT_FRIEND_STATUS:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode009");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.ALREADY_FRIEND_SEND:
+                case CodeType.AlreadyRequest:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode010");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.LIMIT_FRIEND_SEND:
+                case CodeType.FriendRequestedMax:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode011");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.LIMIT_FRIEND_ADD:
+                case CodeType.FriendMax:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode012");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.FRIEND_STRING_SEND_ADD_LIMIT:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode013");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.DB_ERROR_INSERT_PROTO:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode014");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.INVALID_EXCHANGE_ITEM:  //없는 교환 아이템 => 교환 테이블에 정보가 없는 경우
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode015");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.LIMIT_EXCHANGE_ITEM:  //갯수 제한 아이템 => 상품테이블 info1(거래기능) -1이면 교환 불가
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode016");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.PARAMS_REQUIRE_NOTNULL:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode017");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
 
                 case CodeType.USER_AIRBITLIMIT_EXCHANGE:       // AIr Bit,UserNo정보가 모자를 때
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode018");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.INVALID_EXCHANGE_CONDITION:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode019");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.FAIL_IAP_VERIFYR_RECEIPT_NOT_FOUND:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode027");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
                 case CodeType.HIVE_INVALID_RECEIPT:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode020");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
 
                 case CodeType.FAIL_IAP_INAPP_NOT_BUY:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode021");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
                 case CodeType.FAIL_IAP_INAPP_ALREADY_BUY:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode022");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
                     
-                case CodeType.REACHED_DUNGEON_COUNT_LIMIT:
+                case CodeType.MaxUserForRaid:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "maxUserForRaid");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
                     
                 // Inside a combat scene the scene reacts and no dialog is shown. Elsewhere a plain
@@ -469,11 +469,11 @@ public class CorgiRequest
                     else
                     {
                         errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode024");
-                        dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                        dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     }
                     break;
                     
-                case CodeType.USERGEM_NOT_ENOUGH:
+                case CodeType.NotEnoughGem:
                     GemShopDialog gemShopDialog = Singleton<GamePhaseManager>.Instance.GetGemShopDialog();
                     if (gemShopDialog != null)
                     {
@@ -484,391 +484,391 @@ public class CorgiRequest
                     
                 case CodeType.INVALID_CONTENT: // 잘못된 콘텐츠(대표로 던젼 라이브러리의 컨텐츠)
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode026");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
                     
                 // Any answer to this dialog quits the application.
-                case CodeType.INVALID_RAID_VERSION: // 잘못된 레이드 버전
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.DIALOG, "repackageDetect");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, ForceExitHandler, true, 0f);
+                case CodeType.RepackageDetect: // 잘못된 레이드 버전
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "repackageDetect");
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, ForceExitHandler, true, 0f);
                     break;
 
-                case CodeType.ALREADY_BUY_PACKAGE: //이미 패키지 상품 구매
+                case CodeType.AlreadyBuy: //이미 패키지 상품 구매
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "alreadyBuy");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
                 
                 case CodeType.CANNOT_CONNECT_HIVE_SERVER: //하이브 서버에 묶힌 번들 디비 초기화시 오류
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode028");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
                 case CodeType.HIVE_EXCEPTION_REQUEST: //하이브 사이드에서 Request Exception
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode029");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 case CodeType.HIVE_REQUEST_TIMEOUT:
                 case CodeType.HIVE_REQUEST_TIMEOUT_OVER:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode030");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
 				// InAppFinish runs whatever the answer, because ReInapFinishHandler does not check
 				// it.
 				case CodeType.NOT_VERIFIED_PURCHASE:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode031");
-					dialogUI.ShowDialog(errorString, DialogType.OK, ReInapFinishHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, ReInapFinishHandler, true, 0f);
 					break;
 
                 case CodeType.HIVE_CANNOT_SENDGIFT_NOFRIEND:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode032");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
                 case CodeType.INVALID_NICKNAME:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode033");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
 				case CodeType.CANNOT_JOIN_FOR_SOMETIME:
 					errorString = GuildJoinTimestamp();
 
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 				case CodeType.CANNOT_JOIN_BUSINESS_HOUR:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode035");
 
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 				case CodeType.CANNOT_JOIN_DAY_OF_WEEK:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode036");
 
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 				case CodeType.DB_CANNOT_JOIN_ONE_HOUR:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode037");
 
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
 				case CodeType.INVALID_TOKEN:		// reconnect 메뉴도 없이 연결시도하여 invalid token 발생할 경우 reconnect 시도
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectErrorCode000");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, this.ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, this.ReconnectHandler);
 					break;
 
                 case CodeType.INVALID_ACCESSTOKEN:     // 내 토큰 변경 브로드캐스트시 reconnect, battleserver 연결을 위해서도 사용
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectErrorCode001");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, this.ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, this.ReconnectHandler);
 					break;
 
 				case CodeType.INVALID_BATTLE_TOKEN:		// battleserver 에서 사용, battleserver 의 반응이 없다.
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectErrorCode002");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, this.ReconnectHandler);
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, this.ReconnectHandler);
 					break;
 
 				case CodeType.HIVE_ADD_GUILD_MEMBER_EXCEPTION:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectErrorCode003");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, this.ReconnectHandler );
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, this.ReconnectHandler );
 					break;
 
 				case CodeType.TIME_ADJUST_ERROR:		// 하이브 서버에서 verify 결과 timestamp 가 1시간 넘게 차이날 경우 나는 에러. 					
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectErrorCode004");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, this.ReconnectHandler );
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, this.ReconnectHandler );
 					break;
 
-				case CodeType.ALREADY_GUILD_MEMBER:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "alreadyHasGuild");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.AlreadyHasGuild:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "alreadyHasGuild");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
                
-                case CodeType.CANNOT_EXIT_FOR_SOMETIME:
+                case CodeType.MustSomeDayPassedForGuild:
                     errorString=GuildExitTimestamp();
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.CANNOT_JOIN_ABOVE_CLEAR0300:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "mustClearNormalDungeonForGuild");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.MustClearNormalDungeonForGuild:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "mustClearNormalDungeonForGuild");
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
-                case CodeType.INVALID_GUILD_NAME:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "invalidGuildName");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.InvalidGuildName:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "invalidGuildName");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;                       
-                case CodeType.DUPLICATION_GUILD_NAME:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "duplicateGuildName");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.DuplicateGuildName:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "duplicateGuildName");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
 
-				case CodeType.GUILD_REQUEST_ALREADY:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildAlreadyRequest");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.GuildAlreadyRequest:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildAlreadyRequest");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
-				case CodeType.GUILD_ALREADY_JOIN:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "alreadyJoinedGuild");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.AlreadyJoinedGuild:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "alreadyJoinedGuild");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                                              
 
-				case CodeType.GUILD_INVITE_ALREADY:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildAlreadyInvite");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.GuildAlreadyInvite:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildAlreadyInvite");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
-				case CodeType.GUILD_MAX_MEMBER:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildMaxMember");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.GuildMaxMember:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildMaxMember");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
-				case CodeType.GUILD_MAX_MEMBER_INVITE:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildMaxMemberInvite");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.GuildMaxMemberInvite:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildMaxMemberInvite");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
-				case CodeType.GUILD_EXISTS_NOT:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildNotExists");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+				case CodeType.GuildNotExists:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildNotExists");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
 					break;
-                case CodeType.NO_AUTH_USER:
-					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "noGuildAuth");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.NoGuildAuth:
+					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "noGuildAuth");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.NO_MORE_OFFICER:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "noMoreOfficer");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.NoMoreOfficer:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "noMoreOfficer");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.ALREADY_TRY_MAX:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "maxTryCount");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.MaxTryCount:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "maxTryCount");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;                                               
                 
-                case CodeType.GUILD_QUERY_INVALID:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildQueryInvalid");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.GuildQueryInvalid:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildQueryInvalid");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.GUILD_CANNOT_EXIT:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "cannotExitCaption");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.CannotExitCaption:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "cannotExitCaption");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.GUILD_CANNOT_EXIT_RAID:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "cannotExitCosRaid");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.CannotExitCosRaid:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "cannotExitCosRaid");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.GUILD_RAID_ALREADY_DECLARE:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildRaidAlreadyDeclare");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.GuildRaidAlreadyDeclare:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildRaidAlreadyDeclare");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.GUILD_RAID_IS_GIVEUP:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildRaidIsGiveUp");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.GuildRaidIsGiveUp:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildRaidIsGiveUp");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.GUILD_RAID_IS_SUCCESS:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildRaidIsSuccess");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.GuildRaidIsSuccess:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildRaidIsSuccess");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.GUILD_RAID_ALREADY_FINISH:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildRaidIsFailed");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.GuildRaidIsFailed:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildRaidIsFailed");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.NO_GUILD_MEMBER:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "noGuildMember");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.NoGuildMember:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "noGuildMember");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.DB_GUILD_MAX_STORE:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildMaxStoreCount");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.GuildMaxStoreCount:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildMaxStoreCount");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.GUILD_REWARD_ALREADY:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "alreadyGotGuildReward");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.AlreadyGotGuildReward:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "alreadyGotGuildReward");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
                 
-                case CodeType.GUILD_DAILY_MISSION:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "notAccomplishedMission");
-					dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                case CodeType.NotAccomplishedMission:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "notAccomplishedMission");
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.INVALID_PRODUCT_CONDITION:
+                case CodeType.ProductNotYet:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "productNotYet");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.INVALID_PRODUCT_BUY_COUNT:
+                case CodeType.ProductFinished:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "productFinished");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.NO_PRODUCT_INFO:
+                case CodeType.NoProductInfo:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "noProductInfo");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.GUILD_RAID_MAX_REWARD:
+                case CodeType.GuildRaidMaxSuccess:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildRaidMaxSuccess");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.HIVE_CANNOT_CHANGE_NICK_RICHPRESENT:
+                case CodeType.NoAuthChangeNickname:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "noAuthChangeNickname");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
-                case CodeType.VIP_BENEFIT_LIMIT_OVER:
+                case CodeType.OverVipLimit:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "overVipLimit");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, this.OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, this.OKHandler, true, 0f);
                     break;
 
                 //-------------------------------------------
                 // BossRaid 관련
                 //-------------------------------------------
-                case CodeType.BOSSRAID_ALREADY_INGROUP:
+                case CodeType.CanJoinTwice:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "canJoinTwice");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.BOSSRAID_DEFEAT_BOSS:
+                case CodeType.BossRaidIsDone:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "bossRaidIsDone");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;                        
 
-                case CodeType.BOSSRAID_ALREADY_SUMMON:
+                case CodeType.CanOpenBossRaid:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "canOpenBossRaid");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.BOSSRAID_SUMMONE_COUNT_INSUFFICIENT:
+                case CodeType.BossRaidSummonCount:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "bossRaidSummonCount");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.BOSSRAID_PARTICIPATE_COUNT_INSUFFICIENT:
+                case CodeType.BossRaidParticipateCount:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "bossRaidParticipateCount");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.BOSSRAID_CHARGE_COUNT_INSUFFICIENT:
+                case CodeType.BossRaidChargeCount:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "bossRaidChargeCount");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
-                case CodeType.BOSSRAID_SUMMONE_NOT_HAS_GUILD:
+                case CodeType.BossRaidSummonNoGuild:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "bossRaidSummonNoGuild");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.MESSAGE_BOSSRAID_MEMBER_FULL:
-                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.DIALOG, "bossRaidMaxMemberError");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                case CodeType.RaidMaxMemberError:
+                    errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "bossRaidMaxMemberError");
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
                 #region temp error
-                case CodeType.HIVE_CANNOT_BUY_PACKAGE_CONDITION:
+                case CodeType.ReconnectTempError0:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode000");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
-                case CodeType.MESSEGE_TEST:
+                case CodeType.ReconnectTempError1:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode001");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
-                case CodeType.HIVE_ACHIEVEMENT_INFO_SIGN_MISMATCH:
+                case CodeType.ReconnectTempError2:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode002");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
-                case CodeType.SESSION_INVALID:
+                case CodeType.ReconnectTempError3:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode003");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
 
-                case CodeType.RETRY_OVER:
+                case CodeType.ReconnectTempError4:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode004");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
 					break;
 
-				case CodeType.GUILD_QUERY_SIGN_MISMATCH:
+				case CodeType.ReconnectTempError5:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode005");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
 					break;
 
-				case CodeType.PURCHASE_INFO_NOT_FOUND:
+				case CodeType.ReconnectTempError6:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode006");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
 					break;
 
-				case CodeType.GUILD_UPDATE_SIGN_MISMATCH:
+				case CodeType.ReconnectTempError7:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode007");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
 					break;
 
-				case CodeType.HIVE_IN_APP_TICKET_INVALID:
+				case CodeType.ReconnectTempError8:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode008");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
 					break;
 
-				case CodeType.HIVE_TEMP_IAP_ERROR:
+				case CodeType.ReconnectTempError9:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "reconnectTempErrorCode009");
-					dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+					dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
 					break;
 
                 //-------------------------------------------
-                case CodeType.TOO_MANY_CONNECT:
+                case CodeType.OKOnlyTempError0:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode000");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
                     
-                case CodeType.TOO_MANY_REQUEST:
+                case CodeType.OKOnlyTempError1:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode001");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
                     
-                case CodeType.SERVER_BLOCKED:
+                case CodeType.OKOnlyTempError2:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode002");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;                      
 
-                case CodeType.TEMP_FAIL_GUILD_CREATE_REWARD_CHANGE:
+                case CodeType.OKOnlyTempError3:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode003");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.OK_ONLY_TEMP_ERROR_004:
+                case CodeType.OKOnlyTempError4:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode004");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-                case CodeType.OK_ONLY_TEMP_ERROR_005:
+                case CodeType.OKOnlyTempError5:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode005");
-                    dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+                    dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
                     break;
 
-				case CodeType.BOSSRAID_STATUS_DIFFERENT:
+				case CodeType.OKOnlyTempError6:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode006");
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
-				case CodeType.BOSSRAID_INFO_DIFFERENT:
+				case CodeType.OKOnlyTempError7:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode007");
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
-				case CodeType.BOSSRAID_STATUS_DIFFERENT_MEMBER_LIST:
+				case CodeType.OKOnlyTempError8:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode008");
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;
 
-				case CodeType.BOSSRAID_STATUS_DIFFERENT_CHAT_NOTIFY:
+				case CodeType.OKOnlyTempError9:
 					errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "OKOnlyTempErrorCode009");
-					dialogUI.ShowDialog(errorString, DialogType.OK, OKHandler, true, 0f);
+					dialogUI.ShowDialog(errorString, DialogType.OKOnly, OKHandler, true, 0f);
 					break;                        
 
                 #endregion
@@ -883,7 +883,7 @@ public class CorgiRequest
                 // the basic error group, which offers retry instead.
                 default:
                     errorString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "errorCode001");
-                    dialogUI.ShowDialog(errorString, DialogType.RECONNECT, ReconnectHandler);
+                    dialogUI.ShowDialog(errorString, DialogType.Reconnect, ReconnectHandler);
                     break;
             }
         }
@@ -900,7 +900,7 @@ public class CorgiRequest
     {
         string kickedMsg = string.Empty;
 
-        kickedMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "mustSomeDayPassedForGuild");
+        kickedMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "mustSomeDayPassedForGuild");
         //"길드 가입 후 [XXX]일 이내에 탈퇴 할 수 없습니다. 가입 후 [XXX]일, [XXX]시간, [XXX]분이 지나야 재참여할 수 있습니다."
 
         GuildInfo info = Singleton<GuildManager>.Instance.MyGuildInfo;
@@ -914,7 +914,7 @@ public class CorgiRequest
 
             //멤버가 탈퇴한 시간
             System.DateTime kickedTime = CorgiTime.ConvertToDatetime(Singleton<GuildManager>.Instance.MyGuildInfo.guildExitTimestamp);
-            string remainTimeFmt = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildShopBlessTime");
+            string remainTimeFmt = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildShopBlessTime");
             System.DateTime currTime = kickedTime.AddHours(guildExitResetTime);
             System.TimeSpan remainTime = currTime - now;
             kickedMsg = CorgiString.Format(kickedMsg, remainTime.Days, remainTime.Hours, remainTime.Minutes);
@@ -949,7 +949,7 @@ public class CorgiRequest
 
             //멤버가 탈퇴한 시간
             System.DateTime kickedTime = CorgiTime.ConvertToDatetime(Singleton<GuildManager>.Instance.MyGuildInfo.guildExitTimestamp);
-            string remainTimeFmt = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.REQUEST_ERROR, "guildShopBlessTime");
+            string remainTimeFmt = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.NETWORK, "guildShopBlessTime");
             System.DateTime currTime = kickedTime.AddMinutes(guildExitRecruit);
             System.TimeSpan remainTime = currTime - now;
             kickedMsg = CorgiString.Format(kickedMsg, remainTime.Days, remainTime.Hours, remainTime.Minutes);
@@ -966,11 +966,11 @@ public class CorgiRequest
     /// </summary>
     public void RetryProtocol(DialogAnswerType dialogAnswer)
     {
-        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RESPONSE_FAIL);
+        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RequestError);
 
         switch (dialogAnswer)
         {
-            case DialogAnswerType.RETRY:
+            case DialogAnswerType.Retry:
                 if (Singleton<CorgiClient>.Instance.Request(this))
                 {
                     OnNtyStart(this);
@@ -984,11 +984,11 @@ public class CorgiRequest
     /// </summary>
     protected void ReconnectHandler(DialogAnswerType dialogAnser)
     {
-        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RESPONSE_FAIL);
+        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RequestError);
 
         switch (dialogAnser)
         {
-            case DialogAnswerType.RECONNECT:
+            case DialogAnswerType.Reconnect:
                 {
                     Singleton<GamePhaseManager>.Instance.Restart();
                 }
@@ -998,11 +998,11 @@ public class CorgiRequest
 
     protected void ReconnectAndHiveInitHandler(DialogAnswerType dialogAnser)
     {
-        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RESPONSE_FAIL);
+        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RequestError);
 
         switch (dialogAnser)
         {
-            case DialogAnswerType.RECONNECT:
+            case DialogAnswerType.Reconnect:
                 {
                     CommonModuleDelegate.Reset();
                     Singleton<GamePhaseManager>.Instance.Restart();
@@ -1013,7 +1013,7 @@ public class CorgiRequest
 
     protected void ReInapFinishHandler(DialogAnswerType dialogAnser)
     {
-        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RESPONSE_FAIL);
+        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RequestError);
 
         Singleton<CorgiHiveHelper>.Instance.InAppFinish();
     }
@@ -1051,7 +1051,7 @@ public class CorgiRequest
 
     protected void OKHandler(DialogAnswerType dialogAnser)
     {
-        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RESPONSE_FAIL);
+        Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.RequestError);
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace Corgi
         
         /// <summary>
         /// Returns null when the file is missing. path and fileName are joined directly, so path
-        /// needs its own trailing separator. HashAlgorithm.Create() gives the default, SHA-1, as 40
+        /// needs its own trailing separator. The SHA-1 hash is returned as 40
         /// uppercase hex characters.
         /// </summary>
         public static string ComputeSha1(string path, string fileName)

@@ -556,7 +556,7 @@ namespace Corgi
             }
             catch (Exception e)
             {
-                PacketReceive cReceivePacket = (PacketReceive)i_ar.AsyncState;
+                CorgiPacket cReceivePacket = i_ar.AsyncState as CorgiPacket;
                 if (null != cReceivePacket)
                 {
                     OnError("[Send]" + e.Message + "\n" + cReceivePacket.PrintBuffer);
@@ -683,7 +683,7 @@ namespace Corgi
             try
             {
                 // The state is the shared m_ReceivePacket, whose buffer holds this chunk's bytes.
-                PacketReceive cReceivePacket = (PacketReceive)i_ar.AsyncState;
+                CorgiPacket cReceivePacket = i_ar.AsyncState as CorgiPacket;
                 if (null == cReceivePacket)
                 {                    
                     return;
@@ -740,7 +740,7 @@ namespace Corgi
             }
             catch (Exception e)
             {   
-                PacketReceive cReceivePacket = (PacketReceive)i_ar.AsyncState;
+                CorgiPacket cReceivePacket = i_ar.AsyncState as CorgiPacket;
                 if (null != cReceivePacket)
                 {
                     OnError("[Recv]" + e.Message + "\n" + cReceivePacket.PrintBuffer);

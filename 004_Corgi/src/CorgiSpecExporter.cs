@@ -294,7 +294,7 @@ namespace Corgi
                         if (_Data.ContainsKey(sheetName))
                         {
                             log = "static_Serialize : " + sheetName;
-                            _Data.Serialize(BASE_RESULT_PATH, sheetName);
+                            _Data.Serialize(CorgiFile.PathForDocuments(BASE_RESULT_PATH), sheetName);
                             _sheetList.Add(sheetName);
                         }
                     }
@@ -308,7 +308,7 @@ namespace Corgi
                     }
                 }
 
-                _strData.Serialize(BASE_RESULT_PATH);
+                _strData.Serialize(CorgiFile.PathForDocuments(BASE_RESULT_PATH) + "/");
 
                 _exportState = ExportState.CONVERT_FINISHED;
                 Debug.Log("Convert finished");
@@ -425,7 +425,7 @@ namespace Corgi
                     _Data.SaveSpec(sheetName, 0, dataArray);
                     if (_Data.ContainsKey(sheetName))
                     {
-                        _Data.Serialize(BASE_RESULT_PATH, sheetName);
+                        _Data.Serialize(CorgiFile.PathForDocuments(BASE_RESULT_PATH), sheetName);
                         _sheetList.Add(sheetName);
                     }
                 }
@@ -439,7 +439,7 @@ namespace Corgi
 
             }
 
-            _strData.Serialize(BASE_RESULT_PATH);
+            _strData.Serialize(CorgiFile.PathForDocuments(BASE_RESULT_PATH) + "/");
             _exportState = ExportState.CONVERT_FINISHED;
         }
 

@@ -513,6 +513,11 @@ public class CorgiStaticData : Singleton<CorgiStaticData>, ICorgiInit
 		return _Data.GetData(name, code);
 	}
 
+	public T GetData<T>(string name, long code) where T : StaticSpecData
+	{
+		return GetData(name, code) as T;
+	}
+
 	/// <summary>
 	/// Drains every buffered entry of the sheet into _Data and drops the buffer. From then on the
 	/// sheet lives only in _Data.
@@ -791,6 +796,30 @@ public class CorgiStaticData : Singleton<CorgiStaticData>, ICorgiInit
 		}
 
 		return totalCount;
+	}
+
+	/// <summary>
+	/// Highest tier among the token equip rows open to the character, 0 when it has none.
+	/// </summary>
+	public int GetMaxTier(CharacterType charType)
+	{
+		int maxTier = 0;
+		List<StaticSpecData> list = GetData("shopTokenEquip");
+		if (list == null)
+		{
+			return maxTier;
+		}
+
+		foreach (StaticSpecData di in list)
+		{
+			SpecShopTokenEquipInfo info = di as SpecShopTokenEquipInfo;
+			if (info != null && info.enableChar.Contains(charType))
+			{
+				maxTier = Math.Max(maxTier, info.tier);
+			}
+		}
+
+		return maxTier;
 	}
 
 	public SpecShopTokenTierTextInfo GetShopTokenTierText(int tier, CharacterType charType)

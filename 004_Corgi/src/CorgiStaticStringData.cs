@@ -78,11 +78,11 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
     }
     public string getDescPromoteStat(CharacterType charType, CharacterGrade charGrade) {
         // No grade means no promotion text, so an empty string is returned without a lookup.
-        if (charGrade == CharacterGrade.None) {
+        if (charGrade == CharacterGrade.Grade_0) {
             return string.Empty;
         }
 
-        string descPromoteStat = GetString(LangStringType.Character, "promoteStat", (long)charType, (int)charGrade);
+        string descPromoteStat = GetString(LangStringType.characterInfo, "promoteStat", (long)charType, (int)charGrade);
         // A missing entry yields the method name as the text, never null.
         if (descPromoteStat == null) {
             return "getDescPromoteStat";
@@ -94,7 +94,7 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
     /// 동일로직 존재 GameDataString.GetSystemString
     /// </summary>
     public string GetSystemString(string key) {
-        string value = GetString(LangStringType.System, key);
+        string value = GetString(LangStringType.system, key);
 
         if (value != null) {
             return value;
@@ -110,7 +110,7 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
         // Adds the "labelString_" prefix, so "title" is looked up as "labelString_title".
         // GameDataString.GetLabelString passes its key unchanged.
         string newKey = "labelString_" + key;
-        string value = GetString(LangStringType.StringId, newKey);
+        string value = GetString(LangStringType.labelString, newKey);
 
         if (value != null) {
             return value;
@@ -120,7 +120,7 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
     }
 
     public string GetGuildSystemString(string key) {
-        string value = GetString(LangStringType.GuildSystem, key);
+        string value = GetString(LangStringType.guildSystem, key);
 
         if (value != null) {
             return value;
@@ -168,8 +168,8 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
         string value = _data.GetString(type, key);
 
         if (value == null) {
-            // The buffer name is "lang_" + table type + current language. For example,
-            // LangStringType.System with LangType.KO gives "lang_SystemKO".
+            // The buffer name is "lang_" + table type + "_" + current language, the name of the
+            // lang sheet. For example, LangStringType.system with LangType.ko gives "lang_system_ko".
             string buffKey = "lang_" + type.ToString() + Lang.ToString();
             Dictionary<string, JSONObject> dataBuffer = CorgiStaticData.Instance._DataJsonBuffer;
             if (dataBuffer.ContainsKey(buffKey)) {

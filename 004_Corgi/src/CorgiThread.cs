@@ -4,7 +4,7 @@ namespace Corgi
 {
     /// <summary>
     /// Calls CorgiClient.Tick about every 100 ms on its own thread, off Unity's main thread. The
-    /// loop has no exit and Destroy does nothing. Awake must run before Start.
+    /// thread is a background one, so it ends with the process. Awake must run before Start.
     /// </summary>
     public class CorgiThread : ICorgiInit
     {
@@ -17,7 +17,7 @@ namespace Corgi
 
         void ICorgiInit.Awake()
         {
-            _Thread = new Thread(ThreadMain);
+            _Thread = new Thread(ThreadMain) { IsBackground = true };
             _ClientProxy = global::Singleton<global::CorgiClient>.Instance;
         }
         void ICorgiInit.Start()

@@ -1,5 +1,4 @@
 using System;
-using CIT;
 
 namespace Corgi
 {

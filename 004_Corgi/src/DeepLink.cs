@@ -127,7 +127,7 @@ namespace Corgi
 
 
 
-			HttpPost		  http		  =		new HttpPost("https://coupon.example/ci/coupon_page/version2/submit");
+			HttpPost		  http		  =		new HttpPost((System.Environment.GetEnvironmentVariable("CORGI_COUPON_URL") ?? "https://coupon.example") + "/ci/coupon_page/version2/submit");
 			string			  lang		  =		aib.getLanguage();
 							
 			if (string.IsNullOrEmpty(lang)) 

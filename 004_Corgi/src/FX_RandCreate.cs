@@ -40,7 +40,7 @@ public class FX_RandCreate : MonoBehaviour
 
     IEnumerator SpawnAround(Vector3 offset)
     {
-        CorgiSortingLayer layerName = CorgiSortingLayer.BOTTOM;
+        CorgiSortingLayer layerName = CorgiSortingLayer.SL_Level0;
 
         yield return 0;
 
@@ -65,19 +65,19 @@ public class FX_RandCreate : MonoBehaviour
                 // and z 19 gives BOTTOM4.
                 if (newPos.z >= 30f)
                 {
-                    layerName = CorgiSortingLayer.BOTTOM1;
+                    layerName = CorgiSortingLayer.SL_Level0;
                 }
                 else if (newPos.z >= 25f)
                 {
-                    layerName = CorgiSortingLayer.BOTTOM2;
+                    layerName = CorgiSortingLayer.SL_Level1;
                 }
                 else if (newPos.z >= 20f)
                 {
-                    layerName = CorgiSortingLayer.BOTTOM3;
+                    layerName = CorgiSortingLayer.SL_Level2;
                 }
                 else
                 {
-                    layerName = CorgiSortingLayer.BOTTOM4;
+                    layerName = CorgiSortingLayer.SL_Level3;
                 }
             }
             

@@ -71,7 +71,7 @@ namespace Corgi
 
         IEnumerator SpawnAround(Vector3 offset)
         {
-            CorgiSortingLayer layerName = CorgiSortingLayer.BOTTOM;
+            CorgiSortingLayer layerName = CorgiSortingLayer.SL_Level0;
 
             for (int i = 0; i < unitCount; i++)
             {
@@ -110,19 +110,19 @@ namespace Corgi
                         // BOTTOM2 and z 8 gives BOTTOM4.
                         if (newPos.z >= 20f)
                         {
-                            layerName = CorgiSortingLayer.BOTTOM1;
+                            layerName = CorgiSortingLayer.SL_Level0;
                         }
                         else if (newPos.z >= 13f)
                         {
-                            layerName = CorgiSortingLayer.BOTTOM2;
+                            layerName = CorgiSortingLayer.SL_Level1;
                         }
                         else if (newPos.z >= 9f)
                         {
-                            layerName = CorgiSortingLayer.BOTTOM3;
+                            layerName = CorgiSortingLayer.SL_Level2;
                         }
                         else
                         {
-                            layerName = CorgiSortingLayer.BOTTOM4;
+                            layerName = CorgiSortingLayer.SL_Level3;
                         }
                     }
                 }

@@ -70,9 +70,9 @@ namespace Corgi
 					newPos.z = transform.position.z + offset.z + Random.Range(-_creat_OffsetVal.z,_creat_OffsetVal.z);
 					//设置特效角度
 					Vector3 newRot = Vector3.zero;
-					newRot.x =  transform.rotation.x + Random.Range(-rndRotVal.x ,rndRotVal.x) * 0.5f;
-					newRot.y =  transform.rotation.y + Random.Range(-rndRotVal.y, rndRotVal.y) * 0.5f;
-					newRot.z =  transform.rotation.z + Random.Range(-rndRotVal.z, rndRotVal.z) * 0.5f;
+					newRot.x =  transform.eulerAngles.x + Random.Range(-rndRotVal.x ,rndRotVal.x) * 0.5f;
+					newRot.y =  transform.eulerAngles.y + Random.Range(-rndRotVal.y, rndRotVal.y) * 0.5f;
+					newRot.z =  transform.eulerAngles.z + Random.Range(-rndRotVal.z, rndRotVal.z) * 0.5f;
 
 					//从特效数组取一个特效
 					GameObject Fx_prefabs = Fx_toCreate[Random.Range(0,Fx_toCreate.Length)];

@@ -29,7 +29,7 @@ public class FontManager : Singleton<FontManager>
     {
         switch (langType) {
         // Japanese uses UDTypos515 and every other language falls back to NotoSansCJKkr_Bold.
-        case LangType.LangType_Japanese:
+        case LangType.ja:
             return GetFontResource(FontType.UDTypos515);
         default:
             return GetFontResource(FontType.NotoSansCJKkr_Bold);

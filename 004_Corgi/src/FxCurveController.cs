@@ -236,6 +236,9 @@ public class FxCurveController : MonoBehaviour {
                             }
                         }
                         break;
+                    case CurveType.material_float:
+                        (cur.cachedObject as Material).SetFloat(cur.curveTargetParam, cur.curve.Evaluate(curTime * cur.scaleX) * cur.scaleY);
+                        break;
                 }
             }
         }

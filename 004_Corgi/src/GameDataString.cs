@@ -1,4 +1,5 @@
 using System;
+using Corgi.UI;
 
 namespace Corgi {
     /// <summary>
@@ -102,18 +103,18 @@ namespace Corgi {
         #region Skill
         public static string GetShortTooltipButtonName(UIShortTopltipButtonType type) {
             switch (type) {
-                case UIShortTopltipButtonType.ArtifactInformation:
-                case UIShortTopltipButtonType.RelicDetailInformation:
+                case UIShortTopltipButtonType.None:
+                case UIShortTopltipButtonType.RelicDetail:
                     return GetString("ShortTooltipDetailInfo");
 
-                case UIShortTopltipButtonType.EquipArtifactEnhance:
+                case UIShortTopltipButtonType.EquipEnhance:
                     return GetString("ArtifactEnhance");
 
-                case UIShortTopltipButtonType.EquipEnchanceManager:
-                case UIShortTopltipButtonType.RelicEquipEnhance:
+                case UIShortTopltipButtonType.EquipEnhanceS2:
+                case UIShortTopltipButtonType.RelicUpgrade:
                     return GetString("ShortTooltipEquipEnhance");
 
-                case UIShortTopltipButtonType.EquipFuse:
+                case UIShortTopltipButtonType.ItemFuse:
                     return GetString("ShortTooltipEquipFuse");
 
                 case UIShortTopltipButtonType.SkillAwake:
@@ -123,7 +124,7 @@ namespace Corgi {
                 case UIShortTopltipButtonType.RelicEquip:
                     return GetString("ShortTooltipItemEquip");
 
-                case UIShortTopltipButtonType.RelicRelease:
+                case UIShortTopltipButtonType.EquipRelease:
                     return GetString("ShortTooltipEquipRelease");
 
                 case UIShortTopltipButtonType.ItemSell:
@@ -141,16 +142,16 @@ namespace Corgi {
                 case UIShortTopltipButtonType.SkillLearn:
                     return GetString("ShortTooltipSkillLearn");
 
-                case UIShortTopltipButtonType.ArtifactReborn:
+                case UIShortTopltipButtonType.EquipUnbind:
                     return GetString("ShortTooltipEquipUnbind");
 
                 case UIShortTopltipButtonType.ItemLock:
                     return GetString("ShortTooltipItemLock");
 
-                case UIShortTopltipButtonType.ItemUnlock:
+                case UIShortTopltipButtonType.ItemUnLock:
                     return GetString("ShortTooltipItemUnLock");
 
-                case UIShortTopltipButtonType.JewelFusion:
+                case UIShortTopltipButtonType.LuxuryFuseS2:
                     return GetString("JewelFusion");
 
                 case UIShortTopltipButtonType.JewelBeckon:
@@ -158,16 +159,16 @@ namespace Corgi {
                     // adds no prefix. It reads the StringId table instead of MessageBox.
                     return GetLabelString("labelString_scene0_main_99");
 
-                case UIShortTopltipButtonType.Smelt:
+                case UIShortTopltipButtonType.EquipSmelt:
                     return GetString("Smelt");
 
-                case UIShortTopltipButtonType.LuxuryUpgrade:
+                case UIShortTopltipButtonType.LuxuryCombine:
                     return GetString("LuxuryAdvanceTitle");
 
                 case UIShortTopltipButtonType.SoulStoneEnhance:
                     return GetString("soulStoneEnhance");
                     
-                case UIShortTopltipButtonType.SoulStoneEquip:
+                case UIShortTopltipButtonType.SoulStoneMange:
                     return GetString("soulStoneManagement");
 
                 default:
@@ -222,13 +223,13 @@ namespace Corgi {
         /// <param name="charType">캐릭터 종류 인덱스</param>
         public static string GetCharacterTypeName(CharacterType charType) {
             // Key parts are category "name", code = character type, index 0.
-            string value = CorgiStaticStringData.Instance.GetString(LangStringType.Character, "name", (int)charType, 0);
+            string value = CorgiStaticStringData.Instance.GetString(LangStringType.characterInfo, "name", (int)charType, 0);
 
             if (value == null) {
                 // A Worker without a name entry shows the System "allText" string. Other types
                 // show their enum name.
                 if (charType == CharacterType.Worker) {
-                    return CorgiStaticStringData.Instance.GetString(LangStringType.System, "allText");
+                    return CorgiStaticStringData.Instance.GetString(LangStringType.system, "allText");
                 }
                 return charType.ToString();
             }
@@ -237,7 +238,7 @@ namespace Corgi {
 
         #region System
         public static string GetSystemString(string key) {
-            string value = CorgiStaticStringData.Instance.GetString(LangStringType.System, key);
+            string value = CorgiStaticStringData.Instance.GetString(LangStringType.system, key);
 
             if (value != null) {
                 return value;
@@ -251,7 +252,7 @@ namespace Corgi {
         /// </summary>
         public static string GetLabelString(string key) {
 
-            string value = CorgiStaticStringData.Instance.GetString(LangStringType.StringId, key);
+            string value = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, key);
 
             if (value != null) {
                 return value;
@@ -263,7 +264,7 @@ namespace Corgi {
             return GetString(key, null);
         }
         public static string GetString(string key, string defaultValue) {
-            string value = CorgiStaticStringData.Instance.GetString(LangStringType.MessageBox, key);
+            string value = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, key);
 
             if (value != null) {
                 return value;
@@ -290,9 +291,9 @@ namespace Corgi {
             string textMsg = null;
             // Reads DefaultLanguage.Lang, not CorgiStaticStringData.Lang. Only KO and JA have
             // branches; every other language, including ZH, gets the English text.
-            if (DefaultLanguage.Lang == LangType.KO) {
+            if (DefaultLanguage.Lang == LangType.ko) {
                 textMsg = TextNetworkConnectionErr_ko;
-            } else if (DefaultLanguage.Lang == LangType.JA) {
+            } else if (DefaultLanguage.Lang == LangType.ja) {
                 textMsg = TextNetworkConnectionErr_ja;
             } else{
                 textMsg = TextNetworkConnectionErr_en;

@@ -200,7 +200,7 @@ namespace Corgi
 					if(Singleton<GamePhaseManager>.Instance != null)
 					{
 						LangType lang = Singleton<GamePhaseManager>.Instance.GetDeviceLangForChinese();
-						if(lang == LangType.Chinese03)
+						if(lang == LangType.zh)
 						{
 							strMessage = GameDataString.TextNewVersionAvailable_zh;
 						}
@@ -215,7 +215,7 @@ namespace Corgi
 					}
 				}
 
-				m_uiDialog.ShowDialog( strMessage, DialogType.CenterOK, OnOpenDownloadURL, true );
+				m_uiDialog.ShowDialog( strMessage, DialogType.OKOnly, OnOpenDownloadURL, true );
 				yield break;
 			}
 
@@ -535,7 +535,7 @@ namespace Corgi
 
 			if( !GooglePlayDownloader.RunningOnAndroid() )
 			{
-				OnFailed( "Use GooglePlayDownloader only on Android device!" );
+				OnLog( "Use GooglePlayDownloader only on Android device!" );
 				yield break;
 			}
 
@@ -1157,7 +1157,7 @@ namespace Corgi
 			//
 			// LoadLevelAsync
 			//
-			AsyncOperation op = SceneManager.LoadSceneAsync("scene0_intro", LoadSceneMode.Additive);
+			AsyncOperation op = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("scene0_intro", LoadSceneMode.Additive);
 			while (!op.isDone)
 			{
 				if( m_uiLoading )
@@ -1287,7 +1287,7 @@ namespace Corgi
 			}
 			else
 			{
-				string url = CorgiString.Format( "http://cds.example/mcc/mcc_check_{0}.php?searchgid={1}&searchmcc={2}&searchlge={3}", 
+				string url = CorgiString.Format( (System.Environment.GetEnvironmentVariable("CORGI_CDS_URL") ?? "http://cds.example") + "/mcc/mcc_check_{0}.php?searchgid={1}&searchmcc={2}&searchlge={3}", 
 					token,
 					searchgid,
 					searchmcc,
@@ -1423,12 +1423,12 @@ namespace Corgi
 				{
 					if(result_value == -1) //-1은 CDS처리상 번역되지 않은 오류지점이므로 재시도	는 우선 퀄록하도록 예외처리
 					{
-						m_uiDialog.ShowDialog( (strErr + " : " + result_value), DialogType.CenterOK, OnQuit );
+						m_uiDialog.ShowDialog( (strErr + " : " + result_value), DialogType.OKOnly, OnQuit );
 						yield break;
 					}
 					else	//영향도에 차이가 여전히 존재하여 미심사된 CDS연결은 OK인 상황, MCC 처리방식은 수정필요하나 공수 크므로 여기서 처리
 					{
-						m_uiDialog.ShowDialog( (strErr + " : " + result_value), DialogType.CenterOK, null );
+						m_uiDialog.ShowDialog( (strErr + " : " + result_value), DialogType.OKOnly, null );
 					}
 				}
 				
@@ -1471,7 +1471,7 @@ namespace Corgi
 							if( null != m_uiDialog )
 							{
 								OnLog( "Can not find cloud_url in connect.xml : " + cloud_url );
-								m_uiDialog.ShowDialog( "Can not find cloud_url in connect.xml  : " + cloud_url, DialogType.CenterOK );
+								m_uiDialog.ShowDialog( "Can not find cloud_url in connect.xml  : " + cloud_url, DialogType.OKOnly );
 								while(m_uiDialog.IsOpen)
 								{
 									yield return 0;

@@ -387,7 +387,7 @@ public class HUDText : MonoBehaviour
 		float alphaTimeEnd = alphaKeys[alphaKeys.Length - 1].time;
 		float scaleTimeEnd = scaleXKeys[scaleXKeys.Length - 1].time;
 		float scaleEndValue = scaleYKeys[scaleYKeys.Length - 1].time;
-		float maxTimeEnd = Mathf.Max(scaleEndValue, Mathf.Max(offsetEndValue,alphaTimeEnd));
+		float maxTimeEnd = Mathf.Max(Mathf.Max(scaleEndValue, scaleTimeEnd), Mathf.Max(Mathf.Max(offsetTimeEnd, offsetEndValue),alphaTimeEnd));
 		
 		//アニメーションカーブから座標を算出する
 		for (int i = mList.Count; i > 0; )

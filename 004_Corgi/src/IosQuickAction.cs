@@ -59,7 +59,7 @@ public class IosQuickAction : MonoSingleton<IosQuickAction>
 			if (Corgi.UI.GamePhaseManager.Instance.GamePhase == EGamePhase.GAME_BACK_LOAD_SCENE)
 				return;
 
-			if (Corgi.UI.GamePhaseManager.Instance.GamePhase == EGamePhase.LOGIN_SCENE)
+			if (Corgi.UI.GamePhaseManager.Instance.GamePhase == EGamePhase.Login)
 				return;
 
 			if (Corgi.UI.GamePhaseManager.Instance.GamePhase == EGamePhase.DIGIMON_MERGE_SCENE)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Corgi.Art;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// SpriteEx콤퍼넌트로 인해 LineWave가 바로 사용하기 어려움으로 LineWaveEx 콤퍼넌트 작성.

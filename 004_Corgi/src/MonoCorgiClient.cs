@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using OsStruct;
 
 /// <summary>
 /// Unity-side driver for the request queue. Each frame it sends the processor's current request
@@ -243,10 +242,13 @@ public class MonoCorgiClient : MonoSingleton<MonoCorgiClient>
 
         if(true == req.isAuth)
         {
-            // An auth request without a user id or token ends here without sending, and www stays
-            // null.
+            // An auth request without a user id or token ends here without sending, as an error, and
+            // www stays null.
             if( null == Singleton<CorgiUserInfo>.Instance.userId || null == Singleton<CorgiUserInfo>.Instance.authToken )
             {                
+                _processor.SetError("no auth token");
+                _processor.Dequeue();
+                req.ProcessResponse();
                 StopCoroutine("RequestWWW");
                 yield break;
             }

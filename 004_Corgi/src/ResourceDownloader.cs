@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Corgi.UI;
-using Corgi.Table;
 
 namespace Corgi
 {

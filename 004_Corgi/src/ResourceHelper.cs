@@ -35,7 +35,7 @@ public static class ResourceHelper
     public static string PATCH_OUTPUT { get { return BUILD_OUTPUT + "/patch"; } }
 
     private static bool	ms_IS_FORCE_CDS_DOWNLOAD = false;
-    private static string ms_strCDN_ROOT = "http://cdn.example";
+    private static string ms_strCDN_ROOT = System.Environment.GetEnvironmentVariable("CORGI_CDN_URL") ?? "http://cdn.example";
 
     public static string CDN_ROOT
     {

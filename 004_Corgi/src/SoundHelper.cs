@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Corgi.UI;
 using UnityEngine;
-using Corgi.CameraScript;
 using Corgi.GameLogic;
 using Corgi.Spec;
 
@@ -19,33 +18,33 @@ public class SoundHelper
         }
         switch (gamePhase)
         {
-            case EGamePhase.loadLobby:
-            case EGamePhase.home:
+            case EGamePhase.PostLogin:
+            case EGamePhase.MainMenu:
                 //bgm_lobby
-                SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_main_lobby_01", true);
+                SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_main_lobby_01", true);
                 break;
             // Intentionally leaves the current music unchanged while waiting.
-            case EGamePhase.waitForServer:
+            case EGamePhase.WaitForServer:
                 {
 
                 }
                 break;
-            case EGamePhase.loadTitle:
-                SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_title", true);
+            case EGamePhase.Login:
+                SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_title", true);
                 break;
-            case EGamePhase.waitIntroMovie:
-            case EGamePhase.playIntroStory:
+            case EGamePhase.WaitIntroMovie:
+            case EGamePhase.Prologue:
                 //bgm_prologue
-                SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_prologue", true);
+                SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_prologue", true);
                 break;
-            case EGamePhase.loadworldMap:
-            case EGamePhase.worldMap:
+            case EGamePhase.LoadWorldMap:
+            case EGamePhase.WorldMap:
                 //bgm_worldmap
-                SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_main_worldmap_01", true);
+                SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_main_worldmap_01", true);
                 break;
             // Any phase not listed falls back to lobby music.
             default:
-                SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_main_lobby_01", true);
+                SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_main_lobby_01", true);
                 break;
         }
     }
@@ -62,7 +61,7 @@ public class SoundHelper
         {
             return;
         }
-        SoundManager.Instance.StopAllSound(SoundType.BACKGROUND, true);
+        SoundManager.instance.StopAllSound(SoundType.BGM, true);
     }
     public static void SetDungeonBgmPlay(long stageCode)
     {
@@ -110,7 +109,7 @@ public class SoundHelper
                 // means no dungeon music yet.
                 LastPlayDungeonBgm = stageCode;
 
-                SoundManager.Instance.PlaySound(SoundType.BACKGROUND, bgmSoundName, true);
+                SoundManager.instance.PlaySound(SoundType.BGM, bgmSoundName, true);
             }
         }
     }
@@ -133,15 +132,15 @@ public class SoundHelper
         }
 
         // Other states leave the current music as it is.
-        if (state == DungeonState.CLEAR)
+        if (state == DungeonState.Finish)
         {
             //combat_bgm_result_01
-            SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_combat_result_01", true);
+            SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_combat_result_01", true);
         }
-        else if (state == DungeonState.GAMEOVER)
+        else if (state == DungeonState.GameOver)
         {
             //combat_bgm_result_02
-            SoundManager.Instance.PlaySound(SoundType.BACKGROUND, "sound_bgm_combat_result_02", true);
+            SoundManager.instance.PlaySound(SoundType.BGM, "sound_bgm_combat_result_02", true);
         }
     }
     #endregion
@@ -262,23 +261,23 @@ public class SoundHelper
         soundName = GetPathSkillEffectSound(soundName);
         if (soundName.Contains("voice"))
         {
-            SoundManager.Instance.PlaySound(SoundType.FX_VOICE, soundName, false, startDelay);
+            SoundManager.instance.PlaySound(SoundType.VOICE, soundName, false, startDelay);
         }
         else
         {
-            SoundManager.Instance.PlaySound(SoundType.FX, soundName, false, startDelay);
+            SoundManager.instance.PlaySound(SoundType.SE, soundName, false, startDelay);
         }
     }
     #endregion
 
     #region FX_SOUND_MONSTER
-    public static void PlayMonsterDeathSound(float startDelay)
+    public static void PlayMonsterDeathSound(float startDelay = 0f)
     {
         if (!SoundManager.isInited)
         {
             return;
         }
-        SoundManager.Instance.PlaySoundOneShot("sound_fx_mon_death", SoundType.FX, SoundManager.Instance.SeVolume, startDelay);
+        SoundManager.instance.PlaySoundOneShot("sound_fx_mon_death", SoundType.SE, SoundManager.instance.SeVolume, startDelay);
     }
     public static string GetPathMonsterSpecialSound(string monsterName)
     {
@@ -288,21 +287,21 @@ public class SoundHelper
         string soundName = string.Empty;
         // KR clips carry no language suffix. Other languages fall back to the unsuffixed clip when
         // the suffixed one is missing, e.g. "m1" gives "sound_m1_L" or else "sound_m1".
-        if (voiceLang == LangType.KR)
+        if (voiceLang == LangType.ko)
         {
             soundName = CorgiString.Format("sound_{0}", monsterName);
         }
         else
         {
             soundName = CorgiString.Format("sound_{0}_{1}", monsterName, voiceLang.ToString());
-            if (!SoundManager.Instance.IsExitSoundClip(SoundType.FX_VOICE_SPECIAL, soundName))
+            if (!SoundManager.instance.IsExitSoundClip(SoundType.SPECIAL_ACTION, soundName))
             {
                 soundName = CorgiString.Format("sound_{0}", monsterName);
             }
         }
         return soundName;
     }
-    public static void PlayMonsterSpecialSound(string monsterName, float startDelay)
+    public static void PlayMonsterSpecialSound(string monsterName, float startDelay = 0f)
     {
         if (!SoundManager.isInited)
         {
@@ -316,7 +315,7 @@ public class SoundHelper
         voiceLang = OptionConst.GetPossibleLangVoiceType(voiceLang);
 
         string soundName = GetPathMonsterSpecialSound(monsterName);
-        SoundManager.Instance.PlaySoundOneShot(soundName, SoundType.FX_VOICE_SPECIAL, SoundManager.Instance.SeVolume, startDelay);
+        SoundManager.instance.PlaySoundOneShot(soundName, SoundType.SPECIAL_ACTION, SoundManager.instance.SeVolume, startDelay);
     }
     public static void PlayCharacterSpecialSound(long code, float delay, bool inCombat = false)
     {
@@ -336,11 +335,11 @@ public class SoundHelper
         // Combat and non-combat use separate table delays, each added to the caller's delay.
         float startDelay;
         if (!inCombat)
-            startDelay = info.specialSoundDelay + delay;
+            startDelay = (float)info.specialSoundDelay + delay;
         else
-            startDelay = info.specialSoundCombatDelay + delay;
+            startDelay = (float)info.specialSoundCombatDelay + delay;
 
-        SoundManager.Instance.PlaySound(SoundType.FX_VOICE_SPECIAL, soundName, false, startDelay);
+        SoundManager.instance.PlaySound(SoundType.SPECIAL_ACTION, soundName, false, startDelay);
     }
 
     public static void FadeOutCharacterSpecialSound(long code)
@@ -358,7 +357,7 @@ public class SoundHelper
             return;
         }
 
-        SoundManager.Instance.FadeOutSound(SoundType.FX_VOICE_SPECIAL, soundName);
+        SoundManager.instance.FadeOutSound(SoundType.SPECIAL_ACTION, soundName);
     }
 
     /// <summary>
@@ -378,15 +377,15 @@ public class SoundHelper
     public static string GetSoundFilePath(SoundType soundType)
     {
         string filePath = string.Empty;
-        if (soundType == SoundType.BACKGROUND)
+        if (soundType == SoundType.BGM)
             filePath = "Sounds/bgm/";
-        else if (soundType == SoundType.FX)
+        else if (soundType == SoundType.SE)
             filePath = "Sounds/fx/";
         else if (soundType == SoundType.UI)
             filePath = "Sounds/ui/";
-        else if (soundType == SoundType.FX_VOICE_SPECIAL)
+        else if (soundType == SoundType.SPECIAL_ACTION)
             filePath = "Sounds/special/";
-        else if (soundType == SoundType.FX_VOICE)
+        else if (soundType == SoundType.VOICE)
         {
             LangType voiceLang = Singleton<OptionManager>.Instance.OptionValues.languageVoice;
             voiceLang = OptionConst.GetPossibleLangVoiceType(voiceLang);
@@ -401,7 +400,7 @@ public class SoundHelper
             return null;
     }
 
-    public static void PlayCharacterVoice(long code, CharacterVoiceType type, float delay)
+    public static void PlayCharacterVoice(long code, CharacterVoiceType type, float delay = 0f)
     {
         Debug.LogWarning("PlayCharacterVoiceWithCode : " + code + " / " + type + " / " + delay);
         if (!SoundManager.isInited)
@@ -417,16 +416,16 @@ public class SoundHelper
         int index = info.GetRandomSound(type);
         string soundName = CorgiString.Format("{0}/sound_voice_{0}_{1}_{2}", modelName, index, voiceLang.ToString());
         // The same clip is not started twice while it is still playing.
-        if (SoundManager.Instance.CheckAreadyPlaying(soundName, SoundType.FX_VOICE))
+        if (SoundManager.instance.CheckAreadyPlaying(soundName.Substring(soundName.LastIndexOf('/') + 1).ToLower(), SoundType.VOICE))
             return;
 
         {
             // Before a combat line, any voice of this model is faded out. If a fade started, the
             // new line waits 0.2 s more and the special sound is faded too.
-            if (type == CharacterVoiceType.COMBAT_BIRTH || type == CharacterVoiceType.COMBAT_DEATH || type == CharacterVoiceType.COMBAT_ATTACK)
+            if (type == CharacterVoiceType.COMBAT_BIRTH || type == CharacterVoiceType.Dead || type == CharacterVoiceType.COMBAT_ATTACK)
             {
                 string clipName = CorgiString.Format("sound_voice_{0}", modelName);
-                bool ret = SoundManager.Instance.FadeOutSound(SoundType.FX_VOICE, clipName);
+                bool ret = SoundManager.instance.FadeOutSound(SoundType.VOICE, clipName);
                 if (ret)
                 {
                     delay += 0.2f;
@@ -435,11 +434,11 @@ public class SoundHelper
             }
         }
 
-        SoundManager.Instance.PlaySound(SoundType.FX_VOICE, soundName, false, delay);
+        SoundManager.instance.PlaySound(SoundType.VOICE, soundName, false, delay);
 
         // inCombat stays false here, so specialSoundDelay, not specialSoundCombatDelay, is added
         // to the already-extended delay.
-        if (type == CharacterVoiceType.COMBAT_BIRTH || type == CharacterVoiceType.COMBAT_DEATH || type == CharacterVoiceType.COMBAT_ATTACK)
+        if (type == CharacterVoiceType.COMBAT_BIRTH || type == CharacterVoiceType.Dead || type == CharacterVoiceType.COMBAT_ATTACK)
         {
             PlayCharacterSpecialSound(code, delay);
         }
@@ -461,13 +460,13 @@ public class SoundHelper
         string[] arrVoiceName = voiceName.Split('_');
         string modelName = arrVoiceName[0];
         // A pending story sound is cancelled first so lines do not overlap.
-        SoundManager.Instance.CancelPlaySound("story");
+        SoundManager.instance.CancelPlaySound("story");
 
         LangType voiceLang = Singleton<OptionManager>.Instance.OptionValues.languageVoice;
         voiceLang = OptionConst.GetPossibleLangVoiceType(voiceLang);
         string soundName = CorgiString.Format("{0}/sound_voice_story_{1}_{2}", modelName, voiceName, voiceLang.ToString());
 
-        SoundManager.Instance.PlaySound(SoundType.FX_VOICE, soundName);
+        SoundManager.instance.PlaySound(SoundType.VOICE, soundName);
     }
 
     public static void PlayPrologueVoice(string key, int index)
@@ -480,7 +479,7 @@ public class SoundHelper
         voiceLang = OptionConst.GetPossibleLangVoiceType(voiceLang);
         string soundName = CorgiString.Format("{0}/sound_voice_{0}_{1}_{2}", key, index, voiceLang.ToString());
 
-        SoundManager.Instance.PlaySound(SoundType.FX_VOICE, soundName);
+        SoundManager.instance.PlaySound(SoundType.VOICE, soundName);
     }
     #endregion
 
@@ -496,8 +495,8 @@ public class SoundHelper
             return;
         }
         // Scaled by the effect volume, e.g. 0.8 * 0.5 gives 0.4.
-        float volume = SoundManager.Instance.SeVolume * volumeRatio;
-        SoundManager.Instance.PlaySoundOneShot(soundName, SoundType.UI, volume);
+        float volume = SoundManager.instance.SeVolume * volumeRatio;
+        SoundManager.instance.PlaySoundOneShot(soundName, SoundType.UI, volume);
     }
 
     public static void PlayUISound(string soundName)

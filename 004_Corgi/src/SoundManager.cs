@@ -156,7 +156,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
             if(_managedSoundObjects != null) {
                 for(int i = 0; i < _managedSoundObjects.Count; ++i) {
                     SoundObject soundObj = _managedSoundObjects[i];
-                    if(soundObj == null || soundObj.soundType != SoundType._SOUND_TYPE_MUSIC)
+                    if(soundObj == null || soundObj.soundType != SoundType.BGM)
                         continue;
 
                     AudioSource source = soundObj.GetComponent<AudioSource>();
@@ -266,7 +266,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
     private bool CheckAreadyVoice(string soundName, SoundType soundType) {
         if(!soundName.Contains("voice"))
             return false;
-        if(soundType == SoundType._SOUND_TYPE_UI)
+        if(soundType == SoundType.UI)
             return false;
 
         foreach(SoundObject soundObj in _managedSoundObjects) {
@@ -296,7 +296,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
         var splitSoundName = soundName.Split('/');
         var soundClipName = splitSoundName[splitSoundName.Length - 1];
 
-        if(soundType == SoundType._SOUND_TYPE_MUSIC) {
+        if(soundType == SoundType.BGM) {
             if(CheckAreadyPlaying(soundClipName, soundType))
                 yield break;
 
@@ -325,16 +325,16 @@ public class SoundManager : MonoSingleton<SoundManager> {
 
         if(sndObj != null) {
             switch(sndObj.soundType) {
-                case SoundType._SOUND_TYPE_MUSIC:
+                case SoundType.BGM:
                     _managedSoundObjects.Add(sndObj);
                     break;
 
-                case SoundType._SOUND_TYPE_AMBIENT:
-                case SoundType._SOUND_TYPE_VOICE:
+                case SoundType.ENV:
+                case SoundType.VOICE:
                     _managedSoundObjects.Add(sndObj);
                     break;
 
-                case SoundType._SOUND_TYPE_ACTOR:
+                case SoundType.SPECIAL_ACTION:
                     // soundName here is the full lowercased path, not the clip name.
                     if(soundName.StartsWith("sound_character"))     // 이펙트 제거.
                         _managedSoundObjects.Add(sndObj);
@@ -344,9 +344,9 @@ public class SoundManager : MonoSingleton<SoundManager> {
     }
 
 
-    public void PlaySound(SoundType soundType, string soundName, bool loop, float delay) {
+    public void PlaySound(SoundType soundType, string soundName, bool loop = false, float delay = 0f) {
         // With SE volume at 0, every non-music request is skipped before anything is loaded.
-        if(SeVolume <= 0.0f && soundType != SoundType._SOUND_TYPE_MUSIC)
+        if(SeVolume <= 0.0f && soundType != SoundType.BGM)
             return;
 
         StartCoroutine(OnCrtPlaySound(soundType, soundName.ToLower(), loop, delay));
@@ -386,20 +386,20 @@ public class SoundManager : MonoSingleton<SoundManager> {
             emptySoundObject.soundType = soundType;
             emptySoundObject.Play(soundClip, loop, delay);
 
-            if(soundType == SoundType._SOUND_TYPE_MUSIC) {
+            if(soundType == SoundType.BGM) {
                 emptySoundObject.Volume = BgmVolume;
                 // FadeIn drops the volume to 0 and ramps it back up to BgmVolume.
                 emptySoundObject.FadeIn();
             }
-            else if(soundType != SoundType._SOUND_TYPE_AMBIENT) {
-                if(soundType == SoundType._SOUND_TYPE_ACTOR ||
-                   soundType == SoundType._SOUND_TYPE_EFFECT) {
+            else if(soundType != SoundType.ENV) {
+                if(soundType == SoundType.SPECIAL_ACTION ||
+                   soundType == SoundType.SE) {
                     emptySoundObject.Volume = SeVolume;
                 }
-                else if(soundType == SoundType._SOUND_TYPE_UI) {
+                else if(soundType == SoundType.UI) {
                     emptySoundObject.Volume = SeVolume;
                 }
-                else if(soundType == SoundType._SOUND_TYPE_VOICE) {
+                else if(soundType == SoundType.VOICE) {
                     emptySoundObject.Volume = SeVolume;
                 }
             }
@@ -410,7 +410,7 @@ public class SoundManager : MonoSingleton<SoundManager> {
         return null;
     }
 
-    public void PlaySoundOneShot(string soundName, SoundType soundType, float volume, float startDelay) {
+    public void PlaySoundOneShot(string soundName, SoundType soundType, float volume, float startDelay = 0f) {
         // Plays through the shared main source at the given volume. It ignores SeVolume and is
         // never tracked, so no stop call reaches it.
         StartCoroutine(CrtPlaySoundOneShot(soundName.ToLower(), soundType, volume, startDelay));

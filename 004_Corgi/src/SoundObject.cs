@@ -146,7 +146,7 @@ public class SoundObject : MonoBehaviour {
 
         this.gameObject.SetActive(false);
         this.soundName = string.Empty;
-        this.soundType = SoundType._SOUND_TYPE_NONE;
+        this.soundType = SoundType.None;
         this.isEmpty = true;
 
         this.CancelInvoke("OnPlayFinished");
@@ -160,7 +160,7 @@ public class SoundObject : MonoBehaviour {
 
         this.StopAllCoroutines();
 
-        if(soundType == SoundType._SOUND_TYPE_MUSIC && MonoSingleton<SoundManager>.instance.BgmVolume == 0.0f) {
+        if(soundType == SoundType.BGM && MonoSingleton<SoundManager>.instance.BgmVolume == 0.0f) {
             return;
         }
 

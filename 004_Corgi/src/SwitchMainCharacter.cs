@@ -1,5 +1,4 @@
 using System;
-using Corgi.Pet;
 using Corgi.GameLogic;
 using Corgi.Spec;
 using UnityEngine;

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using XEditor;
-using XisDataSheets;
 using Corgi;
 using Corgi.GameLogic;
 using Corgi.Spec;
-using Corgi.AssetDatabase;
 
 /// <summary>
 /// Holds the skill effect viewer's state: the loaded units and their UI, the searched and selected

@@ -136,7 +136,7 @@ public class UILabelLocalize : MonoBehaviour
 			{
 				// Non-Korean text shrinks by 2, but never below 16. For example, 20 becomes 18 and
 				// 17 becomes 16; sizes under 16 are kept.
-				if(DefaultLanguage.Lang != LangType._Korean && _origFontSize >= 16)
+				if(DefaultLanguage.Lang != LangType.ko && _origFontSize >= 16)
 				{
 					_label.fontSize = System.Math.Max(_origFontSize-2, 16);
 				}

@@ -408,7 +408,7 @@ namespace Corgi
 		/// </summary>
 		public bool isLoadWorldmap(WorldmapType type)
 		{
-			if(type == WorldmapType.WORLDMAP_TYPE_NORMAL) return isLoadedWorldmapNormal();
+			if(type == WorldmapType.Normal) return isLoadedWorldmapNormal();
 			else 										  return isLoadedWorldmapHeroic();
 		}
 		public bool isLoadedWorldmapNormal()
@@ -457,12 +457,12 @@ namespace Corgi
 			WorldmapInfo 					worldmapInfo = null;
 			UI.NewWorldmapSceneManager.WorldmapAssetGroup worldmapAssetGroup = null;
 
-			if(worldmapType == WorldmapType.WORLDMAP_TYPE_NORMAL)
+			if(worldmapType == WorldmapType.Normal)
 			{
 				worldmapInfo = worldmapNormal;
 				worldmapAssetGroup = worldmapSceneManager.worldmapNormal;
 			}
-			else if(worldmapType == WorldmapType.WORLDMAP_TYPE_HEROIC)
+			else if(worldmapType == WorldmapType.Heroic)
 			{
 				worldmapInfo = worldmapHero;
 				worldmapAssetGroup = worldmapSceneManager.worldmapHeroic;
@@ -499,7 +499,7 @@ namespace Corgi
 		/// </summary>
 		public void HideWorldmap(WorldmapType worldmapType, bool isHide)
 		{
-			if(worldmapType == WorldmapType.WORLDMAP_TYPE_NORMAL)
+			if(worldmapType == WorldmapType.Normal)
 			{
 				if(worldmapNormal.cameraGo != null)
 				{
@@ -528,7 +528,7 @@ namespace Corgi
 		/// </summary>
 		public void ShowDungeonName()
 		{
-			if(Singleton<UI.GamePhaseManager>.Instance.ActiveWorldmapType != WorldmapType.WORLDMAP_TYPE_NORMAL)
+			if(Singleton<UI.GamePhaseManager>.Instance.ActiveWorldmapType != WorldmapType.Normal)
 				return;
 
 			foreach(var dungeonFlag in dungeonFlagList)

@@ -196,7 +196,7 @@ namespace Corgi
         #region event
         void onDragStarted()
         {
-            if (Singleton<Corgi.UI.GamePhaseManager>.Instance.GamePhase == EGamePhase.COMBAT)
+            if (Singleton<Corgi.UI.GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat)
                 return;
 
             // 뭅 드래그 시 처리
@@ -217,7 +217,7 @@ namespace Corgi
             if (null == this || null == this.gameObject || this.gameObject.activeInHierarchy == false)
                 return;
 
-            if (Singleton<Corgi.UI.GamePhaseManager>.Instance.GamePhase == EGamePhase.COMBAT)
+            if (Singleton<Corgi.UI.GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat)
                 return;
 
             // 뭅 드래그가 종료되었을 시에 발생하는 이벤트
@@ -261,7 +261,7 @@ namespace Corgi
         #region event
         void Update()
         {
-            if (Singleton<Corgi.UI.GamePhaseManager>.Instance.GamePhase == EGamePhase.COMBAT)
+            if (Singleton<Corgi.UI.GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat)
                 return;
 
             if (m_isScrolling)

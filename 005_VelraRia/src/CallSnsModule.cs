@@ -37,6 +37,8 @@ namespace VelraRia
 	    Sns_Connect,
 		Interwork_Start,
 		Interwork_Delegate,
+		Sns_Auth,
+		Social_LogEvent,
 	
 	};	
 	public delegate void CompletionHandler(Parameter arg, Error error);

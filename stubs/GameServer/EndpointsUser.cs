@@ -20,6 +20,11 @@ namespace GameServer
 		/// </summary>
 		public event Action<User, JsonObject> SigninResult;
 
+		/// <summary>
+		/// A new account was made (sign-up): endpoint parts give it what a fresh player starts with.
+		/// </summary>
+		public event Action<User> UserCreated;
+
 		private string m_lastSeed;
 
 		private void RegisterUserEndpoints()
@@ -92,6 +97,8 @@ namespace GameServer
 				["friendMaxCount"] = 30,
 			};
 			State.Users[user.UserId] = user;
+			if (UserCreated != null)
+				UserCreated(user);
 			return user;
 		}
 

@@ -11,11 +11,9 @@ namespace UnityEngine
 
 	public struct Keyframe
 	{
-		internal float inTangent, outTangent;
 		public float time { get; set; }
 		public float value { get; set; }
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
@@ -29,7 +27,8 @@ namespace UnityEngine
 			set { m_keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time)); }
 		}
 
-		// Cubic Hermite between the two keys around time, clamped to the first and last key outside them.
+		// Cubic Hermite between the two keys around time (a key made from time and value has flat tangents), clamped to
+		// the first and last key outside them.
 		public float Evaluate(float time)
 		{
 			if (m_keys.Length == 0) return 0f;
@@ -42,7 +41,7 @@ namespace UnityEngine
 			float dt = b.time - a.time;
 			if (dt <= 0f) return b.value;
 			float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
-			return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * a.outTangent * dt + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * b.inTangent * dt;
+			return (2f * t3 - 3f * t2 + 1f) * a.value + (-2f * t3 + 3f * t2) * b.value;
 		}
 	}
 
@@ -61,15 +60,13 @@ namespace UnityEngine
 		public AnimationClip clip { get; private set; }
 		public float length { get { return clip == null ? 0f : clip.length; } }
 		public WrapMode wrapMode { get; set; }
-		public float weight { get; set; }
 		public float speed { get { return m_speed; } set { m_time = time; m_stamp = Time.s_time; m_speed = value; } }
 		public float time
 		{
 			get { return m_enabled ? m_time + (Time.s_time - m_stamp) * m_speed : m_time; }
 			set { m_time = value; m_stamp = Time.s_time; }
 		}
-		public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
-		public bool enabled
+		internal bool enabled
 		{
 			get { return m_enabled; }
 			set { m_time = time; m_stamp = Time.s_time; m_enabled = value; }
@@ -130,8 +127,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in m_states) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = Find(name); if (s != null) { s.enabled = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0f; }
 		public void Rewind(string name) { AnimationState s = Find(name); if (s != null) s.time = 0f; }
 		public void Sample() { }
 	}

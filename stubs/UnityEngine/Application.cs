@@ -23,12 +23,15 @@ namespace UnityEngine
 		internal static bool s_quitRequested, s_quitDone;
 		internal static string s_runDirectory;
 
+		internal static int s_mainThread = -1;   // the thread that runs the frame loop
+
+		// Told of the lines logged on the main thread (as in Unity; other threads' lines only go to stdout).
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		public static event LogCallback logMessageReceived;
 		internal static void RaiseLog(string condition, LogType type)
 		{
 			LogCallback cb = logMessageReceived;
-			if (cb != null) cb(condition, "", type);
+			if (cb != null && (s_mainThread < 0 || s_mainThread == System.Threading.Thread.CurrentThread.ManagedThreadId)) cb(condition, "", type);
 		}
 
 		public static bool isPlaying { get { return !s_quitDone; } }

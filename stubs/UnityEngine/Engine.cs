@@ -103,7 +103,7 @@ namespace UnityEngine
 			else if (!mb.m_enabled && mb.m_onEnabled) OnDisable(mb);
 		}
 
-		internal static Component AddComponent(GameObject go, Type type, bool unused)
+		internal static Component AddComponent(GameObject go, Type type)
 		{
 			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
 			{
@@ -112,7 +112,7 @@ namespace UnityEngine
 			}
 			if (type == typeof(Transform)) return go.m_transform;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (go.FindComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0, false);
+				if (go.FindComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = go;
 			go.m_components.Add(c);

@@ -26,7 +26,11 @@ namespace UnityEngine.StandIn
 		public static void RegisterScene(string name, Action build) { Scenes.s_builders[name] = build; }
 
 		// Loads a scene now (Single), as the player loads its first scene.
-		public static bool LoadFirstScene(string name) { return Scenes.Load(name, LoadSceneMode.Single); }
+		public static bool LoadFirstScene(string name)
+		{
+			Application.s_mainThread = Thread.CurrentThread.ManagedThreadId;
+			return Scenes.Load(name, LoadSceneMode.Single);
+		}
 
 		// One frame: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines, destroys,
 		// scene loads; on Application.Quit, OnApplicationQuit and the teardown.
@@ -46,6 +50,7 @@ namespace UnityEngine.StandIn
 		public static void Step(float deltaTime)
 		{
 			if (Application.s_quitDone) return;
+			Application.s_mainThread = Thread.CurrentThread.ManagedThreadId;
 			Engine.Frame(deltaTime);
 			Scenes.ProcessPending();
 			if (Application.s_quitRequested) Quit();

@@ -22,7 +22,7 @@ namespace UnityEngine
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
-			foreach (Type t in components) AddComponent(t);
+			foreach (Type t in components) Engine.AddComponent(this, t);
 		}
 		internal GameObject(string name, bool asset)
 		{
@@ -52,8 +52,7 @@ namespace UnityEngine
 		}
 
 		// ---- components ----
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type componentType) { return Engine.AddComponent(this, componentType, false); }
+		public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
@@ -152,7 +151,7 @@ namespace UnityEngine
 				if (go.name != first || !go.activeInHierarchy) continue;
 				if (rooted && go.m_transform.parent != null) continue;
 				if (first == path) return go;
-				Transform t = go.m_transform.FindPath(path.Substring(first.Length + 1), false);
+				Transform t = go.m_transform.FindPath(path.Substring(first.Length + 1));
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			return null;

@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static Component AddOnRequest(GameObject go, Type type)
 		{
 			if (go.m_placeholder < 0 || go.m_destroyed || !Blankable(type)) return null;
-			return Engine.AddComponent(go, type, false);
+			return Engine.AddComponent(go, type);
 		}
 
 		internal static Transform FindOnRequest(Transform t, string path)
@@ -37,7 +37,7 @@ namespace UnityEngine
 			foreach (string part in path.Split('/'))
 			{
 				if (part == "" || part == "..") return null;
-				Transform next = cur.FindPath(part, false);
+				Transform next = cur.FindPath(part);
 				cur = next != null ? next : NewChild(cur.m_gameObject, part, cur.m_gameObject.m_placeholder + 1, null).m_transform;
 			}
 			return cur;
@@ -52,7 +52,7 @@ namespace UnityEngine
 				child = new GameObject(name, parent.m_isAsset);
 				child.m_placeholder = depth;
 				child.m_transform.SetParent(parent.m_transform, false);
-				if (component != null && component != typeof(Transform)) Engine.AddComponent(child, component, false);
+				if (component != null && component != typeof(Transform)) Engine.AddComponent(child, component);
 			}
 			finally { Engine.s_suspend--; }
 			Engine.RefreshActive(child);

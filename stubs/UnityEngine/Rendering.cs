@@ -133,6 +133,8 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 
+	public class Mesh : Object { }
+
 	public class Font : Object { }
 
 	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }

@@ -47,12 +47,12 @@ namespace UnityEngine
 		// Find by name or by a path "a/b/c" below this transform (inactive children too, as in Unity).
 		public Transform Find(string name)
 		{
-			Transform t = FindPath(name, false);
+			Transform t = FindPath(name);
 			if (t == null && name != null) t = Placeholders.FindOnRequest(this, name);
 			return t;
 		}
 		public Transform FindChild(string name) { return Find(name); }
-		internal Transform FindPath(string path, bool unused)
+		internal Transform FindPath(string path)
 		{
 			Transform cur = this;
 			foreach (string part in path.Split('/'))

@@ -42,6 +42,19 @@ namespace Corgi.Spec
             DataType = StaticDataType.characterInfo;
         }
 
+        /// <summary>
+        /// Localized class name (the characterInfo charName text of charType), the sheet name when
+        /// the table has none.
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                string result = stringTable.GetString(LangStringType.characterInfo, "charName", (long)charType);
+                return result != null ? result : name;
+            }
+        }
+
         public string PortraitName
         {
             get { return portrait; }

@@ -23,7 +23,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.GainHpByCasterAfter, OnBeingHit);
+            _eventManager.Register(CombatEventType.OnBeingHit, OnBeingHit);
         }
 
         public override bool Load(long code)

@@ -1,5 +1,4 @@
 using System;
-using Corgi.Combat;
 using Corgi.Spec;
 
 namespace Corgi.GameLogic
@@ -22,7 +21,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.ReducingHP, OnBeingHit);
+            _eventManager.Register(CombatEventType.OnBeingHit, OnBeingHit);
         }
 
         public override bool Load(long code)

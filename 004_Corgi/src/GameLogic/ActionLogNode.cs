@@ -58,7 +58,7 @@ namespace Corgi.GameLogic
             // name. Other actions return the base format with no arguments filled in.
             if( _action.IsCasting )
             {
-                strFormat = Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.Blue, "casting" );
+                strFormat = Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.combat, "casting" );
                 return CorgiString.Format( strFormat, _unit.NameForLog, _action.Name );
             }
             else

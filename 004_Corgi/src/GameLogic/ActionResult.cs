@@ -79,14 +79,14 @@ namespace Corgi.GameLogic
         public List<SpecSkillEffectObjectInfo> GetEffectList()
         {
             // Deaths, base attacks and kills never carry visuals.
-            if( _actionType == ActionResultType.DeadMe || _actionType == ActionResultType.BaseAttack )
+            if( _actionType == ActionResultType.Die || _actionType == ActionResultType.BaseAttack )
                 return null;
-            if( _actionType == ActionResultType.BeingKilled )
+            if( _actionType == ActionResultType.Die )
             {
                 return null;
             }
             // Continuous effects that are removed, expire or are dispelled also carry no visuals.
-            if( _actionType == ActionResultType.RemoveContinuous || _actionType == ActionResultType.RemoveAllContinuous || _actionType == ActionResultType.RemoveRandomContinuous || _actionType == ActionResultType.Expired || _actionType == ActionResultType.SkillDispelled )
+            if( _actionType == ActionResultType.RemoveContinuous || _actionType == ActionResultType.RemoveAllContinuous || _actionType == ActionResultType.RemoveRandomContinuous || _actionType == ActionResultType.Expired || _actionType == ActionResultType.DispelBuff )
             {
                 return null;
             }

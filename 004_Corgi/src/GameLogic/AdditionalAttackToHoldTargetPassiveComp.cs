@@ -23,7 +23,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.Attack, OnAttack);
+            _eventManager.Register(CombatEventType.OnAttack, OnAttack);
         }
 
         public override bool Load(long code)

@@ -26,7 +26,7 @@ namespace Corgi.GameLogic
       IUnit target = Singleton<DungeonManager>.Instance.GetUnit(input.TargetIndex);
 
       // Treat only monster's aggro
-      if (target == null || target.UnitType != UnitType.MONSTER)
+      if (target == null || target.UnitType != UnitType.Monster)
         return false;
 
       // A unit marked MONSTER that is not a Monster instance is also rejected.

@@ -17,7 +17,7 @@ namespace Corgi.GameLogic
     /// </summary>
     public override bool GetTargetsList(ISkillComp skillComp, ActionInput input, List<IUnit> targetList)
     {
-      if (skillComp.Owner == null || skillComp.Owner.UnitType != UnitType.MONSTER)
+      if (skillComp.Owner == null || skillComp.Owner.UnitType != UnitType.Monster)
         return false;
 
       Monster actor = skillComp.Owner as Monster;

@@ -44,13 +44,13 @@ namespace Corgi.GameLogic
             else if (passiveComp.PassiveType == PassiveEffectType.Buff ||
                      passiveComp.PassiveType == PassiveEffectType.Stat)
             {
-                if(passiveComp.SkillType == SkillType.Buff &&
+                if(passiveComp.SkillType == SkillType.Enhance &&
                    passiveComp.SkillInst.BenefitType == SkillContinuousType.Damage &&
                    passiveComp.SCTPositive)
                 {
                     isValid = true;
                 }
-                else if(passiveComp.SkillType == SkillType.Debuff && 
+                else if(passiveComp.SkillType == SkillType.Weaken && 
                         passiveComp.SkillInst.BenefitType == SkillContinuousType.Heal &&
                         !passiveComp.SCTPositive)
                 {

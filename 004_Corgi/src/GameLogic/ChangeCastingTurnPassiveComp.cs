@@ -23,8 +23,8 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.EnterOwnActionCombat, OnEnter);
-            _eventManager.Register(CombatEventType.LeaveOwnActionCombat, OnExit);
+            _eventManager.Register(CombatEventType.OnEnter, OnEnter);
+            _eventManager.Register(CombatEventType.OnExit, OnExit);
         }
 
         public override bool Load(long code)

@@ -182,14 +182,14 @@ namespace Corgi.GameLogic
 
         public override float CritProb {
             get {
-                var statCritRate = this.GetStat(StatType.Crit);
+                var statCritRate = this.GetStat(StatType.CritRating);
                 return CalcProb_ForSeason2(Level, statCritRate);
             }
         }
 
         public override float LuckProb {
             get {
-                var statCritDMG = this.GetStat(StatType.LuckyProb);
+                var statCritDMG = this.GetStat(StatType.LuckRating);
                 return CalcProb_ForSeason2(Level, statCritDMG);
             }
         }
@@ -263,24 +263,24 @@ namespace Corgi.GameLogic
             RegisterStat(StatType.MaxHP, true, true);
             RegisterStat(StatType.CurHP, false, true);
             RegisterStat(StatType.CurPower, false, true);
-            RegisterStat(StatType.Damage, true, true);
+            RegisterStat(StatType.AttackPower, true, true);
             RegisterStat(StatType.Armor, true, true);
             RegisterStat(StatType.PhysicResist, true, true);
             RegisterStat(StatType.CritResist, true, true);
-            RegisterStat(StatType.Crit, true, true);
-            RegisterStat(StatType.CritDamage, true, false);
-            RegisterStat(StatType.LuckyProb, true, true);
-            RegisterStat(StatType.RestorePower, false, false);
+            RegisterStat(StatType.CritRating, true, true);
+            RegisterStat(StatType.CritModifier, true, false);
+            RegisterStat(StatType.LuckRating, true, true);
+            RegisterStat(StatType.PowerRegen, false, false);
 
-            RegisterStat(StatType.MagicPower, false, true);
+            RegisterStat(StatType.SpellPower, false, true);
             RegisterStat(StatType.MagicCritProb, false, false);
-            RegisterStat(StatType.BitterAttack, false, true);
-            RegisterStat(StatType.CounterAttack, false, true);
-            RegisterStat(StatType.Mezium, false, true);
+            RegisterStat(StatType.BitterRating, false, true);
+            RegisterStat(StatType.CounterRating, false, true);
+            RegisterStat(StatType.MezResist, false, true);
             RegisterStat(StatType.ShieldHP, false, true);
-            RegisterStat(StatType.MagicResistance, false, true);
-            RegisterStat(StatType.Penetration, false, true);
-            RegisterStat(StatType.MagicPenetration, false, true);
+            RegisterStat(StatType.SpellResist, false, true);
+            RegisterStat(StatType.PhysicalPenetrate, false, true);
+            RegisterStat(StatType.MagicalPenetrate, false, true);
             RegisterStat(StatType.MagicResistBreak, false, true);
             RegisterStat(StatType.PhysicCritProb, false, true);
             RegisterStat(StatType.MagicResistBlock, false, true);
@@ -304,12 +304,12 @@ namespace Corgi.GameLogic
 
         protected override void InitGameObject() {
             base.InitGameObject();
-            this._eventManager.Register(CombatEventType.EnterStageInChar, new EventManager.OnEventDelegate(this.OnEnterStageInChar));
-            this._eventManager.Register(CombatEventType.SwitchCharacterExit, new EventManager.OnEventDelegate(this.OnSwitchCharacterExit));
-            this._eventManager.Register(CombatEventType.SwitchCharacterEnter, new EventManager.OnEventDelegate(this.OnSwitchCharacterEnter));
+            this._eventManager.Register(CombatEventType.OnEnterStage, new EventManager.OnEventDelegate(this.OnEnterStageInChar));
+            this._eventManager.Register(CombatEventType.OnSwitchExit, new EventManager.OnEventDelegate(this.OnSwitchCharacterExit));
+            this._eventManager.Register(CombatEventType.OnSwitchEnter, new EventManager.OnEventDelegate(this.OnSwitchCharacterEnter));
             this._eventManager.Register(CombatEventType.OnAttackHit, new EventManager.OnEventDelegate(this.OnAttackHit));
             this._eventManager.Register(CombatEventType.OnBeingHit, new EventManager.OnEventDelegate(this.OnBeingHit));
-            this._eventManager.Register(CombatEventType.Continue, new EventManager.OnEventDelegate(this.OnContinue));
+            this._eventManager.Register(CombatEventType.OnContinue, new EventManager.OnEventDelegate(this.OnContinue));
         }
 
         /// <summary>
@@ -463,6 +463,7 @@ namespace Corgi.GameLogic
                 
                 var skillBook = this._charItem.GetSkillBook(i);
                 if (skillBook == null) {
+                    _skills.Add(null);
                     continue;
                 }
 
@@ -582,13 +583,13 @@ namespace Corgi.GameLogic
             // with them so marked.
             foreach (var buff in this._buffList) {
                 if (buff != null) {
-                    buff.State = SkillInstState.Destroy;
+                    buff.State = SkillInstState.Dead;
                 }
             }
 
             foreach (var debuff in this._debuffList) {
                 if (debuff != null) {
-                    debuff.State = SkillInstState.Destroy;
+                    debuff.State = SkillInstState.Dead;
                 }
             }
 
@@ -616,7 +617,7 @@ namespace Corgi.GameLogic
                 ResetTemp();
                 ResetUnitState();
                 this._curHP = GetStat(StatType.MaxHP);
-                this._curPower = GetStat(StatType.RestorePower);
+                this._curPower = GetStat(StatType.PowerRegen);
 
                 OnUpdateStat(true);
             } 
@@ -694,12 +695,12 @@ namespace Corgi.GameLogic
                 return false;
             }
 
-            var prob = this.GetStatProb(StatType.BitterAttack);
-            prob = this.ApplyEnhance(EnhanceType.BitterAttack, prob);
+            var prob = this.GetStatProb(StatType.BitterRating);
+            prob = this.ApplyEnhance(EnhanceType.BitterChance, prob);
 
             var rand = DungeonManager.Instance.CombatRandom.Prob();
             if (rand < prob) {
-                var logResult = new BitterLogNode(DungeonLogType.BitterAttack, this);
+                var logResult = new BitterLogNode(DungeonLogType.Bitter, this);
                 logNode.AddResult(logResult);
 
                 // One successful roll fires the bitter attack twice.
@@ -707,7 +708,7 @@ namespace Corgi.GameLogic
                     this.BitterAttack.DoAction(logNode.ActionInput, logNode);
                 }
 
-                this.OnEvent(CombatEventType.OnTryBitterAttack, EventParamNone.Instance, logNode);
+                this.OnEvent(CombatEventType.OnBitter, EventParamNone.Instance, logNode);
             }
 
             return false;
@@ -730,19 +731,19 @@ namespace Corgi.GameLogic
                 return false;
             }
 
-            var prob = this.GetStatProb(StatType.CounterAttack);
-            prob = this.ApplyEnhance(EnhanceType.CounterAttack, prob);
+            var prob = this.GetStatProb(StatType.CounterRating);
+            prob = this.ApplyEnhance(EnhanceType.CounterChance, prob);
 
             var rand = DungeonManager.Instance.CombatRandom.Prob();
             if (rand < prob) {
                 // The counter aims at the unit whose action produced this hit.
                 var target = new ActionInput(this, 0, logNode.ActionInput.Actor.UnitIndex, null);
-                var logResult = new CounterLogNode(DungeonLogType.CounterAttack, this, this.CounterAttack, target);
+                var logResult = new CounterLogNode(DungeonLogType.Counter, this, this.CounterAttack, target);
                 this.CounterAttack.DoAction(target, logResult);
                 // The counter's results are logged under its own node, which is attached to the
                 // hit's log only after the counter has run.
                 logNode.AddResult(logResult);
-                this.OnEvent(CombatEventType.OnTryCounterAttack, EventParamNone.Instance, logNode);
+                this.OnEvent(CombatEventType.OnCounter, EventParamNone.Instance, logNode);
             }
 
             return false;
@@ -753,9 +754,9 @@ namespace Corgi.GameLogic
             if (isForce == false) {
                 // The attacker's Critical enhance is applied first, then the target's
                 // CriticalResist. isForce skips both and the roll.
-                var prob = this.ApplyEnhance(EnhanceType.Critical, this.CritProb);
+                var prob = this.ApplyEnhance(EnhanceType.CriticalChance, this.CritProb);
                 if (output != null && output.Target != null) {
-                    prob = output.Target.ApplyEnhance(EnhanceType.CriticalResist, prob);
+                    prob = output.Target.ApplyEnhance(EnhanceType.IncomingCriticalChance, prob);
                 }
                 var rand = DungeonManager.Instance.CombatRandom.Prob();
                 if (rand < prob) {
@@ -770,9 +771,9 @@ namespace Corgi.GameLogic
             if(isCritical) {
                 var modifyValue = this.CritModifier / 100f;
 
-                modifyValue = this.ApplyEnhance(EnhanceType.CriticalDamage, modifyValue);
+                modifyValue = this.ApplyEnhance(EnhanceType.CritModifier, modifyValue);
                 if (output != null && output.Target != null) {
-                    modifyValue = output.Target.ApplyEnhance(EnhanceType.CriticalDamageResist, modifyValue);
+                    modifyValue = output.Target.ApplyEnhance(EnhanceType.IncomingCritModifier, modifyValue);
                 }
                 // CritModifier is a percent bonus: 50 gives rate 1.5, so 200 damage becomes 300.
                 // Target CriticalDamageResist acts on the bonus only, not the base 1.

@@ -187,7 +187,7 @@ namespace Corgi.GameLogic {
 				result = this.HelmetItem;
 			} else if (equipType == EquipType.Glove) {
 				result = this.GloveItem;
-			} else if (equipType == EquipType.Shoes) {
+			} else if (equipType == EquipType.Boots) {
 				result = this.BootsItem;
 			} else if (equipType == EquipType.HonorFlag) {
 				result = this.HonorFlagItem;
@@ -269,7 +269,7 @@ namespace Corgi.GameLogic {
 				this.HelmetItem = equip;
 			} else if (equipType == EquipType.Glove) {
 				this.GloveItem = equip;
-			} else if (equipType == EquipType.Shoes) {
+			} else if (equipType == EquipType.Boots) {
 				this.BootsItem = equip;
 			} else if (equipType == EquipType.HonorFlag) {
 				this.HonorFlagItem = equip;

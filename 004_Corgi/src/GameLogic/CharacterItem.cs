@@ -84,7 +84,7 @@ namespace Corgi.GameLogic
 
             // The two flags are canCharEnhance and canEquipStat. Stats left out here, such as
             // ParryModifier, read 0 through GetStat.
-            RegisterStat(StatType.HP, true, true);
+            RegisterStat(StatType.MaxHP, true, true);
             RegisterStat(StatType.HPRegen, false, true);
             RegisterStat(StatType.Initiative, false, true);
             RegisterStat(StatType.AttackPower, true, true);
@@ -96,7 +96,7 @@ namespace Corgi.GameLogic
             RegisterStat(StatType.LuckRating, true, true);
             RegisterStat(StatType.MaxPower, false, false);
             RegisterStat(StatType.PowerRegen, false, true);
-            RegisterStat(StatType.DodgeRating, false, false);
+            RegisterStat(StatType.Dodge, false, false);
         }
 
         public JSONObject SavedData { get { return _savedData; } }
@@ -111,7 +111,7 @@ namespace Corgi.GameLogic
         public int StaminaRechargeValue { get { if (_staminaRechargeValue == -1) _staminaRechargeValue = CorgiStaticData.Instance.GetConfig("staminaRechargeValue"); return _staminaRechargeValue; } }
 
         //----------------------------------------------------------------
-        public virtual int MaxHP { get { return GetStat(StatType.HP); } }
+        public virtual int MaxHP { get { return GetStat(StatType.MaxHP); } }
         public virtual int MaxPower { get { return GetStat(StatType.MaxPower); } }
         public virtual int HPRegen { get { return GetStat(StatType.HPRegen); } }
         public virtual int PowerRegen { get { return GetStat(StatType.PowerRegen); } }
@@ -129,7 +129,7 @@ namespace Corgi.GameLogic
         public virtual int LuckRating { get { return GetStat(StatType.LuckRating); } }
         public virtual float LuckProb { get { return (float)GetStat(StatType.LuckRating) / 10000F; } } // 대박 확률 (0 ~ 1)
 
-        public int MaxHP_S { get { return GetStaticStat(StatType.HP); } }
+        public int MaxHP_S { get { return GetStaticStat(StatType.MaxHP); } }
         public int MaxPower_S { get { return GetStaticStat(StatType.MaxPower); } }
         public int HPRegen_S { get { return GetStaticStat(StatType.HPRegen); } }
         public int PowerRegen_S { get { return GetStaticStat(StatType.PowerRegen); } }
@@ -140,12 +140,12 @@ namespace Corgi.GameLogic
         public int Initiative_S { get { return GetStaticStat(StatType.Initiative); } }
         public int CritRating_S { get { return GetStaticStat(StatType.CritRating); } }
         public int LuckRating_S { get { return GetStaticStat(StatType.LuckRating); } }
-        public int DodgeRating_S { get { return GetStaticStat(StatType.DodgeRating); } }
+        public int DodgeRating_S { get { return GetStaticStat(StatType.Dodge); } }
 
 
         public static string GetCharName(CharacterType charType)
         {
-            string calsName = CorgiStaticStringData.Instance.GetString(LangStringType.Character, "charName", (long)charType);
+            string calsName = CorgiStaticStringData.Instance.GetString(LangStringType.characterInfo, "charName", (long)charType);
             if (calsName == null)
             {
                 // Fallback text when no name string exists for this type.
@@ -156,7 +156,7 @@ namespace Corgi.GameLogic
 
         public static string GetClassName(CharacterType charType, CharacterGrade charGrade)
         {
-            string calsName = CorgiStaticStringData.Instance.GetString(LangStringType.Character, "name", (long)charType, (int)charGrade);
+            string calsName = CorgiStaticStringData.Instance.GetString(LangStringType.characterInfo, "name", (long)charType, (int)charGrade);
             if (calsName == null)
             {
                 // Fallback text when no class name exists for this type and grade.
@@ -210,7 +210,7 @@ namespace Corgi.GameLogic
                 // missing.
                 for (int i = 0; i < 4; i++)
                 {
-                    string parseTxt = CorgiStaticStringData.Instance.GetString(LangStringType.Character, "passive", _spec.Code, i);
+                    string parseTxt = CorgiStaticStringData.Instance.GetString(LangStringType.characterInfo, "passive", _spec.Code, i);
                     unparseTxt += parseTxt + "\n";
                 }
                 return unparseTxt;
@@ -224,11 +224,11 @@ namespace Corgi.GameLogic
                 List<string> statList = new List<string>();
                 foreach (string infoStr in _spec.enhanceableStat)
                 {
-                    string enhanceStat = CorgiStaticStringData.Instance.GetString(LangStringType.Command, CorgiSpecHelper.ConvertEnumString(infoStr));
+                    string enhanceStat = CorgiStaticStringData.Instance.GetString(LangStringType.system, CorgiSpecHelper.ConvertEnumString(infoStr));
                     // Any casing of "hp" uses the fixed "HP" key instead of the converted name.
                     if (infoStr.ToLower() == "hp")
                     {
-                        enhanceStat = CorgiStaticStringData.Instance.GetString(LangStringType.Command, "HP");
+                        enhanceStat = CorgiStaticStringData.Instance.GetString(LangStringType.system, "HP");
                     }
 
                     statList.Add(enhanceStat);
@@ -248,7 +248,7 @@ namespace Corgi.GameLogic
                     // Any casing of "hp" maps straight to StatType.HP without enum parsing.
                     if (infoStr.ToLower() == "hp")
                     {
-                        statList.Add(StatType.HP);
+                        statList.Add(StatType.MaxHP);
                     }
                     else
                     {
@@ -1163,7 +1163,7 @@ namespace Corgi.GameLogic
         {
             // MaxPower is fixed at 100 and CritModifier at 50, whatever the level. Every other
             // value comes from the level table.
-            if (statType == StatType.HP)
+            if (statType == StatType.MaxHP)
                 return _levelInfo.hp;
             if (statType == StatType.MaxPower)
                 return 100;
@@ -1187,7 +1187,7 @@ namespace Corgi.GameLogic
                 return _levelInfo.luckRating;
             if (statType == StatType.PowerRegen)
                 return _levelInfo.powerRegen;
-            if (statType == StatType.DodgeRating)
+            if (statType == StatType.Dodge)
                 return _levelInfo.dodge;
             if (statType == StatType.ParryModifier)
                 return _levelInfo.parryModifier;
@@ -1198,7 +1198,7 @@ namespace Corgi.GameLogic
         {
             // Stats without a bonus field, such as MaxPower, CritModifier and DodgeRating, return
             // 0. The stamina bonus is not a stat here.
-            if (statType == StatType.HP)
+            if (statType == StatType.MaxHP)
                 return PlusHp;
             if (statType == StatType.HPRegen)
                 return PlusHpRegen;
@@ -1334,7 +1334,7 @@ namespace Corgi.GameLogic
         {
             int bonusStamina = 0;
 
-            if (Player.Instance.HasVipBonus(VipBonusType.StaminaMax))
+            if (Player.Instance.HasVipBonus(VipBonusType.MaxStamina))
             {
                 SpecVipBonusInfo vipBonus = CorgiLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
                 if (vipBonus != null)

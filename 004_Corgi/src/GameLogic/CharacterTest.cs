@@ -1,7 +1,6 @@
 using System;
 using ProtoBuf;
 using Corgi.Spec;
-using Corgi.Spec.Serializer;
 using Corgi.Protocol;
 namespace Corgi.GameLogic
 {
@@ -80,7 +79,7 @@ namespace Corgi.GameLogic
             if(this._relicSkill != null)
                 this._eventManager.UnRegisterChild(_relicSkill);
             
-            skill.ActionIndex = (int)CharacterActionIndex.RELIC;
+            skill.ActionIndex = (int)UnitSkillIndex.RelicSkill;
             this._relicSkill = skill;
             this._eventManager.RegisterChild(skill);
 

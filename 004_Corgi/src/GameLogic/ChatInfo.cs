@@ -23,7 +23,7 @@ public struct ChatInfo
 		{ 
 			// Branch order: the raid name if the raid code resolves, else the mission step, else
 			// the guild level or nicknames. Each read overwrites m_msg.
-			if (m_ChatingType != eChatingSystemMessageType.NONE)
+			if (m_ChatingType != eChatingSystemMessageType.Unknown)
 			{
 				// 채팅 분기점.
 				string strChantingMessageType = CorgiStaticStringData.Instance.GetGuildSystemString(m_strChatingType);

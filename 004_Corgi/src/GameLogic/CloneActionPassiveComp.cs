@@ -1,5 +1,4 @@
 using System;
-using Corgi.GameData;
 using Corgi.Spec;
 using UnityEngine;
 using System.Collections.Generic;
@@ -27,9 +26,9 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.EnterOwnActionCombat, OnEnter);
-            _eventManager.Register(CombatEventType.LeaveOwnActionCombat, OnExit);
-            _eventManager.Register(CombatEventType.LeaveOwnAction, OnExit);
+            _eventManager.Register(CombatEventType.OnEnter, OnEnter);
+            _eventManager.Register(CombatEventType.OnExit, OnExit);
+            _eventManager.Register(CombatEventType.OnExit, OnExit);
         }
 
         public override bool Load(long code)

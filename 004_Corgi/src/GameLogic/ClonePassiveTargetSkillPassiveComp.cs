@@ -30,8 +30,8 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.EnterOwnActionCombat, OnEnter);
-            _eventManager.Register(CombatEventType.FinishTurn, OnFinishTurn);
+            _eventManager.Register(CombatEventType.OnEnter, OnEnter);
+            _eventManager.Register(CombatEventType.OnFinishTurn, OnFinishTurn);
         }
 
         public override bool GetStatValue(UnitStat unitStat, ref int absValue, ref float percentValue)

@@ -47,7 +47,7 @@ namespace Corgi.GameLogic
 			}
 		}
 
-		public DungeonState State{ get; set;}
+		public DungeonState State{ get; set;} = DungeonState.None;
 
 		public List<Character> CharList {
 			get {
@@ -149,10 +149,10 @@ namespace Corgi.GameLogic
 			if (_dungeon == null || _dungeon.GetCurStage() == null || IsTest == true)
 				return false;
 			
-			if (State != DungeonState.NONE && State != DungeonState.DUNGEON_END)
+			if (State != DungeonState.None && State != DungeonState.Destroy)
 				return true;
 			
-			if (State == DungeonState.DUNGEON_END && DungeonManager.Instance.IsGameOver == true)
+			if (State == DungeonState.Destroy && DungeonManager.Instance.IsGameOver == true)
 				return true;
 
 			return false;
@@ -363,7 +363,7 @@ namespace Corgi.GameLogic
 			//스킬 등 생성
 			foreach (var c in _charList) {
 				c.OnUpdateStat ();
-				c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance);
+				c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, null);
 			}
 
 
@@ -374,7 +374,7 @@ namespace Corgi.GameLogic
 
 		public virtual bool EnterDungeonForStoryMode(long dungeonCode, List<CharacterItem> charItemList)
 		{
-			if (State != DungeonState.NONE)
+			if (State != DungeonState.None)
 			{
 				DebugUtils.Assert (false);
 				return false;
@@ -397,7 +397,7 @@ namespace Corgi.GameLogic
 
 		public virtual bool EnterDungeon(long dungeonCode, List<string> charList)
 		{
-			if (State != DungeonState.NONE)
+			if (State != DungeonState.None)
 			{
 				DebugUtils.Assert (false);
 				return false;
@@ -415,7 +415,7 @@ namespace Corgi.GameLogic
 
 		public virtual bool EnterDungeon(long dungeonCode, List<string> charList, Partner partner)
 		{
-			if (State != DungeonState.NONE)
+			if (State != DungeonState.None)
 			{
 				DebugUtils.Assert (false);
 				return false;
@@ -433,7 +433,7 @@ namespace Corgi.GameLogic
 
 		public bool OpenRaid(List<string> charList)
 		{
-			if (State != DungeonState.NONE)
+			if (State != DungeonState.None)
 			{
 				DebugUtils.Assert (false);
 				return false;
@@ -451,7 +451,7 @@ namespace Corgi.GameLogic
 
 		public bool OpenGuildRaid(List<string> charList)
 		{
-			if (State != DungeonState.NONE)
+			if (State != DungeonState.None)
 			{
 				DebugUtils.Assert (false);
 				return false;
@@ -469,7 +469,7 @@ namespace Corgi.GameLogic
 
 		public bool EnterAbyss(List<string> charList)
 		{
-			if (State != DungeonState.NONE)
+			if (State != DungeonState.None)
 			{
 				DebugUtils.Assert (false);
 				return false;
@@ -490,7 +490,7 @@ namespace Corgi.GameLogic
 			if (response == null)
 			{
 				DebugUtils.Assert (false);
-				State = DungeonState.NONE;
+				State = DungeonState.None;
 				return;
 			}
 
@@ -514,12 +514,12 @@ namespace Corgi.GameLogic
 			if (dungeon.InitObject (response) == false)
 			{
 				DebugUtils.Assert (false);
-				State = DungeonState.NONE;
+				State = DungeonState.None;
 				return;
 			}
 			_dungeon = dungeon;
 			_dungeonResult = new DungeonResult ();
-			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.COMBAT, _dungeon );
+			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.EnterDungeon, _dungeon );
 
 			_curTurn = 0;
 			_charList.Clear ();
@@ -542,7 +542,7 @@ namespace Corgi.GameLogic
 
 				}
 				++index;
-				
+				if (c == null) continue;
 				_charList.Add (c);
 				_originCharList.Add (c);
 			}
@@ -564,7 +564,7 @@ namespace Corgi.GameLogic
 				// Runs after the blessing passives are attached, so stats and ADD_SKILL include
 				// them.
 				c.OnUpdateStat ();
-				c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
+				c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
 			}
 
 
@@ -572,10 +572,10 @@ namespace Corgi.GameLogic
 
 			if (blessingList.Count > 0)
 			{
-				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.COMBAT);
+				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.EnterDungeon);
 				foreach (var blessingCode in blessingList)
 				{
-					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.BLESSING, blessingCode);
+					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.Blessing, blessingCode);
 					
 					allLogNode.AddResult(blessLogNode);
 				}	
@@ -584,7 +584,7 @@ namespace Corgi.GameLogic
 				DungeonResult.AddNode(allLogNode);
 			}
 
-			State = DungeonState.ENTER_DUNGEON;
+			State = DungeonState.Enter;
 		}
 
 		public void OnOpenGuildRaid(JSONObject response, string[] aMainCharId, string[] aSubCharId)
@@ -630,7 +630,7 @@ namespace Corgi.GameLogic
 			_lastRaidJoinTimeStamp = (long)CorgiTime.lastRequestTimestamp;
 
 			_dungeonResult = new DungeonResult ();
-			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.COMBAT, _dungeon );
+			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.EnterDungeon, _dungeon );
 
 			_curTurn = 0;
 			_charList.Clear ();
@@ -713,7 +713,7 @@ namespace Corgi.GameLogic
 				// Runs after the blessing passives are attached, so stats and ADD_SKILL include
 				// them.
 				c.OnUpdateStat ();
-				c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
+				c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
 			}
 			
 			
@@ -721,10 +721,10 @@ namespace Corgi.GameLogic
 			
 			if (blessingList.Count > 0)
 			{
-				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.COMBAT);
+				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.EnterDungeon);
 				foreach (var blessingCode in blessingList)
 				{
-					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.BLESSING, blessingCode);
+					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.Blessing, blessingCode);
 					
 					allLogNode.AddResult(blessLogNode);
 				}	
@@ -733,7 +733,7 @@ namespace Corgi.GameLogic
 				DungeonResult.AddNode(allLogNode);
 			}
 			
-			State = DungeonState.ENTER_DUNGEON;
+			State = DungeonState.Enter;
 		}
 
 		public void OnOpenRaid(JSONObject response)
@@ -766,7 +766,7 @@ namespace Corgi.GameLogic
 			}
 			_dungeon = dungeon;
 			_dungeonResult = new DungeonResult ();
-			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.COMBAT, _dungeon );
+			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.EnterDungeon, _dungeon );
 
 			_curTurn = 0;
 			_charList.Clear ();
@@ -794,7 +794,7 @@ namespace Corgi.GameLogic
 						c.InitState ();
 					}
 					++index;
-					
+					if (c == null) continue;
 					_charList.Add (c);
 					_originCharList.Add (c);
 				}
@@ -835,7 +835,7 @@ namespace Corgi.GameLogic
 					}
 
 					c.OnUpdateStat ();
-					c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
+					c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
 				}
 			}
 
@@ -843,10 +843,10 @@ namespace Corgi.GameLogic
 
 			if (blessingList != null && blessingList.Count > 0)
 			{
-				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.COMBAT);
+				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.EnterDungeon);
 				foreach (var blessingCode in blessingList)
 				{
-					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.BLESSING, blessingCode);
+					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.Blessing, blessingCode);
 
 					allLogNode.AddResult(blessLogNode);
 				}	
@@ -855,7 +855,7 @@ namespace Corgi.GameLogic
 				DungeonResult.AddNode(allLogNode);
 			}
 			
-			State = DungeonState.ENTER_DUNGEON;
+			State = DungeonState.Enter;
 		}
 
 		public void OnRaidAction(JSONObject response)
@@ -883,7 +883,7 @@ namespace Corgi.GameLogic
 
 				if( monster.IsAlive() == false)
 				{
-					DieLogNode logNode = new DieLogNode(DungeonLogType.DIE, monster);
+					DieLogNode logNode = new DieLogNode(DungeonLogType.Die, monster);
 					monster.OnEvent(CombatEventType.CONTRIBUTE_ON_ACTIVE, new EventParamUnit(monster), logNode);
 					DungeonManager.Instance.OnDead(monster, logNode);
 				}
@@ -919,7 +919,7 @@ namespace Corgi.GameLogic
 				
 				if( monster.IsAlive() == false)
 				{
-					DieLogNode logNode = new DieLogNode(DungeonLogType.DIE, monster);
+					DieLogNode logNode = new DieLogNode(DungeonLogType.Die, monster);
 					monster.OnEvent(CombatEventType.CONTRIBUTE_ON_ACTIVE, new EventParamUnit(monster), logNode);
 					DungeonManager.Instance.OnDead(monster, logNode);
 				}
@@ -1000,7 +1000,7 @@ namespace Corgi.GameLogic
 						int actionIndex = DungeonReplay.GUILD_RAID_JOIN_INDEX;
 
 						ActionInput actionInput = new ActionInput(actionIndex, characterCode, -1);
-						RaidJoinCharacterLogNode logNode = new RaidJoinCharacterLogNode(DungeonLogType.GUILD_RAID_JOIN, characterCode, userId, nickname);
+						RaidJoinCharacterLogNode logNode = new RaidJoinCharacterLogNode(DungeonLogType.RaidJoin, characterCode, userId, nickname);
 						// Only the first joiner of each role type grants the guild buff passives,
 						// but every joiner still gets a log node.
 						if (listCharType.Contains(specCharacterInfo.type) == false)
@@ -1036,15 +1036,15 @@ namespace Corgi.GameLogic
 			// fail flag is also set.
 			if ( guildRaidDungeon.GuildRaidInfo.isDone == true)
 			{
-				State = DungeonState.PLAYER_WIN;
+				State = DungeonState.Finish;
 			}
 			else if ( guildRaidDungeon.GuildRaidInfo.isGiveUp == true)
 			{
-				State = DungeonState.DUNGEON_GAME_OVER;
+				State = DungeonState.GameOver;
 			}
 			else if ( guildRaidDungeon.GuildRaidInfo.isFail == true)
 			{
-				State = DungeonState.DUNGEON_GAME_OVER;
+				State = DungeonState.GameOver;
 			}
 		}
 
@@ -1082,7 +1082,7 @@ namespace Corgi.GameLogic
 			}
 			_dungeon = dungeon;
 			_dungeonResult = new DungeonResult ();
-			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.COMBAT, _dungeon );
+			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.EnterDungeon, _dungeon );
 
 			_curTurn = 0;
 			_charList.Clear ();
@@ -1110,7 +1110,7 @@ namespace Corgi.GameLogic
 
 			foreach (var c in _charList) {
 				c.OnUpdateStat ();
-				c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
+				c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
 			}
 
 			// 블레싱 스킬 부여
@@ -1128,17 +1128,17 @@ namespace Corgi.GameLogic
 					}
 				}
 				c.OnUpdateStat ();
-				c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
+				c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
 			}
 
 			List<long> blessingList = this.GetActiveBlessingList (response, timestamp);
 
 			if (blessingList.Count > 0)
 			{
-				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.COMBAT);
+				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.EnterDungeon);
 				foreach (var blessingCode in blessingList)
 				{
-					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.BLESSING, blessingCode);
+					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.Blessing, blessingCode);
 					
 					allLogNode.AddResult(blessLogNode);
 				}	
@@ -1147,7 +1147,7 @@ namespace Corgi.GameLogic
 				DungeonResult.AddNode(allLogNode);
 			}
 			
-			State = DungeonState.ENTER_DUNGEON;
+			State = DungeonState.Enter;
 			_lastMonsterIndex = -1;
 		}
 
@@ -1181,7 +1181,7 @@ namespace Corgi.GameLogic
 			}
             _dungeon = dungeon;
             _dungeonResult = new DungeonResult ();
-			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.COMBAT, _dungeon );
+			DungeonLogNode logNode = new DungeonLogNode (DungeonLogType.EnterDungeon, _dungeon );
 
             _curTurn = 0;
 			_charList.Clear ();
@@ -1207,7 +1207,7 @@ namespace Corgi.GameLogic
 					c.UnitIndex = item.UnitIndex;
                     c.InitState ();
 				}
-
+				if (c == null) continue;
 				_charList.Add (c);
 				_originCharList.Add (c);
 
@@ -1258,17 +1258,17 @@ namespace Corgi.GameLogic
 				}
 
                 c.OnUpdateStat ();
-				c.OnEvent (CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
+				c.OnEvent (CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
             }
 			
 			List<long> blessingList = this.GetActiveBlessingList (response, timestamp);
 			
 			if (blessingList.Count > 0)
 			{
-				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.COMBAT);
+				CombatLogNode allLogNode = new CombatLogNode (DungeonLogType.EnterDungeon);
 				foreach (var blessingCode in blessingList)
 				{
-					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.BLESSING, blessingCode);
+					BlessingLogNode blessLogNode = new BlessingLogNode(DungeonLogType.Blessing, blessingCode);
 					allLogNode.AddResult(blessLogNode);
 				}	
 				DungeonResult.LastLog = allLogNode;
@@ -1277,13 +1277,13 @@ namespace Corgi.GameLogic
 			
 			ResetTemp ();
 
-			State = DungeonState.ENTER_DUNGEON;
+			State = DungeonState.Enter;
 			_lastMonsterIndex = -1;
 		}
 
 		public virtual bool EnterStage ()
 		{
-            if(State != DungeonState.ENTER_DUNGEON)
+            if(State != DungeonState.Enter)
             {
                 DebugUtils.Assert(false);
                 return false;
@@ -1345,7 +1345,7 @@ namespace Corgi.GameLogic
 			// stage start events do not run.
 			CheckOver ();
 
-			if (State == DungeonState.ENTER_DUNGEON) {
+			if (State == DungeonState.Enter) {
 				OnEnterStage ();
 			}
 			return true;
@@ -1355,28 +1355,28 @@ namespace Corgi.GameLogic
 		{
 			StageLogNode stageNode = null;
 			if (_dungeonResult != null)
-				stageNode = new StageLogNode (DungeonLogType.START, _dungeon.GetCurStage ());
+				stageNode = new StageLogNode (DungeonLogType.EnterStage, _dungeon.GetCurStage ());
 			foreach (var unit in _charList)
-				unit.OnEvent (CombatEventType.STAGE_START, EventParamNone.Instance, stageNode);
+				unit.OnEvent (CombatEventType.OnEnterStage, EventParamNone.Instance, stageNode);
 			foreach (var unit in _monsterList)
-				unit.OnEvent (CombatEventType.STAGE_START, EventParamNone.Instance, stageNode);
+				unit.OnEvent (CombatEventType.OnEnterStage, EventParamNone.Instance, stageNode);
 			foreach (var unit in _charList)
 			{
                 if (unit.IsAlive() == false)
                     continue;
 
-				unit.OnEvent (CombatEventType.STAGE_START_STATE, EventParamNone.Instance, stageNode);
+				unit.OnEvent (CombatEventType.OnPassive, EventParamNone.Instance, stageNode);
 
-				unit.OnEvent (CombatEventType.ACTION_IN, EventParamNone.Instance, stageNode);
+				unit.OnEvent (CombatEventType.OnEnterCombat, EventParamNone.Instance, stageNode);
 			}
 			foreach (var unit in _monsterList)
 			{
                 if (unit.IsAlive() == false)
                     continue;
 
-				unit.OnEvent (CombatEventType.STAGE_START_STATE, EventParamNone.Instance, stageNode);
+				unit.OnEvent (CombatEventType.OnPassive, EventParamNone.Instance, stageNode);
 
-				unit.OnEvent (CombatEventType.ACTION_IN, EventParamNone.Instance, stageNode);
+				unit.OnEvent (CombatEventType.OnEnterCombat, EventParamNone.Instance, stageNode);
 			}
 			ResetTemp ();
 			
@@ -1387,20 +1387,20 @@ namespace Corgi.GameLogic
 				DungeonResult.AddNode (stageNode);
 			}
 
-			State = DungeonState.ENTER_STAGE;
+			State = DungeonState.EnterStage;
 		}
 
 		public bool EnterTurn ()
 		{
-			if (State != DungeonState.ENTER_STAGE)
+			if (State != DungeonState.EnterStage)
 				return false;
 
 			// The order is rebuilt at the start of every turn.
 			OnUpdateInitiative (true);
-			TurnLogNode turnLog = new TurnLogNode (DungeonLogType.TURN, CurTurn);
+			TurnLogNode turnLog = new TurnLogNode (DungeonLogType.EnterTurn, CurTurn);
 			DungeonResult.AddNode (turnLog);
 
-            State = DungeonState.DO_PRE_ACTION;
+            State = DungeonState.PreAction;
 
 			_liver.AddCommonInfo (LiverType.STAGE_COUNT, 1);
 			_liver.AddStageInfo (_dungeon.GetCurStage().Code, LiverType.TURN_STAGE_COUNT, 1);
@@ -1431,18 +1431,18 @@ namespace Corgi.GameLogic
 
 		public ActionProgress DoPreAction ()
 		{
-            if (State != DungeonState.DO_PRE_ACTION)
+            if (State != DungeonState.PreAction)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.CANCEL;
+                return ActionProgress.Error;
             }
 
             // An unavailable front unit returns CANCEL without changing State.
             IUnit unit = GetCurUnit ();
 			//Log 
 			if (unit.IsAvailable () == false)
-				return ActionProgress.CANCEL;
-			ActionOrderLogNode logNode = new ActionOrderLogNode (DungeonLogType.ACTION_ORDER, unit);
+				return ActionProgress.Error;
+			ActionOrderLogNode logNode = new ActionOrderLogNode (DungeonLogType.ActionOrder, unit);
 			ActionProgress progress = unit.DoPreAction (logNode);
 			ResetTemp ();
 
@@ -1455,25 +1455,25 @@ namespace Corgi.GameLogic
 
             // Game over is checked before stage over. A wipe during pre-action returns CHANGE_TURN
             // even if the last monster also fell.
-            if (State == DungeonState.DUNGEON_GAME_OVER)
+            if (State == DungeonState.GameOver)
             {
                 // 턴 종료 단계의 이벤트 처리 등을 하기 위해 DUNGEON_FINISH 상태여야만 한다.
-                return ActionProgress.CHANGE_TURN;
+                return ActionProgress.Doing;
             }
 
 			if (IsStageOver ()) { //턴 시작에서 이벤트 처리가 일어났고, 스테이지에서 몬스터가 다 죽었을 경우 아이템 줍기 단계 진행해야함.
                 OnAction();
-				return ActionProgress.DONT_CHANGE_TURN;
+				return ActionProgress.Over;
 			}
 
-			if (progress == ActionProgress.CANCEL) {
+			if (progress == ActionProgress.Error) {
 				return progress;
 			}
 			// CHANGE_TURN moves to the player or monster action state, chosen by the front unit's
 			// type. DONT_CHANGE_TURN re-sorts the order and lets OnAction choose the next state.
-			if (progress == ActionProgress.CHANGE_TURN) {
+			if (progress == ActionProgress.Doing) {
                 SetCurTurn();
-			} else if (progress == ActionProgress.DONT_CHANGE_TURN) {
+			} else if (progress == ActionProgress.Over) {
 				OnUpdateInitiative (true);
 				OnAction ();
 			}
@@ -1485,13 +1485,13 @@ namespace Corgi.GameLogic
 
 		public ActionProgress DoMonsterAction ()
 		{
-			if (State != DungeonState.DO_MONSTER_ACTION)
-				return ActionProgress.CANCEL;
+			if (State != DungeonState.MonsterAction)
+				return ActionProgress.Error;
 
 			Monster monster = ((Monster)GetCurUnit ());
 			if (monster == null) {
 				DebugUtils.Assert (false);
-				return ActionProgress.CANCEL;
+				return ActionProgress.Error;
 			}
 			// Asks the monster for its next action with -1, where the overload below passes a
 			// given index.
@@ -1504,13 +1504,13 @@ namespace Corgi.GameLogic
 
 		public ActionProgress DoMonsterAction(int actionIndex)
 		{
-			if (State != DungeonState.DO_MONSTER_ACTION)
-				return ActionProgress.CANCEL;
+			if (State != DungeonState.MonsterAction)
+				return ActionProgress.Error;
 
 			Monster monster = ((Monster)GetCurUnit ());
 			if (monster == null) {
 				DebugUtils.Assert (false);
-				return ActionProgress.CANCEL;
+				return ActionProgress.Error;
 			}
 
 			ActionInput ai = monster.GetNextActionInput (actionIndex);
@@ -1521,14 +1521,14 @@ namespace Corgi.GameLogic
 
 		public ActionProgress DoPlayerAction (ActionInput actionInput)
 		{
-			if (State != DungeonState.DO_PLAYER_ACTION)
-				return ActionProgress.CANCEL;
+			if (State != DungeonState.PlayerAction)
+				return ActionProgress.Error;
 			IUnit unit = GetCurUnit ();
 			if (unit == null)
-				return ActionProgress.CANCEL;
+				return ActionProgress.Error;
 
 			if (unit.CheckUnitState (UnitState.HIDDEN)) {
-				return ActionProgress.DONT_CHANGE_TURN;
+				return ActionProgress.Over;
 			}
 
 			_liver.AddCommonInfo (LiverType.PLAYER_ACTION_COUNT, 1);
@@ -1539,17 +1539,17 @@ namespace Corgi.GameLogic
 		public ActionProgress DoPlayerRelicAction(ActionInput actionInput)
 		{
 			//actionInput만 사용하고, Action은 상관없음.
-			if (State != DungeonState.DO_PLAYER_ACTION)
-				return ActionProgress.CANCEL;
+			if (State != DungeonState.PlayerAction)
+				return ActionProgress.Error;
 			// The actor comes from the input, not the turn order, so a relic can be used for a
 			// unit that is not at the front.
 			IUnit unit = actionInput.Actor;
 			if (unit == null)
-				return ActionProgress.CANCEL;
+				return ActionProgress.Error;
 
 			// 릭을 사용하기 전, 히드런상태라면 릭사용을 차단한다.
 			if (unit.CheckUnitState (UnitState.HIDDEN)) {
-				return ActionProgress.DONT_CHANGE_TURN;
+				return ActionProgress.Over;
 			}
 
 			// _lastRelicUseTurn 에 턴을 기록해 시전가능 여부에 대한 결과 값으로 사용한다.							
@@ -1565,7 +1565,7 @@ namespace Corgi.GameLogic
 		}
 		public ActionProgress DoAction (IUnit unit, ActionInput actionInput)
 		{
-			if (unit.UnitType == UnitType.CHARACTER)
+			if (unit.UnitType == UnitType.Character)
 			{
 				// Only character inputs are written to the replay here; monster actions are not
 				// added at this point.
@@ -1586,7 +1586,7 @@ namespace Corgi.GameLogic
 			}
 
 			CombatLogNode node = DungeonResult.CurNode;
-			ActionProgress progress = ActionProgress.DONT_CHANGE_TURN;
+			ActionProgress progress = ActionProgress.Over;
             progress = unit.DoAction (actionInput, node);
 
 			ResetTemp ();
@@ -1594,11 +1594,11 @@ namespace Corgi.GameLogic
 			// After these results, a lucky roll keeps the actor at the front for another action;
 			// otherwise the whole order is rebuilt. OnAction then picks the next state. Any other
 			// result only puts the actor back at the front and leaves State as it is.
-			if (progress == ActionProgress.DONT_CHANGE_TURN || progress == ActionProgress.CANCEL || progress == ActionProgress.STAGE_OVER ) {
+			if (progress == ActionProgress.Over || progress == ActionProgress.Error || progress == ActionProgress.STAGE_OVER ) {
 				if (unit.WasLucky ()) {
 					OnUpdateInitiative (false);
 
-					if (unit.UnitType == UnitType.CHARACTER)
+					if (unit.UnitType == UnitType.Character)
 					{
 						Character character = unit as Character;
 						
@@ -1616,28 +1616,28 @@ namespace Corgi.GameLogic
 		//액션이 취해진 직후 판정되어야 할 것들을 진행한다.
 		public void OnAction ()
 		{
-            if (State == DungeonState.DUNGEON_GAME_OVER)
+            if (State == DungeonState.GameOver)
             {
                 return;
             }
 
 			if (IsStageOver ())
             {
-                State = DungeonState.PICK_UP_ITEM;
+                State = DungeonState.FinishStage;
             }
 			else if(GetCurUnit().CurTurn > _curTurn)
 			{
-                State = DungeonState.TURN_END;
+                State = DungeonState.FinishTurn;
 			}
 			else 
 			{
-                State = DungeonState.DO_PRE_ACTION;
+                State = DungeonState.PreAction;
 			}
 		}
 
 		public bool FinishTurn ()
 		{
-            if (State != DungeonState.TURN_END)
+            if (State != DungeonState.FinishTurn)
             {
                 DebugUtils.Assert(false);
                 return false;
@@ -1650,7 +1650,7 @@ namespace Corgi.GameLogic
 		
 		public bool FinishStage ()
 		{
-			if(State != DungeonState.PICK_UP_ITEM)
+			if(State != DungeonState.FinishStage)
 			{
 				DebugUtils.Assert(false);
 				return false;
@@ -1658,7 +1658,7 @@ namespace Corgi.GameLogic
 
             StageLogNode logNode = null;
 			try	{
-				logNode = new StageLogNode (DungeonLogType.FINISH, _dungeon.GetCurStage ());
+				logNode = new StageLogNode (DungeonLogType.FinishStage, _dungeon.GetCurStage ());
 			} 
 			catch (Exception) {
 			}
@@ -1672,7 +1672,7 @@ namespace Corgi.GameLogic
 					continue;
             
                 if (logNode != null)
-                    unit.OnEvent(CombatEventType.STAGE_FINISH_STATE, EventParamNone.Instance, logNode);
+                    unit.OnEvent(CombatEventType.OnFinishStage, EventParamNone.Instance, logNode);
                 
                 Character c = unit as Character;
                 if ( _liver != null && c != null )
@@ -1698,7 +1698,7 @@ namespace Corgi.GameLogic
 
             if(logNode != null)
             {
-                StageLogNode logNode2 = new StageLogNode(DungeonLogType.FINISH, _dungeon.GetCurStage());
+                StageLogNode logNode2 = new StageLogNode(DungeonLogType.FinishStage, _dungeon.GetCurStage());
                 // The finish node is closed right after being added, ending the stage in the log.
                 DungeonResult.AddChild (logNode2);
                 DungeonResult.FinishNode ();
@@ -1708,11 +1708,11 @@ namespace Corgi.GameLogic
             // otherwise the dungeon is won.
             if (_dungeon.DoNextStage ())
 			{
-				State = DungeonState.ENTER_DUNGEON;
+				State = DungeonState.Enter;
 			}
             else
 			{
-				State = DungeonState.PLAYER_WIN;
+				State = DungeonState.Finish;
 			}
 			return true;
 		}
@@ -1720,13 +1720,13 @@ namespace Corgi.GameLogic
 		//지하 던전의 몬스터들이 전부 죽었을 때. finish_dungeon으로 넘어감.
 		public bool FinishDungeon()
 		{
-			if( State != DungeonState.PLAYER_WIN)
+			if( State != DungeonState.Finish)
 			{
 				DebugUtils.Assert(false);
 				return false;
 			}
 
-			State = DungeonState.DUNGEON_FINISH;
+			State = DungeonState.Reward;
 			OnFinishDungeon();
             return true;
 		}
@@ -1737,7 +1737,7 @@ namespace Corgi.GameLogic
 			CombatLogNode node = this._dungeonResult.CurNode;
             foreach (var unit in _charList)
             {
-                unit.OnEvent (CombatEventType.ON_DUNGEON_END, EventParamNone.Instance, node);
+                unit.OnEvent (CombatEventType.OnFinishDungeon, EventParamNone.Instance, node);
 
                 Character character = unit as Character;
                 if (character != null)
@@ -1770,13 +1770,13 @@ namespace Corgi.GameLogic
 
             foreach (var monster in _monsterList)
             {
-                monster.OnEvent (CombatEventType.ON_DUNGEON_END, EventParamNone.Instance, node);
+                monster.OnEvent (CombatEventType.OnFinishDungeon, EventParamNone.Instance, node);
             }
 		}
 
 		public bool RewardDungeon ()
 		{
-            State = DungeonState.REWARD_DUNGEON;
+            State = DungeonState.FinishReward;
             return true;
 		}
 
@@ -1785,7 +1785,7 @@ namespace Corgi.GameLogic
             // 레이드는 게임오버되어도 나가지 않는다.
             if ((_dungeon is Raid) == false)
             {
-                State = DungeonState.DUNGEON_END;
+                State = DungeonState.Destroy;
             }
             return true;
         }
@@ -1793,7 +1793,7 @@ namespace Corgi.GameLogic
 		//죽어서 나가게 되었을 때
         public bool GameOverDungeon()
         {
-            if( State != DungeonState.DUNGEON_GAME_OVER)
+            if( State != DungeonState.GameOver)
             {
                 DebugUtils.Assert(false);
                 return false;
@@ -1802,21 +1802,21 @@ namespace Corgi.GameLogic
             // 레이드는 게임오버되어도 나가지 않는다.
             if ((_dungeon is Raid) == false)
             {
-                State = DungeonState.DUNGEON_END;
+                State = DungeonState.Destroy;
             }
             return true;
         }
 
 		public bool GiveupDungeon()
 		{
-			State = DungeonState.DUNGEON_END;
+			State = DungeonState.Destroy;
             return true;
         }
 
 		//길드레이드에서 캐릭터 강제 스위칭에 대한 처리
         public void OnGuildRaidSwitchCharacter(IUnit unit, CombatLogNode logNode, bool isExitCharacter)
         {
-            if (unit.UnitType == UnitType.CHARACTER)
+            if (unit.UnitType == UnitType.Character)
             {
                 foreach (var monster in _monsterList)
                 {
@@ -1866,7 +1866,7 @@ namespace Corgi.GameLogic
 						// The stage is already running, so each new passive is initialised and
 						// given STAGE_START_STATE at once.
 						skillPassive.InitState();
-						skillPassive.OnEvent (CombatEventType.STAGE_START_STATE, EventParamNone.Instance, logNode);
+						skillPassive.OnEvent (CombatEventType.OnPassive, EventParamNone.Instance, logNode);
 			        }
 				}
 			}
@@ -1885,14 +1885,14 @@ namespace Corgi.GameLogic
 				}
 			}
 			
-			if (unit.UnitType == UnitType.CHARACTER)
+			if (unit.UnitType == UnitType.Character)
             {
                 foreach (var monster in _monsterList)
                 {
                     if(monster.IsAvailable() == false)
                         continue;
 
-                    monster.OnEvent (CombatEventType.ON_DEAD_TARGET, new EventParamUnit(unit), logNode);
+                    monster.OnEvent (CombatEventType.OnOtherDead, new EventParamUnit(unit), logNode);
 
                     monster.OnUpdateAggro(logNode);
                 }
@@ -1904,8 +1904,8 @@ namespace Corgi.GameLogic
 					
 					if( unit.UnitIndex != character.UnitIndex )
 					{
-						character.OnEvent(CombatEventType.ON_DEAD_ALIGNMENT_CHARACTERS, new EventParamUnit(unit), logNode);
-						character.OnEvent (CombatEventType.ON_DEAD_TARGET, new EventParamUnit(unit), logNode);
+						character.OnEvent(CombatEventType.OnFriendDead, new EventParamUnit(unit), logNode);
+						character.OnEvent (CombatEventType.OnOtherDead, new EventParamUnit(unit), logNode);
 					}
 					break;
 				}
@@ -1921,7 +1921,7 @@ namespace Corgi.GameLogic
 					if( c.IsAvailable() == false)
 						continue;
 
-					c.OnEvent(CombatEventType.ON_DEAD_TARGET, new EventParamUnit(unit), logNode);
+					c.OnEvent(CombatEventType.OnOtherDead, new EventParamUnit(unit), logNode);
 				}
 
 				foreach (var m in _monsterList)
@@ -1931,12 +1931,12 @@ namespace Corgi.GameLogic
 
 					if( unit.UnitIndex != m.UnitIndex )
 					{
-						m.OnEvent(CombatEventType.ON_DEAD_ALIGNMENT_MONSTERS, new EventParamUnit(unit), logNode);
-						m.OnEvent (CombatEventType.ON_DEAD_TARGET, new EventParamUnit(unit), logNode);
+						m.OnEvent(CombatEventType.OnFriendDead, new EventParamUnit(unit), logNode);
+						m.OnEvent (CombatEventType.OnOtherDead, new EventParamUnit(unit), logNode);
 					}
 					
                     if( m.IsLinked(monsterUnit.Code) == true )
-						m.OnEvent( CombatEventType.ON_DEAD_LINKED_TARGET, new EventParamUnit(unit), logNode);
+						m.OnEvent( CombatEventType.OnLinkedDead, new EventParamUnit(unit), logNode);
                 }
 				
 				// Records the UnitIndex of the last monster to die.
@@ -1945,7 +1945,7 @@ namespace Corgi.GameLogic
 				_liver.AddStageInfo (_dungeon.GetCurStage().Code, LiverType.MONSTER_DIE_COUNT, 1);
             }
 
-			if (unit.UnitType == UnitType.CHARACTER)
+			if (unit.UnitType == UnitType.Character)
 			{
 				Character tempChar = unit as Character;
 
@@ -2003,18 +2003,18 @@ namespace Corgi.GameLogic
             }
 
             // 세이브에서 시작했고, 전투중인경우
-            bool isLoadSaveDungeon = ( startFromSaveFile == true && this.State == DungeonState.ENTER_DUNGEON );
+            bool isLoadSaveDungeon = ( startFromSaveFile == true && this.State == DungeonState.Enter );
 
             // A cleared stage wins over a wiped party: if both sides are gone in the same check,
             // the stage counts as cleared. When resuming a save in ENTER_DUNGEON, an empty monster
             // list does not count as a clear, so only the party check applies.
             if (haveMonster == false && isLoadSaveDungeon == false)
             {
-                State = DungeonState.PICK_UP_ITEM; // 몬스터 모두 죽었을 때. 스테이지를 클리어했을 때.
+                State = DungeonState.FinishStage; // 몬스터 모두 죽었을 때. 스테이지를 클리어했을 때.
             }                
             else if (haveCharacter == false)
             {
-                State = DungeonState.DUNGEON_GAME_OVER;
+                State = DungeonState.GameOver;
             }
         }
 
@@ -2026,7 +2026,7 @@ namespace Corgi.GameLogic
 			_turnList.Add (unit);
 			OnUpdateInitiative (false);
 
-			if (unit.UnitType == UnitType.CHARACTER) {
+			if (unit.UnitType == UnitType.Character) {
 				foreach (var monster in _monsterList) {
 					if (monster == null) {
 						continue;
@@ -2052,7 +2052,7 @@ namespace Corgi.GameLogic
 			List<long> blessingSkillList = this.GetActiveBlessingSkillList (_saveData, timestamp);
 			
 
-			if (unit.UnitType == UnitType.CHARACTER)
+			if (unit.UnitType == UnitType.Character)
 			{
 				Character character = unit as Character;
 				
@@ -2079,7 +2079,7 @@ namespace Corgi.GameLogic
 		public void OnPhaseSwitch(CombatLogNode logNode)
 		{
 			foreach (var unit in _monsterList)
-				unit.OnEvent (CombatEventType.PHASE_SWITCH, EventParamNone.Instance, logNode);
+				unit.OnEvent (CombatEventType.OnPhaseSwitch, EventParamNone.Instance, logNode);
 		}
 
 		public void OnUpdateAggro(CombatLogNode logNode)
@@ -2103,28 +2103,28 @@ namespace Corgi.GameLogic
 			// 턴의 시간.
 			foreach (var char_ in _charList)
 			{
-				char_.OnEvent (CombatEventType.ACTION_OUT,EventParamNone.Instance, curNode);
+				char_.OnEvent (CombatEventType.OnFinishTurn,EventParamNone.Instance, curNode);
 			}
 
 			foreach (var monster in _monsterList)
 			{
-				monster.OnEvent (CombatEventType.ACTION_OUT, EventParamNone.Instance, curNode);
+				monster.OnEvent (CombatEventType.OnFinishTurn, EventParamNone.Instance, curNode);
 			}
 
 			//페이즈 전환 체크
 			OnPhaseSwitch (curNode);
-			TurnLogNode turnLog = new TurnLogNode (DungeonLogType.TURN_END, CurTurn);
+			TurnLogNode turnLog = new TurnLogNode (DungeonLogType.FinishTurn, CurTurn);
 			DungeonResult.AddChild (turnLog);
 			DungeonResult.FinishNode ();
 
 			//턴 증가.
 			_curTurn++;
 
-			if (State == DungeonState.DUNGEON_GAME_OVER)
+			if (State == DungeonState.GameOver)
 			{
 			    return;
 			}
-			State = DungeonState.ENTER_STAGE;
+			State = DungeonState.EnterStage;
 		}
 
 		//유닛 인덱스
@@ -2164,7 +2164,7 @@ namespace Corgi.GameLogic
 		public UnitType GetCurUnitType()
 		{
 			if (_turnList.Count == 0)
-				return UnitType.NONE;
+				return UnitType.None;
 			var unit = _turnList [0];
 			return unit.UnitType;
 		}
@@ -2173,10 +2173,10 @@ namespace Corgi.GameLogic
 		{
 			// An empty order also gives DO_MONSTER_ACTION, where DoMonsterAction cancels on the
 			// null unit.
-			if (GetCurUnitType() == UnitType.CHARACTER)
-				State = DungeonState.DO_PLAYER_ACTION;
+			if (GetCurUnitType() == UnitType.Character)
+				State = DungeonState.PlayerAction;
 			else
-				State = DungeonState.DO_MONSTER_ACTION;
+				State = DungeonState.MonsterAction;
 		}
 
 		public void OnUpdateInitiative (bool isReset)
@@ -2256,23 +2256,23 @@ namespace Corgi.GameLogic
 				_turnList.Add (c);
 			}
 			
-			ContinueLogNode continueNode = new ContinueLogNode (DungeonLogType.CONTINUE);
+			ContinueLogNode continueNode = new ContinueLogNode (DungeonLogType.Continue);
 			foreach (var unit in _charList)
-				unit.OnEvent (CombatEventType.CONTINUE, EventParamNone.Instance, continueNode);
+				unit.OnEvent (CombatEventType.OnContinue, EventParamNone.Instance, continueNode);
 			foreach (var unit in _monsterList)
 			{
 				if (unit.IsAvailable ())
-					unit.OnEvent (CombatEventType.CONTINUE, EventParamNone.Instance, continueNode);
+					unit.OnEvent (CombatEventType.OnContinue, EventParamNone.Instance, continueNode);
 			}
 			
 			OnUpdateInitiative (true);
 			OnEnterStage ();
 			
 			foreach (var unit in _charList) {
-				unit.OnEvent (CombatEventType.STAGE_START_STATE, EventParamNone.Instance, continueNode); //스테이지 시작할 때마다 상태이상.
+				unit.OnEvent (CombatEventType.OnPassive, EventParamNone.Instance, continueNode); //스테이지 시작할 때마다 상태이상.
 			}
 			foreach (var unit in _monsterList) {
-				unit.OnEvent (CombatEventType.STAGE_START_STATE, EventParamNone.Instance, continueNode); //스테이지 시작할 때마다 상태이상.
+				unit.OnEvent (CombatEventType.OnPassive, EventParamNone.Instance, continueNode); //스테이지 시작할 때마다 상태이상.
 			}
 			ResetTemp ();
 			
@@ -2282,7 +2282,7 @@ namespace Corgi.GameLogic
 			DungeonResult.AddNode (continueNode);
 			
 
-			State = DungeonState.ENTER_STAGE;
+			State = DungeonState.EnterStage;
 		}
 
 		public bool IsStageOver ()
@@ -2343,17 +2343,17 @@ namespace Corgi.GameLogic
 				m.RegisterAggro(changeCharacter);
 			}
 			
-			SwitchCharacterLogNode logNode = new SwitchCharacterLogNode(DungeonLogType.GUILD_SWITCH_CHARACTER, currentCharacter, changeCharacter);
+			SwitchCharacterLogNode logNode = new SwitchCharacterLogNode(DungeonLogType.SwitchCharacter, currentCharacter, changeCharacter);
 
 			// changeCharacter 이벤트 처리 
 			// 랜턴 등에서 생긴 배리어는 초기화 하지 않는다.
-			changeCharacter.OnEvent(CombatEventType.ADD_SKILL, EventParamNone.Instance, logNode);
-			changeCharacter.OnEvent (CombatEventType.STAGE_START, EventParamNone.Instance, logNode);
-			changeCharacter.OnEvent(CombatEventType.SWITCH_CHARACTER, new EventParamUnit(changeCharacter), logNode);
+			changeCharacter.OnEvent(CombatEventType.OnEnterDungeon, EventParamNone.Instance, logNode);
+			changeCharacter.OnEvent (CombatEventType.OnEnterStage, EventParamNone.Instance, logNode);
+			changeCharacter.OnEvent(CombatEventType.OnSwitchEnter, new EventParamUnit(changeCharacter), logNode);
 			DungeonResult.AddNode(logNode);
 			
 			// currentCharacter 이벤트 처리
-			currentCharacter.OnEvent(CombatEventType.EXIT_CHARACTER, new EventParamUnit(currentCharacter), logNode);
+			currentCharacter.OnEvent(CombatEventType.OnSwitchExit, new EventParamUnit(currentCharacter), logNode);
 			
 			// Aligns the newcomer's turn counter with the current turn before it joins the order.
 			changeCharacter.ChangeTurn(CurTurn);

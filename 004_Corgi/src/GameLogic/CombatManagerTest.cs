@@ -25,13 +25,13 @@ namespace Corgi.GameLogic
 		{
 			// Monster actions are accepted only during the monster round; any other state reports
 			// ActionNotMatchOrder.
-			if (State != DungeonState.RoundMonster)
-				return ActionProgress.ActionNotMatchOrder;
+			if (State != DungeonState.MonsterAction)
+				return ActionProgress.Error;
 			Monster monster = (Monster)GetCurUnit();
 			if (monster == null)
 			{
 				DebugUtils.Assert(false);
-				return ActionProgress.ActionNotMatchOrder;
+				return ActionProgress.Error;
 			}
 
 			return DoAction(monster, actionInput);
@@ -59,7 +59,7 @@ namespace Corgi.GameLogic
 			_dungeon = dungeon;
 
 			_dungeonResult = new DungeonResult();
-			DungeonLogNode enterNode = new DungeonLogNode(DungeonLogType.DungeonStart, _dungeon);
+			DungeonLogNode enterNode = new DungeonLogNode(DungeonLogType.EnterDungeon, _dungeon);
 
 			_curTurn = 0;
 			_charList.Clear();
@@ -86,7 +86,7 @@ namespace Corgi.GameLogic
 			foreach (Character character in _charList)
 			{
 				character.OnUpdateStat(true);
-				character.OnEvent(CombatEventType.DungeonStart, EventParamNone.Instance, enterNode);
+				character.OnEvent(CombatEventType.OnEnterDungeon, EventParamNone.Instance, enterNode);
 			}
 
 			_dungeonResult.AddNode(enterNode);
@@ -100,7 +100,7 @@ namespace Corgi.GameLogic
 		/// </summary>
 		public override void OnEnterDungeon(JSONObject response, CharacterItem charItem)
 		{
-			State = DungeonState.WaitStage;
+			State = DungeonState.Enter;
 		}
 
 		public override bool ChangeDungeon(long code)
@@ -134,7 +134,7 @@ namespace Corgi.GameLogic
 					return false;
 			}
 
-			State = DungeonState.WaitStage;
+			State = DungeonState.Enter;
 
 			return true;
 		}
@@ -148,7 +148,7 @@ namespace Corgi.GameLogic
 			if (!testDungeon.ChangeStage(code))
 				return false;
 
-			State = DungeonState.WaitStage;
+			State = DungeonState.Enter;
 
 			return true;
 		}
@@ -198,9 +198,9 @@ namespace Corgi.GameLogic
 				_charList[i] = testCharacter;
 
 				testCharacter.OnUpdateStat(true);
-				DungeonLogNode enterNode = new DungeonLogNode(DungeonLogType.DungeonStart, _dungeon);
-				testCharacter.OnEvent(CombatEventType.DungeonStart, EventParamNone.Instance, enterNode);
-				testCharacter.OnEvent(CombatEventType.TurnStart, EventParamNone.Instance, enterNode);
+				DungeonLogNode enterNode = new DungeonLogNode(DungeonLogType.EnterDungeon, _dungeon);
+				testCharacter.OnEvent(CombatEventType.OnEnterDungeon, EventParamNone.Instance, enterNode);
+				testCharacter.OnEvent(CombatEventType.OnTurn, EventParamNone.Instance, enterNode);
 
 				return true;
 			}
@@ -278,7 +278,7 @@ namespace Corgi.GameLogic
 			// recalculates its continuous effects.
 			ContinuousSkillComp skillComp = SkillCompFactory.CreateContinuousSkillComp(director, director, skillActor, code) as ContinuousSkillComp;
 			DummySkillCompLogNode logNode = new DummySkillCompLogNode(DungeonLogType.SkillCompProc);
-			if (skillComp.BenefitType == SkillContinuousType.Benefit)
+			if (skillComp.BenefitType == SkillContinuousType.Buff)
 			{
 				foreach (SkillInst stackSkillinst in targetUnit.BuffList)
 				{

@@ -125,16 +125,16 @@ namespace Corgi.GameLogic
                 // resist. Both cases return true: the application is handled but not applied.
                 var result = new ImmuneLogNode(DungeonLogType.Immune, inst.SkillComp, target);
                 logNode.AddResult(result);
-                inst.OnEvent(CombatEventType.OnTargetNegate, new EventParamSkillOutput(inst), result);
+                inst.OnEvent(CombatEventType.OnImmune, new EventParamSkillOutput(inst), result);
                 return true;
             }
 
             //저항(확률) 
             if (target.ApplyResist(Owner, inst))
             {
-                var result = new ResistLogNode(DungeonLogType.Resist, inst.SkillComp, target);
+                var result = new ResistLogNode(DungeonLogType.ResistContinuous, inst.SkillComp, target);
                 logNode.AddResult(result);
-                inst.OnEvent(CombatEventType.OnTargetResist, new EventParamSkillOutput(inst), result);
+                inst.OnEvent(CombatEventType.OnResist, new EventParamSkillOutput(inst), result);
                 return true;
             }
 
@@ -231,14 +231,14 @@ namespace Corgi.GameLogic
                 if (input != null && input.Actor != null && input.Actor.UnitIndex != target.UnitIndex)
                     inst.State = SkillInstState.Instant;
                 inst.OnEnter(new EventParamSkillOutput(inst), continuousResult);
-                inst.OnEvent(CombatEventType.OnTargetApply, new EventParamSkillOutput(inst), continuousResult);
+                inst.OnEvent(CombatEventType.OnEnter, new EventParamSkillOutput(inst), continuousResult);
             }
 
             // Runs on every application that reaches this point, even when nothing was stacked or
             // refreshed. A capped instance therefore fires this event again on each reapply.
             if (inst.IsMaxStack)
             {
-                inst.OnEvent(CombatEventType.OnTargetMaxStackApplied, new EventParamSkillOutput(inst), continuousResult);
+                inst.OnEvent(CombatEventType.OnMaxStack, new EventParamSkillOutput(inst), continuousResult);
             }
 
             // Called whether or not anything changed.
@@ -293,7 +293,7 @@ namespace Corgi.GameLogic
                     if (inst != null && object.ReferenceEquals(inst.Caster, Caster) &&
                         object.ReferenceEquals(inst.Actor, Actor))
                     {
-                        inst.State = SkillInstState.End;
+                        inst.State = SkillInstState.Dead;
                     }
                 }
             }
@@ -304,7 +304,7 @@ namespace Corgi.GameLogic
                     if (inst != null && object.ReferenceEquals(inst.Caster, Caster) &&
                         object.ReferenceEquals(inst.Actor, Actor))
                     {
-                        inst.State = SkillInstState.End;
+                        inst.State = SkillInstState.Dead;
                     }
                 }
             }

@@ -80,24 +80,24 @@ namespace Corgi.GameLogic
             // means no table has the code.
             SpecDungeonInfo info = null;
             info = Singleton<CorgiStaticData>.Instance.GetData("dungeonInfo", dungeonCode) as SpecDungeonInfo;
-            if (info != null) return DungeonType.EPIC;
+            if (info != null) return DungeonType.Normal;
 
             info = Singleton<CorgiStaticData>.Instance.GetData("heroicDungeonInfo", dungeonCode) as SpecDungeonInfo;
-            if (info != null) return DungeonType.NIGHTMARE;
+            if (info != null) return DungeonType.Heroic;
 
             info = Singleton<CorgiStaticData>.Instance.GetData("termDungeonInfo", dungeonCode) as SpecDungeonInfo;
-            if (info != null) return DungeonType.MANIFESTATION;
+            if (info != null) return DungeonType.Term;
 
             info = Singleton<CorgiStaticData>.Instance.GetData("periodicDungeonInfo", dungeonCode) as SpecDungeonInfo;
-            if (info != null) return DungeonType.PERIODIC;
+            if (info != null) return DungeonType.Periodic;
 
             info = Singleton<CorgiStaticData>.Instance.GetData("subStoryDungeonInfo", dungeonCode) as SpecDungeonInfo;
-            if (info != null) return DungeonType.SUB_STORY;
+            if (info != null) return DungeonType.SubStory;
 
             info = Singleton<CorgiStaticData>.Instance.GetData("tierDungeonInfo", dungeonCode) as SpecDungeonInfo;
-            if (info != null) return DungeonType.TIER;
+            if (info != null) return DungeonType.Tier;
 
-            return DungeonType.NONE;
+            return DungeonType.Unknown;
         }
 
 
@@ -664,27 +664,27 @@ namespace Corgi.GameLogic
             string gachaInfoName = string.Empty;
             // The table depends on both currency and item type. Fortune points use "item" where
             // gems use "equip".
-            if (payType == PaymentType.FORTUNE_IN_GAME_POINT && itemType == "skill")
+            if (payType == PaymentType.Fp && itemType == "skill")
             {
                 gachaInfoName = "shopFPointSkill";
             }
-            else if (payType == PaymentType.FORTUNE_IN_GAME_POINT && itemType == "item")
+            else if (payType == PaymentType.Fp && itemType == "item")
             {
                 gachaInfoName = "shopFPointItem";
             }
-            else if (payType == PaymentType.FORTUNE_IN_GAME_POINT && itemType == "relic")
+            else if (payType == PaymentType.Fp && itemType == "relic")
             {
                 gachaInfoName = "shopFPointRelic";
             }
-            else if (payType == PaymentType.GEM && itemType == "skill")
+            else if (payType == PaymentType.Gem && itemType == "skill")
             {
                 gachaInfoName = "shopGemSkill";
             }
-            else if (payType == PaymentType.GEM && itemType == "equip")
+            else if (payType == PaymentType.Gem && itemType == "equip")
             {
                 gachaInfoName = "shopGemEquip";
             }
-            else if (payType == PaymentType.GEM && itemType == "relic")
+            else if (payType == PaymentType.Gem && itemType == "relic")
             {
                 gachaInfoName = "shopGemRelic";
             }
@@ -758,7 +758,7 @@ namespace Corgi.GameLogic
                 SkillItem skillItem = inventoryItem as SkillItem;
                 totalPrice = skillItem.SellingPrice;
             }
-            else if (i_curType == InventoryItemType.Summon)
+            else if (i_curType == InventoryItemType.Summons)
             {
                 SummonItem summonItem = inventoryItem as SummonItem;
                 totalPrice = summonItem.SellingPrice * summonItem.CurStack;
@@ -783,7 +783,7 @@ namespace Corgi.GameLogic
                 BoostItem item = inventoryItem as BoostItem;
                 totalPrice = item.SellingPrice * item.CurStack;
             }
-            else if (i_curType == InventoryItemType.StaminaPotion)
+            else if (i_curType == InventoryItemType.Stamina)
             {
                 StaminaItem item = inventoryItem as StaminaItem;
                 totalPrice = item.SellingPrice * item.CurStack;
@@ -830,7 +830,7 @@ namespace Corgi.GameLogic
             for (int i = 0; i < benefitCodes.Length; i++)
             {
                 benefit = Singleton<GuildManager>.Instance.GetSpecGuildBenefit(benefitCodes[i]);
-                if (benefit.benefitType == GuildBenefitType.FREE_SELL)
+                if (benefit.benefitType == GuildBenefitType.SellingPriceBonus)
                 {
                     returnValue += benefit.conditionValue;
                     break;
@@ -910,15 +910,15 @@ namespace Corgi.GameLogic
 
                 // COMMON and RARE share one bucket. Every grade not matched by these branches
                 // lands in legeondary.
-                if (equip.EquipGrade == EquipGrade.COMMON || equip.EquipGrade == EquipGrade.RARE)
+                if (equip.EquipGrade == EquipGrade.Common || equip.EquipGrade == EquipGrade.Rare)
                 {
                     returnResult.commonRare += dustValue;
                 }
-                else if (equip.EquipGrade == EquipGrade.EPIC)
+                else if (equip.EquipGrade == EquipGrade.Epic)
                 {
                     returnResult.epic += dustValue;
                 }
-                else if (equip.EquipGrade == EquipGrade.FABLED)
+                else if (equip.EquipGrade == EquipGrade.Fabled)
                 {
                     returnResult.fabled += dustValue;
                 }
@@ -1190,7 +1190,7 @@ namespace Corgi.GameLogic
 
         public static string GetPrologueText(string key)
         {
-            return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.CHARDESC, key);
+            return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.characterInfo, key);
         }
 
         public static List<SpecShopProductGemInfo> GetShopProductGemInfoList()
@@ -1630,7 +1630,7 @@ namespace Corgi.GameLogic
                             {
                                 skillEquipItemList.Add(addItem);
                             }
-                            else if (addItem.ItemType != InventoryItemType.Unknown)
+                            else if (addItem.ItemType != InventoryItemType.None)
                             {
                                 if (etcItemList.Exists(x => x.ItemCode == addItem.Code && x.ItemType == addItem.ItemType) == false)
                                 {
@@ -1654,7 +1654,7 @@ namespace Corgi.GameLogic
                     // Updates to Skill, Equip and Unknown items are skipped. SoulStone updates are
                     // not excluded and can appear in etcItemList.
                     if (updateItem != null && updateItem.ItemType != InventoryItemType.Skill &&
-                        updateItem.ItemType != InventoryItemType.Equip && updateItem.ItemType != InventoryItemType.Unknown)
+                        updateItem.ItemType != InventoryItemType.Equip && updateItem.ItemType != InventoryItemType.None)
                     {
                         // Skipped when an entry for this code and type already exists, since that
                         // entry's Stack already counts this update.
@@ -2233,67 +2233,67 @@ namespace Corgi.GameLogic
                     {
                         switch (type)
                         {
-                            case StatType.CRITICAL_RATING:
+                            case StatType.CritRating:
                                 statValue =  info.critRating;
                                 break;
-                            case StatType.LUCK_RATING:
+                            case StatType.LuckRating:
                                 statValue =  info.luckRating;
                                 break;
-                            case StatType.BITTER_RATING:
+                            case StatType.BitterRating:
                                 statValue = info.bitterRating;
                                 break;
-                            case StatType.COUNTER_RATING:
+                            case StatType.CounterRating:
                                 statValue = info.counterRating;
                                 break;
-                            case StatType.PHYSICAL_PENETRATE:
+                            case StatType.PhysicalPenetrate:
                                 statValue = info.physicalPenetrate;
                                 break;
-                            case StatType.MAGICAL_PENETRATE:
+                            case StatType.MagicalPenetrate:
                                 statValue = info.magicalPenetrate;
                                 break;
-                            case StatType.PARRY_RATING:
+                            case StatType.ParryRating:
                                 statValue = info.parryRating;
                                 break;
-                            case StatType.PHYSICAL_MASTERY:
+                            case StatType.PhysicalMastery:
                                 statValue = info.physicalMastery;
                                 break;
-                            case StatType.ELEMENTAL_MASTERY:
+                            case StatType.ElementalMastery:
                                 statValue = info.elementalMastery;
                                 break;
-                            case StatType.MARKSMANSHIP_MASTERY:
+                            case StatType.MarksmanshipMastery:
                                 statValue = info.marksmanshipMastery;
                                 break;
-                            case StatType.NATURE_MASTERY:
+                            case StatType.NatureMastery:
                                 statValue = info.natureMastery;
                                 break;
-                            case StatType.SHADOW_MASTERY:
+                            case StatType.ShadowMastery:
                                 statValue = info.shadowMastery;
                                 break;
-                            case StatType.HOLY_MASTERY:
+                            case StatType.HolyMastery:
                                 statValue = info.holyMastery;
                                 break;
-                            case StatType.PRIMAL_MASTERY:
+                            case StatType.PrimalMastery:
                                 statValue = info.primalMastery;
                                 break;
-                            case StatType.SPIRIT_MASTERY:
+                            case StatType.SpritMastery:
                                 statValue = info.spritMastery;
                                 break;
-                            case StatType.HP_REGENERATION:
+                            case StatType.HPRegen:
                                 statValue = info.hpRegen;
                                 break;
-                            case StatType.POWER_CONSUMPTION:
+                            case StatType.PowerConsumption:
                                 statValue = info.powerConsumption;
                                 break;
-                            case StatType.TOUGHNESS:
+                            case StatType.Toughness:
                                 statValue = info.toughness;
                                 break;
-                            case StatType.MEZ_RESIST:
+                            case StatType.MezResist:
                                 statValue = info.mezResist;
                                 break;
-                            case StatType.ENHANCE_EARNING_GOLD:
+                            case StatType.EnhanceEarningGold:
                                 statValue = info.enhanceEarningGold;
                                 break;
-                            case StatType.ENHANCE_EARNING_EXP:
+                            case StatType.EnhanceEarningExp:
                                 statValue = info.enhanceEarningExp;
                                 break;
                         }
@@ -2334,7 +2334,7 @@ namespace Corgi.GameLogic
             for (int i = 0; i < benefitCodes.Length; i++)
             {
                 benefit = Singleton<GuildManager>.Instance.GetSpecGuildBenefit(benefitCodes[i]);
-                if (benefit != null && benefit.benefitType == GuildBenefitType.CONQUEST_COOLTIME)
+                if (benefit != null && benefit.benefitType == GuildBenefitType.ExploreTimeDiscount)
                 {
                     guildBenefit = benefit.conditionValue;
                     break;
@@ -2430,7 +2430,7 @@ namespace Corgi.GameLogic
             SpecEquipGachaLevelInfo info = GetSpecEquipGachaLevelInfo(level);
 
             if (info == null || info.commercialEquip == null) return null;
-            int index = CorgiRandom.Range( 0, info.commercialEquip.Count - 1 );
+            int index = CorgiRandom.Range( 0, info.commercialEquip.Count );
             return GetSpecEquipInfo( info.commercialEquip[ index ] );
         }
 
@@ -2492,61 +2492,61 @@ namespace Corgi.GameLogic
             int retStat = 0;
             switch (type)
             {
-                case StatType.CRITICAL_RATING:
+                case StatType.CritRating:
                     retStat = bonusInfo.critRating;
                     break;
-                case StatType.LUCK_RATING:
+                case StatType.LuckRating:
                     retStat = bonusInfo.luckRating;
                     break;
-                case StatType.BITTER_RATING:
+                case StatType.BitterRating:
                     retStat = bonusInfo.bitterRating;
                     break;
-                case StatType.COUNTER_RATING:
+                case StatType.CounterRating:
                     retStat = bonusInfo.counterRating;
                     break;
-                case StatType.PHYSICAL_PENETRATE:
+                case StatType.PhysicalPenetrate:
                     retStat = bonusInfo.physicalPenetrate;
                     break;
-                case StatType.MAGICAL_PENETRATE:
+                case StatType.MagicalPenetrate:
                     retStat = bonusInfo.magicalPenetrate;
                     break;
-                case StatType.PARRY_RATING:
+                case StatType.ParryRating:
                     retStat = bonusInfo.parryRating;
                     break;
-                case StatType.PHYSICAL_MASTERY:
+                case StatType.PhysicalMastery:
                     retStat = bonusInfo.physicalMastery;
                     break;
-                case StatType.ELEMENTAL_MASTERY:
+                case StatType.ElementalMastery:
                     retStat = bonusInfo.elementalMastery;
                     break;
-                case StatType.MARKSMANSHIP_MASTERY:
+                case StatType.MarksmanshipMastery:
                     retStat = bonusInfo.marksmanshipMastery;
                     break;
-                case StatType.NATURE_MASTERY:
+                case StatType.NatureMastery:
                     retStat = bonusInfo.natureMastery;
                     break;
-                case StatType.SHADOW_MASTERY:
+                case StatType.ShadowMastery:
                     retStat = bonusInfo.shadowMastery;
                     break;
-                case StatType.HOLY_MASTERY:
+                case StatType.HolyMastery:
                     retStat = bonusInfo.holyMastery;
                     break;
-                case StatType.PRIMAL_MASTERY:
+                case StatType.PrimalMastery:
                     retStat = bonusInfo.primalMastery;
                     break;
-                case StatType.SPIRIT_MASTERY:
+                case StatType.SpritMastery:
                     retStat = bonusInfo.spritMastery;
                     break;
-                case StatType.HP_REGENERATION:
+                case StatType.HPRegen:
                     retStat = bonusInfo.hpRegen;
                     break;
-                case StatType.POWER_CONSUMPTION:
+                case StatType.PowerConsumption:
                     retStat = bonusInfo.powerConsumption;
                     break;
-                case StatType.TOUGHNESS:
+                case StatType.Toughness:
                     retStat = bonusInfo.toughness;
                     break;
-                case StatType.MEZ_RESIST:
+                case StatType.MezResist:
                     retStat = bonusInfo.mezResist;
                     break;
             }

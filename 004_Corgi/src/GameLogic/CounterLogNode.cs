@@ -20,16 +20,16 @@ namespace Corgi.GameLogic {
             float rDelay = nodeDelay;
 
             if (_unit != null){
-                String counterRatingStr = CorgiStaticStringData.Instance.GetString(LangStringType.System, "CounterRating");
+                String counterRatingStr = CorgiStaticStringData.Instance.GetString(LangStringType.system, "CounterRating");
                 // Falls back to a fixed label when the localized string is missing or empty.
                 if (String.IsNullOrEmpty(counterRatingStr) == true)
                 {
                     counterRatingStr = "Counter";
                 }
 
-                TextUIMessage msg = new TextUIMessage(TextUIType.TEXT_TYPE_SYSTEM, counterRatingStr);
+                TextUIMessage msg = new TextUIMessage(TextUIType.Info, counterRatingStr);
 
-                manager.ShowSCT(null, ActionInput.UnitIndex, ActionInput.UnitIndex, msg, DungeonLogType.COUNTERTEXT, ref nodeDelay);
+                manager.ShowSCT(null, ActionInput.UnitIndex, ActionInput.UnitIndex, msg, DungeonLogType.Counter, ref nodeDelay);
 
                 rDelay += CorgiConst.SCT_SHOW_INTERVAL;
             }

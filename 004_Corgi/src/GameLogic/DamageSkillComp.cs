@@ -36,7 +36,7 @@ namespace Corgi.GameLogic
                 // and replaced by the weapon's hit effect. The cache keeps that replacement, so
                 // later reads don't rebuild the spec effects.
                 var attack = Actor as Attack;
-                if (_owner.UnitType == UnitType.Character && attack != null && attack.TargetType == TargetType.Single)
+                if (_owner.UnitType == UnitType.Character && attack != null && attack.TargetType == TargetType.Targeting)
                 {
                     var character = _owner as Character;
                     // If the character, its items or its weapon are missing, the spec-based list
@@ -115,10 +115,10 @@ namespace Corgi.GameLogic
             ApplyPreFeature(target, output, dmgNode);
 
             // Chnage Enhance
-            amount = Caster.ApplyEnhance(EnhanceType.AttackChange, output);
+            amount = Caster.ApplyEnhance(EnhanceType.AttackDamage, output);
             if (Actor.ActionType == ActionType.Skill)
             {
-                amount = Caster.ApplyEnhance(EnhanceType.AttackSkillChange, output);
+                amount = Caster.ApplyEnhance(EnhanceType.SkillDamage, output);
             }
             if (Actor.ActionType == ActionType.Buff)
             {
@@ -128,13 +128,13 @@ namespace Corgi.GameLogic
             {
                 amount = Caster.ApplyEnhance(EnhanceType.BuffDamageChange, output);
             }
-            if (AmountType == ActiveAmountType.PercentAttack)
+            if (AmountType == ActiveAmountType.Physical)
             {
-                amount = Caster.ApplyEnhance(EnhanceType.PercentAttackChange, output);
+                amount = Caster.ApplyEnhance(EnhanceType.PhysicalDamage, output);
             }
-            else if (AmountType == ActiveAmountType.PercentSpell)
+            else if (AmountType == ActiveAmountType.Magical)
             {
-                amount = Caster.ApplyEnhance(EnhanceType.PercentSpellChange, output);
+                amount = Caster.ApplyEnhance(EnhanceType.MagicalDamage, output);
             }
 
             if (!output.IgnoreCritical)
@@ -147,7 +147,7 @@ namespace Corgi.GameLogic
 
             // 마법 방어력 무시
             List<PassiveSkillComp> compList = new List<PassiveSkillComp>();
-            Caster.GetPassiveComp(SkillContinuousType.Buff, PassiveEffectType.StatIgnoreDefence, compList);
+            Caster.GetPassiveComp(SkillContinuousType.Buff, PassiveEffectType.IgnoreArmor, compList);
             if (compList.Count > 0)
             {
                 // IsIgnoreDefence is a separate flag from IgnoreDefence; ApplyDamage below tests
@@ -185,7 +185,7 @@ namespace Corgi.GameLogic
             }
 
             if (!output.IgnoreEvent)
-                target.OnEvent(CombatEventType.BeDamage, new EventParamSkillOutput(output), dmgNode);
+                target.OnEvent(CombatEventType.OnBeingPreHit, new EventParamSkillOutput(output), dmgNode);
 
             //target이 무효화를 시키는데 스킬이 무적이라면 무효 처리를 하지 않는다.
             if (target.ApplyImmune(output))
@@ -204,22 +204,22 @@ namespace Corgi.GameLogic
 
             if (!output.IgnoreEnhance)
             {
-                target.ApplyEnhance(EnhanceType.InputDamageChange, output);
+                target.ApplyEnhance(EnhanceType.IncomingDamage, output);
                 if (dmgComp.Actor.ActionType == ActionType.Skill)
                 {
-                    target.ApplyEnhance(EnhanceType.InputDamageSkillChange, output);
+                    target.ApplyEnhance(EnhanceType.IncomingSkillDamage, output);
                 }
                 else if (dmgComp.Actor.ActionType == ActionType.Buff)
                 {
                     target.ApplyEnhance(EnhanceType.InputDamageBuffChange, output);
                 }
-                if (dmgComp.AmountType == ActiveAmountType.PercentAttack)
+                if (dmgComp.AmountType == ActiveAmountType.Physical)
                 {
-                    target.ApplyEnhance(EnhanceType.InputPercentAttackDamageChange, output);
+                    target.ApplyEnhance(EnhanceType.IncomingPhysicalDamage, output);
                 }
-                else if (dmgComp.AmountType == ActiveAmountType.PercentSpell)
+                else if (dmgComp.AmountType == ActiveAmountType.Magical)
                 {
-                    target.ApplyEnhance(EnhanceType.InputPercentSpellDamageChange, output);
+                    target.ApplyEnhance(EnhanceType.IncomingMagicalDamage, output);
                 }
             }
 
@@ -227,18 +227,18 @@ namespace Corgi.GameLogic
             if (target.UnitType == UnitType.Character)
             {
                 Character character = target as Character;
-                float prob = character.GetStatProb(StatType.Parryrate);
+                float prob = character.GetStatProb(StatType.ParryRating);
                 float rand = DungeonManager.Instance.CombatRandom.Prob();
                 if (rand < prob)
                 {
-                    float percent = character.GetStatPercent(StatType.Parrypower);
-                    percent = character.ApplyEnhance(EnhanceType.DamageParryChange, percent);
+                    float percent = character.GetStatPercent(StatType.ParryModifier);
+                    percent = character.ApplyEnhance(EnhanceType.ParryModifier, percent);
                     float amountRate = percent * 0.01f;
                     float oldAmount = output.Amount;
                     output.Amount *= (1.0f - amountRate);
                     ParryLogNode parryNode = new ParryLogNode(DungeonLogType.Parry, output.SkillComp, target, (int)(oldAmount - output.Amount));
                     dmgNode.AddResult(parryNode);
-                    target.OnEvent(CombatEventType.Parry, new EventParamSkillOutput(output), dmgNode);
+                    target.OnEvent(CombatEventType.OnParry, new EventParamSkillOutput(output), dmgNode);
                 }
             }
 
@@ -268,17 +268,17 @@ namespace Corgi.GameLogic
 
             // Handlers may change Amount, so the clamp is repeated and amoutValue is re-read after
             // them. AfterChangeOutput fires even when IgnoreEvent is set.
-            target.OnEvent(CombatEventType.AfterChangeOutput, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
+            target.OnEvent(CombatEventType.OnBeingHitAlways, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
             if (!output.IgnoreEvent)
             {
-                target.OnEvent(CombatEventType.AfterCalcOutput, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
-                if (output.ActiveSkillComp.AmountType == ActiveAmountType.PercentAttack)
+                target.OnEvent(CombatEventType.OnBeingHit, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
+                if (output.ActiveSkillComp.AmountType == ActiveAmountType.Physical)
                 {
-                    target.OnEvent(CombatEventType.AfterCalcOutputByPercentAttack, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
+                    target.OnEvent(CombatEventType.OnBeingPhysicalHit, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
                 }
-                if (output.ActiveSkillComp.AmountType == ActiveAmountType.PercentSpell)
+                if (output.ActiveSkillComp.AmountType == ActiveAmountType.Magical)
                 {
-                    target.OnEvent(CombatEventType.AfterCalcOutputByPercentSpell, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
+                    target.OnEvent(CombatEventType.OnBeingMagicalHit, new EventParamSkillOutput(output), dmgNode);   // 최종 대미지로 확정 된
                 }
             }
 
@@ -310,15 +310,15 @@ namespace Corgi.GameLogic
                 // fires on any critical.
                 if (output.ActiveSkillComp.Actor.ActionType != ActionType.Debuff)
                 {
-                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.Hit, new EventParamSkillOutput(output), dmgNode);
+                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.OnAttackHit, new EventParamSkillOutput(output), dmgNode);
                 }
                 if (output.ActiveSkillComp.Actor.ActionType == ActionType.Skill)
                 {
-                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.SkillHit, new EventParamSkillOutput(output), dmgNode);
+                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.OnActiveHit, new EventParamSkillOutput(output), dmgNode);
                 }
                 if (output.IsCritical)
                 {
-                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.CritHit, new EventParamSkillOutput(output), dmgNode);
+                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.OnCriticalHit, new EventParamSkillOutput(output), dmgNode);
                 }
             }
 
@@ -331,7 +331,7 @@ namespace Corgi.GameLogic
                 if (target.IsAvailable())
                 {
                     EventParamUnit param = new EventParamUnit(target);
-                    target.OnEvent(CombatEventType.AfterBeDead, param, dmgNode);
+                    target.OnEvent(CombatEventType.OnDead, param, dmgNode);
                 }
 
                 if (!target.IsAlive())
@@ -339,9 +339,9 @@ namespace Corgi.GameLogic
                     // 죽음 확인
                     if (caster.UnitIndex == target.UnitIndex)
                     {
-                        target.OnEvent(CombatEventType.Suicide, new EventParamSkillOutput(output), dmgNode);
+                        target.OnEvent(CombatEventType.OnDeadSelf, new EventParamSkillOutput(output), dmgNode);
                     }
-                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.Kill, new EventParamSkillOutput(output), dmgNode);
+                    output.ActiveSkillComp.Caster.OnEvent(CombatEventType.OnKill, new EventParamSkillOutput(output), dmgNode);
                 }
             }
             // 타겟 유닛 사망자의 남은 체력 구간마다 이벤트 처리, 이미 죽은 타겟에게는 이벤트 처리를 하지 않는다.
@@ -353,23 +353,23 @@ namespace Corgi.GameLogic
                 // events.
                 if (target.IsNearDeath(0.1f))
                 {
-                    target.OnEvent(CombatEventType.LeaveHP10Percent, param, dmgNode);
+                    target.OnEvent(CombatEventType.OnNearDeath10, param, dmgNode);
                 }
 
                 if (target.IsNearDeath(0.2f))
                 {
-                    target.OnEvent(CombatEventType.LeaveHP20Percent, param, dmgNode);
-                    target.OnEvent(CombatEventType.LeaveHP20PercentOnce, param, dmgNode);
+                    target.OnEvent(CombatEventType.OnNearDeath20, param, dmgNode);
+                    target.OnEvent(CombatEventType.OnNearDeath, param, dmgNode);
                 }
 
                 if (target.IsNearDeath(0.3f))
                 {
-                    target.OnEvent(CombatEventType.LeaveHP30Percent, param, dmgNode);
+                    target.OnEvent(CombatEventType.OnNearDeath30, param, dmgNode);
                 }
 
                 if (target.IsNearDeath(0.4f))
                 {
-                    target.OnEvent(CombatEventType.LeaveHP40Percent, param, dmgNode);
+                    target.OnEvent(CombatEventType.OnNearDeath40, param, dmgNode);
                 }
             }
 

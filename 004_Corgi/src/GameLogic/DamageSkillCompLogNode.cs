@@ -57,14 +57,14 @@ namespace Corgi.GameLogic
             // Base attacks map to the *Attacked types. Other skills map to Critical or BaseAttack.
             if( _output.IsCritical )
             {
-                if( _output.SkillActor.ActionType == ActionType.BaseAttack )
+                if( _output.SkillActor.ActionType == ActionType.Attack )
                     _logType = DungeonLogType.CriticalAttacked;
                 else
                     _logType = DungeonLogType.Critical;
             }
             else
             {
-                if( _output.SkillActor.ActionType == ActionType.BaseAttack )
+                if( _output.SkillActor.ActionType == ActionType.Attack )
                     _logType = DungeonLogType.BaseAttacked;
                 else
                     _logType = DungeonLogType.BaseAttack;
@@ -86,9 +86,9 @@ namespace Corgi.GameLogic
                     // This overwrites the type set by OnUpdate. A later GetDesc then takes the
                     // attacker-side branch.
                     _logType = DungeonLogType.Critical;
-                    if( _output.SkillActor.ActionType == ActionType.BaseAttack )
+                    if( _output.SkillActor.ActionType == ActionType.Attack )
                     {
-                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.CriticalAttack, text );
+                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.Hit_Critical, text );
                         // The HP bar is updated at the current delay, before the text call
                         // advances endDelay. The bar moves when the popup starts.
                         ProcessLogNodeHPUpdate( manager, _output.AmountFinal, _logType, endDelay );
@@ -96,7 +96,7 @@ namespace Corgi.GameLogic
                     }
                     else
                     {
-                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.CriticalSkill, text );
+                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.Damage_Critical, text );
                         ProcessLogNodeHPUpdate( manager, _output.AmountFinal, _logType, endDelay );
                         ProcessLogNodeText( manager, textPopupMessage, _logType, ref endDelay, _output.AmountFinal );
                     }
@@ -105,15 +105,15 @@ namespace Corgi.GameLogic
                 {
                     // This also overwrites the OnUpdate type, here with BaseAttack.
                     _logType = DungeonLogType.BaseAttack;
-                    if( _output.SkillActor.ActionType == ActionType.BaseAttack )
+                    if( _output.SkillActor.ActionType == ActionType.Attack )
                     {
-                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.BaseAttack, text );
+                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.Hit, text );
                         ProcessLogNodeHPUpdate( manager, _output.AmountFinal, _logType, endDelay );
                         ProcessLogNodeText( manager, textPopupMessage, _logType, ref endDelay, _output.AmountFinal );
                     }
                     else
                     {
-                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.Normal, text );
+                        TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.Damage, text );
                         ProcessLogNodeHPUpdate( manager, _output.AmountFinal, _logType, endDelay );
                         ProcessLogNodeText( manager, textPopupMessage, _logType, ref endDelay, _output.AmountFinal );
                     }

@@ -20,7 +20,7 @@ namespace Corgi.GameLogic
                 // Every debuff carrying a BreakMez passive comp is finished, whatever its code.
                 if (inst.GetPassiveComp(PassiveEffectType.BreakMez, compList))
                 {
-                    inst.State = SkillInstState.Finish;
+                    inst.State = SkillInstState.Dead;
                 }
             }
 

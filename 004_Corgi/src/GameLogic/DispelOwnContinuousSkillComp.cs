@@ -18,7 +18,7 @@ namespace Corgi.GameLogic
                 var inst = target.BuffList[i];
                 if (Caster.UnitIndex == inst.Caster.UnitIndex)
                 {
-                    inst.State = SkillInstState.Finish;
+                    inst.State = SkillInstState.Dead;
                 }
             }
 
@@ -27,7 +27,7 @@ namespace Corgi.GameLogic
                 var inst = target.DebuffList[i];
                 if (Caster.UnitIndex == inst.Caster.UnitIndex)
                 {
-                    inst.State = SkillInstState.Finish;
+                    inst.State = SkillInstState.Dead;
                 }
             }
             target.OnUpdateContinuous(logNode);

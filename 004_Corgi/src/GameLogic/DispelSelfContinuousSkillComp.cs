@@ -23,7 +23,7 @@ namespace Corgi.GameLogic
             // calls DoStack(-2).
             if (amountDispel == -1)
             {
-                inst.State = SkillInstState.Finish;
+                inst.State = SkillInstState.Dead;
             }
             else
             {

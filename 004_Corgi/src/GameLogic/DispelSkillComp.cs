@@ -17,7 +17,7 @@ namespace Corgi.GameLogic
             output.Amount = 0;
 
             // change amount logNode
-            DispelSkillCompLogNode dispelNode = new DispelSkillCompLogNode(DungeonLogType.Dispels, output, null);
+            DispelSkillCompLogNode dispelNode = new DispelSkillCompLogNode(DungeonLogType.Dispel, output, null);
             logNode.AddResult(dispelNode);
 
             // DispelBuff clears buffs. DispelDebuff and every other active type fall through to
@@ -32,7 +32,7 @@ namespace Corgi.GameLogic
                     // Only instances flagged IsDispel are removed and counted toward the limit.
                     if(inst.IsDispel)
                     {
-                        inst.State = SkillInstState.Finish;
+                        inst.State = SkillInstState.Dead;
                         amountDispel--;
                         output.Amount += 1;
                         DispelSkillCompLogNode dispelContNode = new DispelSkillCompLogNode(DungeonLogType.Dispel, output, inst);
@@ -40,7 +40,7 @@ namespace Corgi.GameLogic
 
                         // AfterDispel fires on each removed instance after its log node is
                         // attached.
-                        inst.OnEvent(CombatEventType.AfterDispel, EventParamNone.Instance, dispelContNode);
+                        inst.OnEvent(CombatEventType.OnDispel, EventParamNone.Instance, dispelContNode);
                     }
 
                     // 해제할 량만큼 해제 뿐만 해제 하였는지 체크 로직
@@ -57,11 +57,11 @@ namespace Corgi.GameLogic
                     SkillInst inst = target.DebuffList[i];
                     if (inst.IsDispel)
                     {
-                        inst.State = SkillInstState.Finish;
+                        inst.State = SkillInstState.Dead;
                         amountDispel--;
                         DispelSkillCompLogNode dispelContNode = new DispelSkillCompLogNode(DungeonLogType.Dispel, output, inst);
                         logNode.AddResult(dispelContNode);
-                        inst.OnEvent(CombatEventType.AfterDispel, EventParamNone.Instance, dispelContNode);
+                        inst.OnEvent(CombatEventType.OnDispel, EventParamNone.Instance, dispelContNode);
                         output.Amount += 1;
                     }
 

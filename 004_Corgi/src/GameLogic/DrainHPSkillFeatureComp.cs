@@ -23,7 +23,7 @@ namespace Corgi.GameLogic
             if (!base.Load(code))
                 return false;
 
-            _changeType = (StatChangeType)SpecUtils.ParseEnum(typeof(StatChangeType), _spec.param0);
+            _changeType = (StatChangeType)CorgiSpecHelper.ParseEnum(typeof(StatChangeType), _spec.param0);
             _value = (int)_spec.param2;
 
             return true;

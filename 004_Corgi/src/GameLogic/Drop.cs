@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using Corgi.Spec;
-using Corgi.Spec.Serializer;
 using Corgi.Protocol;
 
 namespace Corgi.GameLogic

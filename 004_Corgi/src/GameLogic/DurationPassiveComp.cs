@@ -1,5 +1,4 @@
 using System;
-using Corgi.GameData;
 using Corgi.Spec;
 using UnityEngine;
 

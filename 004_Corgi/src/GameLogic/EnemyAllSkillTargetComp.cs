@@ -18,7 +18,7 @@ namespace Corgi.GameLogic
     /// </summary>
     public override bool GetTargetsList(ISkillComp skillComp, ActionInput input, List<IUnit> targetList)
     {
-      if (skillComp.Owner.UnitType == UnitType.CHARACTER)
+      if (skillComp.Owner.UnitType == UnitType.Character)
       {
         foreach (var mon in Singleton<DungeonManager>.Instance.MonsterList)
         {

@@ -162,7 +162,7 @@ namespace Corgi.GameLogic
                     absValue = BaseAbsolute * StackCount;
                     absValue = absValue + (pro * ((float)_spec.param2 * StackCount));
                 }
-                else if (_masteryOptionStatList.Contains(_statChangeType) && SkillInst.Caster.UnitType == Protocols.UnitType.CHARACTER)
+                else if (_masteryOptionStatList.Contains(_statChangeType) && SkillInst.Caster.UnitType == UnitType.Character)
                 {
                     Character unit = SkillInst.Caster as Character;
                     // Needs StatType to have a member with the same name as each mastery stat;
@@ -224,7 +224,7 @@ namespace Corgi.GameLogic
         /// </summary>
         public static EnhancePassiveComp CreatePassiveComp(IUnit caster, SkillInst skillInst, long code)
         {
-            Corgi.Spec.SpecSkillOnPassiveInfo onPassive = Singleton<CorgiStaticData>.Instance[Corgi.Spec.DataType.SKILL_ON_PASSIVE][code] as Corgi.Spec.SpecSkillOnPassiveInfo;
+            Corgi.Spec.SpecSkillOnPassiveInfo onPassive = Singleton<CorgiStaticData>.Instance.GetData("skillOnPassiveInfo", code) as Corgi.Spec.SpecSkillOnPassiveInfo;
             if (onPassive == null)
             {
                 DebugUtils.Assert(false);

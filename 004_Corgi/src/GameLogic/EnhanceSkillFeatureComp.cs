@@ -24,8 +24,8 @@ namespace Corgi.GameLogic
             if (!base.Load(code))
                 return false;
 
-            _statType = (StatType)SpecUtils.ParseEnum(typeof(StatType), _spec.param0);
-            _changeType = (StatChangeType)SpecUtils.ParseEnum(typeof(StatChangeType), _spec.param1);
+            _statType = (StatType)CorgiSpecHelper.ParseEnum(typeof(StatType), _spec.param0);
+            _changeType = (StatChangeType)CorgiSpecHelper.ParseEnum(typeof(StatChangeType), _spec.param1);
             _changeValue = _spec.param2;
 
             return true;

@@ -84,7 +84,7 @@ namespace Corgi.GameLogic
 
         public int HP
         {
-            get { return GetStat(StatType.HP); }
+            get { return GetStat(StatType.MaxHP); }
         }
 
         public int HPRegen
@@ -177,7 +177,7 @@ namespace Corgi.GameLogic
             if (_equipItem.IsSeason1)
             {
                 // 베이스 스탯
-                if (statType == StatType.HP)
+                if (statType == StatType.MaxHP)
                 {
                     stat = _equipItem.HP;
                 }

@@ -70,13 +70,13 @@ namespace Corgi.GameLogic
         {
             switch(type)
             {
-                case StatType.ArmorRating:
+                case StatType.Armor:
                     return _armorRnd;
                 case StatType.AttackPower:
                     return _attackPowerRnd;
                 case StatType.CritRating:
                     return _critRatingRnd;
-                case StatType.HP:
+                case StatType.MaxHP:
                     return _hpRnd;
                 case StatType.HPRegen:
                     return _hpRegenRnd;
@@ -191,7 +191,7 @@ namespace Corgi.GameLogic
             {
                 // Common and Uncommon share one code and Rare has its own. Epic, Legend and any
                 // other grade fall to the last code.
-                if (_spec.equipGrade == EquipGrade.Common || _spec.equipGrade == EquipGrade.Uncommon)
+                if (_spec.equipGrade == EquipGrade.Common || _spec.equipGrade == EquipGrade.UNCOMMON)
                 {
                     return 1000;
                 }
@@ -757,6 +757,18 @@ namespace Corgi.GameLogic
             }
         }
 
+        /// <summary>
+        /// True when the character wears enough pieces of this item's set for a set effect.
+        /// </summary>
+        public bool HaveSetBonus(CharacterItem charItem)
+        {
+            if (_equipSet == null || charItem == null)
+                return false;
+
+            _equipSet.OnUpdate(charItem);
+            return _equipSet.GetSetEffectList().Count > 0;
+        }
+
         private int CalcStat_ForSesson1(int origStat, int addIntension = 0)
         {
             int itemReqLevel = _spec.equipLevel;
@@ -824,7 +836,7 @@ namespace Corgi.GameLogic
         private string GetGradeNameForLog(string inputStr)
         {
             string tStatName = inputStr;
-            string equipStr = CorgiStaticStringData.Instance.GetString(LangStringType.Base, "oldEquipPrefix");
+            string equipStr = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "oldEquipPrefix");
 
             // Grades outside the five listed return the input uncoloured. Season 1 names get the
             // old-equipment prefix.
@@ -839,7 +851,7 @@ namespace Corgi.GameLogic
                     tStatName = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_WHITE, tStatName);
                 }
             }
-            else if (this.EquipGrade == EquipGrade.Uncommon)
+            else if (this.EquipGrade == EquipGrade.UNCOMMON)
             {
                 if (this.EquipSeason == 1)
                 {
@@ -873,7 +885,7 @@ namespace Corgi.GameLogic
                     tStatName = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_PURPLE, tStatName);
                 }
             }
-            else if (this.EquipGrade == EquipGrade.Legend)
+            else if (this.EquipGrade == EquipGrade.Legendary)
             {
                 if (this.EquipSeason == 1)
                 {
@@ -899,7 +911,7 @@ namespace Corgi.GameLogic
             {
                 tInputStr = CorgiString.Format("{0}{1}{2}", CorgiColor.BBC_COLOR_WHITE, tInputStr, CorgiColor.BBC_COLOR_WHITE);
             }
-            else if (this.EquipGrade == EquipGrade.Uncommon)
+            else if (this.EquipGrade == EquipGrade.UNCOMMON)
             {
                 tInputStr = CorgiString.Format("{0}{1}{2}", CorgiColor.BBC_COLOR_GREEN, tInputStr, CorgiColor.BBC_COLOR_WHITE);
             }
@@ -911,7 +923,7 @@ namespace Corgi.GameLogic
             {
                 tInputStr = CorgiString.Format("{0}{1}{2}", CorgiColor.BBC_COLOR_PURPLE, tInputStr, CorgiColor.BBC_COLOR_WHITE);
             }
-            else if (this.EquipGrade == EquipGrade.Legend)
+            else if (this.EquipGrade == EquipGrade.Legendary)
             {
                 tInputStr = CorgiString.Format("{0}{1}{2}", CorgiColor.BBC_COLOR_MUSTARD, tInputStr, CorgiColor.BBC_COLOR_WHITE);
             }
@@ -941,7 +953,7 @@ namespace Corgi.GameLogic
             str = CorgiString.Format("{0}({1})", str, GetGradeColor(_spec.EquipGradeStr));
             str = CorgiString.Format("{0}   {1} : {2}", str, GameDataString.GetString("minEquipLevel"), this.MinCharLevel);
 
-            string equipStr = CorgiStaticStringData.Instance.GetString(LangStringType.Base, "oldEquipPrefix");
+            string equipStr = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "oldEquipPrefix");
             string tExp = String.Empty;
 
             if (this.EquipSeason == 1)
@@ -962,7 +974,7 @@ namespace Corgi.GameLogic
         /// </summary>
         private string GetTier()
         {
-            string equipStr = CorgiStaticStringData.Instance.GetString(LangStringType.Base, "oldEquipPrefix");
+            string equipStr = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "oldEquipPrefix");
             if (this.IsSeason1)
             {
                 return equipStr;
@@ -1067,10 +1079,10 @@ namespace Corgi.GameLogic
                 else
                 {
                     str += GetTooltipEquipItemStat_ForSeason1("AttackPower", DoCompenstate_ForSeason1(charInst, StatType.AttackPower, this.AttackPower), true);
-                    str += GetTooltipEquipItemStat_ForSeason1("ArmorRating", DoCompenstate_ForSeason1(charInst, StatType.ArmorRating, this.Armor), true);
+                    str += GetTooltipEquipItemStat_ForSeason1("ArmorRating", DoCompenstate_ForSeason1(charInst, StatType.Armor, this.Armor), true);
                     str += GetTooltipEquipItemStat_ForSeason1("SpellPower", DoCompenstate_ForSeason1(charInst, StatType.SpellPower, this.SpellPower), true);
                     str += GetTooltipEquipItemStat_ForSeason1("SpellResist", DoCompenstate_ForSeason1(charInst, StatType.SpellResist, this.SpellResist), true);
-                    str += GetTooltipEquipItemStat_ForSeason1("HP", DoCompenstate_ForSeason1(charInst, StatType.HP, this.HP), true);
+                    str += GetTooltipEquipItemStat_ForSeason1("HP", DoCompenstate_ForSeason1(charInst, StatType.MaxHP, this.HP), true);
                     str += GetTooltipEquipItemStat_ForSeason1("HPRegen", DoCompenstate_ForSeason1(charInst, StatType.HPRegen, this.HPRegen), true);
                     str += GetTooltipEquipItemStat_ForSeason1("CritRating", DoCompenstate_ForSeason1(charInst, StatType.CritRating, this.CritRating), true);
                     str += GetTooltipEquipItemStat_ForSeason1("LuckRating", DoCompenstate_ForSeason1(charInst, StatType.LuckRating, this.LuckRating), true);
@@ -1097,7 +1109,7 @@ namespace Corgi.GameLogic
 
                     if (IsEnhancePossibleEquipType)
                     {
-                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.Item, "smeltOption");
+                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.itemInfo, "smeltOption");
                         str += CorgiString.Format("{0}{1} {2}/15{3}", CorgiColor.BBC_COLOR_LIGHT_GREY, smeltOption, SmeltCount, CorgiColor.BBC_COLOR_WHITE);
                         str += "\n";
                     }
@@ -1117,7 +1129,7 @@ namespace Corgi.GameLogic
                     {
                         str += "\n";
 
-                        string conditionString = CorgiStaticStringData.Instance.GetString(LangStringType.Item, "HonorFlagObtainableCondition");
+                        string conditionString = CorgiStaticStringData.Instance.GetString(LangStringType.itemInfo, "HonorFlagObtainableCondition");
                         str += conditionString;
                     }
 
@@ -1141,7 +1153,7 @@ namespace Corgi.GameLogic
 
                     if (IsEnhancePossibleEquipType)
                     {
-                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.Item, "smeltOption");
+                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.itemInfo, "smeltOption");
                         str += CorgiString.Format("{0}{1} {2}/15{3}", CorgiColor.BBC_COLOR_LIGHT_GREY, smeltOption, SmeltCount, CorgiColor.BBC_COLOR_WHITE);
                         str += "\n";
                     }
@@ -1161,7 +1173,7 @@ namespace Corgi.GameLogic
                     {
                         str += "\n";
 
-                        string conditionString = CorgiStaticStringData.Instance.GetString(LangStringType.Item, "HonorFlagObtainableCondition");
+                        string conditionString = CorgiStaticStringData.Instance.GetString(LangStringType.itemInfo, "HonorFlagObtainableCondition");
                         str += conditionString;
                     }
                 }
@@ -1267,12 +1279,12 @@ namespace Corgi.GameLogic
                     if (charItem == null || charItem.HasSetEquipItem(EquipType.Weapon, _equipSet.Code) == false)
                     {
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setWeapon");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setWeapon");
                     }
                     else
                     {
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setWeapon");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setWeapon");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1288,7 +1300,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setArmor");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setArmor");
                     }
                     else
                     {
@@ -1296,7 +1308,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setArmor");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setArmor");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1312,7 +1324,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setCloak");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setCloak");
                     }
                     else
                     {
@@ -1320,7 +1332,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setCloak");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setCloak");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1336,7 +1348,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setHelmet");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setHelmet");
                     }
                     else
                     {
@@ -1344,7 +1356,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setHelmet");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setHelmet");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1360,7 +1372,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setGlove");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setGlove");
                     }
                     else
                     {
@@ -1368,7 +1380,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setGlove");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setGlove");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1384,7 +1396,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setBoots");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setBoots");
                     }
                     else
                     {
@@ -1392,7 +1404,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setBoots");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setBoots");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1408,7 +1420,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setTrinket");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setTrinket");
                     }
                     else
                     {
@@ -1416,7 +1428,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setTrinket");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setTrinket");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -1524,10 +1536,10 @@ namespace Corgi.GameLogic
                 else
                 {
                     str += GetTooltipEquipItemComparisonStat("AttackPower", DoCompenstate_ForSeason1(charInst, StatType.AttackPower, this.AttackPower), equip.AttackPower, true);
-                    str += GetTooltipEquipItemComparisonStat("ArmorRating", DoCompenstate_ForSeason1(charInst, StatType.ArmorRating, this.Armor), equip.Armor, true);
+                    str += GetTooltipEquipItemComparisonStat("ArmorRating", DoCompenstate_ForSeason1(charInst, StatType.Armor, this.Armor), equip.Armor, true);
                     str += GetTooltipEquipItemComparisonStat("SpellPower", DoCompenstate_ForSeason1(charInst, StatType.SpellPower, this.SpellPower), equip.SpellPower, true);
                     str += GetTooltipEquipItemComparisonStat("SpellResist", DoCompenstate_ForSeason1(charInst, StatType.SpellResist, this.SpellResist), equip.SpellResist, true);
-                    str += GetTooltipEquipItemComparisonStat("HP", DoCompenstate_ForSeason1(charInst, StatType.HP, this.HP), equip.HP, true);
+                    str += GetTooltipEquipItemComparisonStat("HP", DoCompenstate_ForSeason1(charInst, StatType.MaxHP, this.HP), equip.HP, true);
                     str += GetTooltipEquipItemComparisonStat("HPRegen", DoCompenstate_ForSeason1(charInst, StatType.HPRegen, this.HPRegen), equip.HPRegen, true);
                     str += GetTooltipEquipItemComparisonStat("CritRating", DoCompenstate_ForSeason1(charInst, StatType.CritRating, this.CritRating), equip.CritRating, true);
                     str += GetTooltipEquipItemComparisonStat("LuckRating", DoCompenstate_ForSeason1(charInst, StatType.LuckRating, this.LuckRating), equip.LuckRating, true);
@@ -1556,7 +1568,7 @@ namespace Corgi.GameLogic
 
                     if (IsEnhancePossibleEquipType)
                     {
-                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.Item, "smeltOption");
+                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.itemInfo, "smeltOption");
                         str += CorgiString.Format("{0}{1} {2}/15{3}", CorgiColor.BBC_COLOR_LIGHT_GREY, smeltOption, SmeltCount, CorgiColor.BBC_COLOR_WHITE);
                         str += "\n";
                     }
@@ -1614,11 +1626,11 @@ namespace Corgi.GameLogic
                                     str += GetTooltipEquipItemComparisonStat("SpellResist", value, equip.SpellResist, true);
                                 }
 
-                                if (MainStatList[i].statType == StatType.HP && equip.HP > 0)
+                                if (MainStatList[i].statType == StatType.MaxHP && equip.HP > 0)
                                 {
                                     bCompare = true;
 
-                                    int value = DoCompenstate_ForSeason2(charInst.Level, GrowthMaxLevel, this.GetStat_ForSeason2(StatType.HP));
+                                    int value = DoCompenstate_ForSeason2(charInst.Level, GrowthMaxLevel, this.GetStat_ForSeason2(StatType.MaxHP));
                                     str += GetTooltipEquipItemComparisonStat("HP", value, equip.HP, true);
                                 }
 
@@ -1727,7 +1739,7 @@ namespace Corgi.GameLogic
 
                     if (IsEnhancePossibleEquipType)
                     {
-                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.Item, "smeltOption");
+                        string smeltOption = CorgiStaticStringData.Instance.GetString(LangStringType.itemInfo, "smeltOption");
                         str += CorgiString.Format("{0}{1} {2}/15{3}", CorgiColor.BBC_COLOR_LIGHT_GREY, smeltOption, SmeltCount, CorgiColor.BBC_COLOR_WHITE);
                         str += "\n";
                     }
@@ -1835,10 +1847,10 @@ namespace Corgi.GameLogic
             else
             {
                 str += GetTooltipEquipItemComparisonStat("AttackPower", DoCompenstate_ForSeason1(charInst, StatType.AttackPower, this.AttackPower_n), DoCompenstate_ForSeason1(charInst, StatType.AttackPower, this.AttackPower), true);
-                str += GetTooltipEquipItemComparisonStat("ArmorRating", DoCompenstate_ForSeason1(charInst, StatType.ArmorRating, this.Armor_n), DoCompenstate_ForSeason1(charInst, StatType.ArmorRating, this.Armor), true);
+                str += GetTooltipEquipItemComparisonStat("ArmorRating", DoCompenstate_ForSeason1(charInst, StatType.Armor, this.Armor_n), DoCompenstate_ForSeason1(charInst, StatType.Armor, this.Armor), true);
                 str += GetTooltipEquipItemComparisonStat("SpellPower", DoCompenstate_ForSeason1(charInst, StatType.SpellPower, this.SpellPower_n), DoCompenstate_ForSeason1(charInst, StatType.SpellPower, this.SpellPower), true);
                 str += GetTooltipEquipItemComparisonStat("SpellResist", DoCompenstate_ForSeason1(charInst, StatType.SpellResist, this.SpellResist_n), DoCompenstate_ForSeason1(charInst, StatType.SpellResist, this.SpellResist), true);
-                str += GetTooltipEquipItemComparisonStat("HP", DoCompenstate_ForSeason1(charInst, StatType.HP, this.HP_n), DoCompenstate_ForSeason1(charInst, StatType.HP, this.HP), true);
+                str += GetTooltipEquipItemComparisonStat("HP", DoCompenstate_ForSeason1(charInst, StatType.MaxHP, this.HP_n), DoCompenstate_ForSeason1(charInst, StatType.MaxHP, this.HP), true);
                 str += GetTooltipEquipItemComparisonStat("HPRegen", DoCompenstate_ForSeason1(charInst, StatType.HPRegen, this.HPRegen_n), DoCompenstate_ForSeason1(charInst, StatType.HPRegen, this.HPRegen), true);
                 str += GetTooltipEquipItemComparisonStat("CritRating", DoCompenstate_ForSeason1(charInst, StatType.CritRating, this.CritRating_n), DoCompenstate_ForSeason1(charInst, StatType.CritRating, this.CritRating), true);
                 str += GetTooltipEquipItemComparisonStat("LuckRating", DoCompenstate_ForSeason1(charInst, StatType.LuckRating, this.LuckRating_n), DoCompenstate_ForSeason1(charInst, StatType.LuckRating, this.LuckRating), true);
@@ -1874,7 +1886,7 @@ namespace Corgi.GameLogic
             if (statValue == 0)
                 return string.Empty;
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
             str = CorgiString.Format("{0}  {1}{2}{3}", str, statValue <= 0 ? string.Empty : "+", statValue, !newLine ? string.Empty : "\n");
             // Growth items are wrapped in cyan so their scaled values stand out.
             if (IsGrowthItem == true)
@@ -1891,7 +1903,7 @@ namespace Corgi.GameLogic
 
             string statName = statType.ToString();
 
-            if (statType == StatType.ArmorRating)
+            if (statType == StatType.Armor)
                 statName = "ArmorRating";
 
             string smeltStr = string.Empty;
@@ -1902,7 +1914,7 @@ namespace Corgi.GameLogic
                 smeltStr = CorgiString.Format("(+{0})", smeltValue);
             }
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
 
             if(statType == StatType.BlockRatingRatio || statType == StatType.DodgeRatingRatio)
             {
@@ -1930,10 +1942,10 @@ namespace Corgi.GameLogic
 
             string statName = statType.ToString();
 
-            if (statType == StatType.ArmorRating)
+            if (statType == StatType.Armor)
                 statName = "ArmorRating";
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
             
             float realValue = statValue;
             if (statType == StatType.BlockRatingRatio || statType == StatType.DodgeRatingRatio)
@@ -1956,7 +1968,7 @@ namespace Corgi.GameLogic
             if (statValue == 0)
                 return string.Empty;
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
             str = CorgiString.Format("{0}  {1}{2} (Max){3}", str, statValue <= 0 ? string.Empty : "+", statValue, !newLine ? string.Empty : "\n");
             if (IsGrowthItem == true)
             {
@@ -1973,10 +1985,10 @@ namespace Corgi.GameLogic
 
             string statName = statType.ToString();
 
-            if (statType == StatType.ArmorRating)
+            if (statType == StatType.Armor)
                 statName = "ArmorRating";
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
             // The difference is this item minus the compared one. Green "(+20)" for 120 vs 100,
             // white "(+0)" when equal, red "(-10)" for 90 vs 100. The absolute value is printed
             // after the sign.
@@ -1997,10 +2009,10 @@ namespace Corgi.GameLogic
 
             string statName = statType.ToString();
 
-            if (statType == StatType.ArmorRating)
+            if (statType == StatType.Armor)
                 statName = "ArmorRating";
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
             string colorStr = (statValue - comparisonValue) <= 0 ? ((statValue - comparisonValue) != 0 ? "[FF0000](-" : "[FFFFFF](+") : "[00FF00](+";
             string resultValueStr = colorStr + System.Math.Abs(statValue - comparisonValue) + ")[-]";
             str = CorgiString.Format("{0} : {1}  {2}{3}", str, statValue, resultValueStr, !newLine ? string.Empty : "\n");
@@ -2016,7 +2028,7 @@ namespace Corgi.GameLogic
             if (statValue == 0 && comparisonValue == 0)
                 return string.Empty;
 
-            string str = CorgiStaticStringData.Instance.GetString(LangStringType.Base, statName);
+            string str = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, statName);
             string colorStr = (statValue - comparisonValue) <= 0 ? ((statValue - comparisonValue) != 0 ? "[FF0000](-" : "[FFFFFF](+") : "[00FF00](+";
             string resultValueStr = colorStr + System.Math.Abs(statValue - comparisonValue) + ")[-]";
             str = CorgiString.Format("{0} : {1}  {2}{3}", str, statValue, resultValueStr, !newLine ? string.Empty : "\n");
@@ -2046,12 +2058,12 @@ namespace Corgi.GameLogic
         /// index must be within SubStatList, which holds three entries after Load(JSONObject).
         /// Yellow marks the highlighted option.
         /// </summary>
-        public string GetTooltipSubStatDesc(int index, bool isColor)
+        public string GetTooltipSubStatDesc(int index, bool isColor = false)
         {
             string str = string.Empty;
 
             string statStr = string.Empty;
-            statStr = CorgiStaticStringData.Instance.GetString(LangStringType.Base, SubStatList[index].statType.ToString());
+            statStr = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, SubStatList[index].statType.ToString());
             str = CorgiString.Format("{0} {1}(+{2})", statStr, !isColor ? CorgiColor.BBC_COLOR_WHITE : CorgiColor.BBC_COLOR_YELLOW, SubStatList[index].smeltCount);
             return str;
         }
@@ -2061,7 +2073,7 @@ namespace Corgi.GameLogic
             string str = string.Empty;
 
             string statStr = string.Empty;
-            statStr = CorgiStaticStringData.Instance.GetString(LangStringType.Base, SubStatList[index].statType.ToString());
+            statStr = CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, SubStatList[index].statType.ToString());
             // Without a character, the unscaled base is used.
             int subStatValue = GetSmeltSubStat(null, SubStatList[index]);
             str = CorgiString.Format("{0} +{1}", statStr, subStatValue);
@@ -2104,10 +2116,10 @@ namespace Corgi.GameLogic
             _id = baseEquipItem.Id;
 
             _attackPowerRnd = baseEquipItem.GetRandomStatValue(StatType.AttackPower);
-            _armorRnd = baseEquipItem.GetRandomStatValue(StatType.ArmorRating);
+            _armorRnd = baseEquipItem.GetRandomStatValue(StatType.Armor);
             _spellPowerRnd = baseEquipItem.GetRandomStatValue(StatType.SpellPower);
             _spellResistRnd = baseEquipItem.GetRandomStatValue(StatType.SpellResist);
-            _hpRnd = baseEquipItem.GetRandomStatValue(StatType.HP);
+            _hpRnd = baseEquipItem.GetRandomStatValue(StatType.MaxHP);
             _hpRegenRnd = baseEquipItem.GetRandomStatValue( StatType.HPRegen );
             _critRatingRnd = baseEquipItem.GetRandomStatValue( StatType.CritRating );
             _luckRatingRnd = baseEquipItem.GetRandomStatValue(StatType.LuckRating);
@@ -2142,7 +2154,7 @@ namespace Corgi.GameLogic
             {
                 return DoCompenstateMainStat(charInst, input);
             }
-            else if (statType == StatType.ArmorRating)
+            else if (statType == StatType.Armor)
             {
                 return DoCompenStateArmorStat(charInst, input);
             }
@@ -2330,12 +2342,12 @@ namespace Corgi.GameLogic
                     if (charItem == null || charItem.HasTrinketSetEquipItem(EquipType.Weapon, _trinketSet.Code) == false)
                     {
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setWeapon");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setWeapon");
                     }
                     else
                     {
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setWeapon");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setWeapon");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -2351,7 +2363,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setArmor");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setArmor");
                     }
                     else
                     {
@@ -2359,7 +2371,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setArmor");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setArmor");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -2375,7 +2387,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setCloak");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setCloak");
                     }
                     else
                     {
@@ -2383,7 +2395,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setCloak");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setCloak");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -2399,7 +2411,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setHelmet");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setHelmet");
                     }
                     else
                     {
@@ -2407,7 +2419,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setHelmet");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setHelmet");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -2423,7 +2435,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setGlove");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setGlove");
                     }
                     else
                     {
@@ -2431,7 +2443,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setGlove");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setGlove");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -2447,7 +2459,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setBoots");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setBoots");
                     }
                     else
                     {
@@ -2455,7 +2467,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setBoots");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setBoots");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }
@@ -2471,7 +2483,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setTrinket");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setTrinket");
                     }
                     else
                     {
@@ -2479,7 +2491,7 @@ namespace Corgi.GameLogic
                             str += " / ";
 
                         str += CorgiColor.BBC_COLOR_MUSTARD;
-                        str += CorgiStaticStringData.Instance.GetString(LangStringType.Base, "setTrinket");
+                        str += CorgiStaticStringData.Instance.GetString(LangStringType.equipInfo, "setTrinket");
                         str += CorgiColor.BBC_COLOR_LIGHT_GREY;
                         count++;
                     }

@@ -205,7 +205,7 @@ namespace Corgi.GameLogic
             if (_spec.set2 <= 0) return null;
             string desc =
                 Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.EFFECT, "desc", _spec.set2);
+                    LangStringType.setInfo, "desc", _spec.set2);
             return desc;
         }
 
@@ -214,7 +214,7 @@ namespace Corgi.GameLogic
             if (_spec.set3 <= 0) return null;
             string desc =
                 Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.EFFECT, "desc", _spec.set3);
+                    LangStringType.setInfo, "desc", _spec.set3);
             return desc;
         }
 
@@ -223,7 +223,7 @@ namespace Corgi.GameLogic
             if (_spec.set4 <= 0) return null;
             string desc =
                 Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.EFFECT, "desc", _spec.set4);
+                    LangStringType.setInfo, "desc", _spec.set4);
             return desc;
         }
 
@@ -232,7 +232,7 @@ namespace Corgi.GameLogic
             if (_spec.set6 <= 0) return null;
             string desc =
                 Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.EFFECT, "desc", _spec.set6);
+                    LangStringType.setInfo, "desc", _spec.set6);
             return desc;
         }
 

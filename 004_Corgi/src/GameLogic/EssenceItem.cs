@@ -46,7 +46,7 @@ namespace Corgi.GameLogic
             {
                 // The label key is the lowercased enum name, so Essence looks up "essence".
                 return Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.ItemWord, 
+                    LangStringType.itemInfo, 
                     _itemType.ToString().ToLower());
             }
         }

@@ -23,7 +23,7 @@ namespace Corgi.GameLogic
 			if (!base.Load(code))
 				return false;
 
-            _forceType = (SkillFeatureForceType)SpecUtils.ParseEnum(typeof(SkillFeatureForceType), _spec.param0);
+            _forceType = (SkillFeatureForceType)CorgiSpecHelper.ParseEnum(typeof(SkillFeatureForceType), _spec.param0);
             return true;
 		}
 

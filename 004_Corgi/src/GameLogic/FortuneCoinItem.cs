@@ -47,7 +47,7 @@ namespace Corgi.GameLogic
                 // The label key is the lowercased enum name, so FortuneCoin looks up
                 // "fortunecoin".
                 return Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.ItemWord, 
+                    LangStringType.itemInfo, 
                     _itemType.ToString().ToLower());
             }
         }

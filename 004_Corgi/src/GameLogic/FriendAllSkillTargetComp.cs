@@ -20,7 +20,7 @@ namespace Corgi.GameLogic
     /// </summary>
     public override bool GetTargetsList(ISkillComp skillComp, ActionInput input, List<IUnit> targetList)
     {
-      if (skillComp.Owner.UnitType == UnitType.CHARACTER)
+      if (skillComp.Owner.UnitType == UnitType.Character)
       {
         foreach (var character in Singleton<DungeonManager>.Instance.CharList)
         {

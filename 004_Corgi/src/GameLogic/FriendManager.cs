@@ -36,7 +36,7 @@ namespace Corgi.GameLogic
 				int count = 0;
 				foreach (Friend friend in _friendList)
 				{
-					if (friend.Relation == FriendRelationType.FRIEND)
+					if (friend.Relation == FriendRelationType.Friend)
 						++count;
 				}
 				return count;
@@ -53,7 +53,7 @@ namespace Corgi.GameLogic
 				List<Friend> result = new List<Friend>();
 				foreach (Friend friend in _friendList)
 				{
-					if (friend.Relation == FriendRelationType.FRIEND)
+					if (friend.Relation == FriendRelationType.Friend)
 						result.Add(friend);
 				}
 				
@@ -67,7 +67,7 @@ namespace Corgi.GameLogic
 				int count = 0;
 				foreach (Friend friend in _friendList)
 				{
-					if (friend.Relation == FriendRelationType.REQUESTED)
+					if (friend.Relation == FriendRelationType.Requested)
 						count++;
 				}
 				return count;
@@ -81,7 +81,7 @@ namespace Corgi.GameLogic
 				List<Friend> result = new List<Friend>();
 				foreach (Friend friend in _friendList)
 				{
-					if (friend.Relation == FriendRelationType.REQUESTED)
+					if (friend.Relation == FriendRelationType.Requested)
 						result.Add(friend);
 				}
 
@@ -96,7 +96,7 @@ namespace Corgi.GameLogic
 				List<Friend> result = new List<Friend>();
 				foreach (Friend friend in _friendList)
 				{
-					if (friend.Relation == FriendRelationType.REQUEST)
+					if (friend.Relation == FriendRelationType.Request)
 						result.Add(friend);
 				}
 

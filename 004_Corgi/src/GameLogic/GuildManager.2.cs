@@ -1,4 +1,3 @@
-using Corgi.Data;
 using Corgi.Spec;
 using System;
 using System.Collections.Generic;

@@ -375,7 +375,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildAppoint(CorgiRequest req)
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // The role is applied locally only when the server reports success and sends a
                 // result object. The caller is notified either way.
@@ -410,7 +410,7 @@ namespace Corgi.GameLogic
 	    void OnCallbackGuildEditChatingNotice( CorgiRequest req )
 	    {
 		    JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
             }
 		    OnCallbackGuildEditChatingNotice( req.ResultCode );
@@ -435,7 +435,7 @@ namespace Corgi.GameLogic
 	    void OnCallbackGuildGetChatingNotice( CorgiRequest req )
 	    {
 		    JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 if (CorgiJson.IsValidString(json, "guildNotice")) 
                 { 
@@ -477,7 +477,7 @@ namespace Corgi.GameLogic
             JSONObject json = req.Response["result"];
 
             GuildInfoCheckFoundable info = new GuildInfoCheckFoundable();
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // foundable stays at its default unless the reply holds a valid bool.
                 if (CorgiJson.IsValidBool(json, "foundable")) {	info.foundable = CorgiJson.ParseBool(json, "foundable"); }
@@ -504,7 +504,7 @@ namespace Corgi.GameLogic
             JSONObject json = req.Response["result"];
 
             GuildInfoCheckGuildName info = new GuildInfoCheckGuildName();
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 if (CorgiJson.IsValidBool(json, "success")) { info.success = CorgiJson.ParseBool(json, "success"); }
             }
@@ -529,7 +529,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 if (CorgiJson.IsValidString(json, "guildId")) { m_GuildInfo.guildId = CorgiJson.ParseString(json, "guildId"); }
             }
@@ -555,7 +555,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildDelegate( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // On success the new captain is applied locally, which also demotes the current
                 // captain.
@@ -587,7 +587,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildEditInfo( CorgiRequest req)
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // The codes are sent as strings but stored as ints, so on success they must parse
                 // as integers or int.Parse throws FormatException.
@@ -653,7 +653,7 @@ namespace Corgi.GameLogic
         /// </summary>
         void OnCallbackGuildExile( CorgiRequest req )
         {
-            if ( req.ResultCode == CodeType.SUCCESS )
+            if ( req.ResultCode == CodeType.Ok )
             {
                 OnLoadGuildInfo( req.Response, ref m_GuildInfo );
                 // The exiled user is removed using the id saved when the request was sent.
@@ -678,7 +678,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildExit( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnSetNullGuildID();
                 // The exit time is taken from the last request's timestamp, since the reply
@@ -704,7 +704,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildFound(CorgiRequest req)
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildInfo( json, ref m_GuildInfo );
                 // Founding spends resources, and the consume result from the reply updates the
@@ -738,7 +738,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // The mission set is loaded only on success. A failed reply passes on the previous
                 // missions.
@@ -763,7 +763,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // Contribution and guild exp fields are applied first. The general guild loader at
                 // the end can overwrite exp and level again if the reply also holds a guild
@@ -820,7 +820,7 @@ namespace Corgi.GameLogic
         public void RequestGuildInfo(CB_OnCallbackGuildInfo cb)
         {
             H_OnCallbackGuildInfo = cb;
-            Client.Request(new Corgi.Protocol.GuildInfo(MyGuildID, OnCallbackGuildInfo));
+            Client.Request(new Corgi.Protocol.GuildGetInfo(MyGuildID, OnCallbackGuildInfo));
         }
 
         /// <summary>
@@ -834,7 +834,7 @@ namespace Corgi.GameLogic
             if( !req.Response.HasField( "result" ) ) return;
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadMyGuildInfo(json);
                 OnLoadChatingServer(json);
@@ -869,7 +869,7 @@ namespace Corgi.GameLogic
         public void RequestGuildInfoOther(string guildId, CB_OnCallbackGuildInfoOther cb)
         {
             H_OnCallbackGuildInfoOther = cb;
-            Client.Request(new Corgi.Protocol.GuildInfo(guildId, OnCallbackGuildInfoOther));
+            Client.Request(new Corgi.Protocol.GuildGetInfo(guildId, OnCallbackGuildInfoOther));
         }
 
         /// <summary>
@@ -880,7 +880,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildInfo( json, ref m_GuildInfoOther );
                 OnLoadGuildMemberInfo( json, ref m_GuildMemberInfoOther );
@@ -1018,11 +1018,11 @@ namespace Corgi.GameLogic
 		    {
 		    case GuildMember.eAuth.Captain:	
 			    strAuthColor = CorgiColor.BBC_COLOR_LIGHT_GREY; 
-			    strAuth = CorgiString.Format("{0}({1})[-]", CorgiColor.BBC_COLOR_ORANGE,  Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, GuildMember.eAuth.Captain.ToString() ));
+			    strAuth = CorgiString.Format("{0}({1})[-]", CorgiColor.BBC_COLOR_ORANGE,  Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, GuildMember.eAuth.Captain.ToString() ));
 			    break;
 		    case GuildMember.eAuth.Officer:		
 			    strAuthColor = CorgiColor.BBC_COLOR_LIGHT_GREY; 
-			    strAuth = CorgiString.Format("{0}({1})[-]", CorgiColor.BBC_COLOR_LIGHT_PURPLE,  Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, GuildMember.eAuth.Officer.ToString() ));
+			    strAuth = CorgiString.Format("{0}({1})[-]", CorgiColor.BBC_COLOR_LIGHT_PURPLE,  Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, GuildMember.eAuth.Officer.ToString() ));
 			    break;
 		    case GuildMember.eAuth.Member:		
 			    strAuthColor = CorgiColor.BBC_COLOR_LIGHT_GREY; 
@@ -1047,7 +1047,7 @@ namespace Corgi.GameLogic
                         strAuthColor = CorgiColor.BBC_COLOR_LIGHT_RED; 
 				        break;
 
-			        case eChatingSystemMessageType.GuildChatDelegateChangeOn:
+			        case eChatingSystemMessageType.GuildChatDelegateCaptain:
 				        strAuthColor = CorgiColor.BBC_COLOR_SEMI_LIGHT_GREY; 
 				        break;
 
@@ -1056,7 +1056,7 @@ namespace Corgi.GameLogic
 				        break;
 			    }
 
-			    return CorgiString.Format("{0}{1} [-]", strAuthColor,  Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Common, "systemText" ));
+			    return CorgiString.Format("{0}{1} [-]", strAuthColor,  Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "systemText" ));
 		    }
             return CorgiString.Format("{0}{1}[-]{2} {3}:[-] ", strAuthColor, nickName, strAuth, CorgiColor.BBC_COLOR_LIGHT_GREY);
 	    }
@@ -1072,7 +1072,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildInvite( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
             }
             OnCallbackGuildInvite(req.ResultCode);
@@ -1098,7 +1098,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildInviteAccept( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // On success the accepted invite is removed and the guild info is loaded from the
                 // reply.
@@ -1150,7 +1150,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildInviteDeny( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnRemoveInvite(m_currentGuildID, ref m_GuildInviteListInfo);
             }
@@ -1182,7 +1182,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildInviteList(CorgiRequest req)
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // A successful reply replaces the whole invite list. On failure the previous list
                 // is kept and still passed to the callback.
@@ -1252,7 +1252,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 if (CorgiJson.IsValid(json, "guildRanking"))
                 {
@@ -1296,7 +1296,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildRequest( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
             }
             OnCallbackGuildRequest(req.ResultCode);
@@ -1320,7 +1320,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildRequestAccept( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnAddGuildMember(json, ref m_GuildMemberInfo);
                 // An accept response may carry chat server details, so chat can be set up from it.
@@ -1376,7 +1376,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildRequestDeny( CorgiRequest req )
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnRemoveMember(m_currentUserId, ref m_GuildRequestInfo);
             }
@@ -1404,7 +1404,7 @@ namespace Corgi.GameLogic
         void OnCallbackGuildRequestList(CorgiRequest req)
         {
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // A successful reply replaces the whole join-request list, with each request held
                 // as a GuildMember. The list is not sorted.
@@ -1442,7 +1442,7 @@ namespace Corgi.GameLogic
             JSONObject json = req.Response["result"];
 
             GuildInfoSearchGuildList info = new GuildInfoSearchGuildList();
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildList(json, ref info);
             }
@@ -1467,7 +1467,7 @@ namespace Corgi.GameLogic
             JSONObject json = req.Response["result"];
 
             GuildInfoSearchGuildList info = new GuildInfoSearchGuildList();
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildList(json, ref info);
             }
@@ -1492,7 +1492,7 @@ namespace Corgi.GameLogic
             JSONObject json = req.Response["result"];
 
             GuildInfoSearchGuildList info = new GuildInfoSearchGuildList();
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildList(json, ref info);
             }
@@ -1634,7 +1634,7 @@ namespace Corgi.GameLogic
         public string GetGuildFeatString(long code)
         {
             string key = CorgiString.Format("guildFeat_mark_{0}", code);
-            return Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.Guild, key);
+            return Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.guildSystem, key);
         }
 #endregion
 #region Exp
@@ -2467,7 +2467,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildShopInfo(json, ref m_GuildStoreInfo );
             }
@@ -2602,7 +2602,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // A purchase reply can change user guild fields, guild info and blessing data, so
                 // these are reloaded before the shop list.
@@ -2646,7 +2646,7 @@ namespace Corgi.GameLogic
         {
             JSONObject json = req.Response["result"];
 
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 // A purchase reply can change user guild fields, guild info and blessing data, so
                 // these are reloaded before the shop list.
@@ -2691,7 +2691,7 @@ namespace Corgi.GameLogic
             GuildInfoSearchGuildList info = new GuildInfoSearchGuildList();
 
             JSONObject json = req.Response["result"];
-            if (req.ResultCode == CodeType.SUCCESS && json != null)
+            if (req.ResultCode == CodeType.Ok && json != null)
             {
                 OnLoadGuildList(json, ref info);
             }

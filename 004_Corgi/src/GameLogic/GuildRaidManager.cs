@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 
 using Corgi.Protocol;
-using Corgi.Defines;
 using Corgi.GameLogic;
 using Corgi.Spec;
 
@@ -254,7 +253,7 @@ namespace Corgi.GameLogic
 		{
 			JSONObject json = req.Response["result"];
 			GuildRaidInfo info = new GuildRaidInfo();
-			if (req.ResultCode == CodeType.SUCCESS && json != null)
+			if (req.ResultCode == CodeType.Ok && json != null)
 			{
 				if (info.InitObject(json))
 				{
@@ -269,7 +268,7 @@ namespace Corgi.GameLogic
 					m_listRaid.Add(info);
 				}
 			}
-			else if (req.ResultCode == CodeType.ERROR_GUILD_RAID_ALREADY)
+			else if (req.ResultCode == CodeType.GuildRaidAlreadyDeclare)
 			{
 				GuildRaidInfo currentInfo = GetGuildRaidInfo(m_currentRaidDungeonCode);
 				if (currentInfo != null)
@@ -360,7 +359,7 @@ namespace Corgi.GameLogic
 			JSONObject json = req.Response["result"];
 			string removeGuildId = string.Empty;
 
-			if (req.ResultCode == CodeType.SUCCESS && json != null)
+			if (req.ResultCode == CodeType.Ok && json != null)
 			{
 				GuildRaidInfo info = new GuildRaidInfo();
 				if (info.InitObject(json))
@@ -370,7 +369,7 @@ namespace Corgi.GameLogic
                     m_listRaid.Remove(currentInfo);
 				}
 			}
-			else if(req.ResultCode == CodeType.ERROR_GUILD_RAID_TIMEOVER)
+			else if(req.ResultCode == CodeType.GuildRaidIsFailed)
 			{
 				GuildRaidInfo currentInfo = GetGuildRaidInfo(m_currentGuildRaidId);
 				if (currentInfo != null)
@@ -378,7 +377,7 @@ namespace Corgi.GameLogic
 					currentInfo.SetFailState();
 				}
 			}
-			else if(req.ResultCode == CodeType.ERROR_GUILD_RAID_COMPLETE_END)
+			else if(req.ResultCode == CodeType.GuildRaidIsSuccess)
 			{
 				GuildRaidInfo currentInfo = GetGuildRaidInfo(m_currentGuildRaidId);
 				if (currentInfo != null)
@@ -451,7 +450,7 @@ namespace Corgi.GameLogic
 			// Stays 0 unless the reply holds raid.raidDungeonCode.
 			long nGuildRaidDungeonCode = 0;
 
-			if (req.ResultCode == CodeType.SUCCESS && json != null)
+			if (req.ResultCode == CodeType.Ok && json != null)
 			{
 				if (CorgiJson.IsValid(json, "raid") == true)
 				{
@@ -462,7 +461,7 @@ namespace Corgi.GameLogic
 					}
 				}
             }
-            else if(req.ResultCode == CodeType.ERROR_GUILD_RAID_TIMEOVER)
+            else if(req.ResultCode == CodeType.GuildRaidIsFailed)
             {
 				GuildRaidInfo currentInfo = GetGuildRaidInfo(m_currentGuildRaidId);
 				if (currentInfo != null)
@@ -470,7 +469,7 @@ namespace Corgi.GameLogic
 					currentInfo.SetFailState();
 				}
             }
-            else if(req.ResultCode == CodeType.ERROR_GUILD_RAID_COMPLETE_END)
+            else if(req.ResultCode == CodeType.GuildRaidIsSuccess)
             {
 				GuildRaidInfo currentInfo = GetGuildRaidInfo(m_currentGuildRaidId);
 				if (currentInfo != null)
@@ -544,7 +543,7 @@ namespace Corgi.GameLogic
 		void OnCallbackGuildRaidList(CorgiRequest req)
 		{
 			JSONObject json = req.Response["result"];
-			if (req.ResultCode == CodeType.SUCCESS && json != null)
+			if (req.ResultCode == CodeType.Ok && json != null)
 			{
 				List<JSONObject> raids = CorgiJson.ParseArray(json, "raidList");
                 if (raids != null)
@@ -764,13 +763,13 @@ namespace Corgi.GameLogic
 		public String GetGuildRaidGroupString(long code)
 		{
 			String strKey = CorgiString.Format("guildRaidGroup_name_{0}", code);
-			return CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaidGroup, strKey);
+			return CorgiStaticStringData.Instance.GetString(LangStringType.guildRaidGroup, strKey);
 		}
 
 		public String GetGuildRaidDungeonString(long code)
 		{
 			String strKey = CorgiString.Format("guildRaidDungeon_name_{0}", code);
-			return CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaidDungeon, strKey);
+			return CorgiStaticStringData.Instance.GetString(LangStringType.guildRaidDungeon, strKey);
 		}
 		
 		//

@@ -61,7 +61,7 @@ namespace Corgi.GameLogic
             }
 
             float amount = output.Amount;
-            amount = target.ApplyEnhance(EnhanceType.InputHealChange, output);
+            amount = target.ApplyEnhance(EnhanceType.IncomingHeal, output);
             if (!output.IgnoreEnhance)
             {
                 amount = target.ApplyEnhance(EnhanceType.InputMaxHPHealChange, output);
@@ -101,14 +101,14 @@ namespace Corgi.GameLogic
 
             if (!output.IgnoreEvent)
             {
-                target.OnEvent(CombatEventType.BeHealed, new EventParamSkillOutput(output), healNode);
+                target.OnEvent(CombatEventType.OnHealed, new EventParamSkillOutput(output), healNode);
                 if (target.CurHP == target.MaxHP)
                 {
-                    target.OnEvent(CombatEventType.HealFull, new EventParamSkillOutput(output), healNode);
+                    target.OnEvent(CombatEventType.OnHealedMaxHP, new EventParamSkillOutput(output), healNode);
                 }
                 if (_caster.UnitIndex == target.UnitIndex)
                 {
-                    target.OnEvent(CombatEventType.HealSelf, new EventParamSkillOutput(output), healNode);
+                    target.OnEvent(CombatEventType.OnHealedSelf, new EventParamSkillOutput(output), healNode);
                 }
             }
             healNode.OnUpdate();

@@ -20,14 +20,14 @@ namespace Corgi.GameLogic
             // Heal.
             if( _output.IsCritical )
             {
-                if( _output.SkillActor.ActionType == ActionType.BaseAttack )
+                if( _output.SkillActor.ActionType == ActionType.Attack )
                     _logType = DungeonLogType.CriticalHealAttacked;
                 else
                     _logType = DungeonLogType.CriticalHeal;
             }
             else
             {
-                if( _output.SkillActor.ActionType == ActionType.BaseAttack )
+                if( _output.SkillActor.ActionType == ActionType.Attack )
                     _logType = DungeonLogType.HealAttacked;
                 else
                     _logType = DungeonLogType.Heal;
@@ -76,7 +76,7 @@ namespace Corgi.GameLogic
                 string text = "+" + _output.AmountFinal;
                 if( IsCritical )
                 {
-                    TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.CriticalHeal, text );
+                    TextUIMessage textPopupMessage = new TextUIMessage( TextUIType.Heal_Critical, text );
                     // The HP update uses the delay before the text advances it.
                     ProcessLogNodeHPUpdate( manager, _output.AmountFinal, _logType, endDelay );
                     ProcessLogNodeText( manager, textPopupMessage, _logType, ref endDelay, _output.AmountFinal );

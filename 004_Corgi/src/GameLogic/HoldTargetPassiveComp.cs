@@ -38,9 +38,9 @@ namespace Corgi.GameLogic
             base.InitGameObject();
             // Both comp exit and instance end release the status effects, so they are cleared
             // whichever way the passive stops.
-            _eventManager.Register(CombatEventType.SKILL_COMP_ENTER, OnEnter);
-            _eventManager.Register(CombatEventType.SKILL_COMP_EXIT, OnExit);
-            _eventManager.Register(CombatEventType.SKILL_INST_OVER, OnExit);
+            _eventManager.Register(CombatEventType.OnEnter, OnEnter);
+            _eventManager.Register(CombatEventType.OnExit, OnExit);
+            _eventManager.Register(CombatEventType.OnDurationOver, OnExit);
         }
 
         public override bool Load(long code)
@@ -70,7 +70,7 @@ namespace Corgi.GameLogic
         private bool OnEnter(IEventParam eventParam, CombatLogNode logNode)
         {
             var oldTarget = _target;
-            if (_holdTargetType == HoldTargetType.KIlLER_OF_SKILL)
+            if (_holdTargetType == HoldTargetType.Target)
             {
                 // The killer is taken as the target index of the action that owns this log node.
                 ActionLogNode actionLogNode = (logNode.Parent as ActionLogNode);
@@ -93,7 +93,7 @@ namespace Corgi.GameLogic
 
                 _target = killer;
             }
-            else if (_holdTargetType == HoldTargetType.KIlLER_OF_BUFF)
+            else if (_holdTargetType == HoldTargetType.DamagedTarget)
             {
                 if (logNode.Parent == null)
                 {
@@ -110,13 +110,13 @@ namespace Corgi.GameLogic
 
                 _target = compLogNode.SkillComp.Caster;
             }
-            else if(_holdTargetType == HoldTargetType.RANDOM_ENEMY)
+            else if(_holdTargetType == HoldTargetType.RandomEnemy)
             {
                 List<IUnit> availableAll = new List<IUnit>();
 
                 // Dead units are included here. GetAvailableTarget later refuses a dead held
                 // target.
-                if(Owner.UnitType == Protocols.UnitType.MONSTER)
+                if(Owner.UnitType == UnitType.Monster)
                 {
                     foreach(var target in DungeonManager.Instance.CharList)
                     {
@@ -139,7 +139,7 @@ namespace Corgi.GameLogic
                     _target = availableAll[randIndex];
                 }
             }
-            else if(_holdTargetType == HoldTargetType.NORMAL_TARGET_AGGRO)
+            else if(_holdTargetType == HoldTargetType.LowestAggro)
             {
                 // Walks the aggro list from the end and takes the last living unit.
                 for (int i = Owner.AggroList.Count - 1; i >= 0; --i)
@@ -156,7 +156,7 @@ namespace Corgi.GameLogic
                     break;
                 }
             }
-            else if(_holdTargetType == HoldTargetType.CASTER)
+            else if(_holdTargetType == HoldTargetType.Caster)
             {
                 if(Actor == null)
                 {
@@ -165,10 +165,10 @@ namespace Corgi.GameLogic
 
                 _target = Actor.Caster;
             }
-            else if(_holdTargetType == HoldTargetType.LINK_TARGET)
+            else if(_holdTargetType == HoldTargetType.LinkedTarget)
             {
                 // Only a monster owner can have a link target.
-                if(Owner.UnitType != Protocols.UnitType.MONSTER)
+                if(Owner.UnitType != UnitType.Monster)
                 {
                     return false;
                 }
@@ -196,12 +196,12 @@ namespace Corgi.GameLogic
                     _target = linkTarget;
                 }
             }
-            else if(_holdTargetType == HoldTargetType.WORST_ALLY)
+            else if(_holdTargetType == HoldTargetType.LowestHP)
             {
                 IUnit worstTarget = null;
                 List<IUnit> targets = new List<IUnit>();
 
-                if (Owner.UnitType == Protocols.UnitType.MONSTER)
+                if (Owner.UnitType == UnitType.Monster)
                 {
                     foreach (var target in DungeonManager.Instance.MonsterList)
                     {
@@ -212,7 +212,7 @@ namespace Corgi.GameLogic
                         targets.Add(target);
                     }
                 }
-                else if(Owner.UnitType == Protocols.UnitType.CHARACTER)
+                else if(Owner.UnitType == UnitType.Character)
                 {
                     foreach(var target in DungeonManager.Instance.CharList)
                     {
@@ -250,12 +250,12 @@ namespace Corgi.GameLogic
                     _target = worstTarget;
                 }
             }
-            else if (_holdTargetType == HoldTargetType.WORST_ENEMY)
+            else if (_holdTargetType == HoldTargetType.HighestHP)
             {
                 IUnit worstTarget = null;
                 List<IUnit> targets = new List<IUnit>();
 
-                if (Owner.UnitType == Protocols.UnitType.MONSTER)
+                if (Owner.UnitType == UnitType.Monster)
                 {
                     foreach (var target in DungeonManager.Instance.MonsterList)
                     {
@@ -266,7 +266,7 @@ namespace Corgi.GameLogic
                         targets.Add(target);
                     }
                 }
-                else if (Owner.UnitType == Protocols.UnitType.CHARACTER)
+                else if (Owner.UnitType == UnitType.Character)
                 {
                     foreach (var target in DungeonManager.Instance.CharList)
                     {
@@ -305,11 +305,11 @@ namespace Corgi.GameLogic
                     _target = worstTarget;
                 }
             }
-            else if (_holdTargetType == HoldTargetType.RANDOM_ALLY)
+            else if (_holdTargetType == HoldTargetType.RandomFriend)
             {
                 List<IUnit> availableAll = new List<IUnit>();
 
-                if (Owner.UnitType == Protocols.UnitType.MONSTER)
+                if (Owner.UnitType == UnitType.Monster)
                 {
                     foreach (var target in DungeonManager.Instance.MonsterList)
                     {
@@ -338,7 +338,7 @@ namespace Corgi.GameLogic
                     _target = availableAll[randIndex];
                 }
             }
-            else if(_holdTargetType == HoldTargetType.SELF)
+            else if(_holdTargetType == HoldTargetType.Self)
             {
                 _target = Owner;
             }

@@ -1,4 +1,3 @@
-using JSONObject = global::JSONObject;
 
 namespace Corgi.GameLogic
 {

@@ -23,7 +23,7 @@ namespace Corgi.GameLogic
 			if (!base.Load(code))
 				return false;
 
-            _ignoreType = (SkillFeatureIgnoreType)SpecUtils.ParseEnum(typeof(SkillFeatureIgnoreType), _spec.param0);
+            _ignoreType = (SkillFeatureIgnoreType)CorgiSpecHelper.ParseEnum(typeof(SkillFeatureIgnoreType), _spec.param0);
             return true;
 		}
 
@@ -59,7 +59,7 @@ namespace Corgi.GameLogic
                 output.IgnoreDefence = true;
             else if (_ignoreType == SkillFeatureIgnoreType.Enhance)
                 output.IgnoreEnhance = true;
-            else if (_ignoreType == SkillFeatureIgnoreType.Cri)
+            else if (_ignoreType == SkillFeatureIgnoreType.Critical)
                 output.IgnoreCritical = true;
             else if (_ignoreType == SkillFeatureIgnoreType.CoolTime)
                 output.SkillComp.IgnoreCoolTime = true;

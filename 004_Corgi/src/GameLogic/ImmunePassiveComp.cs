@@ -44,7 +44,7 @@ namespace Corgi.GameLogic
         /// </summary>
         public override bool CheckImmune(ActiveSkillComp skillComp)
         {
-            if (_immuneType == ImmuneType.DAMAGE)
+            if (_immuneType == ImmuneType.Damage)
             {
                 DamageSkillComp damageSkillComp = skillComp as DamageSkillComp;
                 if (damageSkillComp != null)
@@ -52,7 +52,7 @@ namespace Corgi.GameLogic
                     return true;
                 }
             }
-            else if (_immuneType == ImmuneType.HEAL)
+            else if (_immuneType == ImmuneType.Heal)
             {
                 HealSkillComp healSkillComp = skillComp as HealSkillComp;
                 if (healSkillComp != null)
@@ -60,7 +60,7 @@ namespace Corgi.GameLogic
                     return true;
                 }
             }
-            else if(_immuneType == ImmuneType.INTERRUPT)
+            else if(_immuneType == ImmuneType.Interrupt)
             {
                 InterruptSkillComp interruptSkillComp = skillComp as InterruptSkillComp;
                 if (interruptSkillComp != null)
@@ -81,27 +81,27 @@ namespace Corgi.GameLogic
             List<PassiveSkillComp> mezPassiveList = new List<PassiveSkillComp>();
 
             // TRUE blocks every beneficial continuous instance without further checks.
-            if (_immuneType == ImmuneType.TRUE && inst.BenefitType == SkillContinuousType.CONTINUOUS_GOOD)
+            if (_immuneType == ImmuneType.TRUE && inst.BenefitType == SkillContinuousType.Buff)
             {
                 return true;
             }
-            else if (inst.BenefitType == SkillContinuousType.CONTINUOUS_GOOD && _immuneType == ImmuneType.CONTINUOUS_GOOD)
+            else if (inst.BenefitType == SkillContinuousType.Buff && _immuneType == ImmuneType.CONTINUOUS_GOOD)
             {
                 // CONTINUOUS_GOOD blocks a beneficial instance only when it carries at least one
                 // mez passive.
-                inst.GetPassiveComp(PassiveEffectType.MEZ, mezPassiveList);
+                inst.GetPassiveComp(PassiveEffectType.Mez, mezPassiveList);
                 if (mezPassiveList.Count > 0)
                 {
                     return true;
                 }
             }
-            else if (inst.BenefitType == SkillContinuousType.CONTINUOUS_GOOD && inst.IsDispel && _immuneType == ImmuneType.DISPEL)
+            else if (inst.BenefitType == SkillContinuousType.Buff && inst.IsDispel && _immuneType == ImmuneType.DebuffDispelable)
             {
                 return true;
             }
-            else if (_immuneType == ImmuneType.STAT_MEZ)
+            else if (_immuneType == ImmuneType.DebuffMez)
             {
-                inst.GetPassiveComp(PassiveEffectType.MEZ, mezPassiveList);
+                inst.GetPassiveComp(PassiveEffectType.Mez, mezPassiveList);
                 if (mezPassiveList.Count <= 0)
                 {
                     return false;

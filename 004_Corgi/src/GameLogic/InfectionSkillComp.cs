@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Google.ProtocolBuffers;
 using Corgi.Spec;
 
 namespace Corgi.GameLogic

@@ -80,7 +80,7 @@ namespace Corgi.GameLogic
                 }
                 return item;
             }
-            else if (itemType == InventoryItemType.Summon)
+            else if (itemType == InventoryItemType.Summons)
             {
                 SummonItem item = new SummonItem();
                 if (!item.InitObject(json))

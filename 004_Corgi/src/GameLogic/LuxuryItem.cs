@@ -46,7 +46,7 @@ namespace Corgi.GameLogic
             get
             {
                 return Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.ItemWord, 
+                    LangStringType.itemInfo, 
                     _itemType.ToString().ToLower());
             }
         }
@@ -104,7 +104,7 @@ namespace Corgi.GameLogic
                 if (equipType == EquipType.Weapon)
                 {
                     desc = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.Place,
+                        LangStringType.luxuryInfo,
                         "weapon",
                         _code,
                         -1);
@@ -112,7 +112,7 @@ namespace Corgi.GameLogic
                 else if (equipType == EquipType.Armor)
                 {
                     desc = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.Place,
+                        LangStringType.luxuryInfo,
                         "armor",
                         _code,
                         -1);
@@ -120,7 +120,7 @@ namespace Corgi.GameLogic
                 else if (equipType == EquipType.Cloak)
                 {
                     desc = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.Place,
+                        LangStringType.luxuryInfo,
                         "cloak",
                         _code,
                         -1);
@@ -128,7 +128,7 @@ namespace Corgi.GameLogic
                 else if (equipType == EquipType.Helmet)
                 {
                     desc = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.Place,
+                        LangStringType.luxuryInfo,
                         "helmet",
                         _code,
                         -1);
@@ -136,7 +136,7 @@ namespace Corgi.GameLogic
                 else if (equipType == EquipType.Glove)
                 {
                     desc = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.Place,
+                        LangStringType.luxuryInfo,
                         "glove",
                         _code,
                         -1);
@@ -144,7 +144,7 @@ namespace Corgi.GameLogic
                 else if (equipType == EquipType.Boots)
                 {
                     desc = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.Place,
+                        LangStringType.luxuryInfo,
                         "boots",
                         _code,
                         -1);

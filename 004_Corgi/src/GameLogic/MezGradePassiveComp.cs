@@ -36,7 +36,7 @@ namespace Corgi.GameLogic
 
         public override bool GetMezValue(SkillInst inst, ref float absValue, ref float percentValue)
         {
-            if (_continuousType != SkillContinuousType.ALL)
+            if (_continuousType != SkillContinuousType.All)
             {
                 if (_continuousType != inst.BenefitType)
                 {
@@ -45,7 +45,7 @@ namespace Corgi.GameLogic
                 }
             }
 
-            if (_schoolType != SkillSchoolType.ALL)
+            if (_schoolType != SkillSchoolType.All)
             {
                 if (_schoolType != inst.SchoolType)
                 {

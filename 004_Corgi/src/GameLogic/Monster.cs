@@ -19,21 +19,21 @@ namespace Corgi.GameLogic
 
 		public Monster()
 		{
-			_unitType = UnitType.MONSTER;
+			_unitType = UnitType.Monster;
 
-			RegisterStat(StatType.HP);
+			RegisterStat(StatType.MaxHP);
 			RegisterStat(StatType.READY_TIME);
-			RegisterStat(StatType.INITIATIVE);
-			RegisterStat(StatType.ATTACK_POWER);
-			RegisterStat(StatType.ARMOR);
-			RegisterStat(StatType.SPELL_POWER);
-			RegisterStat(StatType.SPELL_RESIST);
+			RegisterStat(StatType.Initiative);
+			RegisterStat(StatType.AttackPower);
+			RegisterStat(StatType.Armor);
+			RegisterStat(StatType.SpellPower);
+			RegisterStat(StatType.SpellResist);
 
-			RegisterStat(StatType.CRIT_MODIFIER);
-			RegisterStat(StatType.CRIT_PROB, true);
+			RegisterStat(StatType.CritModifier);
+			RegisterStat(StatType.CritRating, true);
 			RegisterStat(StatType.SKILL_ACC);
 
-			RegisterStat(StatType.CRIT_RESIST);
+			RegisterStat(StatType.CritResist);
 		}
 
 		//-----------------------
@@ -62,10 +62,10 @@ namespace Corgi.GameLogic
 			get
 			{
 				// Falls back from the unit's own text to the default text, then to a fixed string.
-				string desc = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UNIT_DESC, "desc", _spec.code, -1);
+				string desc = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.unitDescInfo, "desc", _spec.code, -1);
 				if(desc == null)
 				{
-					desc = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UNIT_DESC, "unitDescInfo_desc_default");
+					desc = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.unitDescInfo, "unitDescInfo_desc_default");
 					if(desc == null)
 					{
 						return "Invalid Monster Desc";
@@ -118,7 +118,7 @@ namespace Corgi.GameLogic
 		{
 			base.InitGameObject();
 
-			_eventManager.Register (CombatEventType.ENTER_COMBAT, OnEnterCombat);
+			_eventManager.Register (CombatEventType.OnEnterCombat, OnEnterCombat);
 			_eventManager.Register (CombatEventType.UNIT_APPLY, OnInitAggro);
 			_eventManager.Register (CombatEventType.UNIT_CHANGE_EFFECT, OnInitAggro);
 		}
@@ -148,7 +148,7 @@ namespace Corgi.GameLogic
 
 				if(IsAlive() == false)
 				{
-					_unitState = UnitState.DEAD;
+					_unitState = UnitState.Dead;
 				}
 
 				_id = CorgiJson.ParseString (json, "monsterId");
@@ -390,7 +390,7 @@ namespace Corgi.GameLogic
 			int modifiedAggro = aggro;
 			// Raw aggro passes through the unit's AGGRO enhance before it is added. Amounts for
 			// units not in the list are dropped.
-			modifiedAggro = (int)unit.ApplyEnhance (EnhanceType.AGGRO, output, modifiedAggro);
+			modifiedAggro = (int)unit.ApplyEnhance (EnhanceType.Aggro, output, modifiedAggro);
 
 			for (int i = 0; i < _aggroList.Count; i++)
 			{
@@ -524,7 +524,7 @@ namespace Corgi.GameLogic
 
 			if(oldTarget != null && _aggroTarget !=null && oldTarget.UnitIndex != _aggroTarget.UnitIndex)
 			{
-				OnEvent(CombatEventType.MONSTER_ON_LOST_TARGET, EventParamNone.Instance, logNode);
+				OnEvent(CombatEventType.OnSwitchAggro, EventParamNone.Instance, logNode);
 			}
 		}
 
@@ -543,7 +543,7 @@ namespace Corgi.GameLogic
 			while (_pattern.CheckSwitch ()) {
 				changed = true;
 
-				lastSwitchLog = new PhaseSwitchLogNode(DungeonLogType.PATTERN_SWITCH, this, currentPhase, _pattern.IsVisibleSCT);
+				lastSwitchLog = new PhaseSwitchLogNode(DungeonLogType.PhaseSwitch, this, currentPhase, _pattern.IsVisibleSCT);
 				logNode.AddResult (lastSwitchLog);
 
 				if (_pattern.IsVisibleSCT) {
@@ -592,14 +592,14 @@ namespace Corgi.GameLogic
 				{
 					if (object.ReferenceEquals (buffInst.Actor, action))
 					{
-						buffInst.State = SkillInstState.ABORT;
+						buffInst.State = SkillInstState.Dead;
 					}
 				}
 				foreach (var debuffInst in DebuffList)
 				{
 					if (object.ReferenceEquals (debuffInst.Actor, action))
 					{
-						debuffInst.State = SkillInstState.ABORT;
+						debuffInst.State = SkillInstState.Dead;
 					}
 				}
 
@@ -616,7 +616,7 @@ namespace Corgi.GameLogic
 
 				// A new passive gets ENTER_COMBAT before it is registered, so it sets up as it
 				// would at battle start.
-				passiveSkill.OnEvent (CombatEventType.ENTER_COMBAT, EventParamNone.Instance, logNode);
+				passiveSkill.OnEvent (CombatEventType.OnEnterCombat, EventParamNone.Instance, logNode);
 				_eventManager.RegisterChild (passiveSkill);
 			}
 
@@ -629,8 +629,8 @@ namespace Corgi.GameLogic
 			float damage = output.Amount;
 
 			//Enhance
-			critProb = ApplyEnhance(EnhanceType.CRIT_PROB, critProb);
-			if(output.Target.UnitType == UnitType.CHARACTER)
+			critProb = ApplyEnhance(EnhanceType.CriticalChance, critProb);
+			if(output.Target.UnitType == UnitType.Character)
 			{
 				Character character = output.Target as Character;
 				float reduceRate = character.GetStatProb(StatType.DECRIT_PROB);
@@ -645,7 +645,7 @@ namespace Corgi.GameLogic
 			if (prob < critProb)
 			{
 				float critMod = CritModifier/100.0f;
-				critMod = ApplyEnhance(EnhanceType.CRIT_MODIFER, critMod);
+				critMod = ApplyEnhance(EnhanceType.CritModifier, critMod);
 
 				// CritModifier is a percentage bonus: 150 turns 100 damage into 250.
 				float afterDamage = damage * (1.0f + critMod);
@@ -660,34 +660,34 @@ namespace Corgi.GameLogic
 
         public override int GetOrigStat(StatType statType)
         {
-			if (statType == StatType.HP) {
+			if (statType == StatType.MaxHP) {
 				return _spec.hp;
 			}
-            else if (statType == StatType.INITIATIVE)
+            else if (statType == StatType.Initiative)
             {
                 return _spec.initiative;
             }
-            else if (statType == StatType.ATTACK_POWER)
+            else if (statType == StatType.AttackPower)
             {
                 return _spec.attackPower;
             }
-            else if (statType == StatType.ARMOR)
+            else if (statType == StatType.Armor)
             {
                 return _spec.armor;
             }
-            else if (statType == StatType.SPELL_POWER)
+            else if (statType == StatType.SpellPower)
             {
                 return _spec.spellPower;
             }
-            else if (statType == StatType.SPELL_RESIST)
+            else if (statType == StatType.SpellResist)
             {
                 return _spec.spellResist;
             }
-            else if (statType == StatType.CRIT_PROB)
+            else if (statType == StatType.CritRating)
             {
                 return 50; /// 현재까지 유일하게 스펙 정보에 추가하지 않은 부분. 밸런싱 테이블에 값이 없다. 0 이면 의미가 없어서 그냥 50으로 고정.
             }
-            else if (statType == StatType.CRIT_MODIFIER)
+            else if (statType == StatType.CritModifier)
             {
                 return 500;
             }
@@ -730,7 +730,7 @@ namespace Corgi.GameLogic
 		{
 			if (isRaid == false) {
 				ResetHP (0);
-				UnitState = UnitState.DEAD;
+				UnitState = UnitState.Dead;
 			} else {
 				_isStageOver = true;
 			}

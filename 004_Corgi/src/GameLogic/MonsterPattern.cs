@@ -114,7 +114,7 @@ namespace Corgi.GameLogic
 
         public virtual bool OnEvent(CombatEventType eventType, IEventParam eventParam, CombatLogNode logNode)
         {
-            if (eventType == CombatEventType.ENTER_COMBAT)
+            if (eventType == CombatEventType.OnEnterCombat)
             {
                 OnEnterCombat(logNode);
             }

@@ -61,7 +61,7 @@ namespace Corgi.GameLogic
             Monster monster = _owner;
             IAction action = null;
             int actionIndex = -1;
-            PatternType targetPattern = PatternType.SingleEnemyBest;
+            PatternType targetPattern = PatternType.Aggro;
             PatternConType patternCon = PatternConType.None;
 
             int firstTurn = -1;
@@ -143,7 +143,7 @@ namespace Corgi.GameLogic
                     //패턴에서 강제 지정된 skill이 active skill list에 없을 경우.
                     actionIndex = (int) forceIndex;
                     action = monster.GetAction((int) actionIndex);
-                    targetPattern = PatternType.SingleEnemyBest;
+                    targetPattern = PatternType.Aggro;
                     patternCon = PatternConType.None;
                 }
             }
@@ -155,7 +155,7 @@ namespace Corgi.GameLogic
                 // 맞는게 하나도 없을 경우 0번(평타) 스킬.
                 action = monster.GetAction(0);
                 actionIndex = 0;
-                targetPattern = PatternType.SingleEnemyBest;
+                targetPattern = PatternType.Aggro;
                 patternCon = PatternConType.None;
                 if (action == null)
                 {
@@ -183,7 +183,7 @@ namespace Corgi.GameLogic
                 }
                 else
                 {
-                    if (targetPattern == PatternType.SingleEnemyBest)
+                    if (targetPattern == PatternType.Aggro)
                     {
                         // 당시에 가장 어그로 높은 적.
                         if (monster.AggroList.Count <= 0)
@@ -214,7 +214,7 @@ namespace Corgi.GameLogic
                         }
                         targetIndex = target.UnitIndex;
                     }
-                    else if (targetPattern == PatternType.SingleEnemyRandom)
+                    else if (targetPattern == PatternType.Random)
                     {
                         // 랜덤 하게 선택됨.
                         if (targets.Count <= 0)
@@ -225,7 +225,7 @@ namespace Corgi.GameLogic
                         int rIndex = DungeonManager.Instance.CombatRandom.Range(0, targets.Count);
                         targetIndex = targets[rIndex];
                     }
-                    else if (targetPattern == PatternType.SingleEnemyRandomChange)
+                    else if (targetPattern == PatternType.RandomButAggro)
                     {
                         // 랜덤 대상인데 가장 우선순위(어그로)가 높으면 대상 변경
                         if (targets.Count <= 0)
@@ -267,7 +267,7 @@ namespace Corgi.GameLogic
                         }
 
                     }
-                    else if (targetPattern == PatternType.SingleEnemyAllAggro)
+                    else if (targetPattern == PatternType.LowestAggro)
                     {
                         // 어그로 수치 합산 해서 가장 어그로가 높은 대상
                         if (targets.Count <= 0)
@@ -289,7 +289,7 @@ namespace Corgi.GameLogic
                             }
                         }
                     }
-                    else if (targetPattern == PatternType.SingleEnemyLowHp)
+                    else if (targetPattern == PatternType.LowestHP)
                     {
                         // 체력이 가장 낮은 놈
                         if (monster.AggroList.Count <= 0)
@@ -315,7 +315,7 @@ namespace Corgi.GameLogic
                             targetIndex = minUnit.UnitIndex;
                         }
                     }
-                    else if (targetPattern == PatternType.MonsterGroupLink)
+                    else if (targetPattern == PatternType.TargetLink)
                     {
                         // 연관 성있는 몬스터 타겟.
                         foreach (Monster linkedMonster in DungeonManager.Instance.MonsterList)
@@ -336,7 +336,7 @@ namespace Corgi.GameLogic
                             targetIndex = _owner.UnitIndex;
                         }
                     }
-                    else if (targetPattern == PatternType.MonsterGroupLinkAggroTarget)
+                    else if (targetPattern == PatternType.LinkedAggro)
                     {
                         // 연관 성있는 몬스터 어그로 타겟.
                         foreach (Monster linkedMonster in DungeonManager.Instance.MonsterList)
@@ -394,7 +394,7 @@ namespace Corgi.GameLogic
             {
                 return true;
             }
-            else if (patternConType == PatternConType.MonsterGroupDead)
+            else if (patternConType == PatternConType.LiveAlone)
             {
                 // 몬스터 그룹 전원 사망
                 foreach (Monster linkedMonster in DungeonManager.Instance.MonsterList)
@@ -409,7 +409,7 @@ namespace Corgi.GameLogic
                 }
                 return true;
             }
-            else if (patternConType == PatternConType.HPRangeLl50)
+            else if (patternConType == PatternConType.HpLow)
             {
                 //HP가 0.5 이하일 경우
                 float CurHPRate = (float)unit.CurHP / (float)unit.MaxHP;
@@ -418,7 +418,7 @@ namespace Corgi.GameLogic
                     return true;
                 }
             }
-            else if (patternConType == PatternConType.MonsterGroupLive)
+            else if (patternConType == PatternConType.LiveLink)
             {
                 // True as soon as one alive monster is linked to the owner's code.
                 foreach (Monster linkedMonster in DungeonManager.Instance.MonsterList)

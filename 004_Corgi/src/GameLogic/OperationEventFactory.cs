@@ -9,8 +9,8 @@ namespace Corgi.GameLogic
         /// </summary>
         public static IOperationEvent Create(OperationEventType eventType, JSONObject json)
         {
-            if (eventType == OperationEventType.DUNGEON_CLEAR_EXP_PLUS ||
-                eventType == OperationEventType.DUNGEON_GOLD_PLUS ||
+            if (eventType == OperationEventType.DungeonRewardExp ||
+                eventType == OperationEventType.DungeonRewardGold ||
                 eventType == OperationEventType.DUNGEON_EQUIP_EXP_PLUS)
             {
                 DungeonOperationEvent instance = new DungeonOperationEvent();
@@ -21,7 +21,7 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_SKILL_EXP_PLUS ||
+            else if (eventType == OperationEventType.SkillGrindingReward ||
                     eventType == OperationEventType.CHAR_SKILL_SCHOOL_EXP_PLUS)
             {
                 SkillOperationEvent instance = new SkillOperationEvent();
@@ -32,7 +32,7 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_SKILL_GACHA_GRADE_PLUS)
+            else if (eventType == OperationEventType.ShopGemSkill)
             {
                 // Unlike most branches, the gacha boost classes return null on a failed load
                 // without asserting.
@@ -43,9 +43,9 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_EQUIP_EXP_PLUS ||
+            else if (eventType == OperationEventType.EquipEnhanceExpBoost ||
                      eventType == OperationEventType.CHAR_EQUIP_ATTR_EXP_PLUS ||
-                     eventType == OperationEventType.CHAR_EQUIP_UPG_CASH_MINUS ||
+                     eventType == OperationEventType.EquipEnhanceCost ||
                      eventType == OperationEventType.CHAR_EQUIP_GACHA_GRADE_PLUS ||
                      eventType == OperationEventType.CHAR_EQUIP_GACHA_TYPE_PLUS ||
                      eventType == OperationEventType.CHAR_EQUIP_UPG_END_TIME_MINUS ||
@@ -59,7 +59,7 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_EQUIP_ATTR_GACHA_TYPE_PLUS)
+            else if (eventType == OperationEventType.ShopGemEquip)
             {
                 // Same as the skill gacha branch: a failed load returns null with no assert.
                 GachaEquipBoostOperationEvent instance = new GachaEquipBoostOperationEvent();
@@ -69,7 +69,7 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_RELIC_GRADE_GACHA_PLUS)
+            else if (eventType == OperationEventType.RelicEnhanceDiscount)
             {
                 // Do not confuse this with CHAR_LUXURY_GACHA_GRADE_PLUS, which is parsed as a
                 // GachaRelicBoostOperationEvent, or with CHAR_LUXURY_GRADE_GACHA_PLUS, which maps
@@ -82,7 +82,7 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_LUXURY_GRADE_GACHA_PLUS)
+            else if (eventType == OperationEventType.LuxuryEnhanceDiscount)
             {
                 LuxuryOperationEvent instance = new LuxuryOperationEvent();
                 if (instance.Load(json) == false)
@@ -92,7 +92,7 @@ namespace Corgi.GameLogic
                 }
                 return instance;
             }
-            else if (eventType == OperationEventType.CHAR_LUXURY_GACHA_GRADE_PLUS)
+            else if (eventType == OperationEventType.ShopGemRelic)
             {
                 // The event type has "LUXURY" in its name, yet it is parsed as a relic gacha boost
                 // event.

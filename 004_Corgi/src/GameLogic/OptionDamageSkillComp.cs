@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 using Corgi.Spec;
 

@@ -17,7 +17,7 @@ namespace Corgi.GameLogic {
 			string sct = GetSCT();
 
 			if (_targetIndex != -1 && sct != null) {
-				TextUIMessage msg = new TextUIMessage(TextUIType.TEXT_TYPE_SYSTEM, sct);
+				TextUIMessage msg = new TextUIMessage(TextUIType.Info, sct);
 				base.ProcessLogNodeText(manager, msg, _logType, ref fRet);
 				delay += CorgiConst.SCT_SHOW_INTERVAL;
 			}

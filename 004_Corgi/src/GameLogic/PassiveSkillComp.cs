@@ -22,7 +22,7 @@ namespace Corgi.GameLogic
 
             // ON_TURN is registered here in the constructor, while subclasses register their other
             // events in InitGameObject.
-            _eventManager.Register(CombatEventType.ON_TURN, OnTurn);
+            _eventManager.Register(CombatEventType.OnTurn, OnTurn);
         }
 
         public SkillInst SkillInst
@@ -117,7 +117,7 @@ namespace Corgi.GameLogic
             {
                 // The level term applies only to the absolute value, e.g. base 10 + modifier 2 *
                 // level 5 = 20, before the owner adjusts it.
-                float baseAbsolute = _spec.baseAbsolute + (_spec.levelModifier * _skillInst.Level);
+                float baseAbsolute = (float)(_spec.baseAbsolute + (_spec.levelModifier * _skillInst.Level));
 
                 return _owner.GetAmountValue(this, baseAbsolute);
             }
@@ -130,7 +130,7 @@ namespace Corgi.GameLogic
         {
             get
             {
-                float basePercent = _spec.basePercent;
+                float basePercent = (float)_spec.basePercent;
 
                 return _owner.GetAmountValue(this, basePercent);
             }

@@ -13,7 +13,7 @@ namespace Corgi.GameLogic
         {
             if (switchType == PhaseSwitchType.OnServer)
                 return null;
-            else if (switchType == PhaseSwitchType.HpPercent)
+            else if (switchType == PhaseSwitchType.HPPercent)
                 return new PhaseSwitchCompHPPercent(parent, switchType, param);
             else if (switchType == PhaseSwitchType.LinkedDead)
                 return new PhaseSwitchCompLinkedDead(parent, switchType, param);

@@ -21,7 +21,7 @@ namespace Corgi.GameLogic
         protected override void InitGameObject()
         {
             base.InitGameObject();
-            _eventManager.Register(CombatEventType.UnitDead, OnFriendDead);
+            _eventManager.Register(CombatEventType.OnFriendDead, OnFriendDead);
         }
 
         private bool OnFriendDead(IEventParam eventParam, CombatLogNode logNode)

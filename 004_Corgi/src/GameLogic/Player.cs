@@ -477,7 +477,7 @@ namespace Corgi.GameLogic
             {
                 int maxInventoryCount = _inventoryMaxCount;
 
-                if (HasVipBonus(VipBonusType.INVENTORY))
+                if (HasVipBonus(VipBonusType.MaxInventory))
                 {
                     // Reached only when the INVENTORY perk is present, and GetVipBonusTypeList
                     // grants that perk from SILVER up.
@@ -530,7 +530,7 @@ namespace Corgi.GameLogic
 
                 message = CorgiString.Format(GameDataString.GetString("InventoryCountBase"), _inventoryMaxCount);
 
-                if (HasVipBonus(VipBonusType.INVENTORY))
+                if (HasVipBonus(VipBonusType.MaxInventory))
                 {
                     message += "\n";
                     SpecVipBonusInfo vipBonus = CorgiLogicHelper.GetVipBonusInfo(_vipType);
@@ -591,7 +591,7 @@ namespace Corgi.GameLogic
             {
                 // The VIP friend slots apply only with the FRIEND perk, which GetVipBonusTypeList
                 // grants from GOLD up.
-                if (HasVipBonus(VipBonusType.FRIEND))
+                if (HasVipBonus(VipBonusType.MaxFriend))
                 {
                     SpecVipBonusInfo vipBonus = CorgiLogicHelper.GetVipBonusInfo(_vipType);
                     return _friendMaxCount + vipBonus.friendSlotBonus;
@@ -1012,8 +1012,8 @@ namespace Corgi.GameLogic
             // from equals to, so observers receive the loaded totals with no delta. These calls
             // come before the id and nickname checks, so a false return still leaves the
             // currencies stored and pushed.
-            NotifyResourceUpdate(ResourceType.GEM, _gem, _gem);
-            NotifyResourceUpdate(ResourceType.GOLD, _gold, _gold);
+            NotifyResourceUpdate(ResourceType.Gem, _gem, _gem);
+            NotifyResourceUpdate(ResourceType.Gold, _gold, _gold);
             NotifyResourceUpdate(ResourceType.VIP, _vipPoint, _vipPoint);
             NotifyResourceUpdate(ResourceType.FP, _fp, _fp);
 
@@ -1210,12 +1210,12 @@ namespace Corgi.GameLogic
             // delta is zero send nothing.
             if (resourceResult.GoldDelta != 0)
             {
-                NotifyResourceUpdate(ResourceType.GOLD, resourceResult.Gold - resourceResult.GoldDelta, resourceResult.Gold);
+                NotifyResourceUpdate(ResourceType.Gold, resourceResult.Gold - resourceResult.GoldDelta, resourceResult.Gold);
             }
 
             if (resourceResult.GemDelta != 0)
             {
-                NotifyResourceUpdate(ResourceType.GEM, resourceResult.Gem - resourceResult.GemDelta, resourceResult.Gem);
+                NotifyResourceUpdate(ResourceType.Gem, resourceResult.Gem - resourceResult.GemDelta, resourceResult.Gem);
             }
 
             if (resourceResult.VipDelta != 0)
@@ -1268,10 +1268,10 @@ namespace Corgi.GameLogic
                 // default and send nothing.
                 switch (resType)
                 {
-                    case ResourceType.GOLD:
+                    case ResourceType.Gold:
                     resUpdateObserver.OnResourceUpdate(resType, _gold, _gold);
                     break;
-                    case ResourceType.GEM:
+                    case ResourceType.Gem:
                     resUpdateObserver.OnResourceUpdate(resType, _gem, _gem);
                     break;
                     case ResourceType.FP:
@@ -1314,10 +1314,10 @@ namespace Corgi.GameLogic
 
         public FortuneCoinItem GetFortuneCoinItem(long code)
         {
-            IInventoryItem item = _inventory.GetInventoryItem(InventoryItemType.FORTUNE_COIN, code);
+            IInventoryItem item = _inventory.GetInventoryItem(InventoryItemType.FortuneCoin, code);
             if (item != null)
             {
-                if (item.ItemType == InventoryItemType.FORTUNE_COIN)
+                if (item.ItemType == InventoryItemType.FortuneCoin)
                 {
                     return item as FortuneCoinItem;
                 }
@@ -1331,7 +1331,7 @@ namespace Corgi.GameLogic
             IInventoryItem item = _inventory.GetInventoryItem(id);
 			if (item != null)
 			{
-				if (item.ItemType == InventoryItemType.SKILL)
+				if (item.ItemType == InventoryItemType.Skill)
 				{
 					return item as SkillItem;
 				}
@@ -1342,7 +1342,7 @@ namespace Corgi.GameLogic
 
         public SkillItem GetSkillItem(long code)
 		{
-            IInventoryItem item = _inventory.GetInventoryItem(InventoryItemType.SKILL, code);
+            IInventoryItem item = _inventory.GetInventoryItem(InventoryItemType.Skill, code);
 
             // A non-skill item stored under this code comes back as null.
             return item as SkillItem;
@@ -1354,7 +1354,7 @@ namespace Corgi.GameLogic
             IInventoryItem item = _inventory.GetInventoryItem(id);
             if (item != null)
             {
-                if (item.ItemType == InventoryItemType.EQUIP)
+                if (item.ItemType == InventoryItemType.Equip)
                 {
                     return item as EquipItem;
                 }
@@ -1498,7 +1498,7 @@ namespace Corgi.GameLogic
                 if (item == null)
                     continue;
 
-                if (item.ItemType != InventoryItemType.SOUL_STONE)
+                if (item.ItemType != InventoryItemType.SoulStone)
                     continue;
 
                 if (item.Code != Code )
@@ -1542,7 +1542,7 @@ namespace Corgi.GameLogic
             for (int i = 0; i < _inventory.InventoryItemList.Count; i++)
             {
                 IInventoryItem item = _inventory.InventoryItemList[i];
-                if (item != null && item.ItemType == InventoryItemType.EQUIP)
+                if (item != null && item.ItemType == InventoryItemType.Equip)
                 {
                     EquipItem equip = item as EquipItem;
                     if (equip != null && equip.EquipType == itemType)
@@ -2876,14 +2876,14 @@ namespace Corgi.GameLogic
             List<VipBonusType> vipBonusList = new List<VipBonusType>();
             switch (vipType)
             {
-                case VipRankType.BRONZE:
-                    vipBonusList.Add(VipBonusType.STAMINA);
+                case VipRankType.Bronze:
+                    vipBonusList.Add(VipBonusType.MaxStamina);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.GEM);
                     break;
-                case VipRankType.SILVER:
-                    vipBonusList.Add(VipBonusType.STAMINA);
-                    vipBonusList.Add(VipBonusType.INVENTORY);
+                case VipRankType.Silver:
+                    vipBonusList.Add(VipBonusType.MaxStamina);
+                    vipBonusList.Add(VipBonusType.MaxInventory);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.DUNGEON_BATTLE_WINGS_COUNT);
                     vipBonusList.Add(VipBonusType.DUNGEON_BATTLE_GOLD_GET_RATIO);
@@ -2894,11 +2894,11 @@ namespace Corgi.GameLogic
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.GEM);
                     break;
-                case VipRankType.GOLD:
-                case VipRankType.DIAMOND:
-                    vipBonusList.Add(VipBonusType.STAMINA);
-                    vipBonusList.Add(VipBonusType.INVENTORY);
-                    vipBonusList.Add(VipBonusType.FRIEND);
+                case VipRankType.Gold:
+                case VipRankType.Diamond:
+                    vipBonusList.Add(VipBonusType.MaxStamina);
+                    vipBonusList.Add(VipBonusType.MaxInventory);
+                    vipBonusList.Add(VipBonusType.MaxFriend);
                     vipBonusList.Add(VipBonusType.GACHA_LUCKY);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.DUNGEON_BATTLE_WINGS_COUNT);
@@ -2913,9 +2913,9 @@ namespace Corgi.GameLogic
                 case VipRankType.CROWN:
                 case VipRankType.JEWEL:
                 case VipRankType.DRAGON:
-                    vipBonusList.Add(VipBonusType.STAMINA);
-                    vipBonusList.Add(VipBonusType.INVENTORY);
-                    vipBonusList.Add(VipBonusType.FRIEND);
+                    vipBonusList.Add(VipBonusType.MaxStamina);
+                    vipBonusList.Add(VipBonusType.MaxInventory);
+                    vipBonusList.Add(VipBonusType.MaxFriend);
                     vipBonusList.Add(VipBonusType.GACHA_LUCKY);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.DUNGEON_BATTLE_WINGS_COUNT);
@@ -2924,7 +2924,7 @@ namespace Corgi.GameLogic
                     vipBonusList.Add(VipBonusType.WAVE_GOLD);
                     vipBonusList.Add(VipBonusType.RAID_COUNT);
                     vipBonusList.Add(VipBonusType.AUTO_BATTLE);
-                    vipBonusList.Add(VipBonusType.GACHA_DISCOUNT);
+                    vipBonusList.Add(VipBonusType.GachaDiscount);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.GEM);
                     vipBonusList.Add(VipBonusType.EXP_RESTORE);
@@ -2942,9 +2942,9 @@ namespace Corgi.GameLogic
                 case VipRankType.MASTERCODE:
                 case VipRankType.CORGI:
                 case VipRankType.LEGEND:
-                    vipBonusList.Add(VipBonusType.STAMINA);
-                    vipBonusList.Add(VipBonusType.INVENTORY);
-                    vipBonusList.Add(VipBonusType.FRIEND);
+                    vipBonusList.Add(VipBonusType.MaxStamina);
+                    vipBonusList.Add(VipBonusType.MaxInventory);
+                    vipBonusList.Add(VipBonusType.MaxFriend);
                     vipBonusList.Add(VipBonusType.GACHA_LUCKY);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.DUNGEON_BATTLE_WINGS_COUNT);
@@ -2953,7 +2953,7 @@ namespace Corgi.GameLogic
                     vipBonusList.Add(VipBonusType.WAVE_GOLD);
                     vipBonusList.Add(VipBonusType.RAID_COUNT);
                     vipBonusList.Add(VipBonusType.AUTO_BATTLE);
-                    vipBonusList.Add(VipBonusType.GACHA_DISCOUNT);
+                    vipBonusList.Add(VipBonusType.GachaDiscount);
                     vipBonusList.Add(VipBonusType.DUNGEON_JUMP);
                     vipBonusList.Add(VipBonusType.GEM);
                     vipBonusList.Add(VipBonusType.EXP_RESTORE);
@@ -2989,23 +2989,23 @@ namespace Corgi.GameLogic
             // 일단 강화시 소재가 필요한지 체크 
             switch (item.EquipGrade)
             {
-                case EquipGrade.COMMON:
+                case EquipGrade.Common:
                     materialCode = 2090100000;
                     requireCount = spRelicEnhanceInfo.common;
                     break;
-                case EquipGrade.RARE:
+                case EquipGrade.Rare:
                     materialCode = 2090200000;
                     requireCount = spRelicEnhanceInfo.rare;
                     break;
-                case EquipGrade.EPIC:
+                case EquipGrade.Epic:
                     materialCode = 2090300000;
                     requireCount = spRelicEnhanceInfo.epic;
                     break;
-                case EquipGrade.FABLED:
+                case EquipGrade.Fabled:
                     materialCode = 2090400000;
                     requireCount = spRelicEnhanceInfo.fabled;
                     break;
-                case EquipGrade.LEGENDARY:
+                case EquipGrade.Legendary:
                     materialCode = 2090500000;
                     requireCount = spRelicEnhanceInfo.legendary;
                     break;

@@ -42,7 +42,7 @@ namespace Corgi.GameLogic
             if( _statusList.Count <= 0 )
                 return null;
 
-            string strFormat = Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.Blue, "onMez" );
+            string strFormat = Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.combat, "onMez" );
             if( strFormat == null )
                 return null;
 

@@ -2,14 +2,10 @@ using System;
 using Corgi;
 using Corgi.Spec;
 using Corgi.GameLogic;
-using Corgi.Data;
-using Corgi.Util;
-using NorranixGames;
 using UnityEngine;
 using System.Xml.Serialization;
 using ProtoBuf;
 using ICSharpCode.SharpZipLib.Zip;
-using NorranixCore.Network;
 
 namespace Corgi.GameLogic
 {

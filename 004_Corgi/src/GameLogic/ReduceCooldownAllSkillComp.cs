@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {
@@ -18,7 +17,7 @@ namespace Corgi.GameLogic
             {
                 // Reset clears the once-per-target guard. InitGameObject registers the handler
                 // again when _actor is set.
-                actor.GetEventManager().Register(CombatEventType.Reset, OnReset);
+                actor.GetEventManager().Register(CombatEventType.OnAction, OnReset);
             }
         }
 
@@ -28,7 +27,7 @@ namespace Corgi.GameLogic
 
             if (_actor != null)
             {
-                _actor.GetEventManager().Register(CombatEventType.Reset, OnReset);
+                _actor.GetEventManager().Register(CombatEventType.OnAction, OnReset);
             }
         }
 

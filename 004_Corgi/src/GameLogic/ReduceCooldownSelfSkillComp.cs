@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {
@@ -17,7 +16,7 @@ namespace Corgi.GameLogic
             if (actor != null)
             {
                 // Every completed cast clears the per-target state in _isRun and _targetList.
-                actor.GetEventManager().Register(CombatEventType.SkillCastCompleted, OnSkill);
+                actor.GetEventManager().Register(CombatEventType.OnSkill, OnSkill);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {
@@ -16,7 +15,7 @@ namespace Corgi.GameLogic
         {
             if (actor != null)
             {
-                actor.GetEventManager().Register(CombatEventType.Reset, OnReset);
+                actor.GetEventManager().Register(CombatEventType.OnAction, OnReset);
             }
         }
 

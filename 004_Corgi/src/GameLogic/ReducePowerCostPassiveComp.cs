@@ -39,7 +39,7 @@ namespace Corgi.GameLogic
         public override bool GetPowerCostValue(Skill skill, ref float absValue, ref float percentValue)
         {
             SkillSchoolType schoolType = skill.SchoolType;
-            if (_schoolType == SkillSchoolType.ALL)
+            if (_schoolType == SkillSchoolType.All)
             {
                 absValue += BaseAbsolute * StackCount;
                 percentValue += BasePercent * StackCount;

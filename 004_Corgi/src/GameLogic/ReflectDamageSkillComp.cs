@@ -3,7 +3,6 @@
 
 using System;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {

@@ -159,7 +159,7 @@ namespace Corgi.GameLogic
         /// </summary>
         public string GetTooltipDesc(long relicSkillCode)
         {
-            SpecLangSkillInfo langInfo = Singleton<CorgiStaticStringData>.Instance.GetSpec(LangStringType.Skill, "desc", relicSkillCode, -1) as SpecLangSkillInfo;
+            SpecLangSkillInfo langInfo = Singleton<CorgiStaticStringData>.Instance.GetSpec(LangStringType.skillInfo, "desc", relicSkillCode, -1) as SpecLangSkillInfo;
             if (langInfo == null)
             {
                 return "Invalid Skill Desc";
@@ -181,7 +181,7 @@ namespace Corgi.GameLogic
                     sb.Append(" (+");
                     sb.Append(langInfo.p0[2]);
 
-                    if(langInfo.statType0 == StatType.Atk)
+                    if(langInfo.statType0 == StatType.AttackPower)
                     {
                         sb.Append(" AP)");
                     }
@@ -207,7 +207,7 @@ namespace Corgi.GameLogic
                     sb.Append(" (+");
                     sb.Append(langInfo.p1[2]);
 
-                    if (langInfo.statType0 == StatType.Atk)
+                    if (langInfo.statType0 == StatType.AttackPower)
                     {
                         sb.Append(" AP)");
                     }
@@ -239,7 +239,7 @@ namespace Corgi.GameLogic
         {
             string ouputStr = inputStr;
 
-            if (this.EquipGrade == EquipGrade.Normal)
+            if (this.EquipGrade == EquipGrade.Common)
             {
                 ouputStr = CorgiColor.BBC_COLOR_WHITE + ouputStr + CorgiColor.BBC_COLOR_END;
             }
@@ -247,15 +247,15 @@ namespace Corgi.GameLogic
             {
                 ouputStr = CorgiColor.BBC_COLOR_GREEN + ouputStr + CorgiColor.BBC_COLOR_END;
             }
-            else if (this.EquipGrade == EquipGrade.Unique)
+            else if (this.EquipGrade == EquipGrade.Epic)
             {
                 ouputStr = CorgiColor.BBC_COLOR_BLUE + ouputStr + CorgiColor.BBC_COLOR_END;
             }
-            else if (this.EquipGrade == EquipGrade.Hero)
+            else if (this.EquipGrade == EquipGrade.Fabled)
             {
                 ouputStr = CorgiColor.BBC_COLOR_PURPLE + ouputStr + CorgiColor.BBC_COLOR_END;
             }
-            else if (this.EquipGrade == EquipGrade.Legend)
+            else if (this.EquipGrade == EquipGrade.Legendary)
             {
                 ouputStr = CorgiColor.BBC_COLOR_MUSTARD + ouputStr + CorgiColor.BBC_COLOR_END;
             }

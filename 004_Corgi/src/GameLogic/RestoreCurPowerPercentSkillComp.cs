@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {
@@ -23,7 +22,7 @@ namespace Corgi.GameLogic
             output.IgnoreEnhance = true;
             output.IgnoreCritical = true;
 
-            RestorePowerSkillCompLogNode skillCompLogNode = new RestorePowerSkillCompLogNode(DungeonLogType.ActiveSkillRestorePower, output);
+            RestorePowerSkillCompLogNode skillCompLogNode = new RestorePowerSkillCompLogNode(DungeonLogType.RestorePower, output);
             logNode.AddResult(skillCompLogNode);
 
             return ApplyRestorePower(output, skillCompLogNode);

@@ -46,7 +46,7 @@ namespace Corgi.GameLogic
 
                 output.Amount = amount;
 
-                RestorePowerSkillCompLogNode skillCompLogNode = new RestorePowerSkillCompLogNode(DungeonLogType.ActiveSkillRestorePower, output);
+                RestorePowerSkillCompLogNode skillCompLogNode = new RestorePowerSkillCompLogNode(DungeonLogType.RestorePower, output);
                 logNode.AddResult(skillCompLogNode);
             }
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {
@@ -18,7 +17,7 @@ namespace Corgi.GameLogic
             output.Amount = Actor.PowerRegen * (AmountPercent / 100.0f);
             output.Amount = output.Amount * StackCount;
 
-            RestorePowerSkillCompLogNode skillCompLogNode = new RestorePowerSkillCompLogNode(DungeonLogType.ActiveSkillRestorePower, output);
+            RestorePowerSkillCompLogNode skillCompLogNode = new RestorePowerSkillCompLogNode(DungeonLogType.RestorePower, output);
             logNode.AddResult(skillCompLogNode);
 
             return ApplyRestorePower(output, skillCompLogNode);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 using Corgi.Spec;
 
@@ -30,9 +29,9 @@ namespace Corgi.GameLogic
             // event fires.
             target.ResetHP(requireHP);
 
-            target.OnEvent(CombatEventType.Revive, new EventParamUnit(target), logNode);
+            target.OnEvent(CombatEventType.OnRevive, new EventParamUnit(target), logNode);
 
-            ReviveSkillCompLogNode reviveLogNode = new ReviveSkillCompLogNode(DungeonLogType.ReviveSkill, target, this);
+            ReviveSkillCompLogNode reviveLogNode = new ReviveSkillCompLogNode(DungeonLogType.Revive, target, this);
             logNode.AddResult(reviveLogNode);
 
             return true;

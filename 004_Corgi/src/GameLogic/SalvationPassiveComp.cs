@@ -11,8 +11,8 @@ namespace Corgi.GameLogic
         protected override void InitGameObject()
         {
             base.InitGameObject();
-            _eventManager.Register(CombatEventType.SKILL_COMP_ENTER, OnEnter);
-            _eventManager.Register(CombatEventType.SKILL_COMP_EXIT, OnExit);
+            _eventManager.Register(CombatEventType.OnEnter, OnEnter);
+            _eventManager.Register(CombatEventType.OnExit, OnExit);
         }
 
         public override bool Load(long code)
@@ -54,7 +54,7 @@ namespace Corgi.GameLogic
         {
             // The owner is set to DEAD before the dungeon handles the salvation death, so that
             // handler already sees the unit as dead.
-            _owner.UnitState = Protocols.UnitState.DEAD;
+            _owner.UnitState = UnitState.Dead;
             DungeonManager.Instance.OnDeadSalvation(_owner, logNode);
 
             return false;

@@ -18,7 +18,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
             // The death check runs when the skill instance ends.
-            _eventManager.Register(CombatEventType.SKILL_INST_OVER, OnDead);
+            _eventManager.Register(CombatEventType.OnDurationOver, OnDead);
         }
 
         public override bool Load(long code)

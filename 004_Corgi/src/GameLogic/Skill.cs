@@ -26,7 +26,7 @@ namespace Corgi.GameLogic
         protected RelicItem _relicItem;
         [NonSerialized]
         protected SoulStoneItem _soulStoneItem;
-        protected ActionState _actionState = ActionState.None;
+        protected ActionState _actionState = ActionState.Ready;
         protected ActionInput _actionInput;
         protected int _curCoolTime;
         protected int _curRelicUseCount;
@@ -189,7 +189,7 @@ namespace Corgi.GameLogic
 
         public virtual ActionType ActionType
         {
-            get { return ActionType.COMBO; }
+            get { return ActionType.Skill; }
         }
 
         public virtual SkillType SkillType
@@ -247,7 +247,7 @@ namespace Corgi.GameLogic
                 float constant = 0f;
                 List<PassiveSkillComp> comps = new List<PassiveSkillComp>();
 
-                _owner.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.IGNORE_ACTIONWASTE, comps);
+                _owner.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.ChangeActionWaste, comps);
                 if (comps.Count > 0)
                 {
                     foreach (var comp in comps)
@@ -392,77 +392,77 @@ namespace Corgi.GameLogic
 
         public int CurHP
         {
-            get { return GetStat(StatType.CUR_HP); }
+            get { return GetStat(StatType.CurHP); }
         }
 
         public int MaxHP
         {
-            get { return GetStat(StatType.MAX_HP); }
+            get { return GetStat(StatType.MaxHP); }
         }
 
         public int CurPower
         {
-            get { return GetStat(StatType.CUR_POWER); }
+            get { return GetStat(StatType.CurPower); }
         }
 
         public int MaxPower
         {
-            get { return GetStat(StatType.MAX_POWER); }
+            get { return GetStat(StatType.MaxPower); }
         }
 
         public int HPRegen
         {
-            get { return GetStat(StatType.HP_REGEN); }
+            get { return GetStat(StatType.HPRegen); }
         }
 
         public int PowerRegen
         {
-            get { return GetStat(StatType.POWER_REGEN); }
+            get { return GetStat(StatType.PowerRegen); }
         }
 
         public int AttackPower
         {
-            get { return GetStat(StatType.ATTACK_POWER); }
+            get { return GetStat(StatType.AttackPower); }
         }
 
         public int Armor
         {
-            get { return GetStat(StatType.ARMOR); }
+            get { return GetStat(StatType.Armor); }
         }
 
         public int SpellPower
         {
-            get { return GetStat(StatType.SPELL_POWER); }
+            get { return GetStat(StatType.SpellPower); }
         }
 
         public int SpellResist
         {
-            get { return GetStat(StatType.SPELL_RESIST); }
+            get { return GetStat(StatType.SpellResist); }
         }
 
         public int Initiative
         {
-            get { return GetStat(StatType.INITIATIVE); }
+            get { return GetStat(StatType.Initiative); }
         }
 
         public int CritRating
         {
-            get { return GetStat(StatType.CRIT_RATING); }
+            get { return GetStat(StatType.CritRating); }
         }
 
         public int CritModifier
         {
-            get { return GetStat(StatType.CRIT_MODIFIER); }
+            get { return GetStat(StatType.CritModifier); }
         }
 
         public int LuckRating
         {
-            get { return GetStat(StatType.LUCK_RATING); }
+            get { return GetStat(StatType.LuckRating); }
         }
 
         public int DodgeRating
         {
-            get { return GetStat(StatType.DODGE_RATING); }
+            get { return GetStat(StatType.Dodge); }
         }
 
         public virtual bool IsBlank
@@ -482,11 +482,11 @@ namespace Corgi.GameLogic
         protected override void InitGameObject()
         {
             base.InitGameObject();
-            _eventManager.Register( CombatEventType.TURN, OnTurn);
-            _eventManager.Register(CombatEventType.ENTER_DUNGEON, OnEnterDungeon);
-            _eventManager.Register(CombatEventType.ENTERCOMBAT, OnEnterCombat);
-            _eventManager.Register(CombatEventType.FINISH_STAGE, OnFinishStage);
-            _eventManager.Register(CombatEventType.OTHER_DEAD, OnOtherDead);
+            _eventManager.Register( CombatEventType.OnTurn, OnTurn);
+            _eventManager.Register(CombatEventType.OnEnterDungeon, OnEnterDungeon);
+            _eventManager.Register(CombatEventType.OnEnterCombat, OnEnterCombat);
+            _eventManager.Register(CombatEventType.OnFinishStage, OnFinishStage);
+            _eventManager.Register(CombatEventType.OnOtherDead, OnOtherDead);
         }
 
         public virtual string IconName
@@ -504,7 +504,7 @@ namespace Corgi.GameLogic
         {
             get
             {
-                SpecLangSkillInfo spec = (SpecLangSkillInfo)CorgiStaticStringData.Instance.GetSpec(LangStringType.SKILL, "desc", Code, -1);
+                SpecLangSkillInfo spec = (SpecLangSkillInfo)CorgiStaticStringData.Instance.GetSpec(LangStringType.skillInfo, "desc", Code, -1);
                 if (spec == null)
                     return "Invalid Skill Desc";
                 var desc = spec.text;
@@ -516,7 +516,7 @@ namespace Corgi.GameLogic
                 if (spec.p0 != null && spec.p0.Count== 3)
                 {
                     int statValue = 0;
-                    if(spec.statType0 == StatType.ATTACK_POWER)
+                    if(spec.statType0 == StatType.AttackPower)
                     {
                         statValue = Owner.AttackPower;
                     }
@@ -532,7 +532,7 @@ namespace Corgi.GameLogic
                 if(spec.p1 != null && spec.p1.Count == 3)
                 {
                     int statValue = 0;
-                    if (spec.statType1 == StatType.ATTACK_POWER)
+                    if (spec.statType1 == StatType.AttackPower)
                     {
                         statValue = Owner.AttackPower;
                     }
@@ -555,7 +555,7 @@ namespace Corgi.GameLogic
         {
             get
             {
-                SpecLangSkillInfo spec = (SpecLangSkillInfo)CorgiStaticStringData.Instance.GetSpec(LangStringType.SKILL, "shortDesc", Code, -1);
+                SpecLangSkillInfo spec = (SpecLangSkillInfo)CorgiStaticStringData.Instance.GetSpec(LangStringType.skillInfo, "shortDesc", Code, -1);
                 if (spec == null)
                     return "Invalid Skill Desc";
                 var desc = spec.text;
@@ -563,7 +563,7 @@ namespace Corgi.GameLogic
                 if (spec.p0 != null && spec.p0.Count == 3)
                 {
                     int statValue = 0;
-                    if (spec.statType0 == StatType.ATTACK_POWER)
+                    if (spec.statType0 == StatType.AttackPower)
                     {
                         statValue = Owner.AttackPower;
                     }
@@ -579,7 +579,7 @@ namespace Corgi.GameLogic
                 if (spec.p1 != null && spec.p1.Count == 3)
                 {
                     int statValue = 0;
-                    if (spec.statType1 == StatType.ATTACK_POWER)
+                    if (spec.statType1 == StatType.AttackPower)
                     {
                         statValue = Owner.AttackPower;
                     }
@@ -723,7 +723,7 @@ namespace Corgi.GameLogic
             _curCoolTime = 0;
             _castingTurn = 0;
 
-            _actionState = ActionState.None;
+            _actionState = ActionState.Ready;
             _actionInput = null;
             _ignoreCoolTime = false;
             _actionWaste = true;
@@ -814,7 +814,7 @@ namespace Corgi.GameLogic
         /// </summary>
         public virtual ActionProgress DoPreAction(CombatLogNode logNode)
         {
-            if(ActionState == ActionState.CASTING)
+            if(ActionState == ActionState.Casting)
             {
                 DebugUtils.Assert(_castingTurn > 0);
                 _castingTurn--;
@@ -824,23 +824,23 @@ namespace Corgi.GameLogic
                     // 타겟이 죽었으면 취소
                     if (_actionInput.CheckTargetAlive() == false)
                     {
-                        var alive = new CancelCastingLogNode(DungeonLogType.CANCEL_CASTING, _owner, this);
+                        var alive = new CancelCastingLogNode(DungeonLogType.CancelCasting, _owner, this);
                         logNode.AddResult(alive);
 
                         _castingTurn = 0;
-                        _actionState = ActionState.None;
-                        return ActionProgress.NONE;
+                        _actionState = ActionState.Ready;
+                        return ActionProgress.Doing;
                     }
                 }
             }
 
             if (_castingTurn <= 0)
             {
-                var complete = new CompleteCastingLogNode(DungeonLogType.COMPLETE_CASTING, _owner, this, _actionInput);
+                var complete = new CompleteCastingLogNode(DungeonLogType.CompleteCasting, _owner, this, _actionInput);
                 logNode.AddResult(complete);
                 var result = InvokeActive(complete);
 
-                _actionState = ActionState.None;
+                _actionState = ActionState.Ready;
                 _castingTurn = 0;
 
                 return result;
@@ -848,15 +848,15 @@ namespace Corgi.GameLogic
 
             // Still casting: the skill is announced as the current active one and the turn is
             // spent.
-            if (ActionType == ActionType.ACTIVE || ActionType == ActionType.COMBO)
+            if (ActionType == ActionType.ACTIVE || ActionType == ActionType.Skill)
             {
-                if (ActivateType == ActionActivateType.ACTIVE|| ActivateType == ActionActivateType.ACTIVE_COMBO)
+                if (ActivateType == ActionActivateType.Active|| ActivateType == ActionActivateType.ACTIVE_COMBO)
                 {
                     Owner.OnEvent(CombatEventType.ACTIVE_CURRENT, new EventParamAction(this, null), logNode);
                 }
             }
 
-            return ActionProgress.WASTE;
+            return ActionProgress.Over;
         }
 
         protected void ApplyCoolTime()
@@ -876,16 +876,16 @@ namespace Corgi.GameLogic
         /// </summary>
         public virtual ActionProgress DoAction(ActionInput input, CombatLogNode logNode)
         {
-            if (ActivateType == ActionActivateType.PASSIVE)
+            if (ActivateType == ActionActivateType.Passive)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.ABORT;
+                return ActionProgress.Error;
             }
 
-            if (ActionState != ActionState.None)
+            if (ActionState != ActionState.Ready)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.ABORT;
+                return ActionProgress.Error;
             }
 
             IUnit targetUnit = null;
@@ -907,7 +907,7 @@ namespace Corgi.GameLogic
             float constant = 0f;
             List<PassiveSkillComp> comps = new List<PassiveSkillComp>();
 
-            _owner.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.IGNORE_ACTIONWASTE, comps);
+            _owner.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.ChangeActionWaste, comps);
             if (comps.Count > 0)
             {
                 foreach (var comp in comps)
@@ -944,7 +944,7 @@ namespace Corgi.GameLogic
             constant = 0f;
             comps.Clear();
 
-            _owner.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.MODIFY_CASTINGTURN, comps);
+            _owner.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.ChangeCastingTurn, comps);
             if (comps.Count > 0)
             {
                 foreach (var comp in comps)
@@ -977,12 +977,12 @@ namespace Corgi.GameLogic
             // cooldown is set again at this point.
             if (castingTurn > 0)
             {
-                _actionState = ActionState.CASTING;
+                _actionState = ActionState.Casting;
                 _castingTurn = castingTurn;
                 _actionInput = input;
                 ApplyCoolTime();
 
-                _owner.OnEvent(CombatEventType.CASTING, new EventParamAction(this, null), logNode);
+                _owner.OnEvent(CombatEventType.OnStartCasting, new EventParamAction(this, null), logNode);
                 return GetActionProgress();
             }
 
@@ -1004,7 +1004,7 @@ namespace Corgi.GameLogic
             }
 
             List<PassiveSkillComp> comps = new List<PassiveSkillComp>();
-            unit.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.ADDITIONAL_SKILLCOMP, comps);
+            unit.GetPassiveComp(SkillContinuousType.SKILL_AURA, PassiveEffectType.AdditionalSkillComp, comps);
 
             List<ISkillComp> targetCompList = null;
             if (isActive)
@@ -1093,17 +1093,17 @@ namespace Corgi.GameLogic
             // applied comp. They fire only for active invocations of non-PASSIVE skills.
             if (isActive)
             {
-                if (ActivateType != ActionActivateType.PASSIVE)
+                if (ActivateType != ActionActivateType.Passive)
                 {
                     if (ActionType == ActionType.ACTIVE)
                     {
-                        Owner.OnEvent(CombatEventType.ACTIVE_SUCCESS, new EventParamAction(this, input), targetNode);
+                        Owner.OnEvent(CombatEventType.OnSkill, new EventParamAction(this, input), targetNode);
                     }
-                    else if (ActionType == ActionType.COMBO)
+                    else if (ActionType == ActionType.Skill)
                     {
                         if (IsRelic)
                         {
-                            Owner.OnEvent(CombatEventType.RELIC_COMBO_SUCCESS, new EventParamAction(this, input), targetNode);
+                            Owner.OnEvent(CombatEventType.OnRelic, new EventParamAction(this, input), targetNode);
                         }
                         else
                         {
@@ -1120,18 +1120,18 @@ namespace Corgi.GameLogic
                             Owner.OnEvent(CombatEventType.COMBO_RANGED_SUCCESS, new EventParamAction(this, input), targetNode);
                         }
                     }
-                    else if (ActionType == ActionType.NORMAL_ATTACK)
+                    else if (ActionType == ActionType.Attack)
                     {
-                        Owner.OnEvent(CombatEventType.NORMAL_ATTACK_SUCCESS, new EventParamAction(this, input), targetNode);
+                        Owner.OnEvent(CombatEventType.OnAttack, new EventParamAction(this, input), targetNode);
                     }
                     else if (ActionType == ActionType.SUPPORT)
                     {
                         Owner.OnEvent(CombatEventType.SUPPORT_SUCCESS, new EventParamAction(this, input), targetNode);
                     }
 
-                    if (ActionType == ActionType.ACTIVE || ActionType == ActionType.COMBO)
+                    if (ActionType == ActionType.ACTIVE || ActionType == ActionType.Skill)
                     {
-                        if (ActivateType == ActionActivateType.ACTIVE || ActivateType == ActionActivateType.ACTIVE_COMBO)
+                        if (ActivateType == ActionActivateType.Active || ActivateType == ActionActivateType.ACTIVE_COMBO)
                         {
                             Owner.OnEvent(CombatEventType.ACTIVE_CURRENT, new EventParamAction(this, input), targetNode);
                         }
@@ -1192,7 +1192,7 @@ namespace Corgi.GameLogic
            
             _actionInput = null;
             _castingTurn = 0;
-            _actionState = ActionState.None;
+            _actionState = ActionState.Ready;
 
             return true;
         }
@@ -1206,21 +1206,21 @@ namespace Corgi.GameLogic
         {
             if(_owner.IsTest && _owner.IsTestPlayMode == false)
             {
-                return ActionProgress.NONE;
+                return ActionProgress.Doing;
             }
             else if (_actionWaste)
             {
-                return ActionProgress.WASTE;
+                return ActionProgress.Over;
             }
             else if (IsCasting || this is SkillChanneling)
             {
-                return ActionProgress.WASTE;
+                return ActionProgress.Over;
             }
             else if (_owner.CheckUnitState(UnitState.WAIT))
             {
-                return ActionProgress.WASTE;
+                return ActionProgress.Over;
             }
-            return ActionProgress.NONE;
+            return ActionProgress.Doing;
         }
 
         public virtual bool GetInputType(ref ActionActivateType activateType, ref TargetType targetType, ref TargetRelationType targetRelation, ref TargetAliveType targetAlive)
@@ -1283,7 +1283,7 @@ namespace Corgi.GameLogic
                 return false;
             }
 
-            if (IsRelic == false && Owner.CheckUnitActionState(UnitActionState.NORMAL) == false)
+            if (IsRelic == false && Owner.CheckUnitActionState(UnitActionState.Skill) == false)
             {
                 return false;
             }
@@ -1474,7 +1474,7 @@ namespace Corgi.GameLogic
             // Sub-story characters return early and stay unlinked here;
             // OnDeserialized(CharacterItem) links them from a given character item. The cast
             // assumes every CHARACTER unit is a Character.
-            if ((_owner.UnitType == UnitType.CHARACTER)
+            if ((_owner.UnitType == UnitType.Character)
                 && ((Character)_owner).IsSubStoryMode)
             {
                 return;
@@ -1485,7 +1485,7 @@ namespace Corgi.GameLogic
             _relicItem = null;
             _soulStoneItem = null;
 
-            if (_owner.UnitType == UnitType.CHARACTER)
+            if (_owner.UnitType == UnitType.Character)
             {
                 foreach (var charItem in Player.Instance.CharList)
                 {
@@ -1520,7 +1520,7 @@ namespace Corgi.GameLogic
                             // Soul stones come from the inventory by Id and are taken only when
                             // the item type is SKILL.
                             IInventoryItem  item = Player.Instance.FindItem(Id);
-                            if(item != null && item.ItemType == InventoryItemType.SKILL)
+                            if(item != null && item.ItemType == InventoryItemType.Skill)
                             {
                                 _soulStoneItem = item as SoulStoneItem;
                             }

@@ -27,11 +27,11 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.Mez, OnMez);
-            _eventManager.Register(CombatEventType.ActiveStartCombat, OnActive);
-            _eventManager.Register(CombatEventType.ActiveTiming, OnActive);
-            _eventManager.Register(CombatEventType.ActiveStartStage, OnActive);
-            _eventManager.Register(CombatEventType.DeadTiming, OnDead);
+            _eventManager.Register(CombatEventType.OnMez, OnMez);
+            _eventManager.Register(CombatEventType.OnEnterCombat, OnActive);
+            _eventManager.Register(CombatEventType.OnPassive, OnActive);
+            _eventManager.Register(CombatEventType.OnEnterStage, OnActive);
+            _eventManager.Register(CombatEventType.OnDead, OnDead);
         }
 
         public override bool InitState()
@@ -59,7 +59,7 @@ namespace Corgi.GameLogic
         {
             _actionInput = null;
             _castingTurn = 0;
-            _actionState = ActionState.Idle;
+            _actionState = ActionState.Ready;
         }
 
         public bool OnMez(IEventParam eventParam, CombatLogNode logNode)

@@ -183,7 +183,7 @@ namespace Corgi.GameLogic
 			SpecSkillScrollInfo l_pData = OnGetScrollSkillInfo( i_eGrade);
 			if( l_pData == null) return "UnKnown";
 
-			return Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.Skill, "skillInfo_name_"+l_pData.code);
+			return Singleton<CorgiStaticStringData>.Instance.GetString( LangStringType.skillInfo, "skillInfo_name_"+l_pData.code);
 		}
 
 		public SkillSchoolType GetSkillSchoolType(SkillGradeType i_eGrade)
@@ -320,10 +320,10 @@ namespace Corgi.GameLogic
 			string str = string.Empty;
 			switch (i_eGrade)
 			{
-			case SkillGradeType.Normal: str += "I"; break;
-			case SkillGradeType.Silver: str += "II"; break;
-			case SkillGradeType.Diamond: str += "III"; break;
-			case SkillGradeType.Gold: str += "IV"; break;
+			case SkillGradeType.Apprentice: str += "I"; break;
+			case SkillGradeType.Adept: str += "II"; break;
+			case SkillGradeType.Expert: str += "III"; break;
+			case SkillGradeType.Master: str += "IV"; break;
 			case SkillGradeType.Awaken: str += "V"; break;
 			}
 			return str;
@@ -353,7 +353,7 @@ namespace Corgi.GameLogic
 		public bool IsComingSoon()
 		{
 			bool hasSkillGachaResult = false;
-			for (SkillGradeType gradeType = SkillGradeType.Normal; gradeType <= SkillGradeType.Gold; ++gradeType)
+			for (SkillGradeType gradeType = SkillGradeType.Apprentice; gradeType <= SkillGradeType.Master; ++gradeType)
 			{
 				SpecSkillInfo specSkillInfo = OnGetSkillInfo(gradeType);
 				if (specSkillInfo == null) continue;

@@ -30,7 +30,7 @@ namespace Corgi.GameLogic
 
         protected override ActionProgress InvokeActive(CombatLogNode logNode)
         {
-            return ActionProgress.Stop;
+            return ActionProgress.Error;
         }
     }
 }

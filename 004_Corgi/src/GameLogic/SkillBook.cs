@@ -59,12 +59,12 @@ namespace Corgi.GameLogic
         /// instead, so the two can disagree for blank books.
         /// </summary>
         public bool IsMaxLevel { get { if (Level == MaxLevel) return true; return false; } }
-        public bool IsPossibleAwake { get { if (_spec.skillLevel == (int)SkillGradeType.Gold) return true; return false; } }
+        public bool IsPossibleAwake { get { if (_spec.skillLevel == (int)SkillGradeType.Master) return true; return false; } }
         public bool IsAwake { get { if (_spec.skillLevel == (int)SkillGradeType.Awaken) return true; return false; } }
-        public bool IsGradeMax { get { if (_spec.skillLevel >= (int)SkillGradeType.Gold) return true; return false; } }
+        public bool IsGradeMax { get { if (_spec.skillLevel >= (int)SkillGradeType.Master) return true; return false; } }
         public bool IsExpMax { get { if (_maxExp <= _curExp) return true; return false; } }
         public bool IsLevelMax { get { if (_level >= _maxLevel) return true; return false; } }
-        public bool IsBlank { get { return (_spec.activateType == ActionActivateType.BlankLv5 || _spec.activateType == ActionActivateType.BlankLv10) ? true : false; } }
+        public bool IsBlank { get { return (_spec.activateType == ActionActivateType.Blank5 || _spec.activateType == ActionActivateType.Blank10) ? true : false; } }
         /// <summary>
         /// An owner level of 0 is passed, so a blank book whose character is not found in Player
         /// counts as locked.
@@ -210,22 +210,22 @@ namespace Corgi.GameLogic
                 CharacterItem character = Singleton<Player>.Instance.GetCharacter(_characterId);
                 if (character != null)
                 {
-                    if (_spec.activateType == ActionActivateType.BlankLv5 && character.Level < 5)
+                    if (_spec.activateType == ActionActivateType.Blank5 && character.Level < 5)
                     {
                         return true;
                     }
-                    if (_spec.activateType == ActionActivateType.BlankLv10 && character.Level < 10)
+                    if (_spec.activateType == ActionActivateType.Blank10 && character.Level < 10)
                     {
                         return true;
                     }
                 }
                 else
                 {
-                    if (_spec.activateType == ActionActivateType.BlankLv5 && ownerCharacterLevel < 5)
+                    if (_spec.activateType == ActionActivateType.Blank5 && ownerCharacterLevel < 5)
                     {
                         return true;
                     }
-                    if (_spec.activateType == ActionActivateType.BlankLv10 && ownerCharacterLevel < 10)
+                    if (_spec.activateType == ActionActivateType.Blank10 && ownerCharacterLevel < 10)
                     {
                         return true;
                     }
@@ -273,7 +273,7 @@ namespace Corgi.GameLogic
         /// </summary>
         public string GetTooltipDesc()
         {
-            SpecLangSkillInfo langInfo = Singleton<CorgiStaticStringData>.Instance.GetSpec(LangStringType.Skill, "desc", Code, -1) as SpecLangSkillInfo;
+            SpecLangSkillInfo langInfo = Singleton<CorgiStaticStringData>.Instance.GetSpec(LangStringType.skillInfo, "desc", Code, -1) as SpecLangSkillInfo;
             if (langInfo == null)
             {
                 return "Invalid Skill Desc";
@@ -292,7 +292,7 @@ namespace Corgi.GameLogic
                     sb.Append(" (+");
                     sb.Append(langInfo.p0[2]);
 
-                    if (langInfo.statType0 == StatType.Atk)
+                    if (langInfo.statType0 == StatType.AttackPower)
                     {
                         sb.Append(" AP)");
                     }
@@ -316,7 +316,7 @@ namespace Corgi.GameLogic
                     sb.Append(" (+");
                     sb.Append(langInfo.p1[2]);
 
-                    if (langInfo.statType0 == StatType.Atk)
+                    if (langInfo.statType0 == StatType.AttackPower)
                     {
                         sb.Append(" AP)");
                     }

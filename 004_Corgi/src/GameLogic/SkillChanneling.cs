@@ -22,8 +22,8 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.FinishStage, OnFinishStage);
-            _eventManager.Register(CombatEventType.CasterTurn, OnCasterTurn);
+            _eventManager.Register(CombatEventType.OnFinishStage, OnFinishStage);
+            _eventManager.Register(CombatEventType.OnCasterTurn, OnCasterTurn);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Corgi.GameLogic
                     DoOver(logNode);
 
                     // Skip instead of the cast's progress, since no tick happened this turn.
-                    return ActionProgress.Skip;
+                    return ActionProgress.Doing;
                 }
             }
 
@@ -78,13 +78,13 @@ namespace Corgi.GameLogic
             if (ActivateType == ActionActivateType.Passive)
             {
                 DebugUtils.Assert (false);
-                return ActionProgress.Stop;
+                return ActionProgress.Error;
             }
 
-            if(ActionState != ActionState.Idle)
+            if(ActionState != ActionState.Ready)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.Stop;
+                return ActionProgress.Error;
             }
 
             IUnit targetUnit = null;
@@ -97,7 +97,7 @@ namespace Corgi.GameLogic
             if (CastingTurn <= 0)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.Stop;
+                return ActionProgress.Error;
             }
 
             // The state is set before invoking, so the first tick already counts as casting.
@@ -116,7 +116,7 @@ namespace Corgi.GameLogic
                 logNode.AddResult(noTargetLogNode);
                 DoOver(logNode);
 
-                return ActionProgress.Continue;
+                return ActionProgress.Hold;
             }
 
             return result;
@@ -127,7 +127,7 @@ namespace Corgi.GameLogic
             var result = base.InvokeActive(logNode);
 
             // Always Continue, whatever the base returned, so the turn goes on while channeling.
-            return ActionProgress.Continue;
+            return ActionProgress.Hold;
         }
 
         public override bool CancelCasting(CombatLogNode logNode)
@@ -150,7 +150,7 @@ namespace Corgi.GameLogic
 
             foreach (var inst in _skillInstList)
             {
-                inst.State = SkillInstState.Over;
+                inst.State = SkillInstState.Dead;
                 inst.ResetDurationOver();
                 inst.Target.OnUpdateContinuous(logNode);
             }
@@ -181,7 +181,7 @@ namespace Corgi.GameLogic
                 if (skillInst == null)
                     continue;
 
-                skillInst.OnEvent(CombatEventType.CasterTurn, eventParam, logNode);
+                skillInst.OnEvent(CombatEventType.OnCasterTurn, eventParam, logNode);
             }
 
             return false;

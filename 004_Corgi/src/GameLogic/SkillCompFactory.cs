@@ -67,7 +67,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Damage)
+      if (info.effectType == ActiveEffectType.InstantDamage)
       {
         DamageSkillComp newComp = new DamageSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -77,7 +77,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Heal)
+      if (info.effectType == ActiveEffectType.InstantHeal)
       {
         HealSkillComp newComp = new HealSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -87,7 +87,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Aggro)
+      if (info.effectType == ActiveEffectType.InstantAggro)
       {
         AggroSkillComp newComp = new AggroSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -140,7 +140,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.DispelTargetBuff)
+      if (info.effectType == ActiveEffectType.DispelContinuous)
       {
         DispelContinuousSkillComp newComp = new DispelContinuousSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -150,7 +150,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.DispelSelfBuff)
+      if (info.effectType == ActiveEffectType.DispelSelfContinuous)
       {
         DispelSelfContinuousSkillComp newComp = new DispelSelfContinuousSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -160,7 +160,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.DispelOwnBuff)
+      if (info.effectType == ActiveEffectType.DispelOwnContinuous)
       {
         DispelOwnContinuousSkillComp newComp = new DispelOwnContinuousSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -180,7 +180,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Heal_MaxHPPercent)
+      if (info.effectType == ActiveEffectType.HealMaxHPPercent)
       {
         HealMaxHPPercentSkillComp newComp = new HealMaxHPPercentSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -200,7 +200,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Heal_DamagePercent)
+      if (info.effectType == ActiveEffectType.HealDamagePercent)
       {
         HealDamagePercentSkillComp newComp = new HealDamagePercentSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -210,7 +210,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Kill)
+      if (info.effectType == ActiveEffectType.InstantKill)
       {
         KillSkillComp newComp = new KillSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -222,7 +222,7 @@ namespace Corgi.GameLogic
       }
       // Aggro_Percent builds ReduceAggroPercentSkillComp, and Aggro_Target below builds
       // AggroCurTargetSkillComp. The class names do not echo the enum names.
-      if (info.effectType == ActiveEffectType.Aggro_Percent)
+      if (info.effectType == ActiveEffectType.AggroPercent)
       {
         ReduceAggroPercentSkillComp newComp = new ReduceAggroPercentSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -242,7 +242,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.Aggro_Target)
+      if (info.effectType == ActiveEffectType.AggroCurTarget)
       {
         AggroCurTargetSkillComp newComp = new AggroCurTargetSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -252,7 +252,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.ReduceCD)
+      if (info.effectType == ActiveEffectType.ReduceCooldown)
       {
         ReduceCooldownSkillComp newComp = new ReduceCooldownSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -262,7 +262,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.ReduceCDAll)
+      if (info.effectType == ActiveEffectType.ReduceCooldownAll)
       {
         ReduceCooldownAllSkillComp newComp = new ReduceCooldownAllSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -272,7 +272,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.ReduceCDSelf)
+      if (info.effectType == ActiveEffectType.ReduceCooldownSelf)
       {
         ReduceCooldownSelfSkillComp newComp = new ReduceCooldownSelfSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -282,7 +282,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == ActiveEffectType.ResetCD)
+      if (info.effectType == ActiveEffectType.ResetCooldown)
       {
         ResetCooldownSkillComp newComp = new ResetCooldownSkillComp(owner, caster, actor);
         if (!newComp.InitObject(code))
@@ -598,7 +598,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == PassiveEffectType.ReducePowerCost)
+      if (info.effectType == PassiveEffectType.PowerCost)
       {
         ReducePowerCostPassiveComp newComp = new ReducePowerCostPassiveComp(caster, skillInst);
         if (!newComp.InitObject(code))
@@ -681,7 +681,7 @@ namespace Corgi.GameLogic
       }
       // AccDamageOnBattle builds AccDamageOnExitPassiveComp, and AccDamageMaxHP below builds
       // AccDamageHPPercentPassiveComp. The class names do not echo the enum names.
-      if (info.effectType == PassiveEffectType.AccDamageOnBattle)
+      if (info.effectType == PassiveEffectType.AccumulateDamage)
       {
         AccDamageOnExitPassiveComp newComp = new AccDamageOnExitPassiveComp(caster, skillInst);
         if (!newComp.InitObject(code))
@@ -691,7 +691,7 @@ namespace Corgi.GameLogic
         }
         return newComp;
       }
-      if (info.effectType == PassiveEffectType.AccDamageMaxHP)
+      if (info.effectType == PassiveEffectType.AccDamageHP)
       {
         AccDamageHPPercentPassiveComp newComp = new AccDamageHPPercentPassiveComp(caster, skillInst);
         if (!newComp.InitObject(code))

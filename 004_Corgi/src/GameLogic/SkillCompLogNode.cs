@@ -57,7 +57,7 @@ namespace Corgi.GameLogic {
 
 			OnUpdate();
 
-			String sFormatter = CorgiStaticStringData.Instance.GetString(LangStringType.SkillComp, CorgiSpecHelper.ConvertToString(_logType.ToString()));
+			String sFormatter = CorgiStaticStringData.Instance.GetString(LangStringType.combat, CorgiSpecHelper.ConvertToString(_logType.ToString()));
 
 			if (sFormatter == null) {
 				return null;

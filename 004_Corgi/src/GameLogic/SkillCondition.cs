@@ -97,7 +97,7 @@ namespace Corgi.GameLogic
                 NoMezSkillConditionComp comp = new NoMezSkillConditionComp(caster);
                 return comp;
             }
-            else if (conditionType == SkillConditionType.ActiveSkillType)
+            else if (conditionType == SkillConditionType.ActiveSkillComp)
             {
                 ActiveSkillTypeSkillConditionComp comp = new ActiveSkillTypeSkillConditionComp(caster);
                 return comp;
@@ -122,7 +122,7 @@ namespace Corgi.GameLogic
                 DamageSkillConditionComp comp = new DamageSkillConditionComp(caster);
                 return comp;
             }
-            else if (conditionType == SkillConditionType.SkillActorType)
+            else if (conditionType == SkillConditionType.SkillActor)
             {
                 SkillActorTypeSkillConditionComp comp = new SkillActorTypeSkillConditionComp(caster);
                 return comp;
@@ -206,7 +206,7 @@ namespace Corgi.GameLogic
         protected IUnit GetUnit(IUnit owner, IUnit target, ISkillOutput output)
         {
             IUnit unit = null;
-            if (CriteriaType == CriteriaType.OwnerOfActiveSkill)
+            if (CriteriaType == CriteriaType.Caster)
             {
                 unit = owner;
             }
@@ -225,7 +225,7 @@ namespace Corgi.GameLogic
                     unit = output.Caster;
                 }
             }
-            else if (CriteriaType == CriteriaType.Aggro)
+            else if (CriteriaType == CriteriaType.AggroTarget)
             {
                 unit = owner.AggroTarget;
             }
@@ -276,17 +276,17 @@ namespace Corgi.GameLogic
             // gives 30.0, which matches LessThan.
             if (_changeType == StatChangeType.Absolute)
             {
-                if (_compareType == CompareType.LessThan && unit.CurHP <= _spec.param1) return 1;
-                else if (_compareType == CompareType.GreaterThan && unit.CurHP >= _spec.param1) return 1;
+                if (_compareType == CompareType.Under && unit.CurHP <= _spec.param1) return 1;
+                else if (_compareType == CompareType.Over && unit.CurHP >= _spec.param1) return 1;
                 else return 0;
             }
-            else if (_changeType == StatChangeType.Percentage)
+            else if (_changeType == StatChangeType.Percent)
             {
                 // The float casts keep the fraction; integer division would give 0 for any HP
                 // below max.
                 float per = (float)unit.CurHP / (float)unit.MaxHP * 100.0f;
-                if (_compareType == CompareType.LessThan && per <= _spec.param1) return 1;
-                else if (_compareType == CompareType.GreaterThan && per >= _spec.param1) return 1;
+                if (_compareType == CompareType.Under && per <= _spec.param1) return 1;
+                else if (_compareType == CompareType.Over && per >= _spec.param1) return 1;
                 else return 0;
             }
             else return 0;
@@ -326,7 +326,7 @@ namespace Corgi.GameLogic
             {
                 return (int)(lost / _spec.param1);
             }
-            else if (_changeType == StatChangeType.Percentage)
+            else if (_changeType == StatChangeType.Percent)
             {
                 // Percentage mode divides the chosen unit's lost HP by the caster's MaxHP. With
                 // 250 HP lost, caster MaxHP 1000 and param1 = 10, per is 25 and the result is 2.
@@ -580,7 +580,7 @@ namespace Corgi.GameLogic
             // The value is clamped to 1 after enhancement, then returned as an integer percentage
             // scaled by _mod. A value of 0.35 with _mod 2 gives 70. A value of 1.4 with _mod 1
             // gives 100.
-            float crit = unit.ApplyEnhance(EnhanceType.Critical, unit.CritProb);
+            float crit = unit.ApplyEnhance(EnhanceType.CriticalChance, unit.CritProb);
             if (crit >= 1.0f) crit = 1.0f;
             int result = (int)(crit * _mod * 100.0f);
             return result;
@@ -619,15 +619,15 @@ namespace Corgi.GameLogic
             int curPower = unit.CurPower;
             if (_changeType == StatChangeType.Absolute)
             {
-                if (_compareType == CompareType.LessThan && curPower <= _spec.param1) return 1;
-                else if (_compareType == CompareType.GreaterThan && curPower >= _spec.param1) return 1;
+                if (_compareType == CompareType.Under && curPower <= _spec.param1) return 1;
+                else if (_compareType == CompareType.Over && curPower >= _spec.param1) return 1;
                 else return 0;
             }
-            else if (_changeType == StatChangeType.Percentage)
+            else if (_changeType == StatChangeType.Percent)
             {
                 float per = (float)curPower / (float)unit.MaxPower * 100.0f;
-                if (_compareType == CompareType.LessThan && per <= _spec.param1) return 1;
-                else if (_compareType == CompareType.GreaterThan && per >= _spec.param1) return 1;
+                if (_compareType == CompareType.Under && per <= _spec.param1) return 1;
+                else if (_compareType == CompareType.Over && per >= _spec.param1) return 1;
                 else return 0;
             }
             // Reached only when the change type is neither absolute nor percentage. Then it
@@ -856,7 +856,7 @@ namespace Corgi.GameLogic
             {
                 if (outputActive.Amount >= _changeValue) return 1;
             }
-            else if (_statChangeType == StatChangeType.Percentage)
+            else if (_statChangeType == StatChangeType.Percent)
             {
                 if (outputActive.Amount >= (_changeValue/100.0f)*unit.MaxHP) return 1;
             }
@@ -891,7 +891,7 @@ namespace Corgi.GameLogic
             else
             {
                 if (output.SkillActor is Skill && _actorType == SkillActorType.Skill) return 1;
-                else if (output.SkillActor is SkillInst && _actorType == SkillActorType.Buff) return 1;
+                else if (output.SkillActor is SkillInst && _actorType == SkillActorType.SkillInst) return 1;
                 else return 0;
             }
         }
@@ -971,7 +971,7 @@ namespace Corgi.GameLogic
             // actor is not a Skill can match only NONE.
             if (skill == null)
             {
-                if (_actionType == ActionType.NONE) return 1;
+                if (_actionType == ActionType.None) return 1;
                 return 0;
             }
             if (_actionType == skill.ActionType)

@@ -58,7 +58,7 @@ namespace Corgi.GameLogic
 
         }
 
-        public static Skill Create(long skillCode, IUnit owner, SkillBook skillbook, RelicItem relic)
+        public static Skill Create(long skillCode, IUnit owner, SkillBook skillbook = null, RelicItem relic = null)
         {
             // A relic takes priority, so the skill book is ignored when a relic is given.
             if (relic != null)

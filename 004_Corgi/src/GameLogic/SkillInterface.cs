@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Corgi.Network;
 using Corgi.Spec;
 
 namespace Corgi.GameLogic

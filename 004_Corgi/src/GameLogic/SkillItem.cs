@@ -222,21 +222,21 @@ namespace Corgi.GameLogic
             {
                 if (SkillGrade < book.SkillGrade && Premium == book.Premium)
                 {
-                    SkillLearnStatusType = SkillLearnStatusType.Higher;
+                    SkillLearnStatusType = SkillLearnStatusType.HighLevel;
                 }
                 else if (SkillGrade == book.SkillGrade && Premium == book.Premium)
                 {
-                    SkillLearnStatusType = SkillLearnStatusType.Lower;
+                    SkillLearnStatusType = SkillLearnStatusType.LowerLevel;
                 }
                 else
                 {
-                    SkillLearnStatusType = SkillLearnStatusType.Same;
+                    SkillLearnStatusType = SkillLearnStatusType.SameLevel;
                 }
 
                 // This runs after the grade checks, so a book with Premium 1 always ends as Lower.
                 if (book.Premium == 1)
                 {
-                    SkillLearnStatusType = SkillLearnStatusType.Lower;
+                    SkillLearnStatusType = SkillLearnStatusType.LowerLevel;
                 }
             }
             else

@@ -28,10 +28,10 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.ActiveStartCombat, OnActive);
-            _eventManager.Register(CombatEventType.ActiveTiming, OnActive);
-            _eventManager.Register(CombatEventType.ActiveStartStage, OnActive);
-            _eventManager.Register(CombatEventType.DeadTiming, OnDead);
+            _eventManager.Register(CombatEventType.OnEnterCombat, OnActive);
+            _eventManager.Register(CombatEventType.OnPassive, OnActive);
+            _eventManager.Register(CombatEventType.OnEnterStage, OnActive);
+            _eventManager.Register(CombatEventType.OnDead, OnDead);
         }
 
         public override bool InitState()

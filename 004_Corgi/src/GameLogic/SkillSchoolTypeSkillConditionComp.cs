@@ -25,8 +25,8 @@ namespace Corgi.GameLogic
 
             // param0 holds the skill type and param3 holds the school. No other params are read
             // here.
-            _skillType = (SkillType)SpecUtils.ParseEnum(typeof(SkillType), _spec.param0);
-            _schoolType = (SkillSchoolType)SpecUtils.ParseEnum(typeof(SkillSchoolType), _spec.param3);
+            _skillType = (SkillType)CorgiSpecHelper.ParseEnum(typeof(SkillType), _spec.param0);
+            _schoolType = (SkillSchoolType)CorgiSpecHelper.ParseEnum(typeof(SkillSchoolType), _spec.param3);
             return true;
         }
 
@@ -88,9 +88,9 @@ namespace Corgi.GameLogic
             if (skill == null)
                 return 0;
 
-            if (_skillType == SkillType.ALL || _skillType == skill.SkillType)
+            if (_skillType == SkillType.All || _skillType == skill.SkillType)
             {
-                if (_schoolType == SkillSchoolType.ALL ||
+                if (_schoolType == SkillSchoolType.All ||
                     _schoolType == skill.SchoolType)
                     return 1;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Corgi.Spec;
-using Util;
 
 namespace Corgi.GameLogic
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Corgi.CbtLib;
 
 namespace Corgi.GameLogic
 {
@@ -26,21 +25,21 @@ namespace Corgi.GameLogic
         /// </summary>
         protected void AddTarget(ISkillComp skillComp,IUnit unit, List<IUnit> targetList)
         {
-            if (skillComp.TargetAliveType == TargetAliveType.AliveOnly)
+            if (skillComp.TargetAliveType == TargetAliveType.Alive)
             {
                 if (unit.IsAvailable())
                 {
                     targetList.Add(unit);                  
                 }               
             }
-            else if(skillComp.TargetAliveType == TargetAliveType.DeadOnly)
+            else if(skillComp.TargetAliveType == TargetAliveType.Dead)
             {
                 if (!unit.IsAvailable())
                 {
                     targetList.Add(unit);
                 }
             }
-            else if (skillComp.TargetAliveType == TargetAliveType.Both)
+            else if (skillComp.TargetAliveType == TargetAliveType.All)
             {
                 if (unit.IsAlive() || !unit.IsAvailable())
                 {

@@ -18,51 +18,51 @@ namespace Corgi.GameLogic
         /// </summary>
         public static void Init()
         {
-            _skillTargetMap.Add(SkillTargetType.SELF, new SelfSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.CASTER, new CasterSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.TARGET, new TargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.INPUT_TARGET, new InputTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.ATTACKER, new AttackerSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.LATEST_ATTACKER, new LatestAttackerSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.AGGRO, new AggroSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.AGGRO_OF_TARGET, new AggroOfTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.Self, new SelfSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.Caster, new CasterSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.Target, new TargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.InputTarget, new InputTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.Attacker, new AttackerSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.LatestAttacker, new LatestAttackerSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.Aggro, new AggroSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.AggroOfTarget, new AggroOfTargetSkillTargetComp());
             // The number is the zero-based position read from the aggro list: 1 takes the second
             // entry, 3 the fourth.
-            _skillTargetMap.Add(SkillTargetType.NEXT_AGGRO, new NextAggroSkillTargetComp(1));
-            _skillTargetMap.Add(SkillTargetType.NEXT_AGGRO_TWO, new NextAggroSkillTargetComp(2));
-            _skillTargetMap.Add(SkillTargetType.NEXT_AGGRO_THREE, new NextAggroSkillTargetComp(3));
-            _skillTargetMap.Add(SkillTargetType.FRIEND_TARGET, new FriendTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.FRIEND_ALL, new FriendAllSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.FRIEND_ALL_BUT_SELF, new FriendAllButSelfSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.FRIEND_ALL_BUT_TARGET, new FriendAllButTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.FRIEND_BUT_SELF, new FriendButSelfSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_FRIEND_BUT_SELF, new RandomFriendButSelfSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_FRIEND, new RandomFriendSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.ENEMY_TARGET, new EnemyTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.ENEMY_ALL, new EnemyAllSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.ENEMY_ALL_BUT_TARGET, new EnemyAllButTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_ENEMY, new RandomEnemySkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_TWO_ENEMY, new RandomTwoEnemySkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_THREE_ENEMY, new RandomThreeEnemySkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_ENEMY_BUT_TARGET, new RandomEnemyButTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.RANDOM_TWO_ENEMY_BUT_TARGET, new RandomTwoEnemyButTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.LOWEST_HP_FRIEND, new LowestHPFriendTargetSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.HIGHEST_HP_FRIEND, new HighestHPFriendTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.AggroSecond, new NextAggroSkillTargetComp(1));
+            _skillTargetMap.Add(SkillTargetType.AggroThird, new NextAggroSkillTargetComp(2));
+            _skillTargetMap.Add(SkillTargetType.AggroFourth, new NextAggroSkillTargetComp(3));
+            _skillTargetMap.Add(SkillTargetType.FriendTarget, new FriendTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.FriendAll, new FriendAllSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.FriendAllButSelf, new FriendAllButSelfSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.FriendAllButTarget, new FriendAllButTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.FriendButSelf, new FriendButSelfSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomFriendButSelf, new RandomFriendButSelfSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomFriend, new RandomFriendSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.EnemyTarget, new EnemyTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.EnemyAll, new EnemyAllSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.EnemyAllButTarget, new EnemyAllButTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomEnemy, new RandomEnemySkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomTwoEnemy, new RandomTwoEnemySkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomThreeEnemy, new RandomThreeEnemySkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomEnemyButTarget, new RandomEnemyButTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.RandomTwoEnemyButTarget, new RandomTwoEnemyButTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.LowestHPFriend, new LowestHPFriendTargetSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.HighestHPFriend, new HighestHPFriendTargetSkillTargetComp());
             // false takes only the first qualifying unit in turn order; the _ALL types below pass
             // true to take every qualifying unit.
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_ENEMY, new TurnListNextEnemySkillTargetComp(false));
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_FRIEND, new TurnListNextFriendSkillTargetComp(false));
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_ENEMY_REVERSE, new TurnListPrevEnemySkillTargetComp(false));
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_FRIEND_REVERSE, new TurnListPrevFriendSkillTargetComp(false));
-            _skillTargetMap.Add(SkillTargetType.LOWEST_AGGRO, new LowestAggroSkillTargetComp());
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_ENEMY_ALL, new TurnListNextEnemySkillTargetComp(true));
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_FRIEND_ALL, new TurnListNextFriendSkillTargetComp(true));
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_ENEMY_ALL_REVERSE, new TurnListPrevEnemySkillTargetComp(true));
-            _skillTargetMap.Add(SkillTargetType.SUIT_BY_TURN_FRIEND_ALL_REVERSE, new TurnListPrevFriendSkillTargetComp(true));
-            _skillTargetMap.Add(SkillTargetType.ENEMY_INDEX_ONE, new EnemyIndexSkillTargetComp(1));
-            _skillTargetMap.Add(SkillTargetType.ENEMY_INDEX_TWO, new EnemyIndexSkillTargetComp(2));
-            _skillTargetMap.Add(SkillTargetType.ENEMY_INDEX_THREE, new EnemyIndexSkillTargetComp(3));
-            _skillTargetMap.Add(SkillTargetType.ENEMY_INDEX_FOUR, new EnemyIndexSkillTargetComp(4));
+            _skillTargetMap.Add(SkillTargetType.TurnListNextEnemy, new TurnListNextEnemySkillTargetComp(false));
+            _skillTargetMap.Add(SkillTargetType.TurnListNextFriend, new TurnListNextFriendSkillTargetComp(false));
+            _skillTargetMap.Add(SkillTargetType.TurnListPrevEnemy, new TurnListPrevEnemySkillTargetComp(false));
+            _skillTargetMap.Add(SkillTargetType.TurnListPrevFriend, new TurnListPrevFriendSkillTargetComp(false));
+            _skillTargetMap.Add(SkillTargetType.LowestAggro, new LowestAggroSkillTargetComp());
+            _skillTargetMap.Add(SkillTargetType.TurnListNextEnemyAll, new TurnListNextEnemySkillTargetComp(true));
+            _skillTargetMap.Add(SkillTargetType.TurnListNextFriendAll, new TurnListNextFriendSkillTargetComp(true));
+            _skillTargetMap.Add(SkillTargetType.TurnListPrevEnemyAll, new TurnListPrevEnemySkillTargetComp(true));
+            _skillTargetMap.Add(SkillTargetType.TurnListPrevFriendAll, new TurnListPrevFriendSkillTargetComp(true));
+            _skillTargetMap.Add(SkillTargetType.EnemyIndex1, new EnemyIndexSkillTargetComp(1));
+            _skillTargetMap.Add(SkillTargetType.EnemyIndex2, new EnemyIndexSkillTargetComp(2));
+            _skillTargetMap.Add(SkillTargetType.EnemyIndex3, new EnemyIndexSkillTargetComp(3));
+            _skillTargetMap.Add(SkillTargetType.EnemyIndex4, new EnemyIndexSkillTargetComp(4));
         }
 
         /// <summary>

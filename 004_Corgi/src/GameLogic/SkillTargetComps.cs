@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Corgi.CbtLib;
 
 namespace Corgi.GameLogic
 {
@@ -79,7 +78,7 @@ namespace Corgi.GameLogic
             if (action == null)
                 return false;
 
-            if (action.TargetType == TargetType.SINGLE)
+            if (action.TargetType == TargetType.Targeting)
             {
                 if (input.TargetIndex >= 0)
                 {
@@ -87,9 +86,9 @@ namespace Corgi.GameLogic
                     AddTarget(skillComp, unit, targetList);
                 }
             }
-            else if (action.TargetType == TargetType.ALL)
+            else if (action.TargetType == TargetType.All)
             {
-                if (action.TargetRelation == TargetRelationType.ENEMY_ALL)
+                if (action.TargetRelation == TargetRelationType.Enemy)
                 {
                     foreach (IUnit unit in DungeonManager.Instance.CharList)
                     {
@@ -101,7 +100,7 @@ namespace Corgi.GameLogic
                         AddTarget(skillComp, unit, targetList);
                     }
                 }
-                else if (action.TargetRelation == TargetRelationType.FRIEND_ALL)
+                else if (action.TargetRelation == TargetRelationType.Friend)
                 {
                     // The friendly side follows the action owner's unit type: characters take
                     // CharList, every other type takes MonsterList.
@@ -120,7 +119,7 @@ namespace Corgi.GameLogic
                         }
                     }
                 }
-                else if (action.TargetRelation == TargetRelationType.ENEMY_BUT_INPUT_TARGET)
+                else if (action.TargetRelation == TargetRelationType.Enemy)
                 {
                     // The opposing side: characters take MonsterList, every other type takes
                     // CharList.
@@ -139,7 +138,7 @@ namespace Corgi.GameLogic
                         }
                     }
                 }
-                else if (action.TargetRelation == TargetRelationType.SELF)
+                else if (action.TargetRelation == TargetRelationType.Self)
                 {
                     AddTarget(skillComp, skillComp.Owner, targetList);
                 }

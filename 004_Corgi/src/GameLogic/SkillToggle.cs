@@ -35,12 +35,12 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.TurnEnd, OnCheckPower);
-            _eventManager.Register(CombatEventType.TurnStart, OnCheckPower);
-            _eventManager.Register(CombatEventType.BattleStart, OnCheckPower);
-            _eventManager.Register(CombatEventType.TakeDamageTiming, OnCheckPower);
+            _eventManager.Register(CombatEventType.OnFinishTurn, OnCheckPower);
+            _eventManager.Register(CombatEventType.OnTurn, OnCheckPower);
+            _eventManager.Register(CombatEventType.OnEnterCombat, OnCheckPower);
+            _eventManager.Register(CombatEventType.OnBeingHit, OnCheckPower);
             _eventManager.Register(CombatEventType.RemoveAccessoryItem, OnDeActive);
-            _eventManager.Register(CombatEventType.DeadTiming, OnDeActive);
+            _eventManager.Register(CombatEventType.OnDead, OnDeActive);
             _eventManager.Register(CombatEventType.UpdateStat, OnCheckPower);
         }
 

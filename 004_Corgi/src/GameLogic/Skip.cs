@@ -10,7 +10,7 @@ namespace Corgi.GameLogic
     public class Skip : Skill
     {
         public Skip(IUnit owner)
-            : base(owner, null)
+            : base(owner)
         {
             _actionIndex = 0;
         }
@@ -28,7 +28,7 @@ namespace Corgi.GameLogic
             _owner.IsSkip = true;
 
             base.InvokeActive(logNode);
-            return ActionProgress.Continue;
+            return ActionProgress.Over;
         }
 
         public override bool CanAction()

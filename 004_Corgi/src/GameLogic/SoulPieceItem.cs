@@ -46,7 +46,7 @@ namespace Corgi.GameLogic
                 // The key is the enum name as written ("SoulPiece"), not lowercased as for most
                 // other items.
                 return Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.ItemWord, _itemType.ToString());
+                    LangStringType.itemInfo, _itemType.ToString());
             }
         }
 

@@ -64,7 +64,7 @@ namespace Corgi.GameLogic
             get
             {
                 return Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.ItemWord, _itemType.ToString());
+                    LangStringType.itemInfo, _itemType.ToString());
             }
         }
 
@@ -161,7 +161,7 @@ namespace Corgi.GameLogic
         {
             long skillCode = _spec.reqSkillList[passiveSkillIndex];
             SpecLangSkillInfo specLangSkill = (SpecLangSkillInfo)Singleton<CorgiStaticStringData>.Instance
-                .GetSpec(LangStringType.SpecItem, "desc", skillCode, -1);
+                .GetSpec(LangStringType.skillInfo, "desc", skillCode, -1);
 
             if (specLangSkill == null)
             {

@@ -55,7 +55,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.SKILL_COMP_ENTER, this.OnEnter);
+            _eventManager.Register(CombatEventType.OnEnter, this.OnEnter);
         }
 
         public override bool Load(long code)
@@ -82,11 +82,11 @@ namespace Corgi.GameLogic
             {
                 if(_owner.AttackPower >= _owner.SpellPower)
                 {
-                    this._statType = StatType.AtkPow;
+                    this._statType = StatType.AttackPower;
                 }
                 else
                 {
-                    this._statType = StatType.SpellPow;
+                    this._statType = StatType.SpellPower;
                 }
             }
 
@@ -107,7 +107,7 @@ namespace Corgi.GameLogic
 
             // PostByAtk adds nothing here and still claims the stat; its amount is added in
             // GetStatPostValue instead.
-            if (this.StatChangeType == StatChangeType.PostByAtk)
+            if (this.StatChangeType == StatChangeType.AttackPowerPercent)
             {
                 return true;
             }
@@ -131,13 +131,13 @@ namespace Corgi.GameLogic
 
             // Scales with the owner's current stat, e.g. AtkPow 250 and StatValue 10 with one
             // stack gives 250 * 10 / 100 = 25.
-            if(this.StatChangeType == StatChangeType.PostByAtk)
+            if(this.StatChangeType == StatChangeType.AttackPowerPercent)
             {
-                absValue += (int)((float)unitStat.Owner.GetStat(StatType.AtkPow) * StatValue * StackCount / 100.0f);
+                absValue += (int)((float)unitStat.Owner.GetStat(StatType.AttackPower) * StatValue * StackCount / 100.0f);
             }
-            else if(this.StatChangeType == StatChangeType.PostBySpellPow)
+            else if(this.StatChangeType == StatChangeType.SpellPowerPercent)
             {
-                absValue += (int)((float)unitStat.Owner.GetStat(StatType.SpellPow) * StatValue * StackCount / 100.0f);
+                absValue += (int)((float)unitStat.Owner.GetStat(StatType.SpellPower) * StatValue * StackCount / 100.0f);
             }
 
             return true;

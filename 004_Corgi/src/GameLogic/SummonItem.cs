@@ -14,7 +14,7 @@ namespace Corgi.GameLogic
 
         public SummonItem()
         {
-            _itemType = InventoryItemType.Summon;
+            _itemType = InventoryItemType.Summons;
         }
         
         public override string Name
@@ -47,7 +47,7 @@ namespace Corgi.GameLogic
             {
                 // The label key is the lowercased enum name, so Summon looks up "summon".
                 return Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.ItemWord, 
+                    LangStringType.itemInfo, 
                     _itemType.ToString().ToLower());
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Google.ProtocolBuffers;
 
 namespace Corgi.GameLogic
 {
@@ -35,12 +34,12 @@ namespace Corgi.GameLogic
 
             SkillOutputActive output = new SkillOutputActive(Owner, Actor, this, target);
             
-            ActiveSkillCompLogNode activeCompLogNode = new ActiveSkillCompLogNode(DungeonLogType.ActiveAggroSwitch, output);
+            ActiveSkillCompLogNode activeCompLogNode = new ActiveSkillCompLogNode(DungeonLogType.SwitchAggro, output);
             logNode.AddResult(activeCompLogNode);
             
             // AggroSwitch fires only when the target was not already the first entry.
             if(OriginAggro.Unit.UnitIndex != target.UnitIndex)
-                Owner.OnEvent(CombatEventType.AggroSwitch, EventParamNone.Instance, activeCompLogNode);
+                Owner.OnEvent(CombatEventType.OnSwitchAggro, EventParamNone.Instance, activeCompLogNode);
 
             Owner.OnUpdateAggro(logNode);
             return true;

@@ -23,11 +23,11 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.SKILL_COMP_ENTER, this.OnEnter);
+            _eventManager.Register(CombatEventType.OnEnter, this.OnEnter);
             // Cancel and exit share one handler; because _savedAttack is cleared after the first
             // restore, a second call does nothing.
-            _eventManager.Register(CombatEventType.SKILL_COMP_CANCEL, this.OnExit);
-            _eventManager.Register(CombatEventType.SKILL_COMP_EXIT, this.OnExit);
+            _eventManager.Register(CombatEventType.OnBreak, this.OnExit);
+            _eventManager.Register(CombatEventType.OnExit, this.OnExit);
         }
 
         public override bool Load(long code)
@@ -38,7 +38,7 @@ namespace Corgi.GameLogic
             }
 
             // 전환할 공격 스킬을 미리 생성해 둔다.
-            _attackCode = _spec.param2;
+            _attackCode = (long)_spec.param2;
             Attack attack = new Attack(this.Owner);
             if (attack == null || !attack.InitObject(_attackCode))
             {

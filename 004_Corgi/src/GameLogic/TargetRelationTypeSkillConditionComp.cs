@@ -11,7 +11,7 @@ namespace Corgi.GameLogic
     [Serializable]
     public class TargetRelationTypeSkillConditionComp : SkillConditionComp
     {
-        private TargetRelationType _targetRelationType = TargetRelationType.ALL;
+        private TargetRelationType _targetRelationType = TargetRelationType.All;
 
         public TargetRelationTypeSkillConditionComp(IUnit caster) : base(caster)
         {
@@ -38,7 +38,7 @@ namespace Corgi.GameLogic
                 return 0;
 
             // Dynamic is treated the same as ALL here.
-            if (_targetRelationType == TargetRelationType.ALL ||
+            if (_targetRelationType == TargetRelationType.All ||
                 _targetRelationType == TargetRelationType.Dynamic)
             {
                 return 1;

@@ -43,7 +43,7 @@ namespace Corgi.GameLogic
                     IUnit target = DungeonManager.Instance.GetUnit(targetList[i]);
                     // Mez passives are gathered fresh for each candidate target.
                     List<PassiveSkillComp> mezPassiveList = new List<PassiveSkillComp>();
-                    target.GetPassiveComp(SkillContinuousType.PASSIVE, PassiveEffectType.MEZ, mezPassiveList);
+                    target.GetPassiveComp(SkillContinuousType.Passive, PassiveEffectType.Mez, mezPassiveList);
                     
                     foreach (MezPassiveComp mezPassive in mezPassiveList)
                     {

@@ -26,7 +26,7 @@ namespace Corgi.GameLogic
             // param0 gives the targets that receive the damage, and param2 gives the damage comp's
             // code, which must be positive.
             SkillTargetType targetType = (SkillTargetType)(int)CorgiSpecHelper.ParseEnum(typeof(SkillTargetType), _spec.param0);
-            long dmgSkillCode = _spec.param2;
+            long dmgSkillCode = (long)_spec.param2;
             if (dmgSkillCode <= 0)
             {
                 DebugUtils.Assert(false);
@@ -51,7 +51,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.BEING_PRE_HIT, this.OnBeingPreHit);
+            _eventManager.Register(CombatEventType.OnBeingPreHit, this.OnBeingPreHit);
         }
 
         private bool OnBeingPreHit(IEventParam eventParam, CombatLogNode logNode)

@@ -25,7 +25,7 @@ namespace Corgi.GameLogic
             // param0 gives the heal targets, and param2 gives the heal comp's code, which must be
             // positive.
             SkillTargetType targetType = (SkillTargetType)(int)CorgiSpecHelper.ParseEnum(typeof(SkillTargetType), _spec.param0);
-            long healSkillCode = _spec.param2;
+            long healSkillCode = (long)_spec.param2;
             if (healSkillCode <= 0)
             {
                 DebugUtils.Assert(false);
@@ -49,7 +49,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.BEING_PRE_HIT, this.OnBeingPreHit);
+            _eventManager.Register(CombatEventType.OnBeingPreHit, this.OnBeingPreHit);
         }
 
         private bool OnBeingPreHit(IEventParam eventParam, CombatLogNode logNode)

@@ -20,7 +20,7 @@ namespace Corgi.GameLogic
         {
             base.InitGameObject();
 
-            _eventManager.Register(CombatEventType.SKILL_COMP_ENTER, this.OnEnter);
+            _eventManager.Register(CombatEventType.OnEnter, this.OnEnter);
         }
 
         public override bool Load(long code)
@@ -58,7 +58,7 @@ namespace Corgi.GameLogic
                     continue;
                 }
 
-                skillInst.State = SkillInstState.TURN_OFF;
+                skillInst.State = SkillInstState.Dead;
                 skillInst.Target.OnUpdateContinuous(logNode);
             }
 

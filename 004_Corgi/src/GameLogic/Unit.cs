@@ -1,6 +1,4 @@
 namespace Corgi.GameLogic {
-    using Corgi.Gadget;
-    using Corgi.SpecEnum;
     using Corgi.Spec;
     using System;
     using System.Collections.Generic;
@@ -368,9 +366,9 @@ namespace Corgi.GameLogic {
         public int ResetHP(int hp)
         {
             _curHP = hp;
-            if ((_curHP > 0) && CheckUnitState(UnitState.Unavailable))
+            if ((_curHP > 0) && CheckUnitState(UnitState.Dead))
             {
-                _unitState = UnitState.Available;
+                _unitState = UnitState.Ready;
             }
             return _curHP;
         }
@@ -700,7 +698,7 @@ namespace Corgi.GameLogic {
 
         public void ResetUnitState()
         {
-            _unitState = UnitState.Available;
+            _unitState = UnitState.Ready;
             OnUpdateUnitState();
             _outerStatusList.Clear();
         }
@@ -721,59 +719,59 @@ namespace Corgi.GameLogic {
         /// </summary>
         private void OnUpdateUnitState()
         {
-            _unitActionState = UnitActionState.Skip | UnitActionState.Etc | UnitActionState.NormalAttack | UnitActionState.ActiveSkill | UnitActionState.Passive;
-            if (CheckUnitState(UnitState.MezDisarm))
+            _unitActionState = UnitActionState.Skip | UnitActionState.Hold | UnitActionState.Attack | UnitActionState.Skill | UnitActionState.Passive;
+            if (CheckUnitState(UnitState.DisableAttack))
             {
-                RemoveActionState(UnitActionState.NormalAttack);
+                RemoveActionState(UnitActionState.Attack);
             }
             if (CheckUnitState(UnitState.MezPacify))
             {
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Skill);
             }
-            if (CheckUnitState(UnitState.MezStun))
+            if (CheckUnitState(UnitState.Stun))
             {
                 RemoveActionState(UnitActionState.Skip);
-                RemoveActionState(UnitActionState.Etc);
-                RemoveActionState(UnitActionState.NormalAttack);
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Hold);
+                RemoveActionState(UnitActionState.Attack);
+                RemoveActionState(UnitActionState.Skill);
             }
             if (CheckUnitState(UnitState.MezChaos))
             {
                 RemoveActionState(UnitActionState.Skip);
-                RemoveActionState(UnitActionState.Etc);
-                RemoveActionState(UnitActionState.NormalAttack);
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Hold);
+                RemoveActionState(UnitActionState.Attack);
+                RemoveActionState(UnitActionState.Skill);
             }
             if (CheckUnitState(UnitState.MezFear))
             {
                 RemoveActionState(UnitActionState.Skip);
-                RemoveActionState(UnitActionState.Etc);
-                RemoveActionState(UnitActionState.NormalAttack);
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Hold);
+                RemoveActionState(UnitActionState.Attack);
+                RemoveActionState(UnitActionState.Skill);
             }
-            if (CheckUnitState(UnitState.MezConfusion))
+            if (CheckUnitState(UnitState.Confuse))
             {
                 RemoveActionState(UnitActionState.Skip);
-                RemoveActionState(UnitActionState.Etc);
-                RemoveActionState(UnitActionState.NormalAttack);
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Hold);
+                RemoveActionState(UnitActionState.Attack);
+                RemoveActionState(UnitActionState.Skill);
                 RemoveActionState(UnitActionState.Passive);
             }
-            if (CheckUnitState(UnitState.MezSilence))
+            if (CheckUnitState(UnitState.Silence))
             {
                 RemoveActionState(UnitActionState.Skip);
-                RemoveActionState(UnitActionState.Etc);
-                RemoveActionState(UnitActionState.NormalAttack);
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Hold);
+                RemoveActionState(UnitActionState.Attack);
+                RemoveActionState(UnitActionState.Skill);
                 RemoveActionState(UnitActionState.Passive);
             }
             // A dead or removed unit loses every action and also gets the Unavailable action flag.
-            if (CheckUnitState(UnitState.Unavailable))
+            if (CheckUnitState(UnitState.Dead))
             {
                 RemoveActionState(UnitActionState.Skip);
-                RemoveActionState(UnitActionState.Etc);
-                RemoveActionState(UnitActionState.NormalAttack);
-                RemoveActionState(UnitActionState.ActiveSkill);
+                RemoveActionState(UnitActionState.Hold);
+                RemoveActionState(UnitActionState.Attack);
+                RemoveActionState(UnitActionState.Skill);
                 RemoveActionState(UnitActionState.Passive);
                 this._unitActionState |= UnitActionState.Unavailable;
             }
@@ -813,7 +811,7 @@ namespace Corgi.GameLogic {
             _eventManager.Register(CombatEventType.OnTurn, new EventManager.OnEventDelegate(OnTurn));
             _eventManager.Register(CombatEventType.OnDead, new EventManager.OnEventDelegate(OnDead));
             _eventManager.Register(CombatEventType.OnRevive, new EventManager.OnEventDelegate(OnRevive));
-            _eventManager.Register(CombatEventType.OnCasterAction, new EventManager.OnEventDelegate(OnAction));
+            _eventManager.Register(CombatEventType.OnAction, new EventManager.OnEventDelegate(OnAction));
         }
 
         /// <summary>
@@ -953,7 +951,7 @@ namespace Corgi.GameLogic {
             {
                 return null;
             }
-            if ((this.UnitType == UnitType.Char) && (actionIndex >= 7))
+            if ((this.UnitType == UnitType.Character) && (actionIndex >= 7))
             {
                 return null;
             }
@@ -987,11 +985,11 @@ namespace Corgi.GameLogic {
             if (targetType == TargetType.Self)
             {
                 targetList = new List<int>();
-                if (((this.UnitType == UnitType.Char) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Others)))
                 {
                     targetList.Add(0xb);
                 }
-                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Char) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Others)))
                 {
                     targetList.Add(0x15);
                 }
@@ -1000,11 +998,11 @@ namespace Corgi.GameLogic {
             if (targetType == TargetType.Protector)
             {
                 targetList = new List<int>();
-                if (((this.UnitType == UnitType.Char) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Others)))
                 {
                     targetList.Add(12);
                 }
-                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Char) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Others)))
                 {
                     targetList.Add(0x16);
                 }
@@ -1015,7 +1013,7 @@ namespace Corgi.GameLogic {
             if (targetType == TargetType.Enemy)
             {
                 targetList = new List<int>();
-                if (((this.UnitType == UnitType.Char) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Others)) || (relationType == TargetRelationType.All))
+                if (((this.UnitType == UnitType.Character) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Others)) || (relationType == TargetRelationType.All))
                 {
                     for (int i = 0; i < Singleton<DungeonManager>.Instance.MonsterList.Count; i++)
                     {
@@ -1023,7 +1021,7 @@ namespace Corgi.GameLogic {
                         AddTarget(aliveType, unit, targetList);
                     }
                 }
-                if (((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Char) && (relationType == TargetRelationType.Others)) || (relationType == TargetRelationType.All))
+                if (((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType == TargetRelationType.Others)) || (relationType == TargetRelationType.All))
                 {
                     for (int j = 0; j < Singleton<DungeonManager>.Instance.CharList.Count; j++)
                     {
@@ -1072,7 +1070,7 @@ namespace Corgi.GameLogic {
         /// </summary>
         private void AddTarget(TargetAliveType targetAlive, IUnit unit, List<int> targetList)
         {
-            if (((targetAlive == TargetAliveType.Any) && (unit.IsAlive() || !unit.IsAvailable())) || (((targetAlive == TargetAliveType.Alive) || (targetAlive == TargetAliveType.None)) && unit.IsAlive()))
+            if (((targetAlive == TargetAliveType.All) && (unit.IsAlive() || !unit.IsAvailable())) || (((targetAlive == TargetAliveType.Alive) || (targetAlive == TargetAliveType.None)) && unit.IsAlive()))
             {
                 targetList.Add(unit.UnitIndex);
             }
@@ -1091,40 +1089,40 @@ namespace Corgi.GameLogic {
             // No input means the unit passes: the action and phase end with no action run.
             if (actionInput == null)
             {
-                OnEvent(CombatEventType.OnCasterAction, EventParamNone.Instance, logNode);
+                OnEvent(CombatEventType.OnAction, EventParamNone.Instance, logNode);
                 OnEvent(CombatEventType.OnCasterPhaseOver, EventParamNone.Instance, logNode);
-                return ActionProgress.Finished;
+                return ActionProgress.Over;
             }
             // Action index 6 bypasses this check. Any other index requires at least one allowed
             // action flag.
-            if ((actionInput.ActionIndex != 6) && !CheckUnitActionState(UnitActionState.Skip) && !CheckUnitActionState(UnitActionState.Etc) && !CheckUnitActionState(UnitActionState.NormalAttack) && !CheckUnitActionState(UnitActionState.ActiveSkill))
+            if ((actionInput.ActionIndex != 6) && !CheckUnitActionState(UnitActionState.Skip) && !CheckUnitActionState(UnitActionState.Hold) && !CheckUnitActionState(UnitActionState.Attack) && !CheckUnitActionState(UnitActionState.Skill))
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.Dead;
+                return ActionProgress.Error;
             }
             IAction action = GetAction(actionInput.ActionIndex);
             if (action == null)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.Dead;
+                return ActionProgress.Error;
             }
             if (action.IsCoolTime())
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.Dead;
+                return ActionProgress.Error;
             }
             // The check uses the current cost after buffs and debuffs.
             if (action.PowerCost > this._curPower)
             {
                 DebugUtils.Assert(false);
-                return ActionProgress.Dead;
+                return ActionProgress.Error;
             }
             // The cost is captured before the action runs, so the charge matches the cost checked
             // above even if the action changes PowerCost.
             int actionPowerCost = action.PowerCost;
             _curAction = action;
-            ActionProgress progress = ActionProgress.Dead;
-            ActionLogNode parentLog = new ActionLogNode(DungeonLogType.CasterAction, this, action, actionInput);
+            ActionProgress progress = ActionProgress.Error;
+            ActionLogNode parentLog = new ActionLogNode(DungeonLogType.DoAction, this, action, actionInput);
             if (this.UnitType == UnitType.Monster)
             {
                 _savedAggroList.Clear();
@@ -1138,7 +1136,7 @@ namespace Corgi.GameLogic {
             progress = action.DoAction(actionInput, parentLog);
             // Power is spent only if the action did not fail and is not a passive, and it never
             // drops below 0.
-            if ((progress != ActionProgress.Dead) && (action.ActivateType != ActionActivateType.Passive))
+            if ((progress != ActionProgress.Error) && (action.ActivateType != ActionActivateType.Passive))
             {
                 _curPower -= actionPowerCost;
                 if (_curPower < 0)
@@ -1154,32 +1152,32 @@ namespace Corgi.GameLogic {
             // Finished.
             if (!IsAvailable())
             {
-                progress = ActionProgress.Finished;
+                progress = ActionProgress.Over;
             }
             // Channeling keeps the unit on hold, so the next DoPreAction skips OnTurn and resumes
             // the cast instead of starting a fresh turn.
-            if (progress == ActionProgress.Channeling)
+            if (progress == ActionProgress.Hold)
             {
                 DebugUtils.Assert(!_isHold);
                 _isHold = true;
                 OnEvent(CombatEventType.OnCasterPhaseOver, EventParamNone.Instance, parentLog);
             }
             // A mez applied during the action ends a Continued action, except for index 6.
-            if ((progress == ActionProgress.Continued) && (actionInput.ActionIndex != 6) && !CheckUnitActionState(UnitActionState.Skip) && !CheckUnitActionState(UnitActionState.Etc) && !CheckUnitActionState(UnitActionState.NormalAttack) && !CheckUnitActionState(UnitActionState.ActiveSkill))
+            if ((progress == ActionProgress.Doing) && (actionInput.ActionIndex != 6) && !CheckUnitActionState(UnitActionState.Skip) && !CheckUnitActionState(UnitActionState.Hold) && !CheckUnitActionState(UnitActionState.Attack) && !CheckUnitActionState(UnitActionState.Skill))
             {
-                progress = ActionProgress.Finished;
+                progress = ActionProgress.Over;
             }
             // When the action is Finished and no lucky action is pending, the turn-over events
             // fire. OnCasterAction runs OnAction, which resets _luckState to 0, so the check below
             // then releases the hold. With a lucky action pending, _luckState moves to 2 and none
             // of these events fire, so the unit acts again before its turn closes.
-            if (progress == ActionProgress.Finished)
+            if (progress == ActionProgress.Over)
             {
                 if (_luckState != 1)
                 {
                     OnEvent(CombatEventType.OnCasterTurnOver, EventParamNone.Instance, parentLog);
                     OnEvent(CombatEventType.OnCasterPhaseOver, EventParamNone.Instance, parentLog);
-                    OnEvent(CombatEventType.OnCasterAction, EventParamNone.Instance, parentLog);
+                    OnEvent(CombatEventType.OnAction, EventParamNone.Instance, parentLog);
                     OnEvent(CombatEventType.OnCasterTurnOver, EventParamNone.Instance, parentLog);
                 }
                 else
@@ -1197,7 +1195,7 @@ namespace Corgi.GameLogic {
                     _shouldDecreaseCoolTime = true;
                 }
             }
-            else if (progress == ActionProgress.Continued)
+            else if (progress == ActionProgress.Doing)
             {
                 OnEvent(CombatEventType.OnCasterTurnOver, EventParamNone.Instance, parentLog);
             }
@@ -1208,7 +1206,7 @@ namespace Corgi.GameLogic {
             Singleton<DungeonManager>.Instance.DungeonResult.LastLog = parentLog;
             Singleton<DungeonManager>.Instance.DungeonResult.AddNode(parentLog);
             // Only characters using a Skill notify the manager when the action is over.
-            if (((action != null) && (this.UnitType == UnitType.Char)) && (action is Skill))
+            if (((action != null) && (this.UnitType == UnitType.Character)) && (action is Skill))
             {
                 Singleton<DungeonManager>.Instance.OnSkillActionOver(this, action);
             }
@@ -1222,9 +1220,9 @@ namespace Corgi.GameLogic {
         public virtual ActionProgress DoPreAction(CombatLogNode logNode)
         {
             // An unavailable unit ends at once, with no events and no log.
-            if (CheckUnitState(UnitState.Unavailable))
+            if (CheckUnitState(UnitState.Dead))
             {
-                return ActionProgress.Finished;
+                return ActionProgress.Over;
             }
             // The turn after a lucky action is not a new turn. OnTurn, caster-turn ticking and the
             // cooldown-flag reset are skipped, and only OnCasterTurnSkip fires.
@@ -1241,20 +1239,20 @@ namespace Corgi.GameLogic {
             }
             else
             {
-                OnEvent(CombatEventType.OnCasterTurnSkip, EventParamNone.Instance, logNode);
+                OnEvent(CombatEventType.OnTurnLucky, EventParamNone.Instance, logNode);
             }
             // The skip flag survives only while channeling.
             if (!_isHold)
             {
                 _isSkip = false;
             }
-            ActionProgress progress = ActionProgress.Continued;
+            ActionProgress progress = ActionProgress.Doing;
             bool isMezZero = false;
             // With no allowed action left (a hard mez or an unavailable unit), the turn ends at
             // once and the log records isMezZero.
-            if (!CheckUnitActionState(UnitActionState.Skip) && !CheckUnitActionState(UnitActionState.Etc) && !CheckUnitActionState(UnitActionState.NormalAttack) && !CheckUnitActionState(UnitActionState.ActiveSkill))
+            if (!CheckUnitActionState(UnitActionState.Skip) && !CheckUnitActionState(UnitActionState.Hold) && !CheckUnitActionState(UnitActionState.Attack) && !CheckUnitActionState(UnitActionState.Skill))
             {
-                progress = ActionProgress.Finished;
+                progress = ActionProgress.Over;
                 isMezZero = true;
             }
             else
@@ -1264,7 +1262,7 @@ namespace Corgi.GameLogic {
                 // disabled, ApplyEnhance returns 0 and the roll can never succeed.
                 if (((this._luckState == 0) && !this._isHold) && this.IsAlive())
                 {
-                    float luckProb = this.ApplyEnhance(EnhanceType.LuckProb, this.LuckProb);
+                    float luckProb = this.ApplyEnhance(EnhanceType.LuckChance, this.LuckProb);
                     bool out_luckProb = false;
                     float luckCheck = Singleton<DungeonManager>.Instance.CombatRandom.Prob();
                     // Example: LuckRating 500 gives LuckProb 0.05. With no enhancements, a roll
@@ -1278,7 +1276,7 @@ namespace Corgi.GameLogic {
                         this._luckState = 1;
                         LuckLogNode metaLog = new LuckLogNode(DungeonLogType.Luck, this);
                         logNode.AddResult(metaLog);
-                        this.OnEvent(CombatEventType.OnPreCasterTurnLuck, EventParamNone.Instance, metaLog);
+                        this.OnEvent(CombatEventType.OnLuck, EventParamNone.Instance, metaLog);
                     }
                 }
                 // An in-progress cast gets its pre-action step, which may finish or continue it.
@@ -1293,13 +1291,13 @@ namespace Corgi.GameLogic {
             logNode.AddResult(actionLog);
             // This mirrors the Finished handling in DoAction, except that a pending lucky action
             // still gets one OnCasterTurnOver here.
-            if (progress == ActionProgress.Finished)
+            if (progress == ActionProgress.Over)
             {
                 if (_luckState != 1)
                 {
                     OnEvent(CombatEventType.OnCasterTurnOver, EventParamNone.Instance, actionLog);
                     OnEvent(CombatEventType.OnCasterPhaseOver, EventParamNone.Instance, actionLog);
-                    OnEvent(CombatEventType.OnCasterAction, EventParamNone.Instance, actionLog);
+                    OnEvent(CombatEventType.OnAction, EventParamNone.Instance, actionLog);
                     OnEvent(CombatEventType.OnCasterTurnOver, EventParamNone.Instance, actionLog);
                 }
                 else
@@ -1318,7 +1316,7 @@ namespace Corgi.GameLogic {
                     _curAction = null;
                 }
             }
-            else if (progress == ActionProgress.Continued)
+            else if (progress == ActionProgress.Doing)
             {
                 OnEvent(CombatEventType.OnCasterTurnOver, EventParamNone.Instance, actionLog);
             }
@@ -1356,7 +1354,7 @@ namespace Corgi.GameLogic {
             {
                 return false;
             }
-            InterruptSkillCompLogNode act = new InterruptSkillCompLogNode(DungeonLogType.InterruptCasting, output, _curAction);
+            InterruptSkillCompLogNode act = new InterruptSkillCompLogNode(DungeonLogType.Interrupt, output, _curAction);
             logNode.AddResult(act);
             // The event is fired before _curAction is cleared, so handlers still see the cancelled
             // action.
@@ -1457,7 +1455,7 @@ namespace Corgi.GameLogic {
                 return 0f;
             }
             GetEnhanceValue(enhanceType, output, ref absValue, ref percentValue);
-            if (this.UnitType == UnitType.Char)
+            if (this.UnitType == UnitType.Character)
             {
                 if ((enhanceType == EnhanceType.AmountDirect) || (enhanceType == EnhanceType.AmountIndirect))
                 {
@@ -1507,7 +1505,7 @@ namespace Corgi.GameLogic {
                     }
                 }
             }
-            if ((this.UnitType == UnitType.Char) && (enhanceType == EnhanceType.AmountHeal))
+            if ((this.UnitType == UnitType.Character) && (enhanceType == EnhanceType.HealAmount))
             {
                 int grade = GetEquipStat(StatType.AttackModifierHeal);
                 // Example: an equip stat of 15 adds 0.15 to the heal multiplier.
@@ -1902,8 +1900,8 @@ namespace Corgi.GameLogic {
             if (activeComp.AmountType == ActiveAmountType.Damage)
             {
                 int defence = this.Armor;
-                defence = (int)this.ApplyEnhance(EnhanceType.Defence, (float)defence);
-                if (caster.UnitType == UnitType.Char)
+                defence = (int)this.ApplyEnhance(EnhanceType.Armor, (float)defence);
+                if (caster.UnitType == UnitType.Character)
                 {
                     Character chr = caster as Character;
                     float chance = chr.GetStatProb(StatType.IgnorDefence);
@@ -1921,8 +1919,8 @@ namespace Corgi.GameLogic {
             {
                 // Heals are scaled by SpellResist on the same curve.
                 int resist = this.SpellResist;
-                resist = (int)this.ApplyEnhance(EnhanceType.Resist, (float)resist);
-                if (caster.UnitType == UnitType.Char)
+                resist = (int)this.ApplyEnhance(EnhanceType.SpellResist, (float)resist);
+                if (caster.UnitType == UnitType.Character)
                 {
                     Character chr = caster as Character;
                     float chance = chr.GetStatProb(StatType.IgnorResist);
@@ -2044,7 +2042,7 @@ namespace Corgi.GameLogic {
                 return false;
             }
             // A confused unit is immune to every inst.
-            if (CheckUnitState(UnitState.MezConfusion))
+            if (CheckUnitState(UnitState.Confuse))
             {
                 return true;
             }
@@ -2162,7 +2160,7 @@ namespace Corgi.GameLogic {
             (_curHP > 0);
 
         public bool IsAvailable() =>
-            !CheckUnitState(UnitState.Unavailable);
+            !CheckUnitState(UnitState.Dead);
 
         /// <summary>
         /// Matches by code across buffs, debuffs, and the instances behind auras received.
@@ -2231,7 +2229,7 @@ namespace Corgi.GameLogic {
                 // CurHP also clamps stored HP to MaxHP before the comparison.
                 if (CurHP == MaxHP)
                 {
-                    OnEvent(CombatEventType.OnFullHP, eventParam, logNode);
+                    OnEvent(CombatEventType.OnHealedMaxHP, eventParam, logNode);
                 }
             }
             OnUpdateContinuous(logNode);
@@ -2247,15 +2245,15 @@ namespace Corgi.GameLogic {
             this.AddDeathCount();
             if (this.IsAlive())
             {
-                this.OnEvent(CombatEventType.OnAlive, new EventParamUnit(this), logNode);
+                this.OnEvent(CombatEventType.OnDeadSalvation, new EventParamUnit(this), logNode);
                 return false;
             }
-            this.OnEvent(CombatEventType.OnDie, new EventParamUnit(this), logNode);
+            this.OnEvent(CombatEventType.OnDeadCompletely, new EventParamUnit(this), logNode);
             List<PassiveSkillComp> passiveList = new List<PassiveSkillComp>();
             // A unit with ImmuneDebuffWhenDeath stays Available after dying.
             if (!this.GetPassiveComp(SkillContinuousType.All, PassiveEffectType.ImmuneDebuffWhenDeath, passiveList))
             {
-                this.UnitState = UnitState.Unavailable;
+                this.UnitState = UnitState.Dead;
             }
             using (List<SkillInst>.Enumerator enumerator = _buffList.GetEnumerator())
             {
@@ -2270,7 +2268,7 @@ namespace Corgi.GameLogic {
                         // OnUpdateContinuous processes them.
                         if (!skillInst.GetPassiveComp(PassiveEffectType.ImmuneDebuffWhenDeath, passiveList))
                         {
-                            skillInst.State = SkillInstState.DeadInDungeon;
+                            skillInst.State = SkillInstState.Dead;
                         }
                     }
                 }
@@ -2285,7 +2283,7 @@ namespace Corgi.GameLogic {
                     {
                         if (!skillInst.GetPassiveComp(PassiveEffectType.ImmuneDebuffWhenDeath, passiveList))
                         {
-                            skillInst.State = SkillInstState.DeadInDungeon;
+                            skillInst.State = SkillInstState.Dead;
                         }
                     }
                 }
@@ -2305,7 +2303,7 @@ namespace Corgi.GameLogic {
             _curTurn = Singleton<DungeonManager>.Instance.CurTurn;
             OnEnterCombat(eventParam, logNode);
             OnUpdateContinuous(logNode);
-            UnitState = UnitState.Available;
+            UnitState = UnitState.Ready;
             Singleton<DungeonManager>.Instance.OnRevive(this);
             return false;
         }
@@ -2395,13 +2393,13 @@ namespace Corgi.GameLogic {
                         // OnExit.
                         if (inst.IsDurationOver())
                         {
-                            inst.OnEvent(CombatEventType.OnContinuousOver, param, logNode);
+                            inst.OnEvent(CombatEventType.OnDurationOver, param, logNode);
                         }
                         else
                         {
-                            inst.OnEvent(CombatEventType.OnContinuousDestroy, param, logNode);
+                            inst.OnEvent(CombatEventType.OnBreak, param, logNode);
                         }
-                        inst.OnEvent(CombatEventType.OnCancelContinuous, param, logNode);
+                        inst.OnEvent(CombatEventType.OnExit, param, logNode);
                         inst.OnExit(param, logNode);
                     }
                 }
@@ -2415,13 +2413,13 @@ namespace Corgi.GameLogic {
                         IEventParam param = new EventParamSkillOutput(inst2);
                         if (inst2.IsDurationOver())
                         {
-                            inst2.OnEvent(CombatEventType.OnContinuousOver, param, logNode);
+                            inst2.OnEvent(CombatEventType.OnDurationOver, param, logNode);
                         }
                         else
                         {
-                            inst2.OnEvent(CombatEventType.OnContinuousDestroy, param, logNode);
+                            inst2.OnEvent(CombatEventType.OnBreak, param, logNode);
                         }
-                        inst2.OnEvent(CombatEventType.OnCancelContinuous, param, logNode);
+                        inst2.OnEvent(CombatEventType.OnExit, param, logNode);
                         inst2.OnExit(param, logNode);
                     }
                 }
@@ -2436,10 +2434,10 @@ namespace Corgi.GameLogic {
                         if (this._skillInstList.Contains(inst))
                         {
                             IEventParam param = new EventParamSkillOutput(inst);
-                            inst.OnEvent(CombatEventType.OnCancelContinuous, param, logNode);
+                            inst.OnEvent(CombatEventType.OnExit, param, logNode);
                             inst.OnExit(param, logNode);
                         }
-                        RemoveContinuousLogNode act = new RemoveContinuousLogNode(DungeonLogType.RemoveBuff, inst);
+                        RemoveContinuousLogNode act = new RemoveContinuousLogNode(DungeonLogType.BuffRemove, inst);
                         logNode.AddResult(act);
                     }
                 }
@@ -2452,18 +2450,18 @@ namespace Corgi.GameLogic {
                         if (this._skillInstList.Contains(inst2))
                         {
                             IEventParam param = new EventParamSkillOutput(inst2);
-                            inst2.OnEvent(CombatEventType.OnCancelContinuous, param, logNode);
+                            inst2.OnEvent(CombatEventType.OnExit, param, logNode);
                             inst2.OnExit(param, logNode);
                         }
-                        RemoveContinuousLogNode act = new RemoveContinuousLogNode(DungeonLogType.RemoveDebuff, inst2);
+                        RemoveContinuousLogNode act = new RemoveContinuousLogNode(DungeonLogType.DebuffRemove, inst2);
                         logNode.AddResult(act);
                     }
                 }
                 // Mez flags are wiped and rebuilt from the surviving instances. An Unavailable
                 // unit is left as is, so a dead unit never turns Available here.
-                if (!this.CheckUnitState(UnitState.Unavailable))
+                if (!this.CheckUnitState(UnitState.Dead))
                 {
-                    this._unitState = UnitState.Available;
+                    this._unitState = UnitState.Ready;
                 }
                 // Mez components are collected from buffs as well as debuffs, plus any aura whose
                 // PassiveType is Mez.
@@ -2481,11 +2479,11 @@ namespace Corgi.GameLogic {
                     switch (mezComp.MezType)
                     {
                         case MezType.Silence:
-                            this.UnitState = UnitState.MezSilence;
+                            this.UnitState = UnitState.Silence;
                             break;
 
-                        case MezType.Confusion:
-                            this.UnitState = UnitState.MezConfusion;
+                        case MezType.Confuse:
+                            this.UnitState = UnitState.Confuse;
                             break;
 
                         case MezType.Chaos:
@@ -2497,15 +2495,15 @@ namespace Corgi.GameLogic {
                             break;
 
                         case MezType.Stun:
-                            this.UnitState = UnitState.MezStun;
+                            this.UnitState = UnitState.Stun;
                             break;
 
                         case MezType.Pacify:
                             this.UnitState = UnitState.MezPacify;
                             break;
 
-                        case MezType.Disarm:
-                            this.UnitState = UnitState.MezDisarm;
+                        case MezType.DisableAttack:
+                            this.UnitState = UnitState.DisableAttack;
                             break;
 
                         case MezType.RemoveMez:
@@ -2520,7 +2518,7 @@ namespace Corgi.GameLogic {
                 this.OnUpdateStat(true);
                 this.OnUpdateUnitState();
                 // A mez that takes away active skills cancels a cast already in progress.
-                if (!this.CheckUnitActionState(UnitActionState.ActiveSkill) && this.IsCasting)
+                if (!this.CheckUnitActionState(UnitActionState.Skill) && this.IsCasting)
                 {
                     this.CancelCasting(logNode);
                 }
@@ -2553,33 +2551,33 @@ namespace Corgi.GameLogic {
                 skill = actor as Skill;
                 if (skill.IsRelic)
                 {
-                    if (eventType == CombatEventType.OnPreCasterTurn)
+                    if (eventType == CombatEventType.OnTurn)
                     {
                         return;
                     }
-                    if (eventType == CombatEventType.OnCasterTurnStart)
+                    if (eventType == CombatEventType.OnCasterTurn)
                     {
                         return;
                     }
-                    if (eventType == CombatEventType.OnCasterTurnEnd)
+                    if (eventType == CombatEventType.OnCasterTurnOver)
                     {
                         return;
                     }
-                    if (eventType == CombatEventType.OnCasterLuck)
+                    if (eventType == CombatEventType.OnLuck)
                     {
                         return;
                     }
-                    if (eventType == CombatEventType.OnContinueCombat)
+                    if (eventType == CombatEventType.OnContinue)
                     {
                         return;
                     }
-                    if (eventType == CombatEventType.OnCasterActionOver)
+                    if (eventType == CombatEventType.OnCasterPhaseOver)
                     {
                         return;
                     }
                 }
             }
-            EventLogNode eventLog = new EventLogNode(DungeonLogType.Event, eventType, this, actor);
+            EventLogNode eventLog = new EventLogNode(DungeonLogType.OnEvent, eventType, this, actor);
             eventLog.Parent = logNode;
             SkillInst inst;
             // Copies guard against buffs being added or removed by the handlers being called.
@@ -2811,7 +2809,7 @@ namespace Corgi.GameLogic {
         /// <summary>
         /// Only the first registration of a stat type takes effect.
         /// </summary>
-        protected void RegisterStat(StatType statType, bool canCharEnhance, bool canEquipStat)
+        protected void RegisterStat(StatType statType, bool canCharEnhance = false, bool canEquipStat = false)
         {
             if (!_statMap.ContainsKey(statType))
             {
@@ -2978,39 +2976,39 @@ namespace Corgi.GameLogic {
                 statusList.Add(101L);
             }
             // Only the first mez in this order is reported.
-            if (CheckUnitState(UnitState.MezSilence))
+            if (CheckUnitState(UnitState.Silence))
             {
                 statusList.Add(201L);
-                string key = "Mez_" + StatusEffectCode.CodeMezSilence;
-                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.CombatException, key);
+                string key = "Mez_" + StatusEffectCode.Silence;
+                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.combat, key);
             }
-            else if (CheckUnitState(UnitState.MezConfusion))
+            else if (CheckUnitState(UnitState.Confuse))
             {
                 statusList.Add(211L);
-                string key = "Mez_" + StatusEffectCode.CodeMezConfusion;
-                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.CombatException, key);
+                string key = "Mez_" + StatusEffectCode.Confuse;
+                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.combat, key);
             }
             else if (CheckUnitState(UnitState.MezChaos))
             {
                 statusList.Add(221L);
                 string key = "Mez_" + StatusEffectCode.CodeMezChaos;
-                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.CombatException, key);
+                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.combat, key);
             }
             else if (CheckUnitState(UnitState.MezFear))
             {
                 statusList.Add(231L);
             }
-            else if (CheckUnitState(UnitState.MezStun))
+            else if (CheckUnitState(UnitState.Stun))
             {
                 statusList.Add(241L);
-                string key = "Mez_" + StatusEffectCode.CodeMezStun;
-                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.CombatException, key);
+                string key = "Mez_" + StatusEffectCode.Stun;
+                _statusStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.combat, key);
             }
             else if (CheckUnitState(UnitState.MezPacify))
             {
                 statusList.Add(251L);
             }
-            else if (CheckUnitState(UnitState.MezDisarm))
+            else if (CheckUnitState(UnitState.DisableAttack))
             {
                 statusList.Add(261L);
             }

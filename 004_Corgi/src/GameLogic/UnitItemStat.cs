@@ -1,7 +1,5 @@
 using System;
-using Contents;
 using Corgi.Spec;
-using Util;
 
 namespace Corgi.GameLogic
 {
@@ -66,7 +64,7 @@ namespace Corgi.GameLogic
         public int GetStaticStat()
         {
             int result = _charStat;
-            if (_statType == StatType.HP_REGEN)
+            if (_statType == StatType.HPRegen)
             {
                 // This cap uses the owner's static HP_POINT, not combat MaxHP.
                 int maxRegen = (int)(_owner.GetStaticStat(StatType.HP_POINT) * 0.15);

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Contents;
 using Corgi.Spec;
-using Util;
 
 namespace Corgi.GameLogic
 {
@@ -40,7 +38,7 @@ namespace Corgi.GameLogic
                 result = _tempStat;
             }
 
-            if (_statType == StatType.HP_REGEN)
+            if (_statType == StatType.HPRegen)
             {
                 // The cap uses combat MaxHP, e.g. MaxHP 2000 gives a regen cap of 300.
                 int maxRegen = (int)(_owner.MaxHP * 0.15);       // 체젠 캡 HP 15%
@@ -58,12 +56,12 @@ namespace Corgi.GameLogic
                     result = maxRegen;
                 }
             }
-			else if (_statType == StatType.HP_POINT && _owner.UnitType == UnitType.UNIT)
+			else if (_statType == StatType.HP_POINT && _owner.UnitType == UnitType.Character)
 			{
 				// The bonus is min(15% of HP, equipped HP_REGEN) times the ratio. With HP 1000 and
 				// ratio 0.3: equip regen 200 gives 1000 + 45, equip regen 100 gives 1000 + 30.
 				int charHpRegen = (int)(result * 0.15);
-				int maxHpRegen = _owner.GetEquipStat(StatType.HP_REGEN);
+				int maxHpRegen = _owner.GetEquipStat(StatType.HPRegen);
 
 				float addtionalRatio = 0.3f;
 				// The config is a percent, e.g. 50 gives 0.5. Zero or a negative value keeps the
@@ -100,12 +98,12 @@ namespace Corgi.GameLogic
         {
             if (_statType == statType) return true;
             
-            if (statType == StatType.ALL)
+            if (statType == StatType.All)
             {
                 switch (_statType)
                 {
                     case StatType.HP_POINT:
-                    case StatType.HP_REGEN:
+                    case StatType.HPRegen:
                     case StatType.ATK_POINT:
                     case StatType.ATK_POWER:
                     case StatType.DEF_POINT:

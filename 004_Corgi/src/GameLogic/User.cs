@@ -383,13 +383,13 @@ namespace Corgi.GameLogic
 		/// <summary>
 		/// The item type's enum name, lower-cased, is the key in the item type string table.
 		/// </summary>
-		public override string Info { get { return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.ItemTypeString, _itemType.ToString().ToLower()); } }
+		public override string Info { get { return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.itemInfo, _itemType.ToString().ToLower()); } }
 		
 		public int SellingPrice { get { return _spec.sellingPrice; } }
 
 		public BoostItem()
 		{
-			_itemType = InventoryItemType.ItemBoost;
+			_itemType = InventoryItemType.Boost;
 		}
 
 		public override bool Load(long code)
@@ -428,13 +428,13 @@ namespace Corgi.GameLogic
 		public override string IconName { get { return _spec.iconName; } }
 
 		public override string Desc { get { return _spec.desc; } }
-		public override string Info { get { return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.ItemTypeString, _itemType.ToString().ToLower()); } }
+		public override string Info { get { return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.itemInfo, _itemType.ToString().ToLower()); } }
 
 		public int SellingPrice { get { return _spec.sellingPrice; } }
 
 		public DustItem()
 		{
-			_itemType = InventoryItemType.ItemDust;
+			_itemType = InventoryItemType.Dust;
 		}
 
 		public override bool Load(long code)
@@ -473,13 +473,13 @@ namespace Corgi.GameLogic
 		public override string IconName { get { return _spec.iconName; } }
 
 		public override string Desc { get { return _spec.desc; } }
-		public override string Info { get { return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.ItemTypeString, _itemType.ToString().ToLower()); } }
+		public override string Info { get { return Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.itemInfo, _itemType.ToString().ToLower()); } }
 
 		public int SellingPrice { get { return _spec.sellingPrice; } }
 
 		public EnhancerItem()
 		{
-			_itemType = InventoryItemType.ItemEnhancer;
+			_itemType = InventoryItemType.Enhancer;
 		}
 
 		public override bool Load(long code)

@@ -19,5 +19,9 @@ namespace Corgi.GameLogic
         GuildChangeNotice = 11, // 공지 변경
         GuildChatMissionClear = 12, //길드 임무
         GuildLevelUp = 13, // 길드 levelup
+        GuildChatApply = 14,
+        GuildChatRecommandJoin = 15,
+        BOSS_ON_SPAWN = 16,
+        BOSS_DEFEATED = 17,
     }
 }

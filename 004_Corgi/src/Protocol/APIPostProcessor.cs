@@ -19,7 +19,7 @@ namespace Corgi.Protocol
 			// other type as cards.
 			if( changes.AddItems.Count > 0)
 			{
-				NewTagIconManager.Instance.ShowNew(NewTagIconType.InventoryBtn );
+				NewTagIconManager.Instance.ShowNew(NewTagIconType.InventoryButton );
 
 				NewTagIconManager.Instance.ShowNew(NewTagIconType.Inventory_Cat );
 
@@ -27,7 +27,7 @@ namespace Corgi.Protocol
 
 				foreach( IInventoryItem item in changes.AddItems)
 				{
-					if( item.ItemType == InventoryItemType.Weapon )
+					if( item.ItemType == InventoryItemType.Equip )
 						NewTagIconManager.Instance.ShowNew(NewTagIconType.Inventory_Weapon );
 					else if( item.ItemType == InventoryItemType.StoryItem)
 						NewTagIconManager.Instance.ShowNew(NewTagIconType.Inventory_Item );
@@ -49,9 +49,9 @@ namespace Corgi.Protocol
 		{
 			// A count equal to the maximum already counts as full, e.g. 100 of 100.
 			if( Player.Instance.InventoryMaxCount <= Player.Instance.InventoryCount )
-				NewTagIconManager.Instance.ShowNew( NewTagIconType.GameMenu_InventoryFull );
+				NewTagIconManager.Instance.ShowNew( NewTagIconType.GNB_Character_InventoryFull );
 			else
-				NewTagIconManager.Instance.HideNew( NewTagIconType.GameMenu_InventoryFull );
+				NewTagIconManager.Instance.HideNew( NewTagIconType.GNB_Character_InventoryFull );
 
 			return true;
 		}
@@ -66,7 +66,7 @@ namespace Corgi.Protocol
 			{
 				if( charItem != null )
 				{
-					UpgradeCondition upgradeCondition = charItem.GetCharacterUpgradeCondition();
+					CharacterUpgradeCondition upgradeCondition = charItem.GetCharacterUpgradeCondition();
 					if( upgradeCondition.bIsCondition == true )
 					{
 						NewTagIconManager.Instance.ShowNew( NewTagIconType.GameMenu_CharacterSortie );
@@ -85,15 +85,15 @@ namespace Corgi.Protocol
 			if( i_char == null )
 				return false;
 
-			UpgradeCondition upgradeCondition = i_char.GetCharacterUpgradeCondition();
+			CharacterUpgradeCondition upgradeCondition = i_char.GetCharacterUpgradeCondition();
 			if( upgradeCondition.bIsCondition == true )
 			{
-				NewTagIconManager.Instance.ShowNew( NewTagIconType.CharacterHub_Upgrade );
+				NewTagIconManager.Instance.ShowNew( NewTagIconType.GNB_Character_Upgrade );
 				return true;
 			}
 			else
 			{
-				NewTagIconManager.Instance.HideNew( NewTagIconType.CharacterHub_Upgrade );
+				NewTagIconManager.Instance.HideNew( NewTagIconType.GNB_Character_Upgrade );
 			}
 			return false;
 		}
@@ -163,7 +163,7 @@ namespace Corgi.Protocol
 			if( bUpdated )
 			{
 				NewTagIconManager.Instance.ShowNew( NewTagIconType.GameMenu_Menu );
-				NewTagIconManager.Instance.ShowNew( NewTagIconType.GameMenu_Feat );
+				NewTagIconManager.Instance.ShowNew( NewTagIconType.FeatButton );
 			}
 			
 			return bUpdated;

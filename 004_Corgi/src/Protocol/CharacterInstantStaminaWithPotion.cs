@@ -14,7 +14,7 @@ namespace Corgi.Protocol
 	/// </summary>
 	public class CharacterInstantStaminaWithPotion : CorgiRequest
 	{
-		private ItemChanges _itemChanges = null;
+		private ItemChanges _itemChanges;
 		
 		public CharacterInstantStaminaWithPotion (long itemCode, CorgiRequestCallback callback) : base (callback)
 		{

@@ -12,7 +12,7 @@ namespace Corgi.Protocol
 	{
 		private long _dungeonCode = 0;
 		private ResourceResult _resourceResult = null;
-		private ItemChanges _itemChanges = null;
+		private ItemChanges _itemChanges;
 		private List<CharacterExpResult> _charRewards = null;
 		private JSONObject _liver = null;
 		private long _timeElasped = 0;
@@ -86,9 +86,9 @@ namespace Corgi.Protocol
 			if (_resultCode == CodeType.ERROR_TIMEOUT) return;
 			
 			var dialogUI = Singleton<GamePhaseManager>.Instance.GetDialogUI ();
-			string message = Singleton<CorgiStaticStringData>.Instance.GetString (LangStringType.System, "dungeonDoneError");
+			string message = Singleton<CorgiStaticStringData>.Instance.GetString (LangStringType.system, "dungeonDoneError");
 			if (dialogUI != null) 
-				dialogUI.ShowDialog (message, DialogType.retryCancel, new Dialog.DialogHandler (RetryDungeonDone));
+				dialogUI.ShowDialog (message, DialogType.RetryCancel, new Dialog.DialogHandler (RetryDungeonDone));
 		}
 		
 		public void RetryDungeonDone (DialogAnswerType dialogAnswer)
@@ -101,7 +101,7 @@ namespace Corgi.Protocol
 			} 
 			else if (dialogAnswer == DialogAnswerType.Disconnected) 
 			{
-				ReconnectHandler (DialogAnswerType.TitleReturn);
+				ReconnectHandler (DialogAnswerType.Reconnect);
 			} 
 			else 
 			{

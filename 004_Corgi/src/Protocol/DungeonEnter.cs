@@ -10,7 +10,7 @@ namespace Corgi.Protocol
 	public class DungeonEnter : CorgiRequest
 	{
 		private Partner _partner = null;
-		private DungeonJoinRelation _relation = DungeonJoinRelation.Normal;		
+		private DungeonJoinRelation _relation = DungeonJoinRelation.None;		
 
 		public DungeonEnter (long dungeonCode, List<string> charList, CorgiRequestCallback callback) : base (callback)
 		{

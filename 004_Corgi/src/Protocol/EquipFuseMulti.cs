@@ -11,7 +11,7 @@ namespace Corgi.Protocol
     /// </summary>
     public class EquipFuseMulti : CorgiRequest
     {
-        private ItemChanges _itemChanges = null;
+        private ItemChanges _itemChanges;
         private Dictionary<string, int> _originDustList = new Dictionary<string, int>();
 
         public EquipFuseMulti(List<IInventoryItem> itemList, CorgiRequestCallback callback)
@@ -78,7 +78,7 @@ namespace Corgi.Protocol
             // gained.
             foreach (var tempItem in inventoryItemList)
             {
-                if (tempItem.ItemType == InventoryItemType.Potion || tempItem.ItemType == InventoryItemType.Upgrade)
+                if (tempItem.ItemType == InventoryItemType.Stamina || tempItem.ItemType == InventoryItemType.Upgrade)
                 {
                     // Dictionary.Add throws on a repeated key, so ids must be unique among these
                     // items. PostProcess must also run only once per instance.

@@ -10,7 +10,7 @@ namespace Corgi.Protocol
     public class EquipUnbind : CorgiRequest
     {
         private ResourceResult _resourceResult = null;
-        private ItemChanges _itemChanges = null;
+        private ItemChanges _itemChanges;
 
         public EquipUnbind(string itemId, CorgiRequestCallback callback)
             : base(callback)

@@ -13,7 +13,7 @@ namespace Corgi.Protocol
     public class ExploreDone : CorgiRequest
     {
         private ResourceResult _resourceResult = null;
-        private ItemChanges _itemChanges = null;
+        private ItemChanges _itemChanges;
         private List<CharacterExpResult> _charRewards = null;
 
         public ExploreDone(string exploreId, CorgiRequestCallback callback)
@@ -102,7 +102,7 @@ namespace Corgi.Protocol
     public class ExploreDoneS2 : CorgiRequest
     {
         private ResourceResult _resourceResult = null;
-        private ItemChanges _itemChanges = null;
+        private ItemChanges _itemChanges;
         private List<CharacterExpResult> _charRewards = null;
 
         public ExploreDoneS2(string exploreId, CorgiRequestCallback callback)

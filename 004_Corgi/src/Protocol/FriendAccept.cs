@@ -24,8 +24,8 @@ namespace Corgi.Protocol
 			Singleton<FriendManager>.Instance.NeedFriendGetListRequest = false;
 			Singleton<FriendManager>.Instance.UpdateFriendState(result);
 			// New tags are shown for both the friend request list and the friend list.
-			Singleton<NewTagIconManager>.Instance.ShowNew((NewTagIconType)NewTagIconType.FriendRequest);
-			Singleton<NewTagIconManager>.Instance.ShowNew((NewTagIconType)NewTagIconType.Friend);
+			Singleton<NewTagIconManager>.Instance.ShowNew((NewTagIconType)NewTagIconType.FriendAcceptTab);
+			Singleton<NewTagIconManager>.Instance.ShowNew((NewTagIconType)NewTagIconType.FriendTab);
 		}
 	}
 }

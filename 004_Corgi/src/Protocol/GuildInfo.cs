@@ -4,12 +4,12 @@ using Corgi.GameLogic;
 namespace Corgi.Protocol
 {
 	// 길드 정보 조회
-	public class GuildInfo : CorgiRequest
+	public class GuildGetInfo : CorgiRequest
 	{
         /// <summary>
         /// Only guildId is sent; there is no PostProcess override.
         /// </summary>
-        public GuildInfo(string guildId, CorgiRequestCallback callback) : base(callback)
+        public GuildGetInfo(string guildId, CorgiRequestCallback callback) : base(callback)
         {
             Url = "/guild/info";
 			Params.AddField("guildId", guildId);

@@ -16,7 +16,7 @@ namespace Corgi.Protocol
         private EquipItem _resultEquip = null;
 
         private ResourceResult _resourceResult = null;
-        private ItemChanges _itemChanges = null;
+        private ItemChanges _itemChanges;
 
         public LuxuryEquip(EquipItem item, long luxuryCode, CorgiRequestCallback callback)
             : base(callback)

@@ -12,7 +12,7 @@ public class RaidGetList : CorgiRequest
 {
 	public string _raidType;
 
-	public RaidGetList(string raidType, CorgiRequestCallback callback)
+	public RaidGetList(string raidType, CorgiRequestCallback callback = null)
 		: base(callback)
 	{
 		Url = "raid/list";

@@ -1,7 +1,6 @@
 using System;
 using Corgi.GameLogic;
 using Corgi.UI;
-using DebugUtility;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
@@ -82,10 +81,10 @@ namespace Corgi.Protocol
             // This endpoint takes payment as a boolean, gem or not. Gold is sent as useGem=false.
             switch (payment)
             {
-                case PaymentType.PT_GEM:
+                case PaymentType.Gem:
                     Params.AddField("useGem", true);
                     break;
-                case PaymentType.PT_GOLD:
+                case PaymentType.Gold:
                     Params.AddField("useGem", false);
                     break;
                 // Any payment other than gem or gold only asserts, and no useGem field is added
@@ -158,10 +157,10 @@ namespace Corgi.Protocol
             // assertion, and no payment field is sent.
             switch (payment)
             {
-                case PaymentType.PT_GEM:
+                case PaymentType.Gem:
                     Params.AddField("payment", "gem");
                     break;
-                case PaymentType.PT_FP:
+                case PaymentType.Fp:
                     Params.AddField("payment", "fp");
                     break;
                 case PaymentType.PT_COUNT:

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CIT;
 using Corgi;
 
 namespace Corgi.Spec

@@ -15,7 +15,7 @@ namespace Corgi.Spec
 		{
 			_map = new Dictionary<long, DungeonSpecMap>();
 
-			Category = StaticDataCategory.Dungeon;
+			Category = StaticDataCategory.dungeonInfo;
 		}
 
 		// for map search

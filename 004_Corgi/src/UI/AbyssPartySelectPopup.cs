@@ -14,8 +14,9 @@ namespace Corgi.UI
         void Awake()
         {
             // This must be set before base.Awake so the type is in place when base setup runs.
-            CorgiWidgetType = UIWidgetType.AbyssPartyPopup;
+            CorgiWidgetType = UIWidgetType.AbyssPartySelectDialog;
             base.Awake();
+            currentPartyType = ePartySelectType.eParty_Abyss;
         }
 
         public override void Open()

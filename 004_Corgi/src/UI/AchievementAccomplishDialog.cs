@@ -15,7 +15,7 @@ public class AchievementAccomplishDialog : DialogBase
     protected override void Awake()
     {
         // Assigned before base.Awake runs, so base setup sees this widget type.
-        this.CorgiWidgetType = UIWidgetType.ACHIEVEMENT_ACCOMPLISH;
+        this.CorgiWidgetType = UIWidgetType.AchievementAccomplishDialog;
 
         base.Awake();
 

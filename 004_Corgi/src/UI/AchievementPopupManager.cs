@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Corgi.GameLogic;
 using Corgi.Protocol;
-using Corgi.UI.IconItem;
 using Corgi.Spec;
 
 namespace Corgi.UI
@@ -151,7 +150,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.Achievement_Popup;
+            CorgiWidgetType = UIWidgetType.AchievementDialog;
             base.Awake();
 
             foreach (var tabInfo in TabInfoList) {
@@ -189,7 +188,7 @@ namespace Corgi.UI
             _useOpenCloseAnimation = true;
 
             if (popupType == PopupType.Friend) {
-                NewTagIconManager.Instance.HideNew(NewTagIconType.SocialButtonInEtc);
+                NewTagIconManager.Instance.HideNew(NewTagIconType.GNB_Social);
                 foreach (AchievementTabInfo tabInfo in TabInfoList) {
                     if (tabInfo != null && tabInfo.tabButton != null) {
                         UIButtonColor button = tabInfo.tabButton.GetComponent<UIButtonColor>();
@@ -310,11 +309,11 @@ namespace Corgi.UI
 
             // 성취 탭 활성화시 새로운 업적이 있으면 끔.
             if (AchievementTabMenu.Feat == currentTab) {
-                if (NewTagIconManager.Instance.IsNew(NewTagIconType.TabAchievement)) {
-                    NewTagIconManager.Instance.HideNew(NewTagIconType.TabAchievement);
+                if (NewTagIconManager.Instance.IsNew(NewTagIconType.AchievementTab)) {
+                    NewTagIconManager.Instance.HideNew(NewTagIconType.AchievementTab);
                     // The menu badge is cleared only when the social button has no new mark of its
                     // own.
-                    if (!NewTagIconManager.Instance.IsNew(NewTagIconType.SocialButtonInEtc)) {
+                    if (!NewTagIconManager.Instance.IsNew(NewTagIconType.GNB_Social)) {
                         NewTagIconManager.Instance.HideNew(NewTagIconType.MenuInEtc);
                     }
                 }
@@ -940,15 +939,15 @@ namespace Corgi.UI
                 // MyRankLimit 3 uses the keys "rankLimit3" and "rankLimit2".
                 if (Player.Instance.MyRankLimit > 1) {
                     string labelString = Singleton<CorgiStaticStringData>.Instance.GetString
-                                                (LangStringType.RankData, "labelString_RankingLimited");
+                                                (LangStringType.labelString, "labelString_RankingLimited");
                     string rankLimitStr = Singleton<CorgiStaticStringData>.Instance.GetString
-                                                (LangStringType.Moonlight, "rankLimit" + Player.Instance.MyRankLimit.ToString());   
+                                                (LangStringType.rankingInfo, "rankLimit" + Player.Instance.MyRankLimit.ToString());   
                     string prevlimitlimitStr = Singleton<CorgiStaticStringData>.Instance.GetString
-                                                (LangStringType.Moonlight, "rankLimit" + (Player.Instance.MyRankLimit -1).ToString());   
+                                                (LangStringType.rankingInfo, "rankLimit" + (Player.Instance.MyRankLimit -1).ToString());   
                     rankTipText.text =  CorgiString.Format(labelString, rankLimitStr, prevlimitlimitStr);
                 } else {
                     string labelString = Singleton<CorgiStaticStringData>.Instance.GetString
-                                                (LangStringType.RankData, "labelString_RankingNoLimited");
+                                                (LangStringType.labelString, "labelString_RankingNoLimited");
                     rankTipText.text = labelString;
                 }
             }

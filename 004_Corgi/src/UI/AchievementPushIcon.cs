@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Corgi.InGame;
 using Corgi.Spec;
 using Corgi.GameLogic;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Corgi.InGame;
 using Corgi.Spec;
 using Corgi.GameLogic;
 
@@ -91,7 +90,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.RankList;
+            CorgiWidgetType = UIWidgetType.AchievementRankListDialog;
 
             base.Awake();
 
@@ -291,7 +290,7 @@ namespace Corgi.UI
             _dungeonRankingState = state;
             _weeklyRankType = type;
             // Weekly rows are drawn with the BOSS_STAGE ranking type.
-            _dungeonRankingType = DungeonRankingType.BOSS_STAGE;
+            _dungeonRankingType = DungeonRankingType.Raid;
 
             JSONObject myRankJson = rankListJson.ParseObject("myRank");
             if (myRankJson != null)
@@ -359,7 +358,7 @@ namespace Corgi.UI
             _friendRankInfoList.Clear();
 
             _dungeonRankingState = state;
-            _dungeonRankingType = DungeonRankingType.ABYSS_STAGE;
+            _dungeonRankingType = DungeonRankingType.Floor;
 
             JSONObject myRankJson = rankListJson.ParseObject("myAbyssRank");
             if (myRankJson != null)
@@ -410,7 +409,7 @@ namespace Corgi.UI
 
             switch (_dungeonRankingState)
             {
-                case DungeonRankingState.COMPLETED:
+                case DungeonRankingState.Finished:
                     Title = CorgiString.Format("'{0}'", DungeonName);
 
                     rankInfoList = (_currentTabIndex == 0 ? _rankInfoList : _friendRankInfoList);
@@ -418,7 +417,7 @@ namespace Corgi.UI
 
                 // YESTERDAY always shows the full list, whichever tab was selected, and its tab
                 // buttons are hidden.
-                case DungeonRankingState.YESTERDAY:
+                case DungeonRankingState.Prev:
                     Title = CorgiString.Format("'{0}'", DungeonName);
 
                     rankInfoList = _rankInfoList;
@@ -437,7 +436,7 @@ namespace Corgi.UI
             }
             else if(_rankType == RankType.Weekly)
             {
-                Title = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.RankingInfo,
+                Title = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.rankingInfo,
                     "rankingInfo_name_" + ((int)_weeklyRankType).ToString()); ;
             }
 
@@ -496,12 +495,12 @@ namespace Corgi.UI
         {
             switch (_dungeonRankingState)
             {
-                case DungeonRankingState.COMPLETED:
+                case DungeonRankingState.Finished:
                     SetActiveGO(tabButtonsGO, true);
                     SetActiveGO(annotateGO, false);
                     break;
 
-                case DungeonRankingState.YESTERDAY:
+                case DungeonRankingState.Prev:
                     SetActiveGO(tabButtonsGO, false);
                     SetActiveGO(annotateGO, true);
                     break;
@@ -620,7 +619,7 @@ namespace Corgi.UI
                 Close();
 
                 dialog.Active = true;
-                dialog.Title = CorgiString.Format("'{0}'", Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.RankingInfo,
+                dialog.Title = CorgiString.Format("'{0}'", Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.rankingInfo,
                     "rankingInfo_name_" + ((int)_weeklyRankType).ToString()));
 
                 dialog.ReservedPopup = this;

@@ -136,7 +136,7 @@ namespace Corgi.UI
 			// A completed row shows the "complete" icon in place of the step's reward.
 			if(isCompleted == true)
 			{
-				rewardSlot.SetRewardIcon("complete");
+				rewardSlot.SetRewardIcon("complete", 0, 0);
 			}
 			else
 			{
@@ -173,7 +173,7 @@ namespace Corgi.UI
 			Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 			if(dialog != null)
 			{
-				dialog.ShowDialog(dialogString, DialogType.Type01, OnAchievementRewardDialogHandler);
+				dialog.ShowDialog(dialogString, DialogType.OKOnly, OnAchievementRewardDialogHandler);
 			}
 
             // The list is rebuilt after the reward so the claimed step drops out of it.
@@ -205,7 +205,7 @@ namespace Corgi.UI
 				{
 					string achievementID = specAchievementStep.PGS_achievementID;
 					Debug.Log("unlock PGS Achievement : " + achievementID);
-					Singleton<GooglePlayManager>.Instance.setGooglePlayServiceSubmit(GooglePlayManager.BOARD_TYPE_ACHIEVEMENT, achievementID);
+					Singleton<GooglePlayManager>.Instance.setGooglePlayServiceSubmit(GooglePlayManager.BOARD_TYPE_ACHIEVEMENT, achievementID, -1);
 				}
 			}
 

@@ -27,7 +27,7 @@ namespace Corgi.UI
             if (string.IsNullOrEmpty(userNick))
             {
                 //닉네임을 입력해 주세요.
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyUserName"), DialogType.Once);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyUserName"), DialogType.OKOnly);
                 return;
             }
 
@@ -36,7 +36,7 @@ namespace Corgi.UI
             string trimedOwnerNick = CorgiString.Trim(Singleton<Corgi.GameLogic.Player>.Instance.Nickname);
             if (trimedOwnerNick == CorgiString.Trim(userNick))
             {
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.Once);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.OKOnly);
                 return;
             }
 
@@ -86,7 +86,7 @@ namespace Corgi.UI
             }
             else
             {
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.Once);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.OKOnly);
                 // Ends CoRequestAddFriend, which would otherwise wait forever for a result.
                 StopAllCoroutines();
                 cachedSearchResult = null;
@@ -105,7 +105,7 @@ namespace Corgi.UI
             // Uses the input value before it is cleared below.
             string message = CorgiString.Format(rawMessage, userNameInput.value);
 
-            Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(message, DialogType.Once);
+            Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(message, DialogType.OKOnly);
             userNameInput.value = string.Empty;
             cachedSearchResult = null;
         }

@@ -134,7 +134,7 @@ namespace Corgi.UI
         {
             if (titleLabel != null)
             {
-                string prefix = CorgiStaticStringData.Instance.GetString(LangStringType.WORDING, "alvText");
+                string prefix = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "alvText");
                 titleLabel.text = CorgiColor.GetColoredText(CorgiColor.BBC_COLOR_LIGHT_GREEN,
                                                             CorgiString.Format("{0}. {1}", prefix, alevel));
             }

@@ -3,7 +3,6 @@ using UnityEngine;
 using Corgi.Art;
 using Corgi.GameLogic;
 using Corgi.Spec;
-using Corgi.Util;
 
 
 namespace Corgi.UI
@@ -81,7 +80,7 @@ namespace Corgi.UI
                 {
 	                if (SetTransform(caster))
 	                {
-		                Vector3 from = GetAnchorPosition(caster, EffectAnchorType.BODY);
+		                Vector3 from = GetAnchorPosition(caster, EffectAnchorType.UnitCenter);
 		                if (caster is Monster)
 		                {
 			                from = AdjustEffectPosition(from, 5.0f);

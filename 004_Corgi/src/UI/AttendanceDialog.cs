@@ -29,7 +29,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-			CorgiWidgetType = UIWidgetType.DialogAttendance;
+			CorgiWidgetType = UIWidgetType.AttendanceRewardDialog;
 
 			base.Awake();
         }
@@ -140,7 +140,7 @@ namespace Corgi.UI
 			case LoginRewardType.Gem:
 				name = CorgiString.Format("{0} {1}", specLoginReward.amount, GameDataString.GetString("Gem"));
 				break;
-			case LoginRewardType.Pp:
+			case LoginRewardType.Fp:
 				name = CorgiString.Format("{0} {1}", specLoginReward.amount, GameDataString.GetString("FP"));
 				break;
 			case LoginRewardType.Item:
@@ -157,7 +157,7 @@ namespace Corgi.UI
 					name = specShopTicket.label;
 				}
 				break;
-			case LoginRewardType.StaminaPotion:
+			case LoginRewardType.Stamina:
 				SpecShopStaminaPotionInfo specShopStaminaPotionInfo = (Corgi.Spec.SpecShopStaminaPotionInfo)Singleton<CorgiStaticData>.Instance.GetData("shopStaminaPotionInfo", specLoginReward.itemCode);
 				if(null != specShopStaminaPotionInfo)
 				{

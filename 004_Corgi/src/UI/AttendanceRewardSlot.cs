@@ -116,30 +116,30 @@ namespace Corgi.UI
             // Unlisted types and missing spec entries keep whatever icon the slot already had.
             switch (specLoginReward.type)
             {
-                case LoginRewardType.GOLD:
+                case LoginRewardType.Gold:
                     SetIcon("icon_gold");
                     break;
-                case LoginRewardType.GEM:
+                case LoginRewardType.Gem:
                     SetIcon("icon_gem");
                     break;
-                case LoginRewardType.FRIENDSHIP:
+                case LoginRewardType.Fp:
                     SetIcon("icon_fp");
                     break;
-                case LoginRewardType.ITEM:
+                case LoginRewardType.Item:
                     {
                     var specInfo = (Corgi.Spec.SpecItemInfo)CorgiStaticData.Instance.GetData("itemInfo", specLoginReward.itemCode);
                         if (specInfo != null)
                             SetIcon(specInfo.iconName);
                     }
                     break;
-                case LoginRewardType.SHOPTICKETSET:
+                case LoginRewardType.Ticket:
                     {
                     var specInfo = (Corgi.Spec.SpecShopTicketSetInfo)CorgiStaticData.Instance.GetData("shopTicketSetInfo", specLoginReward.itemCode);
                         if (specInfo != null)
                             SetIcon(specInfo.icon);
                     }
                     break;
-                case LoginRewardType.SHOPSTAMINAPOTION:
+                case LoginRewardType.Stamina:
                     {
                     var specInfo = (Corgi.Spec.SpecShopStaminaPotionInfo)CorgiStaticData.Instance.GetData("shopStaminaPotionInfo", specLoginReward.itemCode);
                         if (specInfo != null)
@@ -164,7 +164,7 @@ namespace Corgi.UI
 
             // The frame goes back to normal first so a graded frame from an earlier attachment is
             // not kept. The skill, equip and relic cases then set their own frame.
-            SetEquipGrade(EquipGrade.NORMAL);
+            SetEquipGrade(EquipGrade.Common);
 
             switch (attachType)
             {
@@ -417,9 +417,9 @@ namespace Corgi.UI
         {
             // This range check depends on the enum declaring NORMAL before EPIC. Grades outside
             // the range keep the current frame.
-            if (EquipGrade.NORMAL <= _equipGrade && _equipGrade <= EquipGrade.EPIC)
+            if (EquipGrade.Common <= _equipGrade && _equipGrade <= EquipGrade.Epic)
             {
-                if (_equipGrade == EquipGrade.NORMAL)
+                if (_equipGrade == EquipGrade.Common)
                 {
                     SlotBGSpriteName = "ui_inven_slot";
                 }
@@ -431,11 +431,11 @@ namespace Corgi.UI
                 {
                     SlotBGSpriteName = "ui_inven_slot2";
                 }
-                else if (_equipGrade == EquipGrade.RARE)
+                else if (_equipGrade == EquipGrade.Rare)
                 {
                     SlotBGSpriteName = "ui_inven_slot3";
                 }
-                else if (_equipGrade == EquipGrade.EPIC)
+                else if (_equipGrade == EquipGrade.Epic)
                 {
                     SlotBGSpriteName = "ui_inven_slot4";
                 }

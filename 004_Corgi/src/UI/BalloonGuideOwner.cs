@@ -239,7 +239,7 @@ namespace Corgi.UI
             {
                 if (guideKey == null)
                     continue;
-                string text = isCustom == false ? Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey) : GetCustomText(guideKey);
+                string text = isCustom == false ? Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey) : GetCustomText(guideKey);
                 if ( text != null)
                 {
                     guideText = CorgiString.Format("{0}{1}\n", guideText, text);
@@ -295,7 +295,7 @@ namespace Corgi.UI
 
                 case "status_initiative":
                     {
-                        text = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey);
+                        text = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
                     }
                     break;
 
@@ -327,7 +327,7 @@ namespace Corgi.UI
                             StatType statType = (StatType)System.Enum.Parse(typeof(StatType), key, true);
                             value = statViewer.CharacterInst.GetStatProb(statType);
 
-                            string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey);
+                            string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
                             // The stat is a fraction shown as a percent with two decimals: 0.1234
                             // shows as 12.34. Only a bare "{0}" is rewritten, so a format that
                             // already has a specifier keeps it.
@@ -337,7 +337,7 @@ namespace Corgi.UI
                         else
                         {
                             // Without a character, the same text shows 0.00.
-                            string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey);
+                            string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
                             textFormat = textFormat.Replace("{0}", "{0:F2}");
                             text = CorgiString.Format(textFormat, 0.0f);
                         }
@@ -370,7 +370,7 @@ namespace Corgi.UI
 
                         // Unlike the stat cases above, the format is used as is, so the decimals
                         // depend on the localized string.
-                        string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey);
+                        string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
                         text = CorgiString.Format(textFormat, value * 100);
                     }
                     break;
@@ -397,7 +397,7 @@ namespace Corgi.UI
                             }
                         }
 
-                        string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey);
+                        string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
                         text = CorgiString.Format(textFormat, value * 100);
                     }
                     break;
@@ -405,7 +405,7 @@ namespace Corgi.UI
 
             if (text == null)
             {
-                text = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.SYSTEM, guideKey);
+                text = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
 
                 if (string.IsNullOrEmpty(text))
                 {

@@ -28,7 +28,7 @@ namespace Corgi.UI
 		#region Mecanim
 		protected override void Awake()
         {
-			CorgiWidgetType = UIWidgetType.DialogBossRaidGemCharge;
+			CorgiWidgetType = UIWidgetType.BossRaidGemChargeDialog;
 			
 			base.Awake();
         }
@@ -120,7 +120,7 @@ namespace Corgi.UI
 				// Summon and entry confirmations share the same message.
 				string message = GameDataString.GetLabelString("labelString_BossRaidGemCharge_4");
 				
-				dialog.ShowDialog (message, DialogType.OkCancel, OnConfirmChargeSummon);
+				dialog.ShowDialog (message, DialogType.OKCancel, OnConfirmChargeSummon);
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace Corgi.UI
 			{
 				string message = GameDataString.GetLabelString("labelString_BossRaidGemCharge_4");
 				
-				dialog.ShowDialog (message, DialogType.OkCancel, OnConfirmChargeEnter);
+				dialog.ShowDialog (message, DialogType.OKCancel, OnConfirmChargeEnter);
 			}
 		}
 

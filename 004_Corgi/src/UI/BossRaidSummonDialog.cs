@@ -107,7 +107,7 @@ namespace Corgi.UI
 		#region Mecanim
 		protected override void Awake()
         {
-			CorgiWidgetType = UIWidgetType.DialogBossRaidSummon;
+			CorgiWidgetType = UIWidgetType.BossRaidSummonDialog;
 			
 			base.Awake();
         }
@@ -539,7 +539,7 @@ namespace Corgi.UI
 
 			if(null != m_lbLevel)
 			{
-				string levelText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, "lvText");
+				string levelText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "lvText");
 				m_lbLevel.text = CorgiString.Format("{0}.{1}", levelText, bossRaidSummonInfo.level);
 			}
 

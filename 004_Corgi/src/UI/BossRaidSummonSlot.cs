@@ -63,7 +63,7 @@ namespace Corgi.UI
             // 보스 레벨
             if (null != m_lbBossLevel)
             {
-                string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.GAME_TEXT, "lvText");
+                string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "lvText");
                 m_lbBossLevel.text = CorgiString.Format("{0}.{1}", lvText, m_BossRaidSummonInfo.level);
             }
             IsLocked = !canSummon;

@@ -69,8 +69,8 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 			if(spec == null) return false;
 			_icon = spec.icon;
 			_desc = spec.desc;
-			_duration = spec.duration;
-			_waitingTime = spec.nextBroadcastDelay; 
+			_duration = (float)spec.duration;
+			_waitingTime = (float)spec.nextBroadcastDelay; 
 			_remainedWaitingTime = 0f;
 
 			return true;
@@ -179,11 +179,11 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 	public void Update()
 	{
 		if(_init == false || _isActive == false) return;
-		if(Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.TOP ||
-			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.GAME ||
+		if(Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.MainMenu ||
+			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat ||
 			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.GAME_EXPEDITION ||
-			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.GAME_SUMMONBOSS ||
-			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.STARTUP) {
+			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.MultiBossCombat ||
+			Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Login) {
 			return;
 		}
 		float fDeltaTime = Time.deltaTime;
@@ -330,7 +330,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 		
 		switch(broadcastType)
 		{
-		case BroadcastType.SYSTEM :
+		case BroadcastType.AdminText :
 		{
 			message = CorgiJson.ParseString(json, "bcMessage");
 			repeatTime = CorgiJson.ParseInt(json, "repeatTime");
@@ -346,14 +346,14 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 			result.Set(broadcastType, bcId, message, broadcastInfo.Duration, repeat, repeatTime);
 		}
 			break;
-		case BroadcastType.NEW_FEAT  :
-		case BroadcastType.MON_COMBO_KILL :
-		case BroadcastType.MON_KILL  :
-		case BroadcastType.NEW_EXPLORE :
-		case BroadcastType.LEGEND_EQUIP :
-		case BroadcastType.REBIRTH_SKILL_SCROLL :
-		case BroadcastType.FIRST_GUILD_ACHIEVEMENT :
-		case BroadcastType.LEGEND_RELIC :
+		case BroadcastType.FeatCleared1  :
+		case BroadcastType.RankingChange1st :
+		case BroadcastType.FinishRanking  :
+		case BroadcastType.FirstCleared :
+		case BroadcastType.GetFableEquipment :
+		case BroadcastType.GetMasterScroll :
+		case BroadcastType.GuildAchievementCleared1 :
+		case BroadcastType.GetRelic :
 		{
 			message = CreateBroadcastMessage(broadcastType, bcCode, CorgiJson.ParseArray(json, "bcParams"));
 
@@ -391,7 +391,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 		string resultString = null;
 
 		// CSV의 문자열
-		string desc = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BROADCAST, broadcastInfo.Desc);
+		string desc = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.broadcast, broadcastInfo.Desc);
 
 		if(desc != null)
 		{
@@ -428,14 +428,14 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 			switch(paramType)
 			{
 			// 닉네임
-			case BroadcastParamType.NICKNAME :
+			case BroadcastParamType.User :
 			{
 				paramText = CorgiJson.ParseString(json, "nickname");
 			}
 				break;
 
 			// 신규 무공의 경우, 무공 이름을 text로 얻는다.
-			case BroadcastParamType.FEAT :
+			case BroadcastParamType.Feat :
 			{
 				featCode = CorgiJson.ParseLong(json, "featCode");
 				SpecFeatInfo specFeat = Singleton<CorgiStaticData>.Instance.GetData("featInfo", featCode) as SpecFeatInfo;
@@ -452,21 +452,21 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 				break;
 
 			// 신규 던전의 경우, 이름을 text로 얻는다.
-			case BroadcastParamType.DUNGEON :
+			case BroadcastParamType.Dungeon :
 			{
 				// featCode is reused here to hold the dungeon code.
 				featCode = CorgiJson.ParseLong(json, "dungeonCode");
 
 				// Any dungeon type other than RAID or CHALLENGE uses the RAFTNAME table.
-				LangStringType langType = LangStringType.RAFTNAME; 
+				LangStringType langType = LangStringType.dungeonInfo; 
 				DungeonType dungeonType = (DungeonType)(int)CorgiSpecHelper.ParseEnum(typeof(DungeonType), CorgiJson.ParseString(json, "dungeonType"));
 				if(dungeonType == DungeonType.RAID)
 				{
-					langType = LangStringType.RAIDNAME;
+					langType = LangStringType.raidDungeonInfo;
 				}
 				else if(dungeonType == DungeonType.CHALLENGE)
 				{
-					langType = LangStringType.CHALLENGENAME;
+					langType = LangStringType.heroicDungeonInfo;
 				}
 				
 				paramText = Singleton<CorgiStaticStringData>.Instance.GetString(langType , "name" , featCode);
@@ -478,7 +478,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 				break;
 
 				//전설 장비
-			case BroadcastParamType.EQUIP :
+			case BroadcastParamType.Equip :
 				{
 					featCode = CorgiJson.ParseLong(json, "equipCode");
 					SpecEquipInfo equipInfo = Singleton<CorgiStaticData>.Instance.GetData("equipInfo", featCode) as SpecEquipInfo;
@@ -492,7 +492,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 				}
 				break;
 				//영혼 깃든 스킬 
-			case BroadcastParamType.SKILL :
+			case BroadcastParamType.Skill :
 					{
 						featCode = CorgiJson.ParseLong(json, "skillCode");
 						SpecSkillScrollInfo scrollInfo = Singleton<CorgiStaticData>.Instance.GetData("skillScrollInfo", featCode) as SpecSkillScrollInfo;
@@ -506,14 +506,14 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 					}
 					break;
 					//길드 명	
-				case BroadcastParamType.GUILD : {
+				case BroadcastParamType.Guild : {
 					if( CorgiJson.IsValidString(json, "name") == true) {
 						paramText = CorgiJson.ParseString(json, "name");
 					}
 				}
 					break;
 				// 신규 업적. 길드
-				case BroadcastParamType.ACHIVE_STEP:
+				case BroadcastParamType.Achievement:
 				{
 					featCode = CorgiJson.ParseLong(json, "stepCode");
 					SpecGuildAchievementStepInfo	 stepInfo = Singleton<GuildManager>.Instance.GetSpecAchievementStep(featCode);
@@ -528,7 +528,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 				} break;
 				
 				// 신규 유물. 전설.
-			case BroadcastParamType.RELIC : {
+			case BroadcastParamType.Relic : {
 				featCode = CorgiJson.ParseLong(json, "relicCode");
 				SpecRelicInfo equipInfo = Singleton<CorgiStaticData>.Instance.GetData("relicInfo", featCode) as SpecRelicInfo;
 				if(equipInfo != null )
@@ -562,7 +562,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 
 	private SystemMessage GetBroadcastUI()
 	{
-		return Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.SYSTEMMESSAGE) as SystemMessage;
+		return Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.SystemMessage) as SystemMessage;
 	}
 
 
@@ -584,7 +584,7 @@ public partial class BroadcastManager : Singleton<BroadcastManager>, ICorgiInit
 	public void OnCheckBroadcastingCallback(CorgiRequest req)
 	{
 		// Responses that arrive during STARTUP are dropped.
-		if(Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.STARTUP)
+		if(Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Login)
 			return;
 
 		JSONObject json = req.Response;

@@ -15,11 +15,11 @@ namespace Corgi.UI
             if (_target == null || _cameraContainer == null)
                 return;
 
-            Vector3 direction = _target.GetEffectPositionForCamera(EffectAnchorType.TARGET, _cameraContainer);
+            Vector3 direction = _target.GetEffectPositionForCamera(EffectAnchorType.Target, _cameraContainer);
 
             // The end point is the target-derived direction times EffectStrength. For example, a
             // direction of (0,0,2) with strength 0.5 ends at local (0,0,1).
-            LeanTween.moveLocal(_cameraContainer, direction * _spec.EffectStrength, _spec.Duration).setEase(CorgiTools.GetLeanTweenEaseType(_spec.EaseFunc));
+            LeanTween.moveLocal(_cameraContainer, direction * _spec.EffectStrength, (float)_spec.Duration).setEase(CorgiTools.GetLeanTweenEaseType(_spec.EaseFunc));
         }
 
         // camera back to normal position
@@ -32,7 +32,7 @@ namespace Corgi.UI
 
             // Returns to the local origin in half the zoom time. When the tween completes it snaps
             // position and rotation to exact zero.
-            LeanTween.moveLocal(_cameraContainer, direction * _spec.EffectStrength, _spec.Duration * 0.5f).setOnComplete(InitCameraPosition).setEase(CorgiTools.GetLeanTweenEaseType(_spec.EaseFunc));
+            LeanTween.moveLocal(_cameraContainer, direction * _spec.EffectStrength, (float)_spec.Duration * 0.5f).setOnComplete(InitCameraPosition).setEase(CorgiTools.GetLeanTweenEaseType(_spec.EaseFunc));
         }
 
         private void InitCameraPosition()
@@ -82,7 +82,7 @@ namespace Corgi.UI
 
             if (_cameras != null && _cameras.Length > 0)
             {
-                _duration = _spec.Duration;
+                _duration = (float)_spec.Duration;
                 _fieldOfView = _cameras[0].fieldOfView;
                 _tweenType = CorgiTools.GetLeanTweenEaseType(_spec.EaseFunc);
                 // Tweens a 0..1 factor that SetEulerAngle multiplies by the target angles.
@@ -138,7 +138,7 @@ namespace Corgi.UI
 
         public override void Duration()
         {
-            shakeTime = _spec.Duration;
+            shakeTime = (float)_spec.Duration;
             Shake();
         }
 

@@ -1,6 +1,5 @@
 using Corgi.GameLogic;
 using Corgi.Spec;
-using Corgi.Utils;
 
 namespace Corgi.UI
 {
@@ -14,7 +13,7 @@ namespace Corgi.UI
         {
             switch (cameraEffectType)
             {
-                case CameraEffectType.ZOOM_IN_ON_TARGET:
+                case CameraEffectType.ZoomInOnTarget:
                     {
                         ICameraEffectAction ret = new ZoomInOnTargetAction();
                         // A rejected spec is logged and asserted, then reported as null rather
@@ -27,7 +26,7 @@ namespace Corgi.UI
                         }
                         return ret;
                     }                  
-                case CameraEffectType.CAMERA_SHAKE:
+                case CameraEffectType.CameraShake:
                     {
                         ICameraEffectAction ret = new CameraShakeAction();
                         if (!ret.SetSpec(spec))

@@ -80,7 +80,7 @@ namespace Corgi.UI
                 _cameraEffectAction.RollBack();
                 // Waits a full spec duration after starting the rollback. This is longer than the
                 // half-duration zoom rollback.
-                yield return new WaitForSeconds(_spec.Duration);
+                yield return new WaitForSeconds((float)_spec.Duration);
             }
         }
 
@@ -97,11 +97,11 @@ namespace Corgi.UI
             StartCoroutine(PlayEffect(nodeDelay));
 
             // The larger delay wins. For example, StartDelay 0.2 and NodeDelay 0.5 add 0.5.
-            float additionalInitTime = Mathf.Max(_spec.StartDelay, _spec.NodeDelay);
+            float additionalInitTime = Mathf.Max((float)_spec.StartDelay, (float)_spec.NodeDelay);
             nodeDelay += additionalInitTime;
 
             // tree runtime needs additional time with timeline time (not delta time).
-            float totalTime = nodeDelay + _spec.EndDelay + (_cameraSpec.RollBack ? _spec.Duration : 0);
+            float totalTime = nodeDelay + (float)_spec.EndDelay + (_cameraSpec.RollBack ? (float)_spec.Duration : 0);
 
             // For example, nodeDelay 0.5, EndDelay 1 and Duration 2 with RollBack set give 3.5.
             // This reads _cameraSpec, so Load must have succeeded.

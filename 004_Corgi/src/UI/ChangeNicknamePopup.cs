@@ -1,7 +1,6 @@
 using UnityEngine;
 using Corgi.Protocol;
 
-using Corgi.Kit;
 
 
 namespace Corgi.UI

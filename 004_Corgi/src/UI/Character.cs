@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Corgi;
 using Corgi.Art;
 using Corgi.GameLogic;
-using Corgi.Process;
 using Corgi.Spec;
 using UnityEngine;
 
@@ -258,7 +257,7 @@ namespace Corgi.UI
         {
             if(_skipDeadEffect == false && _isDead == false)
             {
-                SoundHelper.PlayCharacterVoice(_modelName, CharacterVoiceType.Died);
+                SoundHelper.PlayCharacterVoice(_modelName, CharacterVoiceType.Dead);
             }
 
             base.Dead();
@@ -526,7 +525,7 @@ namespace Corgi.UI
                 SetCharacterDamageVisible(false);
             }
 
-            GuideManager.Instance.AddGuideCondition(GuideConditionType.OneUnitHP, (100*percent).ToString());
+            GuideManager.Instance.AddGuideCondition(GuideConditionType.HPUnderPercent, (100*percent).ToString());
         }
 
         /// <summary>
@@ -789,7 +788,7 @@ namespace Corgi.UI
                 bonusExpLabel.gameObject.SetActive(false);
             }
 
-            if (Player.Instance.HasVipBonus(VipBonusType.AdditionalExp))
+            if (Player.Instance.HasVipBonus(VipBonusType.Exp))
             {
                 SpecVipBonusInfo specVipBonusInfo = CorgiLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
                 if (specVipBonusInfo == null)
@@ -1146,7 +1145,7 @@ namespace Corgi.UI
                 {
                     if (luckyTurnEffect.activeSelf == false)
                     {
-                        SoundHelper.PlayCharacterVoice(_modelName, CharacterVoiceType.Lucky);
+                        SoundHelper.PlayCharacterVoice(_modelName, CharacterVoiceType.ActiveLuck);
                     }
 
                     luckyTurnEffect.SetActive(true);
@@ -1168,7 +1167,7 @@ namespace Corgi.UI
         {
             if (levelUpEffect != null)
             {
-                CorgiArtTools.SetLayer(levelUpEffect, CorgiLayer.PreCombatUI, true);
+                CorgiArtTools.SetLayer(levelUpEffect, CorgiLayer.UILayer, true);
                 levelUpEffect.SetActive(show);
             }
         }

@@ -40,7 +40,7 @@ namespace Corgi.UI
                 _initialized = true;
                 // Assumes the stat enum values from MAXHP to LUCKRATING are contiguous and in
                 // order. A stat outside that range is never listed.
-                for (CharEnhanceStat stat = CharEnhanceStat.CHARENHANCESTAT_MAXHP; stat <= CharEnhanceStat.CHARENHANCESTAT_LUCKRATING; stat++)
+                for (CharEnhanceStat stat = CharEnhanceStat.Hp; stat <= CharEnhanceStat.LuckRating; stat++)
                 {
                     items.Add(stat.ToString());
                 }
@@ -132,31 +132,31 @@ namespace Corgi.UI
             if (popupList != null && _charInstance != null)
             {
                 int statValue = 0;
-                if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_MAXHP.ToString())
+                if (popupList.value == CharEnhanceStat.Hp.ToString())
                 {
                     statValue = _charInstance.MaxHP_S;
                 }
-                else if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_ATKPOWER.ToString())
+                else if (popupList.value == CharEnhanceStat.AttackPower.ToString())
                 {
                     statValue = _charInstance.AttackPower_S;
                 }
-                else if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_ARMOR.ToString())
+                else if (popupList.value == CharEnhanceStat.Armor.ToString())
                 {
                     statValue = _charInstance.Armor_S;
                 }
-                else if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_SPELLPOWER.ToString())
+                else if (popupList.value == CharEnhanceStat.SpellPower.ToString())
                 {
                     statValue = _charInstance.SpellPower_S;
                 }
-                else if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_SPELLRESIST.ToString())
+                else if (popupList.value == CharEnhanceStat.SpellResist.ToString())
                 {
                     statValue = _charInstance.SpellResist_S;
                 }
-                else if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_CRITRATING.ToString())
+                else if (popupList.value == CharEnhanceStat.CritRating.ToString())
                 {
                     statValue = _charInstance.CritRating_S;
                 }
-                else if (popupList.value == CharEnhanceStat.CHARENHANCESTAT_LUCKRATING.ToString())
+                else if (popupList.value == CharEnhanceStat.LuckRating.ToString())
                 {
                     statValue = _charInstance.LuckRating_S;
                 }

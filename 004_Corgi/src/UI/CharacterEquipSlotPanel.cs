@@ -3,7 +3,6 @@ using Corgi.Protocol;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.iOS;
 
 namespace Corgi.UI
 {
@@ -95,7 +94,7 @@ namespace Corgi.UI
 						EquipDialog equipDialog = Singleton<GamePhaseManager>.Instance.GetEquipDialog();
 						if (equipDialog != null && equipDialog.IsOpen == false)
 						{
-							slot.ShowEquipEffect(CorgiLayer.DUNGEON);
+							slot.ShowEquipEffect(CorgiLayer.EffectLayer);
 						}						
 					}
 				}
@@ -229,7 +228,7 @@ namespace Corgi.UI
 			equipItemList.Add(charInst.GetEquipItem(EquipType.Trinket));
 			equipItemList.Add(charInst.GetEquipItem(EquipType.Helmet));
 			equipItemList.Add(charInst.GetEquipItem(EquipType.Glove));
-			equipItemList.Add(charInst.GetEquipItem(EquipType.Shoes));
+			equipItemList.Add(charInst.GetEquipItem(EquipType.Boots));
 			equipItemList.Add(charInst.GetEquipItem(EquipType.HonorFlag));
 
 			List<IInventoryItem> inventoryItemList = Singleton<Player>.Instance.InventoryItemList;
@@ -248,7 +247,7 @@ namespace Corgi.UI
 			collectEquipList.Add(EquipType.Trinket, new List<EquipItem>());
 			collectEquipList.Add(EquipType.Helmet, new List<EquipItem>());
 			collectEquipList.Add(EquipType.Glove, new List<EquipItem>());
-			collectEquipList.Add(EquipType.Shoes, new List<EquipItem>());
+			collectEquipList.Add(EquipType.Boots, new List<EquipItem>());
 			collectEquipList.Add(EquipType.HonorFlag, new List<EquipItem>());
 
 			foreach (IInventoryItem inventoryItem in inventoryItemList)

@@ -42,7 +42,7 @@ namespace Corgi.UI
 			}
 			spriteIconList.Clear();
 		}
-		public void SetCharacterIcon(List<CharacterType> chrTypeList, bool isShortTooltip) {
+		public void SetCharacterIcon(List<CharacterType> chrTypeList, bool isShortTooltip = false) {
 			Clear();
 			for (int i = 0; i < chrTypeList.Count; i += 1) {
 				CharacterType chrType = chrTypeList[i];

@@ -45,17 +45,17 @@ namespace Corgi.UI
 
             // The widget type depends on the layer. Passive skill upgrades are allowed on the UI
             // layer and blocked on the popup layer. Other layers keep the current type.
-            if (gameObject.layer == (int)CorgiLayer.Corgi_UI)
+            if (gameObject.layer == (int)CorgiLayer.UILayer)
             {
-                CorgiWidgetType = UIWidgetType.UIWIDGETTYPE_CHARACTER_INFO_BLUR_POPUP;
+                CorgiWidgetType = UIWidgetType.CharacterInfo;
                 if (m_uiCharacterPassiveSkills != null)
                 {
                     m_uiCharacterPassiveSkills.SetUpgradeEnable(true);
                 }
             }
-            else if (gameObject.layer == (int)CorgiLayer.Corgi_UI_POPUP)
+            else if (gameObject.layer == (int)CorgiLayer.GlobalUILayer)
             {
-                CorgiWidgetType = UIWidgetType.UIWIDGETTYPE_CHARACTER_INFO_BLUR_EFFECT;
+                CorgiWidgetType = UIWidgetType.CharacterInfoEffectLayer;
                 if (m_uiCharacterPassiveSkills != null)
                 {
                     m_uiCharacterPassiveSkills.SetUpgradeEnable(false);
@@ -63,7 +63,7 @@ namespace Corgi.UI
             }
 
             // Registers with the phase manager only when a widget type has been set.
-            if (_uiWidgetType != UIWidgetType.UIWIDGETTYPE_NONE)
+            if (_uiWidgetType != UIWidgetType.Undefined)
                 GamePhaseManager.Instance.RegisterWidget(this);
         }
 
@@ -145,7 +145,7 @@ namespace Corgi.UI
             bool useUpgradeButton = false;
             // The effect-layer type never offers the upgrade. Other types need the level to reach
             // possibleLevel and additional levels to be enabled.
-            if (CorgiWidgetType != UIWidgetType.UIWIDGETTYPE_CHARACTER_INFO_BLUR_EFFECT)
+            if (CorgiWidgetType != UIWidgetType.CharacterInfoEffectLayer)
                 useUpgradeButton = (characterItem.Level >= possibleLevel) && CorgiStaticData.Instance.UseAdditionalLevel();
 
             EnableStatUpgradeButton(useUpgradeButton);
@@ -161,7 +161,7 @@ namespace Corgi.UI
                 m_lbStatUpgradeLevel.text = possibleLevel.ToString();
             }
 
-            string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.LANGSTRING_DEFAULT, "lvText");
+            string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "lvText");
 
             nameLabel.text = characterItem.CharName;
             levelLabel.text = CorgiString.Format("{0}.{1}", lvText, characterItem.Level.ToString());
@@ -224,7 +224,7 @@ namespace Corgi.UI
             }
 
             // Adds a guide condition on every call, including every Refresh.
-            GuideManager.Instance.AddGuideCondition(GuideConditionType.GUIDECONDITION_ANY_CHARACTER_LEVEL, new string[] { characterItem.Level.ToString() });
+            GuideManager.Instance.AddGuideCondition(GuideConditionType.ActiveCharacterLevelOver, new string[] { characterItem.Level.ToString() });
 
             if (null != m_lbStatUpgradeLevel)
             {
@@ -255,7 +255,7 @@ namespace Corgi.UI
                 groupAdditionalExpBar.SetVisible(false);
 
             nameLabel.text = CorgiStaticStringData.Instance.GetString
-            (LangStringType.LANGSTRING_CHARACTER, "charName", (long)specCharInfo.charType, -1);
+            (LangStringType.characterInfo, "charName", (long)specCharInfo.charType, -1);
             levelLabel.text = "Lv." + level.ToString();
             classNameLabel.text = specCharInfo.Name;
             roleType.spriteName = SpriteNameStringHelper.CharacterRoleType(specCharInfo.type, grade);
@@ -290,7 +290,7 @@ namespace Corgi.UI
                 storyLabel.text = specCharInfo.Story;
             }
 
-            GuideManager.Instance.AddGuideCondition(GuideConditionType.GUIDECONDITION_ANY_CHARACTER_LEVEL, new string[] { level.ToString() });
+            GuideManager.Instance.AddGuideCondition(GuideConditionType.ActiveCharacterLevelOver, new string[] { level.ToString() });
 
             if (null != m_lbStatUpgradeLevel)
             {
@@ -422,7 +422,7 @@ namespace Corgi.UI
             if (effectGO != null)
             {
                 effectGO.transform.parent = null;
-                CorgiArtTools.SetLayer(effectGO, CorgiLayer.Corgi_UI_POPUP, true);
+                CorgiArtTools.SetLayer(effectGO, CorgiLayer.GlobalUILayer, true);
                 effectGO.SetActive(false);
                 effectGO.SetActive(true);
 

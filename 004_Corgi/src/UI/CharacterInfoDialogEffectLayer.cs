@@ -8,7 +8,7 @@ namespace Corgi.UI
         {
             // Set before base Awake so the type is already in place. OnPreLoadComplete may still
             // change it by layer.
-            CorgiWidgetType = UIWidgetType.UIWIDGETTYPE_CHARACTER_INFO_BLUR_EFFECT;
+            CorgiWidgetType = UIWidgetType.CharacterInfoEffectLayer;
             base.Awake();
         }
     }

@@ -285,7 +285,7 @@ namespace Corgi.UI
 		/// <summary>
 		/// 캐릭터의 정보를 설정
 		/// </summary>
-		public void Set(Character character) {
+		public void Set(Corgi.GameLogic.Character character) {
 			// Exp is set before MaxExp. This works because the MaxExp setter recomputes the bar
 			// from the stored experience.
 			Exp = character.Exp;
@@ -294,13 +294,13 @@ namespace Corgi.UI
 			MaxStamina = character.MaxStamina;
 			HP = character.CurHP;
 			MaxHP = character.MaxHP;
-			AttackPower = character.GetStatComp(StatType.BasicAttackPower);
-			Armor = character.GetStatComp(StatType.BasicArmor);
-			SpellPower = character.GetStatComp(StatType.BasicSpellPower);
-			SpellRegist = character.GetStatComp(StatType.BasicSpellRegist);
-			CritRating = character.GetStatComp(StatType.BasicCritRating);
-			LuckRating = character.GetStatComp(StatType.BasicLuckRating);
-			Initiative = character.GetStatComp(StatType.BasicInitiative);
+			AttackPower = character.GetStatComp(StatType.AttackPower);
+			Armor = character.GetStatComp(StatType.Armor);
+			SpellPower = character.GetStatComp(StatType.SpellPower);
+			SpellRegist = character.GetStatComp(StatType.SpellResist);
+			CritRating = character.GetStatComp(StatType.CritRating);
+			LuckRating = character.GetStatComp(StatType.LuckRating);
+			Initiative = character.GetStatComp(StatType.Initiative);
 			PassiveInfo = character.PassiveDesc;
 		}
 		
@@ -314,13 +314,13 @@ namespace Corgi.UI
 			MaxStamina = character.MaxStamina;
 			HP = character.MaxHP;
 			MaxHP = character.MaxHP;
-			AttackPower = character.GetStatComp(StatType.BasicAttackPower);
-			Armor = character.GetStatComp(StatType.BasicArmor);
-			SpellPower = character.GetStatComp(StatType.BasicSpellPower);
-			SpellRegist = character.GetStatComp(StatType.BasicSpellRegist);
-			CritRating = character.GetStatComp(StatType.BasicCritRating);
-			LuckRating = character.GetStatComp(StatType.BasicLuckRating);
-			Initiative = character.GetStatComp(StatType.BasicInitiative);
+			AttackPower = character.GetStatComp(StatType.AttackPower);
+			Armor = character.GetStatComp(StatType.Armor);
+			SpellPower = character.GetStatComp(StatType.SpellPower);
+			SpellRegist = character.GetStatComp(StatType.SpellResist);
+			CritRating = character.GetStatComp(StatType.CritRating);
+			LuckRating = character.GetStatComp(StatType.LuckRating);
+			Initiative = character.GetStatComp(StatType.Initiative);
 			PassiveInfo = character.PassiveDesc;
 		}
 		#endregion

@@ -68,7 +68,7 @@ namespace Corgi.UI
 		{
 			cachedCharacterItem = characterItem;
 			
-			string lvText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Ui, "lvText");
+			string lvText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "lvText");
 			labelCharLevel.text = CorgiString.Format("{0}.{1}", lvText, characterItem.Level.ToString());
 			labelCharName.text = CorgiString.Format("{0} ({1} {2})", characterItem.Name, GameDataString.GetString("characterScore"), characterItem.CharacterScore.ToString()); 
 
@@ -230,7 +230,7 @@ namespace Corgi.UI
 				Dialog dlg = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 				if (dlg != null)
 				{
-					dlg.ShowDialog(GameDataString.GetString("DialogTextStaminaFull"), DialogType.Confirm, null);
+					dlg.ShowDialog(GameDataString.GetString("DialogTextStaminaFull"), DialogType.OKOnly, null);
 				}
 
 				return;

@@ -336,9 +336,9 @@ namespace Corgi.UI
 			if(_touchStackCounter >= 4) {
 				_touchStackCounter = 0;
 				
-				SoundHelper.PlayCharacterVoice(ModelName, CharacterVoiceType.Touched2);
+				SoundHelper.PlayCharacterVoice(ModelName, CharacterVoiceType.TouchRepeat);
 			} else {
-				SoundHelper.PlayCharacterVoice(ModelName, CharacterVoiceType.Touched1);
+				SoundHelper.PlayCharacterVoice(ModelName, CharacterVoiceType.Touch);
 			}
 		}
 		#endregion

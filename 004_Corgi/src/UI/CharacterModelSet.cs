@@ -131,7 +131,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.CHARACTER_MODEL;
+			CorgiWidgetType = UIWidgetType.CharacterModelSet;
 			base.Awake();
 			_isDestroyed = false;
 
@@ -196,7 +196,7 @@ namespace Corgi.UI
 				{
 					// During LOADING the model is readied as EVOLUTION_CAM, otherwise as
 					// INVENTORY.
-					CharacterModelType charModelType = Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.LOADING ? CharacterModelType.EVOLUTION_CAM : CharacterModelType.INVENTORY;
+					CharacterModelType charModelType = Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Loading ? CharacterModelType.EVOLUTION_CAM : CharacterModelType.INVENTORY;
 					Singleton<CharacterModelLoadManager>.Instance.ReadifyCharacterModel(charModelType, modelName);
 
 					CharacterModelAnchor charModelAnchor = GetCharacterModelAnchor(modelName);
@@ -276,23 +276,23 @@ namespace Corgi.UI
 
 				switch (Singleton<GamePhaseManager>.Instance.GamePhase)
 				{
-					case EGamePhase.INIT:
-					case EGamePhase.TITLE:
-					case EGamePhase.LOADING:
+					case EGamePhase.Unknown:
+					case EGamePhase.Login:
+					case EGamePhase.Loading:
 						break;
-					case EGamePhase.LOBBY:
+					case EGamePhase.MainMenu:
 						isDialogOpen = _isGNBFullScreenDialogOpen;
 						isEnabled = !isDialogOpen;
 						break;
-					case EGamePhase.CHARACTER_INVENTORY:
-					case EGamePhase.CHARACTER_INFO:
+					case EGamePhase.Equipment:
+					case EGamePhase.CharacterInfo:
 						if (_isCharacterPromotionScene == false)
 						{
 							isDialogOpen = _isGNBFullScreenDialogOpen || _isCharacterInventoryOpen || _isCharacterEquipDialogOpen || _isCharacterSkillBookOpen || _isCharacterInfoOpen;
 							isEnabled = !isDialogOpen;
 						}
 						break;
-					case EGamePhase.SHOP:
+					case EGamePhase.Shop:
 						if (_isCharacterShopPageOpen == false)
 						{
 							isEnabled = false;
@@ -320,19 +320,19 @@ namespace Corgi.UI
 				// only while a friend dialog is open.
 				if (IsFriendDialogOpen())
 				{
-					EnableCamera(CharacterModelCameraType.DEFAULT, false);
-					EnableCamera(CharacterModelCameraType.FRIEND_FULL, true);
+					EnableCamera(CharacterModelCameraType.Main, false);
+					EnableCamera(CharacterModelCameraType.Friend, true);
 				}
 				else
 				{
-					EnableCamera(CharacterModelCameraType.DEFAULT, true);
-					EnableCamera(CharacterModelCameraType.FRIEND_FULL, false);
+					EnableCamera(CharacterModelCameraType.Main, true);
+					EnableCamera(CharacterModelCameraType.Friend, false);
 				}
 			}
 			else
 			{
-				EnableCamera(CharacterModelCameraType.DEFAULT, false);
-				EnableCamera(CharacterModelCameraType.FRIEND_FULL, false);
+				EnableCamera(CharacterModelCameraType.Main, false);
+				EnableCamera(CharacterModelCameraType.Friend, false);
 			}
 		}
 
@@ -454,7 +454,7 @@ namespace Corgi.UI
 		/// </summary>
 		private void SetModelPositionIndex()
 		{
-			if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.LOADING)
+			if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Loading)
 			{
 				_modelPositionIndex = 3;
 			}
@@ -470,11 +470,11 @@ namespace Corgi.UI
 			{
 				switch (Singleton<GamePhaseManager>.Instance.GamePhase)
 				{
-					case EGamePhase.CHARACTER_INVENTORY:
-					case EGamePhase.SHOP:
+					case EGamePhase.Equipment:
+					case EGamePhase.Shop:
 						_modelPositionIndex = 1;
 						break;
-					case EGamePhase.LOBBY:
+					case EGamePhase.MainMenu:
 					default:
 						_modelPositionIndex = 0;
 						break;

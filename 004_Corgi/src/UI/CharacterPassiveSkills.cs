@@ -24,7 +24,7 @@ namespace Corgi.UI
 		private SkillBookSlot[] m_aUiSkillBookSlots = new SkillBookSlot[4];
 
 		private GameLogic.CharacterItem m_cCharacterItem;
-		private GameLogic.CharacterUpgradeCondition m_cUpgradeCondition;
+		private CharacterUpgradeCondition m_cUpgradeCondition;
 		private Spec.SpecSkillInfo m_cSpecPassiveSkillInfo;
 
 		public void SetUpgradeEnable(bool enabled)
@@ -77,7 +77,7 @@ namespace Corgi.UI
 				int l_nCharLv = i_cChar.Level;
 
 				CharacterGrade l_eNextCharGrade = (CharacterGrade)(((int)m_cCharacterItem.CharacterGrade) + 1);
-				string l_strLv = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, "lvText");
+				string l_strLv = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "lvText");
 				// Example with current grade 1: slots 0 and 1 are usable, slot 2 (the next grade)
 				// shows its required level in white, and slot 3 shows it in red and is locked.
 				if ((int)m_cCharacterItem.CharacterGrade >= l_nCharacterGrade)
@@ -87,7 +87,7 @@ namespace Corgi.UI
 
 				if ((int)l_eNextCharGrade == l_nCharacterGrade)
 				{
-					GameLogic.CharacterUpgradeCondition l_cCheck = new GameLogic.CharacterUpgradeCondition(i_cChar, l_eNextCharGrade);
+					CharacterUpgradeCondition l_cCheck = new CharacterUpgradeCondition(i_cChar, l_eNextCharGrade);
 
 					l_strGrade = CorgiString.Format("{0}{1}.{2}", CorgiColor.BBC_COLOR_WHITE, l_strLv, l_nReqLv );
 
@@ -139,30 +139,30 @@ namespace Corgi.UI
 				}
 			}
 
-			GameLogic.CharacterUpgradeCondition l_csUpgradeCondition = new GameLogic.CharacterUpgradeCondition(m_cCharacterItem, (CharacterGrade)i_nIndex);
-			string l_strPromoteCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, "promoteCondition");
+			CharacterUpgradeCondition l_csUpgradeCondition = new CharacterUpgradeCondition(m_cCharacterItem, (CharacterGrade)i_nIndex);
+			string l_strPromoteCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "promoteCondition");
 			
 			string l_strColor = CorgiColor.BBC_COLOR_LIGHT_GREY;
-			string l_strReqSkill = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, l_csUpgradeCondition.ConditionSkills.pRequireSkillGradeType.ToString());
+			string l_strReqSkill = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, l_csUpgradeCondition.ConditionSkills.pRequireSkillGradeType.ToString());
 			string l_strCondition = string.Empty;
 			// Grades already reached read grey type_2. A higher grade reads yellow type_1 when
 			// both the level and skill conditions hold, otherwise red type_0.
 			if ((int)m_cCharacterItem.CharacterGrade >= i_nIndex)
 			{
 				l_strColor = CorgiColor.BBC_COLOR_LIGHT_GREY;
-				l_strCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, "promoteConditionType_2");
+				l_strCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "promoteConditionType_2");
 			}
 			else
 			{
 				if (l_csUpgradeCondition.ConditionLevel.bIsCondition && l_csUpgradeCondition.ConditionSkills.bIsCondition)
 				{
 					l_strColor = CorgiColor.BBC_COLOR_YELLOW;
-					l_strCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, "promoteConditionType_1");
+					l_strCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "promoteConditionType_1");
 				}
 				else
 				{
 					l_strColor = CorgiColor.BBC_COLOR_RED;
-					l_strCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UI, "promoteConditionType_0");
+					l_strCondition = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "promoteConditionType_0");
 				}
 			}
 

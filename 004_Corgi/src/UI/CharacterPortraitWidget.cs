@@ -432,7 +432,7 @@ namespace Corgi.UI
                 }
 
                 // -1 is the invalid role marker, which clears the role icon.
-                SetCharacterRoleType((CharRoleType)(-1), CharacterGrade.Grade1);
+                SetCharacterRoleType((CharRoleType)(-1), CharacterGrade.Grade_1);
 
                 if(spriteStamina != null)
                 {

@@ -42,7 +42,7 @@ namespace Corgi.UI
         {
             base.Awake();
 
-            _sceneManagerType = SceneManagerType.SCENE;
+            _sceneManagerType = SceneManagerType.Character;
 
             // set callback
             onUpdateCharacterList += UpdateCharacterList;
@@ -88,7 +88,7 @@ namespace Corgi.UI
         {
             base.BeginPhase(gamePhase);
 
-            SoundHelper.SetSceneBgmPlay(EGamePhase.CHARACTER);
+            SoundHelper.SetSceneBgmPlay(EGamePhase.Character);
         }
 
         void Update()
@@ -252,7 +252,7 @@ namespace Corgi.UI
             // first time.
             if (ApiPostProcessor.CheckCanCharacterUpgrade(characterItem) == true)
             {
-                GuideManager.Instance.DispatchGuideEvent(GuideEventType.CHARACTER_UPGRADE_AVAILABLE);
+                GuideManager.Instance.DispatchGuideEvent(GuideEventType.ActiveCharacterCanUpgrade);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Corgi.UI
 
             if (ApiPostProcessor.CheckCanCharacterUpgrade(characterItem) == true)
             {
-                GuideManager.Instance.DispatchGuideEvent(GuideEventType.CHARACTER_UPGRADE_AVAILABLE);
+                GuideManager.Instance.DispatchGuideEvent(GuideEventType.ActiveCharacterCanUpgrade);
             }
 
         }

@@ -159,7 +159,7 @@ namespace Corgi.UI
 
 				foreach (CharacterType type in enableCharacterList)
 				{
-					if (type == slot.characterType || type == CharacterType.ALL)
+					if (type == slot.characterType || type == CharacterType.All)
 					{
 						slot.IsDisable = false;
 						break;

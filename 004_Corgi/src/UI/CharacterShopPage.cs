@@ -104,7 +104,7 @@ namespace Corgi.UI
         {
             base.Awake();
 
-            _shopType = ShopPageType.CHARACTER;
+            _shopType = ShopPageType.Character;
 
             centerOnChild.onChangePage = OnChangeCharacter;
             centerOnChild.onCenter = OnSlideModelCallback;
@@ -410,12 +410,12 @@ namespace Corgi.UI
 
             if (characterPortraitSprite != null)
             {
-                characterPortraitSprite.SetCharacterRoleType(charInfo.type, CharacterGrade.NORMAL);
+                characterPortraitSprite.SetCharacterRoleType(charInfo.type, CharacterGrade.Grade_0);
             }
 
             if (characterNameLabel != null)
             {
-                characterNameLabel.text = CharacterItem.GetClassName(charInfo.charType, CharacterGrade.NORMAL);
+                characterNameLabel.text = CharacterItem.GetClassName(charInfo.charType, CharacterGrade.Grade_0);
             }
 
             SetPage();
@@ -442,7 +442,7 @@ namespace Corgi.UI
             foreach (long skillCode in charSkills)
             {
                 SpecSkillInfo skillInfo = CorgiStaticData.Instance.GetData("skillInfo", skillCode) as SpecSkillInfo;
-                if (skillInfo == null || skillInfo.activateType == ActionActivateType.HIDDEN || skillInfo.activateType == ActionActivateType.PASSIVE)
+                if (skillInfo == null || skillInfo.activateType == ActionActivateType.HIDDEN || skillInfo.activateType == ActionActivateType.Passive)
                     continue;
 
                 if (index < skillSlotList.Count)
@@ -504,7 +504,7 @@ namespace Corgi.UI
 
             for (int i = 0; i < 4; ++i)
             {
-                string passiveDesc = CorgiStaticStringData.Instance.GetString(LangStringType.TABLE_DATA, "passive", charInfo.Code, i);
+                string passiveDesc = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "passive", charInfo.Code, i);
                 description += (passiveDesc + (i - 1 >= 4 ? string.Empty : "\n"));
             }
 
@@ -563,7 +563,7 @@ namespace Corgi.UI
             if (dialog != null)
             {
                 dialog.Active = true;
-                dialog.SetCharacterInfo(charInfo, charInfo.level, CharacterGrade.AWAKEN);
+                dialog.SetCharacterInfo(charInfo, charInfo.level, CharacterGrade.Grade_End);
                 dialog.Open();
             }
         }
@@ -599,12 +599,12 @@ namespace Corgi.UI
                 return;
             }
 
-            paymentType = buttonId == 0 ? PaymentType.GEM : PaymentType.INGAME_CURRENCY;
+            paymentType = buttonId == 0 ? PaymentType.Gem : PaymentType.Gold;
 
             // During a forced tutorial, gold purchases skip the confirmation dialog.
-            if (paymentType == PaymentType.INGAME_CURRENCY && TutorialManager.Instance.IsForceProgressing)
+            if (paymentType == PaymentType.Gold && TutorialManager.Instance.IsForceProgressing)
             {
-                BuyCharacterConfirmHandler(DialogAnswerType.YES);
+                BuyCharacterConfirmHandler(DialogAnswerType.Yes);
                 return;
             }
 
@@ -613,16 +613,16 @@ namespace Corgi.UI
             {
                 string dialogText = string.Empty;
 
-                if (paymentType == PaymentType.INGAME_CURRENCY)
+                if (paymentType == PaymentType.Gold)
                 {
                     dialogText = CorgiString.Format(GameDataString.GetString("ConfirmTextUseGoldBuyChar"), goldCost, charInfo.Name);
                 }
-                else if (paymentType == PaymentType.GEM)
+                else if (paymentType == PaymentType.Gem)
                 {
                     dialogText = CorgiString.Format(GameDataString.GetString("ConfirmTextUseGemBuyChar"), gemCost, charInfo.Name);
                 }
 
-                dialog.ShowDialog(dialogText, DialogType.OK_NO, BuyCharacterConfirmHandler, true);
+                dialog.ShowDialog(dialogText, DialogType.YesNo, BuyCharacterConfirmHandler, true);
             }
         }
 
@@ -632,7 +632,7 @@ namespace Corgi.UI
         /// </summary>
         void BuyCharacterConfirmHandler(DialogAnswerType type)
         {
-            if (type == DialogAnswerType.YES)
+            if (type == DialogAnswerType.Yes)
             {
                 RequestBuyCharacter(_currentCharacterCode.ToString(), paymentType);
             }
@@ -665,7 +665,7 @@ namespace Corgi.UI
                     if (dialog != null)
                     {
                         string dialogText = req.IsOk ? GameDataString.GetString("DialogTextSucceedToBuyCharacter") : GameDataString.GetString("DialogTextErrorBuyCharacter");
-                        dialog.ShowDialog(dialogText, DialogType.OK, null, true);
+                        dialog.ShowDialog(dialogText, DialogType.OKOnly, null, true);
                     }
                 }
 

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Corgi;
 using Corgi.GameLogic;
-using Corgi.GameLogic.Ability;
-using Corgi.GameLogic.Battle;
 using Corgi.Protocol;
 
 namespace Corgi.UI

@@ -32,12 +32,12 @@ namespace Corgi.UI
         public UISprite HP_UpDownIcon   ;      
         public UISprite MP_UpDownIcon   ;
 
-		private Character m_cCharItem = null;
+		private Corgi.GameLogic.Character m_cCharItem = null;
 		
 		private UnitItemStat critRating;
 		private UnitItemStat luckRating;
 
-		public Character CharacterInst
+		public Corgi.GameLogic.Character CharacterInst
 		{ 
 			get {return m_cCharItem;} 
 		}
@@ -218,24 +218,24 @@ namespace Corgi.UI
 		/// <summary>
 		/// A null character is ignored and the previous one stays shown.
 		/// </summary>
-		public void Set( Character character )
+		public void Set( Corgi.GameLogic.Character character )
 		{
 			if (character == null)
 				return;
 			// Assigned before the stats because the HP and MP setters read it.
 			m_cCharItem = character;
 
-			AttackPower = character.GetStatComp( StatType.ATTACK_POWER );
-			Armor	  	= character.GetStatComp( StatType.ARMOR );
-			SpellPower	= character.GetStatComp( StatType.SPELL_POWER );
-			SpellRegist	= character.GetStatComp( StatType.SPELL_RESIST );
-			CritRating	= character.GetStatComp( StatType.CRIT_RATING );
-			LuckRating  = character.GetStatComp( StatType.LUCK_RATING );
-			Initiative	= character.GetStatComp( StatType.INITIATIVE );
-			HP		  	= character.GetStatComp( StatType.HIT_POINT );
-			MP		  	= character.GetStatComp( StatType.POWER_POINT );
-			HPGen	  	= character.GetStatComp( StatType.HIT_POINT_REGEN );
-			MPGen	  	= character.GetStatComp( StatType.POWER_POINT_REGEN );
+			AttackPower = character.GetStatComp( StatType.AttackPower );
+			Armor	  	= character.GetStatComp( StatType.Armor );
+			SpellPower	= character.GetStatComp( StatType.SpellPower );
+			SpellRegist	= character.GetStatComp( StatType.SpellResist );
+			CritRating	= character.GetStatComp( StatType.CritRating );
+			LuckRating  = character.GetStatComp( StatType.LuckRating );
+			Initiative	= character.GetStatComp( StatType.Initiative );
+			HP		  	= character.GetStatComp( StatType.MaxHP );
+			MP		  	= character.GetStatComp( StatType.MaxPower );
+			HPGen	  	= character.GetStatComp( StatType.HPRegen );
+			MPGen	  	= character.GetStatComp( StatType.PowerRegen );
 		}
 	}
 }

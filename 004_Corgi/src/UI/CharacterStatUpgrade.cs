@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml.Serialization;
 using Corgi;
 using Corgi.GameLogic;
-using Corgi.GameLogic.Ability;
 using Corgi.Protocol;
 
 namespace Corgi.UI
@@ -41,7 +40,7 @@ namespace Corgi.UI
         ResourceButton m_uiGoldBtn = null;
 
         CharacterItem m_cCharacterItem = null;
-        CharEnhanceStat m_eSelectStat = CharEnhanceStat.HP_MAX;
+        CharEnhanceStat m_eSelectStat = CharEnhanceStat.Hp;
         int m_nSelectStatIndex = 0;
         int _maxStatEnhanceCount = 0;
 
@@ -128,7 +127,7 @@ namespace Corgi.UI
             m_ConditionItem.IsSelected = bCondition;
 
             // 현재 스탯이 강화스탯종류 최대강화치 수치준비
-            string strMsg1 = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UISTRING, conditionString);
+            string strMsg1 = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, conditionString);
             string strMsg2 = CorgiString.Format(GameDataString.GetString("maxCharacterStatEnhanceInfo"), new object[] { _maxStatEnhanceCount });
             m_uiCondition.text = CorgiString.Format("{0}\n\n{1}", strMsg1, strMsg2);
 
@@ -184,25 +183,25 @@ namespace Corgi.UI
             // keeps its previous value.
             switch(SelectStatType)
             {
-                case StatType.HP_MAX:
+                case StatType.MaxHP:
                     nAddition = this.m_cCharacterItem.PlusHp;
                     nBeforeStat = this.m_cCharacterItem.MaxHP_S;
                     strStatTypeName = GameDataString.GetSystemString("HP");
-                    m_eSelectStat = CharEnhanceStat.HP_MAX;
+                    m_eSelectStat = CharEnhanceStat.Hp;
                     break;
 
-                case StatType.ATTACK_POWER:
+                case StatType.AttackPower:
                     nAddition = this.m_cCharacterItem.PlusAttackPower;
                     nBeforeStat = this.m_cCharacterItem.AttackPower_S;
                     strStatTypeName = GameDataString.GetSystemString("AttackPower");
-                    m_eSelectStat = CharEnhanceStat.ATTACK_POWER;
+                    m_eSelectStat = CharEnhanceStat.AttackPower;
                     break;
 
-                case StatType.SPELL_POWER:
+                case StatType.SpellPower:
                     nAddition = this.m_cCharacterItem.PlusSpellPower;
                     nBeforeStat = this.m_cCharacterItem.SpellPower_S;
                     strStatTypeName = GameDataString.GetSystemString("SpellPower");
-                    m_eSelectStat = CharEnhanceStat.SPELL_POWER;
+                    m_eSelectStat = CharEnhanceStat.SpellPower;
                     break;
             }
 
@@ -234,7 +233,7 @@ namespace Corgi.UI
         {
             if (Singleton<CorgiClient>.Instance != null)
             {
-                Singleton<CorgiClient>.Instance.Request(new CharacterEnhance(m_cCharacterItem.Id, PaymentType.GOLD, m_eSelectStat, UpgradeStatCallback));
+                Singleton<CorgiClient>.Instance.Request(new CharacterEnhance(m_cCharacterItem.Id, PaymentType.Gold, m_eSelectStat, UpgradeStatCallback));
             }
         }
 
@@ -271,7 +270,7 @@ namespace Corgi.UI
 
         IEnumerator OnCrtUpgradeStatCallback(CorgiRequest req)
         {
-            GnB gnb = Singleton<GamePhaseManager>.Instance.GetGNB();
+            GlobalNavigationManager gnb = Singleton<GamePhaseManager>.Instance.GetGNB();
             if(gnb != null)
                 gnb.ShowEffectCover(true);
 
@@ -325,7 +324,7 @@ namespace Corgi.UI
                     , this.getStatString(charEnchant.EnhanceStat)
                     , charEnchant.EnhanceValue);
 
-                dialog.ShowDialog(strMsg, DialogType.Confirm, null, true, 0f);
+                dialog.ShowDialog(strMsg, DialogType.OKOnly, null, true, 0f);
                 dialog.Title = GameDataString.GetString("statEnhanceComplete");
             }           
         }
@@ -334,13 +333,13 @@ namespace Corgi.UI
         {
             switch (SelectStatType)
             {
-                case CharEnhanceStat.HP_MAX:
+                case CharEnhanceStat.Hp:
                     return GameDataString.GetSystemString("HP");
 
-                case CharEnhanceStat.ATTACK_POWER:
+                case CharEnhanceStat.AttackPower:
                     return GameDataString.GetSystemString("AttackPower");
 
-                case CharEnhanceStat.SPELL_POWER:
+                case CharEnhanceStat.SpellPower:
                     return GameDataString.GetSystemString("SpellPower");
             }
 
@@ -358,7 +357,7 @@ namespace Corgi.UI
         // 현재 보유한 강화 오파츠 갯수.
         private int HasItemCount()
         {
-            return Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.ETC, ITEM_CODE);
+            return Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.Item, ITEM_CODE);
         }
 
         // 해당 키를 가지고 있는 범위 얻기.

@@ -4,7 +4,6 @@ using UnityEngine;
 using Corgi.Spec;
 using Corgi;
 using System;
-using Struct;
 
 namespace Corgi.UI
 {
@@ -48,7 +47,7 @@ namespace Corgi.UI
 		private string _passiveInfo;
 		private CharacterItem m_cCharItem;
 
-		private Character _characterInst;
+		private Corgi.GameLogic.Character _characterInst;
 
 		public bool showMaxHP = false;
 		public bool showMaxMP = false;
@@ -65,7 +64,7 @@ namespace Corgi.UI
 			get{return m_cCharItem;}
 		}
 
-		public Character CharacterInst
+		public Corgi.GameLogic.Character CharacterInst
 		{
 			get{return _characterInst;}
 		}
@@ -152,7 +151,7 @@ namespace Corgi.UI
 			if (_characterInst != null)
 			{
 				_characterInst = null;
-				if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.BATTLE)
+				if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.Combat)
 				{
 					Singleton<DungeonManager>.Instance.OnDestroy();
 				}
@@ -198,7 +197,7 @@ namespace Corgi.UI
 				// Only AttackPower, SpellPower and HP show an item bonus. The others always pass
 				// 0, and the bonus is 0 when no item is set, as after Set(levelInfo).
 				int plusData = m_cCharItem == null ? 0 : m_cCharItem.PlusAttackPower;
-				SetLabelCharacterStat(StatType.attack_power, value, plusData);
+				SetLabelCharacterStat(StatType.AttackPower, value, plusData);
 			}
 			
 			get{
@@ -210,7 +209,7 @@ namespace Corgi.UI
 		{
 			set{
 				_armor = value;
-				SetLabelCharacterStat(StatType.armor, value, 0);
+				SetLabelCharacterStat(StatType.Armor, value, 0);
 			}
 			
 			get{
@@ -224,7 +223,7 @@ namespace Corgi.UI
 				_spellPower = value;
 
 				int plusData = m_cCharItem == null ? 0 : m_cCharItem.PlusSpellPower;
-				SetLabelCharacterStat(StatType.spell_power, value, plusData);
+				SetLabelCharacterStat(StatType.SpellPower, value, plusData);
 			}
 			
 			get{
@@ -236,7 +235,7 @@ namespace Corgi.UI
 		{
 			set{
 				_spellResist = value;
-				SetLabelCharacterStat(StatType.spell_resist, value, 0);
+				SetLabelCharacterStat(StatType.SpellResist, value, 0);
 			}
 			
 			get{
@@ -375,7 +374,7 @@ namespace Corgi.UI
 		{
 			set{
 				_critical = value;
-				SetLabelCharacterStat(StatType.crit_rating, value, 0);
+				SetLabelCharacterStat(StatType.CritRating, value, 0);
 			}
 			
 			get{return _critical;}
@@ -385,7 +384,7 @@ namespace Corgi.UI
 		{
 			set{
 				_luck = value;
-				SetLabelCharacterStat(StatType.luck_rating, value, 0);
+				SetLabelCharacterStat(StatType.LuckRating, value, 0);
 			}
 			
 			get{return _luck;}
@@ -431,7 +430,7 @@ namespace Corgi.UI
 		{
 			set{
 				_initiative = value;
-				SetLabelCharacterStat(StatType.initiative, value, 0);
+				SetLabelCharacterStat(StatType.Initiative, value, 0);
 			}
 			
 			get{return _initiative;}
@@ -463,7 +462,7 @@ namespace Corgi.UI
 		{
 			// Battle characters must come through SetInCombat. This path builds its own dummy
 			// dungeon party, which is refused during battle.
-			if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.BATTLE)
+			if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat)
 			{
 				Debug.LogError("Use SetInCombat instead of this in the combat phase");
 				return;
@@ -482,7 +481,7 @@ namespace Corgi.UI
 			
 			Singleton<DungeonManager>.Instance.EnterDungeonForDummy(friendItemList);
 			// Assumes the dummy entry puts this single item's character at index 0.
-			Character character = Singleton<DungeonManager>.Instance.CharList[0];
+			Corgi.GameLogic.Character character = Singleton<DungeonManager>.Instance.CharList[0];
 
 			this.SetInCombat(characterItem, character);
 			
@@ -499,7 +498,7 @@ namespace Corgi.UI
 		/// <param name='character'>
 		/// Character.
 		/// </param>
-		public void SetInCombat (CharacterItem characterItem, Character character)
+		public void SetInCombat (CharacterItem characterItem, Corgi.GameLogic.Character character)
 		{
 			if (character == null)
 			{
@@ -520,7 +519,7 @@ namespace Corgi.UI
 			this.LuckRating = character.LuckRating;
 			this.Initiative = character.Initiative;
 
-			if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.BATTLE)
+			if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat)
 			{
 				this.HP = character.CurHP;
 				this.MP = character.CurPower;
@@ -533,11 +532,11 @@ namespace Corgi.UI
 
 
 			// Special stat
-			SetLabelCharacterStat(StatType.physical_resist, character.GetStat(StatType.physical_resist), 0);
-			SetLabelCharacterStat(StatType.magic_resist, character.GetStat(StatType.magic_resist), 0);
+			SetLabelCharacterStat(StatType.Armor, character.GetStat(StatType.Armor), 0);
+			SetLabelCharacterStat(StatType.SpellResist, character.GetStat(StatType.SpellResist), 0);
 			SetLabelCharacterStat(StatType.SpellHealerResist, character.GetStat(StatType.SpellHealerResist), 0);
 			
-			SetLabelCharacterStat(StatType.physical_resist, character.GetStat(StatType.physical_resist), 0);
+			SetLabelCharacterStat(StatType.Armor, character.GetStat(StatType.Armor), 0);
 			SetLabelCharacterStat(StatType.dark_resist, character.GetStat(StatType.dark_resist), 0);
 			
 			SetLabelCharacterStat(StatType.SpellPunisherBonus, character.GetStat(StatType.SpellPunisherBonus), 0);
@@ -631,11 +630,11 @@ namespace Corgi.UI
 			this.Initiative = levelInfo.initiative;
 
 			// Special stat
-			SetLabelCharacterStat(StatType.physical_resist, 0, 0);
-			SetLabelCharacterStat(StatType.magic_resist, 0, 0);
+			SetLabelCharacterStat(StatType.Armor, 0, 0);
+			SetLabelCharacterStat(StatType.SpellResist, 0, 0);
 			SetLabelCharacterStat(StatType.SpellHealerResist, 0, 0);
 			
-			SetLabelCharacterStat(StatType.physical_resist, 0, 0);
+			SetLabelCharacterStat(StatType.Armor, 0, 0);
 			SetLabelCharacterStat(StatType.dark_resist, 0, 0);
 			
 			SetLabelCharacterStat(StatType.SpellPunisherBonus, 0, 0);

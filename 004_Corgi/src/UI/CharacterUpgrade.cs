@@ -3,7 +3,6 @@ using System.Text;
 using System.Xml.Serialization;
 using Corgi;
 using Corgi.GameLogic;
-using Corgi.GameLogic.Ability;
 using Corgi.Protocol;
 using Corgi.Spec;
 
@@ -83,10 +82,10 @@ namespace Corgi.UI
 
             // 전직 정보를 입력합니다.
             {
-                string skillGrade = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UISTRING, m_cCondition.ConditionSkills.pRequireSkillGradeType.ToString());
+                string skillGrade = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, m_cCondition.ConditionSkills.pRequireSkillGradeType.ToString());
                 string regCode = "promoteShortCondition";
 
-                string regString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UISTRING, regCode);
+                string regString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, regCode);
                 // The promoteShortCondition string takes, in order, the colored level, the skill
                 // grade and the colored owned skill count. The white code after the level resets
                 // the color.
@@ -121,8 +120,8 @@ namespace Corgi.UI
                 // recheck each part.
                 string color = (this.m_cCondition.bIsCondition == true) ? CorgiColor.BBC_COLOR_WHITE : CorgiColor.BBC_COLOR_RED;
                 string regCode = (this.m_cCondition.bIsCondition == true) ? "promoteConfirm" : "promoteUnable";
-                string confirmMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UISTRING, regCode);
-                m_uiConfirm.text = color + Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UISTRING, regCode);
+                string confirmMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, regCode);
+                m_uiConfirm.text = color + Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, regCode);
             }
 
             // Every slot is cleared first, so slots beyond this promotion's item count stay empty.

@@ -40,7 +40,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            this.CorgiWidgetType = UIWidgetType.ChargeStaminaDialog;
+            this.CorgiWidgetType = UIWidgetType.StaminaChargeDialog;
 
             base.Awake();
         }
@@ -99,7 +99,7 @@ namespace Corgi.UI
         {
             // Without the FreeStaminaRecover bonus, both labels keep whatever text they already
             // had.
-            if (Singleton<Player>.Instance.HasVipBonus(Protocol.VipBonusType.FreeStaminaRecover))
+            if (Singleton<Player>.Instance.HasVipBonus(VipBonusType.FreeStamina))
             {
                 // VIP의 무료 스태미나 회복량은 기획정보에서.
                 SpecVipBonusInfo info = CorgiLogicHelper.GetVipBonusInfo(Singleton<Player>.Instance.VipType);
@@ -133,7 +133,7 @@ namespace Corgi.UI
         {
             if (Singleton<Player>.Instance.Fp < costFp)
             {
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughFp"), DialogType.OneButton);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughFp"), DialogType.OKOnly);
                 return false;
             }
             return true;
@@ -146,7 +146,7 @@ namespace Corgi.UI
         private bool CheckFreeChargeWithFp()
         {
             // VIP의 무료 스태미나 회복
-            if (Singleton<Player>.Instance.HasVipBonus(Protocol.VipBonusType.FreeStaminaRecover))
+            if (Singleton<Player>.Instance.HasVipBonus(VipBonusType.FreeStamina))
             {
                 // VIP의 무료 스태미나 회복량은 기획정보에서.
                 SpecVipBonusInfo info = CorgiLogicHelper.GetVipBonusInfo(Singleton<Player>.Instance.VipType);
@@ -167,7 +167,7 @@ namespace Corgi.UI
         {
             if (Singleton<Player>.Instance.Gem < costGem)
             {
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughGem"), DialogType.OneButton);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughGem"), DialogType.OKOnly);
                 return false;
             }
             return true;
@@ -195,7 +195,7 @@ namespace Corgi.UI
             // 스태미나의 현재 수치가 최대 수치를 넘거나 같으면 충전하지 않는다.
             if (charItem.CurStamina >= charItem.MaxStamina)
             {
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextStaminaFull"), DialogType.OneButton);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextStaminaFull"), DialogType.OKOnly);
                 return false;
             }
 
@@ -250,7 +250,7 @@ namespace Corgi.UI
                 Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
                 if (dialog != null)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextNotEnoughFreeCharge"), DialogType.OneButton);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextNotEnoughFreeCharge"), DialogType.OKOnly);
                 }
                 return ;
             }
@@ -285,7 +285,7 @@ namespace Corgi.UI
                 {
                     question = CorgiString.Format(GameDataString.GetString("ConfirmTextChargeStaminaUseFp"), _costFp);
                 }
-                dialog.ShowDialog(question, DialogType.TwoButton, OnConfirmDialogHandler);
+                dialog.ShowDialog(question, DialogType.YesNo, OnConfirmDialogHandler);
                 dialog.Title = GameDataString.GetString("ConfirmTitleChargeStamina");
             }
         }
@@ -325,12 +325,12 @@ namespace Corgi.UI
             {
                 message = CorgiString.Format(GameDataString.GetString("DialogTextChargeStaminaOk"), 20);
 
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(message, DialogType.OneButton);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(message, DialogType.OKOnly);
             }
             else
             {
                 // 충전 했씁니다.
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextChargeStaminaAllOk"), DialogType.OneButton);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextChargeStaminaAllOk"), DialogType.OKOnly);
             }
 
             // ::UIUpdate::

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CorgiSpec;
 using Corgi.GameLogic;
-using MessageGSG;
 
 namespace Corgi.UI
 {
@@ -73,7 +71,7 @@ namespace Corgi.UI
             if(null != m_uiGuildHomeBtn)
             {
                 // The guild home button cannot be used during the guild raid battle phase.
-                m_uiGuildHomeBtn.isEnabled = !GamePhaseManager.Instance.GamePhase.Equals(EGamePhase.GuildRaidBattle);
+                m_uiGuildHomeBtn.isEnabled = !GamePhaseManager.Instance.GamePhase.Equals(EGamePhase.Combat);
             }	
 
             // History goes through RECV_CHAT so old messages get the same empty-text and
@@ -363,7 +361,7 @@ namespace Corgi.UI
             if(!chatingNotify.Equals(GuildManager.Instance.GuildInfoChatingNotice.notice))
             {
                 Dialog dlg = GamePhaseManager.Instance.GetDialogUI();
-                dlg.ShowDialog(CorgiStaticStringData.Instance.GetGuildSystemString("chatNoticeChange"), DialogType.OKCancelText, OnDialogChangeChatingNotifyCallBack, true, 0f);
+                dlg.ShowDialog(CorgiStaticStringData.Instance.GetGuildSystemString("chatNoticeChange"), DialogType.OKCancel, OnDialogChangeChatingNotifyCallBack, true, 0f);
             }
         }
         
@@ -482,7 +480,7 @@ namespace Corgi.UI
     /// </summary>
     public class ChatingScrollUnitInfo : RaidTalkScrollUnitInfo
     {
-        private eChatingSystemMessageType m_eChatingType = eChatingSystemMessageType.Normal;
+        private eChatingSystemMessageType m_eChatingType = eChatingSystemMessageType.Unknown;
 
         private string m_id = string.Empty;
         public string id
@@ -545,10 +543,10 @@ namespace Corgi.UI
 					nickColor = CorgiColor.BBC_COLOR_LIGHT_RED;
 					break;
 				case eChatingSystemMessageType.GuildChatApply:
-				case eChatingSystemMessageType.GuildChatWithdrawal:
+				case eChatingSystemMessageType.GuildChatExitGuild:
 				case eChatingSystemMessageType.GuildChatRecommandJoin:
-				case eChatingSystemMessageType.GuildChatAccept:
-				case eChatingSystemMessageType.GuildChatBan:
+				case eChatingSystemMessageType.GuildChatNewMember:
+				case eChatingSystemMessageType.GuildChatExile:
 				case eChatingSystemMessageType.GuildChatDelegateCaptain:
 					nickColor = CorgiColor.BBC_COLOR_SEMI_LIGHT_GREY;
 					break;

@@ -70,7 +70,7 @@ namespace Corgi.UI
 					if(dialog != null)
 					{
 						string text = GameDataString.GetString("DialogTextHiveLogOut");
-						dialog.ShowDialog(text, DialogType.Confirm, OnConfirmLogoutHandler);						
+						dialog.ShowDialog(text, DialogType.YesNo, OnConfirmLogoutHandler);						
 					}
 				}
 			}else{

@@ -18,7 +18,7 @@ namespace Corgi.UI
 				if(dialog != null)
 				{				
 					string text = GameDataString.GetString("changeServerNeedHiveLogin");
-					dialog.ShowDialog(text, DialogType.Confirm, OnConfirmHiveLoginHandler);						
+					dialog.ShowDialog(text, DialogType.YesNo, OnConfirmHiveLoginHandler);						
 				}
 				
 				return;

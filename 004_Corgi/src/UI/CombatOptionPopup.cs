@@ -75,7 +75,7 @@ namespace Corgi.UI
 		{
             ApplyOptionValues();
             
-            DropInfoDialog dropInfoDialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.DROP_INFO_DIALOG) as DropInfoDialog;
+            DropInfoDialog dropInfoDialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.DropInfoDialog) as DropInfoDialog;
             if (dropInfoDialog != null)
             {
                 dropInfoDialog.Close();

@@ -201,7 +201,7 @@ namespace Corgi.UI
 		{
 			// Monsters get the slot frame sprite first, then the base handling runs for every unit
 			// type.
-			if(unitType==UnitType.MONSTER){
+			if(unitType==UnitType.Monster){
 				Singleton<UIAtlasManager>.Instance.SetUISprite(unitTypeSprite, CorgiConst.UNIT_PORTRAIT, MONSTER_SLOT_FRAME, false, 1f);
 			}
 			

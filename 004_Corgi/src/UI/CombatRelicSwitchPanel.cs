@@ -61,7 +61,7 @@ namespace Corgi.UI
 			// and that slot keeps the empty placeholder.
 			for(int p = 0; p < 4; p++)
 			{
-				foreach (Character character in Singleton<DungeonManager>.Instance.CharList)
+				foreach (Corgi.GameLogic.Character character in Singleton<DungeonManager>.Instance.CharList)
 				{
 					if (character.UnitIndex != p)
 					{
@@ -108,7 +108,7 @@ namespace Corgi.UI
 
 			int remainedRelicCount = 0;
 			int hasRelicCount = 0;
-            foreach (Character character in Singleton<DungeonManager>.Instance.CharList)
+            foreach (Corgi.GameLogic.Character character in Singleton<DungeonManager>.Instance.CharList)
             {
 				if (character.RelicSkill == null)
 				{
@@ -144,7 +144,7 @@ namespace Corgi.UI
 		/// </summary>
 		public  void OnClickRelicSwitchButton()
 		{
-			if (Singleton<DungeonManager>.Instance.State != DungeonState.PLAYER_TURN)
+			if (Singleton<DungeonManager>.Instance.State != DungeonState.PlayerAction)
 			{
 				return;
 			}
@@ -157,7 +157,7 @@ namespace Corgi.UI
 			}
 
 			int hasRelicCount = 0;
-            foreach (Character character in Singleton<DungeonManager>.Instance.CharList)
+            foreach (Corgi.GameLogic.Character character in Singleton<DungeonManager>.Instance.CharList)
             {
                 if (character.RelicSkill != null)
                 {

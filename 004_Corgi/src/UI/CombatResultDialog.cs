@@ -97,7 +97,7 @@ namespace Corgi.UI
 			// These are set before base.Awake() so they are already in place when the base class
 			// runs.
 			_useOpenCloseAnimation = false;
-			this.CorgiWidgetType = UIWidgetType.Dialog_CombatResult;
+			this.CorgiWidgetType = UIWidgetType.CombatResultDialog;
 			base.Awake ();
 
 			if (FreeResurrectionButton != null)
@@ -151,8 +151,8 @@ namespace Corgi.UI
 
 			//심연 전투 보상 출력 할때 보상 UI UI정보 보상창 출력
 			//출력 순서가 변경되어 심연 보상 처리 추가
-			if(bAbyss == true && DungeonManager.Instance.State != DungeonState.ABYSS_DUNGEON_GIVEUP &&
-				DungeonManager.Instance.State != DungeonState.ABYSS_DUNGEON_FINISH)
+			if(bAbyss == true && DungeonManager.Instance.State != DungeonState.Lose &&
+				DungeonManager.Instance.State != DungeonState.Finish)
 			{
 				if(null != m_DropItem)
 					m_DropItem.SetActive(false);
@@ -217,7 +217,7 @@ namespace Corgi.UI
 				FreeResurrectionButton.gameObject.SetActive(false);
 			}
 
-			if (Player.Instance.HasVipBonus(VipBonusType.FreeResurrectionCount))
+			if (Player.Instance.HasVipBonus(VipBonusType.FreeContinue))
 			{
 				SpecVipBonusInfo vipBonusInfo = CorgiLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
 				if (null == vipBonusInfo)
@@ -341,7 +341,7 @@ namespace Corgi.UI
 				switch (dropItem.ItemType)
 				{
 				case InventoryItemType.Skill:
-				case InventoryItemType.Equipment:
+				case InventoryItemType.Equip:
 				case InventoryItemType.Jewel:
 					return false;
 				}
@@ -433,7 +433,7 @@ namespace Corgi.UI
 					}
 				#endregion
 					break;
-				case InventoryItemType.Equipment:
+				case InventoryItemType.Equip:
 				#region Equipment Item Rewards
 					SpecEquipInfo specEquipInfo = CorgiStaticData.Instance.GetData("equipInfo", dropItem.ItemCode) as SpecEquipInfo;
 					if (specEquipInfo != null)
@@ -730,7 +730,7 @@ namespace Corgi.UI
 				int goldAmt = 0;
 				int playableCount = 0;
 				// Friend characters do not count toward the party size used for gold.
-				foreach (Character c in DungeonManager.Instance.CharList)
+				foreach (Corgi.GameLogic.Character c in DungeonManager.Instance.CharList)
 				{
 					if (c.IsFriend)
 						continue;
@@ -766,9 +766,10 @@ namespace Corgi.UI
 				SetGold(goldAmt);
 			}
 		
-			// Also called by name through Invoke, so renaming that method breaks this call without
-			// a compile error.
-			Invoke("ShowDropInfoDialogTransform", 1.5f);
+			// Called by name on the drop info dialog, which holds the method, so renaming it breaks
+			// this call without a compile error.
+			DropInfoDialog dropInfoDialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.DropInfoDialog) as DropInfoDialog;
+			if (dropInfoDialog != null) dropInfoDialog.Invoke("ShowDropInfoDialogTransform", 1.5f);
 			
 			SoundHelper.PlayUISound("sound_ui_battle_defeat");
 		}
@@ -977,12 +978,12 @@ namespace Corgi.UI
 				CorgiLayer layer = CorgiArtTools.GetLayer(OKButton.gameObject);
 				// After the move to GUI_30_TUTORIAL, the panel added here stays on the button for
 				// later calls.
-				if(layer <= CorgiLayer.GUI_29_LINE_TUTORIAL)
+				if(layer <= CorgiLayer.TutorialCharacterLayer)
 				{
 					UIPanel panel = OKButton.gameObject.GetComponent<UIPanel> ();
 					if(panel == null)
 						panel = OKButton.gameObject.AddComponent<UIPanel>();
-					CorgiArtTools.SetLayer(OKButton.gameObject, CorgiLayer.GUI_30_TUTORIAL, true);
+					CorgiArtTools.SetLayer(OKButton.gameObject, CorgiLayer.TopUILayer, true);
 				    OKButton.gameObject.SetActive(false);
 				}
 				OKButton.gameObject.SetActive(true);

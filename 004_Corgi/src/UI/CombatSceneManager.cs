@@ -129,7 +129,7 @@ namespace Corgi.UI
 			{
 				if (combatTestTool == null)
 				{
-					combatTestTool = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.COMBAT_TEST) as CombatTestToolManager;
+					combatTestTool = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatTestTool) as CombatTestToolManager;
 				}
 
 				return combatTestTool;
@@ -162,12 +162,12 @@ namespace Corgi.UI
 		{
 			base.Awake();
 
-			_sceneManagerType = SceneManagerType.COMBAT;
+			_sceneManagerType = SceneManagerType.Combat;
 
 			//Combat의 시작 Phase를 Combat Phase로 설정하도록 요청
-			if (GamePhaseManager.Instance.GamePhase != EGamePhase.COMBAT_START)
+			if (GamePhaseManager.Instance.GamePhase != EGamePhase.Combat)
 			{
-				GamePhaseManager.Instance.GamePhase = EGamePhase.COMBAT_START;
+				GamePhaseManager.Instance.GamePhase = EGamePhase.Combat;
 			}
 			GuildRaidManager.Instance.AddListener(this);
 		}
@@ -320,7 +320,7 @@ namespace Corgi.UI
 			{
 				if (character != null)
 				{
-					int slotIndex = GetSlotIndex(UnitType.HERO, character.UnitIndex);
+					int slotIndex = GetSlotIndex(UnitType.Character, character.UnitIndex);
 					Character uc = GetCharacterUI(slotIndex);
 					if (uc != null)
 					{
@@ -533,7 +533,7 @@ namespace Corgi.UI
 			// stage.
 			if (isDungeonTutorialExecuted == false)
 			{
-				Singleton<GuideManager>.Instance.DispatchGuideEvent(GuideEventType.DUNGEON_STAGE_ENTER_POST,
+				Singleton<GuideManager>.Instance.DispatchGuideEvent(GuideEventType.EnterStage,
 					new string[] { curStage.Code.ToString() });
 			}
 
@@ -542,7 +542,7 @@ namespace Corgi.UI
 			if (startFromSaveFile)
 			{
 				SetSkipUnitDeadEffect(true);
-				yield return StartCoroutine(WaitProcessCombatResult(DungeonState.START_STAGE, null));
+				yield return StartCoroutine(WaitProcessCombatResult(DungeonState.Enter, null));
 				yield return 0;
 				SetTurnList(false);
 				UpdateUnitStatus(true);
@@ -619,7 +619,7 @@ namespace Corgi.UI
 			// is not played twice.
 			if (!startFromSaveFile)
 			{
-				yield return StartCoroutine(WaitProcessCombatResult(DungeonState.START_STAGE, null));
+				yield return StartCoroutine(WaitProcessCombatResult(DungeonState.Enter, null));
 			}
 		}
 
@@ -689,7 +689,7 @@ namespace Corgi.UI
 
 				// A save made at a stage start needs no replay. The START_STAGE case below enters
 				// the stage normally.
-				if (DM.State != DungeonState.START_STAGE)
+				if (DM.State != DungeonState.Enter)
 				{
 					// PrepareCombat(true) replays the saved state's last result with death effects
 					// skipped, so the resumed turn shows the right units alive or dead.
@@ -723,7 +723,7 @@ namespace Corgi.UI
 
 				switch (DM.State)
 				{
-					case DungeonState.START_STAGE:
+					case DungeonState.Enter:
 					{
 						// nLastClearFloor takes CurStage at every stage start and again at dungeon
 						// clear, whatever the dungeon type.
@@ -744,7 +744,7 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.ENTER_TURN:
+					case DungeonState.EnterStage:
 					{
 						CheckGuildRaidSwitchButtonEnable(false);
 						RelicSwitchButtonEanble(false);
@@ -761,7 +761,7 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.PRE_ACTION:
+					case DungeonState.PreAction:
 						{
 							UpdateUnitStatus(true);
 
@@ -777,14 +777,14 @@ namespace Corgi.UI
 
 							Singleton<OptionManager>.Instance.IsEnableLongKey = false;
 
-							if (preActionResult != ActionProgress.FAIL)
+							if (preActionResult != ActionProgress.Error)
 							{
-								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.PRE_ACTION, curUnit));
+								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.PreAction, curUnit));
 							}
 
 							// preAction으로 죽거나 할 수 있으므로 판단이 끝난다음 갱신한다.
 							IUnit preActionNextUnit = DM.GetCurUnit();
-							if (preActionNextUnit != null && preActionNextUnit.UnitType == UnitType.HERO)
+							if (preActionNextUnit != null && preActionNextUnit.UnitType == UnitType.Character)
 							{
 								SkillListReverseDown(0f);
 								ShowCharacterSkills(CorgiConst.SKILL_SLOT_REVERSE_TIME_HALF);
@@ -798,7 +798,7 @@ namespace Corgi.UI
 						}
 						break;
 
-					case DungeonState.MONSTER_ACTION:
+					case DungeonState.MonsterAction:
 						{
 							//홀드 체크
 							while (isHoldCombat)
@@ -828,9 +828,9 @@ namespace Corgi.UI
 							Monster curMon = GetCurrentUnit() as Monster;
 							ActionProgress monsterActionResult = DM.DoMonsterAction(activeActionIndex);
 
-							if (monsterActionResult != ActionProgress.FAIL)
+							if (monsterActionResult != ActionProgress.Error)
 							{
-								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.MONSTER_ACTION, curMon));
+								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.MonsterAction, curMon));
 							}
 
 							SetTurnList(false);
@@ -839,7 +839,7 @@ namespace Corgi.UI
 						}
 						break;
 
-					case DungeonState.PLAYER_ACTION:
+					case DungeonState.PlayerAction:
 					{
 						UpdateUnitStatus(true);
 
@@ -883,9 +883,9 @@ namespace Corgi.UI
 
 							ActionProgress ret = DM.DoPlayerRelicAction(actionInput);
 
-							if (ret != ActionProgress.FAIL)
+							if (ret != ActionProgress.Error)
 							{
-								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.PLAYER_ACTION, null));
+								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.PlayerAction, null));
 							}
 
 							// Relic mode lasts a single action. The panel is reset so the next
@@ -902,14 +902,14 @@ namespace Corgi.UI
 
 							ActionProgress ret = DM.DoPlayerAction(actionInput);
 
-							if (ret != ActionProgress.FAIL)
+							if (ret != ActionProgress.Error)
 							{
-								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.PLAYER_ACTION, charUI));
+								yield return StartCoroutine(WaitProcessCombatResult(DungeonState.PlayerAction, charUI));
 
 								// Selections and toggle effects are cleared only when the action
 								// went through and either the turn ended or the same unit acts
 								// again.
-								if (ret == ActionProgress.ACTION_CONTINUE || ret == ActionProgress.TURN_END)
+								if (ret == ActionProgress.Doing || ret == ActionProgress.Over)
 								{
 									if (skillSlots != null)
 									{
@@ -933,7 +933,7 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.FINISH_TURN:
+					case DungeonState.FinishTurn:
 					{
 						CheckGuildRaidSwitchButtonEnable(false);
 
@@ -944,7 +944,7 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.FINISH_STAGE:
+					case DungeonState.FinishStage:
 					{
 						CheckGuildRaidSwitchButtonEnable(false);
 
@@ -1010,13 +1010,13 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.CLEAR_DUNGEON:
+					case DungeonState.Finish:
 					{
 						if (combatTestTool != null && combatTestTool.IsTestPlayMode)
 						{
 							// In test play mode a cleared dungeon hands control back to the player
 							// instead of finishing.
-							DM.State = DungeonState.PLAYER_ACTION;
+							DM.State = DungeonState.PlayerAction;
 						}
 						else
 						{
@@ -1076,7 +1076,7 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.WAIT_FOR_REWARD:
+					case DungeonState.Reward:
 						CheckGuildRaidSwitchButtonEnable(false);
 
 						RelicSwitchButtonEanble(false);
@@ -1090,7 +1090,7 @@ namespace Corgi.UI
 						yield return 0;
 						break;
 
-					case DungeonState.FINISH_DUNGEON:
+					case DungeonState.FinishReward:
 					{
 						CheckGuildRaidSwitchButtonEnable(false);
 
@@ -1098,7 +1098,7 @@ namespace Corgi.UI
 
 						DM.FinishRewardDungeon();
 
-						Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.DUNGEON_CLEAR_EXP,
+						Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.DungeonClear,
 							new string[] { curDungeon.Code.ToString() });
 
 						Singleton<GuideManager>.Instance.AddGuideConditionDungeonClearReward(DM.GetCurDrop());
@@ -1107,7 +1107,7 @@ namespace Corgi.UI
 					}
 					break;
 
-					case DungeonState.GAME_OVER:
+					case DungeonState.GameOver:
 					{
 						CheckGuildRaidSwitchButtonEnable(false);
 
@@ -1168,7 +1168,7 @@ namespace Corgi.UI
 
 							DM.GameOverDungeon();
 
-							Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.DUNGEON_CLEAR_EXP);
+							Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.DungeonClear);
 							Singleton<GuideManager>.Instance.RemoveGuideCondition(GuideConditionType.DUNGEON_GIVEUP);
 
 							yield return 0;
@@ -1269,7 +1269,7 @@ namespace Corgi.UI
 				// are built from that value.
 				float delay = resultNode.ProcessEffect(this, ref nodeDelay);
 
-				if (dungeonState == DungeonState.PLAYER_ACTION)
+				if (dungeonState == DungeonState.PlayerAction)
 				{
 					if (skillSlots != null)
 					{
@@ -1293,14 +1293,14 @@ namespace Corgi.UI
 				else
 				{
 					bool showAnimation = false;
-					if (dungeonState == DungeonState.MONSTER_ACTION)
+					if (dungeonState == DungeonState.MonsterAction)
 					{
 						// A monster's action animation is skipped when a PRE_VIEW effect was
 						// played for this action. The list is filled in ShowSkillEffect and
 						// cleared at the end of this coroutine.
 						showAnimation = !_curActionSkillEffectTypeList.Contains( EffectType.PRE_VIEW );
 					}
-					else if( dungeonState == DungeonState.PRE_ACTION && unitUI.IsMonster() )
+					else if( dungeonState == DungeonState.PreAction && unitUI.IsMonster() )
 					{
 						if( resultNode.FindLogTypeInChildren( DungeonLogType.REWARD_NEVER_SURRENDER ) == true ||  resultNode.FindLogTypeInChildren( DungeonLogType.REWARD_NEVER_SURRENDER_EX ) == true )
 						{
@@ -1491,12 +1491,12 @@ namespace Corgi.UI
 					{
 						if (raidTalkDialog == null)
 						{
-							raidTalkDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RAID_TALK) as RaidTalkDialog;
+							raidTalkDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RaidTalkDialog) as RaidTalkDialog;
 						}
 
 						if (raidTalkLine == null)
 						{
-							raidTalkLine = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RAID_TALK_LINE) as RaidTalkLine;
+							raidTalkLine = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RaidTalkLine) as RaidTalkLine;
 						}
 
 						List<RaidMessage> raidMessages = raidDungeon.RaidMessageList;
@@ -1618,7 +1618,7 @@ namespace Corgi.UI
 
 				if (!mi.IsAlive())
 				{
-					int index = GetSlotIndex(UnitType.MONSTER, mi.UnitIndex);
+					int index = GetSlotIndex(UnitType.Monster, mi.UnitIndex);
 
 					Monster mui = GetMonsterUI(index);
 					if (mui != null)
@@ -1684,7 +1684,7 @@ namespace Corgi.UI
 
 				if (!mi.IsAlive())
 				{
-					int index = GetSlotIndex(UnitType.MONSTER, mi.UnitIndex);
+					int index = GetSlotIndex(UnitType.Monster, mi.UnitIndex);
 
 					Monster mui = GetMonsterUI(index);
 					if (mui != null)
@@ -1716,7 +1716,7 @@ namespace Corgi.UI
 				{
 					mi.ProcessStageOver(_isRaid);
 
-					int index = GetSlotIndex(UnitType.MONSTER, mi.UnitIndex);
+					int index = GetSlotIndex(UnitType.Monster, mi.UnitIndex);
 
 					Monster mui = GetMonsterUI(index);
 					if (mui != null)
@@ -1815,7 +1815,7 @@ namespace Corgi.UI
 			{
 				if (mi != null)
 				{
-					int index = GetSlotIndex(UnitType.MONSTER, mi.UnitIndex);
+					int index = GetSlotIndex(UnitType.Monster, mi.UnitIndex);
 
 					Monster mui = GetMonsterUI(index);
 
@@ -2157,7 +2157,7 @@ namespace Corgi.UI
 					// isGoToNextStage. Raids never set the flag.
 					bool isGoToNextStage = (unit.UnitIndex == 3 && !(dungeon is Raid) && !(dungeon is GuildRaid)) ? true : false;
 					string unitKey = unit.UnitIndex.ToString();
-					bool isActiveUnit = ((int)unit.UnitState < (int)UnitState.DEAD);
+					bool isActiveUnit = ((int)unit.UnitState < (int)UnitState.Dead);
 
 					curTurnNum = unit.CurTurn;
 
@@ -2171,12 +2171,12 @@ namespace Corgi.UI
 						, unit.PortraitName, unit.UnitType, startNextTurn, isGoToNextStage, isActiveUnit);
 
 
-					if (unit.UnitType == UnitType.MONSTER)
+					if (unit.UnitType == UnitType.Monster)
 					{
 						Corgi.GameLogic.Monster mi = unit as Corgi.GameLogic.Monster;
 						if (mi != null)
 						{
-							int index = GetSlotIndex(UnitType.MONSTER, mi.UnitIndex);
+							int index = GetSlotIndex(UnitType.Monster, mi.UnitIndex);
 							Monster mui = GetMonsterUI(index);
 							if (mui != null)
 							{
@@ -2250,7 +2250,7 @@ namespace Corgi.UI
 
 				if (isLucky == true)
 				{
-					Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.LUCKY_ACTION_POINT);
+					Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.Lucky);
 				}
 
 				StartCoroutine(SetCharacterActionCamera());
@@ -2269,10 +2269,10 @@ namespace Corgi.UI
 
 			if (currentUnitUI != null && curUnit != null)
 			{
-				if (!curUnit.CheckUnitActionState(UnitActionState.ACTION) &&
+				if (!curUnit.CheckUnitActionState(UnitActionState.Hold) &&
 					!curUnit.CheckUnitActionState(UnitActionState.RESERVED) &&
-					!curUnit.CheckUnitActionState(UnitActionState.ATTACK) &&
-					!curUnit.CheckUnitActionState(UnitActionState.SKILL))
+					!curUnit.CheckUnitActionState(UnitActionState.Attack) &&
+					!curUnit.CheckUnitActionState(UnitActionState.Skill))
 				{
 					yield break;
 				}
@@ -2406,11 +2406,11 @@ namespace Corgi.UI
 		{
 			IUnit unit = DM.GetCurUnit();
 
-			if (unit == null || unit.UnitType != UnitType.HERO)
+			if (unit == null || unit.UnitType != UnitType.Character)
 			{
 				foreach (IUnit charUnit in DM.TurnList)
 				{
-					if (charUnit != null && charUnit.UnitType == UnitType.HERO)
+					if (charUnit != null && charUnit.UnitType == UnitType.Character)
 					{
 						unit = charUnit;
 						break;
@@ -2477,7 +2477,7 @@ namespace Corgi.UI
 								skillSlots.SetSlotEnable(index, skill);
 								skillSlots.SetSelection(index, false);
 
-								if (skill.ActivateType == ActionActivateType.ACTION_TOGGLE)
+								if (skill.ActivateType == ActionActivateType.Toggle)
 								{
 									SkillToggle skillToggle = skill as SkillToggle;
 									if (skillToggle != null)
@@ -2562,13 +2562,13 @@ namespace Corgi.UI
 				return null;
 			}
 
-			int index = GetSlotIndex(UnitType.HERO, unit.UnitIndex);
+			int index = GetSlotIndex(UnitType.Character, unit.UnitIndex);
 			if (index != -1)
 			{
 				return GetCharacterUI(index);
 			}
 
-			index = GetSlotIndex(UnitType.MONSTER, unit.UnitIndex);
+			index = GetSlotIndex(UnitType.Monster, unit.UnitIndex);
 			if (index != -1)
 			{
 				return GetMonsterUI(index);
@@ -2586,14 +2586,14 @@ namespace Corgi.UI
 		{
 			switch (unitType)
 			{
-				case UnitType.HERO:
+				case UnitType.Character:
 					if (unitIndex >= 0 && unitIndex <= 3)
 					{
 						return unitIndex;
 					}
 					break;
 
-				case UnitType.MONSTER:
+				case UnitType.Monster:
 					if (unitIndex >= 4 && unitIndex <= 10)
 					{
 						return unitIndex - 4;
@@ -2608,14 +2608,14 @@ namespace Corgi.UI
 		{
 			switch(unitType)
 			{
-				case UnitType.HERO:
+				case UnitType.Character:
 				if (slotIndex >= 0 && slotIndex < CharacterCombatComponentList.Length)
 				{
 					return slotIndex;
 				}
 				break;
 
-			case UnitType.MONSTER:
+			case UnitType.Monster:
 				if (slotIndex >= 0 && slotIndex < MonsterCombatComponentList.Length)
 				{
 					return slotIndex + 4;
@@ -2733,7 +2733,7 @@ namespace Corgi.UI
 			{
 				if (ch != null)
 				{
-					int index = GetSlotIndex(UnitType.HERO, ch.UnitIndex);
+					int index = GetSlotIndex(UnitType.Character, ch.UnitIndex);
 					Character chUI = GetCharacterUI(index);
 
 					if (chUI != null)
@@ -2752,7 +2752,7 @@ namespace Corgi.UI
 			{
 				if (mi != null)
 				{
-					int index = GetSlotIndex(UnitType.MONSTER, mi.UnitIndex);
+					int index = GetSlotIndex(UnitType.Monster, mi.UnitIndex);
 					Monster mui = GetMonsterUI(index);
 
 					if (mui != null)
@@ -2801,7 +2801,7 @@ namespace Corgi.UI
 			
 			if (oneLineExplanationUI != null)
 			{
-				string ownerUnitName = (skill.Owner != null && skill.Owner.UnitType != UnitType.HERO) ? skill.Owner.Name : null;
+				string ownerUnitName = (skill.Owner != null && skill.Owner.UnitType != UnitType.Character) ? skill.Owner.Name : null;
 
 				if (showDetail)
 				{
@@ -2850,7 +2850,7 @@ namespace Corgi.UI
 			}
 			else if (index >= 4 && index <= 10)
 			{
-				unit = GetMonsterUI(GetSlotIndex(UnitType.MONSTER, index));
+				unit = GetMonsterUI(GetSlotIndex(UnitType.Monster, index));
 			}
 
 			return unit;
@@ -2936,11 +2936,11 @@ namespace Corgi.UI
 		{
 			Unit unit = GetUnit(unitIndex);
 
-			if (effectCode == StatusEffectCode.STATUS_DURATION_CASTING)
+			if (effectCode == StatusEffectCode.Casting)
 			{
 				LeanTween.delayedCall(nodeDelay - 0.5f, unit.OnCompleteCasting).setOnCompleteParam(owner);
 			}
-			else if (effectCode == StatusEffectCode.STATUS_DURATION_CHANNELING)
+			else if (effectCode == StatusEffectCode.Channeling)
 			{
 				LeanTween.delayedCall(nodeDelay - 0.5f, unit.OnCompleteChanneling).setOnCompleteParam(owner);
 			}
@@ -2949,7 +2949,7 @@ namespace Corgi.UI
 		public void AddLog(string logText)
 		{
 
-			CombatLogDialog logDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.COMBAT_LOG) as CombatLogDialog;
+			CombatLogDialog logDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatLogDialog) as CombatLogDialog;
 
 			if (logDialog != null)
 			{
@@ -2969,7 +2969,7 @@ namespace Corgi.UI
 		/// </summary>
 		public void OnGuildRaidActionLogEvent(DungeonLogType logType, long characterCode, string userId, string nickname, float nodeDelay)
 		{
-			if (logType == DungeonLogType.RAID_JOIN_CHARACTER)
+			if (logType == DungeonLogType.RaidJoin)
 			{
 				SpecCharacterInfo charInfo = Singleton<CorgiStaticData>.Instance.GetData("characterInfo", characterCode) as SpecCharacterInfo;
 
@@ -3167,7 +3167,7 @@ namespace Corgi.UI
 			if (skillSlots == null)
 				return;
 
-			if (DM.State != DungeonState.PLAYER_ACTION)
+			if (DM.State != DungeonState.PlayerAction)
 				return;
 
 			ItemTooltipDialog itemTooltip = GamePhaseManager.Instance.GetItemTooltip();
@@ -3191,7 +3191,7 @@ namespace Corgi.UI
 					else if (skill.IsCoolTime())
 					{
 						skillStateMessagePopup.ShowCoolDownMessage();
-						SoundHelper.PlayCharacterVoice(skill.Owner.GetCode(), CharacterVoiceType.DUNGEON_COOL_DOWN);
+						SoundHelper.PlayCharacterVoice(skill.Owner.GetCode(), CharacterVoiceType.CoolDown);
 						return;
 					}
 					else if (skill.CurRelicUseCount == 0)
@@ -3201,7 +3201,7 @@ namespace Corgi.UI
 					}
 				}
 
-				if (skill.TargetType == TargetType.NONE && skill.TargetRelation == TargetRelationType.UNKNOWN)
+				if (skill.TargetType == TargetType.None && skill.TargetRelation == TargetRelationType.None)
 				{
 					activeSkill = skill;
 					// Relic actions are sent with action index 6, and the owning character is
@@ -3248,7 +3248,7 @@ namespace Corgi.UI
 			if (skillSlots == null)
 				return;
 
-			if (DM.State != DungeonState.PLAYER_ACTION)
+			if (DM.State != DungeonState.PlayerAction)
 				return;
 
 			if (skillButtonID >= _skillList.Count)
@@ -3267,7 +3267,7 @@ namespace Corgi.UI
 				// only when skillStateMessagePopup is assigned.
 				if (skillStateMessagePopup != null)
 				{
-					if (skill.ActivateType == ActionActivateType.ACTION_UNLIMITED)
+					if (skill.ActivateType == ActionActivateType.Passive)
 					{
 						skillStateMessagePopup.ShowPassiveSkillMessage();
 						return;
@@ -3285,29 +3285,29 @@ namespace Corgi.UI
 					else if (skill.IsCoolTime())
 					{
 						skillStateMessagePopup.ShowCoolDownMessage();
-						SoundHelper.PlayCharacterVoice(skill.Owner.GetCode(), CharacterVoiceType.DUNGEON_COOL_DOWN);
+						SoundHelper.PlayCharacterVoice(skill.Owner.GetCode(), CharacterVoiceType.CoolDown);
 						return;
 					}
 					else if (skill.IsLackOfPower())
 					{
 						skillStateMessagePopup.ShowLackOfPowerMessage();
-						SoundHelper.PlayCharacterVoice(skill.Owner.GetCode(), CharacterVoiceType.DUNGEON_LACK_OF_POWER);
+						SoundHelper.PlayCharacterVoice(skill.Owner.GetCode(), CharacterVoiceType.NoPower);
 						return;
 					}
 				}
 
 				// Only ANY, TOGGLE and PASSIVE_ONCE skills can be chosen. Other activate types do
 				// nothing.
-				if (skill.ActivateType != ActionActivateType.ACTION_ANY
-					&& skill.ActivateType != ActionActivateType.ACTION_TOGGLE
-					&& skill.ActivateType != ActionActivateType.ACTION_PASSIVE_ONCE)
+				if (skill.ActivateType != ActionActivateType.Active
+					&& skill.ActivateType != ActionActivateType.Toggle
+					&& skill.ActivateType != ActionActivateType.Channeling)
 					return;
 
 				// An untargeted skill ends the input at once. For a toggle skill the slot shows
 				// the state it will have after the action.
-				if (skill.TargetType == TargetType.NONE && skill.TargetRelation == TargetRelationType.UNKNOWN)
+				if (skill.TargetType == TargetType.None && skill.TargetRelation == TargetRelationType.None)
 				{
-					if (skill.ActivateType == ActionActivateType.ACTION_TOGGLE)
+					if (skill.ActivateType == ActionActivateType.Toggle)
 					{
 						SkillToggle skillToggle = skill as SkillToggle;
 						if (skillToggle != null)
@@ -3369,7 +3369,7 @@ namespace Corgi.UI
 		{
 			if (DM == null)
 				return;
-			if( DM.State != DungeonState.PLAYER_ACTION)
+			if( DM.State != DungeonState.PlayerAction)
 				return;
 			if (skillButtonID >= _skillList.Count)
 				return;
@@ -3437,7 +3437,7 @@ namespace Corgi.UI
 
 		public void OnMouseOutSkillButton(int skillButtonID)
 		{
-			if (DM.State != DungeonState.PLAYER_ACTION)
+			if (DM.State != DungeonState.PlayerAction)
 				return;
 		}
 
@@ -3451,13 +3451,13 @@ namespace Corgi.UI
 			if (DM == null)
 				return;
 
-			if (DM.State != DungeonState.PLAYER_ACTION)
+			if (DM.State != DungeonState.PlayerAction)
 				return;
 
 			if (activeSkill == null)
 				return;
 
-			if (activeSkill.TargetRelation == TargetRelationType.UNKNOWN)
+			if (activeSkill.TargetRelation == TargetRelationType.None)
 				return;
 
 			bool isCanTarget = false;
@@ -3466,16 +3466,16 @@ namespace Corgi.UI
 			// accepted unless the skill is enemy-only, and enemies (4–10, 21, 22) unless it is
 			// party-only. The target sent is -1. After the first check sets -1, the second range
 			// check can no longer match.
-			if (activeSkill.TargetType == TargetType.WHOLE_UNIT || activeSkill.TargetType == TargetType.WHOLE_UNIT_CHOOSE)
+			if (activeSkill.TargetType == TargetType.All || activeSkill.TargetType == TargetType.WHOLE_UNIT_CHOOSE)
 			{
-				if (activeSkill.TargetRelation != TargetRelationType.ENEMY_GROUP 
+				if (activeSkill.TargetRelation != TargetRelationType.Enemy 
 					&& (unitIndex >= 0 && unitIndex <= 3 || unitIndex == 11 || unitIndex == 12))
 				{
 					isCanTarget = true;
 					unitIndex = -1;
 				}
 
-				if (activeSkill.TargetRelation != TargetRelationType.PARTY_GROUP 
+				if (activeSkill.TargetRelation != TargetRelationType.Friend 
 					&& (unitIndex >= 4 && unitIndex <= 10 || unitIndex == 21 || unitIndex == 22))
 				{
 					isCanTarget = true;
@@ -3486,7 +3486,7 @@ namespace Corgi.UI
 			{
 				List<int> availableTargets = null;
 				IUnit owner = activeSkill.Owner;
-				owner.GetAvailableTargets(activeSkill.ActionIndex, out availableTargets);
+				owner.GetAvailableTargets(activeSkill.ActionIndex, ref availableTargets);
 				
 				if (availableTargets == null)
 				{
@@ -3749,7 +3749,7 @@ namespace Corgi.UI
 		{
 			// This range relies on the DungeonState order: the dialog opens only from ENTER_TURN
 			// through FINISH_TURN.
-			if (DM != null && (DM.State >= DungeonState.ENTER_TURN && DM.State <= DungeonState.FINISH_TURN))
+			if (DM != null && (DM.State >= DungeonState.EnterStage && DM.State <= DungeonState.FinishTurn))
 			{
 				ShowDropInfoDialog(true);
 				return;
@@ -3760,7 +3760,7 @@ namespace Corgi.UI
 		{
 			if (combatLogDialog == null)
 			{
-				combatLogDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.COMBAT_LOG) as CombatLogDialog;
+				combatLogDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatLogDialog) as CombatLogDialog;
 			}
 
 			if (combatLogDialog != null)
@@ -3775,7 +3775,7 @@ namespace Corgi.UI
 			{
 				if (raidTalkDialog == null)
 				{
-					raidTalkDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RAID_TALK) as RaidTalkDialog;
+					raidTalkDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RaidTalkDialog) as RaidTalkDialog;
 				}
 
 				if (raidTalkDialog != null)
@@ -3798,14 +3798,14 @@ namespace Corgi.UI
 
 			if (itemTooltip != null)
 			{
-				itemTooltip.gameObject.SetLayer(CorgiLayer.UI_COMBAT_GRID, true);
+				itemTooltip.gameObject.SetLayer(CorgiLayer.UILayer, true);
 			}
 
 			bool hasCameraDepth = CameraManager.Instance.SetCameraDepth("EffectCamera", 39.0f);
 
 			if (characterUIGroupPanel != null && !IsAbyss())
 			{
-				characterUIGroupPanel.gameObject.SetLayer(CorgiLayer.UI, true);
+				characterUIGroupPanel.gameObject.SetLayer(CorgiLayer.UILayer, true);
 			}
 
 			foreach (Corgi.GameLogic.Character ch in DM.CharList)
@@ -3901,7 +3901,7 @@ namespace Corgi.UI
 							BackToMainScene();
 							return;
 						}
-						else if (DM.State == DungeonState.CLEAR_DUNGEON)
+						else if (DM.State == DungeonState.Finish)
 						{
 							 if (dungeon is Abyss)
 			{
@@ -3912,7 +3912,7 @@ namespace Corgi.UI
 						combatResultDialog.SetDungeonFinish(DM.State, DM.GetCurDungeon(), DM.GetCurDrop());
 			}
 		}
-						else if(DM.State == DungeonState.GAME_OVER)
+						else if(DM.State == DungeonState.GameOver)
 						{
 							 if (dungeon is Abyss)
 					{
@@ -4021,7 +4021,7 @@ namespace Corgi.UI
 
 			List<int> availableTargets = null;
 			IUnit owner = skill.Owner;
-			owner.GetAvailableTargets(skill.ActionIndex, out availableTargets);
+			owner.GetAvailableTargets(skill.ActionIndex, ref availableTargets);
 			
 			if (availableTargets == null)
 			{
@@ -4034,7 +4034,7 @@ namespace Corgi.UI
 			{
 				if (targetIndex <= 3)
 				{
-					int index = GetSlotIndex(UnitType.HERO, targetIndex);
+					int index = GetSlotIndex(UnitType.Character, targetIndex);
 					UnitTouchIndicator touchIndicator = GetCharacterTouchIndicator(index);
 					if (touchIndicator != null)
 					{
@@ -4044,7 +4044,7 @@ namespace Corgi.UI
 				else if (targetIndex <= 10)
 				{
 					emphasizing = false;
-					int index = GetSlotIndex(UnitType.MONSTER, targetIndex);
+					int index = GetSlotIndex(UnitType.Monster, targetIndex);
 					UnitTouchIndicator touchIndicator = GetMonsterTouchIndicator(index);
 					if (touchIndicator != null)
 					{
@@ -4219,7 +4219,7 @@ namespace Corgi.UI
 			{
 				charModelSet.Release();
 			}
-			_gamePhaseManager.GamePhase = EGamePhase.MainScene;
+			_gamePhaseManager.GamePhase = EGamePhase.MainMenu;
 		}
 
 		public void ApplyFormationEditor(FormationDialog formationDialog)
@@ -4743,7 +4743,7 @@ namespace Corgi.UI
 										chUI.ShowLevelUpEffect(true);
 
 										string levelUpString = isAbyssLevel ? "ALV UP!" : "LV UP!";
-										TextUIMessage msg = new TextUIMessage(TextUIType.PLAIN_TEXT, levelUpString);
+										TextUIMessage msg = new TextUIMessage(TextUIType.Info, levelUpString);
 
 										ShowSCT(null, -1, ch.UnitIndex, msg, DungeonLogType.LEVEL_UP, ref localDelay, -1);
 										

@@ -115,7 +115,7 @@ namespace Corgi.UI
                 if (slotBackBG != null)
                 {
                     // With a NONE grade the back keeps its previous sprite.
-                    if (_relicGrade != EquipGrade.NONE)
+                    if (_relicGrade != EquipGrade.None)
                         slotBackBG.spriteName = SpriteNameStringHelper.GetRelicSlotBG(_relicGrade, false);
                 }
             }

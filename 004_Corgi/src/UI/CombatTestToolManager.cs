@@ -537,7 +537,7 @@ namespace Corgi.UI
 			if (!LoadDungeonBG(inputString))
 			{
 				Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
-				dialog.ShowDialog("Can't find a BG Resource. <bgName : " + inputString + ">", DialogType.DefaultOnly);
+				dialog.ShowDialog("Can't find a BG Resource. <bgName : " + inputString + ">", DialogType.OKOnly);
 			}
 		}
 
@@ -562,7 +562,7 @@ namespace Corgi.UI
 			if (!LoadAbyssDungeonBG(int.Parse(inputString)))
 			{
 				Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
-				dialog.ShowDialog("Can't find a Abyss BG Resource. <bgName : " + inputString + ">", DialogType.DefaultOnly);
+				dialog.ShowDialog("Can't find a Abyss BG Resource. <bgName : " + inputString + ">", DialogType.OKOnly);
 			}
 		}
 
@@ -590,7 +590,7 @@ namespace Corgi.UI
 				Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 				if (dialog != null)
 				{
-					dialog.ShowDialog("A wrong stage Code. <code : " + commonInputDialog.InputValue + ">", DialogType.DefaultOnly);
+					dialog.ShowDialog("A wrong stage Code. <code : " + commonInputDialog.InputValue + ">", DialogType.OKOnly);
 				}
 			}
 
@@ -616,7 +616,7 @@ namespace Corgi.UI
 				Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 				if (dialog != null)
 				{
-					dialog.ShowDialog("Can't load a stage/dungeon Info. <code : " + stageCode + ">", DialogType.DefaultOnly);
+					dialog.ShowDialog("Can't load a stage/dungeon Info. <code : " + stageCode + ">", DialogType.OKOnly);
 				}
 			}
 		}
@@ -678,7 +678,7 @@ namespace Corgi.UI
 				dialogUI = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI != null)
 				{
-					dialogUI.ShowDialog("Failed to change a skill" + "\n" + "<slot : " + skillIndex + ">, <code : " + skillCode + ">", DialogType.DefaultOnly);
+					dialogUI.ShowDialog("Failed to change a skill" + "\n" + "<slot : " + skillIndex + ">, <code : " + skillCode + ">", DialogType.OKOnly);
 				}
 
 				if (commonInputDialog != null)
@@ -759,7 +759,7 @@ namespace Corgi.UI
 				dialogUI = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI != null)
 				{
-					dialogUI.ShowDialog("Failed to change a relic" + "\n" + "<slot : " + skillIndex + ">, <code : " + skillCode + ">", DialogType.DefaultOnly);
+					dialogUI.ShowDialog("Failed to change a relic" + "\n" + "<slot : " + skillIndex + ">, <code : " + skillCode + ">", DialogType.OKOnly);
 				}
 
 				if (commonInputDialog != null)
@@ -801,7 +801,7 @@ namespace Corgi.UI
 				Dialog dialogUI = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI != null)
 				{
-					dialogUI.ShowDialog("A wrong continuous code : " + commonInputDialog.InputValue, DialogType.DefaultOnly);
+					dialogUI.ShowDialog("A wrong continuous code : " + commonInputDialog.InputValue, DialogType.OKOnly);
 				}
 				else
 				{
@@ -820,7 +820,7 @@ namespace Corgi.UI
 				dialogUI_1 = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI_1 != null)
 				{
-					dialogUI_1.ShowDialog("Failed to add a continous" + "\n" + "<unitIndex : " + activeUnitIndex + ">, <code : " + continousCode + ">", DialogType.DefaultOnly);
+					dialogUI_1.ShowDialog("Failed to add a continous" + "\n" + "<unitIndex : " + activeUnitIndex + ">, <code : " + continousCode + ">", DialogType.OKOnly);
 				}
 
 				if (commonInputDialog != null)
@@ -856,7 +856,7 @@ namespace Corgi.UI
 				Dialog dialogUI = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI != null)
 				{
-					dialogUI.ShowDialog("A wrong continuous code - OnRemoveContinous() : " + commonInputDialog.InputValue, DialogType.DefaultOnly);
+					dialogUI.ShowDialog("A wrong continuous code - OnRemoveContinous() : " + commonInputDialog.InputValue, DialogType.OKOnly);
 				}
 				else
 				{
@@ -873,7 +873,7 @@ namespace Corgi.UI
 				dialogUI_1 = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI_1 != null)
 				{
-					dialogUI_1.ShowDialog("Failed to remove a continous" + "\n" + "<unitIndex : " + activeUnitIndex + ">, <code : " + continousCode + ">", DialogType.DefaultOnly);
+					dialogUI_1.ShowDialog("Failed to remove a continous" + "\n" + "<unitIndex : " + activeUnitIndex + ">, <code : " + continousCode + ">", DialogType.OKOnly);
 				}
 
 				if (commonInputDialog != null)
@@ -922,7 +922,7 @@ namespace Corgi.UI
 				dialogUI_1 = GamePhaseManager.Instance.GetDialogUI();
 				if (dialogUI_1 != null)
 				{
-					dialogUI_1.ShowDialog("Failed to change the monster model" + "\n" + "<unitIndex : " + activeUnitIndex + ">, <code : " + monsterModelCode + ">", DialogType.DefaultOnly);
+					dialogUI_1.ShowDialog("Failed to change the monster model" + "\n" + "<unitIndex : " + activeUnitIndex + ">, <code : " + monsterModelCode + ">", DialogType.OKOnly);
 				}
 
 				if (commonInputDialog != null)
@@ -1405,7 +1405,7 @@ namespace Corgi.UI
 			bool isActive = false;
 			// Each character's flag is flipped on its own. The label follows the last
 			// CharacterTest's new value and reads "Active Dead" when there is none.
-			foreach (Character character in DungeonManager.Instance.CharList)
+			foreach (Corgi.GameLogic.Character character in DungeonManager.Instance.CharList)
 			{
 				CharacterTest character_test = character as CharacterTest;
 				if (character_test != null)
@@ -1429,7 +1429,7 @@ namespace Corgi.UI
 		{
 			bool isActive = false;
 			// Works like OnClickActiveDead, for the power cost flag.
-			foreach (Character character in DungeonManager.Instance.CharList)
+			foreach (Corgi.GameLogic.Character character in DungeonManager.Instance.CharList)
 			{
 				CharacterTest character_test = character as CharacterTest;
 				if (character_test != null)
@@ -1453,7 +1453,7 @@ namespace Corgi.UI
 		{
 			bool isActive = false;
 			// Works like OnClickActiveDead, for the cooldown flag.
-			foreach (Character character in DungeonManager.Instance.CharList)
+			foreach (Corgi.GameLogic.Character character in DungeonManager.Instance.CharList)
 			{
 				CharacterTest character_test = character as CharacterTest;
 				if (character_test != null)
@@ -1479,7 +1479,7 @@ namespace Corgi.UI
 		public void OnClickActivePlayMode()
 		{
 			bool isActive = false;
-			foreach (Character character in DungeonManager.Instance.CharList)
+			foreach (Corgi.GameLogic.Character character in DungeonManager.Instance.CharList)
 			{
 				CharacterTest character_test = character as CharacterTest;
 				if (character_test != null)

@@ -78,7 +78,7 @@ namespace Corgi.UI
 			}
 		}
 
-		public void SetInfo(Monster monster)
+		public void SetInfo(Corgi.GameLogic.Monster monster)
 		{
 			if (monster == null)
 				return;
@@ -95,7 +95,7 @@ namespace Corgi.UI
 
 			if (unitPortrait != null) {
 				unitPortrait.PortraitName = monster.PortraitName;
-				unitPortrait.SetCharacterRoleType(CharRoleType.Unknown, CharacterGrade.C);
+				unitPortrait.SetCharacterRoleType(CharRoleType.None, CharacterGrade.C);
 			}
 
 			if (monsterGrade != null) {
@@ -157,7 +157,7 @@ namespace Corgi.UI
 			}
 		}
 
-		public void SetInfo(Character charInst)
+		public void SetInfo(Corgi.GameLogic.Character charInst)
 		{
 			if (charInst == null)
 				return;
@@ -253,7 +253,7 @@ namespace Corgi.UI
 				var action = unit.CurAction;
 				if (action != null) {
 					bool interruptible = action.CanInterrupt;
-					string desc = CorgiString.Format("<{0}> {1}", action.Name, CorgiStaticStringData.Instance.GetString(LangStringType.Skill, "casting"));
+					string desc = CorgiString.Format("<{0}> {1}", action.Name, CorgiStaticStringData.Instance.GetString(LangStringType.skillInfo, "casting"));
 					if (!interruptible) {
 						desc = CorgiString.Format("{0}, {1}", desc, GameDataString.GetString("uninterruptibleCasting"));
 					}
@@ -268,7 +268,7 @@ namespace Corgi.UI
 				var action = unit.CurAction;
 				if (action != null) {
 					bool interruptible = action.CanInterrupt;
-					string desc = CorgiString.Format("<{0}> {1}", action.Name, CorgiStaticStringData.Instance.GetString(LangStringType.Skill, "channeling"));
+					string desc = CorgiString.Format("<{0}> {1}", action.Name, CorgiStaticStringData.Instance.GetString(LangStringType.skillInfo, "channeling"));
 					if (!interruptible) {
 						desc = CorgiString.Format("{0}, {1}", desc, GameDataString.GetString("uninterruptibleCasting"));
 					}

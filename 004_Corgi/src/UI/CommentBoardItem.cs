@@ -189,7 +189,7 @@ namespace Corgi.UI
                 if (dialog != null)
                 {
                     dialog.ShowDialog(GameDataString.GetString("CommentBoardAreadyLiked"),
-                                      DialogType.OK,
+                                      DialogType.OKOnly,
                                       null,
                                       true);
                 }
@@ -203,7 +203,7 @@ namespace Corgi.UI
                 if (dialog != null)
                 {
                     dialog.ShowDialog(GameDataString.GetString("CommentBoardDontSelfLike"),
-                                      DialogType.OK,
+                                      DialogType.OKOnly,
                                       null,
                                       true);
                 }
@@ -248,7 +248,7 @@ namespace Corgi.UI
             if (dialog != null)
             {
                 dialog.ShowDialog(GameDataString.GetString("CommentBoardConfirmDelete"),
-                                  DialogType.YES_NO,
+                                  DialogType.YesNo,
                                   OnConfirmDeleteHandler,
                                   true);
             }
@@ -256,7 +256,7 @@ namespace Corgi.UI
 
         void OnConfirmDeleteHandler(DialogAnswerType answer)
         {
-            if (answer == DialogAnswerType.YES)
+            if (answer == DialogAnswerType.Yes)
             {
                 CorgiClient.Instance.Request(new Corgi.Protocol.BulletinBoardDeleteThread(_cachedComment.threadId,
                                                                                       OnBulletinBoardDeleteCallback));

@@ -73,7 +73,7 @@ namespace Corgi.UI
                 {
                     Dialog dialogUI = Singleton<GamePhaseManager>.Instance.GetDialogUI();
                     string message = Singleton<CorgiStaticStringData>.Instance.GetLabelString("rewardAllMail_6");
-                    dialogUI.ShowDialog(message, DialogType.Once);
+                    dialogUI.ShowDialog(message, DialogType.OKOnly);
                     dialogUI.Message = message;
                 }
 

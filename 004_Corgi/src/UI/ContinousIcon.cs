@@ -22,10 +22,10 @@ namespace Corgi.UI
                     // blanks the type marker.
                     switch (value)
                     {
-                        case SkillContinuousType.DEBUFF:
+                        case SkillContinuousType.Debuff:
                             continousTypeSprite.spriteName = CorgiConst.COMBAT_DEBUFF;
                             break;
-                        case SkillContinuousType.BUFF:
+                        case SkillContinuousType.Buff:
                             continousTypeSprite.spriteName = CorgiConst.COMBAT_BUFF;
                             break;
                         default:
@@ -74,7 +74,7 @@ namespace Corgi.UI
                 {
                     switch (continousType)
                     {
-                        case SkillContinuousType.BUFF:
+                        case SkillContinuousType.Buff:
                             continousDispelIndicator.spriteName = CorgiConst.BUFF_CAN_NOT_DISPEL;
                             break;
                         default:
@@ -96,10 +96,10 @@ namespace Corgi.UI
         public void Clear()
         {
             SetIcon(null);
-            ContinousType = SkillContinuousType.NONE;
+            ContinousType = SkillContinuousType.None;
             Duration = 0;
             SetStack(0);
-            SetCanDispel(SkillContinuousType.NONE, true);
+            SetCanDispel(SkillContinuousType.None, true);
         }
     }
 }

@@ -176,7 +176,7 @@ namespace Corgi.UI
 				{
 					ContinousIcon.SetIcon("icon_buff_stack_over");
 					ContinousIcon.SetStack(0);
-					ContinousIcon.SetCanDispel(SkillContinuousType.BUFF, true);
+					ContinousIcon.SetCanDispel(SkillContinuousType.Buff, true);
 				}
 			}
 		}
@@ -225,7 +225,7 @@ namespace Corgi.UI
 			}
 		}
 
-		public void SetContinousDesc(int index,string dsec, SkillContinuousType type = SkillContinuousType.BUFF)
+		public void SetContinousDesc(int index,string dsec, SkillContinuousType type = SkillContinuousType.Buff)
 		{
 			if(index>=ContinousDescriptionList.Length)
 			{

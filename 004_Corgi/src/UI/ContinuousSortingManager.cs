@@ -91,11 +91,11 @@ namespace Corgi.UI
                 return -1;
             }
             // Debuffs sort before every other benefit type.
-            if (a.BenefitType == SkillContinuousType.E_DEBUFF && b.BenefitType != SkillContinuousType.E_DEBUFF)
+            if (a.BenefitType == SkillContinuousType.Debuff && b.BenefitType != SkillContinuousType.Debuff)
             {
                 return -1;
             }
-            else if(a.BenefitType != SkillContinuousType.E_DEBUFF && b.BenefitType == SkillContinuousType.E_DEBUFF)
+            else if(a.BenefitType != SkillContinuousType.Debuff && b.BenefitType == SkillContinuousType.Debuff)
             {
                 return 1;
             }

@@ -471,7 +471,7 @@ namespace Corgi.UI
         {
             // Non-English text shrinks to 80%; for example, 48 becomes 38. Zero and negative sizes
             // pass through.
-            if(DefaultLanguage.Lang != LangType.ENG && i_fontSize > 0)
+            if(DefaultLanguage.Lang != LangType.en && i_fontSize > 0)
             {
                 return Mathf.RoundToInt(i_fontSize * 0.8f);
             }

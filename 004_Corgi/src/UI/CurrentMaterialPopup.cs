@@ -13,7 +13,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = global::Corgi.UI.UIWidgetType.CURRENT_MATAERIAL_POPUP;
+            CorgiWidgetType = global::Corgi.UIWidgetType.MaterialPopup;
             base.Awake();
         }
 

@@ -107,7 +107,7 @@ namespace Corgi.UI
                 _effectObjectIndex = 0;
             }
 
-            _repeatDelay = _projectileSpec.RepeatDelay;
+            _repeatDelay = (float)_projectileSpec.RepeatDelay;
             _durationOver = false;
         }
 
@@ -132,7 +132,7 @@ namespace Corgi.UI
                 SetTargetEffectTransform();
             }            
 
-            float durationDelay = _spec.Duration;
+            float durationDelay = (float)_spec.Duration;
             if (_remainedrepeatCount <= 1)
             {
                 ShootProjectile();
@@ -183,14 +183,14 @@ namespace Corgi.UI
             // start. Easing each axis separately is what bends the path.
             switch (_projectileSpec.OrbitCurveType)
             {
-            case OrbitCurveType.Curve:
+            case OrbitCurveType.AnimationCurve:
             case OrbitCurveType.Magnetic:
                 {
-                    LeanTween.moveX(effectObject, _targetPosition.x, _spec.Duration)
+                    LeanTween.moveX(effectObject, _targetPosition.x, (float)_spec.Duration)
                     .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveX));
-                    LeanTween.moveY(effectObject, _targetPosition.y, _spec.Duration)
+                    LeanTween.moveY(effectObject, _targetPosition.y, (float)_spec.Duration)
                     .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveY));
-                    LeanTween.moveZ(effectObject, _targetPosition.z, _spec.Duration)
+                    LeanTween.moveZ(effectObject, _targetPosition.z, (float)_spec.Duration)
                     .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveZ));
                 }
                 break;

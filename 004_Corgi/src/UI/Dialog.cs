@@ -70,7 +70,7 @@ namespace Corgi.UI
 		/// </summary>
 		private DialogAnswerType[] _dialogAnswers = new DialogAnswerType[MAX_NUM_BUTTONS];
 		
-		private DialogSubType selectSubType = DialogSubType.None;
+		private DialogSubType selectSubType = DialogSubType.Default;
 		public DialogSubPageSet CurDialogSubPage
 		{
 			get
@@ -87,10 +87,10 @@ namespace Corgi.UI
 		{
 			// Drops any widget already registered as Dialog2 before base.Awake runs with this
 			// instance's Dialog2 type.
-			var invisibleWidget = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.Dialog2);
+			var invisibleWidget = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.Dialog);
 			if(invisibleWidget != null) Singleton<GamePhaseManager>.Instance.UnregisterWidget(invisibleWidget);
 			
-			CorgiWidgetType = UIWidgetType.Dialog2;
+			CorgiWidgetType = UIWidgetType.Dialog;
 			base.Awake();
 			
 			// Set a Dialog 2 initial alpha value to 0, so the Dialog will be invisible.
@@ -102,18 +102,18 @@ namespace Corgi.UI
 		{
 			base.Start();
 			
-			SetSubPage(DialogSubType.None);
+			SetSubPage(DialogSubType.Default);
 		}
 		
 		public override void Open()
 		{
 			// A sub page picked with SetSubPage survives one Open, which sets the flag; a second
 			// Open without a close in between falls back to DialogSubType.None.
-			if(selectSubType != DialogSubType.None)
+			if(selectSubType != DialogSubType.Default)
 			{
 				if(activeDefaultSubPageOnNextOpen)
 				{
-					SetSubPage(DialogSubType.None);
+					SetSubPage(DialogSubType.Default);
 				}
 				else
 				{
@@ -132,12 +132,12 @@ namespace Corgi.UI
 			// lets the next ShowDialog past its -1 check.
 			_answer = 0;
 			// Back on the UI layer, the next ShowDialog uses depth 500.
-			Layer = CorgiLayer.UI;
+			Layer = CorgiLayer.UILayer;
 			
 			// we have to revert Dialog instance1 default state
 			// for SubPages of Dialog instance1, because they dont act like SubPage component
 			// so we should set defualt state manually.
-			SetSubPage(DialogSubType.None);
+			SetSubPage(DialogSubType.Default);
 			
 			SetDustBoostEvent(false, 0f);
 		}
@@ -162,13 +162,13 @@ namespace Corgi.UI
 			// dialog waiting.
 			switch(_dialogType)
 			{
-			case DialogType.OK:
+			case DialogType.OKOnly:
 				_answer = 0;
 				break;
 			case DialogType.OKCancel:
 			case DialogType.YesNo:
 			case DialogType.RetryCancel:
-			case DialogType.OKNeedPacket:
+			case DialogType.DisabledOKCancel:
 				_answer = 1;
 				break;
 			case DialogType.AbortRetryIgnore:
@@ -181,7 +181,7 @@ namespace Corgi.UI
 			}
 		}
 
-		public void ShowDialog(string messageText, DialogType dialogType, DialogHandler dialogHandler = null, bool hideAfterAnswer = true, float duration = 0)
+		public void ShowDialog(string messageText, DialogType dialogType = DialogType.OKOnly, DialogHandler dialogHandler = null, bool hideAfterAnswer = true, float duration = 0)
 		{
 			// 이전 대화상자 지연 시간이 남아서, 이전 대화상자의 답 기다리기가 해제되지 않은 경우..
 			if(_answer == -1)
@@ -197,7 +197,7 @@ namespace Corgi.UI
 			if(ownUIPanel != null)
 			{
 				CorgiLayer prevLayer = Corgi.CorgiArtTools.GetLayer(this.gameObject);
-				if(prevLayer == CorgiLayer.UI)
+				if(prevLayer == CorgiLayer.UILayer)
 				{
 					ownUIPanel.depth = 500;
 				}
@@ -226,8 +226,8 @@ namespace Corgi.UI
 			
 			switch(dialogType)
 			{
-			case DialogType.RetryOnlyDialog:
-			case DialogType.ReconnectDialog:
+			case DialogType.Retry:
+			case DialogType.Reconnect:
 				if(closeButton != null) closeButton.gameObject.SetActive(false);
 				break;
 			default:
@@ -328,11 +328,11 @@ namespace Corgi.UI
 			}
 			
 			// Clears answers left from the previous type so unused slots read NA.
-			_dialogAnswers[0] = _dialogAnswers[1] = _dialogAnswers[2] = DialogAnswerType.NA;
+			_dialogAnswers[0] = _dialogAnswers[1] = _dialogAnswers[2] = DialogAnswerType.None;
 			
 			switch(dialogType)
 			{
-			case DialogType.OK:
+			case DialogType.OKOnly:
 				this.AlignDialogButtons(1);
 				Button00.Label = GetButtonLabelText("DialogAnswerOK");
 				Button00.IsEnabled = true;
@@ -395,21 +395,21 @@ namespace Corgi.UI
 				_dialogAnswers[1] = DialogAnswerType.Retry;
 				_dialogAnswers[2] = DialogAnswerType.Ignore;
 				break;
-			case DialogType.RetryOnlyDialog:
+			case DialogType.Retry:
 				this.AlignDialogButtons(1);
 				Button00.Label = GetButtonLabelText("DialogAnswerRetry");
 				Button00.IsEnabled = true;
 				
 				_dialogAnswers[0] = DialogAnswerType.Retry;
 				break;
-			case DialogType.ReconnectDialog:
+			case DialogType.Reconnect:
 				this.AlignDialogButtons(1);
 				Button00.Label = GetButtonLabelText("DialogAnswerReconnect");
 				Button00.IsEnabled = true;
 				
 				_dialogAnswers[0] = DialogAnswerType.Reconnect;
 				break;
-			case DialogType.OKNeedPacket:
+			case DialogType.DisabledOKCancel:
 				this.AlignDialogButtons(2);
 				Button00.Label = GetButtonLabelText("DialogAnswerOK");
 				Button01.Label = GetButtonLabelText("DialogAnswerCancel");
@@ -493,7 +493,7 @@ namespace Corgi.UI
 			
 			// If we going to show SubPageType.None, we should set activeDefaultSubPageOnNextOpen false
 			// to prevent default opening animation.
-			if(subType == DialogSubType.None)
+			if(subType == DialogSubType.Default)
 			{
 				activeDefaultSubPageOnNextOpen = false;
 			}

@@ -202,7 +202,7 @@ namespace Corgi.UI
 			
 			// Dialog2 stays active, hidden by alpha 0 and the disabled component; other dialogs
 			// are deactivated.
-			if(_uiWidgetType != UIWidgetType.Dialog2)
+			if(_uiWidgetType != UIWidgetType.Dialog)
 			{
 				this.gameObject.SetActive(false);
 			}

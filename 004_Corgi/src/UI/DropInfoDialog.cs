@@ -95,7 +95,7 @@ namespace Corgi.UI
         protected override void Awake()
         {
             _useOpenCloseAnimation = false;
-            CorgiWidgetType = UIWidgetType.DropInfo;
+            CorgiWidgetType = UIWidgetType.DropInfoDialog;
 
             base.Awake();
         }
@@ -128,7 +128,7 @@ namespace Corgi.UI
 
             // While an Abyss run is still going, the Abyss info tab replaces the drop list. Once
             // the run is Completed or Lost, it falls back to the drop list like any other dungeon.
-            if (isAbyss && Singleton<DungeonManager>.Instance.State != DungeonState.Completed
+            if (isAbyss && Singleton<DungeonManager>.Instance.State != DungeonState.Finish
                 && Singleton<DungeonManager>.Instance.State != DungeonState.Lose)
             {
                 if (null != m_DropItem)
@@ -267,7 +267,7 @@ namespace Corgi.UI
                         break;
 
                     // 장비.
-                    case InventoryItemType.Equipment:
+                    case InventoryItemType.Equip:
 
                         SpecEquipInfo specEquipInfo =
                             (SpecEquipInfo)CorgiStaticData.Instance.GetData("equipInfo", dropItem.ItemCode);
@@ -465,7 +465,7 @@ namespace Corgi.UI
                     {
                         for (int i = 0; i < dm.CharList.Count; ++i)
                         {
-                            Character character = dm.CharList[i];
+                            Corgi.GameLogic.Character character = dm.CharList[i];
 
                             if (character == null || character.IsFriend)
                                 continue;
@@ -579,9 +579,9 @@ namespace Corgi.UI
                     break;
                 case DialogAnswerType.No:
                     break;
-                case DialogAnswerType.ForceOK:
+                case DialogAnswerType.OK:
                     break;
-                case DialogAnswerType.ForceCancel:
+                case DialogAnswerType.Cancel:
                     break;
                 default:
                     break;

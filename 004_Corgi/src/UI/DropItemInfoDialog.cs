@@ -21,7 +21,7 @@ namespace Corgi.UI
         protected override void Awake()
         {
             // Reuses the gacha tooltip widget type.
-            CorgiWidgetType = UIWidgetType.GachaItemTooltipDialog;
+            CorgiWidgetType = UIWidgetType.DropItemInfoDialog;
 
             base.Awake();
 

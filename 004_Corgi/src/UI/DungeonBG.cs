@@ -13,8 +13,8 @@ namespace Corgi.UI
 
         public void Init(bool showCloseRangeViewObjects)
         {
-            CorgiArtTools.SetLayer(gameObject, CorgiLayer.Dungeon_Background, true);
-            CorgiArtTools.SetSortingLayer(gameObject, CorgiSortingLayer.Dungeon_Default);
+            CorgiArtTools.SetLayer(gameObject, CorgiLayer.BelowUILayer, true);
+            CorgiArtTools.SetSortingLayer(gameObject, CorgiSortingLayer.Default);
             if(showCloseRangeViewObjects)
             {
                 SetVisibleCloseRangeViewObjects(true);
@@ -35,7 +35,7 @@ namespace Corgi.UI
             {
                 if (go != null)
                 {
-                    CorgiArtTools.SetSortingLayer(go, CorgiSortingLayer.Character_CloseRangeView);
+                    CorgiArtTools.SetSortingLayer(go, CorgiSortingLayer.SL_Level9);
                 }
             }
         }

@@ -62,7 +62,7 @@ namespace Corgi.UI
                 // Cancels any fade still running on the shared overlay so it stops writing alpha
                 // over this one.
                 LeanTween.cancel(_dungeonBGOverlay.gameObject);
-                LeanTween.value(_dungeonBGOverlay.gameObject, BGOverlayAlphaUpdate, 0f, _targetBGAlpha, _spec.FadeIn);
+                LeanTween.value(_dungeonBGOverlay.gameObject, BGOverlayAlphaUpdate, 0f, _targetBGAlpha, (float)_spec.FadeIn);
             }
             yield return StartCoroutine(base.FadeInPhase());
         }
@@ -72,7 +72,7 @@ namespace Corgi.UI
             if (_dungeonBGOverlay != null)
             {
                 LeanTween.cancel(_dungeonBGOverlay.gameObject);
-                LeanTween.value(_dungeonBGOverlay.gameObject, BGOverlayAlphaUpdate, _targetBGAlpha, 0f, _spec.FadeOut);
+                LeanTween.value(_dungeonBGOverlay.gameObject, BGOverlayAlphaUpdate, _targetBGAlpha, 0f, (float)_spec.FadeOut);
             }
             yield return StartCoroutine(base.FadeOutPhase());
         }

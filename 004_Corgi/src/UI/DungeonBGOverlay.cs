@@ -49,7 +49,7 @@ namespace Corgi.UI
         protected override void Awake()
         {
             // The widget type is set before base.Awake runs.
-            CorgiWidgetType = UIWidgetType.Dungeon_Background;
+            CorgiWidgetType = UIWidgetType.DungeonBGOverlay;
             
             base.Awake();
             

@@ -203,14 +203,14 @@ namespace Corgi.UI
             // rankLimit2. At 1 or less there is no lower rank to name.
             if (rankLimit > 1)
             {
-                string tipString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LABEL_UI, "labelString_RankingLimited");
-                string curRank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LABEL_DATA, "rankLimit" + Singleton<Player>.Instance.MyRankLimit);
-                string preRank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LABEL_DATA, "rankLimit" + (Singleton<Player>.Instance.MyRankLimit - 1));
+                string tipString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "labelString_RankingLimited");
+                string curRank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "rankLimit" + Singleton<Player>.Instance.MyRankLimit);
+                string preRank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "rankLimit" + (Singleton<Player>.Instance.MyRankLimit - 1));
                 rankTipText.text = CorgiString.Format(tipString, curRank, preRank);
             }
             else
             {
-                string tipString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LABEL_UI, "labelString_RankingNoLimited");
+                string tipString = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "labelString_RankingNoLimited");
                 rankTipText.text = tipString;
             }
 

@@ -68,7 +68,7 @@ namespace Corgi.UI
 			UnityEngine.Color tintColor = UnityEngine.Color.white;
 			// Tint applies only on the heroic map and only for ids inside the array; otherwise
 			// sprites stay white.
-			if(Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.HEROIC && null != this.m_tintColor && this.m_id < this.m_tintColor.Length) {
+			if(Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.Heroic && null != this.m_tintColor && this.m_id < this.m_tintColor.Length) {
 				tintColor = this.m_tintColor[this.m_id];
 			}
 

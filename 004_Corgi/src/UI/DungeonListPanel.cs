@@ -51,7 +51,7 @@ namespace Corgi.UI
 		
 		protected override void Awake()
 		{
-			this.CorgiWidgetType = UIWidgetType.DUNGEON_LIST_POPUP;
+			this.CorgiWidgetType = UIWidgetType.DungeonList;
 			base.Awake ();
 
 			if(this.centerOnChild != null)
@@ -93,7 +93,7 @@ namespace Corgi.UI
 					this.dotIndicator.gameObject.SetActive(true);		
 
 					List<SpecDungeonGroupInfo> activeGroups = null;
-					if(GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.NORMAL)
+					if(GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Normal)
 					{						
 						activeGroups = worldSceneManager.ActiveNormalDungeonGroups;
 					}
@@ -204,7 +204,7 @@ namespace Corgi.UI
 				}
 			}
 			if(hasNew == false) {
-				Singleton<NewTagIconManager>.Instance.HideNew(NewTagIconType.DUNGEON_PERIOD);
+				Singleton<NewTagIconManager>.Instance.HideNew(NewTagIconType.SpecialDungeon);
 			}
 			
 			this.isSpecialDungeon = false;
@@ -224,7 +224,7 @@ namespace Corgi.UI
 			
 			var animationRoot = this.worldSceneManager.worldmapNormal.animationRoot;
 			
-			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.HEROIC)
+			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Heroic)
 				animationRoot = this.worldSceneManager.worldmapHeroic.animationRoot;
 			
 			if (animationRoot == null)
@@ -232,7 +232,7 @@ namespace Corgi.UI
 			
 			var animState = animationRoot["camera_1to2_fix"];
 			
-			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.HEROIC)
+			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Heroic)
 				animState = animationRoot["camera_1to2_hero"];
 			
 			if (animState == null)
@@ -269,12 +269,12 @@ namespace Corgi.UI
 			
 			var animationRoot = this.worldSceneManager.worldmapNormal.animationRoot;
 			
-			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.HEROIC)
+			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Heroic)
 				animationRoot = this.worldSceneManager.worldmapHeroic.animationRoot;
 
 			var animState = animationRoot["camera_1to2_fix"];
 			
-			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.HEROIC)
+			if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Heroic)
 				animState = animationRoot["camera_1to2_hero"];
 			
 			while(animationRoot.IsPlaying(animState.name) == true)
@@ -397,7 +397,7 @@ namespace Corgi.UI
 			
 			List<SpecDungeonGroupInfo> activeDungeonGroups = null;
 			
-			if(GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.NORMAL)
+			if(GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Normal)
 			{
 				activeDungeonGroups = worldSceneManager.ActiveNormalDungeonGroups;
 			}

@@ -71,7 +71,7 @@ namespace Corgi.UI
         #region mono
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.DungeonListS2Panel;
+            CorgiWidgetType = UIWidgetType.DungeonListS2;
             base.Awake();
 
             this.SetCloseBasePopup(true);
@@ -357,7 +357,7 @@ namespace Corgi.UI
 			m_nextDungeonGroupInfo = null;
             List<SpecDungeonGroupInfo> dungeonGroupInfos = null;
             // Only WorldMap uses the normal group list; every other map type uses the heroic list.
-            if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.WorldMap)
+            if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Normal)
             {
                 dungeonGroupInfos = mng.ActiveNormalDungeonGroupsS2;
             }
@@ -417,7 +417,7 @@ namespace Corgi.UI
                 SpecDungeonInfo dungeonInfo = null;
                 // The heroic map reads dungeon data from the "heroicDungeonInfo" table, and every
                 // other map type from "dungeonInfo".
-                if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.HeroicMap)
+                if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Heroic)
                 {
                     code = dungeonGroupInfo.dungeonCodeList[i];
                     dungeonInfo = (SpecDungeonInfo)CorgiStaticData.Instance.GetData("heroicDungeonInfo", code);

@@ -26,7 +26,7 @@ namespace Corgi.UI
             if (null != specChapterTitle)
             {
                 progressText = Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.CSST_CHAPTER_TITLE_INFO, "chapterTitleInfo_desc_" + specChapterTitle.code);
+                    LangStringType.chapterTitleInfo, "chapterTitleInfo_desc_" + specChapterTitle.code);
             }
 
             // An empty lookup leaves the label's previous text in place.

@@ -17,7 +17,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.None;
+            CorgiWidgetType = UIWidgetType.Undefined;
 
             base.Awake();
 

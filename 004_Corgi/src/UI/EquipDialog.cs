@@ -1,5 +1,4 @@
 using Corgi.GameLogic;
-using Corgi.GameLogic.Event;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,7 +30,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.CharacterEquipDialog;
+            CorgiWidgetType = UIWidgetType.EquipDialog;
             // Set before base.Awake so the base class sees it during its own setup.
             _useOpenCloseAnimation = false;
 
@@ -83,7 +82,7 @@ namespace Corgi.UI
 
             yield return 0;
 
-            inventoryPanel.selectUserSortType = ItemSortType.Grade;
+            inventoryPanel.selectUserSortType = ItemSortType.EquipGradeHigh;
             inventoryPanel.SetFilterEnableCharacterOnly(cachedCharacterItem.CharType, selectedEquipType);
             inventoryPanel.SetInventory(InventorySortType.Self, cachedCharacterItem);
             yield return 0;
@@ -159,7 +158,7 @@ namespace Corgi.UI
 
                 if (slot.InventoryItem.Code == equipItem.Code)
                 {
-                    slot.ShowEquipEffect(CorgiLayer.DungeonHud);
+                    slot.ShowEquipEffect(CorgiLayer.EffectLayer);
                     TweenScale scaleTween = slot.gameObject.AddComponent<TweenScale>();
 
                     scaleTween.from = new Vector3(1.3f, 1.3f, 1.3f);
@@ -270,12 +269,12 @@ namespace Corgi.UI
         /// </summary>
         public bool HaveSeason2Equip(bool shouldEquipable)
         {
-            if (this.selectedEquipType == EquipType.Accessory)
+            if (this.selectedEquipType == EquipType.Trinket)
             {
                 return false;
             }
 
-            if ((int)this.selectedEquipType < (int)EquipType.Weapon || (int)this.selectedEquipType > (int)EquipType.Chest)
+            if ((int)this.selectedEquipType < (int)EquipType.Weapon || (int)this.selectedEquipType > (int)EquipType.Armor)
             {
                 return false;
             }

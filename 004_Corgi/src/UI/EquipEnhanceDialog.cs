@@ -101,7 +101,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.EnhanceEquipDialog;
+			CorgiWidgetType = UIWidgetType.EquipEnhanceDialog;
 			base.Awake();
 		}
 
@@ -160,7 +160,7 @@ namespace Corgi.UI
 			}
 			// Event discount percent; stays 0 when no event applies to this grade.
 			int num = 0;
-			IOperationEvent availableEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EnhanceEquip, (int)cachedEquipItem.EquipGrade);
+			IOperationEvent availableEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipEnhanceReward, (int)cachedEquipItem.EquipGrade);
 			if (enhanceRewardTagGO != null && enhanceRewardLabel != null)
 			{
 				if (availableEvent == null)
@@ -211,7 +211,7 @@ namespace Corgi.UI
 			num8 = Player.Instance.GetInventoryItemStack(_boostItemCode);
 			if (buttonVipEnhance != null)
 			{
-				buttonVipEnhance.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.GoldCost);
+				buttonVipEnhance.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.EquipEnhance);
 				buttonVipEnhance.RequiredResource = gold;
 				buttonVipEnhance.LatterText = gold.ToString();
 				// Enhancing stays enabled only while the item is below its grade's max enhance.
@@ -350,7 +350,7 @@ namespace Corgi.UI
 					dustSlot.SetItem(null, enhanceDustRequireCount);
 				}
 			}
-			string @string = CorgiStaticStringData.Instance.GetString(LangStringType.UI_LABEL, "maxEquipLvText");
+			string @string = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "maxEquipLvText");
 			srcEquipMaxLevelLabel.text = CorgiString.Format(@string, equipGradeInfo.maxEnhance);
 			if (equipItem.IntensionCount >= equipGradeInfo.maxEnhance)
 			{
@@ -474,14 +474,14 @@ namespace Corgi.UI
 			// SetEquipItem.
 			if (Player.Instance.Gold < cachedGoldCost)
 			{
-				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughGoldEquipEnhance"), DialogType.DialogBoxOk);
+				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughGoldEquipEnhance"), DialogType.OKOnly);
 				return;
 			}
 			if (selectDustItem)
 			{
 				if (!CheckEnoughDust())
 				{
-					GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughDustEquipEnhance"), DialogType.DialogBoxOk);
+					GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughDustEquipEnhance"), DialogType.OKOnly);
 					return;
 				}
 			}
@@ -574,14 +574,14 @@ namespace Corgi.UI
 				{
 					tooltipText = CorgiString.Format(GameDataString.GetString("ConfirmTextEquipEnhance"), cachedGoldCost);
 				}
-				dialogUI.Layer = CorgiLayer.FocusDialog;
-				dialogUI.ShowDialog(tooltipText, DialogType.DialogBoxOkCancel, ConfirmEquipEnhanceHandler);
+				dialogUI.Layer = CorgiLayer.GlobalUILayer;
+				dialogUI.ShowDialog(tooltipText, DialogType.OKCancel, ConfirmEquipEnhanceHandler);
 			}
 		}
 
 		private void ConfirmEquipEnhanceHandler(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.Confirm)
+			if (type == DialogAnswerType.OK)
 			{
 				EquipEnhance(_useVipBoost, _useBoostItem);
 			}
@@ -641,7 +641,7 @@ namespace Corgi.UI
 				}
 			}
 			GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
-			SoundManager.instance.PlaySound(SoundType.FX, "sound_ui_equip_enhance", false);
+			SoundManager.instance.PlaySound(SoundType.UI, "sound_ui_equip_enhance", false);
 			GameObject effectGo = UnityEngine.Object.Instantiate(prefabFxEnhanceProcess);
 			// The process effect is hidden at 4.3s and the ok effect at 6.8s; both are destroyed
 			// by the 7s timers.
@@ -697,13 +697,13 @@ namespace Corgi.UI
 				}
 			}
 			GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
-			SoundManager.instance.PlaySound(SoundType.FX, "sound_ui_equip_enhance", false);
+			SoundManager.instance.PlaySound(SoundType.UI, "sound_ui_equip_enhance", false);
 			GameObject effectGo = UnityEngine.Object.Instantiate(prefabFxEnhanceProcess);
 			UnityEngine.Object.Destroy(effectGo, 7f);
 			yield return new WaitForSeconds(3.8f);
 			effectGo.SetActive(false);
 			string msg = GameDataString.GetString("DialogTextFailedToEquipEnhance");
-			GamePhaseManager.Instance.GetDialogUI().ShowDialog(msg, DialogType.DialogBoxOk);
+			GamePhaseManager.Instance.GetDialogUI().ShowDialog(msg, DialogType.OKOnly);
 			JSONObject json = req.Response;
 			JSONObject itemChanges = CorgiJson.ParseObject(json["result"], "itemChanges");
 			JSONObject consumeResult = CorgiJson.ParseObject(json["result"], "consumeResult");

@@ -81,7 +81,7 @@ namespace Corgi.UI
 		protected override void Awake()
 		{
 			// The widget type is set before base.Awake runs.
-			this.CorgiWidgetType = UIWidgetType.EquipInvenSynthesis;
+			this.CorgiWidgetType = UIWidgetType.EquipEnhanceDialogS2;
 			base.Awake();
 
 			inventoryPanel.Init();
@@ -119,7 +119,7 @@ namespace Corgi.UI
 		{
 			inventoryPanel.ResetSelectMode();
 			// The selection limit of 5 matches the "(n/5)" counter shown in the labels.
-			inventoryPanel.StartSelectMode(InventorySelectModeType.EquipInventorySynthesisS2, 5);
+			inventoryPanel.StartSelectMode(InventorySelectModeType.EquipEnhance, 5);
 
 			if (cachedEquipItem != null)
 			{
@@ -181,7 +181,7 @@ namespace Corgi.UI
 			// no event rather than no experience. A modifier of 50 gives (100 + 50) / 100 = 1.5.
 			opExpUpEventAmount = 0.0f;
 
-			var expBoostUpEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipExpBoost, (int)cachedEquipItem.EquipGrade);
+			var expBoostUpEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipEnhanceExpBoost, (int)cachedEquipItem.EquipGrade);
 			if (enhanceRewardTagGO != null && enhanceRewardLabel != null)
 			{
 				if (expBoostUpEvent == null)
@@ -200,7 +200,7 @@ namespace Corgi.UI
 			}
 
 			var costModifierValue = 0;
-			var enhanceCostDiscountEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipEnhanceCostDiscount, (int)cachedEquipItem.EquipGrade);
+			var enhanceCostDiscountEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipEnhanceCost, (int)cachedEquipItem.EquipGrade);
 			if (enhanceCostDiscountTagGO != null && enhanceRewardLabel != null)
 			{
 				if (enhanceCostDiscountEvent == null)
@@ -263,7 +263,7 @@ namespace Corgi.UI
 
 			if (buttonVipEnhance != null)
 			{
-				buttonVipEnhance.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.Enhance);
+				buttonVipEnhance.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.EquipEnhanceS2);
 				buttonVipEnhance.RequiredResource = modifedGoldCost;
 				buttonVipEnhance.LatterText = modifedGoldCost.ToString();
 				// The plain enhance button is enabled only while the enhance count is below the
@@ -337,7 +337,7 @@ namespace Corgi.UI
 			srcEquipSlot.SetItem(equipItem);
 			srcEquipNameLabel.text = equipItem.GetTooltipName();
 
-			srcEquipMainStatLabel1.text = equipItem.GetTooltipMainStatDesc_ForSeason2();
+			srcEquipMainStatLabel1.text = equipItem.GetTooltipMainStatDesc_ForSeason2(0);
 			srcEquipMainStatLabel2.text = equipItem.GetTooltipMainStatDesc_ForSeason2(1);
 			srcEquipMainStatNextLabel1.text = string.Empty;
 			srcEquipMainStatNextLabel2.text = string.Empty;
@@ -352,10 +352,10 @@ namespace Corgi.UI
 				labelNextLevel.text = CorgiString.Format("+{0}", equipItem.IntensionCount);
 			}
 
-			string maxEquipLevelText = CorgiStaticStringData.Instance.GetString(LangStringType.UIMessage, "maxEquipLvText");
+			string maxEquipLevelText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "maxEquipLvText");
 			srcEquipMaxLevelLabel.text = CorgiString.Format(maxEquipLevelText, equipItem.EnhanceMaxLevel);
 
-			var maxSkillExpText = CorgiStaticStringData.Instance.GetString(LangStringType.UIMessage, "maxSkillExpText");
+			var maxSkillExpText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "maxSkillExpText");
 			if (equipItem.IsEnhanceLevelMax == false)
 			{
 				var enchanceInfoS2 = CorgiLogicHelper.GetEquipEnhanceInfoS2(equipItem.IntensionCount + 1);
@@ -486,7 +486,7 @@ namespace Corgi.UI
 				if (cachedEquipItem.MainStat[0] != null)
 				{
 					var type = cachedEquipItem.MainStat[0].statType;
-					var statVal = cachedEquipItem.GetMainStat_ForSeason2();
+					var statVal = cachedEquipItem.GetMainStat_ForSeason2(0);
 					var enchStatVal = cachedEquipItem.GetEnhanceMainStat_ForSeason2(0, sampleLevel);
 					var addedStat = enchStatVal - statVal;
 
@@ -562,7 +562,7 @@ namespace Corgi.UI
 			if (labelEquipExp == null)
 				return;
 
-			string maxEquipSkillExpText = CorgiStaticStringData.Instance.GetString(LangStringType.UIMessage, "maxSkillExpText");
+			string maxEquipSkillExpText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "maxSkillExpText");
 			// Once experience reaches the level requirement, the max-experience text replaces the
 			// numbers.
 			labelEquipExp.text = (exp < currentLevelMaxExp) ? CorgiString.Format("{0}/{1}", exp, currentLevelMaxExp) : maxEquipSkillExpText;
@@ -613,7 +613,7 @@ namespace Corgi.UI
 			//Calculate Needed Gold
 			if (Player.Instance.Gold < this.cachedGoldCost)
 			{
-				dialogUI.ShowDialog(GameDataString.GetString("DialogTextNotEnoughGoldEquipEnhance"), DialogType.OK, null);
+				dialogUI.ShowDialog(GameDataString.GetString("DialogTextNotEnoughGoldEquipEnhance"), DialogType.OKOnly, null);
 				return;
 			}
 
@@ -626,7 +626,7 @@ namespace Corgi.UI
 
 			if (selectedList.Count == 0)
 			{
-				dialogUI.ShowDialog(GameDataString.GetString("ConfirmTextEquipSelect"), DialogType.OK, null);
+				dialogUI.ShowDialog(GameDataString.GetString("ConfirmTextEquipSelect"), DialogType.OKOnly, null);
 				return;
 			}
 
@@ -659,8 +659,8 @@ namespace Corgi.UI
 				message = CorgiString.Format(GameDataString.GetString("ConfirmTextEquipEnhance"), this.cachedGoldCost);
 			}
 
-			dialogUI.Layer = CorgiLayer.EquipEnhanceSynthesisConfirm;
-			dialogUI.ShowDialog(message, DialogType.OK_CANCEL, ConfirmEquipEnhanceHandler);
+			dialogUI.Layer = CorgiLayer.GlobalUILayer;
+			dialogUI.ShowDialog(message, DialogType.OKCancel, ConfirmEquipEnhanceHandler);
 		}
 
 		private void ConfirmEquipEnhanceHandler(DialogAnswerType type)
@@ -692,11 +692,11 @@ namespace Corgi.UI
 					{
 						// Equips are sent by instance id and maker equips by code. Other selected
 						// types are not sent.
-						if (item.ItemType == InventoryItemType.equip)
+						if (item.ItemType == InventoryItemType.Equip)
 						{
 							idList.Add(item.Id);
 						}
-						else if (item.ItemType == InventoryItemType.MakerEquip)
+						else if (item.ItemType == InventoryItemType.Equip)
 						{
 							makerEquipCode.Add(item.Code);
 						}
@@ -954,7 +954,7 @@ namespace Corgi.UI
 			effectGo.SetActive(false);
 
 			var msg = GameDataString.GetString("DialogTextFailedToEquipEnhance");
-			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(msg, DialogType.OK, null);
+			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(msg, DialogType.OKOnly, null);
 
 			// apply data
 			var res = req.Response;

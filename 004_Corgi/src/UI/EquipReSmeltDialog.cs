@@ -54,14 +54,14 @@ namespace Corgi.UI {
 			set {
 				_smeltCount = value;
 				if (LabelSmeltCount != null) {
-					string txt = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.Spec.LangStringType.UI, "smeltLevel");
+					string txt = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.labelString, "smeltLevel");
 					LabelSmeltCount.text = CorgiString.Format(txt, value);
 				}
 			}
 		}
 
 		protected override void Awake() {
-			CorgiWidgetType = UIWidgetType.EquipSmeltDialog;
+			CorgiWidgetType = UIWidgetType.EquipReSmeltDialog;
 			base.Awake();
 
 			// Slots are given this dialog as owner once, in Awake. Null entries are skipped.
@@ -172,7 +172,7 @@ namespace Corgi.UI {
 					tmpStr = CorgiString.Format("{0} +{1}",cachedEquipItem.GetTooltipSubStatDesc(i),
 						cachedEquipItem.SubStat[i].StatValue);
 					
-					changeSlotList[i].SetDesc(tmpStr, i);
+					changeSlotList[i].SetDesc(tmpStr, i, false);
 				}
 			}
 			UpdateOptionChangePrice();
@@ -196,8 +196,8 @@ namespace Corgi.UI {
 				Dialog ui = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 				if (ui != null) {
 					string textKey = GameDataString.GetString("ConfirmTextEquipSmeltOptionSelect");
-					ui.Layer = CorgiLayer.Popup;
-					ui.ShowDialog(textKey, DialogType.OK);
+					ui.Layer = CorgiLayer.GlobalUILayer;
+					ui.ShowDialog(textKey, DialogType.OKOnly);
 				}
 			} else {
 				ConfirmOptionChange();
@@ -210,7 +210,7 @@ namespace Corgi.UI {
 				string textKey = GameDataString.GetString("ConfirmTextEquipSmeltOptionReset");
 				string msg = CorgiString.Format(textKey, optionChangeCost);
 
-				ui.Layer = CorgiLayer.Popup;
+				ui.Layer = CorgiLayer.GlobalUILayer;
 				ui.ShowDialog(msg, DialogType.YesNo, ConfirmEquipSmeltHandler);
 			}
 		}
@@ -310,7 +310,7 @@ namespace Corgi.UI {
 				string textKey = GameDataString.GetString("ConfirmTextEquipSmeltReset");
 				string msg = CorgiString.Format(textKey, reSmeltCost);
 
-				ui.Layer = CorgiLayer.Popup;
+				ui.Layer = CorgiLayer.GlobalUILayer;
 				ui.ShowDialog(msg, DialogType.YesNo, ConfirmEquipReSmeltHandler);
 			}
 		}

@@ -69,7 +69,7 @@ namespace Corgi.UI {
 			for (int i = 0; i < curLevel; i++) {
 				smeltSpriteList[i].fillAmount = 1f;
 				smeltEffectList[i].SetActive(true);
-				MonoSingleton<SoundManager>.instance.PlaySound(SoundType.Fx, "sound_ui_equip_resmelt", false);
+				MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_equip_resmelt", false);
 
 				yield return new WaitForSeconds(effectTime);
 			}

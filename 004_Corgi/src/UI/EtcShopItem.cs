@@ -146,7 +146,7 @@ namespace Corgi.UI
         /// </summary>
         void ChangeNickName()
         {
-            ShopChangeNicknamePopup popup = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.SHOP_CHANGE_NICKNAME_POPUP) as ShopChangeNicknamePopup;
+            ShopChangeNicknamePopup popup = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.ShopChangeNicknamePopup) as ShopChangeNicknamePopup;
             if (popup != null)
             {
                 popup.Open();
@@ -169,13 +169,13 @@ namespace Corgi.UI
 
             if (isFull)
             {
-                dialog.ShowDialog(GameDataString.GetString("DialogTextGachaCountFull"), DialogType.OK);
+                dialog.ShowDialog(GameDataString.GetString("DialogTextGachaCountFull"), DialogType.OKOnly);
                 dialog.Title = GameDataString.GetString("ConfirmTitleGachaCountFull");
             }
             else
             {
                 //Open gacha popup
-                GoldGachaDialog gd = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GOLD_GACHA_PAGE) as GoldGachaDialog;
+                GoldGachaDialog gd = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GoldGachaDialog) as GoldGachaDialog;
                 if (gd != null)
                 {
                     gd.Open();
@@ -204,7 +204,7 @@ namespace Corgi.UI
             {
                 if (dialog != null)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextStaminaFull"), DialogType.OK);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextStaminaFull"), DialogType.OKOnly);
                 }
                 return;
             }
@@ -216,7 +216,7 @@ namespace Corgi.UI
                 string str = CorgiString.Format(GameDataString.GetString("ConfirmTextChargeStaminaUseGem"), price);
 
                 dialog.ShowDialog(str,
-                    DialogType.OK_CANCEL,
+                    DialogType.OKCancel,
                     new Dialog.DialogHandler(OnConfirmDialogHandler), true);
                 dialog.Title = GameDataString.GetString("ConfirmTitleChargeStamina");
             }
@@ -233,8 +233,8 @@ namespace Corgi.UI
                 int maxInventory = CorgiStaticData.Instance.GetConfig("inventoryMaxAmount");
                 if (Player.Instance.BaseInventoryMaxCount >= maxInventory)
                 {
-                    string str = CorgiStaticStringData.Instance.GetString(LangStringType.SYSTEM, "errorCode028");
-                    dialog.ShowDialog(str, DialogType.OK);
+                    string str = CorgiStaticStringData.Instance.GetString(LangStringType.system, "errorCode028");
+                    dialog.ShowDialog(str, DialogType.OKOnly);
                 }
                 else
                 {
@@ -243,7 +243,7 @@ namespace Corgi.UI
                     int inventoryExAmount = CorgiStaticData.Instance.GetConfig("inventoryExtensionAmount");
                     string str = CorgiString.Format(GameDataString.GetString("DialogTextExpandInventory"), price, inventoryExAmount);
 
-                    dialog.ShowDialog(str, DialogType.OK_CANCEL, new Dialog.DialogHandler(OnConfirmDialogHandler), true);
+                    dialog.ShowDialog(str, DialogType.OKCancel, new Dialog.DialogHandler(OnConfirmDialogHandler), true);
                     dialog.Title = GameDataString.GetString("ConfirmTitleInventoryExpand");
                 }
             }
@@ -260,12 +260,12 @@ namespace Corgi.UI
                 int maxFriendAmount = CorgiStaticData.Instance.GetConfig("friendMaxAmount");
                 if (FriendManager.Instance.BaseFriendMaxCount >= maxFriendAmount)
                 {
-                    string str = CorgiStaticStringData.Instance.GetString(LangStringType.SYSTEM, "errorCode029");
-                    dialog.ShowDialog(str, DialogType.OK);
+                    string str = CorgiStaticStringData.Instance.GetString(LangStringType.system, "errorCode029");
+                    dialog.ShowDialog(str, DialogType.OKOnly);
                 }
                 else
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextExpandMaxFriend"), DialogType.OK_CANCEL, new Dialog.DialogHandler(OnConfirmDialogHandler), true);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextExpandMaxFriend"), DialogType.OKCancel, new Dialog.DialogHandler(OnConfirmDialogHandler), true);
                 }
             }
         }
@@ -276,7 +276,7 @@ namespace Corgi.UI
         /// </summary>
         void OnConfirmDialogHandler(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.YES)
+            if (dialogAnswer == DialogAnswerType.Yes)
             {
                 if (_cachedShopEtcInfo.productType == "staminaAll")
                 {
@@ -307,7 +307,7 @@ namespace Corgi.UI
             // A failed request shows nothing here.
             if (!req.IsOk) return;
 
-            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextChargeStaminaAllOk"), DialogType.OK);
+            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextChargeStaminaAllOk"), DialogType.OKOnly);
 
             // An open party select popup displays stamina, so every character is refreshed there
             // after the refill.
@@ -325,7 +325,7 @@ namespace Corgi.UI
         {
             if (!req.IsOk) return;
 
-            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextExpandMaxFriendOk"), DialogType.OK);
+            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextExpandMaxFriendOk"), DialogType.OKOnly);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Corgi.Spec;
 using Corgi.GameLogic;
 using Corgi.Protocol;
-using Corgi.Protocol.Entity;
 
 namespace Corgi.UI
 {
@@ -26,7 +25,7 @@ namespace Corgi.UI
         {
             base.Awake();
 
-            _shopType = ShopPageType.ETC;
+            _shopType = ShopPageType.Etc;
             if (baseShopItem != null)
             {
                 // The template stays hidden; visible rows are clones of it.

@@ -46,7 +46,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.ExploreInfoPopup;
+            CorgiWidgetType = UIWidgetType.ExploreInfoDialog;
 
             base.Awake();
 
@@ -565,7 +565,7 @@ namespace Corgi.UI
             int index = 0;
             foreach (var item in itemChanges.AddItems)
             {
-                if (null == item || InventoryItemType.Unknown == item.ItemType)
+                if (null == item || InventoryItemType.None == item.ItemType)
                 {
                     continue;
                 }
@@ -575,7 +575,7 @@ namespace Corgi.UI
             }
             foreach (var item in itemChanges.UpdateItems)
             {
-                if (null == item || InventoryItemType.Unknown == item.ItemType)
+                if (null == item || InventoryItemType.None == item.ItemType)
                 {
                     continue;
                 }
@@ -584,7 +584,7 @@ namespace Corgi.UI
             }
             foreach (var item in itemChanges.DeleteItems)
             {
-                if (null == item || InventoryItemType.Unknown == item.ItemType)
+                if (null == item || InventoryItemType.None == item.ItemType)
                 {
                     continue;
                 }
@@ -736,7 +736,7 @@ namespace Corgi.UI
                 if (null != dlg)
                 {
                     string message = GameDataString.GetString("DialogTextEquipErrorNotEnoughGem");
-                    dlg.ShowDialog(message, DialogType.OK);
+                    dlg.ShowDialog(message, DialogType.OKOnly);
                 }
                 return;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Corgi;
-using Corgi.Collections;
 using Corgi.UI;
 using Corgi.Spec;
 using Corgi.GameLogic;
@@ -24,7 +23,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.UIWidget_ExploreInfoPopupS2;
+			CorgiWidgetType = UIWidgetType.ExploreInfoDialogS2;
 			base.Awake();
 		}
 
@@ -418,7 +417,7 @@ namespace Corgi.UI
 			if (Player.Instance.Gem < gemCost) {
 				Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI ();
 				if (dialog)
-					dialog.ShowDialog (GameDataString.GetString ("DialogTextEquipErrorNotEnoughGem"), DialogType.Ok);
+					dialog.ShowDialog (GameDataString.GetString ("DialogTextEquipErrorNotEnoughGem"), DialogType.OKOnly);
 
 				return;
 			}	
@@ -427,7 +426,7 @@ namespace Corgi.UI
 			if (null != dg)
 			{
                 string text = CorgiString.Format (GameDataString.GetString ("ConfirmExploreFastDone"), dungeonGroupInfo.ExploreGroupName);
-                dg.ShowDialog(text, DialogType.Confirm, ConfirmFastDoneHandler);
+                dg.ShowDialog(text, DialogType.YesNo, ConfirmFastDoneHandler);
                 dg.Title = GameDataString.GetString("ConfirmTitleExploreFastDone");
 			}
 		}

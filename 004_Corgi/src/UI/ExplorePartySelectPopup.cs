@@ -1,4 +1,3 @@
-using Corgi.Collections;
 using System.Collections.Generic;
 using Corgi;
 using Corgi.GameLogic;
@@ -64,7 +63,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.UIWidget_ExplorePartySelect;
+			CorgiWidgetType = UIWidgetType.ExplorePartySelectDialog;
 			base.Awake();
 			currentPartyType = ePartySelectType.eParty_Explore;
 		}
@@ -113,7 +112,7 @@ namespace Corgi.UI
 				var exploreName = _cachedDungeonInfo.ExploreName;
 				var level = exploreInfo.exploreLevel;
 
-				var text = global::Singleton<global::CorgiStaticStringData>.Instance.GetString( LangStringType.UI, "ExploreDungeonInfoVip" );
+				var text = global::Singleton<global::CorgiStaticStringData>.Instance.GetString( LangStringType.labelString, "ExploreDungeonInfoVip" );
 				if( null != labelDungeonName )
 				{
 					labelDungeonName.text = CorgiString.Format (text, exploreName, minute, second, level);
@@ -145,7 +144,7 @@ namespace Corgi.UI
 					var minute = exploreTime / 60;
 					var second = exploreTime - (minute * 60);
 
-					var text = global::Singleton<global::CorgiStaticStringData>.Instance.GetString( LangStringType.UI, "ExploreDungeonInfo" );
+					var text = global::Singleton<global::CorgiStaticStringData>.Instance.GetString( LangStringType.labelString, "ExploreDungeonInfo" );
 					if( null != labelDungeonName )
 					{
 						labelDungeonName.text = CorgiString.Format (text, dungeonGroupInfo.ExploreName, minute, second, exploreInfo.exploreLevel);
@@ -167,7 +166,7 @@ namespace Corgi.UI
 				if (dialog) 
 				{
 					var text = GameDataString.GetString ("DialogTextExploreStartErrorInventoryFull");
-					dialog.ShowDialog (text, DialogType.Ok);
+					dialog.ShowDialog (text, DialogType.OKOnly);
 
 					return;
 				}
@@ -190,7 +189,7 @@ namespace Corgi.UI
                 Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
                 if (dialog)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("ExploreNotSelectParty"), DialogType.Ok);
+                    dialog.ShowDialog(GameDataString.GetString("ExploreNotSelectParty"), DialogType.OKOnly);
                     dialog.Title = GameDataString.GetString("DialogNotice");
                 }
 

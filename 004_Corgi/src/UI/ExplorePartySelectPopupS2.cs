@@ -40,7 +40,7 @@ namespace Corgi.UI
         {
             // Assigned before base.Awake so the widget type is already in place while the base
             // initialisation runs.
-            CorgiWidgetType = UIWidgetType.ExplorePartySelectPopupS2;
+            CorgiWidgetType = UIWidgetType.ExplorePartySelectDialogS2;
 
             base.Awake();
 
@@ -133,7 +133,7 @@ namespace Corgi.UI
         /// </summary>
         public void LoadMyHeroList(List<CharacterItem> characterList)
         {
-            SocialSortType sortType = SocialSortType.Invalid;
+            SocialSortType sortType = SocialSortType.None;
 
             // 기본 정렬
             characterList = SortCharacterListByDungeonStamina(characterList, sortType);
@@ -207,7 +207,7 @@ namespace Corgi.UI
                 if (dialog != null)
                 {
                     string msg = GameDataString.GetString("DialogTextExploreStartErrorInventoryFull");
-                    dialog.ShowDialog(msg, DialogType.OK, null);
+                    dialog.ShowDialog(msg, DialogType.OKOnly, null);
                     return;
                 }
             }
@@ -231,7 +231,7 @@ namespace Corgi.UI
                 Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
                 if (dialog != null)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("ExploreNotSelectParty"), DialogType.OK, null);
+                    dialog.ShowDialog(GameDataString.GetString("ExploreNotSelectParty"), DialogType.OKOnly, null);
                     dialog.Title = GameDataString.GetString("DialogNotice");
                 }
 

@@ -69,7 +69,7 @@ namespace Corgi.UI {
 		public override void Close() {
 			base.Close();
 
-			CombatTestToolManager testManager = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.TEST_TOOL_MANAGER) as CombatTestToolManager;
+			CombatTestToolManager testManager = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatTestTool) as CombatTestToolManager;
 			if(testManager != null)
 				testManager.SetChildPanelAlpha();
 		}
@@ -391,7 +391,7 @@ namespace Corgi.UI {
 				textEditor.OnFocus();
 				textEditor.Copy();
 
-				SystemMessage sysConfirm = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.SYSTEM_MESSAGE) as SystemMessage;
+				SystemMessage sysConfirm = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.SystemMessage) as SystemMessage;
 				if (sysConfirm != null) {
 					sysConfirm.ShowMessage("Monster formation data is copied to clipboard.", 1.0f);
 				}
@@ -402,13 +402,13 @@ namespace Corgi.UI {
 
 
 		public void ApplyFormation() {
-			CombatTestToolManager testManager = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.TEST_TOOL_MANAGER) as CombatTestToolManager;
+			CombatTestToolManager testManager = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatTestTool) as CombatTestToolManager;
 			if(testManager != null)
 				testManager.ApplyFormation();
 		}
 
 		public void ApplyEnvironmentColor(Color newColor) {
-			CombatTestToolManager testManager = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.TEST_TOOL_MANAGER) as CombatTestToolManager;
+			CombatTestToolManager testManager = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatTestTool) as CombatTestToolManager;
 			if(testManager != null)
 				testManager.ApplyEnvironmentColor(newColor);
 		}

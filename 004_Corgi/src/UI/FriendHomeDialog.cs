@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Corgi;
 using Corgi.Spec;
 using Corgi.GameLogic;
-using Corgi.UI.Battle.Enums;
 using Corgi.Protocol;
 
 namespace Corgi.UI
@@ -382,7 +381,7 @@ namespace Corgi.UI
 		
 		void ShowFeatDialog(List<FeatInfo> featInfoList)
 		{
-			AchievementPopupManager dialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.FeatDialog) as AchievementPopupManager;
+			AchievementPopupManager dialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.AchievementDialog) as AchievementPopupManager;
 			if(dialog != null && _user != null)
 			{
 				dialog.Active = true;
@@ -443,7 +442,7 @@ namespace Corgi.UI
 			}
 
 			string message = CorgiString.Format(GameDataString.GetString("DialogTextAddFriendRequestOk"), _user.Nickname);
-			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(message, DialogType.Ok);
+			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(message, DialogType.OKOnly);
 		}
 
 		void OnFinishedSlideModel()
@@ -462,18 +461,18 @@ namespace Corgi.UI
 				return;
 
 			Debug.Log("CallBack GuildInvite");
-			string text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.TEXT_GUILD, "SendGuildInviteText");
-			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(text, DialogType.Ok);
+			string text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "SendGuildInviteText");
+			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(text, DialogType.OKOnly);
 		}
 		
 		public void OnClickGuildHomeButton()
 		{
 			Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 			
-			string msg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.TEXT_GUILD, "goToGuildHomeQuestion");
+			string msg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "goToGuildHomeQuestion");
 			if(dialog != null)
 			{
-				dialog.ShowDialog(msg, DialogType.CustomOkCancel, GoToGuildHome);
+				dialog.ShowDialog(msg, DialogType.YesNo, GoToGuildHome);
 			}
 		}
 		

@@ -19,7 +19,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			base.CorgiWidgetType = UIWidgetType.FUSE_RESULT;
+			base.CorgiWidgetType = UIWidgetType.FuseResultDialog;
 			base.Awake();
 		}
 
@@ -147,7 +147,7 @@ namespace Corgi.UI
 				{
 					// Soul stones are loaded by code only; the gain computed above is not applied
 					// to them.
-					if (updateItem.ItemType == InventoryItemType.SOULSTONE)
+					if (updateItem.ItemType == InventoryItemType.SoulStone)
 					{
 						SoulStoneItem newItem = new SoulStoneItem();
 						newItem.Load(updateItem.Code);

@@ -37,7 +37,7 @@ namespace Corgi.UI
 		public override bool IsSatisfying( )
 		{
 			// Stays unsatisfied while no equip dialog is open.
-			EquipDialog equipDialog = Corgi.GamePhaseManager.Instance.GetEquipDialog();
+			EquipDialog equipDialog = Corgi.UI.GamePhaseManager.Instance.GetEquipDialog();
 			
 			if (equipDialog != null &&
 				equipDialog.HaveSeason2Equip(_shouldEquipable))

@@ -10,7 +10,7 @@ namespace Corgi.UI
 		/// </summary>
 		public override bool IsSatisfying( )
 		{
-			EquipSmeltDialogUI dialog = Corgi.GamePhaseManager.Instance.GetEquipSmeltDialog();
+			EquipSmeltDialogUI dialog = Corgi.UI.GamePhaseManager.Instance.GetEquipSmeltDialog();
 			
 			if (dialog != null)
 			{

@@ -39,13 +39,13 @@ namespace Corgi.UI
 
         public virtual void Open()
         {
-            CorgiArtTools.SetLayer(gameObject, CorgiLayer.NGUI, true);
+            CorgiArtTools.SetLayer(gameObject, CorgiLayer.UILayer, true);
         }
 
         public virtual void Close()
         {
             // Closing moves the object to another layer instead of deactivating it.
-            CorgiArtTools.SetLayer(gameObject, CorgiLayer.MAIN_CHARACTER, true);
+            CorgiArtTools.SetLayer(gameObject, CorgiLayer.CharacterLayer, true);
         }
 
         public virtual void OnClick()

@@ -13,7 +13,7 @@ namespace Corgi.UI
         /// </summary>
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.WND_GNB_CHARACTER;
+            CorgiWidgetType = UIWidgetType.GNBCharacter;
             base.Awake();
         }
     }

@@ -22,7 +22,7 @@ namespace Corgi.UI
 		protected override void Awake()
 		{
 			// Set before base.Awake so the base setup already sees this type.
-			CorgiWidgetType = UIWidgetType.TITLE_DOOR;
+			CorgiWidgetType = UIWidgetType.GNBDoor;
 			base.Awake();
 
 			_animator = GetComponent<Animator>();

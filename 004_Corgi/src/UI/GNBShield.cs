@@ -24,7 +24,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.WND_GNB_SHIELD;
+            CorgiWidgetType = UIWidgetType.GNBShield;
             base.Awake();
         }
 
@@ -42,7 +42,7 @@ namespace Corgi.UI
             if (_animator != null)
             {
                 // Heroic worldmaps start in the heroic pose, all others in the normal pose.
-                if (Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.HEROIC)
+                if (Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.Heroic)
                 {
                     _isNormal = false;
                     _animator.SetTrigger("initHeroic");

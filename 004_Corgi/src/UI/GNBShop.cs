@@ -11,7 +11,7 @@ namespace Corgi.UI
         protected override void Awake()
         {
             // The widget type is set before base.Awake, as in the other widgets.
-            CorgiWidgetType = UIWidgetType.WND_GNB_SHOP;
+            CorgiWidgetType = UIWidgetType.GNBShop;
             base.Awake();
         }
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Corgi.GameLogic;
-using Corgi.Protocol.Entity;
 using Corgi.Protocol;
 using Corgi.Spec;
 

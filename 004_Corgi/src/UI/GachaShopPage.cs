@@ -4,7 +4,6 @@ using Corgi.Protocol;
 using Corgi.GameLogic;
 using System.Collections.Generic;
 using Corgi.Spec;
-using UI;
 
 namespace Corgi.UI
 {
@@ -153,7 +152,7 @@ namespace Corgi.UI
                 slotRelic.onPressingSlot += new InventorySlot.ClickSkillBookSlotCallback(OnPressingSlot);
             }
 
-            _shopType = ShopPageType.eGacha;
+            _shopType = ShopPageType.Gacha;
 		}
 
 		protected override void Start()
@@ -436,7 +435,7 @@ namespace Corgi.UI
                 event_tag.gameObject.SetActive(false);
             }
 
-			var equip_event = OperationEventManager.Instance.GetAvailableEventList (OperationEventType.GachaEquip);
+			var equip_event = OperationEventManager.Instance.GetAvailableEventList (OperationEventType.ShopGemEquip);
 			// Each event takes the first tag that is still hidden. Events beyond the number of
 			// tags are not shown: with 3 events and 2 tags, the third one is dropped.
 			foreach (var event_data in equip_event)
@@ -456,7 +455,7 @@ namespace Corgi.UI
 			}
             
 
-			var skill_event = OperationEventManager.Instance.GetAvailableEventList (OperationEventType.GachaSkill);
+			var skill_event = OperationEventManager.Instance.GetAvailableEventList (OperationEventType.ShopGemSkill);
 			foreach (var event_data in skill_event)
 			{
 				foreach (var event_tag in skillOpEventTagList)
@@ -473,7 +472,7 @@ namespace Corgi.UI
 				}
 			}
 
-            var relic_event = OperationEventManager.Instance.GetAvailableEventList(OperationEventType.GachaRelic);
+            var relic_event = OperationEventManager.Instance.GetAvailableEventList(OperationEventType.ShopGemRelic);
             foreach (var event_data in relic_event)
             {
                 foreach (var event_tag in relicOpEventTagList)
@@ -578,7 +577,7 @@ namespace Corgi.UI
                 Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
                 if (dialog != null)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextNotEnoughFp"), DialogType.Ok, null, true);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextNotEnoughFp"), DialogType.OKOnly, null, true);
                 }
                 return;
             }
@@ -600,7 +599,7 @@ namespace Corgi.UI
 						confirmText = CorgiString.Format(GameDataString.GetString("ConfirmTextUseFpGacha"), gachaPrice);
 					}
 
-					dialog.ShowDialog(confirmText, DialogType.YesOrNo, GachaConfirmDialogHandler, true);
+					dialog.ShowDialog(confirmText, DialogType.YesNo, GachaConfirmDialogHandler, true);
 					dialog.Title = GameDataString.GetString("Gacha");
 				}
 			}
@@ -652,7 +651,7 @@ namespace Corgi.UI
                 Dialog di = GamePhaseManager.Instance.GetDialogUI();
                 if (di != null)
                 {
-                    di.ShowDialog(GameDataString.GetString("DialogTextErrorGacha"), DialogType.Ok, null, true);
+                    di.ShowDialog(GameDataString.GetString("DialogTextErrorGacha"), DialogType.OKOnly, null, true);
                 }
 
                 GamePhaseManager.Instance.ShowCover(false);
@@ -665,7 +664,7 @@ namespace Corgi.UI
             if (skipHitboxGo != null)
 			{
 				skipHitboxGo.SetActive(true);
-				skipHitboxGo.layer = (int)CorgiLayer.eUI;
+				skipHitboxGo.layer = (int)CorgiLayer.UILayer;
 			}
 
             GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
@@ -812,9 +811,9 @@ namespace Corgi.UI
 			gachaResultSlot.SetItem(cachedResultItem);
 			// The layer is set on the slot's parent and its children only when the parent is not
 			// on the UI layer yet.
-			if (gachaResultSlot.transform.parent.gameObject.layer != (int)CorgiLayer.eUI)
+			if (gachaResultSlot.transform.parent.gameObject.layer != (int)CorgiLayer.UILayer)
 			{
-				CorgiArtTools.SetLayer(gachaResultSlot.transform.parent.gameObject,CorgiLayer.eUI, true);
+				CorgiArtTools.SetLayer(gachaResultSlot.transform.parent.gameObject,CorgiLayer.UILayer, true);
 			}
 		}
 
@@ -887,7 +886,7 @@ namespace Corgi.UI
 				}
 			}
 
-			if(cachedResultItem != null && cachedResultItem.ItemType == InventoryItemType.SkillBook)
+			if(cachedResultItem != null && cachedResultItem.ItemType == InventoryItemType.Skill)
 			{
 				SkillItem skill = cachedResultItem as SkillItem;
 				// Getting a grade 2 skill book triggers the PGS tutorial-complete check.

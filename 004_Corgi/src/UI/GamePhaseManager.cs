@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Corgi.Const;
 using Corgi.GameLogic;
 
 namespace Corgi.UI
@@ -15,7 +14,7 @@ namespace Corgi.UI
 		private const string MAP_ID_FILE = "MAP_ID_FILE";
         private const string WORLDMAP_TYPE_FILE = "WORLDMAP_TYPE_FILE";
         
-        public DungeonType _activeDungeonType = DungeonType.none;
+        public DungeonType _activeDungeonType = DungeonType.Unknown;
 
         private bool _exportLocked;
         private object lockObject = new object();
@@ -58,9 +57,9 @@ namespace Corgi.UI
             set { lock (lockObject) { _exportLocked = value; } }
         }
 		
-		private EGamePhase _gamePhase = EGamePhase.none;
+		private EGamePhase _gamePhase = EGamePhase.Unknown;
 		
-		private WorldmapType _activeWorldmapType = WorldmapType.None;
+		private WorldmapType _activeWorldmapType = WorldmapType.Unknown;
 		
 		private string _lastPlayedDungeonAnimState;
 		
@@ -171,7 +170,7 @@ namespace Corgi.UI
                 {
                     // Season_02 uses the S2 config key. Every other season uses the S1 key.
                     int lastNormalDungeonCodeS1 = CorgiStaticData.Instance.GetConfig("lastNormalDungeonCodeS1");
-                    if (ActiveSeasonType == SeasonType.Season_02)
+                    if (ActiveSeasonType == SeasonType.Season2)
                         lastNormalDungeonCodeS1 = CorgiStaticData.Instance.GetConfig("lastNormalDungeonCodeS2");
 
                     var dungeonProcess = Player.Instance.GetNormalDungeonProcess(lastNormalDungeonCodeS1);
@@ -179,7 +178,7 @@ namespace Corgi.UI
                     // also forces None.
                     if (dungeonProcess == null || dungeonProcess.clearState != "clear")
                     {
-                        type = WorldmapType.None;
+                        type = WorldmapType.Unknown;
                         PlayerPrefs.SetInt(WORLDMAP_TYPE_FILE, (int)type);
                     }
                 }
@@ -203,7 +202,7 @@ namespace Corgi.UI
             // it was.
             set
             {
-                if (value == SeasonType.Season_02)
+                if (value == SeasonType.Season2)
                     OptionManager.Instance.EnterSeason2 = true;
 
                 OptionManager.Instance.ActiveSeasonType = value;
@@ -458,9 +457,9 @@ namespace Corgi.UI
         /// </summary>
         public void Reset()
         {
-            _gamePhase = EGamePhase.none;
+            _gamePhase = EGamePhase.Unknown;
 
-            ActiveWorldmapType = WorldmapType.None;
+            ActiveWorldmapType = WorldmapType.Unknown;
             _activeDungeonGroupCode = -1;
             _activeDungeonCode = -1;
             _invalidateCharacterList = true;
@@ -534,7 +533,7 @@ namespace Corgi.UI
 
             UIWidgetType widgetType = widget.CorgiWidgetType;
 
-            if (UIWidgetType.None == widgetType)
+            if (UIWidgetType.Undefined == widgetType)
                 return false;
 
             if (true == registableWidgetDict.ContainsKey(widgetType))
@@ -645,21 +644,21 @@ namespace Corgi.UI
         {
             switch (_gamePhase)
             {
-                case EGamePhase.none:
-                case EGamePhase.main_home:
-                case EGamePhase.main_worldmap:
-                case EGamePhase.main_dungeon:
-                case EGamePhase.main_exactdungeon:
-                case EGamePhase.main_dungeonIntro:
-                case EGamePhase.main_combat:
-                case EGamePhase.main_equipment:
-                case EGamePhase.main_character:
-			      case EGamePhase.main_characterinfo:
+                case EGamePhase.Unknown:
+                case EGamePhase.MainMenu:
+                case EGamePhase.WorldMap:
+                case EGamePhase.Dungeon:
+                case EGamePhase.ExactDungeon:
+                case EGamePhase.DungeonIntro:
+                case EGamePhase.MainCombat:
+                case EGamePhase.Equipment:
+                case EGamePhase.Character:
+			      case EGamePhase.CharacterInfo:
 			
                     return "scene0_main";
 
 
-                case EGamePhase.combat:
+                case EGamePhase.Combat:
                     return "scene3_combat";
             }
 
@@ -676,22 +675,22 @@ namespace Corgi.UI
         {
             switch (_gamePhase)
             {
-                case EGamePhase.none:
-                case EGamePhase.main_home:
-                case EGamePhase.main_worldmap:
-                case EGamePhase.main_dungeon:
-                case EGamePhase.main_exactdungeon:
-                case EGamePhase.main_dungeonIntro:
-					 case EGamePhase.main_combat:
-                case EGamePhase.main_equipment:
-                case EGamePhase.main_character:
+                case EGamePhase.Unknown:
+                case EGamePhase.MainMenu:
+                case EGamePhase.WorldMap:
+                case EGamePhase.Dungeon:
+                case EGamePhase.ExactDungeon:
+                case EGamePhase.DungeonIntro:
+					 case EGamePhase.MainCombat:
+                case EGamePhase.Equipment:
+                case EGamePhase.Character:
 			
-					case EGamePhase.main_characterinfo:
+					case EGamePhase.CharacterInfo:
 
-                    return SceneManagerType.main;
+                    return SceneManagerType.Main;
 
-                case EGamePhase.combat:
-                    return SceneManagerType.combat;
+                case EGamePhase.Combat:
+                    return SceneManagerType.Combat;
             }
 
             DebugUtils.Assert(false);
@@ -780,7 +779,7 @@ namespace Corgi.UI
 
             if (null != dialogUI)
             {
-                dialogUI.ShowDialog(message, DialogType.DIALOG_RECONNECT, ReconnectHandler, true);
+                dialogUI.ShowDialog(message, DialogType.Reconnect, ReconnectHandler, true);
                 return true;
             }
 
@@ -793,7 +792,7 @@ namespace Corgi.UI
 
             if (null != dialogUI)
             {
-                dialogUI.ShowDialog(message, DialogType.DIALOG_OK_ONLY, null, true);
+                dialogUI.ShowDialog(message, DialogType.OKOnly, null, true);
                 return true;
             }
 
@@ -802,7 +801,7 @@ namespace Corgi.UI
 
         private void ReconnectHandler(DialogAnswerType dialogAnser)
         {
-            if (DialogAnswerType.ANSWER_RECONNECT == dialogAnser)
+            if (DialogAnswerType.Reconnect == dialogAnser)
             {
                 Restart();
             }
@@ -909,7 +908,7 @@ namespace Corgi.UI
         /// </summary>
         private void SetTimeScale()
         {
-            if (EGamePhase.combat == _gamePhase)
+            if (EGamePhase.Combat == _gamePhase)
                 Time.timeScale = _baseTimeScale * _timeScale * _combatTimeScale;
             else
                 Time.timeScale = _baseTimeScale * _timeScale;
@@ -942,16 +941,16 @@ namespace Corgi.UI
 
         public void LoadMainMenuScene()
         {
-            GamePhase = EGamePhase.main_home;
+            GamePhase = EGamePhase.MainMenu;
         }
 
         public void LoadCharacterScene()
         {
-            GamePhase = EGamePhase.main_character;
+            GamePhase = EGamePhase.Character;
         }
         public void LoadDungeonScene()
         {
-            GamePhase = EGamePhase.main_dungeon;
+            GamePhase = EGamePhase.Dungeon;
         }
 
         // 0: menu, 1: character
@@ -961,149 +960,149 @@ namespace Corgi.UI
         //////////////////////////////////////////Get registered object list
 
         // 항시 열려있는 UI 류의 레퍼런스를 가져옴
-        public GlobalNavigationManager GetGNB() { return GetRegisteredWidget(UIWidgetType.GLOBAL_NAVIGATION_BAR) as GlobalNavigationManager; }
+        public GlobalNavigationManager GetGNB() { return GetRegisteredWidget(UIWidgetType.GNB) as GlobalNavigationManager; }
 
         // GlobalUI 류의 UI들은 씬 이동간 초기화되어, 참조한 로컬 변수에 null 발생하는 이슈가 있어 별도로 관리하는 함수
-        public Dialog GetDialogUI() { return GetRegisteredWidget(UIWidgetType.DIALOG) as Dialog; }
+        public Dialog GetDialogUI() { return GetRegisteredWidget(UIWidgetType.Dialog) as Dialog; }
 
         /// <summary>
         /// Each getter casts with as, so it returns null both when nothing is registered and when a
         /// widget of another type holds the key. CHARACTER_INFO and its effect layer are separate
         /// keys holding the same dialog type.
         /// </summary>
-        public CharacterInfoDialog GetCharacterInfoDialog() { return GetRegisteredWidget(UIWidgetType.CHARACTER_INFO) as CharacterInfoDialog; }
+        public CharacterInfoDialog GetCharacterInfoDialog() { return GetRegisteredWidget(UIWidgetType.CharacterInfo) as CharacterInfoDialog; }
 
-        public CharacterInfoDialog GetCharacterInfoDialogEffectLayer() { return GetRegisteredWidget(UIWidgetType.CHARACTER_INFO_TARGETET_EFFECT) as CharacterInfoDialog; }
+        public CharacterInfoDialog GetCharacterInfoDialogEffectLayer() { return GetRegisteredWidget(UIWidgetType.CharacterInfoEffectLayer) as CharacterInfoDialog; }
 
-        public VIPDetailInfoDialog GetVipDetailInfoDialog() { return GetRegisteredWidget(UIWidgetType.VIP_DETAIL_INFO) as VIPDetailInfoDialog; }
+        public VIPDetailInfoDialog GetVipDetailInfoDialog() { return GetRegisteredWidget(UIWidgetType.VIpDetailInfoDialog) as VIPDetailInfoDialog; }
 
-        public SkillBookDialog GetSkillbookDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_BOOK) as SkillBookDialog; }
-        public SkillBookDialog GetSkillbookDialogGeneral() { return GetRegisteredWidget(UIWidgetType.SKILL_BOOK_GENERAL) as SkillBookDialog; }
+        public SkillBookDialog GetSkillbookDialog() { return GetRegisteredWidget(UIWidgetType.SkillBookDialog) as SkillBookDialog; }
+        public SkillBookDialog GetSkillbookDialogGeneral() { return GetRegisteredWidget(UIWidgetType.SkillBookDialogGeneral) as SkillBookDialog; }
 
-        public SkillScrollSelectDialog GetSkillScrollSelectDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_SCROLL_SELECT) as SkillScrollSelectDialog; }
+        public SkillScrollSelectDialog GetSkillScrollSelectDialog() { return GetRegisteredWidget(UIWidgetType.SkillScrollSelectDialog) as SkillScrollSelectDialog; }
 
-        public SkillEnhanceDialog GetSkillEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_ENHANCE) as SkillEnhanceDialog; }
+        public SkillEnhanceDialog GetSkillEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.SkillEnhanceDialog) as SkillEnhanceDialog; }
 
-        public SkillCombineDialog GetSkillCombineDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_COMBINE) as SkillCombineDialog; }
+        public SkillCombineDialog GetSkillCombineDialog() { return GetRegisteredWidget(UIWidgetType.SkillCombineDialog) as SkillCombineDialog; }
 
-        public CurrentMaterialPopup GetMaterialDialog() { return GetRegisteredWidget(UIWidgetType.MATERIAL) as CurrentMaterialPopup; }
-        public AchievementPopupManager GetAchievementDialog() { return GetRegisteredWidget(UIWidgetType.ACHIEVEMENT) as AchievementPopupManager; }
-        public AchievementRankListDialog GetAchievementRankListDialog() { return GetRegisteredWidget(UIWidgetType.ACHIEVEMENT_RANK_LIST) as AchievementRankListDialog; }
-        public AchievementAccomplishDialog GetAchievementAccomplishDialog() { return GetRegisteredWidget(UIWidgetType.ACHIEVEMENT_ACCOMPLISH) as AchievementAccomplishDialog; }
-        public FeatsAccomplishDialog GetFeatsAccomplishDialog() { return GetRegisteredWidget(UIWidgetType.FEATS_ACCOMPLISH) as FeatsAccomplishDialog; }
+        public CurrentMaterialPopup GetMaterialDialog() { return GetRegisteredWidget(UIWidgetType.MaterialPopup) as CurrentMaterialPopup; }
+        public AchievementPopupManager GetAchievementDialog() { return GetRegisteredWidget(UIWidgetType.AchievementDialog) as AchievementPopupManager; }
+        public AchievementRankListDialog GetAchievementRankListDialog() { return GetRegisteredWidget(UIWidgetType.AchievementRankListDialog) as AchievementRankListDialog; }
+        public AchievementAccomplishDialog GetAchievementAccomplishDialog() { return GetRegisteredWidget(UIWidgetType.AchievementAccomplishDialog) as AchievementAccomplishDialog; }
+        public FeatsAccomplishDialog GetFeatsAccomplishDialog() { return GetRegisteredWidget(UIWidgetType.FeatsAccomplishDialog) as FeatsAccomplishDialog; }
 
-        public SkillGradeUpDialog GetSkillGradeUpDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_GRADEUP) as SkillGradeUpDialog; }
-        public SkillAwakeDialog GetSkillAwakeDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_AWAKE) as SkillAwakeDialog; }
+        public SkillGradeUpDialog GetSkillGradeUpDialog() { return GetRegisteredWidget(UIWidgetType.SkillGradeUpDialog) as SkillGradeUpDialog; }
+        public SkillAwakeDialog GetSkillAwakeDialog() { return GetRegisteredWidget(UIWidgetType.SkillAwakeDialog) as SkillAwakeDialog; }
 
-        public JewelFusionDialog GetJewelFusionDialog() { return GetRegisteredWidget(UIWidgetType.JEWEL_FUSION_DIALOG) as JewelFusionDialog; }
+        public JewelFusionDialog GetJewelFusionDialog() { return GetRegisteredWidget(UIWidgetType.EquipJewelFusionDialog) as JewelFusionDialog; }
 
-        public JewelFusionDialogS2 GetJewelFusionDialogS2() { return GetRegisteredWidget(UIWidgetType.JEWEL_FUSION_DIALOG_S2) as JewelFusionDialogS2; }
+        public JewelFusionDialogS2 GetJewelFusionDialogS2() { return GetRegisteredWidget(UIWidgetType.EquipJewelFusionDialogS2) as JewelFusionDialogS2; }
 
-        public JewelCombineDialogS2 GetJewelCombineDialogS2() { return GetRegisteredWidget(UIWidgetType.JEWEL_COMBINE_DIALOG_S2) as JewelCombineDialogS2; }
+        public JewelCombineDialogS2 GetJewelCombineDialogS2() { return GetRegisteredWidget(UIWidgetType.LuxuryCombinePopup) as JewelCombineDialogS2; }
 
-	      public SoulStoneEnhanceDialog GetSoulStoneEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.SOULSTONE_ENHANCE) as SoulStoneEnhanceDialog; }
-        public MileageAccomplishDialog GetMileageAccomplishDialog() { return GetRegisteredWidget(UIWidgetType.ACCOUNT_MILEAGE_ACCOMPLISH) as MileageAccomplishDialog; }
-        public SoulStoneFusionDialog GetSoulStoneFusionDialog() { return GetRegisteredWidget(UIWidgetType.SOULSTONE_FUSION) as SoulStoneFusionDialog; }
+	      public SoulStoneEnhanceDialog GetSoulStoneEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.SoulStoneEnhanceDialog) as SoulStoneEnhanceDialog; }
+        public MileageAccomplishDialog GetMileageAccomplishDialog() { return GetRegisteredWidget(UIWidgetType.MileageAccomplishDialog) as MileageAccomplishDialog; }
+        public SoulStoneFusionDialog GetSoulStoneFusionDialog() { return GetRegisteredWidget(UIWidgetType.SoulStoneFusionDialog) as SoulStoneFusionDialog; }
 
-        public OptionDialog GetOptionDialog() { return GetRegisteredWidget(UIWidgetType.OPTION) as OptionDialog; }
-        public SkillAlmanacDialog GetSkillAlmanacDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_ALMANAC) as SkillAlmanacDialog; }
-        public ShortTooltip GetShortTooltip() { return GetRegisteredWidget(UIWidgetType.SHORT_TOOLTIP) as ShortTooltip; }
+        public OptionDialog GetOptionDialog() { return GetRegisteredWidget(UIWidgetType.OptionDialog) as OptionDialog; }
+        public SkillAlmanacDialog GetSkillAlmanacDialog() { return GetRegisteredWidget(UIWidgetType.SkillAlmanacDialog) as SkillAlmanacDialog; }
+        public ShortTooltip GetShortTooltip() { return GetRegisteredWidget(UIWidgetType.ShortTooltip) as ShortTooltip; }
 
-        public SocialPopupManager GetSocialDialog() { return GetRegisteredWidget(UIWidgetType.SOCIAL) as SocialPopupManager; }
-        public ItemTooltipDialog GetItemTooltip() { return GetRegisteredWidget(UIWidgetType.ITEM_TOOLTIP) as ItemTooltipDialog; }
+        public SocialPopupManager GetSocialDialog() { return GetRegisteredWidget(UIWidgetType.SocialDialog) as SocialPopupManager; }
+        public ItemTooltipDialog GetItemTooltip() { return GetRegisteredWidget(UIWidgetType.ItemTooltip) as ItemTooltipDialog; }
 
-        public NewPartySelectPopup GetPartySelectDialog() { return GetRegisteredWidget(UIWidgetType.PARTY_SELECT) as NewPartySelectPopup; }
-        public NewPartySelectPopup GetRaidPartySelectDialog() { return GetRegisteredWidget(UIWidgetType.RAID_PARTY_SELECT) as NewPartySelectPopup; }
-        public ExplorePartySelectPopup GetExplorePartySelectDialog() { return GetRegisteredWidget(UIWidgetType.EXPLORE_PARTY_SELECT) as ExplorePartySelectPopup; }
-        public ExplorePartySelectPopupS2 GetExplorePartySelectDialogS2() { return GetRegisteredWidget(UIWidgetType.EXPLORE_PARTY_SELECT_S2) as ExplorePartySelectPopupS2; }
-        public ExploreSelectDialog GetExploreSelectDialog() { return GetRegisteredWidget(UIWidgetType.EXPLORE_SELECT) as ExploreSelectDialog; }
-        public AbyssPartySelectPopup GetAbyssPartySelectDialog() { return GetRegisteredWidget(UIWidgetType.ABYSS_PARTY_SELECT) as AbyssPartySelectPopup; }
-        public UIAbyssRewardDialog GetAbyssRewardDialog() { return GetRegisteredWidget(UIWidgetType.ABYSS_REWARD) as UIAbyssRewardDialog; }
-        public UIAbyssStartDialog GetAbyssStartDialog() { return GetRegisteredWidget(UIWidgetType.ABYSS_START) as UIAbyssStartDialog; }
+        public NewPartySelectPopup GetPartySelectDialog() { return GetRegisteredWidget(UIWidgetType.PartySelectDialog) as NewPartySelectPopup; }
+        public NewPartySelectPopup GetRaidPartySelectDialog() { return GetRegisteredWidget(UIWidgetType.RaidPartySelectDialog) as NewPartySelectPopup; }
+        public ExplorePartySelectPopup GetExplorePartySelectDialog() { return GetRegisteredWidget(UIWidgetType.ExplorePartySelectDialog) as ExplorePartySelectPopup; }
+        public ExplorePartySelectPopupS2 GetExplorePartySelectDialogS2() { return GetRegisteredWidget(UIWidgetType.ExplorePartySelectDialogS2) as ExplorePartySelectPopupS2; }
+        public ExploreSelectDialog GetExploreSelectDialog() { return GetRegisteredWidget(UIWidgetType.ExploreSelectDialog) as ExploreSelectDialog; }
+        public AbyssPartySelectPopup GetAbyssPartySelectDialog() { return GetRegisteredWidget(UIWidgetType.AbyssPartySelectDialog) as AbyssPartySelectPopup; }
+        public UIAbyssRewardDialog GetAbyssRewardDialog() { return GetRegisteredWidget(UIWidgetType.AbyssRewardDialog) as UIAbyssRewardDialog; }
+        public UIAbyssStartDialog GetAbyssStartDialog() { return GetRegisteredWidget(UIWidgetType.AbyssStartDialog) as UIAbyssStartDialog; }
 
-        public UISubStoryDialog GetSubStoryDialog() { return GetRegisteredWidget(UIWidgetType.SUB_STORY) as UISubStoryDialog; }
-        public UISubStoryPartyPopup GetSubStoryPartyDialog() { return GetRegisteredWidget(UIWidgetType.SUB_STORY_PARTY) as UISubStoryPartyPopup; }
+        public UISubStoryDialog GetSubStoryDialog() { return GetRegisteredWidget(UIWidgetType.SubStoryDialog) as UISubStoryDialog; }
+        public UISubStoryPartyPopup GetSubStoryPartyDialog() { return GetRegisteredWidget(UIWidgetType.SubStoryPartyDialog) as UISubStoryPartyPopup; }
 
-        public ChargeStaminaDialog GetStaminaChargeDialog() { return GetRegisteredWidget(UIWidgetType.CHARGE_STAMINA) as ChargeStaminaDialog; }
+        public ChargeStaminaDialog GetStaminaChargeDialog() { return GetRegisteredWidget(UIWidgetType.StaminaChargeDialog) as ChargeStaminaDialog; }
 
-        public WorldmapCoverPanel GetWorldmapCover() { return GetRegisteredWidget(UIWidgetType.WORLDMAP_COVER) as WorldmapCoverPanel; }
-
-
-        public RaidBossSummonPopup GetRaidBossSummonDialog() { return GetRegisteredWidget(UIWidgetType.RAID_BOSS_SUMMON) as RaidBossSummonPopup; }
-        public BossRaidGemChargeDialog GetBossRaidGemChargeDialog() { return GetRegisteredWidget(UIWidgetType.BOSS_RAID_CHARGE_GEM) as BossRaidGemChargeDialog; }
-        public BossRaidSummonDialog GetBossRaidSummonDialog() { return GetRegisteredWidget(UIWidgetType.BOSS_RAID_SUMMON) as BossRaidSummonDialog; }
-        public ExploreInfoPopup GetExploreInfoDialog() { return GetRegisteredWidget(UIWidgetType.EXPLORE_INFO) as ExploreInfoPopup; }
-        public ExploreInfoPopupS2 GetExploreInfoDialogS2() { return GetRegisteredWidget(UIWidgetType.EXPLORE_INFO_S2) as ExploreInfoPopupS2; }
+        public WorldmapCoverPanel GetWorldmapCover() { return GetRegisteredWidget(UIWidgetType.WorldmapCover) as WorldmapCoverPanel; }
 
 
+        public RaidBossSummonPopup GetRaidBossSummonDialog() { return GetRegisteredWidget(UIWidgetType.RaidBossSummonDialog) as RaidBossSummonPopup; }
+        public BossRaidGemChargeDialog GetBossRaidGemChargeDialog() { return GetRegisteredWidget(UIWidgetType.BossRaidGemChargeDialog) as BossRaidGemChargeDialog; }
+        public BossRaidSummonDialog GetBossRaidSummonDialog() { return GetRegisteredWidget(UIWidgetType.BossRaidSummonDialog) as BossRaidSummonDialog; }
+        public ExploreInfoPopup GetExploreInfoDialog() { return GetRegisteredWidget(UIWidgetType.ExploreInfoDialog) as ExploreInfoPopup; }
+        public ExploreInfoPopupS2 GetExploreInfoDialogS2() { return GetRegisteredWidget(UIWidgetType.ExploreInfoDialogS2) as ExploreInfoPopupS2; }
 
-        public RaidListPopup GetRaidListDialog() { return GetRegisteredWidget(UIWidgetType.RAID_LIST) as RaidListPopup; }
-        public GuildGuerillaRaidPopup GetGuildGuerillaRaidDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_GUERILLA_RAID) as GuildGuerillaRaidPopup; }
-        public SkillLearnDialog GetSkillLearnDialog() { return GetRegisteredWidget(UIWidgetType.SKILL_LEARN) as SkillLearnDialog; }
-        public SellResultDialog GetSellResultDialog() { return GetRegisteredWidget(UIWidgetType.SELL_RESULT) as SellResultDialog; }
-        public FuseResultDialog GetFuseResultDialog() { return GetRegisteredWidget(UIWidgetType.FUSE_RESULT) as FuseResultDialog; }
 
-        public EquipDialog GetEquipDialog() { return GetRegisteredWidget(UIWidgetType.EQUIP) as EquipDialog; }
 
-        public RelicDialog GetRelicDialog() { return GetRegisteredWidget(UIWidgetType.RELIC_SMELT) as RelicDialog; }
-        public RelicDialog GetRelicDialogGeneral() { return GetRegisteredWidget(UIWidgetType.RELIC_SMELT_GENERAL) as RelicDialog; }
+        public RaidListPopup GetRaidListDialog() { return GetRegisteredWidget(UIWidgetType.RaidList) as RaidListPopup; }
+        public GuildGuerillaRaidPopup GetGuildGuerillaRaidDialog() { return GetRegisteredWidget(UIWidgetType.GuildGuerillaRaidPopup) as GuildGuerillaRaidPopup; }
+        public SkillLearnDialog GetSkillLearnDialog() { return GetRegisteredWidget(UIWidgetType.SkillLearnDialog) as SkillLearnDialog; }
+        public SellResultDialog GetSellResultDialog() { return GetRegisteredWidget(UIWidgetType.SellResultDialog) as SellResultDialog; }
+        public FuseResultDialog GetFuseResultDialog() { return GetRegisteredWidget(UIWidgetType.FuseResultDialog) as FuseResultDialog; }
 
-        public RelicEnhanceDialog GetRelicEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.RELIC_ENHANCE) as RelicEnhanceDialog; }
+        public EquipDialog GetEquipDialog() { return GetRegisteredWidget(UIWidgetType.EquipDialog) as EquipDialog; }
 
-        public InventoryHelpPopup GetInventoryHelpDialog() { return GetRegisteredWidget(UIWidgetType.INVENTORY_HELP) as InventoryHelpPopup; }
-        public LoginPopup GetLoginPopup() { return GetRegisteredWidget(UIWidgetType.LOGIN_POPUP) as LoginPopup; }
+        public RelicDialog GetRelicDialog() { return GetRegisteredWidget(UIWidgetType.RelicDialog) as RelicDialog; }
+        public RelicDialog GetRelicDialogGeneral() { return GetRegisteredWidget(UIWidgetType.RelicDialogGeneral) as RelicDialog; }
+
+        public RelicEnhanceDialog GetRelicEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.RelicEnhanceDialog) as RelicEnhanceDialog; }
+
+        public InventoryHelpPopup GetInventoryHelpDialog() { return GetRegisteredWidget(UIWidgetType.InventoryHelpDialog) as InventoryHelpPopup; }
+        public LoginPopup GetLoginPopup() { return GetRegisteredWidget(UIWidgetType.LoginPopup) as LoginPopup; }
       
 
-        public EquipEnhanceDialog GetEquipEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.EQUIP_ENHANCE) as EquipEnhanceDialog; }
-        public EquipEnhanceDialogS2 GetEquipEnhanceDialogS2() { return GetRegisteredWidget(UIWidgetType.EQUIP_ENHANCE_S2) as EquipEnhanceDialogS2; }
-        public EquipSmeltDialogUI GetEquipSmeltDialog() { return GetRegisteredWidget(UIWidgetType.EQUIP_SMELT) as EquipSmeltDialogUI; }
-        public EquipReSmeltDialog GetEquipReSmeltDialog() { return GetRegisteredWidget(UIWidgetType.EQUIP_RESMELT) as EquipReSmeltDialog; }
+        public EquipEnhanceDialog GetEquipEnhanceDialog() { return GetRegisteredWidget(UIWidgetType.EquipEnhanceDialog) as EquipEnhanceDialog; }
+        public EquipEnhanceDialogS2 GetEquipEnhanceDialogS2() { return GetRegisteredWidget(UIWidgetType.EquipEnhanceDialogS2) as EquipEnhanceDialogS2; }
+        public EquipSmeltDialogUI GetEquipSmeltDialog() { return GetRegisteredWidget(UIWidgetType.EquipSmeltDialog) as EquipSmeltDialogUI; }
+        public EquipReSmeltDialog GetEquipReSmeltDialog() { return GetRegisteredWidget(UIWidgetType.EquipReSmeltDialog) as EquipReSmeltDialog; }
 
-        public FriendInfoDialog GetFriendInfoDialog() { return GetRegisteredWidget(UIWidgetType.FRIEND_INFO) as FriendInfoDialog; }
-        public SuggestFriendAddPopup GetSuggestFriendAddDialog() { return GetRegisteredWidget(UIWidgetType.SUGGEST_FRIEND_ADD) as SuggestFriendAddPopup; }
-        public FriendHomeDialog GetFriendHomeDialog() { return GetRegisteredWidget(UIWidgetType.FRIEND_HOME) as FriendHomeDialog; }
-        public CommentBoardDialog GetCommentBoardDialog() { return GetRegisteredWidget(UIWidgetType.COMMENT_BOARD) as CommentBoardDialog; }
+        public FriendInfoDialog GetFriendInfoDialog() { return GetRegisteredWidget(UIWidgetType.FriendInfoDialog) as FriendInfoDialog; }
+        public SuggestFriendAddPopup GetSuggestFriendAddDialog() { return GetRegisteredWidget(UIWidgetType.SuggestFirendAddDialog) as SuggestFriendAddPopup; }
+        public FriendHomeDialog GetFriendHomeDialog() { return GetRegisteredWidget(UIWidgetType.FriendHomeDialog) as FriendHomeDialog; }
+        public CommentBoardDialog GetCommentBoardDialog() { return GetRegisteredWidget(UIWidgetType.CommentBoardDialog) as CommentBoardDialog; }
 
-        public InventoryPopup GetInventoryPopup() { return GetRegisteredWidget(UIWidgetType.INVENTORY) as InventoryPopup; }
+        public InventoryPopup GetInventoryPopup() { return GetRegisteredWidget(UIWidgetType.InventoryPopup) as InventoryPopup; }
 
-        public CharacterModelSet GetCharacterModelSet() { return GetRegisteredWidget(UIWidgetType.CHARACTER_MODEL_SET) as CharacterModelSet; }
+        public CharacterModelSet GetCharacterModelSet() { return GetRegisteredWidget(UIWidgetType.CharacterModelSet) as CharacterModelSet; }
 
-        public GemShopDialog GetGemShopDialog() { return GetRegisteredWidget(UIWidgetType.GEM_SHOP) as GemShopDialog; }
+        public GemShopDialog GetGemShopDialog() { return GetRegisteredWidget(UIWidgetType.GemShopDialog) as GemShopDialog; }
 
-        public PrologueMessagePopup GetPrologueMessagePopup() { return GetRegisteredWidget(UIWidgetType.PROLOGUE_MESSAGE) as PrologueMessagePopup; }
-        public TutorialPopupManager GetTutorialPopup() { return GetRegisteredWidget(UIWidgetType.TUTORIAL) as TutorialPopupManager; }
-        public TutorialPopupManager GetInstantTutorialPopup() { return GetRegisteredWidget(UIWidgetType.INSTANT_TUTORIAL) as TutorialPopupManager; }
-        public TimeTableDialog GetTimeTablePopup() { return GetRegisteredWidget(UIWidgetType.TIME_TABLE) as TimeTableDialog; }
-        public SendMailPopup GetSendMailPopup() { return GetRegisteredWidget(UIWidgetType.SEND_MAIL) as SendMailPopup; }
+        public PrologueMessagePopup GetPrologueMessagePopup() { return GetRegisteredWidget(UIWidgetType.ProlgoueMessagePopup) as PrologueMessagePopup; }
+        public TutorialPopupManager GetTutorialPopup() { return GetRegisteredWidget(UIWidgetType.TutorialPopup) as TutorialPopupManager; }
+        public TutorialPopupManager GetInstantTutorialPopup() { return GetRegisteredWidget(UIWidgetType.InstantTutorialPopup) as TutorialPopupManager; }
+        public TimeTableDialog GetTimeTablePopup() { return GetRegisteredWidget(UIWidgetType.GuerillaTimeTable) as TimeTableDialog; }
+        public SendMailPopup GetSendMailPopup() { return GetRegisteredWidget(UIWidgetType.SendMailDialog) as SendMailPopup; }
 
 
 
-        public GuildInfoDialog GetGuildInfoDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_INFO) as GuildInfoDialog; }
+        public GuildInfoDialog GetGuildInfoDialog() { return GetRegisteredWidget(UIWidgetType.GuildInfoPopup) as GuildInfoDialog; }
 
-        public GuildMarkChangePopup GetGuildMarkDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_MARK) as GuildMarkChangePopup; }
+        public GuildMarkChangePopup GetGuildMarkDialog() { return GetRegisteredWidget(UIWidgetType.GuildMarkChangePopup) as GuildMarkChangePopup; }
         
-        public GuildCreateDialog GetGuildCreateDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_CREATE) as GuildCreateDialog; }
-        public GuildMissionDialog GetGuildMissionDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_MISSION) as GuildMissionDialog; }
-        public GuildShopDialog GetGuildShopDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_SHOP) as GuildShopDialog; }
+        public GuildCreateDialog GetGuildCreateDialog() { return GetRegisteredWidget(UIWidgetType.GuildCreatePopup) as GuildCreateDialog; }
+        public GuildMissionDialog GetGuildMissionDialog() { return GetRegisteredWidget(UIWidgetType.GuildMissionPopup) as GuildMissionDialog; }
+        public GuildShopDialog GetGuildShopDialog() { return GetRegisteredWidget(UIWidgetType.GuildShopPopup) as GuildShopDialog; }
 
-        public GuildRankDialog GetGuildRankDialog()		{	return GetRegisteredWidget( UIWidgetType.GUILD_RANK ) as GuildRankDialog;	}
+        public GuildRankDialog GetGuildRankDialog()		{	return GetRegisteredWidget( UIWidgetType.GuildRankPopup ) as GuildRankDialog;	}
 
-        public GuildRaidDialog GetGuildRaidDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_RAID) as GuildRaidDialog; }
-        public GuildRaidPartySelectPanel GetGuildRaidPartyDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_RAID_PARTYSELECT) as GuildRaidPartySelectPanel; }
+        public GuildRaidDialog GetGuildRaidDialog() { return GetRegisteredWidget(UIWidgetType.GuildRaidPopup) as GuildRaidDialog; }
+        public GuildRaidPartySelectPanel GetGuildRaidPartyDialog() { return GetRegisteredWidget(UIWidgetType.GuildRaidPartyPopup) as GuildRaidPartySelectPanel; }
 
-        public GuildSettingDialog GetGuildSettingDialog() { return GetRegisteredWidget(UIWidgetType.GUILD_SETTING) as GuildSettingDialog; }
+        public GuildSettingDialog GetGuildSettingDialog() { return GetRegisteredWidget(UIWidgetType.GuildSettingPopup) as GuildSettingDialog; }
 
-        public ChatingPopup GetChatingPopup() { return GetRegisteredWidget(UIWidgetType.CHATING) as ChatingPopup; }
-        public SkinShopPanel GetSkinShopDialog() { return GetRegisteredWidget(UIWidgetType.SKIN_SHOP) as SkinShopPanel; }
-        public UIStaminaUseDialog GetStaminaUseDialog() { return GetRegisteredWidget(UIWidgetType.STAMINA_USE) as UIStaminaUseDialog; }
+        public ChatingPopup GetChatingPopup() { return GetRegisteredWidget(UIWidgetType.ChatingPopup) as ChatingPopup; }
+        public SkinShopPanel GetSkinShopDialog() { return GetRegisteredWidget(UIWidgetType.SkinShopDialog) as SkinShopPanel; }
+        public UIStaminaUseDialog GetStaminaUseDialog() { return GetRegisteredWidget(UIWidgetType.StaminaUseDialog) as UIStaminaUseDialog; }
 
-        public StatisticDialog GetStatisticDialog() { return GetRegisteredWidget(UIWidgetType.STATISTIC) as StatisticDialog; }
+        public StatisticDialog GetStatisticDialog() { return GetRegisteredWidget(UIWidgetType.StatisticDialog) as StatisticDialog; }
 
-        public TierDungeonGroupPanel GetTierDungeonGroupPanel() { return GetRegisteredWidget( UIWidgetType.TIER_DUNGEON_GROUP ) as TierDungeonGroupPanel; }
+        public TierDungeonGroupPanel GetTierDungeonGroupPanel() { return GetRegisteredWidget( UIWidgetType.TierDungeonGroupPanel ) as TierDungeonGroupPanel; }
 
-        public DungeonListPanelS2 GetDungeonListPanelS2() { return GetRegisteredWidget(UIWidgetType.DUMGEON_LIST_S2) as DungeonListPanelS2; }
+        public DungeonListPanelS2 GetDungeonListPanelS2() { return GetRegisteredWidget(UIWidgetType.DungeonListS2) as DungeonListPanelS2; }
 
-        public DropItemInfoDialog GetDropItemInfoDialog() { return GetRegisteredWidget( UIWidgetType.DROP_ITEM_INFO ) as DropItemInfoDialog; }
+        public DropItemInfoDialog GetDropItemInfoDialog() { return GetRegisteredWidget( UIWidgetType.DropItemInfoDialog ) as DropItemInfoDialog; }
 
 
         public void ShowCover(bool visible)
@@ -1150,7 +1149,7 @@ namespace Corgi.UI
 
             sceneMgr = GetSceneManager(type);
 
-            if (SceneManagerType.main == type)
+            if (SceneManagerType.Main == type)
             {
                 UnifiedSceneManager unifiedSceneMgr = sceneMgr as UnifiedSceneManager;
 
@@ -1167,7 +1166,7 @@ namespace Corgi.UI
         /// An empty id returns without a request, so the caller's callback never runs. The combined
         /// delegate runs this class's handler before the caller's.
         /// </summary>
-        public void RequestUserInfo(string userId, CorgiRequestCallback callback)
+        public void RequestUserInfo(string userId, CorgiRequestCallback callback = null)
         {
             if (string.IsNullOrEmpty(userId))
                 return;
@@ -1480,7 +1479,7 @@ namespace Corgi.UI
                     {
 
                         LangType lang = GetDeviceLangForChinese();
-                        if (LangType.zh_CN == lang)
+                        if (LangType.zh == lang)
                             notification = GameDataString.TextNetworkConnectionErr_zh;
                         else
                             notification = GameDataString.TextNetworkConnectionErr_tw;
@@ -1490,7 +1489,7 @@ namespace Corgi.UI
                         notification = GameDataString.TextNetworkConnectionErr_en;
                     }
 
-                    dialog.ShowDialog(notification, DialogType.DIALOG_OK_ONLY, OnOkCheckNetworkConnectionHandler, true);
+                    dialog.ShowDialog(notification, DialogType.OKOnly, OnOkCheckNetworkConnectionHandler, true);
                     // The button label is set after ShowDialog and is the same in every language.
                     dialog.Button00.Label = "OK";
                 }
@@ -1509,7 +1508,7 @@ namespace Corgi.UI
         public LangType GetDeviceLangForChinese()
         {
 
-            LangType langType = LangType.zh_CN;
+            LangType langType = LangType.zh;
 
             string deviceLanguage = CorgiUserInfo.Instance.deviceLang;
 
@@ -1520,14 +1519,14 @@ namespace Corgi.UI
                 if (true == deviceLanguage.Contains("zh-Hans") || true == deviceLanguage.Contains("zh_CN"))
                 {
                     Debug.Log("Select Lang : LangType.zh");
-                    langType = LangType.zh_CN;
+                    langType = LangType.zh;
                 }
                 else if (true == deviceLanguage.Contains("zh_Hant") 
                     || true == deviceLanguage.Contains("zh-Hant")
                     || true == deviceLanguage.Contains("zh_TW"))                
                 {
                     Debug.Log("Select Lang : LangType.tw");
-                    langType = LangType.zh_TW;
+                    langType = LangType.tw;
                 }
 
                 else if (true == deviceLanguage.Contains("zh_HK")
@@ -1535,13 +1534,13 @@ namespace Corgi.UI
                     || true == deviceLanguage.Contains("zh-TW"))
                 {
                     Debug.Log("Select Lang : LangType.tw");
-                    langType = LangType.zh_TW;
+                    langType = LangType.tw;
                 }
 
                 else if(true == deviceLanguage.Contains("zh-CN") || true == deviceLanguage.Contains("zh-SG"))
                 {
                     Debug.Log("Select Lang : LangType.zh");
-                    langType = LangType.zh_CN;
+                    langType = LangType.zh;
                 }
             }
 
@@ -1553,7 +1552,7 @@ namespace Corgi.UI
         /// </summary>
         private void OnOkCheckNetworkConnectionHandler(DialogAnswerType answer)
         {
-            if (DialogAnswerType.ANSWER_OK == answer)
+            if (DialogAnswerType.OK == answer)
             {
                 UnityEngine.SceneManagement.SceneManager.LoadScene("scene0_launcher");
             }
@@ -1581,7 +1580,7 @@ namespace Corgi.UI
                 else if (SystemLanguage.Chinese == Application.systemLanguage)
                 {
                     LangType lang = GetDeviceLangForChinese();
-                    if (LangType.zh_CN == lang)
+                    if (LangType.zh == lang)
                     {
                         title = GameDataString.TextAndroidPermissionStorageTitle_zh;
                         notification = GameDataString.TextAndroidPermissionStorage_zh;
@@ -1599,7 +1598,7 @@ namespace Corgi.UI
                 }
 
                 dialog.Title = title;
-                dialog.ShowDialog(notification, DialogType.DIALOG_OK_ONLY, OnOkPermissionErrorHandler, true);
+                dialog.ShowDialog(notification, DialogType.OKOnly, OnOkPermissionErrorHandler, true);
                 dialog.Button00.Label = "OK";
             }
         }

@@ -199,7 +199,7 @@ namespace Corgi.UI
 
 			Application.backgroundLoadingPriority = ThreadPriority.Normal;
 
-			asyncOp = SceneManager.LoadSceneAsync(loadSceneName);
+			asyncOp = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(loadSceneName);
 
 			while (asyncOp != null && !asyncOp.isDone)
 			{
@@ -239,7 +239,7 @@ namespace Corgi.UI
 
 			// The world map also waits for its own loading before the door opens. Other phases
 			// never open the door here.
-			if (curPhase == EGamePhase.Worldmap || curPhase == EGamePhase.Worldmap_Battle)
+			if (curPhase == EGamePhase.WorldMap || curPhase == EGamePhase.WorldMap)
 			{
 				NewWorldmapSceneManager sceneManager = GamePhaseManager.Instance.GetSceneManager<NewWorldmapSceneManager>();
 

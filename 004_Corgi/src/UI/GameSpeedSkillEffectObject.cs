@@ -32,7 +32,7 @@ namespace Corgi.UI
                 _gameSpeedSpec = _spec as SpecGameSpeedSkillEffectObjectInfo;
                 if (_gameSpeedSpec != null)
                 {
-                    _gameSpeed         = Mathf.Max(0.0f, _gameSpeedSpec.GameSpeed);                    
+                    _gameSpeed         = Mathf.Max(0.0f, (float)_gameSpeedSpec.GameSpeed);                    
                     result             = true;
                 }
             }
@@ -63,12 +63,12 @@ namespace Corgi.UI
                             _timeCount = 0f;
                             _phase = SkillEffectObjectPhase.Duration;
                             // Snaps exactly to GameSpeed at the end of the fade.
-                            Singleton<GamePhaseManager>.Instance.TimeScale = _gameSpeedSpec.GameSpeed;
+                            Singleton<GamePhaseManager>.Instance.TimeScale = (float)_gameSpeedSpec.GameSpeed;
                             break;
                         }
                         // Moves from 1 to GameSpeed. With GameSpeed 0.5 and FadeIn 1, at 0.25 s
                         // this gives 0.5 + 0.5 × 0.75 = 0.875.
-                        Singleton<GamePhaseManager>.Instance.TimeScale = _gameSpeedSpec.GameSpeed + (1f - _gameSpeedSpec.GameSpeed) * ( 1f- (_timeCount / _spec.FadeIn));
+                        Singleton<GamePhaseManager>.Instance.TimeScale = (float)(_gameSpeedSpec.GameSpeed + (1f - _gameSpeedSpec.GameSpeed) * ( 1f- (_timeCount / _spec.FadeIn)));
                     }
                     break;
                 case SkillEffectObjectPhase.Duration:
@@ -91,7 +91,7 @@ namespace Corgi.UI
                         }
                         // Moves from GameSpeed back to 1. With GameSpeed 0.5, a quarter of the way
                         // through this gives 0.625.
-                        Singleton<GamePhaseManager>.Instance.TimeScale = _gameSpeedSpec.GameSpeed + (1f - _gameSpeedSpec.GameSpeed) * (_timeCount / _spec.FadeOut);
+                        Singleton<GamePhaseManager>.Instance.TimeScale = (float)(_gameSpeedSpec.GameSpeed + (1f - _gameSpeedSpec.GameSpeed) * (_timeCount / _spec.FadeOut));
                     }
                     break;
                 default:

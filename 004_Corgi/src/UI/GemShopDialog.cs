@@ -36,7 +36,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.GEM_SHOP;
+			CorgiWidgetType = UIWidgetType.GemShopDialog;
 			base.Awake();
 		}
 
@@ -55,7 +55,7 @@ namespace Corgi.UI
 			{
 				// Only the Korean language shows the subscription info. It adds 110 to both the
 				// frame and the dialog background, e.g. 440 to 550 and 598 to 708.
-				if (DefaultLanguage.Lang == LangType.KR_LANG)
+				if (DefaultLanguage.Lang == LangType.ko)
 				{
 					subscriptionInfo.SetActive(true);
 					frameBG.height = 550;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Corgi.Plot;
 using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Protocol;
@@ -248,7 +247,7 @@ namespace Corgi.UI
 					priceText = "n/a";
 					Debug.LogWarning("realInappPrice == null : " + shopItemInfo.productCode);
 				}
-				Set(shopItemInfo.productCode, name, priceText, shopItemInfo.productSprite, shopItemInfo.bonusText, ShopEventType.NONE);
+				Set(shopItemInfo.productCode, name, priceText, shopItemInfo.productSprite, shopItemInfo.bonusText, ShopEventType.None);
 			}
 
 			// 월간 상품 추가 설정
@@ -342,7 +341,7 @@ namespace Corgi.UI
 				{	
 					var cachedShopGemInfo = _cachedShopGemInfo;
 					string text = CorgiString.Format(GameDataString.GetString("ConfirmTextMonthlyReward"), cachedShopGemInfo.dailyGemAmount);
-					dialog.ShowDialog(text, DialogType.YES_NO, new Dialog.DialogHandler(ConfirmRewardMonthlyGemHandler));
+					dialog.ShowDialog(text, DialogType.YesNo, new Dialog.DialogHandler(ConfirmRewardMonthlyGemHandler));
 				}
 				return;
 			}
@@ -369,15 +368,15 @@ namespace Corgi.UI
 				}
 				if(_cachedShopGemInfo.monthlyProduct) {
 					// Korean players also get the subscription sub page in the confirm dialog.
-					if(DefaultLanguage.Lang == LangType.KOREAN) {
-						dialog2.SetSubPage(DialogSubType.MONTHLY_SUB_PAGE);						
+					if(DefaultLanguage.Lang == LangType.ko) {
+						dialog2.SetSubPage(DialogSubType.ConfirmSubscriptionInfo);						
 					}
 					text = CorgiString.Format(GameDataString.GetString("DialogTextBuyDailyGem"), productGemInfo.gemAmount, productGemInfo.dailyGemAmount, priceText);
 				}
 				else {
 					text = CorgiString.Format(GameDataString.GetString("ConfirmTextBuyGem"), priceText, totalGemAmount);
 				}
-				dialog2.ShowDialog(text, DialogType.YES_NO, new Dialog.DialogHandler(ConfirmBuyGemHandler));
+				dialog2.ShowDialog(text, DialogType.YesNo, new Dialog.DialogHandler(ConfirmBuyGemHandler));
 				dialog2.Title = GameDataString.GetString("ConfirmTitleBuyGem");
 			}
 		}
@@ -385,7 +384,7 @@ namespace Corgi.UI
 
 		private void ConfirmRewardMonthlyGemHandler(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.YES)
+			if (type == DialogAnswerType.Yes)
 			{
 				// The row is redrawn only if the claim succeeds.
 				Singleton<CorgiClient>.Instance.Request(new Corgi.Protocol.ShopGetMonthlyProduct(OnRewardMonthlyGemCallback));
@@ -447,7 +446,7 @@ namespace Corgi.UI
 
 		void ConfirmBuyGemHandler(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.YES)
+			if (type == DialogAnswerType.Yes)
 			{
 				// With Hive login, purchases go through the store with a receipt; without it, the
 				// server is asked directly with an empty receipt.
@@ -503,14 +502,14 @@ namespace Corgi.UI
 			{
 				if (dialog != null)
 				{
-					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(true, resourceResult.GemDelta), DialogType.ONLY_OK);
+					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(true, resourceResult.GemDelta), DialogType.OKOnly);
 				}
 			}
 			else
 			{
 				if (dialog != null)
 				{
-					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(false), DialogType.ONLY_OK);
+					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(false), DialogType.OKOnly);
 				}
 			}			
 

@@ -23,7 +23,7 @@ namespace Corgi.UI
 		{
 			base.Awake();
 
-			_shopType = ShopPageType.GEM_SHOP;
+			_shopType = ShopPageType.Gem;
 
 			if (baseGemShopItem != null)
 			{
@@ -44,7 +44,7 @@ namespace Corgi.UI
 
 			if (scrollView != null && subscriptionInfo != null)
 			{				
-				if (DefaultLanguage.Lang == LangType.KOREAN) {					
+				if (DefaultLanguage.Lang == LangType.ko) {					
 					subscriptionInfo.SetActive(true);					
 					if (scrollView.panel != null) {						
 						// The Korean layout makes room for the subscription info. The height
@@ -133,14 +133,14 @@ namespace Corgi.UI
 				{
 					text = CorgiString.Format(GameDataString.GetString("ConfirmTextBuyGem"), productGemInfo.priceString, productGemInfo.gemAmount);
 				}				
-				dialog.ShowDialog(text, DialogType.YES_NO, new Dialog.DialogHandler(ConfirmBuyGemHandler));
+				dialog.ShowDialog(text, DialogType.YesNo, new Dialog.DialogHandler(ConfirmBuyGemHandler));
 				dialog.Title = GameDataString.GetString("ConfirmTitleBuyGem");
 			}
 		}
 
 		void ConfirmBuyGemHandler(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.YES)
+			if (type == DialogAnswerType.Yes)
 			{
 				RequestBuyGem(_productCode.ToString());
 			}
@@ -171,14 +171,14 @@ namespace Corgi.UI
 			{
 				if (dialog != null)
 				{
-					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(true, shopBuyGem.ResourceResult.GemDelta), DialogType.ONLY_OK);
+					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(true, shopBuyGem.ResourceResult.GemDelta), DialogType.OKOnly);
 				}
 			}
 			else
 			{
 				if (dialog != null)
 				{
-					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(false), DialogType.ONLY_OK);
+					dialog.ShowDialog(GameDataString.GetDialogTextBuyGem(false), DialogType.OKOnly);
 				}
 			}
 		}
@@ -186,7 +186,7 @@ namespace Corgi.UI
 		public void ClickGotoPackageShop()
 		{
 			Debug.LogWarning("OnClickPackageShopButton()");
-			var dialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.PACKAGE_DIALOG) as
+			var dialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.PackageShopDialog) as
 				PackageShopDialog;
 			if (dialog != null)
 			{

@@ -5,7 +5,7 @@ namespace Corgi.UI
 		protected override void Awake()
 		{
 			// The widget type is set before base.Awake so it is already in place when that runs.
-			CorgiWidgetType = UIWidgetType.GLOBAL_COVER;
+			CorgiWidgetType = UIWidgetType.GlobalCover;
 
 			base.Awake();
 		}

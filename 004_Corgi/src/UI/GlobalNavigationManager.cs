@@ -154,7 +154,7 @@ namespace Corgi.UI
 		#region System function
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.Gnb;
+			CorgiWidgetType = UIWidgetType.GNB;
 			
 			base.Awake(); 
 			
@@ -173,7 +173,7 @@ namespace Corgi.UI
 			Player.Instance.AttachResourceUpdateObserver (ResourceType.Gold, this);
 			// The door widget is looked up only here; if it is not registered then, the navigation
 			// buttons do nothing.
-			_doorEffect = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.Door) as GNBDoor;
+			_doorEffect = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBDoor) as GNBDoor;
 		}
 
 		// 길드 채팅 표시를 위해서 사용
@@ -289,7 +289,7 @@ namespace Corgi.UI
 			if(_shieldEffect != null)
 				return true;
 			
-			_shieldEffect = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.Shield) as GNBShield;
+			_shieldEffect = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBShield) as GNBShield;
 			return (_shieldEffect != null);
 		}
 		
@@ -298,7 +298,7 @@ namespace Corgi.UI
 			if(_characterAnimation != null)
 				return true;
 			
-			_characterAnimation = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.Character) as GNBCharacter;
+			_characterAnimation = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBCharacter) as GNBCharacter;
 			return (_characterAnimation != null);
 		}
 		
@@ -307,7 +307,7 @@ namespace Corgi.UI
 			if(_shopAnimation != null)
 				return true;
 			
-			_shopAnimation = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.Shop) as GNBShop;
+			_shopAnimation = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBShop) as GNBShop;
 			return (_shopAnimation != null);
 		}
 
@@ -538,7 +538,7 @@ namespace Corgi.UI
 			
 			if (this.gameObject.activeInHierarchy)
 			{
-				StartCoroutine(CrtCheckOrderBasedPopup(gamePhase));
+				StartCoroutine("CrtCheckOrderBasedPopup", gamePhase);
 			}
 		}
 		
@@ -582,7 +582,7 @@ namespace Corgi.UI
 				var tutorialPopup = GamePhaseManager.Instance.GetTutorialPopup();
 				if(tutorialPopup != null)
 				{
-					while(tutorialPopup.IsOpen || TutorialManager.Instance.IsTutorialPopupPlaying(TutorialPopupType.Normal))
+					while(tutorialPopup.IsOpen || TutorialManager.Instance.IsTutorialPopupPlaying(TutorialPopupType.Sequencial))
 						yield return 0;
 				}
 			}
@@ -661,15 +661,15 @@ namespace Corgi.UI
 				}
 			}
 
-			if (gamePhase == EGamePhase.Main)
+			if (gamePhase == EGamePhase.MainMenu)
 			{
-				var newbiePackageDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.NewbiePackage) as NewbiePackageDialog;
+				var newbiePackageDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.NewbiePackagePopup) as NewbiePackageDialog;
 				if (newbiePackageDialog != null && newbiePackageDialog.Init())
 				{
 					newbiePackageDialog.SetPackageInfo ();
 				}
 
-				var attendanceDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.Attendance) as AttendanceDialog;
+				var attendanceDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.AttendanceRewardDialog) as AttendanceDialog;
 				if (attendanceDialog != null && attendanceDialog.Init())
 				{
 					// Also waits while the attendance request is still awaiting its response.
@@ -694,9 +694,9 @@ namespace Corgi.UI
 
 			if (Player.Instance.NewMail)
 			{
-				GuideManager.Instance.DispatchGuideEvent(GuideEventType.NewMail);
+				GuideManager.Instance.DispatchGuideEvent(GuideEventType.HaveNewMail);
 			}
-			GuideManager.Instance.DispatchGuideEvent(GuideEventType.MoveToGamePhase, gamePhase.ToString());
+			GuideManager.Instance.DispatchGuideEvent(GuideEventType.SceneChange, gamePhase.ToString());
 		
 			yield return 0;
 
@@ -741,7 +741,7 @@ namespace Corgi.UI
 		{
 			if( Player.Instance.FpResult.Delta > 0 )
 			{
-				var fpRewardDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.FpRewardDialog);
+				var fpRewardDialog = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RewardFP);
 				if (fpRewardDialog != null)
 				{
 					FPRewardDialog fpDialog = fpRewardDialog as FPRewardDialog;
@@ -750,7 +750,7 @@ namespace Corgi.UI
 						fpDialog.Open();
 						// Delta and HelpCount are zeroed after being shown, so the reward appears
 						// only once.
-						fpDialog.Set( Player.Instance.FpResult.Delta, Player.Instance.FpResult.HelpCount );
+						fpDialog.Set( Player.Instance.FpResult.Delta, Player.Instance.FpResult.HelpCount, null );
 						
 						Player.Instance.FpResult.Delta = 0;
 						Player.Instance.FpResult.HelpCount = 0;
@@ -940,7 +940,7 @@ namespace Corgi.UI
 			GameObject effectGO = resStack.Alloc();
 			if(effectGO != null)
 			{
-				CorgiArtTools.SetLayer(effectGO, CorgiLayer.UI);
+				CorgiArtTools.SetLayer(effectGO, CorgiLayer.UILayer);
 				// Toggling the pooled object off and on restarts its effect; it is returned to the
 				// pool after two seconds.
 				effectGO.SetActive(false);
@@ -994,8 +994,8 @@ namespace Corgi.UI
 		{
 			if(Player.Instance.NewMail)	//	우편
 			{
-				NewTagIconManager.Instance.ShowNew(NewTagIconType.MAIL);
-				NewTagIconManager.Instance.ShowNew(NewTagIconType.NAV_NEW_MAIL);
+				NewTagIconManager.Instance.ShowNew(NewTagIconType.MailTab);
+				NewTagIconManager.Instance.ShowNew(NewTagIconType.MailTab);
 			}
 		}
 		
@@ -1010,7 +1010,7 @@ namespace Corgi.UI
 			{
 				// From the world map the phase changes behind a door transition; from other phases
 				// it changes at once.
-				if( GamePhaseManager.Instance.GamePhase == EGamePhase.Worldmap )
+				if( GamePhaseManager.Instance.GamePhase == EGamePhase.WorldMap )
 				{
 					// 캐릭터 Open 시, 월드맵일 경우, Door Open Effect 후 EGamePhase 설정.
 					StartCoroutine("CharacterOpen");
@@ -1029,7 +1029,7 @@ namespace Corgi.UI
 				CharacterSceneManager charSceneManager = GamePhaseManager.Instance.GetSceneManager() as CharacterSceneManager;
 				if(charSceneManager != null) charSceneManager.Reset();
 			}
-			NewTagIconManager.Instance.HideNew(NewTagIconType.NAV_INVENTORY);
+			NewTagIconManager.Instance.HideNew(NewTagIconType.InventoryButton);
 		}
 
 		private IEnumerator OpenDoor()
@@ -1066,10 +1066,10 @@ namespace Corgi.UI
 
 		public IEnumerator GoGuildHome( GuildInfo info, GuildMemberInfo member, GuildAchievement achievement )
 		{
-			if( GamePhaseManager.Instance.GamePhase != EGamePhase.Main )
+			if( GamePhaseManager.Instance.GamePhase != EGamePhase.MainMenu )
 			{
-				if( GamePhaseManager.Instance.GamePhase == EGamePhase.Worldmap ||
-					GamePhaseManager.Instance.GamePhase == EGamePhase.WorldmapDetail )
+				if( GamePhaseManager.Instance.GamePhase == EGamePhase.WorldMap ||
+					GamePhaseManager.Instance.GamePhase == EGamePhase.Dungeon )
 				{
 					// Tutorial and input stay paused until the door has reopened.
 					TutorialManager.Instance.PauseEnabledTutorial = true;
@@ -1078,9 +1078,9 @@ namespace Corgi.UI
 					// renaming them breaks the transitions.
 					yield return StartCoroutine( "CloseDoor" );
 					
-					if( GamePhaseManager.Instance.GamePhase != EGamePhase.Main )
+					if( GamePhaseManager.Instance.GamePhase != EGamePhase.MainMenu )
 					{
-						GamePhaseManager.Instance.GamePhase = EGamePhase.Main;
+						GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
 						// 길드 Update
 						Corgi.GameLogic.Player instance = Corgi.GameLogic.Player.Instance;
 					}
@@ -1098,7 +1098,7 @@ namespace Corgi.UI
 				}
 				else
 				{
-					GamePhaseManager.Instance.GamePhase = EGamePhase.Main;
+					GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
 				}
 
 			}
@@ -1120,9 +1120,9 @@ namespace Corgi.UI
 			UICamera.InputStopping = true;
 			yield return StartCoroutine("CloseDoor");
 
-			if(GamePhaseManager.Instance.GamePhase != EGamePhase.Main)
+			if(GamePhaseManager.Instance.GamePhase != EGamePhase.MainMenu)
 			{
-				GamePhaseManager.Instance.GamePhase = EGamePhase.Main;
+				GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
 				// 길드 Update
 				Corgi.GameLogic.Player instance = Corgi.GameLogic.Player.Instance;
 			}
@@ -1193,10 +1193,10 @@ namespace Corgi.UI
 			
 			// When already on the world map, this toggles between normal and heroic maps instead
 			// of reloading.
-			if(GamePhaseManager.Instance.GamePhase != EGamePhase.Worldmap)
+			if(GamePhaseManager.Instance.GamePhase != EGamePhase.WorldMap)
 			{
 				// 월드맵으로 나가다.
-				GamePhaseManager.Instance.GamePhase = EGamePhase.Worldmap;
+				GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
 				yield return 0;
 
 				// 월드맵 세팅
@@ -1253,7 +1253,7 @@ namespace Corgi.UI
 				yield return 0;
 			}
 
-			if (GamePhaseManager.Instance.GamePhase == EGamePhase.Worldmap)
+			if (GamePhaseManager.Instance.GamePhase == EGamePhase.WorldMap)
 			{
 				NewWorldmapSceneManager worldmapSceneManager = GamePhaseManager.Instance.GetSceneManager<NewWorldmapSceneManager>();
 				if (worldmapSceneManager != null)
@@ -1310,7 +1310,7 @@ namespace Corgi.UI
 			
 			if(GamePhaseManager.Instance.GamePhase != EGamePhase.Shop)
 			{
-				if( GamePhaseManager.Instance.GamePhase == EGamePhase.Worldmap )
+				if( GamePhaseManager.Instance.GamePhase == EGamePhase.WorldMap )
 				{
 					// 상점 Open 시, 월드맵일 경우, Door Open Effect 후 EGamePhase 설정.
 					StartCoroutine("ShopOpen");
@@ -1335,16 +1335,16 @@ namespace Corgi.UI
 			if(_doorEffect.IsClosing || _doorEffect.IsOpenning)
 				return;
 
-			if(GamePhaseManager.Instance.GamePhase != EGamePhase.Main)
+			if(GamePhaseManager.Instance.GamePhase != EGamePhase.MainMenu)
 			{
-				if( GamePhaseManager.Instance.GamePhase == EGamePhase.Worldmap )
+				if( GamePhaseManager.Instance.GamePhase == EGamePhase.WorldMap )
 				{
 					// 메인 Open 시, 월드맵일 경우, Door Open Effect 후 EGamePhase 설정.
 					StartCoroutine("HomeOpen");
 				}
 				else
 				{
-					GamePhaseManager.Instance.GamePhase = EGamePhase.Main;
+					GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
 				}
 			}
 			else

@@ -41,7 +41,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.GOLD_GACHA;
+			CorgiWidgetType = UIWidgetType.GoldGachaDialog;
 			base.Awake();
 		}
 
@@ -119,7 +119,7 @@ namespace Corgi.UI
 				return;
 			}
 
-			GoldGachaResultDialog goldGachaResultDialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.GOLD_GACHA_RESULT) as GoldGachaResultDialog;
+			GoldGachaResultDialog goldGachaResultDialog = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.GoldGachaResultDialog) as GoldGachaResultDialog;
 			if (goldGachaResultDialog != null)
 			{
 				ShopBuyGold shopBuyGold = req as ShopBuyGold;

@@ -14,7 +14,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.GOLD_GACHA_RESULT;
+			CorgiWidgetType = UIWidgetType.GoldGachaResultDialog;
 			base.Awake();
 		}
 

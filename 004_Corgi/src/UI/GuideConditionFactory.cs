@@ -45,7 +45,7 @@ namespace Corgi.UI
 		public static IGuideCondition Create(GuideConditionType guideConditionType, List<string> paramList)
 		{
 			// Dungeon Clear Condition.
-			if (guideConditionType == GuideConditionType.DUNGEON_CLEAR)
+			if (guideConditionType == GuideConditionType.DungeonClear)
 			{
 				// Every branch follows one rule: create, then Parse. If Parse returns false, the
 				// branch asserts and returns null, so callers must handle a null condition.
@@ -62,7 +62,7 @@ namespace Corgi.UI
 				return guideConditionDungeonClear;
 			}
 			// Dungeon Select Condition.
-			else if (guideConditionType == GuideConditionType.DUNGEON_SELECT)
+			else if (guideConditionType == GuideConditionType.DungeonSelect)
 			{
 				GuideConditionDungeonSelect guideConditionDungeonSelect = new GuideConditionDungeonSelect();
 				
@@ -77,7 +77,7 @@ namespace Corgi.UI
 				return guideConditionDungeonSelect;
 			}
 			// Error Condition.
-			else if (guideConditionType == GuideConditionType.ERROR)
+			else if (guideConditionType == GuideConditionType.RequestError)
 			{
 				// The ERROR type maps to GuideConditionRequestError. This branch is the only link
 				// between the type name and the class name.
@@ -94,7 +94,7 @@ namespace Corgi.UI
 				return guideConditionRequestError;
 			}
 			// new mail receive condition.
-			else if (guideConditionType == GuideConditionType.RECEIVE_NEW_MAIL)
+			else if (guideConditionType == GuideConditionType.HaveNewMail)
 			{
 				// RECEIVE_NEW_MAIL is served by GuideConditionHaveNewMail.
 				GuideConditionHaveNewMail guideConditionRecieveNewMail = new GuideConditionHaveNewMail();
@@ -110,7 +110,7 @@ namespace Corgi.UI
 				return guideConditionRecieveNewMail;
 			}
 			// Periodic towar open Condition.
-			else if (guideConditionType == GuideConditionType.PERIODIC_TOWAR_OPEN)
+			else if (guideConditionType == GuideConditionType.PeriodicDungeonOpen)
 			{
 				// PERIODIC_TOWAR_OPEN is served by GuideConditionPeriodicDungeonOpen.
 				GuideConditionPeriodicDungeonOpen guideConditionPeriodicDungeonOpen = new GuideConditionPeriodicDungeonOpen();
@@ -126,7 +126,7 @@ namespace Corgi.UI
 				return guideConditionPeriodicDungeonOpen;
 			}
 			// Lucky guide type.
-			else if (guideConditionType == GuideConditionType.LUCKY)
+			else if (guideConditionType == GuideConditionType.Lucky)
 			{
 				GuideConditionLucky guideConditionLucky = new GuideConditionLucky();
 				
@@ -141,7 +141,7 @@ namespace Corgi.UI
 				return guideConditionLucky;
 			}
 			// Low Health Guide Type
-			else if (guideConditionType == GuideConditionType.LOW_HEALTH)
+			else if (guideConditionType == GuideConditionType.HPUnderPercent)
 			{
 				GuideConditionHPUnderPercent guideConditionHPUnderPercent = new GuideConditionHPUnderPercent();
 				
@@ -156,7 +156,7 @@ namespace Corgi.UI
 				return guideConditionHPUnderPercent;
 			}
 			// Mezzanine update guide type
-			else if (guideConditionType == GuideConditionType.MEZZANINE_UPDATE)
+			else if (guideConditionType == GuideConditionType.MezUpdate)
 			{
 				GuideConditionMezUpdate guideConditionMezUpdate = new GuideConditionMezUpdate();
 				
@@ -171,7 +171,7 @@ namespace Corgi.UI
 				return guideConditionMezUpdate;
 			}
 			// Players can't do any business matters
-			else if (guideConditionType == GuideConditionType.DISABLE)
+			else if (guideConditionType == GuideConditionType.Disable)
 			{
 				GuideConditionDisable guideConditionDisable = new GuideConditionDisable();
 				
@@ -192,7 +192,7 @@ namespace Corgi.UI
 				
 				// DISABLE is passed here, not DISABLE4COMBAT, so this condition is parsed exactly
 				// as a plain DISABLE one. Whatever type Parse records will be DISABLE.
-				if (guideConditionDisable.Parse(GuideConditionType.DISABLE, paramList))
+				if (guideConditionDisable.Parse(GuideConditionType.Disable, paramList))
 				{
 				}
 				else
@@ -203,7 +203,7 @@ namespace Corgi.UI
 				return guideConditionDisable;
 			}
 			// Clear Reward
-			else if (guideConditionType == GuideConditionType.DUNGEON_CLEAR_REWARD)
+			else if (guideConditionType == GuideConditionType.GetDungeonClearReward)
 			{
 				GuideConditionDugeonClearReward GDCR = new GuideConditionDugeonClearReward();
 				
@@ -218,7 +218,7 @@ namespace Corgi.UI
 				return GDCR;
 			}
 			// ActiveCharacterLevelOver
-			else if (guideConditionType == GuideConditionType.ACTIVE_CHARACTER_LEVEL_OVER)
+			else if (guideConditionType == GuideConditionType.ActiveCharacterLevelOver)
 			{
 				GuideConditionActiveCharacterLevelOver GACLO = new GuideConditionActiveCharacterLevelOver();
 				
@@ -233,7 +233,7 @@ namespace Corgi.UI
 				return GACLO;
 			}
 			// VIP Rank condition
-			else if (guideConditionType == GuideConditionType.VIP_RANK_OVER)
+			else if (guideConditionType == GuideConditionType.VIPRankOver)
 			{
 				GuideConditionVIPRankOver GVIPRankOver = new GuideConditionVIPRankOver();
 				
@@ -247,7 +247,7 @@ namespace Corgi.UI
 				}
 				return GVIPRankOver;
 			}
-			else if (guideConditionType == GuideConditionType.QUALIFY_CHARACTER_UPGRADE)
+			else if (guideConditionType == GuideConditionType.QualifyCharacterUpgrade)
 			{
 				GuideConditionQualifyCharacterUpgrade GCharUpgrade = new GuideConditionQualifyCharacterUpgrade();
 				if (GCharUpgrade.Parse(guideConditionType, paramList))
@@ -260,7 +260,7 @@ namespace Corgi.UI
 				return GCharUpgrade;
 			}
 			// Jump From Continuous Dungeon Condition
-			else if (guideConditionType == GuideConditionType.HAVE_CONTINUOUS)
+			else if (guideConditionType == GuideConditionType.HaveContinuous)
 			{
 				GuideConditionHaveContinuous GHaveContinuous = new GuideConditionHaveContinuous();
 				if (GHaveContinuous.Parse(guideConditionType, paramList))
@@ -273,7 +273,7 @@ namespace Corgi.UI
 				return GHaveContinuous;
 			}
 			// Current Stage Turn
-			else if (guideConditionType == GuideConditionType.STAGE_TURN)
+			else if (guideConditionType == GuideConditionType.StageTurn)
 			{
 				GuideConditionStageTurn GStageTurn = new GuideConditionStageTurn();
 				if (GStageTurn.Parse(guideConditionType, paramList))
@@ -285,7 +285,7 @@ namespace Corgi.UI
 				}
 				return GStageTurn;
 			}
-			else if (guideConditionType == GuideConditionType.SKILL_USED)
+			else if (guideConditionType == GuideConditionType.SkillUsed)
 			{
 				GuideConditionSkillUsed GSkillUsed = new GuideConditionSkillUsed();
 				if (GSkillUsed.Parse(guideConditionType, paramList))
@@ -297,7 +297,7 @@ namespace Corgi.UI
 				}
 				return GSkillUsed;
 			}
-			else if (guideConditionType == GuideConditionType.COMPLETE_GUIDE)
+			else if (guideConditionType == GuideConditionType.CompleteGuide)
 			{
 				GuideConditionCompleteGuide GCompleteGuide = new GuideConditionCompleteGuide();
 				if (GCompleteGuide.Parse(guideConditionType, paramList))
@@ -310,7 +310,7 @@ namespace Corgi.UI
 				return GCompleteGuide;
 			}
 			// check can explore
-			else if (guideConditionType == GuideConditionType.CAN_EXPLORE)
+			else if (guideConditionType == GuideConditionType.CanExplore)
 			{
 				GuideConditionCanExplore GCanExplore = new GuideConditionCanExplore();
 				if (GCanExplore.Parse(guideConditionType, paramList))
@@ -323,7 +323,7 @@ namespace Corgi.UI
 				return GCanExplore;
 			}
 			// 시즌 2 장비를 가진 경우
-			else if (guideConditionType == GuideConditionType.HAVE_SEASON2_EQUIP_IN_EQUIP_DIALOG)
+			else if (guideConditionType == GuideConditionType.EquipS2InEquipDialog)
 			{
 				// Takes one optional bool. A missing or unreadable value leaves it false, and this
 				// class adds no parse failure of its own.
@@ -338,7 +338,7 @@ namespace Corgi.UI
 				return GCEquipS2;
 			}
 			// 던젼을 클리어했는지
-			else if (guideConditionType == GuideConditionType.PROCESS_DUNGEON_CLEAR)
+			else if (guideConditionType == GuideConditionType.DungeonProcessClear)
 			{
 				// Needs exactly one positive dungeon code. Otherwise Parse fails and null is
 				// returned.
@@ -353,7 +353,7 @@ namespace Corgi.UI
 				return GCDPC;
 			}
 			// 인벤토리 아이템을 소유하고 있는 지 - 아이템 타입
-			else if (guideConditionType == GuideConditionType.HAVE_INVENTORY_ITEM_TYPE)
+			else if (guideConditionType == GuideConditionType.HaveInventoryItemType)
 			{
 				// Needs exactly one parameter, read as an InventoryItemType name or else as an
 				// EquipType name.
@@ -369,7 +369,7 @@ namespace Corgi.UI
 				return GCHInvenItemType;
 			}
 			// 인벤토리 아이템을 소유하고 있는 지 - 아이템 코드
-			else if (guideConditionType == GuideConditionType.HAVE_INVENTORY_ITEM_CODE)
+			else if (guideConditionType == GuideConditionType.HaveInventoryItemCode)
 			{
 				// Needs exactly one positive item code. Zero, negative or non-numeric text gives
 				// null.
@@ -385,7 +385,7 @@ namespace Corgi.UI
 				return GCHInvenItemCode;
 			}
 			// 시즌2로 진입했는지
-			else if (guideConditionType == GuideConditionType.ENTER_SEASON2)
+			else if (guideConditionType == GuideConditionType.EnterSeason2)
 			{
 				// These bool-driven conditions default to true when the first parameter is missing
 				// or unreadable.
@@ -399,7 +399,7 @@ namespace Corgi.UI
 				}
 				return GHEnterSeason2;
 			}
-			else if (guideConditionType == GuideConditionType.IS_GUILD_PAGE)
+			else if (guideConditionType == GuideConditionType.IsGuildPage)
 			{
 				GuideConditionIsGuildPage GIsGuildPage = new GuideConditionIsGuildPage();
 				if (GIsGuildPage.Parse(guideConditionType, paramList))
@@ -411,7 +411,7 @@ namespace Corgi.UI
 				}
 				return GIsGuildPage;
 			}
-			else if (guideConditionType == GuideConditionType.IN_ANY_GUILD)
+			else if (guideConditionType == GuideConditionType.InAnyGuild)
 			{
 				GuideConditionInAnyGuild GInAnyGuild = new GuideConditionInAnyGuild();
 				if (GInAnyGuild.Parse(guideConditionType, paramList))
@@ -423,7 +423,7 @@ namespace Corgi.UI
 				}
 				return GInAnyGuild;
 			}
-			else if (guideConditionType == GuideConditionType.MAX_SMELT_EQUIP_ON_SMELT_DIALOG)
+			else if (guideConditionType == GuideConditionType.MaxSmeltEquipOnSmeltDialog)
 			{
 				// Takes no parameters of its own. Any given are passed on to the base parse.
 				GCMaxSmeltEquipOnSmeltDialog GCMaxSmeltEquip = new GCMaxSmeltEquipOnSmeltDialog();
@@ -436,7 +436,7 @@ namespace Corgi.UI
 				}
 				return GCMaxSmeltEquip;
 			}
-			else if (guideConditionType == GuideConditionType.TEST)
+			else if (guideConditionType == GuideConditionType.Test)
 			{
 				GuideConditionTest GCTest = new GuideConditionTest();
 				if (GCTest.Parse(guideConditionType, paramList))
@@ -448,7 +448,7 @@ namespace Corgi.UI
 				}
 				return GCTest;
 			}
-			else if (guideConditionType == GuideConditionType.HAVE_EQUIPPED_RELIC)
+			else if (guideConditionType == GuideConditionType.HaveEquippedRelic)
 			{
 				// Takes no parameters of its own. It is satisfied only inside a dungeon.
 				GuideConditionHaveEquippedRelic GHaveEquippedRelic = new GuideConditionHaveEquippedRelic();

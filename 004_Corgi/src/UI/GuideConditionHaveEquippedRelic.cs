@@ -8,7 +8,7 @@ namespace Corgi.UI
 		public override bool IsSatisfying( )
 		{
 			// Outside the DUNGEON phase this is always false.
-			if (GamePhaseManager.Instance.GamePhase != EGamePhase.DUNGEON)
+			if (GamePhaseManager.Instance.GamePhase != EGamePhase.Dungeon)
 				return false;
 			if (Corgi.GameLogic.DungeonManager.Instance == null)
 				return false;

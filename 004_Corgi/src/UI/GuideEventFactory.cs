@@ -37,7 +37,7 @@ namespace Corgi.UI
 		public static IGuideEvent Create(GuideEventType guideEventType, List<string> paramList)
 		{
 			// 1. param을 이용한 button 클릭 발생.
-			if (guideEventType ==  GuideEventType.CLICK)
+			if (guideEventType ==  GuideEventType.Click)
 			{
 				GuideEventClick guideEventClick = new GuideEventClick();
 				
@@ -52,7 +52,7 @@ namespace Corgi.UI
 				return guideEventClick;
 			}
 			// 2. param을 설정한 ui가 열림.
-			else if (guideEventType ==  GuideEventType.UI_OPEN)
+			else if (guideEventType ==  GuideEventType.UIOpen)
 			{
 				GuideEventUIOpen guideEventUIOpen = new GuideEventUIOpen();
 				
@@ -66,7 +66,7 @@ namespace Corgi.UI
 				
 				return guideEventUIOpen;
 			}
-			else if (guideEventType == GuideEventType.UI_UPDATE)
+			else if (guideEventType == GuideEventType.UIUpdate)
 			{
 				// UI_UPDATE reuses the UI_OPEN parsing: exactly one UIWidgetType name.
 				GuideEventUIUpdate guideEventUIUpdate = new GuideEventUIUpdate();
@@ -81,7 +81,7 @@ namespace Corgi.UI
 				return guideEventUIUpdate;
 			}
 			// 3. param을 설정한 scene으로 변경.
-			else if (guideEventType ==  GuideEventType.SCENE_CHANGE)
+			else if (guideEventType ==  GuideEventType.SceneChange)
 			{
 				GuideEventSceneChange guideEventSceneChange = new GuideEventSceneChange();
 				
@@ -96,7 +96,7 @@ namespace Corgi.UI
 				return guideEventSceneChange;
 			}
 			// 4. 처리 보상 받기.
-			else if (guideEventType ==  GuideEventType.GET_COMBAT_REWARD)
+			else if (guideEventType ==  GuideEventType.GetCombatReward)
 			{
 				GuideEventGetCombatReward guideEventGetCombatReward = new GuideEventGetCombatReward();
 				
@@ -111,7 +111,7 @@ namespace Corgi.UI
 				return guideEventGetCombatReward;
 			}			
 			// 5. 플레이어의 행동 발생.
-			else if (guideEventType ==  GuideEventType.PLAYER_ACTION)
+			else if (guideEventType ==  GuideEventType.PlayerAction)
 			{
 				GuideEventPlayerAction guideEventPlayerAction = new GuideEventPlayerAction();
 				
@@ -125,7 +125,7 @@ namespace Corgi.UI
 				
 				return guideEventPlayerAction;
 			}
-			else if (guideEventType ==  GuideEventType.ENTER_STAGE)
+			else if (guideEventType ==  GuideEventType.EnterStage)
 			{
 				GuideEventEnterStage guideEventEnterStage = new GuideEventEnterStage();
 				
@@ -139,7 +139,7 @@ namespace Corgi.UI
 				
 				return guideEventEnterStage;
 			}
-			else if (guideEventType ==  GuideEventType.NEW_MAIL)
+			else if (guideEventType ==  GuideEventType.HaveNewMail)
 			{
 				GuideEventHaveNewMail guideEventNewMail = new GuideEventHaveNewMail();
 				
@@ -153,7 +153,7 @@ namespace Corgi.UI
 
 				return guideEventNewMail;
 			}
-			else if (guideEventType ==  GuideEventType.ACTIVE_CHARACTER_CAN_UPGRADE)
+			else if (guideEventType ==  GuideEventType.ActiveCharacterCanUpgrade)
 			{
 				GuideEventActiveCharacterCanUpgrade eventActiveCharacterCanUpgrade = new GuideEventActiveCharacterCanUpgrade();
 				
@@ -167,7 +167,7 @@ namespace Corgi.UI
 
 				return eventActiveCharacterCanUpgrade;
 			}
-			else if (guideEventType ==  GuideEventType.WORLDMAP_OPEN_COMPLETE)
+			else if (guideEventType ==  GuideEventType.WorldmapOpenComplete)
 			{
 				// This parse never fails. Unknown names fall back to wildcard values.
 				GuideEventWorldmapOpenComplete eventWorldmapOpenComplete = new GuideEventWorldmapOpenComplete();

@@ -36,7 +36,7 @@ public class GuideEventWorldmapOpenComplete : GuideEvent
 			}
 			catch
 			{
-				_seasonType = SeasonType.UNKNOWN;
+				_seasonType = SeasonType.Unknown;
 			}
 		}
 		if ( paramList != null && paramList.Count > 1)
@@ -65,7 +65,7 @@ public class GuideEventWorldmapOpenComplete : GuideEvent
 		// b.IsSame(a), and argument order matters.
 		if (_worldmapType != WorldmapType.WORLD && _worldmapType != tempGuideEvent.WorldmapType) { return false; }
 		
-		if (_seasonType != SeasonType.UNKNOWN && _seasonType != tempGuideEvent.SeasonType) { return false; }
+		if (_seasonType != SeasonType.Unknown && _seasonType != tempGuideEvent.SeasonType) { return false; }
 
 		return true;
 	}

@@ -1,4 +1,3 @@
-using Corgi.GameEvent;
 using Corgi.GameLogic;
 using Corgi.Spec;
 
@@ -478,10 +477,10 @@ namespace Corgi.UI
                     if (guideCommand != null && IsValidStageCode(guideCommand) && guideCommand.GuideEvent.IsSame(guideEvent))
                     {
                         // 던전 웨이브 로그에서 2번째 웨이브로 넘어간 경우 스킵하기 위해 임시 처리
-                        if (guideEvent.GuideEventType == GuideEventType.SceneChanged)
+                        if (guideEvent.GuideEventType == GuideEventType.SceneChange)
                         {
                             var sceneChangedEvent = guideEvent as GuideEventSceneChange;
-                            if (sceneChangedEvent != null && sceneChangedEvent.ChangedSceneType == GuideSceneType.Main)
+                            if (sceneChangedEvent != null && sceneChangedEvent.ChangedSceneType == GuideSceneType.MainMenu)
                             {
                                 var mainSceneManager = GamePhaseManager.Instance.GetSceneManager() as MainSceneManager;
                                 // Only this command is skipped; the loop goes on to the next one
@@ -649,7 +648,7 @@ namespace Corgi.UI
             if (_executableGuideCommandQueue.Count > 0)
             {
                 var guideCommand = _executableGuideCommandQueue.Dequeue();
-                if (guideCommand != null && guideCommand.GuideCommandType == GuideCommandType.InstantTutorialPopup)
+                if (guideCommand != null && guideCommand.GuideCommandType == GuideCommandType.ExecuteInstantTutorial)
                 {
                     int tutorialCode = -1;
 

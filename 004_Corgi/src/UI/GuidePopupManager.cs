@@ -118,7 +118,7 @@ namespace Corgi.UI
             SetMessage(text);
             // Clearing first leaves exactly one advance handler on coverBox. Without it, each
             // message would add another one, and one click would fire several.
-            RemoveTutorialEvent(coverBox, TutorialEventType.Click);
+            RemoveTutorialEvent(coverBox, TutorialEventType.OnClick);
 
             if (TutorialMessageGroup != null)
             {
@@ -156,7 +156,7 @@ namespace Corgi.UI
 
                     switch (eventType)
                     {
-                        case TutorialEventType.Click:
+                        case TutorialEventType.OnClick:
                         {
                             // NGUI binds the handler by method name on this component, so the
                             // string must match a method name exactly; renaming the method breaks
@@ -174,7 +174,7 @@ namespace Corgi.UI
                         }
                         // Pressing ignores methodName and binds fixed press and release handler
                         // names.
-                        case TutorialEventType.Pressing:
+                        case TutorialEventType.OnPressingShort:
                         {
                             EventDelegate ed = new EventDelegate(this, "TriggerTutorialEventOnPressing");
                             et.onPress.Add(ed);
@@ -209,7 +209,7 @@ namespace Corgi.UI
                 {
                     switch (eventType)
                     {
-                        case TutorialEventType.Click:
+                        case TutorialEventType.OnClick:
                         {
                             et.onClick.Clear();
                             return true;
@@ -233,7 +233,7 @@ namespace Corgi.UI
             if (guide == null || TutorialManager.Instance.IsForceProgressing)
                 return false;
 
-            if (guide.GuideCommandType == GuideCommandType.InstantTutorialPopup)
+            if (guide.GuideCommandType == GuideCommandType.ExecuteInstantTutorial)
             {
                 int tutCode = -1;
                 try
@@ -329,11 +329,11 @@ namespace Corgi.UI
         {
             if (enable)
             {
-                AddTutorialEvent(coverBox, TutorialEventType.Click, "ExeucuteNextGuideInfo");
+                AddTutorialEvent(coverBox, TutorialEventType.OnClick, "ExeucuteNextGuideInfo");
             }
             else
             {
-                RemoveTutorialEvent(coverBox, TutorialEventType.Click);
+                RemoveTutorialEvent(coverBox, TutorialEventType.OnClick);
             }
         }
     }

@@ -61,7 +61,7 @@ namespace Corgi.UI
 
             // Other auth levels never reach SetMarkSelect, so they keep the button hidden by the
             // reset above.
-            if (GuildManager.Instance.MyAuth == GuildMember.eAuth.Myself || GuildManager.Instance.MyAuth == GuildMember.eAuth.Officer)
+            if (GuildManager.Instance.MyAuth == GuildMember.eAuth.Captain || GuildManager.Instance.MyAuth == GuildMember.eAuth.Officer)
             {
                 // SetMarkSelect returns false when this mark is already the guild icon, so the
                 // change button appears only for other marks.

@@ -126,8 +126,8 @@ namespace Corgi.UI
             // step.
             if (string.IsNullOrEmpty(guildName.value))
             {
-                string str = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildFoundNameEmpty");
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(str, DialogType.OK, null, true, 0f);
+                string str = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildFoundNameEmpty");
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(str, DialogType.OKOnly, null, true, 0f);
             }
             else
             {
@@ -140,7 +140,7 @@ namespace Corgi.UI
 
                 if (CreateConfirmButton != null)
                 {
-                    this.CreateConfirmButton.FormerText = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "Create");
+                    this.CreateConfirmButton.FormerText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "Create");
                     // The price shown and the price required come from the same config key the
                     // create button uses.
                     this.CreateConfirmButton.LatterText = GuildManager.Instance.GetGuildConfig("guildPromotionGold").ToString();
@@ -163,7 +163,7 @@ namespace Corgi.UI
         {
             this.CloseConfirmPopup();
 
-            string basicFormat = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "basicNotice");
+            string basicFormat = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "basicNotice");
             string basic = CorgiString.Format(basicFormat, this.guildName.value);
             string messageString = Crypt.EncodeBase64(basic);
             string nameString = Crypt.EncodeBase64(guildName.value);
@@ -183,12 +183,12 @@ namespace Corgi.UI
         /// </summary>
         private void OnCallbackGuildFound(CodeType resultCode, GuildInfo guildInfo)
         {
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 GuildManager.Instance.RequestGuildInfo(null);
-                string strGuildName = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "GuildFoundConfirmText");
+                string strGuildName = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "GuildFoundConfirmText");
                 string userString = CorgiString.Format(strGuildName, GuildManager.Instance.MyGuildInfo.name);
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(userString, DialogType.OK, new Dialog.DialogHandler(this.OKHandler), true, 0f);
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(userString, DialogType.OKOnly, new Dialog.DialogHandler(this.OKHandler), true, 0f);
 
                 if (GuildMainPanel.instance != null)
                 {
@@ -211,7 +211,7 @@ namespace Corgi.UI
         {
             if (this.CreateButton != null)
             {
-                this.CreateButton.FormerText = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "Create");
+                this.CreateButton.FormerText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "Create");
                 this.CreateButton.LatterText = GuildManager.Instance.GetGuildConfig("guildPromotionGold").ToString();
                 this.CreateButton.RequiredResource = GuildManager.Instance.GetGuildConfig("guildPromotionGold");
             }

@@ -28,8 +28,8 @@ namespace Corgi.UI
 		/// <summary>
 		/// Cached information of the other guild being shown
 		/// </summary>
-		Corgi.GameLogic.GuildInfo _cacheOtherdGuildInfo = null;
-		Corgi.GameLogic.GuildMemberInfo _cachedOtherGuildMemberInfo = null;
+		Corgi.GameLogic.GuildInfo _cacheOtherdGuildInfo;
+		Corgi.GameLogic.GuildMemberInfo _cachedOtherGuildMemberInfo;
 		Corgi.GameLogic.GuildAchievement _cachedOtherGuildAchievement = null;
 		bool IsSet = false;
 
@@ -92,7 +92,7 @@ namespace Corgi.UI
 		/// </summary>
 		protected override void Awake ()
 		{
-			this.CorgiWidgetType = UIWidgetType.GuildInfoDialog;
+			this.CorgiWidgetType = UIWidgetType.GuildInfoPopup;
 
 			//Guild member initialization function
 			if (_wrapContent != null)
@@ -484,16 +484,16 @@ namespace Corgi.UI
 		public void OnClickExitGuild()
 		{
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI () as Dialog;
-			string message = CorgiStaticStringData.Instance.GetString (LangStringType.Guild, "guildConfirmationMessage1");
+			string message = CorgiStaticStringData.Instance.GetString (LangStringType.guildSystem, "guildConfirmationMessage1");
 			
 			if (dialog != null) {
-				dialog.ShowDialog(message, DialogType.YesOrNo, ExitGuildCallback, true);
+				dialog.ShowDialog(message, DialogType.YesNo, ExitGuildCallback, true);
 			}
 		}
 
 		private void ExitGuildCallback(DialogAnswerType dialogAnswer)
 		{
-			if(dialogAnswer == DialogAnswerType.YES)
+			if(dialogAnswer == DialogAnswerType.Yes)
 			{
 				GuildManager.Instance.RequestGuildExit(OnCallbackGuildExit);
 			}
@@ -517,16 +517,16 @@ namespace Corgi.UI
 		public void OnClickGuildJoinButton()
 		{
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI () as Dialog;
-			string message = CorgiStaticStringData.Instance.GetString (LangStringType.Guild, "SendGuildAssignConfirm");
+			string message = CorgiStaticStringData.Instance.GetString (LangStringType.guildSystem, "SendGuildAssignConfirm");
 
 			if (dialog != null) {
-				dialog.ShowDialog(message, DialogType.YesOrNo, ConfrimGuildJoinHandler, true);
+				dialog.ShowDialog(message, DialogType.YesNo, ConfrimGuildJoinHandler, true);
 			}
 		}
 
 		private void ConfrimGuildJoinHandler(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.YES )
+			if (type == DialogAnswerType.Yes )
 			{
 				// Relies on SetOtherInfo having run first; otherwise _cacheOtherdGuildInfo is
 				// null.
@@ -537,9 +537,9 @@ namespace Corgi.UI
 		void OnCallbackGuildRequest (CodeType resultCode)
 		{
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI () as Dialog;
-			string message = CorgiStaticStringData.Instance.GetString (LangStringType.Guild, "SendGuildAssignText");
+			string message = CorgiStaticStringData.Instance.GetString (LangStringType.guildSystem, "SendGuildAssignText");
 			if (dialog != null) {
-				dialog.ShowDialog(message, DialogType.OK, null, true);
+				dialog.ShowDialog(message, DialogType.OKOnly, null, true);
 			}
 		}
 

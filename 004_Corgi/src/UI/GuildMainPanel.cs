@@ -87,7 +87,7 @@ namespace Corgi.UI
                 m_secCheckGuildMission = Time.realtimeSinceStartup;
 
                 Singleton<GuildManager>.Instance.RequestGuildGetGuildMission(
-                    Singleton<GuildManager>.Instance.MyGuildInfo.guildId);
+                    Singleton<GuildManager>.Instance.MyGuildInfo.guildId, null);
             }
             SetMyGuild();
         }
@@ -105,10 +105,10 @@ namespace Corgi.UI
             {
                 m_secCheckGuildMission = Time.realtimeSinceStartup;
                 Singleton<GuildManager>.Instance.RequestGuildGetGuildMission(
-                    Singleton<GuildManager>.Instance.MyGuildInfo.guildId);
+                    Singleton<GuildManager>.Instance.MyGuildInfo.guildId, null);
 
                 Singleton<CorgiClient>.Instance.Request(
-                    new RaidGetList_Background("guild"));
+                    new RaidGetList_Background("guild", null));
             }
         }
 
@@ -116,11 +116,11 @@ namespace Corgi.UI
         {
             switch (i_csm.chatingSystemMessageType)
             {
-                case eChatingSystemMessageType.RAID_START:
+                case eChatingSystemMessageType.GuildChatStartRaid:
                     break;
                 case eChatingSystemMessageType.BOSS_ON_SPAWN:
                     break;
-                case eChatingSystemMessageType.RAID_FINISH:
+                case eChatingSystemMessageType.GuildChatEndRaid:
                     break;
                 case eChatingSystemMessageType.BOSS_DEFEATED:
                     break;
@@ -203,7 +203,7 @@ namespace Corgi.UI
                 if (info.guildRank < 0)
                     rankNum = "-";
 
-                string rank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GuildWidgetUI,
+                string rank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem,
                     "ranking");
                 MyGuildRankLabel.text = CorgiString.Format(rank, rankNum);
             }
@@ -214,7 +214,7 @@ namespace Corgi.UI
             {
                 if (raidInfo.state == GuildRaidInfo.eState.eProgress)
                 {
-                    string raid = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GuildWidgetUI,
+                    string raid = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem,
                         "GuildRaid");
 
                     // Shows remaining over max: with max 5 and 2 used, "3/5".
@@ -233,11 +233,11 @@ namespace Corgi.UI
                 }
                 else
                     MyGuildRaidLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.GuildWidgetUI,
+                        LangStringType.guildSystem,
                         "GuildRaid");
             }
             else
-                MyGuildRaidLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GuildWidgetUI,
+                MyGuildRaidLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem,
                     "GuildRaid");
         }
         /// <summary>
@@ -292,7 +292,7 @@ namespace Corgi.UI
             else
             {
                 GuildCreateInfo.text = Singleton<CorgiStaticStringData>.Instance.GetString(
-                    LangStringType.GuildWidgetUI,
+                    LangStringType.guildSystem,
                     "GuildCreateInfoBasic2");
 
                 // When the founding dungeon is not cleared, a red message replaces the basic text
@@ -300,7 +300,7 @@ namespace Corgi.UI
                 if (!Singleton<GuildManager>.Instance.IsClearGuildFoundConditionDungeon())
                 {
                     string message = Singleton<CorgiStaticStringData>.Instance.GetString(
-                        LangStringType.GuildWidgetUI,
+                        LangStringType.guildSystem,
                         "mustClearNormalDungeonForGuild");
 
                     string msg = CorgiString.Format(message,
@@ -330,7 +330,7 @@ namespace Corgi.UI
 
             // Only turns the guerilla tag on. Nothing here turns it off.
             if (Singleton<RaidManager>.Instance.GuildRaidPlayingList.Count > 0)
-                Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.GuildGuerilla);
+                Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.GuildGuerillaRaid);
 
             CheckGuildMissionNewTag();
         }
@@ -391,7 +391,7 @@ namespace Corgi.UI
                 if (info.guildRank < 0)
                     rankNum = "-";
 
-                string rank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GuildWidgetUI,
+                string rank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem,
                     "ranking");
                 OtherGuildRankLabel.text = CorgiString.Format(rank, rankNum);
             }
@@ -415,20 +415,20 @@ namespace Corgi.UI
             Dialog obj = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 
             string msg = Singleton<CorgiStaticStringData>.Instance.GetString(
-                LangStringType.GuildWidgetUI,
+                LangStringType.guildSystem,
                 "SendGuildAssignConfirm");
 
             if (obj != null)
             {
                 obj.ShowDialog(msg,
-                    DialogType.DIALOG_TYPE_YESNO,
+                    DialogType.YesNo,
                     ConfrimGuildJoinHandler);
             }
         }
 
         private void ConfrimGuildJoinHandler(DialogAnswerType type)
         {
-            if (type == DialogAnswerType.DIALOG_ANSWER_TYPE_OK)
+            if (type == DialogAnswerType.OK)
             {
                 // Uses the guild cached by SetOtherGuild, so SetOtherGuild must have run before a
                 // join is confirmed.
@@ -445,12 +445,12 @@ namespace Corgi.UI
             Dialog obj = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 
             string msg = Singleton<CorgiStaticStringData>.Instance.GetString(
-                LangStringType.GuildWidgetUI,
+                LangStringType.guildSystem,
                 "SendGuildAssignText");
             if (obj != null)
             {
                 obj.ShowDialog(msg,
-                    DialogType.DIALOG_TYPE_ONLY_OK);
+                    DialogType.OKOnly);
             }
         }
 
@@ -554,7 +554,7 @@ namespace Corgi.UI
 
         void OnCallbackGuildGetGuildMission(CodeType resultCode, GuildMissions guildMissions)
         {
-            if (resultCode != CodeType.SUCCESS)
+            if (resultCode != CodeType.Ok)
                 return;
 
             ShowGuildMission(guildMissions);
@@ -584,7 +584,7 @@ namespace Corgi.UI
 
         void OnCallbackGuildGetGuildStoreInfo(CodeType resultCode, GuildStoreInfo store)
         {
-            if (resultCode != CodeType.SUCCESS)
+            if (resultCode != CodeType.Ok)
                 return;
 
             ShowGuildShop();

@@ -35,7 +35,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            this.CorgiWidgetType = UIWidgetType.GUILD_MARK_CHANGE_POPUP;
+            this.CorgiWidgetType = UIWidgetType.GuildMarkChangePopup;
             
             if (grid == null)
             {

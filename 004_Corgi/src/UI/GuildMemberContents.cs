@@ -113,7 +113,7 @@ namespace Corgi.UI
 
         string SetContribute()
         {
-            string str = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.UIWidget,
+            string str = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem,
                 "guildContributeExp");
             string content = CorgiString.Format("{0} Lv.{1}", str, cachedMember.contributeLevel);
 
@@ -161,7 +161,7 @@ namespace Corgi.UI
         /// </summary>
         string SetColor()
         {
-            string memberClass = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GuildWidgetUI,
+            string memberClass = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem,
                 Auth.ToString());
             string sColor = string.Empty;
             switch (Auth)

@@ -40,7 +40,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.GuildMission;
+            CorgiWidgetType = UIWidgetType.GuildMissionPopup;
 
             // The templates sit under the dialog and are hidden so they never show. Each clone is
             // activated on its own when it is added.
@@ -83,7 +83,7 @@ namespace Corgi.UI
             long[] userMissionCodes = GuildManager.Instance.GetSpecGuildPersonalMissionCodes();
             Clear();
             
-            string guildMissionLimiTime = CorgiStaticStringData.Instance.GetString(LangStringType.LangStringType_UI, "guildMissionLimiTime");
+            string guildMissionLimiTime = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildMissionLimiTime");
 
             for (int i = 0; i < userMissionCodes.Length; i++)
             {

@@ -87,17 +87,17 @@ namespace Corgi.UI
             string reward = string.Empty;
             string temp = string.Empty;
             if(stepInfo.rewardGuildGold > 0){
-                reward = CorgiStaticStringData.Instance.GetString(LangStringType.LangStringType_STRING, "guildGold");
+                reward = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildGold");
                 temp = CorgiString.Format("{0} {1}", stepInfo.rewardGuildGold.ToString(), reward);
             }   
 
             if(stepInfo.rewardGuildExp > 0){
-                reward = CorgiStaticStringData.Instance.GetString(LangStringType.LangStringType_STRING, "guildLvExp");
+                reward = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildLvExp");
                 temp = CorgiString.Format("{0}, {1}{2}.{3}", temp, CorgiColor.BBC_COLOR_LIGHT_GREEN, reward, stepInfo.rewardGuildExp.ToString());
             }
 
             if(stepInfo.rewardRankingPoint > 0){
-                reward = CorgiStaticStringData.Instance.GetString(LangStringType.LangStringType_STRING, "gameRP");
+                reward = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "gameRP");
                 temp = CorgiString.Format("{0}, {1}{2} {3}", temp, CorgiColor.BBC_COLOR_YELLOW, reward, stepInfo.rewardRankingPoint.ToString());
             }
 
@@ -131,7 +131,7 @@ namespace Corgi.UI
                 string temp = CorgiString.Format("({0}/{1})", stepInfo.conditionValue, stepInfo.conditionValue);
                 MissionValue.text = temp;
 
-                MissionRewardLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.LangStringType_CONFIRM, "labelString_RewardFinish");
+                MissionRewardLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_RewardFinish");
             }
             else //performing
             {
@@ -156,7 +156,7 @@ namespace Corgi.UI
 				// Specific dungeon stage steps read value and every other type reads stackValue.
 				// Both are capped at conditionValue, so a stackValue of 15 against 10 shows
 				// (10/10) with a full bar.
-				if (stepInfo.missionType == GuildMissionType.GuildMission_SpecificDungeonStage){
+				if (stepInfo.missionType == GuildMissionType.AreaClear){
                     if(curMissionInfo.value > stepInfo.conditionValue)
                         currValue = stepInfo.conditionValue;
                     else    

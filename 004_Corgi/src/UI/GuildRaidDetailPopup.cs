@@ -29,21 +29,21 @@ namespace Corgi.UI
             SetHp(raidInfo);
 
             Singleton<UIAtlasManager>.Instance.SetUISprite(Portrait, CorgiConst.UNIT_PORTRAIT, dungeonInfo.raidIcon);
-            var sector = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LangStringType_UI, "sector");
+            var sector = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "sector");
             var sectorIndex = CorgiString.Format(sector, index.ToString());
             var raidName = CorgiString.Format("{0}_name_{1}", "guildRaidDungeon", dungeonInfo.code);
-            var dungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LangStringType_CONTENT_NAME, raidName);
+            var dungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, raidName);
 
             Name.text = CorgiString.Format("{0} - {1}", sectorIndex, dungeonName);
 
             // Kill and complete-end both read as complete. Any other state leaves Status with its
             // previous text.
             if (raidInfo.state == GuildRaidInfo.eState.eKillMonster || raidInfo.state == GuildRaidInfo.eState.eCompleteEnd)
-                Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LangStringType_UI, "RaidDetailComplete");
+                Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "RaidDetailComplete");
             else if (raidInfo.state == GuildRaidInfo.eState.eProgress)
-                Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LangStringType_UI, "RaidDetailProgressing");
+                Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "RaidDetailProgressing");
             else if (raidInfo.state == GuildRaidInfo.eState.eFail)
-                Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.LangStringType_UI, "RaidDetailFailed");
+                Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "RaidDetailFailed");
 
             SetMemberList(raidInfo);
         }

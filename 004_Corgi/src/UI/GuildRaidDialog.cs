@@ -50,7 +50,7 @@ namespace Corgi.UI
 		// =======================================================================
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.GUILD_RAID_DIALOG; 
+			CorgiWidgetType = UIWidgetType.GuildRaidPopup; 
 			// This is removed only in OnDestroy, so the list can still be rebuilt after Close
 			// while the object exists.
 			GuildRaidManager.H_OnCallbackChatingSystemMessage += OnCallbackChatingSystemMessage;
@@ -322,20 +322,20 @@ namespace Corgi.UI
 				if (tempInfo.state == GuildRaidInfo.eState.eCompleteEnd ||
 					tempInfo.state == GuildRaidInfo.eState.eFail)
 				{
-					groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaid, "WatingRaid");//"공격대 참여대기 중";
+					groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "WatingRaid");//"공격대 참여대기 중";
 					if(IsClear)
 					{
-						groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaid, "raidCompleted");//"토벌 성공";
+						groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "raidCompleted");//"토벌 성공";
 					}
 					return;
 				}
 				else if (tempInfo.state == GuildRaidInfo.eState.eProgress)
 				{
-					strkKey = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaid, "finishRemainTime");//"남은 공략제한 시간{0}";
+					strkKey = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "finishRemainTime");//"남은 공략제한 시간{0}";
 				}
 				else if (tempInfo.state == GuildRaidInfo.eState.eKillMonster)
 				{
-					strkKey = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaid, "declareRemainTime");//"남은 보상 선포시간{0}";
+					strkKey = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "declareRemainTime");//"남은 보상 선포시간{0}";
 					isDeclareRemainTime = true;
 				}
 
@@ -351,12 +351,12 @@ namespace Corgi.UI
 
 				if (IsClear)
 				{
-					groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaid, "raidCompleted");//"토벌 성공";
+					groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "raidCompleted");//"토벌 성공";
 				}
 			}
 			else
 			{
-				groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaid, "WatingRaid");//"공격대 참여대기 중";
+				groupStatusLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "WatingRaid");//"공격대 참여대기 중";
 			}
 		}
 
@@ -378,9 +378,9 @@ namespace Corgi.UI
 		{
 			// For example, group code 3 gives the key "guildRaidGroup_name_3".
 			var strGropupNameKey = CorgiString.Format("{0}_name_{1}", "guildRaidGroup", group.code);
-			var strGroupName = CorgiStaticStringData.Instance.GetString(LangStringType.GuildRaidGroup, strGropupNameKey);//"전대미문 공략전";
+			var strGroupName = CorgiStaticStringData.Instance.GetString(LangStringType.guildRaidGroup, strGropupNameKey);//"전대미문 공략전";
 			groupLabel.text = strGroupName;
-			var tokenClass = CorgiStaticStringData.Instance.GetString(LangStringType.DungeonToken, "tokenClass");//"토큰 클래스 {0} 필수 획득";
+			var tokenClass = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "tokenClass");//"토큰 클래스 {0} 필수 획득";
 			if (groupTier != null)
 			{
 				// Tier 0 hides both the tier label and the token sprite.

@@ -39,7 +39,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.GuildMainPanel;
+            CorgiWidgetType = UIWidgetType.GuildRaidPartyPopup;
 
             if (_wrapContent != null)
             {
@@ -73,7 +73,7 @@ namespace Corgi.UI
             slot.SetCharacterInfo(character);
             slot.CheckDungeonCS(requireCS);
             slot.IsGuildRaid = true;
-            slot.Layer = CorgiLayer.CorgiUI;
+            slot.Layer = CorgiLayer.UILayer;
 
             if (IsPartyMember(character.Id))
             {
@@ -114,7 +114,7 @@ namespace Corgi.UI
                 slotCharacter.SetCharacterInfo(cahracter);
                 slotCharacter.CheckDungeonCS(requireCS);
                 slotCharacter.IsGuildRaid = true;
-                slotCharacter.Layer = CorgiLayer.CorgiUI;
+                slotCharacter.Layer = CorgiLayer.UILayer;
 
                 if (slotCharacter.detailButton != null)
                 {
@@ -212,7 +212,7 @@ namespace Corgi.UI
                 }
             }
 
-            string personnel = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.STATIC_GUILDMAIN, "guildRaidInfoText");
+            string personnel = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildRaidInfoText");
             personnel = CorgiString.Format(personnel, raidInfo.reqSubPersonnel);
             if (guildRaidInfoText != null)
             {
@@ -365,8 +365,8 @@ namespace Corgi.UI
             // All four main slots must be linked, whatever reqMainPersonnel says.
             if (!CheckMainNumber())
             {
-                string errorMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.STATIC_GUILDMAIN, "guildRaidMaxMemberError");
-                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(errorMsg, DialogType.OK, null, true, 0f);
+                string errorMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildRaidMaxMemberError");
+                Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(errorMsg, DialogType.OKOnly, null, true, 0f);
                 return;
             }
 
@@ -427,12 +427,12 @@ namespace Corgi.UI
         private void OnCallbackGuildRaidJoin(CodeType resultCode, long guildRaidDungeonCode, JSONObject json, string[] aMainCharId, string[] aSubCharId)
         {
             // On any other result code nothing changes and the panel stays as it is.
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 PGSHelper.CheckPGS_JoinRaid();
                 Singleton<GamePhaseManager>.Instance.ActiveDungeonCode = guildRaidDungeonCode;
                 Singleton<DungeonManager>.Instance.OnOpenGuildRaid(json, aMainCharId, aSubCharId);
-                Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.E_GAME_PHASE_DUNGEON_DUNGEON_START;
+                Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Combat;
                 Singleton<GamePhaseManager>.Instance.IsGuildRaid = true;
             }
         }

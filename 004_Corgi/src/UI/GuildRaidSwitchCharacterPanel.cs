@@ -111,7 +111,7 @@ namespace Corgi.UI
             // Clicks are ignored while the button is animating and outside the interaction state.
             // A second click while open acts as cancel.
             if (IsCoroutine) return;
-            if (Singleton<DungeonManager>.Instance.State != DungeonState.INTERACTION) return;
+            if (Singleton<DungeonManager>.Instance.State != DungeonState.PlayerAction) return;
             if (IsOpen)
             {
                 OnClickCancle();
@@ -212,7 +212,7 @@ namespace Corgi.UI
         private IEnumerator OnCrtPlaySoundSwitchCharacter()
         {
             // Uses the same reserve index as the swap that just ran.
-            Character ch = Singleton<DungeonManager>.Instance.SubCharList[_selectedSubIndex];
+            Corgi.GameLogic.Character ch = Singleton<DungeonManager>.Instance.SubCharList[_selectedSubIndex];
             if (ch != null)
             {
                 SoundHelper.PlayCharacterVoice(ch.ModelName, CharacterVoiceType.CHARACTER_VOICE_REVIVE);

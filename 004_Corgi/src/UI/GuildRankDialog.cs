@@ -74,7 +74,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.GUILD_RANK_DIALOG;
+            CorgiWidgetType = UIWidgetType.GuildRankPopup;
 
             timeLimit = GuildManager.Instance.GetGuildConfig("appellationRecommendedGuild"); //추천길드자동갱신시간
             resetTime = 0;
@@ -293,9 +293,9 @@ namespace Corgi.UI
             string name;
             if (nameSearch.value == string.Empty)
             {
-                name = CorgiStaticStringData.Instance.GetString(LangStringType.CONST, "guildFoundNameEmpty");
+                name = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildFoundNameEmpty");
                 GamePhaseManager.Instance.GetDialogUI().ShowDialog(
-                name, DialogType.OK, null, true);
+                name, DialogType.OKOnly, null, true);
                 return;
             }
             var eachName = string.Empty;
@@ -304,9 +304,9 @@ namespace Corgi.UI
                 int index = nameSearch.value.IndexOf("\r\n");
                 if (index == 0)
                 {
-                    name = CorgiStaticStringData.Instance.GetString(LangStringType.CONST, "guildFoundNameEmpty");
+                    name = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildFoundNameEmpty");
                     GamePhaseManager.Instance.GetDialogUI().ShowDialog(
-                    name, DialogType.OK, null, true);
+                    name, DialogType.OKOnly, null, true);
                     return;
                 }
                 eachName = nameSearch.value.Substring(0, index);

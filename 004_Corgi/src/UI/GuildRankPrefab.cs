@@ -46,7 +46,7 @@ namespace Corgi.UI
                 rankText = "-";
             }
 
-            var myRankInfo = CorgiStaticStringData.Instance.GetString(LangStringType.CONST, "rankInfo");
+            var myRankInfo = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "rankInfo");
             if (GuildRank != null)
                 GuildRank.text = CorgiString.Format(myRankInfo, rankText, CorgiColor.BBC_COLOR_YELLOW + rankInfo.rankingPoint);
 

@@ -27,9 +27,9 @@ namespace Corgi.UI
             if (GuildLvName != null)
                 GuildLvName.text = CorgiString.Format("{0}{1} {2}", "Lv", info.level, info.name);
 
-            var guildPolicyLabel = CorgiStaticStringData.Instance.GetString(LangStringType.CONST, "GuildPolicy");
-            var CaptainLabel = CorgiStaticStringData.Instance.GetString(LangStringType.CONST, "Captain");
-            var MemberLabel = CorgiStaticStringData.Instance.GetString(LangStringType.CONST, "Member");
+            var guildPolicyLabel = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "GuildPolicy");
+            var CaptainLabel = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "Captain");
+            var MemberLabel = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "Member");
             var maxCount = info.memberMaxCount;
             var nowCount = info.memberCount;
 

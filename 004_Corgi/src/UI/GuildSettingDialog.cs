@@ -193,9 +193,9 @@ namespace Corgi.UI
 		/// </summary>
 		public void SetInfo(GuildInfo Info)
 		{
-			string masterString = CorgiStaticStringData.Instance.GetString(LangStringType.GUI, "Captain");
-			string memberString = CorgiStaticStringData.Instance.GetString(LangStringType.GUI, "Member");
-			string officerString = CorgiStaticStringData.Instance.GetString(LangStringType.GUI, "Officer");
+			string masterString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "Captain");
+			string memberString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "Member");
+			string officerString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "Officer");
 
 			int maxLevel = GuildManager.Instance.MyGuildInfo.level;
 
@@ -289,7 +289,7 @@ namespace Corgi.UI
 		/// </summary>
 		private void OnCallbackGuildRequestList(CodeType resultCode, GuildMemberInfo info)
 		{
-			if(resultCode == CodeType.SUCCESS)
+			if(resultCode == CodeType.Ok)
 			{
 				_memberInfo = info;
 				SetMemberList();
@@ -423,7 +423,7 @@ namespace Corgi.UI
 				int maxLevel = GuildManager.Instance.MyGuildInfo.level;
 				int maximumOfficerCount = (int)GuildManager.Instance.GetMaxGuildOfficerCount(maxLevel);
 				int[] officerIndex = GuildManager.Instance.GetGuildOfficerIndex();
-				OfficerNumLabel.text = CorgiString.Format("{0} {1}/{2}",CorgiStaticStringData.Instance.GetString(LangStringType.GUI, "Officer"),officerIndex.Length,maximumOfficerCount);
+				OfficerNumLabel.text = CorgiString.Format("{0} {1}/{2}",CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "Officer"),officerIndex.Length,maximumOfficerCount);
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.GuildShopDialog;
+			CorgiWidgetType = UIWidgetType.GuildShopPopup;
 
 			curTabIndex = 0;
 
@@ -72,14 +72,14 @@ namespace Corgi.UI
 			for(int i=0; i<guildBenefitCodes.Length; i++)
 			{
 				curGuildBenefit = GuildManager.Instance.GetSpecGuildBenefit(guildBenefitCodes[i]);
-				if(curGuildBenefit.benefitType == GuildBenefitType.Shop)
+				if(curGuildBenefit.benefitType == GuildBenefitType.GuildShopLevel)
 				{
 					curLevel = curGuildBenefit.benefitLevel;
 					break;
 				}
 			}
 			
-			string stringType = CorgiStaticStringData.Instance.GetString(LangStringType.GUI, "guildShopTitle");
+			string stringType = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildShopTitle");
 			
 			if(curLevel >= maxLevel)
 				Title = CorgiString.Format(stringType, maxLevel);

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Spec;
-using Corgi.UI.Widget;
 
 namespace Corgi.UI
 {
@@ -50,7 +49,7 @@ namespace Corgi.UI
 			this._tempCategory = item._cachedShopInfo.category;
 			this._cachedShopInfo = item._cachedShopInfo;
 			this.Status.text = Singleton<CorgiStaticStringData>.Instance.GetString(
-				LangStringType.INTERFACE,"guildShopPopBuy");
+				LangStringType.guildSystem,"guildShopPopBuy");
 			// Must run before CheckShopItem, whose FREE branches override the icon, price and free
 			// text set here.
 			this.SetSellType(item._cachedShopInfo);
@@ -64,7 +63,7 @@ namespace Corgi.UI
 		{
 			switch (info.sellType)
 			{
-				case GuildShopSellType.GOLD:
+				case GuildShopSellType.Gold:
 					Singleton<UIAtlasManager>.Instance.SetIconSprite(this.ButtonIcon, "icon_gold_btn");
 					// A zero or negative price leaves the label unchanged. Above 99999 it is shown
 					// in thousands with integer division, so 123456 shows as "123k" and 99999
@@ -81,7 +80,7 @@ namespace Corgi.UI
 						}
 					}
 					break;
-				case GuildShopSellType.GEM:
+				case GuildShopSellType.Gem:
 					Singleton<UIAtlasManager>.Instance.SetIconSprite(this.ButtonIcon, "icon_gem_btn");
 					if (info.gemPrice > 0)
 					{
@@ -95,7 +94,7 @@ namespace Corgi.UI
 						}
 					}
 					break;
-				case GuildShopSellType.GUILDGOLD:
+				case GuildShopSellType.GuildGold:
 					Singleton<UIAtlasManager>.Instance.SetIconSprite(this.ButtonIcon, "icon_guild_gold");
 					if (info.guildGoldPrice > 0)
 					{
@@ -109,8 +108,8 @@ namespace Corgi.UI
 						}
 					}
 					break;
-				case GuildShopSellType.ITEM:
-				case GuildShopSellType.ITEM_2:
+				case GuildShopSellType.Item:
+				case GuildShopSellType.TicketSetOrPotion:
 					for (int i = 0; i < info.itemPrice.Count; i++)
 					{
 						var item = info.itemPrice[0];
@@ -128,7 +127,7 @@ namespace Corgi.UI
 					break;
 				// A FREE item hides the price and icon and shows the free text. CheckShopItem can
 				// switch back to a gem price.
-				case GuildShopSellType.FREE:
+				case GuildShopSellType.Free:
 					this.ButtonIcon.gameObject.SetActive(false);
 					this.ButtonPrice.gameObject.SetActive(false);
 					this.ButtonFreeText.SetActive(true);
@@ -146,7 +145,7 @@ namespace Corgi.UI
 		{
 			if (Singleton<GuildManager>.Instance.GuildStoreInfo.guildPersonalItem != null)
 			{
-				if (this._tempCategory == GuildShopCategory.SPECIAL ||
+				if (this._tempCategory == GuildShopCategory.Special ||
 				    this._tempCategory == GuildShopCategory.SPECIAL1)
 				{
 					for (int i = 0;
@@ -177,7 +176,7 @@ namespace Corgi.UI
 								ButtonFreeText.SetActive(false);
 								// While the limit is active, a FREE item shows its gem price
 								// instead of the free text.
-								if (this._cachedShopInfo.sellType == GuildShopSellType.FREE)
+								if (this._cachedShopInfo.sellType == GuildShopSellType.Free)
 								{
 									ButtonFreeText.SetActive(false);
 									this.ButtonPrice.gameObject.SetActive(true); 
@@ -202,10 +201,10 @@ namespace Corgi.UI
 										}
 									}
 								}
-								if (this._cachedShopInfo.itemType == GuildShopItemType.BLESSING)
+								if (this._cachedShopInfo.itemType == GuildShopItemType.Blessing)
 								{
 									var str = Singleton<CorgiStaticStringData>.Instance.GetString(
-										LangStringType.INTERFACE, "guildShopBlessTime2");
+										LangStringType.guildSystem, "guildShopBlessTime2");
 
 									var span = this.resetDateTime.Subtract(cDatetime);
 									this.Status.text =
@@ -214,7 +213,7 @@ namespace Corgi.UI
 								else
 								{
 									var str = Singleton<CorgiStaticStringData>.Instance.GetString(
-										LangStringType.INTERFACE, "guildShopLimitTime2");
+										LangStringType.guildSystem, "guildShopLimitTime2");
 
 									var span = this.resetDateTime.Subtract(cDatetime);
 									this.Status.text =
@@ -227,7 +226,7 @@ namespace Corgi.UI
 								// restores the affordability result.
 								this.BuyButton.isEnabled = !IsCanBuy;
 								ButtonFreeText.SetActive(false);
-								if (this._cachedShopInfo.sellType == GuildShopSellType.FREE)
+								if (this._cachedShopInfo.sellType == GuildShopSellType.Free)
 								{
 									// Before the first reset time, a FREE item shows its gem price
 									// and a countdown. After that, it shows the free text.
@@ -266,7 +265,7 @@ namespace Corgi.UI
 										this.RemainTimeObj.SetActive(true);
 
 										var str = Singleton<CorgiStaticStringData>.Instance.GetString(
-											LangStringType.INTERFACE, "guildShopPopTime");
+											LangStringType.guildSystem, "guildShopPopTime");
 
 										this.FreeRemainTime.text =
 											Corgi.CorgiString.Format(str, span.Days, span.Hours,
@@ -320,10 +319,10 @@ namespace Corgi.UI
 							{
 								this.BuyButton.isEnabled = false;
 								ButtonFreeText.SetActive(false);
-								if (this._cachedShopInfo.itemType == GuildShopItemType.BLESSING)
+								if (this._cachedShopInfo.itemType == GuildShopItemType.Blessing)
 								{
 									var str = Singleton<CorgiStaticStringData>.Instance.GetString(
-										LangStringType.INTERFACE, "guildShopBlessTime2");
+										LangStringType.guildSystem, "guildShopBlessTime2");
 
 									var span = this.resetDateTime.Subtract(cDatetime);
 									this.Status.text =
@@ -332,7 +331,7 @@ namespace Corgi.UI
 								else
 								{
 									var str = Singleton<CorgiStaticStringData>.Instance.GetString(
-										LangStringType.INTERFACE, "guildShopLimitTime2");
+										LangStringType.guildSystem, "guildShopLimitTime2");
 
 									var span = this.resetDateTime.Subtract(cDatetime);
 									this.Status.text = Corgi.CorgiString.Format(str, span.Hours,
@@ -361,7 +360,7 @@ namespace Corgi.UI
 		{
 			switch (this._cachedShopInfo.sellType)
 			{
-				case GuildShopSellType.GEM:
+				case GuildShopSellType.Gem:
 					if (this._cachedShopInfo.gemPrice > Singleton<Player>.Instance.Gem)
 					{
 						this.BuyButton.isEnabled = false;
@@ -372,7 +371,7 @@ namespace Corgi.UI
 					}
 
 					break;
-				case GuildShopSellType.GOLD:
+				case GuildShopSellType.Gold:
 					if (this._cachedShopInfo.goldPrice > Singleton<Player>.Instance.Gold)
 					{
 						this.BuyButton.isEnabled = false;
@@ -383,8 +382,8 @@ namespace Corgi.UI
 					}
 
 					break;
-				case GuildShopSellType.ITEM:
-				case GuildShopSellType.ITEM_2:
+				case GuildShopSellType.Item:
+				case GuildShopSellType.TicketSetOrPotion:
 					for (int i = 0; i < this._cachedShopInfo.itemPrice.Count; i++)
 					{
 						var item = this._cachedShopInfo.itemPrice[0];
@@ -409,7 +408,7 @@ namespace Corgi.UI
 					}
 
 					break;
-				case GuildShopSellType.GUILDGOLD:
+				case GuildShopSellType.GuildGold:
 					if (this._cachedShopInfo.guildGoldPrice >
 					    Singleton<GuildManager>.Instance.MyGuildInfo.guildGold)
 					{
@@ -430,7 +429,7 @@ namespace Corgi.UI
 		{
 			// SPECIAL and SPECIAL1 items use the personal purchase request. Every other category,
 			// STORE included, uses the guild item request.
-			if (this._tempCategory == GuildShopCategory.SPECIAL ||
+			if (this._tempCategory == GuildShopCategory.Special ||
 			    this._tempCategory == GuildShopCategory.SPECIAL1)
 			{
 				Singleton<GuildManager>.Instance.RequestGuildBuyGuildPersonalItem(this._cachedShopInfo.code,

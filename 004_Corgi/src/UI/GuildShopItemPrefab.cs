@@ -154,7 +154,7 @@ namespace Corgi.UI
                 // Each itemPrice entry is read as item[0] = item code and item[1] = amount. The
                 // button shows that item's icon and the amount. An unknown item code leaves icon
                 // and price unchanged.
-                case GuildShopSellType.GuildItem:
+                case GuildShopSellType.Item:
                 case GuildShopSellType.TicketSetOrPotion:
                     for (int i = 0; i < info.itemPrice.Count; i++)
                     {
@@ -173,7 +173,7 @@ namespace Corgi.UI
                 // gives the free period in days.
                 case GuildShopSellType.Free:
                     Status.gameObject.SetActive(true);
-                    string freeTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopFreeTime");
+                    string freeTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopFreeTime");
 
                     // firstBuyTimeMin is in minutes. Dividing by 60 then 24 truncates to whole
                     // days, so 4320 gives 3 and 2000 gives 1.
@@ -234,7 +234,7 @@ namespace Corgi.UI
                     }
                     break;
 
-                case GuildShopItemType.TicketSet:
+                case GuildShopItemType.Ticket:
                     SpecShopTicketSetInfo specShopTicketSetInfo = (SpecShopTicketSetInfo)CorgiStaticData.Instance.GetData("shopTicketSetInfo", info.itemCode);
                     if (specShopTicketSetInfo != null)
                     {
@@ -250,7 +250,7 @@ namespace Corgi.UI
                             Name.text = itemName;
                     }
                     break;
-                case GuildShopItemType.StaminaPotion:
+                case GuildShopItemType.InstantStamina:
                     SpecShopStaminaPotionInfo specPotion = (SpecShopStaminaPotionInfo)CorgiStaticData.Instance.GetData("shopStaminaPotionInfo", info.itemCode);
                     if (specPotion != null)
                     {
@@ -266,7 +266,7 @@ namespace Corgi.UI
                     }
                     break;
                 // Buff and GuildBuff specs come from GuildManager, not the static data table.
-                case GuildShopItemType.Buff:
+                case GuildShopItemType.Blessing:
                     SpecBlessingInfo specBlessingInfo = GuildManager.Instance.GetSpecBlessingInfo(info.itemCode);
                     if (specBlessingInfo != null)
                     {
@@ -282,7 +282,7 @@ namespace Corgi.UI
                     }
                     break;
 
-                case GuildShopItemType.GuildBuff:
+                case GuildShopItemType.GuildBlessing:
                     SpecGuildBlessingInfo specGuildBlessingInfo = GuildManager.Instance.GetSpecGuildBlessingInfo(info.itemCode);
                     if (specGuildBlessingInfo != null)
                     {
@@ -361,7 +361,7 @@ namespace Corgi.UI
 
                 // Compares the required amount item[1] with the inventory count for that item type
                 // and code.
-                case GuildShopSellType.GuildItem:
+                case GuildShopSellType.Item:
                 case GuildShopSellType.TicketSetOrPotion:
                 for (int i = 0; i < _cachedShopInfo.itemPrice.Count; i++)
                     {
@@ -426,9 +426,9 @@ namespace Corgi.UI
                                 ButtonFreeText.SetActive(false);
                                 ButtonStatus.gameObject.SetActive(true);
 
-                                if (_cachedShopInfo.itemType == GuildShopItemType.Buff)
+                                if (_cachedShopInfo.itemType == GuildShopItemType.Blessing)
                                 {
-                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopBlessTime");
+                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopBlessTime");
                                     System.TimeSpan remainTime = resetDateTime - now;
                                     // TimeSpan.Hours is the hours part only (0 to 23). A wait of 1
                                     // day 2 h 5 min shows as 2 and 5.
@@ -436,7 +436,7 @@ namespace Corgi.UI
                                 }
                                 else
                                 {
-                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopLimitTime");
+                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopLimitTime");
                                     System.TimeSpan remainTime = resetDateTime - now;
                                     ButtonStatus.text = CorgiString.Format(remainTimeString, remainTime.Hours, remainTime.Minutes);
                                     // Non-buff items hide the price so only the limit text shows.
@@ -510,15 +510,15 @@ namespace Corgi.UI
                                 ButtonIcon.gameObject.SetActive(false);
                                 ButtonPrice.gameObject.SetActive(false);
 
-                                if (_cachedShopInfo.itemType == GuildShopItemType.GuildBuff)
+                                if (_cachedShopInfo.itemType == GuildShopItemType.GuildBlessing)
                                 {
-                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopBlessTime");
+                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopBlessTime");
                                     System.TimeSpan remainTime = resetDateTime - now;
                                     ButtonStatus.text = CorgiString.Format(remainTimeString, remainTime.Hours, remainTime.Minutes);
                                 }
                                 else
                                 {
-                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopLimitTime");
+                                    string remainTimeString = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopLimitTime");
                                     System.TimeSpan remainTime = resetDateTime - now;
                                     ButtonStatus.text = CorgiString.Format(remainTimeString, remainTime.Hours, remainTime.Minutes);
                                 }
@@ -582,7 +582,7 @@ namespace Corgi.UI
                     CoverObj.spriteName = "bg_box_inner2_list_over";
 
                     Status.gameObject.SetActive(true);
-                    string text = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopLimitContribute");
+                    string text = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopLimitContribute");
                     Status.text = CorgiString.Format(text, requestGuildBenefit.benefitLevel);
                 }
             }
@@ -593,7 +593,7 @@ namespace Corgi.UI
                 CoverObj.spriteName = "bg_box_inner2_list_over";
 
                 Status.gameObject.SetActive(true);
-                string text = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildShopLimitLevel");
+                string text = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildShopLimitLevel");
                 Status.text = CorgiString.Format(text, requestGuildBenefit.benefitLevel);
             }
         }

@@ -20,7 +20,7 @@ namespace Corgi.UI
         /// </summary>
         public void Init(SpecGuildBenefit benefitInfo)
         {
-            string text = CorgiStaticStringData.Instance.GetString(LangStringType.UI, "guildLv");
+            string text = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "guildLv");
 
             if (GuildManager.Instance.MyGuildInfo.level >= benefitInfo.requestGuildLevel)
             {

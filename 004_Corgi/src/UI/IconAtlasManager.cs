@@ -47,7 +47,7 @@ namespace Corgi.UI
             atlasAsset = new UIAtlasAsset ();
             _atlasDict.Add (atlasName, atlasAsset);
 
-            StaticCoroutine.DoCoroutine (atlasAsset.CrtLoad (atlasName));
+            StaticCoroutine.DoCoroutine (atlasAsset.CrtLoad (CorgiConst.ICON_ATLAS_PATH, atlasName));
 			
             return atlasAsset;
         }

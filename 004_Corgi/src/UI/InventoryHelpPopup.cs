@@ -37,7 +37,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            _uiWidgetType = UIWidgetType.InventoryHelpPopup;
+            _uiWidgetType = UIWidgetType.InventoryHelpDialog;
 
             base.Awake();
 
@@ -191,8 +191,8 @@ namespace Corgi.UI
                 // is refused once the base reaches inventoryMaxAmount.
                 if (Player.Instance.BaseInventoryMaxCount >= maxAmount)
                 {
-                    string text = CorgiStaticStringData.Instance.GetString(LangStringType.Error, "errorCode028");
-                    dialog.ShowDialog(text, DialogType.OK, null);
+                    string text = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "errorCode028");
+                    dialog.ShowDialog(text, DialogType.OKOnly, null);
                     return;
                 }
 
@@ -215,7 +215,7 @@ namespace Corgi.UI
         private void OnExpandDialogCallBack(DialogAnswerType answer)
         {
             // OK
-            if (answer == DialogAnswerType.Answer01)
+            if (answer == DialogAnswerType.OK)
             {
                 RequestExpandInventory();
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Corgi.Protocol;
 using Corgi.GameLogic;
-using Corgi.Table;
 
 namespace Corgi.UI
 {
@@ -53,7 +52,7 @@ namespace Corgi.UI
 
         public List<UITabButton> tabButtonList = new List<UITabButton>();
 
-        private InventorySortType currentTab = InventorySortType.eAll;
+        private InventorySortType currentTab = InventorySortType.All;
         private List<InventorySortInfo> sortInfoListAll = new List<InventorySortInfo>();
         private List<InventorySortInfo> sortInfoListEquip = new List<InventorySortInfo>();
         private List<InventorySortInfo> sortInfoListSkill = new List<InventorySortInfo>();
@@ -82,7 +81,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.eInventoryPanel;
+            CorgiWidgetType = UIWidgetType.InventoryPopup;
 
             base.Awake();
 
@@ -146,55 +145,55 @@ namespace Corgi.UI
         {
             // all
             sortInfoListAll.Clear();
-            sortInfoListAll.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.eNew));
-            sortInfoListAll.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.eOld));
+            sortInfoListAll.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.New));
+            sortInfoListAll.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.Old));
             sortInfoListAll.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLock"), ItemSortType.eClosed));
             sortInfoListAll.Add(new InventorySortInfo(GameDataString.GetString("InventorySortUnLock"), ItemSortType.eOpenend));
 
             // Equip
             sortInfoListEquip.Clear();
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.eNew));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.eOld));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.New));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.Old));
             sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLock"), ItemSortType.eClosed));
             sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortUnLock"), ItemSortType.eOpenend));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortTierHigh"), ItemSortType.eTierHigh));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortTierLow"), ItemSortType.eTierLow));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLevelHigh"), ItemSortType.eLevelHigh));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLevelLow"), ItemSortType.eLevelLow));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipGradeHigh"), ItemSortType.eEquipGradeHigh));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipGradeLow"), ItemSortType.eEquipGradeLow));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEnhanceHigh"), ItemSortType.eEnchantLevelHigh));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipSlot"), ItemSortType.eEquipSlotType));
-            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipSlotLow"), ItemSortType.eEquipSlotTypeLow));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortTierHigh"), ItemSortType.EquipTierHigh));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortTierLow"), ItemSortType.EquipTierLow));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLevelHigh"), ItemSortType.EquipLevelHigh));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLevelLow"), ItemSortType.EquipLevelLow));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipGradeHigh"), ItemSortType.EquipGradeHigh));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipGradeLow"), ItemSortType.EquipGradeLow));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEnhanceHigh"), ItemSortType.EquipEnhanceHigh));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipSlot"), ItemSortType.EquipSlotHigh));
+            sortInfoListEquip.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEquipSlotLow"), ItemSortType.EquipSlotLow));
 
             // Skill
             sortInfoListSkill.Clear();
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.eNew));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.eOld));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.New));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.Old));
             sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLock"), ItemSortType.eClosed));
             sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortUnLock"), ItemSortType.eOpenend));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortGradeHigh"), ItemSortType.eGradeHigh));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortGradeLow"), ItemSortType.eGradeLow));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeHigh"), ItemSortType.eScrollGradeHigh));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeLow"), ItemSortType.eScrollGradeLow));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillSchool"), ItemSortType.eSkillSchool));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillType"), ItemSortType.eSkillType));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortGradeHigh"), ItemSortType.EquipGradeHigh));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortGradeLow"), ItemSortType.EquipGradeLow));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeHigh"), ItemSortType.ScrollGradeHigh));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeLow"), ItemSortType.ScrollGradeLow));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillSchool"), ItemSortType.SkillSchool));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillType"), ItemSortType.SkillType));
 
             // Etc
             sortInfoListEtc.Clear();
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.eNew));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.eOld));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortDust"), ItemSortType.eSortDust));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEnhancer"), ItemSortType.eSortEnhancer));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortToken"), ItemSortType.eSortToken));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEssence"), ItemSortType.eSortEssence));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSummons"), ItemSortType.eSortSummons));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortStamina"), ItemSortType.eSortStamina));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLuxury"), ItemSortType.eSortLuxury));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSoulStone"), ItemSortType.eSortSoulStone));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortFortuneCoin"), ItemSortType.eSortFortuneCoin));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortFortuneEquip"), ItemSortType.eSortFortuneEquip));
-            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortBoost"), ItemSortType.eSortBoost));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.New));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.Old));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortDust"), ItemSortType.Dust));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEnhancer"), ItemSortType.Enhancer));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortToken"), ItemSortType.Token));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortEssence"), ItemSortType.Essence));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSummons"), ItemSortType.Summons));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortStamina"), ItemSortType.Stamina));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortLuxury"), ItemSortType.Luxury));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSoulStone"), ItemSortType.SoulStone));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortFortuneCoin"), ItemSortType.FortuneCoin));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortFortuneEquip"), ItemSortType.FortuneEquip));
+            sortInfoListEtc.Add(new InventorySortInfo(GameDataString.GetString("InventorySortBoost"), ItemSortType.Boost));
 
             // Init
             selectedSort.Add(0);
@@ -208,11 +207,11 @@ namespace Corgi.UI
             get
             {
                 // Any tab other than All, Equipment and Skill uses the Etc list.
-                if (currentTab == InventorySortType.eAll)
+                if (currentTab == InventorySortType.All)
                     return sortInfoListAll;
-                else if (currentTab == InventorySortType.eEquipment)
+                else if (currentTab == InventorySortType.Equip)
                     return sortInfoListEquip;
-                else if (currentTab == InventorySortType.eSkill)
+                else if (currentTab == InventorySortType.Skill)
                     return sortInfoListSkill;
                 else
                     return sortInfoListEtc;
@@ -274,9 +273,9 @@ namespace Corgi.UI
             if (OptionManager.Instance != null)
                 LoadSortType();
             else
-                inventoryPanel.selectUserSortType = ItemSortType.eNew;
+                inventoryPanel.selectUserSortType = ItemSortType.New;
 
-            inventoryPanel.SetInventory(InventorySortType.eAll, null);
+            inventoryPanel.SetInventory(InventorySortType.All, null);
             UpdateInventoryTextInfo();
         }
 
@@ -343,19 +342,19 @@ namespace Corgi.UI
             // only on Skill.
             if (mode == InventoryMode.eNormal)
             {
-                if (currentTab == InventorySortType.eAll)
+                if (currentTab == InventorySortType.All)
                 {
                     SellButton.gameObject.SetActive(true);
                     FuseButton.gameObject.SetActive(true);
                     CombineButton.gameObject.SetActive(false);
                 }
-                else if (currentTab == InventorySortType.eEquipment)
+                else if (currentTab == InventorySortType.Equip)
                 {
                     SellButton.gameObject.SetActive(true);
                     FuseButton.gameObject.SetActive(true);
                     CombineButton.gameObject.SetActive(false);
                 }
-                else if (currentTab == InventorySortType.eSkill)
+                else if (currentTab == InventorySortType.Skill)
                 {
                     SellButton.gameObject.SetActive(true);
                     FuseButton.gameObject.SetActive(false);
@@ -394,7 +393,7 @@ namespace Corgi.UI
             UIButton userButton = InventoryButton;
 
             // new 표시 지우기
-            NewTagIconManager.Instance.HideNew(NewTagIconType.inven);
+            NewTagIconManager.Instance.HideNew(NewTagIconType.InventoryAllTab);
 
             // Closing clears the new flag on every inventory item, so the new markers do not
             // return on the next open.
@@ -472,7 +471,7 @@ namespace Corgi.UI
         {
             mode = InventoryMode.eSelectSell;
 
-            inventoryPanel.StartSelectMode(InventorySelectModeType.SellMultiple, 10);
+            inventoryPanel.StartSelectMode(InventorySelectModeType.Sell, 10);
             // Refills the panel in the new select mode.
             inventoryPanel.SetInventory(null);
 
@@ -483,7 +482,7 @@ namespace Corgi.UI
         {
             mode = InventoryMode.eSelectFuse;
 
-            inventoryPanel.StartSelectMode(InventorySelectModeType.DismantleMultiple, 10);
+            inventoryPanel.StartSelectMode(InventorySelectModeType.Fuse, 10);
             inventoryPanel.SetInventory(null);
 
             UpdateInventoryButtons();
@@ -508,7 +507,7 @@ namespace Corgi.UI
                 // An empty selection only shows a prompt, and no confirm dialog opens.
                 if (selectItemList.Count == 0)
                 {
-                    GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNeedSelectItems"), DialogType.eOKCancel, null);
+                    GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNeedSelectItems"), DialogType.OKCancel, null);
                     return;
                 }
 
@@ -522,17 +521,17 @@ namespace Corgi.UI
                 Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
                 if (dialog != null)
                 {
-                    dialog.SetSubPage(DialogSubType.eItemInfo);
+                    dialog.SetSubPage(DialogSubType.ItemList);
                     DialogSubPageSet subPageSet = dialog.CurDialogSubPage;
                     if (subPageSet != null)
                     {
                         subPageSet.SetItemList(selectItemList);
                     }
 
-                    dialog.Layer = CorgiLayer.eInventory;
+                    dialog.Layer = CorgiLayer.GlobalUILayer;
 
                     string confirmText = CorgiString.Format(GameDataString.GetString("DialogTextSellItemConfirm"), sellingPrice);
-                    dialog.ShowDialog(confirmText, DialogType.eCancelOK, ConfirmSellMultiHandler);
+                    dialog.ShowDialog(confirmText, DialogType.OKCancel, ConfirmSellMultiHandler);
                     dialog.Title = GameDataString.GetString("ConfirmTitleSell");
                 }
             }
@@ -541,7 +540,7 @@ namespace Corgi.UI
                 List<IInventoryItem> selectItemList = inventoryPanel.SelectedItemList;
                 if (selectItemList.Count == 0)
                 {
-                    GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNeedSelectItems"), DialogType.eOKCancel, null);
+                    GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNeedSelectItems"), DialogType.OKCancel, null);
                     return;
                 }
 
@@ -550,7 +549,7 @@ namespace Corgi.UI
                 {
                     if (!item.CanFuse())
                     {
-                        GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextErrorFuseItem2"), DialogType.eOKCancel, null);
+                        GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextErrorFuseItem2"), DialogType.OKCancel, null);
                         return;
                     }
                 }
@@ -567,18 +566,18 @@ namespace Corgi.UI
                     if (!dialog.gameObject.activeSelf)
                         dialog.gameObject.SetActive(true);
 
-                    dialog.SetSubPage(DialogSubType.eItemInfo);
+                    dialog.SetSubPage(DialogSubType.ItemList);
                     DialogSubPageSet subPageSet = dialog.CurDialogSubPage;
                     if (subPageSet != null)
                     {
                         subPageSet.SetItemList(selectItemList);
                     }
 
-                    dialog.Layer = CorgiLayer.eInventory;
+                    dialog.Layer = CorgiLayer.GlobalUILayer;
 
                     float boostValue = 1.0f;
                     // 가루 수급량 증대 
-                    IOperationEvent endEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.eDustCountBoost);
+                    IOperationEvent endEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipFuseBoost);
                     if (null != endEvent)
                     {
                         // Modifier is a percentage added on top of the base yield. For example,
@@ -650,7 +649,7 @@ namespace Corgi.UI
                         confirmText = GameDataString.GetString("ConfirmTitleFuseResNothing");
                     }
 
-                    dialog.ShowDialog(confirmText, DialogType.eCancelOK, ConfirmFuseMultiHandler);
+                    dialog.ShowDialog(confirmText, DialogType.OKCancel, ConfirmFuseMultiHandler);
                     dialog.Title = GameDataString.GetString("ConfirmTitleFuse");
                 }
             }
@@ -658,7 +657,7 @@ namespace Corgi.UI
 
         private void ConfirmSellMultiHandler(DialogAnswerType type)
         {
-            if (type == DialogAnswerType.ePositive)
+            if (type == DialogAnswerType.OK)
             {
                 // The selection is read again at confirm time. If it is empty by then, no request
                 // is sent.
@@ -672,7 +671,7 @@ namespace Corgi.UI
 
         private void ConfirmFuseMultiHandler(DialogAnswerType type)
         {
-            if (type == DialogAnswerType.ePositive)
+            if (type == DialogAnswerType.OK)
             {
                 // The selection is read again at confirm time. If it is empty by then, no request
                 // is sent.
@@ -744,8 +743,8 @@ namespace Corgi.UI
                 // The cap is checked against the base maximum, not InventoryMaxCount.
                 if (Player.Instance.BaseInventoryMaxCount >= maxInventoryCount)
                 {
-                    string message = CorgiStaticStringData.Instance.GetString(LangStringType.LANG, "errorCode028");
-                    dialog.ShowDialog(message, DialogType.eOKCancel, null);
+                    string message = CorgiStaticStringData.Instance.GetString(LangStringType.NETWORK, "errorCode028");
+                    dialog.ShowDialog(message, DialogType.OKCancel, null);
                 }
                 else
                 {
@@ -753,7 +752,7 @@ namespace Corgi.UI
                     int amount = CorgiStaticData.Instance.GetConfig("inventoryExtensionAmount");
                     string message = CorgiString.Format(GameDataString.GetString("DialogTextExpandInventory"), cost, amount);
 
-                    dialog.ShowDialog(message, DialogType.eCancelOK, OnExpandDialogCallBack);
+                    dialog.ShowDialog(message, DialogType.OKCancel, OnExpandDialogCallBack);
                     dialog.Title = GameDataString.GetString("ConfirmTitleInventoryExpand");
                 }
             }
@@ -761,7 +760,7 @@ namespace Corgi.UI
 
         private void OnExpandDialogCallBack(DialogAnswerType answer)
         {
-            if (answer == DialogAnswerType.ePositive)
+            if (answer == DialogAnswerType.OK)
             {
                 CorgiClient client = CorgiClient.Instance;
                 client.Request(new InventoryExpand(OnExpandCallback));
@@ -787,7 +786,7 @@ namespace Corgi.UI
                 Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
                 if (dialog != null)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextErrorExpandInventory"), DialogType.eOKCancel, null);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextErrorExpandInventory"), DialogType.OKCancel, null);
                 }
             }
         }
@@ -842,17 +841,17 @@ namespace Corgi.UI
         {
             switch (currentTab)
             {
-                case InventorySortType.eAll:
+                case InventorySortType.All:
                     OptionManager.Instance.AllSortType = inventoryPanel.selectUserSortType;
                     break;
-                case InventorySortType.eEquipment:
+                case InventorySortType.Equip:
                     OptionManager.Instance.EquipSortType = inventoryPanel.selectUserSortType;
                     break;
-                case InventorySortType.eSkill:
+                case InventorySortType.Skill:
                     // The Skill tab's order is saved under ScrollSortType.
                     OptionManager.Instance.ScrollSortType = inventoryPanel.selectUserSortType;
                     break;
-                case InventorySortType.eEtc:
+                case InventorySortType.ETC:
                     OptionManager.Instance.EtcSortType = inventoryPanel.selectUserSortType;
                     break;
                 // eMax is not a real tab, so nothing is stored.
@@ -866,16 +865,16 @@ namespace Corgi.UI
         {
             switch (currentTab)
             {
-                case InventorySortType.eAll:
+                case InventorySortType.All:
                     inventoryPanel.selectUserSortType = OptionManager.Instance.AllSortType;
                     break;
-                case InventorySortType.eEquipment:
+                case InventorySortType.Equip:
                     inventoryPanel.selectUserSortType = OptionManager.Instance.EquipSortType;
                     break;
-                case InventorySortType.eSkill:
+                case InventorySortType.Skill:
                     inventoryPanel.selectUserSortType = OptionManager.Instance.ScrollSortType;
                     break;
-                case InventorySortType.eEtc:
+                case InventorySortType.ETC:
                     inventoryPanel.selectUserSortType = OptionManager.Instance.EtcSortType;
                     break;
                 // eMax is not a real tab, so the panel's current sort is kept.

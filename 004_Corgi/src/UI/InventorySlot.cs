@@ -155,7 +155,7 @@ namespace Corgi.UI
                 case SkillLearnStatusType.SameLevel:
                     SkillStatusLabel.text = GameDataString.GetString("SameLevelSkillStatus");//"레벨이 같은 스킬";
                     break;
-                case SkillLearnStatusType.LowLevel:
+                case SkillLearnStatusType.LowerLevel:
                     // The color prefix tints only the low-level text. The other cases reset the
                     // label to white above.
                     SkillStatusLabel.text = CorgiColor.BBC_COLOR_LIGHT_RED + GameDataString.GetString("LowLevelSkillStatus");//"레벨이 낮은 스킬";
@@ -354,7 +354,7 @@ namespace Corgi.UI
                 {
                     // This relies on the enum order from Attack through Buff. The sprite suffix is
                     // the numeric value of the relic type.
-                    if (_relicType >= RelicType.Attack && _relicType <= RelicType.Buff)
+                    if (_relicType >= RelicType.Damage && _relicType <= RelicType.Enhance)
                     {
                         SkillTypeIcon.spriteName = string.Format("dn_type_icon_skill_type{0}", (int)_relicType);
                         SkillTypeIcon.gameObject.SetActive(true);
@@ -377,7 +377,7 @@ namespace Corgi.UI
                     // A level of zero or below hides the label. Clear uses 0 for that reason.
                     if (_skillLevel > 0)
                     {
-                        string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.Misc, "lvText");
+                        string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "lvText");
                         SkillLevelText.text = CorgiString.Format("{0}.{1}", lvText, _skillLevel);
                         SkillLevelText.gameObject.SetActive(true);
                     }
@@ -478,9 +478,9 @@ namespace Corgi.UI
                 {
                     //* 장비 등을 새로고침 할 때 스킬 등급(_skillGrade)은 불변하고 EquipGrade만 바뀔 수 있다
                     //* SkillGrade 를 체크해서는 안 됨
-                    if (_equipGrade >= EquipGrade.Normal && _equipGrade <= EquipGrade.Unique)
+                    if (_equipGrade >= EquipGrade.Common && _equipGrade <= EquipGrade.Epic)
                     {
-                        if (_equipGrade == EquipGrade.Normal)
+                        if (_equipGrade == EquipGrade.Common)
                         {
                             EquipGradeSprite.spriteName = "ui_inven_slot";
                         }
@@ -492,11 +492,11 @@ namespace Corgi.UI
                         {
                             EquipGradeSprite.spriteName = "ui_inven_slot2";
                         }
-                        else if (_equipGrade == EquipGrade.Legend)
+                        else if (_equipGrade == EquipGrade.Legendary)
                         {
                             EquipGradeSprite.spriteName = "ui_inven_slot3";
                         }
-                        else if (_equipGrade == EquipGrade.Unique)
+                        else if (_equipGrade == EquipGrade.Epic)
                         {
                             EquipGradeSprite.spriteName = "ui_inven_slot4";
                         }
@@ -554,7 +554,7 @@ namespace Corgi.UI
             _skillGrade = -1;
             this.Stack = 0;
             this.SkillLevel = 0;
-            this.SkillType = SkillType.NONE;
+            this.SkillType = SkillType.None;
             this.EquipGrade = EquipGrade.None;
             SetEquipEnhanceAndSmelt(0, 0);
 
@@ -850,7 +850,7 @@ namespace Corgi.UI
                     }
                 }
                 break;
-            case InventoryItemType.Summon:
+            case InventoryItemType.Summons:
                 {
                     var enhancerItem = inventoryItem as SummonItem;
                     if (enhancerItem != null)
@@ -1016,7 +1016,7 @@ namespace Corgi.UI
                     SetItem(item);
                 }
                 break;
-            case InventoryItemType.Summon:
+            case InventoryItemType.Summons:
                 {
                     var item = new SummonItem();
                     item.Load(specItemInfo.code);
@@ -1373,7 +1373,7 @@ namespace Corgi.UI
             // SetItem restores the normal frame.
             if (equipItem.HaveSetBonus(charItem))
             {
-                if (EquipGradeSprite != null && _equipGrade >= EquipGrade.Rare && _equipGrade <= EquipGrade.Unique)
+                if (EquipGradeSprite != null && _equipGrade >= EquipGrade.Rare && _equipGrade <= EquipGrade.Epic)
                 {
                     // The suffix is one less than the grade's numeric value. For example, a grade
                     // value of 3 gives "ui_inven_set_slot2". Normal has no set frame and keeps its
@@ -1774,7 +1774,7 @@ namespace Corgi.UI
         {
             switch (dropItem.ItemType)
             {
-            case InventoryItemType.Unassigned:
+            case InventoryItemType.None:
                 Clear();
                 break;
             case InventoryItemType.Skill:

@@ -14,7 +14,8 @@ namespace Corgi.UI
 
         public InventorySortInfo(string name, ItemSortType type)
         {
-            dropDownName = name;
+            // A null or empty label falls back to the enum name, as in InventoryPopup's copy.
+            dropDownName = string.IsNullOrEmpty(name) ? type.ToString() : name;
             sortType = type;
         }
     }

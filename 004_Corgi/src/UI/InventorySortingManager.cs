@@ -169,7 +169,7 @@ namespace Corgi.UI
 				case InventorySortType.Skill:
 					SetComparerListSkill(sortType);
 					break;
-				case InventorySortType.Etc:
+				case InventorySortType.ETC:
 					SetComparerListEtc(sortType);
 					break;
 				case InventorySortType.All:
@@ -232,7 +232,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Equip_Type:
+				case ItemSortType.EquipType:
 					AddComparerList(ComparerEquipTierHigh);
 					AddComparerList(ComparerEquipLevelHigh);
 					AddComparerList(ComparerEquipGradeHigh);
@@ -242,7 +242,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerCode);
 					break;
 				// Lowest tier first, followed by the common descending keys.
-				case ItemSortType.Equip_Tier_High:
+				case ItemSortType.EquipTierHigh:
 					AddComparerList(ComparerEquipTierLow);
 					AddComparerList(ComparerEquipLevelHigh);
 					AddComparerList(ComparerEquipGradeHigh);
@@ -277,7 +277,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerEquipSmeltHigh);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Equip_GradeHigh:
+				case ItemSortType.EquipGradeHigh:
 					AddComparerList(ComparerEquipGradeHigh);
 					AddComparerList(ComparerEquipTierHigh);
 					AddComparerList(ComparerEquipLevelHigh);
@@ -286,7 +286,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Equip_GradeLow:
+				case ItemSortType.EquipGradeLow:
 					AddComparerList(ComparerEquipGradeLow);
 					AddComparerList(ComparerEquipTierHigh);
 					AddComparerList(ComparerEquipLevelHigh);
@@ -295,7 +295,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Equip_EnhanceHigh:
+				case ItemSortType.EquipEnhanceHigh:
 					AddComparerList(ComparerEquipEnhanceHigh);
 					AddComparerList(ComparerEquipSmeltHigh);
 					AddComparerList(ComparerEquipTierHigh);
@@ -304,7 +304,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Equip_SlotHigh:
+				case ItemSortType.EquipSlotHigh:
 					AddComparerList(ComparerEquipLevelHigh);
 					AddComparerList(ComparerEquipTierHigh);
 					AddComparerList(ComparerEquipGradeHigh);
@@ -313,7 +313,7 @@ namespace Corgi.UI
 					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Equip_LevelLow:
+				case ItemSortType.EquipLevelLow:
 					AddComparerList(ComparerEquipLevelLow);
 					AddComparerList(ComparerEquipTierHigh);
 					AddComparerList(ComparerEquipGradeHigh);
@@ -375,13 +375,13 @@ namespace Corgi.UI
 			switch (sortType)
 			{
 				// ComparerIsSkill places non-Enhance skills before Enhance skills.
-				case ItemSortType.Skill_GradeHigh:
+				case ItemSortType.SkillGradeHigh:
 					AddComparerList(ComparerIsSkill);
 					AddComparerList(ComparerSkillGradeHigh);
 					AddComparerList(ComparerSkillSchool);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Skill_GradeLow:
+				case ItemSortType.SkillGradeLow:
 					AddComparerList(ComparerIsSkill);
 					AddComparerList(ComparerSkillGradeLow);
 					AddComparerList(ComparerSkillSchool);
@@ -400,14 +400,14 @@ namespace Corgi.UI
 					AddComparerList(ComparerSkillSchool);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Skill_SchoolType:
+				case ItemSortType.SkillSchool:
 					AddComparerList(ComparerIsSkill);
 					AddComparerList(ComparerSkillSchool);
 					AddComparerList(ComparerSkillGradeHigh);
 					AddComparerList(ComparerSkillType);
 					AddComparerList(ComparerCode);
 					break;
-				case ItemSortType.Skill_SkillType:
+				case ItemSortType.SkillType:
 					AddComparerList(ComparerIsSkill);
 					AddComparerList(ComparerSkillType);
 					AddComparerList(ComparerSkillGradeHigh);
@@ -416,7 +416,7 @@ namespace Corgi.UI
 					break;
 				// Needs TargetSkillSchool. Within each group, skills of the target school come
 				// first, then the remaining skills by school value.
-				case ItemSortType.Skill_EnhanceSameSchoolHigh:
+				case ItemSortType.SkillEnhanceSameSchool:
 					AddComparerList(ComparerIsEnhance);
 					AddComparerList(ComparerIsSameSchool);
 					AddComparerList(ComparerSkillSchool);
@@ -470,25 +470,25 @@ namespace Corgi.UI
 				case ItemSortType.Old:
 					AddComparerList(ComparerOld);
 					break;
-				case ItemSortType.Etc_Dust:
+				case ItemSortType.Dust:
 					AddComparerList(ComparerDust);
 					break;
 				case ItemSortType.Etc_Crystal:
 					AddComparerList(ComparerToken);
 					break;
-				case ItemSortType.Etc_Essence:
+				case ItemSortType.Essence:
 					AddComparerList(ComparerEssence);
 					break;
-				case ItemSortType.Etc_Enhancer:
+				case ItemSortType.Enhancer:
 					AddComparerList(ComparerEnhancer);
 					break;
-				case ItemSortType.Etc_Summons:
+				case ItemSortType.Summons:
 					AddComparerList(ComparerSummons);
 					break;
-				case ItemSortType.Etc_Boost:
+				case ItemSortType.Boost:
 					AddComparerList(ComparerBoost);
 					break;
-				case ItemSortType.Etc_Stamina:
+				case ItemSortType.Stamina:
 					AddComparerList(ComparerStamina);
 					break;
 				// Luxury items first, then Jewel items, then everything else.
@@ -496,14 +496,14 @@ namespace Corgi.UI
 					AddComparerList(ComparerLuxury);
 					AddComparerList(ComparerJewel);
 					break;
-				case ItemSortType.Etc_FortuneCoin:
+				case ItemSortType.FortuneCoin:
 					AddComparerList(ComparerFortuneCoin);
 					break;
-				case ItemSortType.Etc_FortuneEquip:
+				case ItemSortType.FortuneEquip:
 					AddComparerList(ComparerFortuneEquip);
 					break;
 				// Soul stones first, then soul pieces.
-				case ItemSortType.Etc_SoulStone:
+				case ItemSortType.SoulStone:
 					AddComparerList(ComparerSoulStone);
 					AddComparerList(ComparerSoulPiece);
 					break;
@@ -653,11 +653,11 @@ namespace Corgi.UI
 			{
 				return -1;
 			}
-			if (equipA.EquipType == EquipType.Honor && equipB.EquipType != EquipType.Honor)
+			if (equipA.EquipType == EquipType.HonorFlag && equipB.EquipType != EquipType.HonorFlag)
 			{
 				return -1;
 			}
-			if (equipA.EquipType != EquipType.Honor && equipB.EquipType == EquipType.Honor)
+			if (equipA.EquipType != EquipType.HonorFlag && equipB.EquipType == EquipType.HonorFlag)
 			{
 				return 1;
 			}
@@ -676,11 +676,11 @@ namespace Corgi.UI
 			{
 				return -1;
 			}
-			if (equipA.EquipType != EquipType.Honor && equipB.EquipType == EquipType.Honor)
+			if (equipA.EquipType != EquipType.HonorFlag && equipB.EquipType == EquipType.HonorFlag)
 			{
 				return -1;
 			}
-			if (equipA.EquipType == EquipType.Honor && equipB.EquipType != EquipType.Honor)
+			if (equipA.EquipType == EquipType.HonorFlag && equipB.EquipType != EquipType.HonorFlag)
 			{
 				return 1;
 			}

@@ -39,13 +39,13 @@ namespace Corgi.UI
             if (slotList != null) slotList.Clear();
 
             _initialized = true;
-            _itemType = InventoryItemType.notAvailable;
+            _itemType = InventoryItemType.None;
         }
 
         public override void Close()
         {
             // Reset everything so the next SetDialog starts with no target or sources.
-            _itemType = InventoryItemType.notAvailable;
+            _itemType = InventoryItemType.None;
 
             targetItem = null;
 
@@ -63,7 +63,7 @@ namespace Corgi.UI
             // picked.
             if (enhanceButton != null) enhanceButton.isEnabled = false;
 
-            if (itemType == InventoryItemType._skill)
+            if (itemType == InventoryItemType.Skill)
             {
                 var skill = enhanceTarget as Corgi.GameLogic.SkillItem;
 

@@ -121,7 +121,7 @@ public class ItemTooltipDialog : DialogBase
 
     protected override void Awake()
     {
-        CorgiWidgetType = UIWidgetType.TOOL_TIP_DIALOG;
+        CorgiWidgetType = UIWidgetType.ItemTooltip;
         
         base.Awake();
 
@@ -901,72 +901,72 @@ public class ItemTooltipDialog : DialogBase
         // EQUIP, SKILL and RELIC have no case here and fall through to the error log.
         switch (specItemInfo.itemType)
         {
-        case InventoryItemType.DUST:
+        case InventoryItemType.Dust:
             DustItem dustItem = new DustItem();
             dustItem.Load(specItemInfo.code);
             SetTooltip(dustItem);
             break;
-        case InventoryItemType.SCROLL:
+        case InventoryItemType.Scroll:
             ScrollItem scrollItem = new ScrollItem();
             scrollItem.Load(specItemInfo.code);
             SetTooltip((IInventoryItem)scrollItem);
             break;
-        case InventoryItemType.TOKEN:
+        case InventoryItemType.Token:
             TokenItem tokenItem = new TokenItem();
             tokenItem.Load(specItemInfo.code);
             SetTooltip(tokenItem);
             break;
-        case InventoryItemType.ESSENCE:
+        case InventoryItemType.Essence:
             EssenceItem essenceItem = new EssenceItem();
             essenceItem.Load(specItemInfo.code);
             SetTooltip(essenceItem);
             break;
-        case InventoryItemType.ENHANCER:
+        case InventoryItemType.Enhancer:
             EnhancerItem enhanceItem = new EnhancerItem();
             enhanceItem.Load(specItemInfo.code);
             SetTooltip(enhanceItem);
             break;
-        case InventoryItemType.SUMMON:
+        case InventoryItemType.Summons:
             SummonItem summonItem = new SummonItem();
             summonItem.Load(specItemInfo.code);
             SetTooltip(summonItem);
             break;
-        case InventoryItemType.JEWEL:
+        case InventoryItemType.Jewel:
             JewelItem jewelItem = new JewelItem();
             jewelItem.Load(specItemInfo.code);
             SetTooltip(jewelItem);
             break;
-        case InventoryItemType.LUXURY:
+        case InventoryItemType.Luxury:
             LuxuryItem luxuryItem = new LuxuryItem();
             luxuryItem.Load(specItemInfo.code);
             SetTooltip(luxuryItem);
             break;
-        case InventoryItemType.BOOST:
+        case InventoryItemType.Boost:
             BoostItem boostItem = new BoostItem();
             boostItem.Load(specItemInfo.code);
             SetTooltip(boostItem);
             break;
-        case InventoryItemType.STAMINA:
+        case InventoryItemType.Stamina:
             StaminaItem staminaItem = new StaminaItem();
             staminaItem.Load(specItemInfo.code);
             SetTooltip(staminaItem);
             break;
-        case InventoryItemType.FORTUNE_EQUIP:
+        case InventoryItemType.FortuneEquip:
             FortuneEquipItem fortuneEquipItem = new FortuneEquipItem();
             fortuneEquipItem.Load(specItemInfo.code);
             SetTooltip(fortuneEquipItem);
             break;
-        case InventoryItemType.FORTUNE_COIN:
+        case InventoryItemType.FortuneCoin:
             FortuneCoinItem fortuneCoinItem = new FortuneCoinItem();
             fortuneCoinItem.Load(specItemInfo.code);
             SetTooltip(fortuneCoinItem);
             break;
-        case InventoryItemType.SOUL_STONE:
+        case InventoryItemType.SoulStone:
             SoulStoneItem soulstoneItem = new SoulStoneItem();
             soulstoneItem.Load(specItemInfo.code);
             SetTooltip(soulstoneItem);
             break;
-        case InventoryItemType.SOUL_PIECE:
+        case InventoryItemType.SoulPiece:
             SoulPieceItem soulPieceItem = new SoulPieceItem();
             soulPieceItem.Load(specItemInfo.code);
             SetTooltip(soulPieceItem);
@@ -990,67 +990,67 @@ public class ItemTooltipDialog : DialogBase
 
         switch (inventoryItem.ItemType)
         {
-        case InventoryItemType.EQUIP:
+        case InventoryItemType.Equip:
             EquipItem eq = inventoryItem as EquipItem;
             SetTooltip(eq);
             break;
-        case InventoryItemType.SKILL:
+        case InventoryItemType.Skill:
             SkillItem skill = inventoryItem as SkillItem;
             SetTooltip(skill);
             break;
-        case InventoryItemType.DUST:
+        case InventoryItemType.Dust:
             DustItem dust = inventoryItem as DustItem;
             SetTooltip(dust);
             break;
-        case InventoryItemType.ENHANCER:
+        case InventoryItemType.Enhancer:
             EnhancerItem enchancer = inventoryItem as EnhancerItem;
             SetTooltip(enchancer);
             break;
-        case InventoryItemType.ESSENCE:
+        case InventoryItemType.Essence:
             EssenceItem essence = inventoryItem as EssenceItem;
             SetTooltip(essence);
             break;
-        case InventoryItemType.SUMMON:
+        case InventoryItemType.Summons:
             SummonItem summonItem = inventoryItem as SummonItem;
             SetTooltip(summonItem);
             break;
-        case InventoryItemType.TOKEN:
+        case InventoryItemType.Token:
             TokenItem token = inventoryItem as TokenItem;
             SetTooltip(token);
             break;
-        case InventoryItemType.JEWEL:
+        case InventoryItemType.Jewel:
             JewelItem jewel = inventoryItem as JewelItem;
             SetTooltip(jewel);
             break;
-        case InventoryItemType.LUXURY:
+        case InventoryItemType.Luxury:
             LuxuryItem luxury = inventoryItem as LuxuryItem;
             SetTooltip(luxury);
             break;
-        case InventoryItemType.BOOST:
+        case InventoryItemType.Boost:
             BoostItem boostItem = inventoryItem as BoostItem;
             SetTooltip(boostItem);
             break;
-        case InventoryItemType.STAMINA:
+        case InventoryItemType.Stamina:
             StaminaItem staminaItem = inventoryItem as StaminaItem;
             SetTooltip(staminaItem);
             break;
-        case InventoryItemType.RELIC:
+        case InventoryItemType.Relic:
             RelicItem relicItem = inventoryItem as RelicItem;
             SetTooltip(relicItem);
             break;
-        case InventoryItemType.FORTUNE_EQUIP:
+        case InventoryItemType.FortuneEquip:
             FortuneEquipItem fortuneEquip = inventoryItem as FortuneEquipItem;
             SetTooltip(fortuneEquip);
             break;
-        case InventoryItemType.FORTUNE_COIN:
+        case InventoryItemType.FortuneCoin:
             FortuneCoinItem fortuneCoin = inventoryItem as FortuneCoinItem;
             SetTooltip(fortuneCoin);
             break;
-        case InventoryItemType.SOUL_STONE:
+        case InventoryItemType.SoulStone:
             SoulStoneItem soulStone = inventoryItem as SoulStoneItem;
             SetTooltip(soulStone);
             break;
-        case InventoryItemType.SOUL_PIECE:
+        case InventoryItemType.SoulPiece:
             SoulPieceItem soulPiece = inventoryItem as SoulPieceItem;
             SetTooltip(soulPiece);
             break;
@@ -1533,7 +1533,7 @@ public class ItemTooltipDialog : DialogBase
         description += skillInfo.desc;
         // Grades above COMMON also list the stat gained on promotion. The condition text always
         // follows after a blank line.
-        if(targetPassiveGrade > CharacterGrade.COMMON)
+        if(targetPassiveGrade > CharacterGrade.Grade_0)
         {
             description += "\n";
             description += CorgiStaticStringData.Instance.getDescPromoteStat(charItem.CharType, targetPassiveGrade); 

@@ -39,7 +39,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.JewelCombine;
+			CorgiWidgetType = UIWidgetType.LuxuryCombinePopup;
 			// Read before base.Awake so the bulk multiplier and its caption are set before any
 			// setup runs. It is also the count sent with the bulk request.
 			jewelAdvanceNum = Singleton<CorgiStaticData>.Instance.GetConfig("luxuryAdvanceContinue");
@@ -387,7 +387,7 @@ namespace Corgi.UI
 				{
 					continue;
 				}
-				if(item.ItemType != InventoryItemType.LuxuryItem)
+				if(item.ItemType != InventoryItemType.Luxury)
 				{
 					continue;
 				}
@@ -397,7 +397,7 @@ namespace Corgi.UI
 				{
 					LuxuryItem arrayItem = new LuxuryItem();
 					arrayItem.InitObject(item.Code);
-					arrayItem.CurStack = Player.Instance.Inventory.GetInventoryItemCount(InventoryItemType.LuxuryItem, item.Code);
+					arrayItem.CurStack = Player.Instance.Inventory.GetInventoryItemCount(InventoryItemType.Luxury, item.Code);
 					if(CheckSameitem(item.Code))
 					{
 						cachedItemList.Add(arrayItem);
@@ -458,7 +458,7 @@ namespace Corgi.UI
 		IEnumerator ShowEffect(CorgiRequest req)
 		{
 			GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
-			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.SFX, "sound_ui_skill_gradeup", false, 0f);
+			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup", false, 0f);
 			var res = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 			if (res == null)
 			{
@@ -468,7 +468,7 @@ namespace Corgi.UI
 				yield return 0;
 			
 			GameObject effectGO = res.Alloc();
-			CorgiArtTools.SetLayer(effectGO,CorgiLayer.VFX,true);
+			CorgiArtTools.SetLayer(effectGO,CorgiLayer.EffectLayer,true);
 			effectGO.transform.position = destLuxuryItem.transform.position;
 			effectGO.transform.localScale = Vector3.one * 0.4f;
 

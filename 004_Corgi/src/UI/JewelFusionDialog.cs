@@ -39,7 +39,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.JewelFusion;
+			CorgiWidgetType = UIWidgetType.EquipJewelFusionDialog;
 			base.Awake();
 		}
 		
@@ -268,7 +268,7 @@ namespace Corgi.UI
 		IEnumerator ShowEffectFusion(CorgiRequest req)
 		{
 			GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
-			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.SFX, "sound_ui_skill_gradeup", false, 0f);
+			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup", false, 0f);
 			var res = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 			if (res == null)
 			{
@@ -278,7 +278,7 @@ namespace Corgi.UI
 				yield return 0;
 			
 			GameObject effectGO = res.Alloc();
-			CorgiArtTools.SetLayer(effectGO,CorgiLayer.VFX,true);
+			CorgiArtTools.SetLayer(effectGO,CorgiLayer.EffectLayer,true);
 			effectGO.transform.position = srcItem.transform.position;
 			effectGO.transform.localScale = Vector3.one * 0.4f;
 			

@@ -52,7 +52,7 @@ namespace Corgi.UI
 		}
 
 		protected override void Awake() {
-			CorgiWidgetType = UIWidgetType.JewelFusionDialogS2;
+			CorgiWidgetType = UIWidgetType.EquipJewelFusionDialogS2;
 			base.Awake();
 		}
 
@@ -257,7 +257,7 @@ namespace Corgi.UI
 						// The fusion gold cost depends on the jewel's type and grade.
 						NeedCost = lvInfo.luxuryFusionGold;
 					}
-					FusionButton.ResourceButtonLabel.ResourceType = ResourceType.Money;
+					FusionButton.ResourceButtonLabel.ResourceType = ResourceType.Gold;
 					FusionButton.RequiredResource = NeedCost;
 					FusionButton.LatterText = NeedCost.ToString();
 				}
@@ -342,7 +342,7 @@ namespace Corgi.UI
 		{
 			Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(true);
 
-			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.AUDIO_UI, "sound_ui_skill_gradeup");
+			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup");
 
 			IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 			if (resStack == null)
@@ -355,7 +355,7 @@ namespace Corgi.UI
 			}
 
 			GameObject effectGO = resStack.Alloc();
-			CorgiArtTools.SetLayer(effectGO, CorgiLayer.UI, true);
+			CorgiArtTools.SetLayer(effectGO, CorgiLayer.UILayer, true);
 
 			effectGO.transform.position = srcItem.transform.position;
 			// Places the effect on the source slot at 0.4 of its prefab scale.

@@ -38,7 +38,7 @@ namespace Corgi.UI
 
 			luxurySlot.SetItem(luxuryItem);
 			Name.text = luxuryItem.GetTooltipTitle();
-			string temp = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GameData, "LuxuryEquipClearPop");
+			string temp = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "LuxuryEquipClearPop");
 			Desc.text = CorgiString.Format(temp, unBindCost);
 
 			if (UnBindButton != null) 

@@ -99,7 +99,7 @@ namespace Corgi.UI
 				return;
 			}
 			
-			_uiWidgetType = UIWidgetType.STARTING_POPUP;
+			_uiWidgetType = UIWidgetType.LoginPopup;
 			base.Awake();
 			
 			ShowHiveLoginButton(false);
@@ -634,8 +634,8 @@ namespace Corgi.UI
 		
 		IEnumerator ProcessLoadMainScene()
 		{
-			Scene loginScene = SceneManager.GetSceneByName("scene0_login");
-			Scene introScene = SceneManager.GetSceneByName("scene0_intro");			
+			Scene loginScene = UnityEngine.SceneManagement.SceneManager.GetSceneByName("scene0_login");
+			Scene introScene = UnityEngine.SceneManagement.SceneManager.GetSceneByName("scene0_intro");			
 
 			UIGameStartLoading.instance.SetState(UIGameStartLoading.eState.E_LOAD_SCENE);
 			yield return 0;
@@ -650,7 +650,7 @@ namespace Corgi.UI
 			
 			AsyncOperation asncOp = null;
 			Application.backgroundLoadingPriority = ThreadPriority.High;
-			asncOp = SceneManager.LoadSceneAsync("scene0_main", LoadSceneMode.Additive);
+			asncOp = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("scene0_main", LoadSceneMode.Additive);
 
 			while(asncOp.isDone == false)
 			{
@@ -682,7 +682,7 @@ namespace Corgi.UI
 			// The popup closes and the phase becomes Main only after scene, characters and
 			// worldmap are loaded.
 			Close();
-			Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Main;
+			Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.MainMenu;
 			UIGameStartLoading.instance.SetState(UIGameStartLoading.eState.E_FINISHED);
 			yield return 0;
 
@@ -805,13 +805,13 @@ namespace Corgi.UI
 			if (dialog != null)
 			{
 				string desc = GameDataString.GetString("confirmAtGuestLogin");
-				dialog.ShowDialog(desc, DialogType.YES_NO, OnConfirmGuestLoginOk);
+				dialog.ShowDialog(desc, DialogType.YesNo, OnConfirmGuestLoginOk);
 			}
 		}
 		
 		void OnConfirmGuestLoginOk(DialogAnswerType answer)
 		{
-			if (answer == DialogAnswerType.YES)
+			if (answer == DialogAnswerType.Yes)
 			{
 				// The login flow starts even if this call fails; it then waits for isLogined.
 				if(Singleton<CorgiHiveHelper>.Instance.GuestLogin() == false)
@@ -837,29 +837,29 @@ namespace Corgi.UI
 			// A player with neither a normal nor a heroic record for the season-2 entry dungeon is
 			// forced back to season 1 below.
 			if (dungeonProcess == null)
-				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.None;
+				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.Unknown;
 
 			SeasonType seasonType = Singleton<GamePhaseManager>.Instance.ActiveSeasonType;
-			if (seasonType == SeasonType.None ||
-				seasonType == SeasonType.S1)
+			if (seasonType == SeasonType.Unknown ||
+				seasonType == SeasonType.Season1)
 			{
-				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.S1;
+				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.Season1;
 				
 				WorldmapBuilder.instance.LoadWorldmapNormal();
 				while (!WorldmapBuilder.instance.isLoadedWorldmapNormal())
 				{
 					yield return 0;
 				}
-				WorldmapBuilder.instance.HideWorldmap(WorldmapType.NORMAL, true);
+				WorldmapBuilder.instance.HideWorldmap(WorldmapType.Normal, true);
 			}
-			else if (seasonType == SeasonType.S2)
+			else if (seasonType == SeasonType.Season2)
 			{
 				// These preloads are started but not awaited, so this coroutine finishes before
 				// they do. If the worldmap type is neither value, nothing is loaded.
-				if (Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.NORMAL)
+				if (Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.Normal)
 					StartCoroutine(WorldmapSeason2.CrtPreload(@"Worldmap/wolrdmap_2_normal.prefab"));
 				
-				if (Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.HEROIC)
+				if (Singleton<GamePhaseManager>.Instance.ActiveWorldmapType == WorldmapType.Heroic)
 					StartCoroutine(WorldmapSeason2.CrtPreload(@"Worldmap/wolrdmap_2_hero.prefab"));
 			}
 						
@@ -869,13 +869,13 @@ namespace Corgi.UI
 		protected void GoToS2Handler(DialogAnswerType dialogAnser)
 		{
 			// Any answer other than YES selects season 1.
-			if (dialogAnser == DialogAnswerType.YES)
+			if (dialogAnser == DialogAnswerType.Yes)
 			{
-				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.S2;
+				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.Season2;
 			}
 			else
 			{
-				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.S1;
+				Singleton<GamePhaseManager>.Instance.ActiveSeasonType = SeasonType.Season1;
 			}
 		}
 		
@@ -898,7 +898,7 @@ namespace Corgi.UI
 					if (flagshipChar != null)
 					{
 						characterModelNameList.Add(flagshipChar.ModelName);
-						characterModelTypeList.Add(CharacterModelType.CHARACTER);
+						characterModelTypeList.Add(CharacterModelType.Flagship);
 					}
 					
 					bool hasAssassin = false;
@@ -914,7 +914,7 @@ namespace Corgi.UI
 							if (!characterModelNameList.Contains(charItem.ModelName))
 							{
 								characterModelNameList.Add(charItem.ModelName);
-								characterModelTypeList.Add(CharacterModelType.CHARACTER);
+								characterModelTypeList.Add(CharacterModelType.Flagship);
 							}
 						}
 					}
@@ -947,7 +947,7 @@ namespace Corgi.UI
 				for (int i = 0; i < characterModelNameList.Count; ++i)
 				{
 					string modelName = characterModelNameList[i];
-					CharacterModelType modelType = characterModelTypeList.Count <= i ? CharacterModelType.CHARACTER : characterModelTypeList[i];
+					CharacterModelType modelType = characterModelTypeList.Count <= i ? CharacterModelType.Flagship : characterModelTypeList[i];
 					
 					Singleton<CharacterModelLoadManager>.Instance.ReadifyCharacterModel(modelType, modelName);
 					

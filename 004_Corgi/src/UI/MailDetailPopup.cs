@@ -324,7 +324,7 @@ namespace Corgi.UI
 
             if (rewardSlot != null)
             {
-                rewardSlot.Emphasize();
+                rewardSlot.Emphasize(1.2f, 0.2f);
             }
 
             NotifyRewardGet(cachedMail, cachedMailReward.ItemChanges);
@@ -371,7 +371,7 @@ namespace Corgi.UI
                             }
                         }
 
-                        dialog.ShowDialog(message, DialogType.Once);
+                        dialog.ShowDialog(message, DialogType.OKOnly);
                         dialog.Title = GameDataString.GetString("StaminaRecovery");
                         SoundHelper.PlayUISound("sound_ui_enhance_gauge");
                     }
@@ -399,7 +399,7 @@ namespace Corgi.UI
                                 itemTooltipDialog.Active = true;
                                 itemTooltipDialog.SetTooltip(item);
                                 itemTooltipDialog.OpenMailRewardGet();
-                                itemTooltipDialog.SetActiveMailRewardGet(message);
+                                itemTooltipDialog.SetActiveMailRewardGet(message, true);
                             }
 
                             if (etcItemList.Count > 0)
@@ -412,7 +412,7 @@ namespace Corgi.UI
                                 // Set after SetTooltip so the tooltip slot shows the stack count.
                                 itemTooltipDialog.TooltipSlot.Stack = etcItemList[0].Stack;
                                 itemTooltipDialog.OpenMailRewardGet();
-                                itemTooltipDialog.SetActiveMailRewardGet(message);
+                                itemTooltipDialog.SetActiveMailRewardGet(message, true);
                             }
                         }
                         SoundHelper.PlayUISound("sound_ui_gacha_result");
@@ -424,7 +424,7 @@ namespace Corgi.UI
                 SoundHelper.PlayUISound("sound_ui_get_item");
                 if (rewardSlot != null)
                 {
-                    rewardSlot.ShowEquipEffect();
+                    rewardSlot.ShowEquipEffect(CorgiLayer.EffectLayer);
                 }
             }
         }

@@ -97,7 +97,7 @@ namespace Corgi.UI
                             popup.Close();
                         }
                         var resultString = CorgiString.Format(CorgiStaticStringData.Instance.GetGuildSystemString("guildChatExile"), i_csm.fromName, i_csm.toName);
-                        GamePhaseManager.Instance.GetDialogUI().ShowDialog(resultString, DialogType.DIALOG_OK, GuildExile);
+                        GamePhaseManager.Instance.GetDialogUI().ShowDialog(resultString, DialogType.OKOnly, GuildExile);
                     }
                     break;
             }
@@ -177,7 +177,7 @@ namespace Corgi.UI
                 {
                     gnb.Title = CorgiStaticStringData.Instance.GetGuildSystemString("guildShopTap3");
                             
-                    GuideManager.Instance.DispatchGuideEvent(GuideEventType.GuideButtonPush, new string[] { UIWidgetType.GuildMainP.ToString()});
+                    GuideManager.Instance.DispatchGuideEvent(GuideEventType.Click, new string[] { UIWidgetType.GuildHomePopup.ToString()});
                 }
                 else
                 {

@@ -80,7 +80,7 @@ public class MainSceneInteraction : MonoBehaviour
 	{
 		Debug.LogWarning("OnClickPackageShopButton()");
 
-		var window = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.ParentType.SHOP | UIWidgetType.ShopType.PACKAGE) as PackageShopDialog;
+		var window = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.PackageShopDialog) as PackageShopDialog;
 		if(null != window)
 		{
 			window.Active = true;
@@ -162,7 +162,7 @@ public class MainSceneInteraction : MonoBehaviour
 			// remain is clamped at 0, so a limit of 3 with 5 bought gives 0, not -2. Only weekly
 			// packages are dropped when sold out.
 			int remain = System.Math.Max(0, info.LimitedCount - info.PurchaseCount);
-			if (info.LimitType == PackageLimitType.WEEKLY && remain == 0)
+			if (info.LimitType == PackageLimitType.Weekly && remain == 0)
 			{
 				continue;
 			}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Corgi.UI.Combat;
 using Corgi.GameLogic;
 using Corgi.Spec;
 using Corgi.Protocol;
@@ -120,7 +119,7 @@ namespace Corgi.UI
             {
                 int nextDungeonCode		= Player.Instance.GetNextPlayDungeonCode();
                 string nextMainBGName	= string.Empty;
-                SpecDungeonInfo specDungeonInfo = nextDungeonCode.GetSpecDungeonInfo();
+                SpecDungeonInfo specDungeonInfo = CorgiLogicHelper.GetSpecDungeonInfo(nextDungeonCode);
                 if (specDungeonInfo!=null&&specDungeonInfo.stages != null &&
                     specDungeonInfo.stages.Count > 0)
                 {
@@ -287,7 +286,7 @@ namespace Corgi.UI
 
                 Invoke("StartMainPhase", 0);
             }
-            else if (gamePhase == EGamePhase.Main)
+            else if (gamePhase == EGamePhase.MainMenu)
             {
                 SoundHelper.SetSceneBgmPlay( gamePhase );
                 BroadcastManager.Instance.IsActive = true;
@@ -354,7 +353,7 @@ namespace Corgi.UI
 
         public override void EndPhase(EGamePhase gamePhase)
         {
-            if (gamePhase == EGamePhase.Main)
+            if (gamePhase == EGamePhase.MainMenu)
             {
                 if (mainMenuPopup != null)
                 {
@@ -366,7 +365,7 @@ namespace Corgi.UI
 
         private void StartMainPhase()
         {
-            GamePhaseManager.Instance.GamePhase = EGamePhase.Main;
+            GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
         }
 
         private void StartProloguePhase()
@@ -466,7 +465,7 @@ namespace Corgi.UI
                 if (_savedCombatManager != null)
                 {
                     DungeonManager.Instance.SetManagerForLoad(_savedCombatManager);
-                    GamePhaseManager.Instance.GamePhase = EGamePhase.Play;
+                    GamePhaseManager.Instance.GamePhase = EGamePhase.Combat;
                 }
             }
             else

@@ -94,17 +94,17 @@ namespace Corgi.UI
 
             if (stepInfo.rewardGuildGold > 0)
             {
-                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL, "guildGold");
+                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildGold");
                 rewardString = CorgiString.Format("{0} {1}", stepInfo.rewardGuildGold.ToString(), rewardStrType);
             }
             if (stepInfo.rewardGuildExp > 0)
             {
-                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL, "guildLvExp");
+                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildLvExp");
                 rewardString = CorgiString.Format("{0}, {1}{2}.{3}", rewardString, CorgiColor.BBC_COLOR_LIGHT_GREEN, rewardStrType, stepInfo.rewardGuildExp.ToString());
             }
             if (stepInfo.rewardRankingPoint > 0)
             {
-                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL, "gameRP");
+                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "gameRP");
                 rewardString = CorgiString.Format("{0}, {1}{2} {3}", rewardString, CorgiColor.BBC_COLOR_YELLOW, rewardStrType, stepInfo.rewardRankingPoint.ToString());
             }
 
@@ -131,7 +131,7 @@ namespace Corgi.UI
             MissionDesc.text = CorgiString.Format(spec.desc, spec.conditionValue);
             
             // Hunt-count missions count in value; all other types count in stackValue.
-            if (spec.missionType == GuildMissionType.GUILDMISSIONTYPE_GUILD_HUNT_COUNT)
+            if (spec.missionType == GuildMissionType.GuerillaClear)
             {
                 curStack = info.value;
             }
@@ -180,7 +180,7 @@ namespace Corgi.UI
 
             long stack = curStack;
 
-            if (spec.missionType == GuildMissionType.GUILDMISSIONTYPE_GUILD_HUNT_COUNT && curIndex < info.Length)
+            if (spec.missionType == GuildMissionType.GuerillaClear && curIndex < info.Length)
             {
                 stack = info[curIndex].value; ;
             }
@@ -301,7 +301,7 @@ namespace Corgi.UI
 
             // The reward button starts disabled. RewardUserMissionCheck enables it for an
             // accomplished, unclaimed step.
-            string labelReward = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL_STRING, "labelString_RewardButton");
+            string labelReward = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_RewardButton");
             UserMissionRewardLabel.text = labelReward;
 
             UserMissionRewardButton.isEnabled = false;
@@ -320,17 +320,17 @@ namespace Corgi.UI
             if (stepInfo.rewardGold > 0)
             {
                 rewardStrType = CorgiStaticStringData.Instance.
-                GetString(LangStringType.TYPE_LABEL, "gameGold");
+                GetString(LangStringType.guildSystem, "gameGold");
                 rewardString = CorgiString.Format("{0} {1}", stepInfo.rewardGold.ToString(), rewardStrType);
             }
             if (stepInfo.rewardGuildExp > 0)
             {
-                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL, "guildLvExp");
+                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildLvExp");
                 rewardString = CorgiString.Format("{0}, {1}{2}.{3}", rewardString, CorgiColor.BBC_COLOR_LIGHT_GREEN, rewardStrType, stepInfo.rewardGuildExp.ToString());
             }
             if (stepInfo.rewardContributePoint > 0)
             {
-                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL, "guildContributeExp");
+                rewardStrType = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildContributeExp");
                 rewardString = CorgiString.Format("{0}, {1}{2} {3}", rewardString, CorgiColor.BBC_COLOR_YELLOW, rewardStrType, stepInfo.rewardContributePoint.ToString());
             }
 
@@ -387,13 +387,13 @@ namespace Corgi.UI
                     if (!info.rewarded && info.accomplished)
                     {
                         _tempMissionInfo = info;
-                        string labelReward = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL_STRING, "labelString_RewardButton");
+                        string labelReward = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_RewardButton");
                         UserMissionRewardLabel.text = labelReward;
                         UserMissionRewardButton.isEnabled = true;
                     }
                     else if (info.rewarded && info.accomplished)
                     {
-                        string labelReward = CorgiStaticStringData.Instance.GetString(LangStringType.TYPE_LABEL_STRING, "labelString_RewardFinish");
+                        string labelReward = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_RewardFinish");
                         UserMissionRewardLabel.text = labelReward;
                         UserMissionRewardButton.isEnabled = false;
                     }
@@ -474,7 +474,7 @@ namespace Corgi.UI
         {
             // On success the button is rechecked against the returned missions and the owner's
             // list is refreshed. On failure nothing changes.
-            if (resultCode== CodeType.SUCCESS)
+            if (resultCode== CodeType.Ok)
             {
                 RewardUserMissionCheck(_tempMissionCode, guildMissions);
                 owner.SetMissionList(guildMissions);

@@ -5,7 +5,6 @@ using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Art;
 using Corgi.Spec;
-using CorgiCommon;
 
 namespace Corgi.UI
 {
@@ -228,7 +227,7 @@ namespace Corgi.UI
 					Code = monster.Code;
 					MonsterId = monster.Id;
 					Grade = monster.UnitGrade;
-					MonsterName = global::Singleton<CorgiStaticStringData>.Instance.GetString (LangStringType.PrimaryKey, "name", monster.Code);
+					MonsterName = global::Singleton<CorgiStaticStringData>.Instance.GetString (LangStringType.unitInfo, "name", monster.Code);
 					// ModelSpec resets HP to 1/1 via SetHPTag, so SetHP and UpdateHPUI must follow
 					// it to start the bar at 100%.
 					ModelSpec = monster.ModelSpec;
@@ -380,7 +379,7 @@ namespace Corgi.UI
 					monsterVariation.ShowMonsterDeathEffect ();
 				}
 
-				SoundHelper.PlayMonsterDeathSound ();
+				SoundHelper.PlayMonsterDeathSound (0f);
 				Disappear (0.5f, 0.2f);
 			}						
 		}
@@ -569,7 +568,7 @@ namespace Corgi.UI
 				monsterAnimator = _monsterModelObject.GetComponentInChildren<Animator>();
 				monsterVariation = _monsterModelObject.GetComponentInChildren<MonsterVariation>();
 
-				CorgiArtTools.SetLayer (_monsterModelObject, CorgiLayer.ThreeDimention, true);
+				CorgiArtTools.SetLayer (_monsterModelObject, CorgiLayer.MonsterModelLayer, true);
                 SetMonsterModelDepth();
 			}
 
@@ -616,7 +615,7 @@ namespace Corgi.UI
 			{
 				// Sorting layer is offset from MonsterBase by depth. Depth is clamped to 0 or
 				// more, so depth 2 gives MonsterBase+2.
-				CorgiSortingLayer sortingLayer = (CorgiSortingLayer)((int)CorgiSortingLayer.MonsterBase + _monsterDepth);
+				CorgiSortingLayer sortingLayer = (CorgiSortingLayer)((int)CorgiSortingLayer.SL_Level4 + _monsterDepth);
 				CorgiArtTools.SetSortingLayer (_monsterModelObject, sortingLayer);
 			}
 		}
@@ -676,12 +675,12 @@ namespace Corgi.UI
 
 			Vector3 containerPos = monsterModelContainer.transform.position;
 
-			if(gameObject.layer == (int)CorgiLayer.TwoDimention)
+			if(gameObject.layer == (int)CorgiLayer.MonsterUILayer)
 			{
 				// Projects the 3D container position through the 3D camera's viewport into the 2D
 				// camera's world space.
-				Camera cameraOfTwoDimention = CorgiArtTools.FindCameraForLayer (CorgiLayer.TwoDimention);
-				Camera cameraOfThreeDimention = CorgiArtTools.FindCameraForLayer (CorgiLayer.BattleThreeDimention);
+				Camera cameraOfTwoDimention = CorgiArtTools.FindCameraForLayer (CorgiLayer.MonsterUILayer);
+				Camera cameraOfThreeDimention = CorgiArtTools.FindCameraForLayer (CorgiLayer.MonsterModelLayer);
 
 				if(cameraOfThreeDimention != null && cameraOfTwoDimention != null)
 				{
@@ -752,7 +751,7 @@ namespace Corgi.UI
 
 			if(_modelSpec != null)
 			{
-				SoundHelper.PlayMonsterSpecialSound (_modelSpec.modelName);
+				SoundHelper.PlayMonsterSpecialSound (_modelSpec.modelName, 0f);
 			}
 		}
 
@@ -863,7 +862,7 @@ namespace Corgi.UI
 
 		public Vector3 GetUnitCenterPosition()
 		{
-			GameObject anchor = GetEffectAnchor (EffectAnchorType.CENTER);
+			GameObject anchor = GetEffectAnchor (EffectAnchorType.UnitCenter);
 
 			// Keeps the last known center when the anchor is missing.
 			if(anchor != null)

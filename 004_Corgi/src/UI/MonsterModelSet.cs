@@ -26,7 +26,7 @@ public class MonsterModelSet : UIWidgetRegister
 	
 	protected override void Awake()
 	{
-		CorgiWidgetType = UIWidgetType.MONSTER_MODEL_SET;
+		CorgiWidgetType = UIWidgetType.MonsterModelSet;
 		base.Awake();
 	}
 	

@@ -68,6 +68,17 @@ namespace Corgi.UI
             }
         }
 
+        /// <summary>
+        /// Shows or hides the 'new' mark of every type by its recorded state.
+        /// </summary>
+        public void UpdateNewStateAll()
+        {
+            foreach (NewTagIconType type in new List<NewTagIconType>(_newStateList.Keys))
+            {
+                UpdateNewState(type);
+            }
+        }
+
         public void ShowNew (NewTagIconType type)
         {
             // Mail counts as already seen during the Homestead phase, so neither the flag nor the
@@ -108,7 +119,7 @@ namespace Corgi.UI
         {
             // Replaces the stored raid IDs with the raids now running, marking them all as seen,
             // and ended raids drop out. Nothing reaches the file until Save.
-            if (type == NewTagIconType.OnAir_Raid)
+            if (type == NewTagIconType.RaidDungeon)
             {
                 _raidList.Clear();
                 var raidList = RaidManager.Instance.RaidPlayingList;
@@ -121,7 +132,7 @@ namespace Corgi.UI
 
         private bool CheckAreadySeenNew(NewTagIconType type)
         {
-            if (type == NewTagIconType.Mail && GamePhaseManager.Instance.GamePhase == EGamePhase.Homestead)
+            if (type == NewTagIconType.MailTab && GamePhaseManager.Instance.GamePhase == EGamePhase.MainMenu)
             {
                 return true;
             }
@@ -293,7 +304,7 @@ namespace Corgi.UI
 
             if(isNew && friendList.Count > 0)
             {
-                ShowNew(NewTagIconType.Friend);
+                ShowNew(NewTagIconType.FriendTab);
                 ShowNew(NewTagIconType.FriendMemberIcon);
             }
             // Saving right away records the current friends as seen, so the same friends will not
@@ -322,8 +333,8 @@ namespace Corgi.UI
 
             if (isNew && friendReqList.Count > 0)
             {
-                ShowNew(NewTagIconType.Friend);
-                ShowNew(NewTagIconType.RequestedFriend);
+                ShowNew(NewTagIconType.FriendTab);
+                ShowNew(NewTagIconType.FriendAcceptTab);
                 ShowNew(NewTagIconType.RequestedFriendMemberIcon);
             }
             Save();
@@ -337,8 +348,8 @@ namespace Corgi.UI
             // invite for another at the same count does not.
             if(_requestGuildListCount < GuildManager.Instance.MyGuildInviteListInfo.count)
             {
-                ShowNew(NewTagIconType.Friend);
-                ShowNew(NewTagIconType.RequestGuildCount);
+                ShowNew(NewTagIconType.FriendTab);
+                ShowNew(NewTagIconType.GuildAcceptTab);
                 ShowNew(NewTagIconType.RequestedFriendMemberIcon);
             }
             // Stores the current count even when it dropped, so a later rise from that lower count
@@ -425,7 +436,7 @@ namespace Corgi.UI
 
             if(isNew)
             {
-                ShowNew(NewTagIconType.OnAir_Raid);
+                ShowNew(NewTagIconType.RaidDungeon);
             }
         }
     }

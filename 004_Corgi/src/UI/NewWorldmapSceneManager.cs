@@ -5,7 +5,7 @@ using UnityEngine;
 using Corgi;
 using Corgi.Spec;
 using Corgi.Protocol;
-using Corgi.Spec.SpecDungeon;
+using static Corgi.Spec.SpecDungeon;
 using Corgi.GameLogic;
 
 
@@ -82,8 +82,8 @@ namespace Corgi.UI
         {
             get
             {
-                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.NORMAL) return worldmapNormal.animationRoot;
-                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.HEROIC) return worldmapHeroic.animationRoot;
+                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Normal) return worldmapNormal.animationRoot;
+                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Heroic) return worldmapHeroic.animationRoot;
 
                 return null;
             }
@@ -93,8 +93,8 @@ namespace Corgi.UI
         {
             get
             {
-                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.NORMAL) return worldmapNormal.worldmapScroller;
-                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.HEROIC) return worldmapHeroic.worldmapScroller;
+                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Normal) return worldmapNormal.worldmapScroller;
+                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Heroic) return worldmapHeroic.worldmapScroller;
 
                 return null;
             }
@@ -175,7 +175,7 @@ namespace Corgi.UI
         protected override void Awake()
         {
             base.Awake();
-            _sceneManagerType = SceneManagerType.WORLDMAP;
+            _sceneManagerType = SceneManagerType.Worldmap;
             if (dugeonListPanel != null) dugeonListPanel.worldSceneManager = this;
             OnActiveRTS2(false);
             CreateWorlmapRT();
@@ -198,7 +198,7 @@ namespace Corgi.UI
                 RaidButton = worldmapCoverPanel.raidButton;
             }
             {
-                var widgetDy = UIWidgetRegister.GetWidget(UIWidgetType.WORLDMAP_PANEL_DRAG);
+                var widgetDy = UIWidgetRegister.GetWidget(UIWidgetType.WorldmapDragPanel);
                 if ((null != widgetDy) && (null != widgetDy.GetComponent<UIScrollView>()))
                 {
                     widgetDy.GetComponent<UIScrollView>().onDragStarted += MonoSingleton<WorldmapBuilder>.instance.ShowDungeonName;
@@ -286,9 +286,9 @@ namespace Corgi.UI
             var worldmapType = GamePhaseManager.Instance.ActiveWorldmapType;
             var seasonType = GamePhaseManager.Instance.ActiveSeasonType;
 
-            if (seasonType == SeasonType.CROWN_1ST)
+            if (seasonType == SeasonType.Season1)
             {
-                if (worldmapType == WorldmapType.NORMAL)
+                if (worldmapType == WorldmapType.Normal)
                 {
                     MonoSingleton<WorldmapBuilder>.instance.LoadWorldmapNormal();
                 }
@@ -303,21 +303,21 @@ namespace Corgi.UI
                 ShowWorldMap(worldmapType);
                 SetMap();
             }
-            else if (seasonType == SeasonType.CROWN_2ND)
+            else if (seasonType == SeasonType.Season2)
             {
                 // Season 2 loads without the door. The stored group is reopened afterwards, except
                 // during the epilogue.
                 yield return StartCoroutine(OnCrtGotoS2(false));
-                if ((_gamePhaseManager.ActiveDungeonGroupCode != -1) && (_gamePhaseManager.GamePhase != EGamePhase.EPILOGUE))
+                if ((_gamePhaseManager.ActiveDungeonGroupCode != -1) && (_gamePhaseManager.GamePhase != EGamePhase.Epilogue))
                 {
                     OnClickDungeonGroupButton(_gamePhaseManager.ActiveDungeonGroupCode);
                 }
             }
 
-            if (GamePhase == EGamePhase.CHARACTER_INFO)
+            if (GamePhase == EGamePhase.CharacterInfo)
             {
                 SetCurrentState();
-                GamePhaseManager.Instance.GamePhase = EGamePhase.WORLD_MAP_WAIT;
+                GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
                 yield break;
             }
             _isLoadingWorldmap = false;
@@ -584,8 +584,8 @@ namespace Corgi.UI
             {
                 if (MonoSingleton<WorldmapBuilder>.instance != null)
                 {
-                    MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.NORMAL, true);
-                    MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.HEROIC, true);
+                    MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.Normal, true);
+                    MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.Heroic, true);
                 }
             }
         }
@@ -596,7 +596,7 @@ namespace Corgi.UI
         /// </summary>
         private void ShowWorldMap(WorldmapType worldmapType)
         {
-            if (worldmapType == WorldmapType.NORMAL)
+            if (worldmapType == WorldmapType.Normal)
             {
                 if (worldmapNormal != null) worldmapNormal.SetActive(true);
                 if (worldmapHeroic != null) worldmapHeroic.SetActive(false);
@@ -607,7 +607,7 @@ namespace Corgi.UI
                 if (worldmapHeroic != null) worldmapHeroic.SetActive(true);
             }
 
-            if ((GamePhase == EGamePhase.WORLD_MAP_WAIT) &&
+            if ((GamePhase == EGamePhase.WorldMap) &&
                 !GamePhaseManager.Instance.IsSetStartingWorldmapPosition)
             {
                 GamePhaseManager.Instance.IsSetStartingWorldmapPosition = true;
@@ -635,12 +635,12 @@ namespace Corgi.UI
 
                 // Special and side-story lists reopen through the server timestamp request, the
                 // same path as pressing the special dungeon button.
-                if (_gamePhaseManager.ActiveDungeonType == DungeonType.SPECIAL || _gamePhaseManager.ActiveDungeonType == DungeonType.SUB_STORY)
+                if (_gamePhaseManager.ActiveDungeonType == DungeonType.Term || _gamePhaseManager.ActiveDungeonType == DungeonType.SubStory)
                 {
                     OnClickSpecialDungeonButton();
                 }
             }
-            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.CROWN_1ST)
+            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.Season1)
             {
                 string AnimStateName = GetCurrentAnimationState();
                 PlayWorldmapAnimation(CurWorldmapAnimation, AnimStateName, WrapMode.Clamp, 1, 1, true);
@@ -649,7 +649,7 @@ namespace Corgi.UI
 
                 EnableWorldmapUI(false);
             }
-            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.CROWN_2ND)
+            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.Season2)
             {
                 if (dugeonListPanel != null) { dugeonListPanel.Close(); }
                 var widget = GamePhaseManager.Instance.GetTierDungeonGroupPanel();
@@ -663,7 +663,7 @@ namespace Corgi.UI
             CheckHeroDungeonOpen();
             CheckSeason2Open();
 
-            SoundHelper.SetSceneBgmPlay(EGamePhase.WORLD_MAP_WAIT);
+            SoundHelper.SetSceneBgmPlay(EGamePhase.WorldMap);
             
         }
 
@@ -676,7 +676,7 @@ namespace Corgi.UI
         private IEnumerator ProcessProloguePlay()
         {
             Debug.Log("start ProcessProloguePlay");
-            SoundHelper.SetSceneBgmPlay(EGamePhase.PROLOGUE);
+            SoundHelper.SetSceneBgmPlay(EGamePhase.Prologue);
             PrologueMessagePopup prologueMessagePopup = GamePhaseManager.Instance.GetPrologueMessagePopup();
 
             if (prologueMessagePopup == null)
@@ -688,7 +688,7 @@ namespace Corgi.UI
            
             yield return 0;
 
-            Camera cam = CorgiTools.FindCameraForLayer(CorgiLayer.UI);
+            Camera cam = CorgiTools.FindCameraForLayer(CorgiLayer.UILayer);
 
             if (cam != null)
             {
@@ -707,13 +707,13 @@ namespace Corgi.UI
                 
                 if (worldmapRtPanel != null)
                 {
-                    CorgiArtTools.SetLayer(worldmapRtPanel.gameObject, CorgiLayer.TOP_UI, true);
+                    CorgiArtTools.SetLayer(worldmapRtPanel.gameObject, CorgiLayer.TopUILayer, true);
                 }
                 
 
                 
-                Camera topUICamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.TOP_UI);
-                Camera effectCamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.EFFECT);
+                Camera topUICamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.TopUILayer);
+                Camera effectCamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.EffectLayer);
 
                 if (topUICamera != null && effectCamera != null)
                 {
@@ -736,7 +736,7 @@ namespace Corgi.UI
 
             // The prologue always uses the normal map with every dungeon flag and name hidden,
             // whatever ActiveWorldmapType holds.
-            MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.NORMAL);
+            MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.Normal);
 
             ActiveWorldmapRT();
 
@@ -794,7 +794,7 @@ namespace Corgi.UI
 
                 // The first message appears 3 s in for every language. Only the moment the voice
                 // starts differs.
-                if (OptionManager.Instance.OptionValues.languageVoice == LangType.JAPANESE)
+                if (OptionManager.Instance.OptionValues.languageVoice == LangType.ja)
                 {
                     SoundHelper.PlayPrologueVoice("prologue", 0);
                     yield return new WaitForSeconds(3.0f);
@@ -882,10 +882,10 @@ namespace Corgi.UI
                 var worldmapRtPanel = UIworldmapRT.GetComponentInParent<UIPanel>();
                 if (worldmapRtPanel != null)
                 {
-                    CorgiArtTools.SetLayer(worldmapRtPanel.gameObject, CorgiLayer.UI, true);
+                    CorgiArtTools.SetLayer(worldmapRtPanel.gameObject, CorgiLayer.UILayer, true);
                 }
 
-                Camera effectCamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.EFFECT);
+                Camera effectCamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.EffectLayer);
                 if (effectCamera != null)
                 {
                     effectCamera.depth = _savedEffectCameraDepth;
@@ -901,7 +901,7 @@ namespace Corgi.UI
 
             NewTagIconManager.Instance.isShowPrologue = false;
 
-            GamePhaseManager.Instance.GamePhase = EGamePhase.LOBBY_MAIN;
+            GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
             yield return 0;
         }
 
@@ -934,10 +934,10 @@ namespace Corgi.UI
                 var worldmapRtPanel = UIworldmapRT.GetComponentInParent<UIPanel>();
                 if (worldmapRtPanel != null)
                 {
-                    CorgiArtTools.SetLayer(worldmapRtPanel.gameObject, CorgiLayer.UI, true);
+                    CorgiArtTools.SetLayer(worldmapRtPanel.gameObject, CorgiLayer.UILayer, true);
                 }
 
-                Camera effectCamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.EFFECT);
+                Camera effectCamera = CorgiArtTools.FindCameraForLayer(CorgiLayer.EffectLayer);
                 if (effectCamera != null)
                 {
                     effectCamera.depth = _savedEffectCameraDepth;
@@ -970,7 +970,7 @@ namespace Corgi.UI
 
             NewTagIconManager.Instance.isShowPrologue = false;
 
-            GamePhaseManager.Instance.GamePhase = EGamePhase.LOBBY_MAIN;
+            GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
 
         }
 
@@ -980,19 +980,19 @@ namespace Corgi.UI
         /// </summary>
         public override void BeginPhase(EGamePhase gamePhase)
         {
-            if (gamePhase == EGamePhase.PROLOGUE)
+            if (gamePhase == EGamePhase.Prologue)
             {
                 StartCoroutine("ProcessProloguePlay");
                 return;
             }
 
-            if (gamePhase == EGamePhase.EPILOGUE)
+            if (gamePhase == EGamePhase.Epilogue)
             {
                 StartCoroutine("ProcessEpiloguePlay");
                 return;
             }
 
-            SoundHelper.SetSceneBgmPlay(EGamePhase.WORLD_MAP_WAIT);
+            SoundHelper.SetSceneBgmPlay(EGamePhase.WorldMap);
 
             OnUpdateTitle();
             ShowPartySelectDialog(false);
@@ -1003,7 +1003,7 @@ namespace Corgi.UI
 
             if (!_isStartCalled)
             {
-                if (gamePhase == EGamePhase.WORLD_MAP_WAIT)
+                if (gamePhase == EGamePhase.WorldMap)
                 {
                     base.BeginPhase(gamePhase);
                     // Started by string name, so it can also be stopped by name.
@@ -1016,12 +1016,12 @@ namespace Corgi.UI
             {
                 // CHARACTER_INFO shows the earned feats and switches straight to WORLD_MAP_WAIT,
                 // returning without base.BeginPhase.
-                case EGamePhase.CHARACTER_INFO:
+                case EGamePhase.CharacterInfo:
                     GamePhaseManager.Instance.CheckAndShowAccomplishFeats();
 
-                    GamePhaseManager.Instance.GamePhase = EGamePhase.WORLD_MAP_WAIT;
+                    GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
                     return;
-                case EGamePhase.WORLD_MAP_WAIT:
+                case EGamePhase.WorldMap:
                     StartCoroutine("ProcessLoadWorldmap");
                     break;
             }
@@ -1034,7 +1034,7 @@ namespace Corgi.UI
         {
             if (_init) return;
 
-            if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.NORMAL)
+            if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Normal)
             {
                 SetNormalMap();
             }
@@ -1105,7 +1105,7 @@ namespace Corgi.UI
 
             if (MonoSingleton<WorldmapBuilder>.instance != null)
             {
-                MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.NORMAL);
+                MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.Normal);
                 MonoSingleton<WorldmapBuilder>.instance.InitWorldmapDungeonFlagList();
             }
 
@@ -1120,7 +1120,7 @@ namespace Corgi.UI
             }
 
             // Dungeon names stay hidden during the prologue.
-            if (MonoSingleton<WorldmapBuilder>.instance != null && GamePhaseManager.Instance.GamePhase != EGamePhase.PROLOGUE)
+            if (MonoSingleton<WorldmapBuilder>.instance != null && GamePhaseManager.Instance.GamePhase != EGamePhase.Prologue)
             {
                 MonoSingleton<WorldmapBuilder>.instance.ShowDungeonName();
             }
@@ -1144,7 +1144,7 @@ namespace Corgi.UI
 
             if (MonoSingleton<WorldmapBuilder>.instance != null)
             {
-                MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.HEROIC);
+                MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.Heroic);
                 MonoSingleton<WorldmapBuilder>.instance.InitWorldmapDungeonFlagList();
                 MonoSingleton<WorldmapBuilder>.instance.HideDungeonNameAll();               
             }            
@@ -1765,7 +1765,7 @@ namespace Corgi.UI
         {
             if (worldmapRT != null)
             {
-                if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.NORMAL)
+                if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Normal)
                 {
                     
                     if (worldmapNormal != null && worldmapNormal.worldmapCamera != null)
@@ -1805,7 +1805,7 @@ namespace Corgi.UI
         {
             if (worldmapRT != null)
             {
-                if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.NORMAL)
+                if (GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Normal)
                 {
                     if (worldmapNormal.worldmapCamera != null)
                     {
@@ -1843,7 +1843,7 @@ namespace Corgi.UI
         public void OnClickDungeonGroupButton(DungeonGroupButtonS2 ui)
         {
             if (m_isEnterDungeonGroupS2) return;
-            if (_gamePhaseManager.GamePhase == EGamePhase.EPILOGUE) return;
+            if (_gamePhaseManager.GamePhase == EGamePhase.Epilogue) return;
             var popup = PopupBase.GetTopDepthPopupBase();
             if (null != popup) return;
             
@@ -1855,7 +1855,7 @@ namespace Corgi.UI
         public void OnClickDungeonGroupButton( long mapCode, long dungeonGroupCode)
         {
             if (m_isEnterDungeonGroupS2) return;
-            if (_gamePhaseManager.GamePhase == EGamePhase.EPILOGUE) return;
+            if (_gamePhaseManager.GamePhase == EGamePhase.Epilogue) return;
             _gamePhaseManager.ActiveMapCode = mapCode;
             _gamePhaseManager.ActiveDungeonGroupCode = dungeonGroupCode;
             OnClickDungeonGroupButton(dungeonGroupCode);
@@ -1868,7 +1868,7 @@ namespace Corgi.UI
         /// </summary>
         public void OnClickDungeonGroupButton(long dungeonGroupCode)
         {
-            if (_gamePhaseManager.GamePhase == EGamePhase.EPILOGUE) return;
+            if (_gamePhaseManager.GamePhase == EGamePhase.Epilogue) return;
             if (DungeonGroupButton.Current != null)
                 _gamePhaseManager.ActiveMapCode = DungeonGroupButton.Current.MapCode;
             else if (dungeonGroupCode < 1000)
@@ -1877,19 +1877,19 @@ namespace Corgi.UI
 
             if (CorgiStaticData.Instance.IsHeroicDungeonGroupCode(dungeonGroupCode) == true)
             {
-                _gamePhaseManager.ActiveDungeonType = DungeonType.HERO;
+                _gamePhaseManager.ActiveDungeonType = DungeonType.Heroic;
             }
             else
             {
-                _gamePhaseManager.ActiveDungeonType = DungeonType.NORMAL;
+                _gamePhaseManager.ActiveDungeonType = DungeonType.Normal;
             }
 
-            if (_gamePhaseManager.ActiveSeasonType == SeasonType.CROWN_1ST)
+            if (_gamePhaseManager.ActiveSeasonType == SeasonType.Season1)
             {
                 StaticCoroutine.EndCoroutine("CoAnimateDungeonGroupEnter");
                 StaticCoroutine.DoCoroutine(CoAnimateDungeonGroupEnter());
             }
-            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.CROWN_2ND)
+            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.Season2)
             {
                 StaticCoroutine.EndCoroutine("CoAnimateDungeonGroupEnterS2");
                 StaticCoroutine.DoCoroutine(CoAnimateDungeonGroupEnterS2());
@@ -1904,7 +1904,7 @@ namespace Corgi.UI
             {
                 string text = CorgiStaticStringData.Instance.GetLabelString("ConfirmGotoS2");
 
-                dialog.ShowDialog(text , DialogType.YES_NO, GoToS2Handler);
+                dialog.ShowDialog(text , DialogType.YesNo, GoToS2Handler);
             }
         }
 
@@ -1914,9 +1914,9 @@ namespace Corgi.UI
         protected void GoToS2Handler(DialogAnswerType dialogAnser)
         {
             
-            if (dialogAnser == DialogAnswerType.YES)
+            if (dialogAnser == DialogAnswerType.Yes)
             {
-                _gamePhaseManager.ActiveWorldmapType = WorldmapType.NORMAL;
+                _gamePhaseManager.ActiveWorldmapType = WorldmapType.Normal;
                 _gamePhaseManager.ActiveMapID = 0;
                 StartCoroutine(OnCrtGotoS2(true));
             }
@@ -1932,7 +1932,7 @@ namespace Corgi.UI
             if (m_loadingS2 == true) yield break;
             m_loadingS2 = true;
             OptionManager.Instance.EnterSeason2 = true;
-            _gamePhaseManager.ActiveSeasonType = SeasonType.CROWN_2ND;
+            _gamePhaseManager.ActiveSeasonType = SeasonType.Season2;
 
             if (useDoor == true )
             {
@@ -1945,8 +1945,8 @@ namespace Corgi.UI
                 }
             }
 
-            MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.NORMAL, true);
-            MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.HEROIC, true);
+            MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.Normal, true);
+            MonoSingleton<WorldmapBuilder>.instance.HideWorldmap(WorldmapType.Heroic, true);
 
             // The season 1 map is disposed and unused assets are unloaded before the season 2 map
             // starts loading.
@@ -1956,7 +1956,7 @@ namespace Corgi.UI
             // SetCurrentState runs CheckHeroDungeonOpen, which sets _isActiveHeroDungeonS2. It
             // must come before isHero is computed below.
             SetCurrentState();
-            bool isHero = _isActiveHeroDungeonS2 && _gamePhaseManager.ActiveWorldmapType == WorldmapType.HEROIC;
+            bool isHero = _isActiveHeroDungeonS2 && _gamePhaseManager.ActiveWorldmapType == WorldmapType.Heroic;
             if (isHero == true)
             {
                 m_worldmapS2.LoadWorldmapHeroic(m_goWorldmapDragPannel);
@@ -1972,7 +1972,7 @@ namespace Corgi.UI
                 yield return 0;
             }
 
-            GNBShield shield = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNB_SHILED) as GNBShield;
+            GNBShield shield = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBShield) as GNBShield;
             if (null != shield)
             {
                 if (isHero == true)
@@ -2005,11 +2005,11 @@ namespace Corgi.UI
             m_worldmapS2.ShowGameObjects(true);
 
             yield return 0;
-            if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.NORMAL)
+            if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Normal)
             {
                 SetNormalMapS2();
             }
-            else if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.HEROIC)
+            else if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Heroic)
             {
                 SetHeroMapS2();
             }
@@ -2053,14 +2053,14 @@ namespace Corgi.UI
             {
                 var text = CorgiStaticStringData.Instance.GetLabelString("ConfirmGotoS1");
 
-                dialog.ShowDialog(text, DialogType.YES_NO, GoToS1Handler);
+                dialog.ShowDialog(text, DialogType.YesNo, GoToS1Handler);
             }
         }
 
         protected void GoToS1Handler(DialogAnswerType dialogAnser)
         {
 
-            if (dialogAnser == DialogAnswerType.YES)
+            if (dialogAnser == DialogAnswerType.Yes)
             {
                 StartCoroutine(OnCrtGotoS1());
             }
@@ -2072,8 +2072,8 @@ namespace Corgi.UI
         /// </summary>
         private IEnumerator OnCrtGotoS1()
         {
-            _gamePhaseManager.ActiveSeasonType = SeasonType.CROWN_1ST;
-            _gamePhaseManager.ActiveWorldmapType = WorldmapType.NORMAL;
+            _gamePhaseManager.ActiveSeasonType = SeasonType.Season1;
+            _gamePhaseManager.ActiveWorldmapType = WorldmapType.Normal;
             MonoSingleton<GlobalUI>.instance.uiLoadingDoor.CloseDoor();
             while (MonoSingleton<GlobalUI>.instance.uiLoadingDoor.IsClose == false)
             {
@@ -2098,7 +2098,7 @@ namespace Corgi.UI
 
             // The normal season 1 map is loaded and built only if it is not already loaded.
             // Otherwise the map is left as it was.
-            if (!MonoSingleton<WorldmapBuilder>.instance.isLoadWorldmap(WorldmapType.NORMAL))
+            if (!MonoSingleton<WorldmapBuilder>.instance.isLoadWorldmap(WorldmapType.Normal))
             {
                 MonoSingleton<WorldmapBuilder>.instance.LoadWorldmapNormal();
                 while (!MonoSingleton<WorldmapBuilder>.instance.isLoadedWorldmapNormal())
@@ -2113,7 +2113,7 @@ namespace Corgi.UI
                 m_goWorldmapDragPannel.GetComponentInChildren<UICenterOnChild>().springStrength = 8.0f;
             }
 
-            GNBShield shield = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNB_SHILED) as GNBShield;
+            GNBShield shield = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBShield) as GNBShield;
             if (null != shield)
             {
                 shield.OnTransformNormal();
@@ -2293,12 +2293,12 @@ namespace Corgi.UI
                 dungeonGroupPanel.SetFixPosition(GamePhaseManager.Instance.ActiveMapCode);
             }
 
-            if (_gamePhaseManager.ActiveSeasonType == SeasonType.CROWN_1ST)
+            if (_gamePhaseManager.ActiveSeasonType == SeasonType.Season1)
             {
                 StaticCoroutine.EndCoroutine("CoAnimateDungeonGroupExit");
                 StaticCoroutine.DoCoroutine(CoAnimateDungeonGroupExit());
             }
-            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.CROWN_2ND)
+            else if (_gamePhaseManager.ActiveSeasonType == SeasonType.Season2)
             {
                 StaticCoroutine.EndCoroutine("CoAnimateDungeonGroupExitS2");
                 StaticCoroutine.DoCoroutine(CoAnimateDungeonGroupExitS2());
@@ -2437,7 +2437,7 @@ namespace Corgi.UI
 			else
 			{
 				Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
-				if (dialog != null) { dialog.ShowDialog(GameDataString.GetString("DialogErrorGetPartnerList"), DialogType.OK_ONLY, null); }
+				if (dialog != null) { dialog.ShowDialog(GameDataString.GetString("DialogErrorGetPartnerList"), DialogType.OKOnly, null); }
 			}
 		}
 
@@ -2520,11 +2520,11 @@ namespace Corgi.UI
 				}
 				else if (friend.isSuggest == false)
                 {
-                    Singleton<CorgiClient>.Instance.Request(new DungeonEnter(dungeonCode, charIdList, DungeonJoinRelation.FRIEND, friend, OnDungeonEnter));
+                    Singleton<CorgiClient>.Instance.Request(new DungeonEnter(dungeonCode, charIdList, DungeonJoinRelation.Friend, friend, OnDungeonEnter));
                 }
                 else
                 {
-                    Singleton<CorgiClient>.Instance.Request(new DungeonEnter(dungeonCode, charIdList, DungeonJoinRelation.SUGGEST, friend, OnDungeonEnter));
+                    Singleton<CorgiClient>.Instance.Request(new DungeonEnter(dungeonCode, charIdList, DungeonJoinRelation.Suggest, friend, OnDungeonEnter));
                 }
             }
         }
@@ -2564,12 +2564,12 @@ namespace Corgi.UI
                 DungeonManager.Instance.OnEnterDungeon(jsonResult, character);
                 
           
-                if (GamePhaseManager.Instance.ActiveSeasonType == SeasonType.CROWN_1ST)
+                if (GamePhaseManager.Instance.ActiveSeasonType == SeasonType.Season1)
                 {
                     MonoSingleton<WorldmapBuilder>.instance.CancelInvoke();	// 클리어 여부2 체크하지 않게 해야함!!!!
                 }
 
-                _gamePhaseManager.GamePhase = EGamePhase.LOBBY_STAGE_WAIT;
+                _gamePhaseManager.GamePhase = EGamePhase.Combat;
             }
             else
             {
@@ -2598,7 +2598,7 @@ namespace Corgi.UI
         {
             _gamePhaseManager.ActiveMapCode = 1;
             _gamePhaseManager.ActiveDungeonGroupCode = dungeonGroupCode;
-            _gamePhaseManager.ActiveDungeonType = DungeonType.SPECIAL;
+            _gamePhaseManager.ActiveDungeonType = DungeonType.Term;
 
             SetTermDungeonGroup(_gamePhaseManager.ActiveDungeonGroupCode);
         }
@@ -2621,7 +2621,7 @@ namespace Corgi.UI
             else
             {
                 Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
-                if (dialog != null) { dialog.ShowDialog(GameDataString.GetString("DialogTextNoSpecialDungeon"), DialogType.OK_ONLY, null); }
+                if (dialog != null) { dialog.ShowDialog(GameDataString.GetString("DialogTextNoSpecialDungeon"), DialogType.OKOnly, null); }
             }
         }
 
@@ -2652,7 +2652,7 @@ namespace Corgi.UI
 				SetPartySelectPopup();
 			}
 
-			Corgi.GameLogic.GuideManager.Instance.AddGuideCondition(Corgi.GameLogic.GuideConditionType.DUNGEON_PLAY, new string[] { dungeonCode.ToString() });
+			GuideManager.Instance.AddGuideCondition(Corgi.GuideConditionType.DUNGEON_PLAY, new string[] { dungeonCode.ToString() });
         }
 
         public void OnClickExploreGroupButton()
@@ -2703,7 +2703,7 @@ namespace Corgi.UI
         /// </summary>
         public void OnClickExploreDungeonButton(long dungeonGroupCode)
         {
-            if (GamePhaseManager.Instance.ActiveSeasonType == SeasonType.CROWN_1ST)
+            if (GamePhaseManager.Instance.ActiveSeasonType == SeasonType.Season1)
             {
                 if (GamePhaseManager.Instance.IsExploring(dungeonGroupCode) == true)
                 {
@@ -2793,7 +2793,7 @@ namespace Corgi.UI
                     gnb.Title = GameDataString.GetLabelString("labelString_SubStory");
                 }
 
-                _gamePhaseManager.ActiveDungeonType = DungeonType.SUB_STORY;
+                _gamePhaseManager.ActiveDungeonType = DungeonType.SubStory;
             }
         }
         public void OnClickRaidPopupButton()
@@ -2826,7 +2826,7 @@ namespace Corgi.UI
         /// <summary>
         /// The cover comes down before the result is checked, so it is removed on success too.
         /// </summary>
-        private void OnOpenRaidCallback(CorgiRequest req)
+        public void OnOpenRaidCallback(CorgiRequest req)
         {
             ShowCover(false);
 
@@ -2840,14 +2840,14 @@ namespace Corgi.UI
 				}
 
 				DungeonManager.Instance.OnOpenRaid(req.Response["result"]);
-                _gamePhaseManager.GamePhase = EGamePhase.LOBBY_STAGE_WAIT;
+                _gamePhaseManager.GamePhase = EGamePhase.Combat;
             }
         }
 
         /// <summary>
         /// The cover is kept on success, and only removed on failure.
         /// </summary>
-        private void OnJoinRaidCallback(CorgiRequest req)
+        public void OnJoinRaidCallback(CorgiRequest req)
         {
             if (req.IsOk)
             {
@@ -2859,7 +2859,7 @@ namespace Corgi.UI
 				}
 
 				DungeonManager.Instance.OnOpenRaid(req.Response["result"]);
-                _gamePhaseManager.GamePhase = EGamePhase.LOBBY_STAGE_WAIT;
+                _gamePhaseManager.GamePhase = EGamePhase.Combat;
             }
             else
             {
@@ -2899,7 +2899,7 @@ namespace Corgi.UI
                 if ( req.Response != null ) { jsonRsult = req.Response["result"]; }
                 
                 DungeonManager.Instance.OnEnterAbyss(jsonRsult);
-                _gamePhaseManager.GamePhase = EGamePhase.LOBBY_STAGE_WAIT;
+                _gamePhaseManager.GamePhase = EGamePhase.Combat;
             }
             else
             {
@@ -2922,9 +2922,9 @@ namespace Corgi.UI
 
             yield return new WaitForSeconds(1.0f);
 
-            if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.NORMAL)
+            if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Normal)
             {
-                _gamePhaseManager.ActiveWorldmapType = WorldmapType.HEROIC;
+                _gamePhaseManager.ActiveWorldmapType = WorldmapType.Heroic;
 
                 if (!MonoSingleton<WorldmapBuilder>.instance.isLoadedWorldmapHeroic())
                 {
@@ -2934,13 +2934,13 @@ namespace Corgi.UI
                 worldmapHeroic.SetActive(true);
                 SetHeroicMap();
             }
-            else if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.HEROIC)
+            else if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Heroic)
             {
-                _gamePhaseManager.ActiveWorldmapType = WorldmapType.NORMAL;
+                _gamePhaseManager.ActiveWorldmapType = WorldmapType.Normal;
 
                 if (worldmapNormal.animationRoot == null)
                 {
-                    MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.NORMAL);
+                    MonoSingleton<WorldmapBuilder>.instance.SetActiveWorldmap(WorldmapType.Normal);
                     MonoSingleton<WorldmapBuilder>.instance.InitWorldmapDungeonFlagList();
                 }
                 worldmapHeroic.SetActive(false);
@@ -2989,17 +2989,17 @@ namespace Corgi.UI
                 }
             }
 
-            if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.NORMAL)
+            if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Normal)
             {
-                _gamePhaseManager.ActiveWorldmapType = WorldmapType.HEROIC;
+                _gamePhaseManager.ActiveWorldmapType = WorldmapType.Heroic;
 
                 OnDisposeWorldmapS2();
                 m_worldmapS2.LoadWorldmapHeroic(m_goWorldmapDragPannel);
                 SetHeroMapS2();
             }
-            else if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.HEROIC)
+            else if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Heroic)
             {
-                _gamePhaseManager.ActiveWorldmapType = WorldmapType.NORMAL;
+                _gamePhaseManager.ActiveWorldmapType = WorldmapType.Normal;
 
                 OnDisposeWorldmapS2();
                 m_worldmapS2.LoadWorldmapNormal(m_goWorldmapDragPannel);
@@ -3042,7 +3042,7 @@ namespace Corgi.UI
             GlobalNavigationManager gnb = GetGNB();
             if (gnb != null)
             {
-                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.NORMAL)
+                if (_gamePhaseManager.ActiveWorldmapType == WorldmapType.Normal)
                 {
 
                     gnb.Title = GameDataString.GetString("WorldmapNormalTitle");
@@ -3330,7 +3330,7 @@ namespace Corgi.UI
         /// </summary>
         private IEnumerator MoveExploreCompletePosition(int mapCode)
         {
-            var widget = UIWidgetRegister.GetWidget(UIWidgetType.WORLDMAP_PANEL_DRAG);
+            var widget = UIWidgetRegister.GetWidget(UIWidgetType.WorldmapDragPanel);
             if (widget != null)
             {
                 var scrollView = widget.GetComponent<UIScrollView>();
@@ -3341,7 +3341,7 @@ namespace Corgi.UI
 
         private IEnumerator MoveNextPlayDungeonPosition(int mapCode)
         {
-            var widget = UIWidgetRegister.GetWidget(UIWidgetType.WORLDMAP_PANEL_DRAG);
+            var widget = UIWidgetRegister.GetWidget(UIWidgetType.WorldmapDragPanel);
             if (widget != null)
             {
                 var scrollView = widget.GetComponent<UIScrollView>();
@@ -3451,7 +3451,7 @@ namespace Corgi.UI
             UICamera.InputStopping = true;
 
             this.EnableWorldmapUI(false);
-            SoundHelper.SetSceneBgmPlay(EGamePhase.EPILOGUE);
+            SoundHelper.SetSceneBgmPlay(EGamePhase.Epilogue);
             // The map loads first. Its season 2 branch skips reopening a group while the phase is
             // EPILOGUE.
             yield return StartCoroutine(ProcessLoadWorldmap());
@@ -3462,7 +3462,7 @@ namespace Corgi.UI
             {
                 depth = m_panelwordmapS2RT.depth;
                 m_panelwordmapS2RT.depth = 900;
-                CorgiArtTools.SetLayer(m_panelwordmapS2RT.gameObject, CorgiLayer.TOP_UI , true);
+                CorgiArtTools.SetLayer(m_panelwordmapS2RT.gameObject, CorgiLayer.TopUILayer , true);
             }
 
             if( null != worldmapS2Controller )
@@ -3483,7 +3483,7 @@ namespace Corgi.UI
             OnActiveRTS2(false);
             if (null != m_panelwordmapS2RT)
             {
-                CorgiArtTools.SetLayer(m_panelwordmapS2RT.gameObject, CorgiLayer.UI, true);
+                CorgiArtTools.SetLayer(m_panelwordmapS2RT.gameObject, CorgiLayer.UILayer, true);
                 m_panelwordmapS2RT.depth = depth;
             }
 
@@ -3491,7 +3491,7 @@ namespace Corgi.UI
             m_ProcessEpiloguePlay = false;
             UICamera.InputStopping = false;
             this.EnableWorldmapUI(true);
-            GamePhaseManager.Instance.GamePhase = EGamePhase.WORLD_MAP_WAIT;
+            GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
             yield return 0;
         }
     }

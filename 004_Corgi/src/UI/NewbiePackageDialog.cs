@@ -34,7 +34,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.NewbiePackageDialog;
+            CorgiWidgetType = UIWidgetType.NewbiePackagePopup;
 
             // Stays hidden unless SetPackageInfo finds a purchase-limited package.
             if (LimitObj != null)
@@ -115,11 +115,11 @@ namespace Corgi.UI
 
         private void SetTextInfo()
         {
-            Title.text = CorgiStaticStringData.Instance.GetString(LangStringType.PackageList, "showtext1", _cachedShopPackageSpec.code);
-            Text1.text = CorgiStaticStringData.Instance.GetString(LangStringType.PackageList, "showtext2", _cachedShopPackageSpec.code);
-            Text2.text = CorgiStaticStringData.Instance.GetString(LangStringType.PackageList, "showtext3", _cachedShopPackageSpec.code);
+            Title.text = CorgiStaticStringData.Instance.GetString(LangStringType.shopPackageInfo, "showtext1", _cachedShopPackageSpec.code);
+            Text1.text = CorgiStaticStringData.Instance.GetString(LangStringType.shopPackageInfo, "showtext2", _cachedShopPackageSpec.code);
+            Text2.text = CorgiStaticStringData.Instance.GetString(LangStringType.shopPackageInfo, "showtext3", _cachedShopPackageSpec.code);
 
-            if ((LangType)DefaultLanguage.Lang == LangType.LANG_KO)
+            if ((LangType)DefaultLanguage.Lang == LangType.ko)
             {
                 Subscription.SetActive(true);
             }
@@ -172,12 +172,12 @@ namespace Corgi.UI
                 if (i == 0)
                 {
                     PackageShopItemInfo itemInfo = info.PackageItemList[i];
-                    MainItemSlot.SetPackageShopItem(itemInfo);
+                    MainItemSlot.SetPackageShopItem(itemInfo, true);
                 }
                 else
                 {
                     PackageShopItemInfo itemInfo = info.PackageItemList[i];
-                    SubItemSlots[i - 1].SetPackageShopItem(itemInfo);
+                    SubItemSlots[i - 1].SetPackageShopItem(itemInfo, false);
                 }
             }
 
@@ -211,8 +211,8 @@ namespace Corgi.UI
 
             if (dlg != null)
             {
-                dlg.SetSubPage(DialogSubType.PackageItemBuy);
-                DialogType dialogType = DialogType.ConfirmCancel;
+                dlg.SetSubPage(DialogSubType.ConfirmPackageItemBuy);
+                DialogType dialogType = DialogType.YesNo;
                 dlg.ShowDialog(GameDataString.GetString("ConfirmTextBuyPackageItem"), dialogType, ConfirmBuyHandler);
 
                 dlg.Title = GameDataString.GetString("Purchase");
@@ -346,7 +346,7 @@ namespace Corgi.UI
 
                     if (reqSuccess.HaveNewMailItem)
                     {
-                        NewTagIconManager.Instance.ShowNew(NewTagIconType.DlgMail);
+                        NewTagIconManager.Instance.ShowNew(NewTagIconType.MailTab);
                         NewTagIconManager.Instance.ShowNew(NewTagIconType.DlgHeroSelect);
                     }
                 }
@@ -356,7 +356,7 @@ namespace Corgi.UI
 
                     if (reqSuccess.HaveNewMailItem)
                     {
-                        NewTagIconManager.Instance.ShowNew(NewTagIconType.DlgMail);
+                        NewTagIconManager.Instance.ShowNew(NewTagIconType.MailTab);
                         NewTagIconManager.Instance.ShowNew(NewTagIconType.DlgHeroSelect);
                     }
                 }
@@ -387,7 +387,7 @@ namespace Corgi.UI
                     msg = CorgiString.Format(GameDataString.GetString("DialogTextErrorBuyPackageItem"));
                 }
 
-                dlg.ShowDialog(msg, DialogType.OK);
+                dlg.ShowDialog(msg, DialogType.OKOnly);
             }
         }
 

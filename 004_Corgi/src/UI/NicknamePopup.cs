@@ -34,7 +34,7 @@ namespace Corgi.UI
 			if (string.IsNullOrEmpty(nickname))
 			{
 				// 아무것도 입력하지 않았을 때
-				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyUserName"), DialogType.OK);
+				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyUserName"), DialogType.OKOnly);
 				return; 
 			}
 			
@@ -44,7 +44,7 @@ namespace Corgi.UI
 				return;
 			}
 			
-			Corgi.CorgiClient.Instance.Request(new UserCheckNickname(nickname, OnCheckNicknameCallback));
+			CorgiClient.Instance.Request(new UserCheckNickname(nickname, OnCheckNicknameCallback));
 		}
 		
 		void OnCheckNicknameCallback(CorgiRequest req)
@@ -60,7 +60,7 @@ namespace Corgi.UI
 			if (typedReq.isExists)
 			{
 				// 이미 생성되어 있는 닉네임
-				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextAreadyUsedNickname"), DialogType.OK);
+				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextAreadyUsedNickname"), DialogType.OKOnly);
 			}
 			else
 			{

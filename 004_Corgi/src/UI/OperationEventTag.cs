@@ -25,19 +25,19 @@ namespace Corgi.UI
 
             switch (opEvent.EventType)
             {
-                case OperationEventType.EXP_BOOST:
+                case OperationEventType.DungeonRewardExp:
                     // Modifier is a percent added to the base 100. A modifier of 50 gives 1.5,
                     // shown as "EXP 1.5x".
                     float boostExpRate = (100f + opEvent.Modifier) / 100f;
                     infoLabel.text = CorgiString.Format("EXP {0:F1}x", boostExpRate);
                     tagSprite.spriteName = "event_dn_list_tag_exp";
                     break;
-                case OperationEventType.GOLD_BOOST:
+                case OperationEventType.DungeonRewardGold:
                     float boostGoldRate = (100f + opEvent.Modifier) / 100f;
                     infoLabel.text = CorgiString.Format("Gold {0:F1}x", boostGoldRate);
                     tagSprite.spriteName = "event_dn_list_tag_gold";
                     break;
-                case OperationEventType.DECREASE_STAMINA:
+                case OperationEventType.DungeonStamina:
                     // The stamina modifier is shown as a percent cut as it stands. For example, 20
                     // shows "ST -20%".
                     infoLabel.text = CorgiString.Format("ST -{0}%", opEvent.Modifier);
@@ -46,7 +46,7 @@ namespace Corgi.UI
             }
 
             // The gacha boosts have no case in the switch above and are handled here.
-            if (opEvent.EventType == OperationEventType.GACHA_EQUIP_BOOST)
+            if (opEvent.EventType == OperationEventType.ShopGemEquip)
             {
                 // Modifier is divided by 100 and rounded up. For example, 250 gives 3, 1 gives 1
                 // and 0 gives 0.
@@ -89,7 +89,7 @@ namespace Corgi.UI
                     tagSprite.spriteName = "draw_tooltips_common";
                 }
             }
-            else if (opEvent.EventType == OperationEventType.GACHA_SKILL_BOOST)
+            else if (opEvent.EventType == OperationEventType.ShopGemSkill)
             {
                 int increaseAmount = (int)Math.Ceiling(opEvent.Modifier * 0.01f);
                 GachaSkillBoostOperationEvent boostSkill = opEvent as GachaSkillBoostOperationEvent;
@@ -137,7 +137,7 @@ namespace Corgi.UI
                     tagSprite.spriteName = "draw_tooltips_common";
                 }
             }
-            else if (opEvent.EventType == OperationEventType.GACHA_RELIC_BOOST)
+            else if (opEvent.EventType == OperationEventType.ShopGemRelic)
             {
                 // The role icon is hidden first so that only the role filter shows it. Non-relic
                 // events never touch it.
@@ -170,16 +170,16 @@ namespace Corgi.UI
                         // A role outside these four keeps whatever sprite name was set before.
                         switch (filterValue)
                         {
-                            case CharRoleType.KNIGHT:
+                            case CharRoleType.Tank:
                                 roleTypeSprite.spriteName = "ui_pc_type2";
                                 break;
-                            case CharRoleType.ARCHER:
+                            case CharRoleType.Dealer:
                                 roleTypeSprite.spriteName = "ui_pc_type1";
                                 break;
-                            case CharRoleType.WIZARD:
+                            case CharRoleType.Heal:
                                 roleTypeSprite.spriteName = "ui_pc_type4";
                                 break;
-                            case CharRoleType.KING:
+                            case CharRoleType.Support:
                                 roleTypeSprite.spriteName = "ui_pc_type3";
                                 break;
                         }

@@ -8,7 +8,7 @@ namespace Corgi.UI
         {
             // The widget type is assigned before base.Awake, so it is already set when the base
             // runs.
-            CorgiWidgetType = global::Corgi.UI.UIWidgetType.OPTION_BALLOON_GUIDE_POPUP;
+            CorgiWidgetType = global::Corgi.UIWidgetType.OptionBalloonGuidePopup;
             base.Awake();
         }
     }

@@ -46,19 +46,19 @@ namespace Corgi.UI
         {
             switch (langType)
             {
-                case LangType.Korean:   return DEFAULT_KOREAN;
-                case LangType.English:  return DEFAULT_ENGLISH;
-                case LangType.Japanese: return DEFAULT_JAPANESE;
+                case LangType.ko:   return DEFAULT_KOREAN;
+                case LangType.en:  return DEFAULT_ENGLISH;
+                case LangType.ja: return DEFAULT_JAPANESE;
                 // Chinese names fall back to "English" when Chinese is unsupported; SupportChinese
                 // always returns true here.
-                case LangType.CN:       return SupportChinese() ? DEFAULT_CHINESE : DEFAULT_ENGLISH;
-                case LangType.TW:       return SupportChinese() ? DEFAULT_CHINESE_TW : DEFAULT_ENGLISH;
-                case LangType.ES:       return DEFAULT_SPANISH;
-                case LangType.FR:       return DEFAULT_FRENCH;
-                case LangType.DE:       return DEFAULT_GERMAN;
-                case LangType.IT:       return DEFAULT_ITALIAN;
-                case LangType.RU:       return DEFAULT_RUSSIAN;
-                case LangType.BR:       return DEFAULT_PORTUGUESE;
+                case LangType.zh:       return SupportChinese() ? DEFAULT_CHINESE : DEFAULT_ENGLISH;
+                case LangType.tw:       return SupportChinese() ? DEFAULT_CHINESE_TW : DEFAULT_ENGLISH;
+                case LangType.es:       return DEFAULT_SPANISH;
+                case LangType.fr:       return DEFAULT_FRENCH;
+                case LangType.de:       return DEFAULT_GERMAN;
+                case LangType.it:       return DEFAULT_ITALIAN;
+                case LangType.ru:       return DEFAULT_RUSSIAN;
+                case LangType.pt:       return DEFAULT_PORTUGUESE;
             }
 
             // A LangType not listed gives null.
@@ -71,15 +71,15 @@ namespace Corgi.UI
 		/// </summary>
 		public static LangType GetDefaultLanguage(SystemLanguage systemLang)
 		{
-			LangType langType = LangType.English;
+			LangType langType = LangType.en;
 
 			switch(systemLang)
 			{
 				case SystemLanguage.Korean:
-					langType = LangType.Korean;
+					langType = LangType.ko;
 					break;
 				case SystemLanguage.Japanese:
-					langType = LangType.Japanese;
+					langType = LangType.ja;
 					break;
 				case SystemLanguage.Chinese:
 				case SystemLanguage.ChineseSimplified:
@@ -88,29 +88,29 @@ namespace Corgi.UI
 						if (SupportChinese())
 							langType = Singleton<GamePhaseManager>.Instance.GetDeviceLangForChinese();
 						else
-							langType = LangType.English;
+							langType = LangType.en;
 					}
 					break;
 				case SystemLanguage.Spanish:
-					langType = LangType.ES;
+					langType = LangType.es;
 					break;
 				case SystemLanguage.German:
-					langType = LangType.DE;
+					langType = LangType.de;
 					break;
 				case SystemLanguage.French:
-					langType = LangType.FR;
+					langType = LangType.fr;
 					break;
 				case SystemLanguage.Italian:
-					langType = LangType.IT;
+					langType = LangType.it;
 					break;
 				case SystemLanguage.Russian:
-					langType = LangType.RU;
+					langType = LangType.ru;
 					break;
 				case SystemLanguage.Portuguese:
-					langType = LangType.BR;
+					langType = LangType.pt;
 					break;
 				default:
-					langType = LangType.English;	// 영어 예비
+					langType = LangType.en;	// 영어 예비
 					break;
 			}
 
@@ -124,21 +124,21 @@ namespace Corgi.UI
         /// </summary>
         public static LangType GetPossibleLangVoiceType(LangType langTextType)
         {
-            if (langTextType == LangType.CN
-                || langTextType == LangType.TW)
+            if (langTextType == LangType.zh
+                || langTextType == LangType.tw)
             {
                 if (SupportChineseVoice(langTextType))
                 {
-                    return LangType.CN;
+                    return LangType.zh;
                 }
             }
-            else if (langTextType == LangType.Korean
-                || langTextType == LangType.Japanese)
+            else if (langTextType == LangType.ko
+                || langTextType == LangType.ja)
             {
                 return langTextType;
             }
             
-            return LangType.English;
+            return LangType.en;
 		}
 
 
@@ -159,9 +159,9 @@ namespace Corgi.UI
         // 중국어 음성 지원
         public static bool SupportChineseVoice(LangType langTextType)
         {
-            if (langTextType == LangType.CN)
+            if (langTextType == LangType.zh)
 				return true;
-            else if (langTextType == LangType.TW)
+            else if (langTextType == LangType.tw)
 				return false;
 
 			return false;

@@ -80,7 +80,7 @@ using UnityEngine;
 		#region Unity
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.Option;
+			CorgiWidgetType = UIWidgetType.OptionDialog;
 			base.Awake();
 
             foreach (var button in graphicQulityButtons)
@@ -140,7 +140,7 @@ using UnityEngine;
 			
             if(btnPrivateInfo != null)
             {
-            	if(DefaultLanguage.Lang == LangType.TW || DefaultLanguage.Lang == LangType.CN )
+            	if(DefaultLanguage.Lang == LangType.tw || DefaultLanguage.Lang == LangType.zh )
             	{
             		btnPrivateInfo.gameObject.SetActive(false);
             	}
@@ -176,7 +176,7 @@ using UnityEngine;
                         // Units marked UseOnlyInKorean appear only while the text language is
                         // Korean.
                         bool isShow = (unit.UseOnlyInKorean == false)
-                                        || (unit.UseOnlyInKorean && Singleton<OptionManager>.Instance.CurrentLanguageTextType == LangType.Korean);
+                                        || (unit.UseOnlyInKorean && Singleton<OptionManager>.Instance.CurrentLanguageTextType == LangType.ko);
                         bool isLocalized = true;
                         if (isShow == true && isLocalized != false)
                         {
@@ -201,7 +201,7 @@ using UnityEngine;
 		/// </summary>
 		public override void Close()
 		{
-            OptionBalloonGuidePopup balloonGuidePopup = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(Corgi.UI.UIWidgetType.OptionBalloonGuide) as OptionBalloonGuidePopup;
+            OptionBalloonGuidePopup balloonGuidePopup = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(Corgi.UIWidgetType.OptionBalloonGuidePopup) as OptionBalloonGuidePopup;
             
             if (balloonGuidePopup)
                 balloonGuidePopup.Close();
@@ -237,17 +237,17 @@ using UnityEngine;
             _aLanguage.Clear();
             _aLanguageType.Clear();
 
-			AddLanguageType(LangType.Korean);
-			AddLanguageType(LangType.English);
-			AddLanguageType(LangType.Japanese);
-			AddLanguageType(LangType.CN);
-			AddLanguageType(LangType.TW);	
-			AddLanguageType(LangType.ES);
-			AddLanguageType(LangType.FR);		
-			AddLanguageType(LangType.DE);
-			AddLanguageType(LangType.IT);
-			AddLanguageType(LangType.RU);
-			AddLanguageType(LangType.BR);			
+			AddLanguageType(LangType.ko);
+			AddLanguageType(LangType.en);
+			AddLanguageType(LangType.ja);
+			AddLanguageType(LangType.zh);
+			AddLanguageType(LangType.tw);	
+			AddLanguageType(LangType.es);
+			AddLanguageType(LangType.fr);		
+			AddLanguageType(LangType.de);
+			AddLanguageType(LangType.it);
+			AddLanguageType(LangType.ru);
+			AddLanguageType(LangType.pt);			
 
 			if(m_uiLaguage != null)
 			{
@@ -259,19 +259,19 @@ using UnityEngine;
             _aLanguageVoice.Clear();
             _langTypeVoice.Clear();
 
-            _langTypeVoice.Add(LangType.Korean);
-            _aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.Korean));
+            _langTypeVoice.Add(LangType.ko);
+            _aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.ko));
 
-            _langTypeVoice.Add(LangType.English);
-            _aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.English));
+            _langTypeVoice.Add(LangType.en);
+            _aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.en));
 
-			_langTypeVoice.Add(LangType.Japanese);
-			_aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.Japanese));
+			_langTypeVoice.Add(LangType.ja);
+			_aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.ja));
 
-            if (OptionConst.SupportChineseVoice(LangType.CN))
+            if (OptionConst.SupportChineseVoice(LangType.zh))
             {
-                _langTypeVoice.Add(LangType.CN);
-                _aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.CN));
+                _langTypeVoice.Add(LangType.zh);
+                _aLanguageVoice.Add(OptionConst.GetLangVoiceString(LangType.zh));
             }
 
             if (m_uiLaguageVoice != null)
@@ -473,7 +473,7 @@ using UnityEngine;
 			if (asGameDialog != null)
 			{
                 string targetString = GameDataString.GetString("changeServerConfirm", "$changeServerConfirm");
-				asGameDialog.ShowDialog(targetString, DialogType.YESNO, OnConfirmChangerServerHandler);
+				asGameDialog.ShowDialog(targetString, DialogType.YesNo, OnConfirmChangerServerHandler);
 			}
 		}
 
@@ -483,7 +483,7 @@ using UnityEngine;
 		/// </summary>
 		private void OnConfirmChangerServerHandler(DialogAnswerType answer)
 		{
-			if(answer == DialogAnswerType.YES)
+			if(answer == DialogAnswerType.Yes)
 			{
 				int index = 0;
 				foreach (string server in m_uiConnectingServer.items) 
@@ -568,7 +568,7 @@ using UnityEngine;
 			// Night notice follows mail push, except in Korean, where it is forced off.
 			// SetOptionValues then refreshes the widgets so the night toggle's enabled state
 			// follows alimNotice.
-			_tempOptionValues.alimNightNotice = Singleton<OptionManager>.Instance.CurrentLanguageTextType != LangType.Korean
+			_tempOptionValues.alimNightNotice = Singleton<OptionManager>.Instance.CurrentLanguageTextType != LangType.ko
 				? isOn : false;
 
 			SetOptionValues(_tempOptionValues);
@@ -606,7 +606,7 @@ using UnityEngine;
 			_tempOptionValues.alimPushOn = isOn;
 			_tempOptionValues.alimGame = isOn;
 			_tempOptionValues.alimNotice = isOn;
-			_tempOptionValues.alimNightNotice = Singleton<OptionManager>.Instance.CurrentLanguageTextType != LangType.Korean	? isOn : false;
+			_tempOptionValues.alimNightNotice = Singleton<OptionManager>.Instance.CurrentLanguageTextType != LangType.ko	? isOn : false;
 
 			SetOptionValues(_tempOptionValues);
 
@@ -627,7 +627,7 @@ using UnityEngine;
 
 			Vector3 offset = new Vector3(0f, 30, 0f);
 
-			OptionBalloonGuidePopup balloonGuidePopup = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(Corgi.UI.UIWidgetType.OptionBalloonGuide) as OptionBalloonGuidePopup;
+			OptionBalloonGuidePopup balloonGuidePopup = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(Corgi.UIWidgetType.OptionBalloonGuidePopup) as OptionBalloonGuidePopup;
 
 			if (balloonGuidePopup)
 			{

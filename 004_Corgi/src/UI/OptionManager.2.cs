@@ -13,8 +13,8 @@ namespace Corgi.UI {
 
         #region Default Option Values
 
-        public const SocialSortType DEFAULT_FRIEND_SORT_TYPE = SocialSortType.RECENT_CONNECT;
-        public const SocialSortType DEFAULT_PARTNER_SORT_TYPE = SocialSortType.RECENT_CONNECT;
+        public const SocialSortType DEFAULT_FRIEND_SORT_TYPE = SocialSortType.LastelyConnectionOrder;
+        public const SocialSortType DEFAULT_PARTNER_SORT_TYPE = SocialSortType.LastelyConnectionOrder;
 
         #endregion Default Option Values
 
@@ -794,7 +794,7 @@ namespace Corgi.UI {
             DebugUtils.LogWarningForce("SetPushServerSettings : " + isPush + ", " + isNotice + ", " + isNightNotice);
             // The night-notice choice is sent only when the text language is Korean. Other
             // languages use the two-argument call, which does not pass it.
-            if (CurrentLanguageTextType == LangType.Kr) {
+            if (CurrentLanguageTextType == LangType.ko) {
                 Singleton<CorgiHiveHelper>.Instance.SetPushOnOff(isPush, isNotice, isNightNotice);
             }
             else {

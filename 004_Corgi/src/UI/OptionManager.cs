@@ -241,16 +241,16 @@ namespace Corgi.UI
 			displayChatingPreview = true;
 			
 			enterSeason2 = false;
-			activeSeasonType = SeasonType.First;
+			activeSeasonType = SeasonType.Season1;
 
-			partySortType = SocialSortType.Level;
-			partyFriendSortType = SocialSortType.Level;
-			friendSortType = SocialSortType.Level;
+			partySortType = SocialSortType.LevelHighOrder;
+			partyFriendSortType = SocialSortType.LevelHighOrder;
+			friendSortType = SocialSortType.LevelHighOrder;
 
-			allSortType = ItemSortType.ByNormal;
-			equipSortType = ItemSortType.ByNormal;
-			scrollSortType = ItemSortType.ByNormal;
-			etcSortType = ItemSortType.ByNormal;
+			allSortType = ItemSortType.Normal;
+			equipSortType = ItemSortType.Normal;
+			scrollSortType = ItemSortType.Normal;
+			etcSortType = ItemSortType.Normal;
 			skillEnhanceSortType = ItemSortType.BySkillEnhance;
 
 			tokenShopCharacterType = CharacterType.QuestNewComer;

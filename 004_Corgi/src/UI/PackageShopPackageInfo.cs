@@ -225,7 +225,7 @@ namespace Corgi.UI
 
                     if (scrollView != null)
                     {
-                        if ((LangType)DefaultLanguage.Lang == LangType.LANG_KO)
+                        if ((LangType)DefaultLanguage.Lang == LangType.ko)
                         {
                             subscriptionInfo.SetActive(true);
 

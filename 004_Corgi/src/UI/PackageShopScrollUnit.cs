@@ -329,7 +329,7 @@ namespace Corgi.UI
             if (null != discountArrowSprite)
             {
                 // The discount arrow is hidden only when the default language is Korean.
-                discountArrowSprite.gameObject.SetActive(DefaultLanguage.Lang != LangType.KOR);
+                discountArrowSprite.gameObject.SetActive(DefaultLanguage.Lang != LangType.ko);
             }
 
             // The "as" cast gives null for any other info type, and Set then returns without
@@ -415,14 +415,14 @@ namespace Corgi.UI
                 // recorded purchases shows 0 and disables the button.
                 int restPurchaseCount = Math.Max(0, limitedCount - info.PurchaseCount);
 
-                if (limitType == PackageLimitType.OneTime)
+                if (limitType == PackageLimitType.once)
                 {
                     if (bannerSprite != null)
                         bannerSprite.spriteName = "deco_flag_shop_green";
                     if (tagSprite != null)
                         tagSprite.spriteName = "tag_limited";
                 }
-                else if (limitType == PackageLimitType.Daily)
+                else if (limitType == PackageLimitType.daily)
                 {
                     if (bannerSprite != null)
                         bannerSprite.spriteName = "deco_flag_shop_red";
@@ -436,7 +436,7 @@ namespace Corgi.UI
                     if (tagSprite != null)
                         tagSprite.spriteName = "tag_limited";
                 }
-                else if (limitType == PackageLimitType.None)
+                else if (limitType == PackageLimitType.none)
                 {
                     if (bannerSprite != null)
                         bannerSprite.spriteName = "deco_flag_shop_blue";
@@ -460,14 +460,14 @@ namespace Corgi.UI
                 // Monthly checks the player's single monthly stamina reward, while MonthlyInstance
                 // checks the reward tied to this product code. In both cases the button stays
                 // disabled while that reward is still running.
-                if(limitType == PackageLimitType.Monthly)
+                if(limitType == PackageLimitType.monthly)
                 {
                     if (monthlyProduct != null)
                         monthlyProduct.SetActive(true);
 
                     if (monthlyProductLabel != null)
                     {
-                        monthlyProductLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Lobby, "dailyExplain", info.Code);
+                        monthlyProductLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.shopPackageInfo, "dailyExplain", info.Code);
                     }
 
                     if (bannerSprite != null)
@@ -496,7 +496,7 @@ namespace Corgi.UI
 
                     if (monthlyProductLabel != null)
                     {
-                        monthlyProductLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Lobby, "dailyExplain", info.Code);
+                        monthlyProductLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.shopPackageInfo, "dailyExplain", info.Code);
                     }
 
                     if (bannerSprite != null)
@@ -676,11 +676,11 @@ namespace Corgi.UI
             Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
             if (dialog != null)
             {
-                dialog.SetSubPage(DialogSubType.PackageItemBuy);
+                dialog.SetSubPage(DialogSubType.ConfirmPackageItemBuy);
 
                 // A disabled buy button opens the dialog with only a close option, so a sold-out
                 // or already-running product cannot be confirmed.
-                DialogType type = (buyButton != null && buyButton.IsEnabled) ? DialogType.CONFIRM_CANCEL : DialogType.CLOSE;
+                DialogType type = (buyButton != null && buyButton.IsEnabled) ? DialogType.YesNo : DialogType.OKOnly;
                 dialog.ShowDialog(GameDataString.GetString("ConfirmTextBuyPackageItem"), type, new Dialog.DialogHandler(ConfirmBuyHandler));
                 dialog.Title = GameDataString.GetString("Purchase");
 
@@ -706,7 +706,7 @@ namespace Corgi.UI
             if(_info == null) return;
 
             int productCode = _info.ProductCode;
-            if (answer == DialogAnswerType.YES)
+            if (answer == DialogAnswerType.Yes)
             {
                 // With the game server login flag set, the order goes through the store and its
                 // receipt. Without it, the package request goes straight to the game server with
@@ -840,7 +840,7 @@ namespace Corgi.UI
                 {
                     message = CorgiString.Format(GameDataString.GetString("DialogTextErrorBuyPackageItem"));
                 }
-                dialog.ShowDialog(message, DialogType.OK);
+                dialog.ShowDialog(message, DialogType.OKOnly);
             }
         }
 

@@ -114,7 +114,7 @@ namespace Corgi.UI
                 partyCharacterIdList[curSlot] = null;
             }
 
-            List<Character> temp = Singleton<DungeonManager>.Instance.CharList;
+            List<Corgi.GameLogic.Character> temp = Singleton<DungeonManager>.Instance.CharList;
 
             // Entry i of the dungeon list fills slot i, so that list must not be longer than
             // partyPortraitList. A character at FRIEND_INDEX is not restored, so the friend slot

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using CorgiSpec;
 using Corgi.GameLogic;
 using Corgi.Spec;
 

@@ -13,7 +13,7 @@ namespace Corgi.UI
     {
         #region ICorgiRegistableWidget
         [SerializeField]
-        protected UIWidgetType _uiWidgetType = UIWidgetType.None;
+        protected UIWidgetType _uiWidgetType = UIWidgetType.Undefined;
         public UIWidgetType CorgiWidgetType
         {
             get { return _uiWidgetType; }
@@ -21,7 +21,7 @@ namespace Corgi.UI
             // ignored.
             set
             {
-                if (_uiWidgetType == UIWidgetType.None)
+                if (_uiWidgetType == UIWidgetType.Undefined)
                 {
                     _uiWidgetType = value;
                 }
@@ -110,7 +110,7 @@ namespace Corgi.UI
             GetOwnUICamera();
             GetOwnUIPanel();
 
-            if (_uiWidgetType != UIWidgetType.None)
+            if (_uiWidgetType != UIWidgetType.Undefined)
             {
                 Singleton<GamePhaseManager>.Instance.RegisterWidget(this);
             }
@@ -219,9 +219,9 @@ namespace Corgi.UI
 
                 if (_enabletriggerOpenEvent)
                 {
-                    if (CorgiWidgetType != UIWidgetType.None)
+                    if (CorgiWidgetType != UIWidgetType.Undefined)
                     {
-                        Singleton<GuideManager>.Instance.DispatchGuideEvent(GuideEventType.HELP_POPUP_OPEN, CorgiWidgetType.ToString());
+                        Singleton<GuideManager>.Instance.DispatchGuideEvent(GuideEventType.UIOpen, CorgiWidgetType.ToString());
                     }
                 }
             }

@@ -143,7 +143,7 @@ namespace Corgi.UI
             // (90,90,0).
             Vector3 rotationAngle = new Vector3(90 - xAngle, yAngle, 0);
 
-            var tween = LeanTween.rotate(_effectObject, rotationAngle, _spec.FadeIn);
+            var tween = LeanTween.rotate(_effectObject, rotationAngle, (float)_spec.FadeIn);
 
 			yield return StartCoroutine(base.FadeInPhase());
         }
@@ -153,13 +153,13 @@ namespace Corgi.UI
             // Curve and Magnetic move the same way. Other orbit types do not move the object.
             switch (_projectileSpec.OrbitCurveType)
             {
-                case OrbitCurveType.Curve:
+                case OrbitCurveType.AnimationCurve:
                     {
-                        LeanTween.moveX(_effectObject, _targetPosition.x, _spec.Duration)
+                        LeanTween.moveX(_effectObject, _targetPosition.x, (float)_spec.Duration)
                         .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveX));
-                        LeanTween.moveY(_effectObject, _targetPosition.y, _spec.Duration)
+                        LeanTween.moveY(_effectObject, _targetPosition.y, (float)_spec.Duration)
                         .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveY));
-                        LeanTween.moveZ(_effectObject, _targetPosition.z, _spec.Duration)
+                        LeanTween.moveZ(_effectObject, _targetPosition.z, (float)_spec.Duration)
                         .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveZ));
                         
                         break;
@@ -168,11 +168,11 @@ namespace Corgi.UI
                     {
                         GameObject effectObject = _effectObject;
                         
-                        LeanTween.moveX(effectObject, _targetPosition.x, _spec.Duration)
+                        LeanTween.moveX(effectObject, _targetPosition.x, (float)_spec.Duration)
                         .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveX));
-                        LeanTween.moveY(effectObject, _targetPosition.y, _spec.Duration)
+                        LeanTween.moveY(effectObject, _targetPosition.y, (float)_spec.Duration)
                         .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveY));
-                        LeanTween.moveZ(effectObject, _targetPosition.z, _spec.Duration)
+                        LeanTween.moveZ(effectObject, _targetPosition.z, (float)_spec.Duration)
                         .setEase(CorgiTools.GetLeanTweenEaseType(_projectileSpec.OrbitCurveZ));
                         
                         break;
@@ -185,7 +185,7 @@ namespace Corgi.UI
         {
             // Tweened on this.gameObject rather than the effect object, so cancelling the effect
             // object's tweens does not stop the fade.
-            LeanTween.value(this.gameObject, EffectAlphaUpdate, 1f, 0f, _spec.FadeOut);
+            LeanTween.value(this.gameObject, EffectAlphaUpdate, 1f, 0f, (float)_spec.FadeOut);
             yield return StartCoroutine(base.FadeOutPhase());
         }
 

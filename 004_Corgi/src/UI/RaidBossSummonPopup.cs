@@ -39,7 +39,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.RaidBossSummonPopup;
+			CorgiWidgetType = UIWidgetType.RaidBossSummonDialog;
 
 			base.Awake();
 
@@ -134,7 +134,7 @@ namespace Corgi.UI
 					continue;
 				}
 
-				if( inventoryItem.ItemType == InventoryItemType.SummonItem )
+				if( inventoryItem.ItemType == InventoryItemType.Summons )
 				{
 					// 현재 선택된 탭에 따른 소환부적 필터링	
 					string strSummonType = CorgiLogicHelper.GetSummonItemType(inventoryItem.Code);
@@ -154,7 +154,7 @@ namespace Corgi.UI
 					summonItem.InitObject(inventoryItem.Code);
 					// The stack is the inventory's total for this code, so several entries with
 					// one code collapse into a single slot with the combined count.
-					summonItem.CurStack = Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.SummonItem, inventoryItem.Code);
+					summonItem.CurStack = Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.Summons, inventoryItem.Code);
 
 					if(CheckSameitem(inventoryItem.Code, finalList) == true)
 					{

@@ -81,7 +81,7 @@ namespace Corgi.UI
         /// </summary>
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.RaidListPopup;
+            CorgiWidgetType = UIWidgetType.RaidList;
             base.Awake();
             _title = "raidListPopup";
             foreach (TabInfo tabInfo in TabInfoList)
@@ -150,8 +150,8 @@ namespace Corgi.UI
                     LoadRaidCompletedList(RaidManager.Instance.RaidCompletedList);
 
                 // 뉴 아이콘 제거.
-                Singleton<NewTagIconManager>.Instance.HideNew(NewTagIconType.RaidListPopup);
-                Singleton<NewTagIconManager>.Instance.UpdateHidingData(NewTagIconType.RaidListPopup);
+                Singleton<NewTagIconManager>.Instance.HideNew(NewTagIconType.RaidDungeon);
+                Singleton<NewTagIconManager>.Instance.UpdateHidingData(NewTagIconType.RaidDungeon);
             }
         }
 

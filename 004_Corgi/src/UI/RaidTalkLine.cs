@@ -50,7 +50,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            this.CorgiWidgetType = UIWidgetType.WID_RAID_TALK_LINE;
+            this.CorgiWidgetType = UIWidgetType.RaidTalkLine;
             base.Awake();
 
             _activeLabel = raidTalkLabel0;

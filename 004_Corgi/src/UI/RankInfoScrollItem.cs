@@ -169,7 +169,7 @@ namespace Corgi.UI
 				{
 					switch (dungeonRankingType)
 					{
-					case DungeonRankingType.TurnCount:
+					case DungeonRankingType.Turn:
 						Score = CorgiString.Format(GameDataString.GetString("rankTurn"), rankInfo.Score);
 						break;
 					case DungeonRankingType.Time:
@@ -184,10 +184,10 @@ namespace Corgi.UI
 					case DungeonRankingType.Combo:
 						Score = CorgiString.Format(GameDataString.GetString("rankNumber"), rankInfo.Score);
 						break;
-					case DungeonRankingType.CollectGoldCount:
+					case DungeonRankingType.Gold:
 						Score = CorgiString.Format(GameDataString.GetString("rankGold"), rankInfo.Score);
 						break;
-					case DungeonRankingType.AbyssFloor:
+					case DungeonRankingType.Floor:
 						Score = CorgiString.Format(GameDataString.GetString("rankScore"), rankInfo.Score);
 						break;
 					default:

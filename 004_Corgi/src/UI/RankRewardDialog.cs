@@ -45,7 +45,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.popupWeeklyRankReward;
+            CorgiWidgetType = UIWidgetType.RankRewardDialog;
             base.Awake();
         }
 

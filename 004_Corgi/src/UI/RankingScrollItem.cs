@@ -97,7 +97,7 @@ public class RankingScrollItem : MonoBehaviour
 	void SetWeeklyTitle(WeeklyRankType type)
 	{
 		dungeonNameBG.spriteName = "sub_title_lable_blue";
-		_dungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dungeon, "rankingInfo_name_"+(int)type );
+		_dungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.dungeonInfo, "rankingInfo_name_"+(int)type );
 
 		if ( type == WeeklyRankType.Guerilla || type == WeeklyRankType.Raid )
         {
@@ -213,7 +213,7 @@ public class RankingScrollItem : MonoBehaviour
 		_dungeonGroupCode				= dungeonRankInfo.DungeonGroupCode;
 		_rankingState					= dungeonRankInfo.DungeonRankingState;
 		// Group rows always rank by total score, so the list request and dialog use TotalScore.
-		_dungeonRankingType = DungeonRankingType.TotalScore;
+		_dungeonRankingType = DungeonRankingType.Score;
 
 		SpecDungeonGroupInfo group = (SpecDungeonGroupInfo)CorgiStaticData.Instance.GetData("tierDungeonGroupInfo", _dungeonGroupCode);
 		if (group != null)
@@ -230,7 +230,7 @@ public class RankingScrollItem : MonoBehaviour
 			characterPortrait.SetCharacterInfo(tCharacterInfo, dungeonRankInfo.CharacterLevel, dungeonRankInfo.CharacterGrade, dungeonRankInfo.SkinCode);
 
 			// Only a FINISHED state shows the honor frame.
-			characterPortrait.SetHonorFrame(dungeonRankInfo.DungeonRankingState == DungeonRankingState.FINISHED? true : false);
+			characterPortrait.SetHonorFrame(dungeonRankInfo.DungeonRankingState == DungeonRankingState.Finished? true : false);
 		}
 
 		// Only the selectBG highlight is applied here; the returned text is not assigned.
@@ -333,7 +333,7 @@ public class RankingScrollItem : MonoBehaviour
                     rankingTypeLabel.text = CorgiString.Format("<{0}>", GameDataString.GetString("rankTypeFloor"));
                     break;
 
-                case DungeonRankingType.TotalScore:
+                case DungeonRankingType.Score:
                     rankingTypeLabel.text = CorgiString.Format("<{0}>", GameDataString.GetString("rankTypeScore"));
                     break;
             }
@@ -445,7 +445,7 @@ public class RankingScrollItem : MonoBehaviour
 
 		switch (rankingState)
 		{
-			case DungeonRankingState.PLAYING:
+			case DungeonRankingState.Current:
 				if (dungeonNameBG != null)
 					dungeonNameBG.alpha				= 1.0f;
 
@@ -455,7 +455,7 @@ public class RankingScrollItem : MonoBehaviour
 				DungeonNameLabelText			= CorgiColor.GetColoredText(CorgiColor.BBC_COLOR_WHITE, _dungeonName);
 				break;
 
-			case DungeonRankingState.FINISHED:
+			case DungeonRankingState.Finished:
 				if (dungeonNameBG != null)
 					dungeonNameBG.alpha				= 0.45f;
 
@@ -502,11 +502,11 @@ public class RankingScrollItem : MonoBehaviour
 				rankListDlg.SetDungeonInfo(_dungeonGroupCode, _dungeonType, _dungeonName);
 				rankListDlg.SetRankList(_rankType, _rankListJson, _dungeonRankingType);
 
-				if (_rankingState == DungeonRankingState.PLAYING)
+				if (_rankingState == DungeonRankingState.Current)
 				{
 					desc = GameDataString.GetLabelString("labelString_TierRankingGuide");
 				}
-				else if (_rankingState == DungeonRankingState.FINISHED)
+				else if (_rankingState == DungeonRankingState.Finished)
 				{
 					// The dialog's name, set just above by SetDungeonInfo, is read into the
 					// description before the title is replaced, so this order must stay.
@@ -538,7 +538,7 @@ public class RankingScrollItem : MonoBehaviour
 		    {
 			    // Abyss and weekly use the current list only while PLAYING; any other state
 			    // requests the previous list.
-			    if (_rankingState == DungeonRankingState.PLAYING)
+			    if (_rankingState == DungeonRankingState.Current)
 			    {
                     Singleton<CorgiClient>.Instance.Request(new RankGetAbyssRankList(1, 20, OnOnRankGetRankListCallback));
 			    }
@@ -555,7 +555,7 @@ public class RankingScrollItem : MonoBehaviour
             }
             else if (_rankType == RankType.Weekly)
             {
-                if (_rankingState == DungeonRankingState.PLAYING)
+                if (_rankingState == DungeonRankingState.Current)
                 {
                     Singleton<CorgiClient>.Instance.Request(new RankGetWeeklyRankList(_rankingCode, 1, 20, OnOnRankGetRankListCallback));
                 }

@@ -80,7 +80,7 @@ namespace Corgi.UI
             get
             {
                 int ret;
-                if (CorgiWidgetType == UIWidgetType.RelicDialog_CharacterSelect)
+                if (CorgiWidgetType == UIWidgetType.RelicDialog)
                 {
                     ret = 0;
                 }
@@ -109,7 +109,7 @@ namespace Corgi.UI
         {
             // This is set before base.Awake so registration uses it. The setter ignores it when a
             // type was already serialized.
-            CorgiWidgetType = UIWidgetType.RelicDialog_CharacterSelect;
+            CorgiWidgetType = UIWidgetType.RelicDialog;
 
             if (characterSelectScroll != null)
             {
@@ -377,7 +377,7 @@ namespace Corgi.UI
             Close();
 
             Singleton<GamePhaseManager>.Instance.ShopTabIndex = 0;
-            Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Lobby_Relic;
+            Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Shop;
             Title = GameDataString.GetString("TitleShop");
         }
 

@@ -49,7 +49,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.RelicEnhance;
+			CorgiWidgetType = UIWidgetType.RelicEnhanceDialog;
 
 			base.Awake();
 		}
@@ -192,7 +192,7 @@ namespace Corgi.UI
 			}
 
 			// check amount for owned
-			var needValueText = (string)CorgiStaticStringData.Instance.GetString(LangStringType.UICommon, "owned");
+			var needValueText = (string)CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "owned");
 			// At MaxLevel the button stays disabled even when the quantity check passed.
 			if (cachedRelicItem.Level == MaxLevel) {
 				needValueLabel.text = string.Empty;
@@ -204,7 +204,7 @@ namespace Corgi.UI
 
 			// discount
 			var availableEvent = OperationEventManager.Instance.GetAvailableEvent(
-				Corgi.Protocol.OperationEventType.RelicEnhanceDiscount, (int)cachedRelicItem.EquipGrade);
+				Corgi.OperationEventType.RelicEnhanceDiscount, (int)cachedRelicItem.EquipGrade);
 
 			//
 			// event
@@ -284,14 +284,14 @@ namespace Corgi.UI
 			if (dialog != null) {
 				var message = GameDataString.GetString("whetherEnhanceRelic");
 
-				dialog.Layer = CorgiLayer.TopMost;
-				dialog.ShowDialog(message, DialogType.Confirm1, ConfirmRelicEnhanceHandler);
+				dialog.Layer = CorgiLayer.TopUILayer;
+				dialog.ShowDialog(message, DialogType.OKCancel, ConfirmRelicEnhanceHandler);
 			}
 		}
 
 		void ConfirmRelicEnhanceHandler(DialogAnswerType type)
 		{
-			if(type == DialogAnswerType.Positive)
+			if(type == DialogAnswerType.OK)
 			{
 				RelicEnhance();
 			}
@@ -377,7 +377,7 @@ namespace Corgi.UI
 			// The effect cover stays up for the whole sequence, about 6.8 s (3.8 + 0.5 + 2.5).
 			// Both effect objects are destroyed after 7 s whether or not they were hidden.
 			GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
-			SoundManager.instance.PlaySound(SoundType.GUI, "sound_ui_equip_enhance");
+			SoundManager.instance.PlaySound(SoundType.UI, "sound_ui_equip_enhance");
 			var effectGo = Instantiate(prefabFxEnhanceProcess) as GameObject;
 			Destroy(effectGo, 7f);
 

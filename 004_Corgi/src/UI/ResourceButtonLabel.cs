@@ -314,7 +314,7 @@ namespace Corgi.UI
 					playerResource = Player.Instance.Gem;
 					break;
 				}
-				case ResourceType.Fp:
+				case ResourceType.FP:
 				{
 					playerResource = Player.Instance.Fp;
 					break;

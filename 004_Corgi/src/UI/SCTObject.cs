@@ -116,7 +116,7 @@ namespace Corgi.UI
 
                 // -Vector3.one means no position. The text is then left where it was, but the
                 // setup still counts as successful.
-                Vector3 EffectPosition = _target.GetEffectPositionForCamera(EffectAnchorType.CENTRAL, _effectContainer);
+                Vector3 EffectPosition = _target.GetEffectPositionForCamera(EffectAnchorType.UnitCenter, _effectContainer);
                 if (EffectPosition != -Vector3.one)
                 {
                     if (EffectPosition.z != 0f)

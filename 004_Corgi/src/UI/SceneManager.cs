@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Corgi.GameLogic;
-using Corgi.Network;
 
 namespace Corgi.UI
 {
@@ -14,7 +13,7 @@ namespace Corgi.UI
         /// <summary>
         /// While this stays NULL, Start does not register this manager with GamePhaseManager.
         /// </summary>
-        protected SceneManagerType _sceneManagerType = SceneManagerType.NULL;
+        protected SceneManagerType _sceneManagerType = SceneManagerType.None;
         protected GamePhaseManager _gamePhaseManager;
 
         protected GameObject _longKeyEffectPrefab;
@@ -36,7 +35,7 @@ namespace Corgi.UI
                 {
                     return _gamePhaseManager.GamePhase;
                 }
-                return EGamePhase.NULL;
+                return EGamePhase.Unknown;
             }
         }
 
@@ -50,7 +49,7 @@ namespace Corgi.UI
         /// </summary>
         protected virtual void Start()
         {
-            if (SceneManagerType.NULL != _sceneManagerType)
+            if (SceneManagerType.None != _sceneManagerType)
             {
                 GamePhaseManager.Instance.RegisterSceneManager(_sceneManagerType, this);
             }
@@ -89,7 +88,7 @@ namespace Corgi.UI
         /// </summary>
         public SystemMessage GetSystemMessageUI()
         {
-            ICorgiRegistableWidget widget = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.SystemMessageUI);
+            ICorgiRegistableWidget widget = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.SystemMessage);
             if (null != widget)
             {
                 return widget as SystemMessage;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Corgi.GameLogic;
-using Corgi.Network;
 
 namespace Corgi.UI
 {
@@ -21,7 +20,7 @@ namespace Corgi.UI
                 gs.RequestDestoryLoading();
             }
 
-            _gamePhaseManager.GamePhase = EGamePhase.LOGIN;
+            _gamePhaseManager.GamePhase = EGamePhase.Login;
         }
 
         

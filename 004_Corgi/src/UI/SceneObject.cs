@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Corgi.GameLogic;
-using Corgi.Network;
 
 namespace Corgi.UI
 {

@@ -21,7 +21,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.SendMailPopup;
+            CorgiWidgetType = UIWidgetType.SendMailDialog;
             base.Awake();
         }
 
@@ -31,7 +31,7 @@ namespace Corgi.UI
             // Open always resets to plain mail mode and title, so SetGuildInviteMail must be
             // called after Open or it is overwritten.
             IsGuildInviteMail = false;
-            Title = CorgiStaticStringData.Instance.GetString(LangStringType.StaticData_189, "labelString_scene0_main_200");
+            Title = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "labelString_scene0_main_200");
         }
 
         public override void Close()
@@ -42,7 +42,7 @@ namespace Corgi.UI
             {
                 Dialog dlg = GamePhaseManager.Instance.GetDialogUI();
                 if (dlg != null)
-                    dlg.ShowDialog(GameDataString.GetString("DialogTextMailContentsExit"), DialogType.Yes_No, OnDialogCallback_Close, true);
+                    dlg.ShowDialog(GameDataString.GetString("DialogTextMailContentsExit"), DialogType.YesNo, OnDialogCallback_Close, true);
                 return;
             }
 
@@ -59,7 +59,7 @@ namespace Corgi.UI
         public void SetGuildInviteMail()
         {
             IsGuildInviteMail = true;
-            Title = CorgiStaticStringData.Instance.GetString(LangStringType.Guild, "InviteGuild");
+            Title = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "InviteGuild");
         }
 
         public void SetUserID(string userId)
@@ -73,13 +73,13 @@ namespace Corgi.UI
             // shown.
             if (userNameInput.value.Length <= 0)
             {
-                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyUserName"), DialogType.OK, null);
+                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyUserName"), DialogType.OKOnly, null);
                 return;
             }
 
             if (messageInput.value.Length <= 0)
             {
-                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyMessage"), DialogType.OK, null);
+                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextMailEmptyMessage"), DialogType.OKOnly, null);
                 return;
             }
 
@@ -109,7 +109,7 @@ namespace Corgi.UI
                 return;
             }
 
-            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.OK, null);
+            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.OKOnly, null);
         }
 
         private void RequestSendMail()
@@ -145,7 +145,7 @@ namespace Corgi.UI
 
             GamePhaseManager.Instance.GetDialogUI().ShowDialog(
                 GameDataString.GetString("SendGuildInviteText"),
-                DialogType.OK,
+                DialogType.OKOnly,
                 null);
         }
 
@@ -165,7 +165,7 @@ namespace Corgi.UI
 
             GamePhaseManager.Instance.GetDialogUI().ShowDialog(
                 GameDataString.GetString("DialogTextSendMailOk"),
-                DialogType.OK,
+                DialogType.OKOnly,
                 null);
         }
     }

@@ -1,5 +1,5 @@
-using CorgiSpec;
 using UnityEngine;
+using Corgi.GameLogic;
 
 namespace Corgi.UI
 {

@@ -26,7 +26,7 @@ namespace Corgi.UI
 		{
 			// The widget type is assigned before base.Awake() runs, so the base setup already has
 			// it.
-			CorgiWidgetType = UIWidgetType.ParentType.SHOP | UIWidgetType.ShopType.CHANGE_NICKNAME;
+			CorgiWidgetType = UIWidgetType.ShopChangeNicknamePopup;
 			
 			base.Awake();
 			
@@ -67,7 +67,7 @@ namespace Corgi.UI
 				if (string.IsNullOrEmpty(nicknameInput.text))
 				{
 					string message = CorgiString.Format(CorgiStaticStringData.Instance.GetLabelString("ShopChangeNicknamePopup_3"));
-					dialog.ShowDialog(message, DialogType.OK);
+					dialog.ShowDialog(message, DialogType.OKOnly);
 				}
 				else
 				{
@@ -79,14 +79,14 @@ namespace Corgi.UI
 					{
 						// 확인
 						string message = CorgiString.Format(CorgiStaticStringData.Instance.GetLabelString("ShopChangeNicknamePopup_5"), nicknameInput.text);
-						dialog.ShowDialog(message, DialogType.YESNO, OnConfirmDialogHandler);
+						dialog.ShowDialog(message, DialogType.YesNo, OnConfirmDialogHandler);
 					}
 					// 이름 같은
 					else
 					{
 						// 에러
 						string message = CorgiString.Format(CorgiStaticStringData.Instance.GetLabelString("ShopChangeNicknamePopup_9"), nicknameInput.text);
-						dialog.ShowDialog(message, DialogType.OK);
+						dialog.ShowDialog(message, DialogType.OKOnly);
 					}
 
 					// The title is set after ShowDialog, on whichever dialog was just shown.
@@ -97,7 +97,7 @@ namespace Corgi.UI
 
 		private void OnConfirmDialogHandler(DialogAnswerType dialogAnswer)
 		{
-			if(DialogAnswerType.YES == dialogAnswer
+			if(DialogAnswerType.Yes == dialogAnswer
 				&& null != nicknameInput)
 			{
 				// The name is read again here, when the player confirms, from nicknameInput.value.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Corgi.GameLogic;
-using CorgiSpec;
 
 namespace Corgi.UI
 {
@@ -21,7 +20,7 @@ namespace Corgi.UI
         {
             base.Awake();
 
-            _sceneManagerType = SceneManagerType.SHOP;
+            _sceneManagerType = SceneManagerType.Shop;
         }
 
         protected override void Start()
@@ -65,7 +64,7 @@ namespace Corgi.UI
             // A forced tutorial keeps its chosen tab. Without one, a request for the gacha tab is
             // turned into the monthly reward page while that reward is active.
             if (!TutorialManager.Instance.IsForceProgressing &&
-                GamePhaseManager.Instance.ShopTabIndex == (int)ShopPageType.GacahShop)
+                GamePhaseManager.Instance.ShopTabIndex == (int)ShopPageType.Gacha)
             {
                 // 현재 기밉 상점에서 출석체크 보상을 보여준다.
                 if (Player.Instance.MonthlyReward.IsActiveReward)
@@ -74,7 +73,7 @@ namespace Corgi.UI
                 }
                 else
                 {
-                    GamePhaseManager.Instance.ShopTabIndex = (int)ShopPageType.GacahShop;
+                    GamePhaseManager.Instance.ShopTabIndex = (int)ShopPageType.Gacha;
                 }
             }
 
@@ -146,7 +145,7 @@ namespace Corgi.UI
         /// </summary>
         public void SetCharacterShopPage(int pageIndex)
         {
-            ShopPage shopPage = this.GetShopPage(ShopPageType.CharShop);
+            ShopPage shopPage = this.GetShopPage(ShopPageType.Character);
             if(shopPage != null)
             {
                 CharacterShopPage charShopPage = shopPage as CharacterShopPage;
@@ -159,7 +158,7 @@ namespace Corgi.UI
 
         public void UpdateCharacterShopPage()
         {
-            ShopPage shopPage = this.GetShopPage(ShopPageType.CharShop);
+            ShopPage shopPage = this.GetShopPage(ShopPageType.Character);
             if(shopPage != null)
             {
                 CharacterShopPage charShopPage = shopPage as CharacterShopPage;
@@ -186,27 +185,27 @@ namespace Corgi.UI
 
         public void OnClickTabGachaShop()
         {
-            SetShopTab(ShopPageType.GacahShop);
+            SetShopTab(ShopPageType.Gacha);
         }
 
         public void OnClickTabCharacterShop()
         {
-            SetShopTab(ShopPageType.CharShop);
+            SetShopTab(ShopPageType.Character);
         }
 
         public void OnClickTabTokenShop()
         {
-            SetShopTab(ShopPageType.TokenShop);
+            SetShopTab(ShopPageType.Token);
         }
 
         public void OnClickTabEtcShop()
         {
-            SetShopTab(ShopPageType.SpecialShop);
+            SetShopTab(ShopPageType.Etc);
         }
 
         public void OnClickTabGemShop()
         {
-            SetShopTab(ShopPageType.DiaShop);
+            SetShopTab(ShopPageType.Gem);
         }
     }
 }

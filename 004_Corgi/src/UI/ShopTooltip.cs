@@ -88,7 +88,7 @@ namespace Corgi.UI
         protected override void Start()
         {
             base.Start();
-            CorgiArtTools.SetLayer(gameObject, CorgiLayer.POPUP_UI, true);
+            CorgiArtTools.SetLayer(gameObject, CorgiLayer.GlobalUILayer, true);
         }
 
         /// <summary>

@@ -63,7 +63,8 @@ namespace Corgi.UI
         /// value. GetShortTooltipButtonName and OnNotifyButtonClick receivers are keyed by these
         /// types.
         /// </summary>
-        None = 7
+        None = 7,
+        JewelBeckon = 24,
     }
 
     /// <summary> 간략 툴팁 UI를 관리하는 클래스이다. </summary>
@@ -284,7 +285,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.ShortToolTip;
+            CorgiWidgetType = UIWidgetType.ShortTooltip;
 
             base.Awake();
 
@@ -382,11 +383,11 @@ namespace Corgi.UI
 
             if (allowOnlyEquip)
             {
-                Layer = CorgiLayer.UI_COMPUTATION_6;
+                Layer = CorgiLayer.UILayer;
             }
             else
             {
-                Layer = CorgiLayer.UI_COMPUTATION_1;
+                Layer = CorgiLayer.GlobalUILayer;
             }
 
             cachedSkillBook = skillbook;
@@ -408,11 +409,11 @@ namespace Corgi.UI
 
             if (allowOnlyEquip)
             {
-                Layer = CorgiLayer.UI_COMPUTATION_6;
+                Layer = CorgiLayer.UILayer;
             }
             else
             {
-                Layer = CorgiLayer.UI_COMPUTATION_1;
+                Layer = CorgiLayer.GlobalUILayer;
             }
 
             cachedInventoryItem = relicItem;
@@ -450,7 +451,7 @@ namespace Corgi.UI
 
             // Clear always resets the layer to UI_COMPUTATION_1, so callers that need another
             // layer must set it after Clear, as the skill book and relic overloads do.
-            Layer = CorgiLayer.UI_COMPUTATION_1;
+            Layer = CorgiLayer.GlobalUILayer;
 
             foreach (SubTooltipPage subPage in subPageList)
             {
@@ -697,7 +698,7 @@ namespace Corgi.UI
                     // 해당 캐릭터가 장착 하고 있으면 판매 불가능함
                     if (isEnable == true)
                     {
-                        if (cachedInventoryItem.ItemType == InventoryItemType.EQUIPMENT)
+                        if (cachedInventoryItem.ItemType == InventoryItemType.Equip)
                         {
                             if (Player.Instance.IsEquippedItem(cachedInventoryItem.Id))
                                 isEnable = false;
@@ -975,7 +976,7 @@ namespace Corgi.UI
 
             Title = relic.GetTooltipTitle();
 
-            string ownedText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.COMMON_UI, "owned");
+            string ownedText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "owned");
             string relicDesc = CorgiString.Format("{0} : {1}", ownedText, relic.Stack);
             relicDesc += "\n";
             relicDesc += relic.GetTooltipDesc(relic.RelicSkill);
@@ -1109,7 +1110,7 @@ namespace Corgi.UI
             IInventoryItem inventoryItem = cachedInventoryItem;
 
             // Only EQUIPMENT uses the equip page; every other item type uses the normal page.
-            if (inventoryItem.ItemType != InventoryItemType.EQUIPMENT)
+            if (inventoryItem.ItemType != InventoryItemType.Equip)
             {
                 ActiveSubPage(subTooltipPageType.normal);
             }
@@ -1126,7 +1127,7 @@ namespace Corgi.UI
             UISprite bindIcon = subPage.bindIcon;
 
 
-            if (inventoryItem.ItemType == InventoryItemType.SKILLBOOK)
+            if (inventoryItem.ItemType == InventoryItemType.Skill)
             {
                 SkillItem item = inventoryItem as SkillItem;
 
@@ -1163,7 +1164,7 @@ namespace Corgi.UI
                     charEnableList.Hide(false);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.EQUIPMENT)
+            else if (inventoryItem.ItemType == InventoryItemType.Equip)
             {
                 EquipItem item = inventoryItem as EquipItem;
 
@@ -1192,7 +1193,7 @@ namespace Corgi.UI
 
                 // The stone manager button appears for any equip season other than 1, except
                 // suits. Its caption depends on whether the item is LUXURY.
-                if (item.EquipSeason != 1 && item.EquipType != EquipType.SUIT)
+                if (item.EquipSeason != 1 && item.EquipType != EquipType.Armor)
                 {
                     subPage.stoneManagerButton.SetActive(true);
 
@@ -1253,7 +1254,7 @@ namespace Corgi.UI
                 AddButton(UIShortTopltipButtonType.ItemSell);
 
                 // Suits can be sold but never fused.
-                if (item.EquipType != EquipType.SUIT)
+                if (item.EquipType != EquipType.Armor)
                 {
                     AddButton(UIShortTopltipButtonType.ItemFuse);
                 }
@@ -1287,7 +1288,7 @@ namespace Corgi.UI
                 }
 
             }
-            else if (inventoryItem.ItemType == InventoryItemType.DUST)
+            else if (inventoryItem.ItemType == InventoryItemType.Dust)
             {
                 DustItem item = inventoryItem as DustItem;
 
@@ -1305,7 +1306,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.FORTUNE_COIN)
+            else if (inventoryItem.ItemType == InventoryItemType.FortuneCoin)
             {
                 FortuneCoinItem item = inventoryItem as FortuneCoinItem;
 
@@ -1322,7 +1323,7 @@ namespace Corgi.UI
                 {
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
-            } else if (inventoryItem.ItemType == InventoryItemType.FORTUNE_EQUIP)
+            } else if (inventoryItem.ItemType == InventoryItemType.FortuneEquip)
             {
                 FortuneEquipItem item = inventoryItem as FortuneEquipItem;
 
@@ -1340,7 +1341,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.ENHANCER)
+            else if (inventoryItem.ItemType == InventoryItemType.Enhancer)
             {
                 EnhancerItem item = inventoryItem as EnhancerItem;
 
@@ -1358,7 +1359,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.ESSENCE)
+            else if (inventoryItem.ItemType == InventoryItemType.Essence)
             {
                 EssenceItem item = inventoryItem as EssenceItem;
 
@@ -1376,7 +1377,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.SUMMON)
+            else if (inventoryItem.ItemType == InventoryItemType.Summons)
             {
                 SummonItem item = inventoryItem as SummonItem;
 
@@ -1394,7 +1395,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.TOKEN)
+            else if (inventoryItem.ItemType == InventoryItemType.Token)
             {
                 TokenItem item = inventoryItem as TokenItem;
 
@@ -1412,7 +1413,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.JEWEL)
+            else if (inventoryItem.ItemType == InventoryItemType.Jewel)
             {
                 JewelItem item = inventoryItem as JewelItem;
 
@@ -1432,7 +1433,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.LUXURY)
+            else if (inventoryItem.ItemType == InventoryItemType.Luxury)
             {
                 LuxuryItem item = inventoryItem as LuxuryItem;
 
@@ -1456,7 +1457,7 @@ namespace Corgi.UI
             }
 
 
-            else if (inventoryItem.ItemType == InventoryItemType.BOOST)
+            else if (inventoryItem.ItemType == InventoryItemType.Boost)
             {
                 BoostItem item = inventoryItem as BoostItem;
 
@@ -1474,7 +1475,7 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.STAMINA)
+            else if (inventoryItem.ItemType == InventoryItemType.Stamina)
             {
                 StaminaItem item = inventoryItem as StaminaItem;
 
@@ -1492,13 +1493,13 @@ namespace Corgi.UI
                     AddButton(UIShortTopltipButtonType.ItemLock);
                 }
             }
-            else if (inventoryItem.ItemType == InventoryItemType.RELIC)
+            else if (inventoryItem.ItemType == InventoryItemType.Relic)
             {
                 RelicItem item = inventoryItem as RelicItem;
 
                 Title = item.GetTooltipTitle();
 
-                string ownedText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.COMMON_UI, "owned");
+                string ownedText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "owned");
                 string relicDesc = CorgiString.Format("{0} : {1}", ownedText, item.Stack);
                 relicDesc += "\n";
                 relicDesc += item.GetTooltipDesc(item.RelicSkill);
@@ -1517,7 +1518,7 @@ namespace Corgi.UI
                 AddButton(UIShortTopltipButtonType.RelicUpgrade);
                 AddButton(UIShortTopltipButtonType.RelicDetail);
             }
-            else if (inventoryItem.ItemType == InventoryItemType.SOULSTONE)
+            else if (inventoryItem.ItemType == InventoryItemType.SoulStone)
             {
                 SoulStoneItem item = inventoryItem as SoulStoneItem;
 
@@ -1535,7 +1536,7 @@ namespace Corgi.UI
                 AddButton(UIShortTopltipButtonType.SoulStoneEnhance);
                 AddButton(UIShortTopltipButtonType.None);
             }
-            else if (inventoryItem.ItemType == InventoryItemType.SOULPIECE)
+            else if (inventoryItem.ItemType == InventoryItemType.SoulPiece)
             {
                 SoulPieceItem item = inventoryItem as SoulPieceItem;
 
@@ -1634,7 +1635,7 @@ namespace Corgi.UI
                 }
             }
             subPage.stoneManagerButton.SetActive(false);
-            if (equipItem.EquipSeason != 1 && equipItem.EquipType != EquipType.SUIT)
+            if (equipItem.EquipSeason != 1 && equipItem.EquipType != EquipType.Armor)
             {
                 subPage.stoneManagerButton.SetActive(true);
 
@@ -1681,7 +1682,7 @@ namespace Corgi.UI
 
             AddButton(UIShortTopltipButtonType.ItemSell);
 
-            if (equipItem.EquipType != EquipType.SUIT)
+            if (equipItem.EquipType != EquipType.Armor)
             {
                 AddButton(UIShortTopltipButtonType.ItemFuse);
             }
@@ -1767,17 +1768,17 @@ namespace Corgi.UI
 
             bool isNeedConfirm = true;
 
-            if (cachedInventoryItem.ItemType == InventoryItemType.EQUIPMENT)
+            if (cachedInventoryItem.ItemType == InventoryItemType.Equip)
             {
                 EquipItem equip = cachedInventoryItem as EquipItem;
 
                 if (equip != null)
                 {
-                    if (equip.EquipGrade == EquipGrade.Legendary && equip.EquipType != EquipType.SUIT)
+                    if (equip.EquipGrade == EquipGrade.Legendary && equip.EquipType != EquipType.Armor)
                         isNeedConfirm = false;
                 }
             }
-            else if (cachedInventoryItem.ItemType == InventoryItemType.SKILLBOOK)
+            else if (cachedInventoryItem.ItemType == InventoryItemType.Skill)
             {
                 SkillItem skill = cachedInventoryItem as SkillItem;
 
@@ -1798,7 +1799,7 @@ namespace Corgi.UI
 
                     string strDialog = CorgiString.Format(GameDataString.GetString("DialogTextSellItemConfirm"), sellingPrice);
 
-                    dialog.SetSubPage(DialogSubType.ITEM_LIST);
+                    dialog.SetSubPage(DialogSubType.ItemList);
 
                     DialogSubPageSet subPageSet = dialog.CurDialogSubPage;
 
@@ -1807,7 +1808,7 @@ namespace Corgi.UI
                         subPageSet.SetItem(cachedInventoryItem);
                     }
 
-                    dialog.gameObject.layer = (int)CorgiLayer.UI_COMPUTATION_1;
+                    dialog.gameObject.layer = (int)CorgiLayer.GlobalUILayer;
                     // When confirmation is needed, the sale waits for the Yes/No handler.
                     // Otherwise the request is sent below and the tooltip closes without waiting
                     // for the server.
@@ -1831,7 +1832,7 @@ namespace Corgi.UI
         {
             // The tooltip closes on either answer. The request is built first, while
             // cachedInventoryItem is still set.
-            if (answer == DialogAnswerType.YES)
+            if (answer == DialogAnswerType.Yes)
             {
                 List<IInventoryItem> itemList = new List<IInventoryItem>();
                 itemList.Add(cachedInventoryItem);
@@ -1866,7 +1867,7 @@ namespace Corgi.UI
 
                 if (dialog != null)
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextErrorSellItem"), DialogType.OkOnly);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextErrorSellItem"), DialogType.OKOnly);
                 }
             }
         }
@@ -1897,7 +1898,7 @@ namespace Corgi.UI
 
             if (dialog != null)
             {
-                dialog.SetSubPage(DialogSubType.ITEM_LIST);
+                dialog.SetSubPage(DialogSubType.ItemList);
 
                 DialogSubPageSet subPageSet = dialog.CurDialogSubPage;
 
@@ -1907,7 +1908,7 @@ namespace Corgi.UI
                 }
 
                 float modifier = 1;
-                IOperationEvent operationEvent = Singleton<OperationEventManager>.Instance.GetAvailableEvent(OperationEventType.DUST_FUSE);
+                IOperationEvent operationEvent = Singleton<OperationEventManager>.Instance.GetAvailableEvent(OperationEventType.EquipFuseBoost);
                 if (operationEvent != null)
                 {
                     // The event modifier is a percentage bonus. Example: Modifier 50 gives 1.5, so
@@ -1955,7 +1956,7 @@ namespace Corgi.UI
                     strDialog = GameDataString.GetString("ConfirmTitleFuseResNothing");
                 }
 
-                dialog.Layer = CorgiLayer.UI_COMPUTATION_1;
+                dialog.Layer = CorgiLayer.GlobalUILayer;
                 dialog.ShowDialog(strDialog, DialogType.YesNo, new Dialog.DialogHandler(ConfirmFuseHandler), true);
                 dialog.Title = GameDataString.GetString("ConfirmTitleFuse");
 
@@ -1968,7 +1969,7 @@ namespace Corgi.UI
         {
             // The tooltip closes on either answer. The fuse result dialog appears only for a
             // successful reply.
-            if (type == DialogAnswerType.YES)
+            if (type == DialogAnswerType.Yes)
             {
                 List<IInventoryItem> itemList = new List<IInventoryItem>();
                 itemList.Add(cachedInventoryItem);
@@ -2245,7 +2246,7 @@ namespace Corgi.UI
             SoulStoneItem soulStone = null;
             // For equipment, the stone is the one fitted to this luxury item, found by its code
             // and id. Nothing opens if none is fitted.
-            if (cachedInventoryItem.ItemType == InventoryItemType.EQUIPMENT)
+            if (cachedInventoryItem.ItemType == InventoryItemType.Equip)
             {
                 EquipItem equip = cachedInventoryItem as EquipItem;
                 soulStone = Player.Instance.GetEquipedSoulStone(equip.LuxuryCode, equip.Id);
@@ -2253,7 +2254,7 @@ namespace Corgi.UI
                     return;
 
             }
-            else if (cachedInventoryItem.ItemType == InventoryItemType.SOULSTONE)
+            else if (cachedInventoryItem.ItemType == InventoryItemType.SoulStone)
             {
                 soulStone = cachedInventoryItem as SoulStoneItem;
             }
@@ -2500,7 +2501,7 @@ namespace Corgi.UI
                 return;
 
             // A No answer sends nothing and leaves the tooltip open.
-            if (type == DialogAnswerType.YES)
+            if (type == DialogAnswerType.Yes)
             {
                 EquipItem equip = cachedInventoryItem as EquipItem;
 
@@ -2634,7 +2635,7 @@ namespace Corgi.UI
                 gemCost = specGradeInfo.clearBindCost;
             }
             bool isEvent = false;
-            IOperationEvent operationEvent = Singleton<OperationEventManager>.Instance.GetAvailableEvent(OperationEventType.EQUIP_UNBIN_COST, (int)equipSlot.EquipGrade);
+            IOperationEvent operationEvent = Singleton<OperationEventManager>.Instance.GetAvailableEvent(OperationEventType.EquipUnbindCost, (int)equipSlot.EquipGrade);
             if (operationEvent != null)
             {
                 // The event modifier is a percent discount, rounded up. Example: Modifier 30 on a
@@ -2649,13 +2650,13 @@ namespace Corgi.UI
             // error even for a worn item.
             if (Player.Instance.Gem < gemCost)
             {
-                dialog.ShowDialog(GameDataString.GetString("DialogTextEquipErrorNotEnoughGem"), DialogType.OkOnly);
+                dialog.ShowDialog(GameDataString.GetString("DialogTextEquipErrorNotEnoughGem"), DialogType.OKOnly);
             }
             else
             {
                 if (Player.Instance.IsEquippedItem(equipSlot.Id))
                 {
-                    dialog.ShowDialog(GameDataString.GetString("DialogTextEquipUnbindErrorEquiped"), DialogType.OkOnly);
+                    dialog.ShowDialog(GameDataString.GetString("DialogTextEquipUnbindErrorEquiped"), DialogType.OKOnly);
                 }
                 else if (dialog != null)
                 {
@@ -2703,7 +2704,7 @@ namespace Corgi.UI
             if (cachedInventoryItem == null)
                 return;
 
-            if (type == DialogAnswerType.YES)
+            if (type == DialogAnswerType.Yes)
             {
                 Singleton<CorgiClient>.Instance.Request(new EquipUnbind(cachedInventoryItem.Id, OnEquipUnbindCallback));
             }
@@ -2719,7 +2720,7 @@ namespace Corgi.UI
 
             if (dialog != null)
             {
-                dialog.ShowDialog(GameDataString.GetString("DialogTextEquipUnbindSuccees"), DialogType.OkOnly);
+                dialog.ShowDialog(GameDataString.GetString("DialogTextEquipUnbindSuccees"), DialogType.OKOnly);
             }
 
             // Reopening through the EquipItem overload rebuilds the layout with the new bind

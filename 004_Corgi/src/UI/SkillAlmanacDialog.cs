@@ -9,7 +9,7 @@ namespace Corgi.UI
     public partial class SkillAlmanacDialog : DialogBase
     {
         private SkillSchoolType m_eCurrentSkillSchoolType = SkillSchoolType.None;
-        private SkillGradeType m_CurrentSkillGradeType = SkillGradeType.Grade_5;
+        private SkillGradeType m_CurrentSkillGradeType = SkillGradeType.GrandMaster;
         [SerializeField]
         private GameObject m_prefabSkillAlmanacSlot;
         [SerializeField]
@@ -64,7 +64,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            base.CorgiWidgetType = UIWidgetType.DLG_SKILLALMANAC_DLG;
+            base.CorgiWidgetType = UIWidgetType.SkillAlmanacDialog;
             base.Awake();
 
             m_uiSelect.Close();
@@ -85,7 +85,7 @@ namespace Corgi.UI
 		{
 			m_initialized = true;
 
-			CorgiArtTools.SetLayer(gameObject,CorgiLayer.UI_DEPTH_KEY_DIALOG_BASE,true);
+			CorgiArtTools.SetLayer(gameObject,CorgiLayer.UILayer,true);
 		}
 
         public override void Open()
@@ -214,7 +214,7 @@ namespace Corgi.UI
                 SkillAlmanacInfo almanacInfo = infos[i];
 
                 // 필터링
-                if (!almanacInfo.IsCharacterEnable(GetCharacterFilterType(),SkillGradeType.Grade_5))
+                if (!almanacInfo.IsCharacterEnable(GetCharacterFilterType(),SkillGradeType.GrandMaster))
                 {
                     continue;
                 }
@@ -233,10 +233,10 @@ namespace Corgi.UI
 
 				// A skill that can awaken from Grade_5 is listed at its awakened form, and
 				// otherwise at Grade_5.
-				if (almanacInfo.IsAwakenable (SkillGradeType.Grade_5)) {
+				if (almanacInfo.IsAwakenable (SkillGradeType.GrandMaster)) {
 					slot.SetItem (i, almanacInfo, SkillGradeType.Awaken);
 				} else {
-					slot.SetItem (i, almanacInfo, SkillGradeType.Grade_5);
+					slot.SetItem (i, almanacInfo, SkillGradeType.GrandMaster);
 				}
 
                 slot.gameObject.SetActive(true);
@@ -305,7 +305,7 @@ namespace Corgi.UI
                         SkillAlmanacInfo info = infos[j];
                         if (info == null)
                             continue;
-                        if (!info.IsCharacterEnable(GetCharacterFilterType(),SkillGradeType.Grade_5))
+                        if (!info.IsCharacterEnable(GetCharacterFilterType(),SkillGradeType.GrandMaster))
                             continue;
                         numEnabled++;
                     }
@@ -405,19 +405,19 @@ namespace Corgi.UI
 
             // A long press skips grade selection and opens the highest grade: Awaken if reachable,
             // otherwise Grade_5.
-            if (m_CurrentSkillAlmanacInfo.IsAwakenable(SkillGradeType.Grade_5))
+            if (m_CurrentSkillAlmanacInfo.IsAwakenable(SkillGradeType.GrandMaster))
             {
                 OnOpenDetailSkillUI(SkillGradeType.Awaken);                 // 등급을 배제 하고 최상급 등급(5,6)으로 Detail 오픈
             }
             else
             {
-                OnOpenDetailSkillUI(SkillGradeType.Grade_5);                 // 등급을 배제 하고 최상급 등급(5,6)으로 Detail 오픈
+                OnOpenDetailSkillUI(SkillGradeType.GrandMaster);                 // 등급을 배제 하고 최상급 등급(5,6)으로 Detail 오픈
             }
         }
 
         private void OnOpenSelectGradeUI(SkillAlmanacInfo i_info)
         {
-            Debug.Log("OnOpenSelectGradeUI : " + i_info.GetSkillName(SkillGradeType.Grade_5));
+            Debug.Log("OnOpenSelectGradeUI : " + i_info.GetSkillName(SkillGradeType.GrandMaster));
             m_uiSelect.Open(i_info);
         }
 

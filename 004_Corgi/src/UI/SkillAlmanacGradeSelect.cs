@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Corgi.GameLogic;
-using Corgi.Module.UI;
 namespace Corgi.UI
 {
 	// 스킬 도감에서 한 아이콘 눌러으로 등급 선택 하는 부분
@@ -28,7 +27,7 @@ namespace Corgi.UI
 		{
 			base.Open();
 			
-			m_uiSlot.SetItem( 0 , i_info , SkillGradeType.GRAND_MASTER );
+			m_uiSlot.SetItem( 0 , i_info , SkillGradeType.GrandMaster );
 			CheckGMButton(i_info);
 		}
 		
@@ -36,7 +35,7 @@ namespace Corgi.UI
 		void CheckGMButton( SkillAlmanacInfo i_info )
 		{
 			// Usable only if the skill can awaken to grand master.
-			GrandMasterButton.isEnabled = i_info.IsAwakenable(SkillGradeType.GRAND_MASTER );
+			GrandMasterButton.isEnabled = i_info.IsAwakenable(SkillGradeType.GrandMaster );
 		}
 	}
 }

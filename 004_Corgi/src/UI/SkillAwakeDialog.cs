@@ -1,9 +1,7 @@
 namespace Corgi.UI
 {
 	using Corgi.GameLogic;
-	using Corgi.Localize;
 	using Corgi.Protocol;
-	using Corgi.Res;
 	using Corgi.Spec;
 	using System.Collections;
 	using System.Collections.Generic;
@@ -45,7 +43,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			base.CorgiWidgetType = UIWidgetType.DLG_SKILLBOOK_AWAKE;
+			base.CorgiWidgetType = UIWidgetType.SkillAwakeDialog;
 			base.Awake();
 
 		}
@@ -361,7 +359,7 @@ namespace Corgi.UI
 			}
 			
 			GameObject effectGO = resStack.Alloc();
-			CorgiArtTools.SetLayer (effectGO, CorgiLayer.UI_DEPTH_KEY_EFFECT_3D, true); 
+			CorgiArtTools.SetLayer (effectGO, CorgiLayer.EffectLayer, true); 
 			
 			effectGO.transform.position = previewSkillbookSlot.transform.position;
 			effectGO.transform.localScale = Vector3.one * 0.4f;

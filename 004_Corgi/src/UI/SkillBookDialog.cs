@@ -51,7 +51,7 @@ namespace Corgi.UI
         /// </summary>
         public bool AllowOnlyEquip
         {
-            get { return (CorgiWidgetType == UIWidgetType.ComCharacterSkillBook) ? false : true; }
+            get { return (CorgiWidgetType == UIWidgetType.SkillBookDialog) ? false : true; }
         }
 
         public CorgiLayer Layer
@@ -106,7 +106,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.ComCharacterSkillBook;
+            CorgiWidgetType = UIWidgetType.SkillBookDialog;
             // Both values are assigned before base.Awake runs, so they are already in place during
             // its setup.
             _useOpenCloseAnimation = false;
@@ -152,7 +152,7 @@ namespace Corgi.UI
 
             // Only the character screen flags the model set. Other widget types instead show the
             // full back cover and disable the learn button.
-            if (CorgiWidgetType == UIWidgetType.ComCharacterSkillBook)
+            if (CorgiWidgetType == UIWidgetType.SkillBookDialog)
             {
                 var modelSet = Singleton<GamePhaseManager>.Instance.GetCharacterModelSet();
 
@@ -272,8 +272,8 @@ namespace Corgi.UI
 
             if (null != effectGO)
             {
-                SoundManager.instance.PlaySound(SoundType.E_SND_SE, "sound_ui_skill_record", false, 0f);
-                CorgiArtTools.SetLayer(effectGO, CorgiLayer.MaiLayerUnlitHigh, true);
+                SoundManager.instance.PlaySound(SoundType.UI, "sound_ui_skill_record", false, 0f);
+                CorgiArtTools.SetLayer(effectGO, CorgiLayer.EffectLayer, true);
                 // Toggling the object off and on restarts the effect on a pooled object that may
                 // still be active.
                 effectGO.SetActive(false);
@@ -334,7 +334,7 @@ namespace Corgi.UI
                     // pile up TweenScale components on the slot.
                     Destroy(skillScale, skillScale.delay + skillScale.duration);
 
-                    slot.ShowEquipEffect(CorgiLayer.MaiLayerUnlitHigh);
+                    slot.ShowEquipEffect(CorgiLayer.EffectLayer);
                     // Only the first equipped slot with the same Code gets the effect.
                     break;
                 }

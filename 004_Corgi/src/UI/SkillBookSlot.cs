@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Corgi.GameLogic;
 using Corgi.Spec;
-using CorgiSpec;
 
 namespace Corgi.UI
 {
@@ -110,7 +109,7 @@ namespace Corgi.UI
                     // lvText string, a dot, then the number, e.g. "{lvText}.7".
                     if (_skillLevel > 0)
                     {
-                        string str = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Common, "lvText");
+                        string str = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "lvText");
                         sb.Remove(0, sb.Length);
                         sb.AppendFormat("{0}.{1}", str, _skillLevel);
                         SkillLevelText.text = sb.ToString();
@@ -282,7 +281,7 @@ namespace Corgi.UI
                     // At max exp the label shows the localized max text instead of a percentage.
                     if (skillBook.IsExpMax == true)
                     {
-                        SkillExpLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Common, "maxSkillExpText");
+                        SkillExpLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "maxSkillExpText");
                     }
                     else
                     {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Protocol;
 using Corgi.Spec;
-using Corgi.Util;
 
 
 namespace Corgi.UI

@@ -3,7 +3,6 @@ using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Protocol;
 using Corgi.Spec;
-using Corgi.Util;
 
 namespace Corgi.UI
 {
@@ -181,19 +180,19 @@ namespace Corgi.UI
                         if (skillGrade == 1)
                         {
                                 result = CorgiString.Format("{0}{1}"
-                                                , CorgiStaticStringData.Instance.GetString(LangStringType.UI_UITEXT, "Apprentice")
+                                                , CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "Apprentice")
                                                 , CorgiColor.BBC_COLOR_END);
                         }
                         else if (skillGrade == 2)
                         {
                                 result = CorgiString.Format("{0}{1}"
-                                                , CorgiStaticStringData.Instance.GetString(LangStringType.UI_UITEXT, "Adept")
+                                                , CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "Adept")
                                                 , CorgiColor.BBC_COLOR_END);
                         }
                         else if (skillGrade == 3)
                         {
                                 result = CorgiString.Format("{0}{1}"
-                                                , CorgiStaticStringData.Instance.GetString(LangStringType.UI_UITEXT, "Expert")
+                                                , CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "Expert")
                                                 , CorgiColor.BBC_COLOR_END);
                         }
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Protocol;
 using Corgi.Spec;
-using Corgi.Util;
 
 
 namespace Corgi.UI
@@ -161,7 +160,7 @@ namespace Corgi.UI
 
                 private void SetType(SkillType selectType)
                 {
-                        TypeLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.UI_UITEXT, selectType.ToString());
+                        TypeLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, selectType.ToString());
                         // The icon name ends with the enum's integer value.
                         TypeSprite.spriteName = CorgiString.Format("{0}{1}", "dn_type_icon_skill_type", (int)selectType);
                 }
@@ -240,7 +239,7 @@ namespace Corgi.UI
                         {
                                 if (inventoryItem == null) continue;
                                 if (inventoryItem.IsLocked) continue;
-                                if (inventoryItem.ItemType != InventoryItemType.INVENTORY_SKILL) continue;
+                                if (inventoryItem.ItemType != InventoryItemType.Skill) continue;
                                 if (Player.Instance.GetSkillItem(inventoryItem.Id).SkillType == SkillType.Guardian) continue;
                                 if (Player.Instance.GetSkillItem(inventoryItem.Id).SkillGrade == ConfirmSkillGrade - 1) cachedSkillItemList.Add(inventoryItem);
                         }

@@ -465,7 +465,7 @@ namespace Corgi.UI
 					}
 					catch
 					{
-						info.Anchor = EffectAnchorType.NONE;
+						info.Anchor = EffectAnchorType.None;
 					}
 				}
 

@@ -16,7 +16,7 @@ namespace Corgi.UI {
 
             // Both casting types share one component. The spec loaded by code decides how they
             // differ.
-            if (effectType == EffectType.CASTING || effectType == EffectType.CASTING_FOR_SKILL_SCENE) {
+            if (effectType == EffectType.Casting || effectType == EffectType.CASTING_FOR_SKILL_SCENE) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<CastingSkillEffectObject>();
@@ -30,7 +30,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.SPOT) {
+            } else if (effectType == EffectType.Area) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<AreaSkillEffectObject>();
@@ -42,7 +42,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.ATTACKED) {
+            } else if (effectType == EffectType.Attacked) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<AttackedSkillEffectObject>();
@@ -54,7 +54,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.PROJECTILE || effectType == EffectType.CURVED_PROJECTILE) {
+            } else if (effectType == EffectType.Projectile || effectType == EffectType.CURVED_PROJECTILE) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<ProjectileSkillEffectObject>();
@@ -66,7 +66,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.CUSTOM_PROJECTILE) {
+            } else if (effectType == EffectType.CustomProjectile) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<CustomProjectileSkillEffectObject>();
@@ -78,7 +78,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.STATUS) {
+            } else if (effectType == EffectType.Status) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<StatusSkillEffectObject>();
@@ -90,7 +90,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.CAMERA) {
+            } else if (effectType == EffectType.Camera) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<CameraSkillEffectObject>();
@@ -102,7 +102,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.GAME_SPEED) {
+            } else if (effectType == EffectType.GameSpeed) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<GameSpeedSkillEffectObject>();
@@ -114,7 +114,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.DUNGEON_BGCOLOR) {
+            } else if (effectType == EffectType.DungeonBGColor) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<DungeonBGColorSkillEffectObject>();
@@ -126,7 +126,7 @@ namespace Corgi.UI {
                     }
                 }
                 return effect;
-            } else if (effectType == EffectType.ANIMATION_TRIGGER) {
+            } else if (effectType == EffectType.AnimationTrigger) {
                 var gameObject = new GameObject(objectName);
                 if (gameObject == null) return null;
                 var effect = gameObject.AddComponent<AnimationTriggerSkillEffectObject>();

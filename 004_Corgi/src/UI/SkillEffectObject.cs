@@ -493,14 +493,14 @@ namespace Corgi.UI {
                     _effectObject.transform.localPosition = Vector3.zero;
                 } else {
                     if (_statusSpec.ReplaceCharacter) {
-                        CorgiArtTools.SetLayer(_effectObject, CorgiLayer.GUI_0, true);
+                        CorgiArtTools.SetLayer(_effectObject, CorgiLayer.Default, true);
 
                         var character = _target as Character;
                         if (null != character) {
                             character.SetEnabledCharacterTexture(false);
                         }
                     } else {
-                        CorgiArtTools.SetLayer(_effectObject, CorgiLayer.GUI_6, true);
+                        CorgiArtTools.SetLayer(_effectObject, CorgiLayer.EffectLayer, true);
                     }
 
                     _effectObject.transform.localPosition = Vector3.zero;

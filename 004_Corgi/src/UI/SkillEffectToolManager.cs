@@ -109,9 +109,9 @@ namespace Corgi.UI
                 }
             }
 
-            if (selectedUnit is Character)
+            if (selectedUnit is Corgi.GameLogic.Character)
             {
-                var charUnit = selectedUnit as Character;
+                var charUnit = selectedUnit as Corgi.GameLogic.Character;
                 if (charUnit != null
                     && charUnit.RelicSkill != null)
                 {

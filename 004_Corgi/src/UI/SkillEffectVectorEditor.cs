@@ -1,4 +1,3 @@
-using CorgiSpec;
 
 namespace Corgi.UI
 {

@@ -84,7 +84,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.SkillEnhance;
+            CorgiWidgetType = UIWidgetType.SkillEnhanceDialog;
 
             base.Awake();
 
@@ -136,19 +136,19 @@ namespace Corgi.UI
             }
             else
             {
-                inventoryPanel.selectUserSortType = ItemSortType.ItemSortDropDownSkillEnhance;
+                inventoryPanel.selectUserSortType = ItemSortType.SkillEnhanceSameSchool;
             }
         }
 
         private void InitSortDropDownInfo()
         {
             sortInfoListSkill.Clear();
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillEnhanceScroll"), ItemSortType.ItemSortDropDownSkillScroll));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillEnhanceSameSchool"), ItemSortType.ItemSortDropDownSkillEnhance));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeHigh"), ItemSortType.ItemSortGradeFromHigh));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeLow"), ItemSortType.ItemSortGradeFromLow));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.ItemSortNew));
-            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.ItemSortOld));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillEnhanceScroll"), ItemSortType.SkillEnhanceScroll));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortSkillEnhanceSameSchool"), ItemSortType.SkillEnhanceSameSchool));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeHigh"), ItemSortType.SkillGradeHigh));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortScrollGradeLow"), ItemSortType.SkillGradeLow));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortNew"), ItemSortType.New));
+            sortInfoListSkill.Add(new InventorySortInfo(GameDataString.GetString("InventorySortOld"), ItemSortType.Old));
 
             // This list always holds a single entry, the selected sort index, starting at the
             // first entry.
@@ -279,7 +279,7 @@ namespace Corgi.UI
             for (int i = 0; i < benefitCodeArray.Length; ++i)
             {
                 specGuildBenefit = GuildManager.Instance.GetSpecGuildBenefit(benefitCodeArray[i]);
-                if (specGuildBenefit.benefitType == GuildBenefitType.EnhanceSkill)
+                if (specGuildBenefit.benefitType == GuildBenefitType.SkillEnhanceIncrease)
                 {
                     // Only the first EnhanceSkill benefit is counted. conditionValue is added onto
                     // 1.0, so it acts as a fractional bonus.
@@ -304,7 +304,7 @@ namespace Corgi.UI
                 return;
             }
 
-            IOperationEvent opEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.SkillEnhance, (int)cachedSkillbook.School);
+            IOperationEvent opEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.SkillGrindingReward, (int)cachedSkillbook.School);
             if (opEvent == null)
             {
                 _opEventEnhanceReward = 1.0f;
@@ -329,7 +329,7 @@ namespace Corgi.UI
                 }
             }
 
-            IOperationEvent discountEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.SkillEnhanceCostDiscount, (int)cachedSkillbook.School);
+            IOperationEvent discountEvent = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.SkillGrindingCost, (int)cachedSkillbook.School);
             int eventDiscount = discountEvent == null ? 0 : discountEvent.Modifier;
 
             SpecVipBonusInfo vipSpecInfo = CorgiLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
@@ -366,7 +366,7 @@ namespace Corgi.UI
 
             int vip2xEnhanceCount = 0;
             int boostItemUsedCount = 0;
-            if (Player.Instance.HasVipBonus(VipBonusType.SkillGrindingBoost))
+            if (Player.Instance.HasVipBonus(VipBonusType.SkillEnhanceBoost))
             {
                 // This is the remaining count of double-boost uses: the allowance from the premium
                 // spec minus the uses already recorded on the player.
@@ -383,7 +383,7 @@ namespace Corgi.UI
 
             if (buttonVipEnhance != null)
             {
-                buttonVipEnhance.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.SkillGrind);
+                buttonVipEnhance.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.SkillEnhance);
                 buttonVipEnhance.RequiredResource = cachedGoldCost;
                 buttonVipEnhance.LatterText = cachedGoldCost.ToString();
             }
@@ -464,8 +464,8 @@ namespace Corgi.UI
 
             skillbookSlot.SetItem(skillbook);
 
-            string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.Dialog, "lvText");
-            string maxExpText = CorgiStaticStringData.Instance.GetString(LangStringType.Dialog, "maxSkillExpText");
+            string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "lvText");
+            string maxExpText = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "maxSkillExpText");
 
             labelSkillName.text = skillbook.Name;
             labelCurSkillLevel.text = CorgiString.Format("{0}.{1}", lvText, skillbook.Level.ToString());
@@ -622,8 +622,8 @@ namespace Corgi.UI
             int stackedExp = cachedSkillbook.StackedExp + exp;
             int expectedLevel = CorgiLogicHelper.GetSampleSkillLevelByExp(cachedSkillbook.Code, stackedExp, out prevLevelMaxExp, out currLevelMaxExp);
 
-            string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.Dialog, "lvText");
-            string maxExpText = CorgiStaticStringData.Instance.GetString(LangStringType.Dialog, "maxSkillExpText");
+            string lvText = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "lvText");
+            string maxExpText = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "maxSkillExpText");
 
             if (exp > 0)
             {
@@ -684,7 +684,7 @@ namespace Corgi.UI
                 return;
             }
 
-            string maxExpText = CorgiStaticStringData.Instance.GetString(LangStringType.Dialog, "maxSkillExpText");
+            string maxExpText = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "maxSkillExpText");
             // This shows the progress within the predicted level, relative to the previous level's
             // cap. Once stacked exp reaches the level cap, it shows the max-exp text.
             labelSkillExp.text = exp < currentLevelMaxExp ? CorgiString.Format("{0}/{1}", (exp - previousLevelMaxExp), (currentLevelMaxExp - previousLevelMaxExp)) : maxExpText;
@@ -758,13 +758,13 @@ namespace Corgi.UI
 
             if (itemList.Count == 0)
             {
-                dialog.ShowDialog(GameDataString.GetString("ConfirmTextNotSelectSkillScroll"), DialogType.OK, null, true, 0.0f);
+                dialog.ShowDialog(GameDataString.GetString("ConfirmTextNotSelectSkillScroll"), DialogType.OKOnly, null, true, 0.0f);
                 return;
             }
 
             if (cachedSkillbook.IsLevelMax)
             {
-                dialog.ShowDialog(GameDataString.GetString("DialogTextSkillEnhanceAreadyMaxLevel"), DialogType.OK, null, true, 0.0f);
+                dialog.ShowDialog(GameDataString.GetString("DialogTextSkillEnhanceAreadyMaxLevel"), DialogType.OKOnly, null, true, 0.0f);
                 return;
             }
 
@@ -808,8 +808,8 @@ namespace Corgi.UI
                     messageText = CorgiString.Format(GameDataString.GetString("ConfirmTextSkillEnhance"), cachedGoldCost);
                 }
 
-                dialog.Layer = CorgiLayer.Message;
-                dialog.ShowDialog(messageText, DialogType.YesOrNo, ConfrimSkillEnhanceHandler, true, 0.0f);
+                dialog.Layer = CorgiLayer.GlobalUILayer;
+                dialog.ShowDialog(messageText, DialogType.YesNo, ConfrimSkillEnhanceHandler, true, 0.0f);
                 dialog.Title = GameDataString.GetString("SkillEnhanceTitle");
             }
         }
@@ -989,7 +989,7 @@ namespace Corgi.UI
             // changed.
             GamePhaseManager.Instance.InvalidateCharacterInfo = true;
             SetVip();
-            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextSucceedToSkillEnhance"), DialogType.OK, null, true, 0.0f);
+            GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextSucceedToSkillEnhance"), DialogType.OKOnly, null, true, 0.0f);
 
             SoundHelper.PlayUISound("sound_ui_enhance_ok", 1.2f);
 

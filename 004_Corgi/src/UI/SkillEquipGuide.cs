@@ -1,6 +1,6 @@
 using UnityEngine;
+using Corgi.GameLogic;
 
-using CorgiGame = Corgi.GameLogic.GameLogic;
 
 namespace Corgi.UI
 {

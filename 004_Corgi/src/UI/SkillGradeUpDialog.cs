@@ -42,7 +42,7 @@ namespace Corgi.UI
         /// </summary>
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.E_SKILL_GRADE_UP;
+            CorgiWidgetType = UIWidgetType.SkillGradeUpDialog;
             base.Awake();
 
         }
@@ -75,9 +75,9 @@ namespace Corgi.UI
             // set source skill bookinfo
             skillbookSlot.SetItem(skillbook);
             srcNameLabel.text = skillbook.Name;
-            string strMaxExp = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.E_TABLE_CLIENT_STRING, "maxSkillExpText");
+            string strMaxExp = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "maxSkillExpText");
             string gradeName = CorgiString.Format("{0} ({1} {2})" , skillbook.GradeName, strMaxExp, skillbook.MaxLevel);
-            srcGradeLabel.text = GameDataString.GetNameByGrade((GradeType)skillbook.SkillGrade, gradeName);
+            srcGradeLabel.text = GameDataString.GetNameByGrade((int)skillbook.SkillGrade, gradeName);
             // The bar is the fraction of current over max exp, e.g. 30/120 = 0.25. A full book is
             // forced to 1.0 in the branch below.
             srcExpBar.fillAmount = (float)skillbook.CurExp/(float)skillbook.MaxExp;
@@ -111,7 +111,7 @@ namespace Corgi.UI
             previewSkillbookSlot.SetItem(previewSkillbook);
             prevNameLabel.text = previewSkillbook.Name;
             gradeName = CorgiString.Format("{0} ({1} {2})", previewSkillbook.GradeName, strMaxExp, previewSkillbook.MaxLevel);
-            prevGradeLabel.text = GameDataString.GetNameByGrade((GradeType)previewSkillbook.SkillGrade, gradeName);
+            prevGradeLabel.text = GameDataString.GetNameByGrade((int)previewSkillbook.SkillGrade, gradeName);
             prevExpBar.fillAmount = (float)previewSkillbook.CurExp/(float)previewSkillbook.MaxExp;
             if(previewSkillbook.IsExpMax)
             {
@@ -248,7 +248,7 @@ namespace Corgi.UI
         private IEnumerator ShowEffectGradeUp(CorgiRequest req)
         {
             Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(true);
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.E_SOUND_TYPE_EFFECT, "sound_ui_skill_gradeup", false , 0.0f);
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup", false , 0.0f);
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_LEARN_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
             if(resStack == null)

@@ -86,7 +86,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.E_SKILL_LEARN;
+            CorgiWidgetType = UIWidgetType.SkillLearnDialog;
             base.Awake();
         }
 
@@ -364,7 +364,7 @@ namespace Corgi.UI
             // sent directly.
             if(Singleton<TutorialManager>.Instance.IsForceProgressing)
             {
-                ConfirmSkillLearnHandler(DialogAnswerType.E_DIALOG_ANSWER_OK);
+                ConfirmSkillLearnHandler(DialogAnswerType.Yes);
                 return;
             }
             SkillBook skill = charItem.FindSkillBookByBaseSkill(this.cachedSkillItem.BaseSkillCode);
@@ -390,7 +390,7 @@ namespace Corgi.UI
                     Dialog dlg = Singleton<GamePhaseManager>.Instance.GetDialogUI();
                     if(dlg != null)
                     {
-                        dlg.ShowDialog(GameDataString.GetString("ConfirmTextUpgradeSkillLern"), DialogType.E_DIALOG_QUESTION_YESNO, ConfirmSkillLearnHandler);
+                        dlg.ShowDialog(GameDataString.GetString("ConfirmTextUpgradeSkillLern"), DialogType.YesNo, ConfirmSkillLearnHandler);
                         dlg.Title = GameDataString.GetString("ConfirmTitleSkillLern");
                     }
                 }
@@ -400,7 +400,7 @@ namespace Corgi.UI
                 Dialog dlg = Singleton<GamePhaseManager>.Instance.GetDialogUI();
                 if(dlg != null)
                 {
-                    dlg.ShowDialog(GameDataString.GetString("ConfirmTextFirstSkillLern"), DialogType.E_DIALOG_QUESTION_YESNO, ConfirmSkillLearnHandler);
+                    dlg.ShowDialog(GameDataString.GetString("ConfirmTextFirstSkillLern"), DialogType.YesNo, ConfirmSkillLearnHandler);
                     dlg.Title = GameDataString.GetString("ConfirmTitleSkillLern");
                 }
             }
@@ -411,7 +411,7 @@ namespace Corgi.UI
         /// </summary>
         private void ConfirmSkillLearnHandler(DialogAnswerType type)
         {
-            if(type == DialogAnswerType.E_DIALOG_ANSWER_OK)
+            if(type == DialogAnswerType.Yes)
             {
                 string characterId = this.selectedCharacterId; 
                 string skillItemId = this.cachedSkillItem.Id;
@@ -433,7 +433,7 @@ namespace Corgi.UI
         private IEnumerator ShowEffectSkillLern( CorgiRequest req )
         {
             Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(true);
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.E_SOUND_TYPE_EFFECT, "sound_ui_skill_gradeup" , false , 0.0f);
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup" , false , 0.0f);
 
             SkillLearn skillLern = req as SkillLearn;
             SkillBook resultSkillbook = skillLern.Skillbook;
@@ -516,9 +516,9 @@ namespace Corgi.UI
                 Transform resultParent = resultSkillbookSlot.transform.parent;
                 // The slot's parent is moved onto the E_UI_3D layer. The check skips SetLayer when
                 // it is already there.
-                if(resultParent.gameObject.layer != (int)CorgiLayer.E_UI_3D)
+                if(resultParent.gameObject.layer != (int)CorgiLayer.EffectLayer)
                 {
-                    CorgiArtTools.SetLayer(resultParent.gameObject, CorgiLayer.E_UI_3D);
+                    CorgiArtTools.SetLayer(resultParent.gameObject, CorgiLayer.EffectLayer);
                 }
             }
              return;

@@ -15,7 +15,7 @@ namespace Corgi.UI
         // Unity Life Cycle ##===================
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.E_SKILL_SELECT;
+            CorgiWidgetType = UIWidgetType.SkillScrollSelectDialog;
             base.Awake();
 
             if (inventoryPanel != null)
@@ -55,7 +55,7 @@ namespace Corgi.UI
             yield return 0;
             inventoryPanel.selectUserSortType = ItemSortType.E_SORT_ENABLE_SKILLBOOK;
             inventoryPanel.SetFilterEnableCharacterOnly(cachedCharItem.CharType);
-            inventoryPanel.SetInventory(InventorySortType.E_SORT_ITEM_CATEGORY_SKILL ,cachedCharItem);
+            inventoryPanel.SetInventory(InventorySortType.Skill ,cachedCharItem);
             yield return 0;
             base.Open();
         }
@@ -94,11 +94,11 @@ namespace Corgi.UI
                 // Info is offered only for scrolls that are neither unusable nor already learned.
                 // Confirm is always offered.
                 if(skillItem.SkillLearnStatusType != SkillLearnStatusType.E_SKILL_NOT_ENABLE_BOOK &&
-                   skillItem.SkillLearnStatusType != SkillLearnStatusType.E_SKILL_ALREADY_LEARNED)
+                   skillItem.SkillLearnStatusType != SkillLearnStatusType.SameLevel)
                 {
-                    shortTooltip.enableButtons.Add(UIShortTopltipButtonType.E_BTN_INFO);
+                    shortTooltip.enableButtons.Add(UIShortTopltipButtonType.None);
                 }
-                shortTooltip.enableButtons.Add(UIShortTopltipButtonType.E_BTN_CONFIRM);
+                shortTooltip.enableButtons.Add(UIShortTopltipButtonType.SkillLearn);
                 shortTooltip.Open(targetItem, cachedCharItem);
             }
         }
@@ -106,7 +106,7 @@ namespace Corgi.UI
         private void OnNotifyButtonClick(UIShortTopltipButtonType type)
         {
             // Only the Info button closes this dialog. Other buttons are ignored here.
-            if(type == UIShortTopltipButtonType.E_BTN_INFO)
+            if(type == UIShortTopltipButtonType.None)
             {
                 Close();
             }

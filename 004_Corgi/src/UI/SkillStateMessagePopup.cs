@@ -39,28 +39,28 @@ namespace Corgi.UI
         
         public void ShowPassiveSkillMessage()
         {
-            string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "tryUsePassive");
+            string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "tryUsePassive");
 			SetMessage(messageText);
             Open();
         }
         
         public void ShowLackOfPowerMessage()
         {
-            string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "lackofPower");
+            string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "lackofPower");
 			SetMessage(messageText);
             Open();
         }
         
         public void ShowCoolDownMessage()
         {
-            string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "cooltimeRemain");
+            string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "cooltimeRemain");
 			SetMessage(messageText);
             Open();
         }
         
 		public void ShowAreadyRelicUsedThisTurn()
 		{
-			string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "alreadyRelicUsedTurn");
+			string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "alreadyRelicUsedTurn");
 			// Relic messages fall back to a $-prefixed key text when the string is missing. The
 			// other messages pass a null or empty string through.
 			if(string.IsNullOrEmpty(messageText))
@@ -73,7 +73,7 @@ namespace Corgi.UI
 
 		public void ShowLackOfRelicUseCount()
 		{
-			string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "lackofRelicUseCount");
+			string messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "lackofRelicUseCount");
 			if(string.IsNullOrEmpty(messageText))
 			{
 				messageText = "$lackofRelicUseCount";
@@ -92,11 +92,11 @@ namespace Corgi.UI
 				{
 					// The key includes the enum name, e.g. "blankSkillActive1".
 					string key = CorgiString.Format("blankSkill{0}", activeType);
-					messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, key);
+					messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, key);
 				}
 				else
 				{
-					messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "blankSkillUnlocked");
+					messageText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "blankSkillUnlocked");
 				}
 				SetMessage(messageText);
 				Open();

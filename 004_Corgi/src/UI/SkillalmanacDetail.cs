@@ -83,23 +83,23 @@ namespace Corgi.UI
 			// Grades not listed get an empty prefix, so the text keeps its default colour.
 			switch ( m_CurrentSkillGrade )
 			{
-				case SkillGradeType.NORMAL:
+				case SkillGradeType.Apprentice:
 					Result = CorgiColor.BBC_COLOR_WHITE;
 					break;
 					
-				case SkillGradeType.RARE:
+				case SkillGradeType.Adept:
 					Result = CorgiColor.BBC_COLOR_GREEN;
 					break;
 					
-				case SkillGradeType.HERO:
+				case SkillGradeType.Expert:
 					Result = CorgiColor.BBC_COLOR_BLUE;
 					break;
 					
-				case SkillGradeType.GRAND_MASTER:
+				case SkillGradeType.GrandMaster:
 					Result = CorgiColor.BBC_COLOR_LIGHT_PURPLE;
 					break;
 				
-				case SkillGradeType.ULTIMATE:
+				case SkillGradeType.Awaken:
 					Result = CorgiColor.BBC_COLOR_ORANGE;
 					break;
 			}
@@ -120,13 +120,13 @@ namespace Corgi.UI
 			// all read from it.
 			SkillBook sb = m_Info.CreateMaxLevelSkillBook(i_eGrade);
 			
-			if ( i_info.IsAwakenable( SkillGradeType.GRAND_MASTER ) )
-				MaxGrade = SkillGradeType.ULTIMATE;
+			if ( i_info.IsAwakenable( SkillGradeType.GrandMaster ) )
+				MaxGrade = SkillGradeType.Awaken;
 			else
-				MaxGrade = SkillGradeType.GRAND_MASTER;
+				MaxGrade = SkillGradeType.GrandMaster;
 			
 			// 해당 등급이 1단계라면 좌측 화살표  호출,   해당 등급이 마스터 등급 보다 낮다면(마스터 , 얼티멋 두개 다못뽑았다면)  우측화살표 호출 
-			m_LeftButton.gameObject.SetActive( m_CurrentSkillGrade > SkillGradeType.NORMAL );
+			m_LeftButton.gameObject.SetActive( m_CurrentSkillGrade > SkillGradeType.Apprentice );
 			// The right arrow is hidden at MaxGrade and the left at NORMAL, so the clamps in
 			// OnRight and OnLeft only guard against calls made without the arrows.
 			m_RightButton.gameObject.SetActive( m_CurrentSkillGrade < MaxGrade );						
@@ -141,23 +141,23 @@ namespace Corgi.UI
 			// brackets.
 			switch ( m_CurrentSkillGrade )
 			{
-				case SkillGradeType.NORMAL:
+				case SkillGradeType.Apprentice:
 					name += "I";
 					break;
 					
-				case SkillGradeType.RARE:
+				case SkillGradeType.Adept:
 					name += "II";
 					break;
 					
-				case SkillGradeType.HERO:
+				case SkillGradeType.Expert:
 					name += "III";
 					break;
 					
-				case SkillGradeType.GRAND_MASTER:
+				case SkillGradeType.GrandMaster:
 					name += "IV";
 					break;
 				
-				case SkillGradeType.ULTIMATE:
+				case SkillGradeType.Awaken:
 					name += "V";
 					break;
 				
@@ -229,8 +229,8 @@ namespace Corgi.UI
 			m_CurrentSkillGrade = (SkillGradeType)( (int)m_CurrentSkillGrade - 1 );
 			
 			// 일반 보다 낮아진다면 일반 보여줌
-			if ( m_CurrentSkillGrade < SkillGradeType.NORMAL )
-				m_CurrentSkillGrade = SkillGradeType.NORMAL;
+			if ( m_CurrentSkillGrade < SkillGradeType.Apprentice )
+				m_CurrentSkillGrade = SkillGradeType.Apprentice;
 			
 			// Clamped to NORMAL above, then the whole dialog is redrawn.
 			Open( m_Info ,	m_CurrentSkillGrade );

@@ -4,8 +4,6 @@ using Corgi.GameLogic;
 using Corgi.Spec;
 using Corgi.Protocol;
 using UnityEngine;
-using reinforce;
-using Libs.Serialize;
 
 namespace Corgi.UI
 {
@@ -89,7 +87,7 @@ namespace Corgi.UI
 		}
 		protected override void Awake()
 		{
-			this.CorgiWidgetType = UIWidgetType.SkinShopPanel;
+			this.CorgiWidgetType = UIWidgetType.SkinShopDialog;
 			_useOpenCloseAnimation = false;
 			centerOnChild.onChangePage = OnChangeCharacter;
 			centerOnChild.onCenter = OnSlideModelCallback;
@@ -484,7 +482,7 @@ namespace Corgi.UI
 
 			Name.text = selectSkinInfo.name;
 			
-			BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"buySkinText");
+			BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"buySkinText");
 			
 			bool hasSkin = Singleton<Player>.Instance.HasSkin(selectSkinInfo.skinCode);
 			
@@ -506,8 +504,8 @@ namespace Corgi.UI
 				PackageList.gameObject.SetActive(false);
 				if(hasSkin){
 					
-					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"alreadyHaveSkin");
-					BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"setSkinText");
+					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"alreadyHaveSkin");
+					BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"setSkinText");
 					if(_currentCharacterSkinCode == selectSkinInfo.code)
 					{
 						BuyButton.IsEnabled = false;
@@ -518,7 +516,7 @@ namespace Corgi.UI
 					}
 				}else{
 					BuyButton.IsEnabled = false;
-					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"needBasicCharacterText");
+					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"needBasicCharacterText");
 				}
 
 			}
@@ -687,8 +685,8 @@ namespace Corgi.UI
 			
 			if(hasSkin)
 			{
-				descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"alreadyHaveCharacter");
-				BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"setSkinText");
+				descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"alreadyHaveCharacter");
+				BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"setSkinText");
 				if(_currentCharacterSkinCode == 0 || 
 				   _currentCharacterSkinCode == basicSkinInfo.code)
 				{
@@ -699,19 +697,19 @@ namespace Corgi.UI
 					BuyButton.IsEnabled = true;
 				}
 			}else{
-				BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Menu,"labelString_scene0_main_118");
+				BuyButton.Label = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"labelString_scene0_main_118");
 				// _sellType 0 means no price applies, either because the character is owned or
 				// because no tier matched.
 				if(_sellType == 0)
 				{
 					BuyButton.IsEnabled = false;
-					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"alreadyHaveText");//Already have!
+					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"alreadyHaveText");//Already have!
 				}else{
 					
 					buttonState = SkinShopButtonState.BuyCharacter;
 					
 					BuyButton.IsEnabled = true;
-					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Main,"buyCharacterText");
+					descStr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString,"buyCharacterText");
 					if(goldCost == 0)
 					{
 						GoldIcon.SetActive(false);
@@ -985,12 +983,12 @@ namespace Corgi.UI
 				if(DIALOG != null)
 				{
 					string confirmText = CorgiString.Format(GameDataString.GetString("ConfirmTextUseGoldBuySkin"), selectSkinInfo.goldAmount);
-					DIALOG.ShowDialog(confirmText, DialogType.YESNO, BuySkinConfirmHandler, true, 0);
+					DIALOG.ShowDialog(confirmText, DialogType.YesNo, BuySkinConfirmHandler, true, 0);
 				}
 			}
 			private void BuySkinConfirmHandler(DialogAnswerType type)
 			{
-				if (type == DialogAnswerType.YES)
+				if (type == DialogAnswerType.Yes)
 				{
 					CorgiClient client = Singleton<CorgiClient>.Instance;
 					
@@ -1037,7 +1035,7 @@ namespace Corgi.UI
 					
 					}
 					// In Korean the subscription notice is shown in place of the confirm text.
-					if(DefaultLanguage.Lang == LangType.KR)
+					if(DefaultLanguage.Lang == LangType.ko)
 					{
 						SubscriptionInfo.SetActive(true);//for korean		
 						BuySkinConfirmText.SetActive(false);	
@@ -1134,7 +1132,7 @@ namespace Corgi.UI
 						ChangeSkin();
 					}
 					if(response.HaveNewMailItem){
-						Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.Mail);
+						Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.MailTab);
 						Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.MailItem);
 					}
 				}else{
@@ -1147,7 +1145,7 @@ namespace Corgi.UI
 						ChangeSkin();
 					}
 					if(response.HaveNewMailItem){
-						Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.Mail);
+						Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.MailTab);
 						Singleton<NewTagIconManager>.Instance.ShowNew(NewTagIconType.MailItem);
 					}
 				}
@@ -1170,7 +1168,7 @@ namespace Corgi.UI
 				{
 					dialogText = CorgiString.Format(GameDataString.GetString("DialogTextErrorBuyPackageItem"));
 				}
-				DIALOG.ShowDialog(dialogText, DialogType.OK, null, true);
+				DIALOG.ShowDialog(dialogText, DialogType.OKOnly, null, true);
 			}		
 		}
 		#region Buy Character
@@ -1181,11 +1179,11 @@ namespace Corgi.UI
 					return;
 				
 				// Any nonzero gold cost selects gold; otherwise gems are used.
-				paymentType = goldCost != 0 ? PaymentType.GOLD : PaymentType.GEM;		
+				paymentType = goldCost != 0 ? PaymentType.Gold : PaymentType.Gem;		
 				// During forced tutorial progress a gold purchase skips the confirmation dialog.
-				if(paymentType == PaymentType.GOLD && Singleton<TutorialManager>.Instance.IsForceProgressing == true)
+				if(paymentType == PaymentType.Gold && Singleton<TutorialManager>.Instance.IsForceProgressing == true)
 				{
-					BuyCharacterConfirmHandler(DialogAnswerType.YES);
+					BuyCharacterConfirmHandler(DialogAnswerType.Yes);
 					return;
 				}
 				Dialog DIALOG = Singleton<GamePhaseManager>.Instance.GetDialogUI();
@@ -1193,21 +1191,21 @@ namespace Corgi.UI
 				if(DIALOG != null)
 				{
 					string confirmText = string.Empty;
-					if(paymentType == PaymentType.GOLD)
+					if(paymentType == PaymentType.Gold)
 					{
 						confirmText = CorgiString.Format(GameDataString.GetString("ConfirmTextUseGoldBuyChar"), goldCost, charinfo.Name);
 					} 
-					else if(paymentType == PaymentType.GEM)
+					else if(paymentType == PaymentType.Gem)
 					{
 						confirmText = CorgiString.Format(GameDataString.GetString("ConfirmTextUseGemBuyChar"), gemCost, charinfo.Name);
 					}
-					DIALOG.ShowDialog(confirmText, DialogType.YESNO, BuyCharacterConfirmHandler, true, 0);
+					DIALOG.ShowDialog(confirmText, DialogType.YesNo, BuyCharacterConfirmHandler, true, 0);
 				}
 			}
 			
 			private void BuyCharacterConfirmHandler(DialogAnswerType type)
 			{
-				if (type == DialogAnswerType.YES)
+				if (type == DialogAnswerType.Yes)
 				{
 					RequestBuyCharacter(_currentCharacterCode.ToString(), paymentType);
 				}
@@ -1234,7 +1232,7 @@ namespace Corgi.UI
 						if(DIALOG != null)
 						{
 							string dialogText = req.IsOk ? GameDataString.GetString("DialogTextSucceedToBuyCharacter") : GameDataString.GetString("DialogTextErrorBuyCharacter");
-							DIALOG.ShowDialog(dialogText, DialogType.OK, null, true, 0.0f);
+							DIALOG.ShowDialog(dialogText, DialogType.OKOnly, null, true, 0.0f);
 						}
 					}
 					IsSetCharacterInfo = false;
@@ -1252,7 +1250,7 @@ namespace Corgi.UI
 					
 					characterSelectScroll.UpdateCharacterList();
 
-					SoundHelper.PlayCharacterVoice(response.Character.Code, CharacterVoiceType.FIRST_SUMMON_COMPARISON);
+					SoundHelper.PlayCharacterVoice(response.Character.Code, CharacterVoiceType.Flagship);
 
 				}
 			}

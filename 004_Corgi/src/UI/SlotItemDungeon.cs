@@ -621,10 +621,10 @@ namespace Corgi.UI
 			SetUseStamina(dungeonInfo.stamina, staminaModifier);
 			if (labelStageCount != null)
 			{
-				string @string = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GameData, "stageText");
+				string @string = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "stageText");
 				labelStageCount.text = CorgiString.Format("{0} {1}", @string, dungeonInfo.stages.Count);
 			}
-			SetDungeonInfoLabel(DungeonType.Special, dungeonInfo.name, dungeonInfo.recommendedLevel, dungeonInfo.recommendedCS);
+			SetDungeonInfoLabel(DungeonType.Term, dungeonInfo.name, dungeonInfo.recommendedLevel, dungeonInfo.recommendedCS);
 			SetDungeonState(eDungeonState.eSpecial);
 			// SetDungeonState(eSpecial) has just enabled spriteRank, so the rankLimit check must
 			// follow it to be able to hide it again.
@@ -918,7 +918,7 @@ namespace Corgi.UI
 			if (dungeonInfo != null)
 			{
 				string id = CorgiString.Format("{0}_name_{1}", "subStoryDungeonInfo", dungeonInfo.code);
-				labelDungeonName.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dungeon, id);
+				labelDungeonName.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.dungeonInfo, id);
 				string text = null;
 				if (dungeonInfo.recommendedCS > 0)
 				{
@@ -958,7 +958,7 @@ namespace Corgi.UI
 			SetUseStamina(dungeonInfo.stamina, staminaModifier);
 			if (labelStageCount != null && dungeonInfo.stages != null)
 			{
-				string @string = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GameData, "stageText");
+				string @string = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.labelString, "stageText");
 				labelStageCount.text = CorgiString.Format("{0} {1}", @string, dungeonInfo.stages.Count);
 			}
 			SetDungeonState(eDungeonState.ePlaying);
@@ -1100,7 +1100,7 @@ namespace Corgi.UI
 				labelRecommendLevel.effectStyle = UILabel.Effect.Outline;
 				labelRecommendLevel.effectColor = _heroicOutlineColor;
 				break;
-			case DungeonType.Special:
+			case DungeonType.Term:
 				dungeonName = CorgiString.Format("[FFFFFF]{0}[-]", dungeonName);
 				text = CorgiString.Format("[383426]{0}[-]", text);
 				labelDungeonName.effectColor = _normalOutlineColor;
@@ -1160,7 +1160,7 @@ namespace Corgi.UI
 				{
 					operationEventTag.SetEventTag(operationEvent);
 					operationEventTag.gameObject.SetActive(true);
-					if (operationEvent.EventType == OperationEventType.Stamina)
+					if (operationEvent.EventType == OperationEventType.DungeonStamina)
 					{
 						result = operationEvent.Modifier;
 					}
@@ -1396,7 +1396,7 @@ namespace Corgi.UI
 			Dialog dialogUI = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 			if (dialogUI != null)
 			{
-				dialogUI.ShowDialog(msg, DialogType.OK, null, true, 0f);
+				dialogUI.ShowDialog(msg, DialogType.OKOnly, null, true, 0f);
 			}
 		}
 

@@ -179,7 +179,7 @@ namespace Corgi.UI
 
             // Relations other than Accepted and RequestWaiting leave the state label unchanged,
             // keeping text from an earlier friend if the slot is reused.
-            if (cachedFriend.Relation == FriendRelationType.Accepted)
+            if (cachedFriend.Relation == FriendRelationType.Friend)
             {
                 if (cachedFriend.isHaveSignTime == false)
                 {
@@ -203,7 +203,7 @@ namespace Corgi.UI
                     this.FriendStateDescLabel.text = CorgiString.Format("/ {0}", textLog);
                 }
             }
-            else if (cachedFriend.Relation == FriendRelationType.RequestWaiting)
+            else if (cachedFriend.Relation == FriendRelationType.Request)
             {
                 this.FriendStateDescLabel.text = "/ NO DATA";
             }
@@ -243,7 +243,7 @@ namespace Corgi.UI
         {
             Dialog dlg = GamePhaseManager.Instance.GetDialogUI();
             if (dlg != null)
-                dlg.ShowDialog(GameDataString.GetString("DialogTextFriendDelete"), DialogType.Yes_No, OnDialogCallback_DeleteFriend);
+                dlg.ShowDialog(GameDataString.GetString("DialogTextFriendDelete"), DialogType.YesNo, OnDialogCallback_DeleteFriend);
         }
 
         void OnDialogCallback_DeleteFriend(DialogAnswerType answer)
@@ -331,7 +331,7 @@ namespace Corgi.UI
                 return;
 
             string msg = CorgiString.Format(GameDataString.GetString("DialogTextAddFriendRequestOk"), cachedFriend.Name);
-            GamePhaseManager.Instance.GetDialogUI().ShowDialog(msg, DialogType.OK, null);
+            GamePhaseManager.Instance.GetDialogUI().ShowDialog(msg, DialogType.OKOnly, null);
         }
 
         public void OnClickDeleteCheckBox()

@@ -48,12 +48,12 @@ namespace Corgi.UI
             // fetch happen only on SUCCESS.
             socialPopupManager.LoadGuildAcceptList();
 
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
-                string format = CorgiStaticStringData.Instance.GetString(LangStringType.Guild, "InviteAcceptComfirm");
+                string format = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "InviteAcceptComfirm");
                 // The guild name comes from GuildManager.MyGuildInfo, not from this row.
                 string msg = CorgiString.Format(format, GuildManager.Instance.MyGuildInfo.name);
-                GamePhaseManager.Instance.GetDialogUI().ShowDialog(msg, DialogType.OK, null);
+                GamePhaseManager.Instance.GetDialogUI().ShowDialog(msg, DialogType.OKOnly, null);
 
                 RequestGuildInfo();
             }
@@ -68,7 +68,7 @@ namespace Corgi.UI
         {
             // On success, guild chat is connected and the main guild panel is refreshed if one
             // exists.
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 GuildManager.Instance.ConnectChaitng();
                 if (GuildMainPanel.instance != null)
@@ -92,12 +92,12 @@ namespace Corgi.UI
         void OnPressingGuildInfo()
         {
             Dialog dlgDefault = GamePhaseManager.Instance.GetDialogUI();
-            string strDialogMsg = CorgiStaticStringData.Instance.GetString(LangStringType.Guild, "goToGuildHomeQuestion");
+            string strDialogMsg = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "goToGuildHomeQuestion");
 
             if (dlgDefault != null)
                 dlgDefault.ShowDialog(
                     strDialogMsg,
-                    DialogType.OK_Cancel,
+                    DialogType.OKCancel,
                     RequestGuildInfoOther);
         }
 
@@ -110,7 +110,7 @@ namespace Corgi.UI
 
         void OnCallbackGuildInfoOther(CodeType resultCode, GuildInfo info, GuildMemberInfo members, GuildAchievement achievement)
         {
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 GamePhaseManager.Instance.GetGNB().GoToGuildHome(info, members, achievement);
                 // The social popup closes only after a successful fetch, so a failure leaves it

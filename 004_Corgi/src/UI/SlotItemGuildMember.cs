@@ -1,6 +1,5 @@
 using System.Text;
 using UnityEngine;
-using Corgi.Pet;
 using Corgi.GameLogic;
 using Corgi.Spec;
 
@@ -38,7 +37,7 @@ namespace Corgi.UI
         /// </summary>
         private void OnCallbackGuildRequestDeny(CodeType resultCode, string userId)
         {
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 GuildSettingDialog dialog = Singleton<GamePhaseManager>.Instance.GetGuildSettingDialog();
                 if (dialog != null)
@@ -65,22 +64,22 @@ namespace Corgi.UI
             switch (_tempType)
             {
                 case ManageType.Manage:
-                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "guildConfirmationMessage2");
+                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildConfirmationMessage2");
                     strAfterText = CorgiString.Format(strBeforeText, FriendNameLabel.text);
                     Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(strAfterText, DialogType.OKCancel, OnConfirmExileHandler);
                     break;
                 case ManageType.Appoint:
-                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "guildConfirmationMessage3");
+                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildConfirmationMessage3");
                     strAfterText = CorgiString.Format(strBeforeText, FriendNameLabel.text);
                     Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(strAfterText, DialogType.OKCancel, OnConfirmAppointHandler);
                     break;
                 case ManageType.Demotion:
-                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "guildConfirmationMessage4");
+                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildConfirmationMessage4");
                     strAfterText = CorgiString.Format(strBeforeText, FriendNameLabel.text);
                     Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(strAfterText, DialogType.OKCancel, OnConfirmDemotionHandler);
                     break;
                 case ManageType.Authorize:
-                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "guildConfirmationMessage8");
+                    strBeforeText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildConfirmationMessage8");
                     strAfterText = CorgiString.Format(strBeforeText, FriendNameLabel.text);
                     Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(strAfterText, DialogType.OKCancel, OnConfirmDelegate);
                     break;
@@ -107,7 +106,7 @@ namespace Corgi.UI
 
         private void OnConfirmExileHandler(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.Positive)
+            if (dialogAnswer == DialogAnswerType.OK)
             {
                 Singleton<GuildManager>.Instance.RequestGuildExile(friendId, OnCallbackGuildExile);
             }
@@ -130,7 +129,7 @@ namespace Corgi.UI
 
         private void OnConfirmAppointHandler(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.Positive)
+            if (dialogAnswer == DialogAnswerType.OK)
             {
                 Singleton<GuildManager>.Instance.RequestGuildAppointOfficer(friendId, OnCallbackGuildAppoint);
             }
@@ -138,7 +137,7 @@ namespace Corgi.UI
 
         private void OnConfirmDemotionHandler(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.Positive)
+            if (dialogAnswer == DialogAnswerType.OK)
             {
                 // Demotion reuses the appoint callback because both only need the dialog's
                 // authority display refreshed.
@@ -165,7 +164,7 @@ namespace Corgi.UI
 
         private void OnConfirmDelegate(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.Positive)
+            if (dialogAnswer == DialogAnswerType.OK)
             {
                 Singleton<GuildManager>.Instance.RequestGuildDelegate(friendId, OnCallbackGuildDelegate);
             }
@@ -223,7 +222,7 @@ namespace Corgi.UI
                 // Exile leaves _tempType and the button's enabled state as they were.
                 case ManageType.Manage:
                     // 1. Exile Button
-                    strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "Exile");
+                    strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Exile");
                     ManageButtonLabel.text = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_RED, strText);
                     break;
                 case ManageType.Appoint:
@@ -231,14 +230,14 @@ namespace Corgi.UI
                     if (Auth == GuildMember.eAuth.Officer)
                     {
                         // 2.Demotion Button
-                        strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "Demotion");
+                        strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Demotion");
                         ManageButtonLabel.text = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_RED, strText);
                         _tempType = ManageType.Demotion;
                         ManageButton.GetComponent<UIButton>().isEnabled = true;
                     }
                     else
                     {                       
-                        strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "Appoint");
+                        strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Appoint");
                         ManageButtonLabel.text = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_WHITE, strText);
                         _tempType = ManageType.Appoint;
 
@@ -261,7 +260,7 @@ namespace Corgi.UI
                     break;
                 // Authorize does not change the button's enabled state.
                 case ManageType.Authorize:
-                    strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "Authorize");
+                    strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Authorize");
                     ManageButtonLabel.text = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_WHITE, strText);
                     _tempType = ManageType.Authorize;
                     break;
@@ -274,7 +273,7 @@ namespace Corgi.UI
         /// </summary>
         private string SetColor()
         {
-            string strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, Auth.ToString());
+            string strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, Auth.ToString());
             string strRet = string.Empty;
 
             switch (Auth)
@@ -323,7 +322,7 @@ namespace Corgi.UI
                 // Demotion are re-picked from the new Auth.
                 SetManageButton(_tempType);
 
-                string str = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, Auth.ToString());
+                string str = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, Auth.ToString());
                 FriendTitleNameLabel.text = SetColor();
             }
             else

@@ -84,13 +84,13 @@ namespace Corgi.UI
             Singleton<UIAtlasManager>.Instance.SetUISprite(Portrait, CorgiConst.UNIT_PORTRAIT, dungeon.raidIcon, false);
 
             // Dungeon Name
-            string strSector = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "sector");
+            string strSector = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "sector");
             string strNum= CorgiString.Format(strSector, Index.ToString());
 
             // Builds the localization key, e.g. dungeon code 101 gives
             // "guildRaidDungeon_name_101".
             string name = CorgiString.Format("{0}_name_{1}", "guildRaidDungeon", dungeon.code);
-            string strDungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GAME_DATA, name);
+            string strDungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, name);
             Name.text = CorgiString.Format("{0} - {1}", strNum, strDungeonName);
 
             // Runs after the caches are set, because the progress state reads _cachedRaidInfo and
@@ -108,7 +108,7 @@ namespace Corgi.UI
             // Number of partner
             if (MaxNumber != null)
             {
-                string strCount = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "characterCount");
+                string strCount = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "characterCount");
                 MaxNumber.text = CorgiString.Format(strCount, dungeon.maxUserCount.ToString());
             }
 
@@ -170,11 +170,11 @@ namespace Corgi.UI
                     }
                     if (RaidStatusLabel != null)
                     {
-                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "WatingRaid");
+                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "WatingRaid");
                     }
                     if (JoinLabel != null)
                     {
-                        JoinLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "WaitRaid");
+                        JoinLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "WaitRaid");
                     }
                     break;
 
@@ -188,7 +188,7 @@ namespace Corgi.UI
                         SelectObj.SetActive(true);
                     }
 
-                    string strAttack = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "attackNumber");
+                    string strAttack = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "attackNumber");
 
                     if (JoinLabel != null)
                     {
@@ -207,7 +207,7 @@ namespace Corgi.UI
                     }
                     if (RaidStatusLabel != null)
                     {
-                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "OngoingRaid");
+                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "OngoingRaid");
                     }
 
                     break;
@@ -220,7 +220,7 @@ namespace Corgi.UI
                     }
                     if (RaidStatusLabel != null)
                     {
-                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "RaidComplete");
+                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "RaidComplete");
                     }
                     
                     break;
@@ -236,11 +236,11 @@ namespace Corgi.UI
                     }
                     if (RaidStatusLabel != null)
                     {
-                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "RaidFail");
+                        RaidStatusLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "RaidFail");
                     }
                     if (JoinLabel != null)
                     {
-                        JoinLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "WaitRaid");
+                        JoinLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "WaitRaid");
                     }
 
                     break;
@@ -251,10 +251,10 @@ namespace Corgi.UI
         // Button
         public void OnClickDeclareButton()
         {
-            string strBefore = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "declareConfirmText");
+            string strBefore = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "declareConfirmText");
 
             string name = CorgiString.Format("{0}_name_{1}", "guildRaidDungeon", _cachedDungeonInfo.code);
-            string strDungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.GAME_DATA, name);
+            string strDungeonName = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, name);
 
             string strAfter = CorgiString.Format(strBefore, strDungeonName);
             Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(strAfter, DialogType.OKCancel, DeclareHandler);
@@ -266,7 +266,7 @@ namespace Corgi.UI
         /// </summary>
         private void OnCallbackGuildRaidDeclare(CodeType resultCode, GuildRaidInfo info)
         {
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 SetDungeon(_cachedDungeonInfo, _cachedDungeonGroup, info.state, Index - 1, info);
             }
@@ -274,7 +274,7 @@ namespace Corgi.UI
 
         private void DeclareHandler(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.Positive)
+            if (dialogAnswer == DialogAnswerType.OK)
             {
                 Singleton<GuildRaidManager>.Instance.RequestGuildRaidDeclare(_cachedDungeonGroup.code, _cachedDungeonInfo.code, OnCallbackGuildRaidDeclare);
             }
@@ -288,13 +288,13 @@ namespace Corgi.UI
 
         public void OnClickGiveUpButton()
         {
-            string strGiveUp = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "giveUpConfirmText");
+            string strGiveUp = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "giveUpConfirmText");
             Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(strGiveUp, DialogType.OKCancel, GiveUpHandler);
         }
 
         private void OnCallbackGuildRaidGiveup(CodeType resultCode, string removeGuildId)
         {
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 // Giving up rebuilds the owner's whole dungeon list rather than just this slot.
                 Owner.SetDungeonList();
@@ -303,7 +303,7 @@ namespace Corgi.UI
 
         private void GiveUpHandler(DialogAnswerType dialogAnswer)
         {
-            if (dialogAnswer == DialogAnswerType.Positive)
+            if (dialogAnswer == DialogAnswerType.OK)
             {
                 Singleton<GuildRaidManager>.Instance.RequestGuildRaidGiveup(_cachedRaidInfo.guildRaidId, OnCallbackGuildRaidGiveup);
             }

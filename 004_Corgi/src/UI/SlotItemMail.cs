@@ -289,7 +289,7 @@ namespace Corgi.UI
 				SoundHelper.PlayUISound("sound_ui_get_item");
 				if (rewardSlot != null)
 				{
-					rewardSlot.ShowEquipEffect(CorgiLayer.UI_Effect_Stencil_Inc);
+					rewardSlot.ShowEquipEffect(CorgiLayer.EffectLayer);
 				}
 			}
 			
@@ -359,19 +359,19 @@ namespace Corgi.UI
 			}
 			if (message == null)
 			{
-				OnRewardGetDialogHandler(DialogAnswerType.YES);
+				OnRewardGetDialogHandler(DialogAnswerType.Yes);
 			}
 			else
 			{
 				Dialog dlg = Singleton<GamePhaseManager>.Instance.GetDialogUI();
 				if (dlg != null)
-					dlg.ShowDialog(message, DialogType.YESNO, OnRewardGetDialogHandler);
+					dlg.ShowDialog(message, DialogType.YesNo, OnRewardGetDialogHandler);
 			}
 		}
 		
 		void OnRewardGetDialogHandler(DialogAnswerType answerType)
 		{
-			if (answerType == DialogAnswerType.YES && cachedMail != null)
+			if (answerType == DialogAnswerType.Yes && cachedMail != null)
 			{
 				Singleton<CorgiClient>.Instance.Request(new MailReward(cachedMail, OnRewardGetCallback));
 			}

@@ -194,7 +194,7 @@ namespace Corgi.UI
 						}
 					}
 
-					string lvtext = CorgiStaticStringData.Instance.GetString(LangStringType.COMMON_STRING, "lvText");
+					string lvtext = CorgiStaticStringData.Instance.GetString(LangStringType.labelString, "lvText");
 					if( null != this.raidBossLevelText )
 					{
 						this.raidBossLevelText.gameObject.SetActive(true);
@@ -260,7 +260,7 @@ namespace Corgi.UI
 			if (cachedRaid.isBossRaid)
 			{
 				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetLabelString("labelString_BossRaid_7"),
-				                                                   DialogType.ok_cancel,
+				                                                   DialogType.OKCancel,
 				                                                   OnBossRaidGiveupCallback);
 			}
 		}
@@ -271,7 +271,7 @@ namespace Corgi.UI
 		/// </summary>
 		void  OnBossRaidGiveupCallback(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.yes)
+			if (type == DialogAnswerType.Yes)
 			{
 				CorgiClient.Instance.Request(new BossRaidGiveup(cachedRaid.RaidId, cachedRaid.RaidShard, OnBossRaidGiveupCallback));
 			}

@@ -755,7 +755,7 @@ namespace Corgi.UI
                 }
 
                 Dialog DialogUI = Singleton<GamePhaseManager>.Instance.GetDialogUI();
-                DialogUI.ShowDialog(GameDataString.GetString("DialogTextChargeStaminaQ"), DialogType.OK, OnStaminaCheckDialogHandler, true);
+                DialogUI.ShowDialog(GameDataString.GetString("DialogTextChargeStaminaQ"), DialogType.OKOnly, OnStaminaCheckDialogHandler, true);
 
                 return false;
             }
@@ -767,7 +767,7 @@ namespace Corgi.UI
         {
             // Reopens the stamina dialog without setting a character id, relying on the id
             // CheckStamina already set.
-            if (answer == DialogAnswerType.Positive)
+            if (answer == DialogAnswerType.OK)
             {
                 UIStaminaUseDialog StaminaUseDialog = Singleton<GamePhaseManager>.Instance.GetStaminaUseDialog();
                 if (null != StaminaUseDialog)
@@ -901,9 +901,9 @@ namespace Corgi.UI
                 dlgGeneral.Active = true;
                 // The dialog's layer follows the hosting panel: guild raid or party.
                 if (null != guildRaidOwner)
-                    dlgGeneral.Layer = CorgiLayer.CorgiUIGuildRaidStart;
+                    dlgGeneral.Layer = CorgiLayer.GlobalUILayer;
                 else
-                    dlgGeneral.Layer = CorgiLayer.CorgiUIPartywidget;
+                    dlgGeneral.Layer = CorgiLayer.GlobalUILayer;
                 dlgGeneral.SetCharacterSkillBook(cachedCharacter);
                 dlgGeneral.ReservedCloseCallback = OnCloseSkillBook;
                 dlgGeneral.Open();
@@ -920,9 +920,9 @@ namespace Corgi.UI
             {
                 dlgRelic.Active = true;
                 if (null != guildRaidOwner)
-                    dlgRelic.Layer = CorgiLayer.CorgiUIGuildRaidStart;
+                    dlgRelic.Layer = CorgiLayer.GlobalUILayer;
                 else
-                    dlgRelic.Layer = CorgiLayer.CorgiUIPartywidget;
+                    dlgRelic.Layer = CorgiLayer.GlobalUILayer;
                 // Shares the skill book close callback, which refreshes both skills and relic.
                 dlgRelic.ReservedCloseCallback = OnCloseSkillBook;
                 dlgRelic.StartWithCahracterCode(cachedCharacter.Code);

@@ -4,8 +4,6 @@ using UnityEngine;
 
 using Corgi.GameLogic;
 using Corgi.Spec;
-using Corgi.GameUI;
-using CorgiSpec;
 
 
 namespace Corgi.UI

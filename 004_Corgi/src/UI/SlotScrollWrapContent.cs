@@ -1,6 +1,5 @@
 using UnityEngine;
 using Corgi.Spec;
-using CorgiSpec;
 using Corgi.GameLogic;
 namespace Corgi.UI
 {

@@ -59,7 +59,7 @@ namespace Corgi.UI
         public IEnumerator ChangeEffect(string desc)
         {
             changeEffect.SetActive(true);
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.E_SOUND_TYPE_EFFECT, "sound_ui_equip_smelt_option" , false , 0.0f);
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_equip_smelt_option" , false , 0.0f);
             SetDesc(desc, this._index , true);
             yield return new WaitForSeconds(0.9f);
             changeEffect.SetActive(false);

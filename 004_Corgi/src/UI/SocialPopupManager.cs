@@ -38,11 +38,11 @@ namespace Corgi.UI
 					// The hint text depends on currentTabState and _acceptTapIndex, so both must
 					// be set before this property is set to true.
 					string emptyText = string.Empty;
-					if(currentTabState == eSocialTabMenu.FriendList)
+					if(currentTabState == eSocialTabMenu.eSocialTab_FriendList)
 					{
 						emptyText = GameDataString.GetString("FriendListEmptyText");
 					}
-					else if(currentTabState == eSocialTabMenu.FriendAccept)
+					else if(currentTabState == eSocialTabMenu.eSocialTab_FriendAccept)
 					{
 						if(_acceptTapIndex == 1)
 						{
@@ -53,7 +53,7 @@ namespace Corgi.UI
 							emptyText = GameDataString.GetString("FriendAcceptEmptyText");
 						}
 					}
-					else if(currentTabState == eSocialTabMenu.MailList)
+					else if(currentTabState == eSocialTabMenu.eSocialTab_MailBox)
 					{
 						emptyText = GameDataString.GetString("MailListEmptyText");
 					}                    
@@ -123,7 +123,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.UISocialMain;
+			CorgiWidgetType = UIWidgetType.SocialDialog;
 
 			base.Awake();
 
@@ -135,8 +135,8 @@ namespace Corgi.UI
 
 			// SwitchTab does nothing when asked for the tab that is already current, so the state
 			// is parked at Max first to make sure the friend list tab really gets activated.
-			currentTabState = eSocialTabMenu.Max;
-			SwitchTab(eSocialTabMenu.FriendList);
+			currentTabState = eSocialTabMenu.eSocialTab_Max;
+			SwitchTab(eSocialTabMenu.eSocialTab_FriendList);
 
 			IsFriendDeleteMode = false;
 
@@ -158,12 +158,12 @@ namespace Corgi.UI
             SetFriendSocialSortingTypeList();
 
             // currentTabState is kept across Close, so Open reloads whichever tab was last shown.
-            if (currentTabState == eSocialTabMenu.MailList)
+            if (currentTabState == eSocialTabMenu.eSocialTab_MailBox)
 			{
 				// 입장 했을 때 에는 무조건 다 달라고 해야 한다.
 			CorgiClient.Instance.Request(new MailGet(0, MailShowCount, OnMailGetCallback));
 			}
-			else if(currentTabState == eSocialTabMenu.FriendList)
+			else if(currentTabState == eSocialTabMenu.eSocialTab_FriendList)
 			{
 				// 친구 목록을 가지고 있지 않다면 새로 요청, 이미 가지고 있다면 새로 요청 할 필요 없음
 				if(FriendManager.Instance.NeedFriendGetListRequest)
@@ -175,7 +175,7 @@ namespace Corgi.UI
 					LoadFriendList();
 				}
 			}
-			else if(currentTabState == eSocialTabMenu.FriendAccept)
+			else if(currentTabState == eSocialTabMenu.eSocialTab_FriendAccept)
 			{
 				CorgiClient.Instance.Request(new FriendGetRequestedList(OnFriendGetRequestedListCallback));
                 // The accept tab holds both friend requests and guild invites, so both are
@@ -201,14 +201,14 @@ namespace Corgi.UI
             // Saves any sort choice still pending before the lists are cleared.
             CheckAndSaveSocialSortType();
 
-            NewTagIconManager.Instance.HideNew(NewTagIconType.Social);
-            NewTagIconManager.Instance.HideNew(NewTagIconType.FriendRequested);
+            NewTagIconManager.Instance.HideNew(NewTagIconType.GNB_Social);
+            NewTagIconManager.Instance.HideNew(NewTagIconType.FriendAcceptTab);
             NewTagIconManager.Instance.HideNew(NewTagIconType.GuildLobby);
             NewTagIconManager.Instance.HideNew(NewTagIconType.GuildLobbyInvite);
 
             if (FriendManager.Instance.RequestedCount >= 0)
             {
-                NewTagIconManager.Instance.HideNew(NewTagIconType.GuildLobbyRequest);
+                NewTagIconManager.Instance.HideNew(NewTagIconType.GuildAcceptTab);
             }
             if (GuildManager.Instance.MyGuildInviteListInfo.count >= 0)
             {
@@ -313,7 +313,7 @@ namespace Corgi.UI
             else
             {
                 // Only a guild master or officer may send guild invites.
-                if (GuildManager.Instance.MyAuth == GuildMember.eAuth.Master || GuildManager.Instance.MyAuth == GuildMember.eAuth.Officer)
+                if (GuildManager.Instance.MyAuth == GuildMember.eAuth.Captain || GuildManager.Instance.MyAuth == GuildMember.eAuth.Officer)
                     GuildInviteButton.isEnabled = true;
                 else
                     GuildInviteButton.isEnabled = false;
@@ -330,7 +330,7 @@ namespace Corgi.UI
 			currentTabState = selectTab;
 
 			// Switching to any tab other than the friend list saves the pending sort choice.
-			if(currentTabState != eSocialTabMenu.FriendList)
+			if(currentTabState != eSocialTabMenu.eSocialTab_FriendList)
 			{
 				CheckAndSaveSocialSortType();
 			}
@@ -403,7 +403,7 @@ namespace Corgi.UI
             {
                 // The empty hint is shown only when the guild invite sub-tab is the visible one;
                 // it is never hidden here.
-                if (currentTabState == eSocialTabMenu.FriendAccept && _acceptTapIndex == 1)
+                if (currentTabState == eSocialTabMenu.eSocialTab_FriendAccept && _acceptTapIndex == 1)
                 {
                     ActiveEmptyBG = true;
                 }
@@ -425,7 +425,7 @@ namespace Corgi.UI
 			cachedFriendAcceptList = FriendManager.Instance.RequestedList;
 
             // Same rule for friend requests: the hint appears only while sub-tab 0 is visible.
-            if(FriendManager.Instance.RequestedCount == 0 && currentTabState == eSocialTabMenu.FriendAccept && _acceptTapIndex == 0)
+            if(FriendManager.Instance.RequestedCount == 0 && currentTabState == eSocialTabMenu.eSocialTab_FriendAccept && _acceptTapIndex == 0)
             {
                 ActiveEmptyBG = true;
             }
@@ -488,13 +488,13 @@ namespace Corgi.UI
         {
             // Default marks "nothing pending": a choice is written to the options only when it
             // differs from the stored one and is not Default.
-            if (_previousSocialSortType != OptionManager.Instance.FriendSortType && _previousSocialSortType != SocialSortType.Default)
+            if (_previousSocialSortType != OptionManager.Instance.FriendSortType && _previousSocialSortType != SocialSortType.None)
             {
                 OptionManager.Instance.FriendSortType = _previousSocialSortType;
             }
 
             // Resetting to Default means the next LoadFriendList records the current sort again.
-            _previousSocialSortType = SocialSortType.Default;
+            _previousSocialSortType = SocialSortType.None;
         }
 
 		private void SetFriendCountInfo()
@@ -506,7 +506,7 @@ namespace Corgi.UI
 
             foreach (SocialTabInfo tabInfo in TabInfoList)
             {
-                if (tabInfo.tabType == eSocialTabMenu.MailList)
+                if (tabInfo.tabType == eSocialTabMenu.eSocialTab_MailBox)
                     continue;
 
                 // Every tab except the mailbox shows the friend count in its first label. A tab
@@ -573,23 +573,23 @@ namespace Corgi.UI
 			// This callback only shows the badges; hiding them is left to Close.
 			if(Player.Instance.NewMail == true)
 			{
-				NewTagIconManager.Instance.ShowNew(NewTagIconType.Social);
+				NewTagIconManager.Instance.ShowNew(NewTagIconType.GNB_Social);
 				NewTagIconManager.Instance.ShowNew(NewTagIconType.GuildLobbyInvite);
 			}
 		}
 
 		public void OnFriendListTabButton()
 		{
-            if (currentTabState == eSocialTabMenu.FriendList)
+            if (currentTabState == eSocialTabMenu.eSocialTab_FriendList)
             {
                 return;
             }
 
             ActiveEmptyBG = false;
 
-            SwitchTab(eSocialTabMenu.FriendList);
+            SwitchTab(eSocialTabMenu.eSocialTab_FriendList);
 
-			SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.FriendList);
+			SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.eSocialTab_FriendList);
 			// 친구 목록을 가지고 있지 않다면 새로 요청, 이미 가지고 있다면 새로 요청 할 필요 없음
 			if(tabInfo != null && tabInfo.IsInitialized == false && FriendManager.Instance.NeedFriendGetListRequest)
 			{
@@ -603,14 +603,14 @@ namespace Corgi.UI
 
 		public void OnFriendAcceptTabButton()
 		{
-            if (currentTabState == eSocialTabMenu.FriendAccept)
+            if (currentTabState == eSocialTabMenu.eSocialTab_FriendAccept)
             {
                 return;
             }
 
-            SwitchTab(eSocialTabMenu.FriendAccept);
+            SwitchTab(eSocialTabMenu.eSocialTab_FriendAccept);
 
-            SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.FriendAccept);
+            SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.eSocialTab_FriendAccept);
             // 초기 한번만 요청
             if (tabInfo != null && tabInfo.IsInitialized == false)
             {
@@ -626,14 +626,14 @@ namespace Corgi.UI
 
         public void OnGuildAcceptTabButton()
         {
-            if (currentTabState == eSocialTabMenu.FriendAccept)
+            if (currentTabState == eSocialTabMenu.eSocialTab_FriendAccept)
             {
                 return;
             }
 
-            SwitchTab(eSocialTabMenu.FriendAccept);
+            SwitchTab(eSocialTabMenu.eSocialTab_FriendAccept);
 
-            SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.FriendAccept);
+            SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.eSocialTab_FriendAccept);
             // 초기 한번만 요청
             if (tabInfo != null && tabInfo.IsInitialized == false)
             {
@@ -655,16 +655,16 @@ namespace Corgi.UI
 
         public void OnMailBoxTabButton()
 		{
-            if (currentTabState == eSocialTabMenu.MailList)
+            if (currentTabState == eSocialTabMenu.eSocialTab_MailBox)
             {
                 return;
             }
 
             ActiveEmptyBG = false;
 
-            SwitchTab(eSocialTabMenu.MailList);
+            SwitchTab(eSocialTabMenu.eSocialTab_MailBox);
 
-			SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.MailList);
+			SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.eSocialTab_MailBox);
 			// 초기 한번만 요청 하도록
 			if(tabInfo != null && tabInfo.IsInitialized == false)
 			{
@@ -749,7 +749,7 @@ namespace Corgi.UI
 				else
 				{
 					string message = GameDataString.GetString("DialogTextFriendnotSelected");
-					dialog.ShowDialog(message, DialogType.Ok, null, true);
+					dialog.ShowDialog(message, DialogType.OKOnly, null, true);
 				}
 			}
 		}
@@ -868,8 +868,8 @@ namespace Corgi.UI
 				if(FriendManager.Instance.BaseFriendMaxCount >= maxTotalFriendCount)
 				{
 					// 최대치를 넘어 설 수 없다
-					string message = CorgiStaticStringData.Instance.GetString(LangStringType.Error, "errorCode029");
-					dialog.ShowDialog(message, DialogType.Ok, null, true);
+					string message = CorgiStaticStringData.Instance.GetString(LangStringType.gameDataString, "errorCode029");
+					dialog.ShowDialog(message, DialogType.OKOnly, null, true);
 				}
 				else
 				{
@@ -878,14 +878,14 @@ namespace Corgi.UI
 					
 					// The purchase dialog shows the configured cost and the number of slots added.
 					string message = CorgiString.Format(GameDataString.GetString("DialogTextExpandMaxFriend"), friendExtensionCost, friendExtensionAmount);
-					dialog.ShowDialog(message, DialogType.Purchase, OnDialogCallback_ExpandMaxFriend, true);
+					dialog.ShowDialog(message, DialogType.OKCancel, OnDialogCallback_ExpandMaxFriend, true);
 				}
 			}
 		}
 		
 		private void OnDialogCallback_ExpandMaxFriend(DialogAnswerType answer )
 		{
-			if(answer == DialogAnswerType.Purchase)
+			if(answer == DialogAnswerType.OK)
 			{
 				CorgiClient.Instance.Request(new FriendExpand(OnExpandMaxFriendCallback));
 			}
@@ -900,7 +900,7 @@ namespace Corgi.UI
 
 			SetFriendCountInfo();
 
-			GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextExpandMaxFriendOk"), DialogType.Ok, null, true);
+			GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextExpandMaxFriendOk"), DialogType.OKOnly, null, true);
 		}
 		
 		private void OnClickFriendSlot(int id)
@@ -935,7 +935,7 @@ namespace Corgi.UI
 
 		void OnAcceptFriend()
 		{
-			SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.FriendList);
+			SocialTabInfo tabInfo = GetTabInfo(eSocialTabMenu.eSocialTab_FriendList);
 			// Accepting a request changes the friend list, so the friend tab is marked
 			// uninitialized.
 			if(tabInfo != null)

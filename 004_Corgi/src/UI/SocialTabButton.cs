@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 namespace Corgi.UI
 {

@@ -44,7 +44,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.DLG_SOULSTONE_DETAIL;
+            CorgiWidgetType = UIWidgetType.SoulStoneEnhanceDialog;
 
             if (skillPrefab != null)
             {
@@ -130,7 +130,7 @@ namespace Corgi.UI
             if (enhanceButton != null)
             {
                 enhanceButton.FormerText = GameDataString.GetString("Enhance");
-                enhanceButton.ResourceButtonLabel.ResourceType = ResourceType.GOLD;
+                enhanceButton.ResourceButtonLabel.ResourceType = ResourceType.Gold;
                 enhanceButton.LatterText = needCost.ToString();
             }
 
@@ -194,7 +194,7 @@ namespace Corgi.UI
             stateDescLabel.text = GameDataString.GetString("soulStoneEnhanceGuide");
 
             // own stack
-            int ownStack = Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.ITEM_SOULPIECE);
+            int ownStack = Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.SoulPiece);
             // The button starts enabled and each failed check disables it. The checks run in
             // order, so the last failing one sets the text: max level over boss level, over soul
             // pieces, over gold.
@@ -260,7 +260,7 @@ namespace Corgi.UI
             // sequence.
             Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(true);
 
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.EFFECT, "sound_ui_skill_gradeup");
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup");
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_LEARN_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
             if (resStack == null)

@@ -52,7 +52,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.DLG_SOULSTONE_FUSION;
+            CorgiWidgetType = UIWidgetType.SoulStoneFusionDialog;
             base.Awake();
         }
 
@@ -181,7 +181,7 @@ namespace Corgi.UI
                         NeedCost = info.soulStoneFusionGold;
                     }
 
-                    FusionButton.ResourceButtonLabel.ResourceType = ResourceType.GOLD;
+                    FusionButton.ResourceButtonLabel.ResourceType = ResourceType.Gold;
                     FusionButton.RequiredResource = NeedCost;
                     FusionButton.LatterText = NeedCost.ToString();
                 }
@@ -215,7 +215,7 @@ namespace Corgi.UI
                     continue;
                 }
 
-                if (item.ItemType != InventoryItemType.ITEM_SOULSTONE)
+                if (item.ItemType != InventoryItemType.SoulStone)
                 {
                     continue;
                 }
@@ -298,7 +298,7 @@ namespace Corgi.UI
         {
             Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(true);
 
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.EFFECT, "sound_ui_skill_gradeup");
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup");
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
             if (resStack == null)
@@ -315,7 +315,7 @@ namespace Corgi.UI
 
             // The effect is moved to the effect layer, placed over the source item slot and scaled
             // to 0.4.
-            CorgiArtTools.SetLayer(effectGO, CorgiLayer.EFFECT, true);
+            CorgiArtTools.SetLayer(effectGO, CorgiLayer.EffectLayer, true);
             effectGO.transform.position = srcItem.transform.position;
             effectGO.transform.localScale = Vector3.one * 0.4f;
 
@@ -373,7 +373,7 @@ namespace Corgi.UI
                 if (dialog != null)
                 {
                     string text = "No Equiped";
-                    dialog.ShowDialog(text, DialogType.DLG_SIMPLEMSG, null, true, 0.0f);
+                    dialog.ShowDialog(text, DialogType.OKOnly, null, true, 0.0f);
                 }
 
                 return;

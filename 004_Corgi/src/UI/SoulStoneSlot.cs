@@ -1,8 +1,6 @@
 using UnityEngine;
 using Corgi.GameLogic;
 using Corgi.Spec;
-using CorgiSpec;
-using Corgi.Common;
 
 namespace Corgi.UI
 {

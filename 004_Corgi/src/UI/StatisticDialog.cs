@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CorgiStringSpec;
 using Corgi.GameLogic;
 
 namespace Corgi.UI
@@ -40,7 +39,7 @@ namespace Corgi.UI
 
 		override protected void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.Dungeon_StatisticDialog;
+			CorgiWidgetType = UIWidgetType.StatisticDialog;
 			base.Awake();
 		}
 
@@ -119,7 +118,7 @@ namespace Corgi.UI
 			StatisticMemberPrefab memberPrefab = null;
 			StatisticSettingPrefab settingPrefab = null;
 
-			Character highDamageMember = null;
+			Corgi.GameLogic.Character highDamageMember = null;
 			//User
 			int bestMemberDamage = 0;
 			// Originals are listed before supports. Best damage needs a strictly greater value, so
@@ -294,13 +293,13 @@ namespace Corgi.UI
 			{
 				if(curStage == -1)
 				{
-					stageLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Dialog, "allStage");
+					stageLabel.text = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "allStage");
 					statisticMemberList[i].SetTotalMemberRecord();
 				}
 				else
 				{
 
-                    string stageNumstr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.Battle, "stageNum");
+                    string stageNumstr = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.combat, "stageNum");
                     stageLabel.text = CorgiString.Format(stageNumstr, curStage + 1);
                     
 					statisticMemberList[i].SetTurnMemberRecord(curStage);

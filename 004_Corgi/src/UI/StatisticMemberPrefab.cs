@@ -14,9 +14,9 @@ namespace Corgi.UI
 		public StatisticValue healValue;
 		public StatisticValue hitValue;
         
-		private Character _cachedCharacter;
+		private Corgi.GameLogic.Character _cachedCharacter;
         
-		public void SetMemberInfo(Character character)
+		public void SetMemberInfo(Corgi.GameLogic.Character character)
         {
 			_cachedCharacter = character;
 

@@ -16,7 +16,7 @@ namespace Corgi.UI
 		/// Needs the portrait, at least three skill slots and all three skills. The labels are
 		/// optional.
 		/// </summary>
-		public void SetCharacterSettingInfo(Character character)
+		public void SetCharacterSettingInfo(Corgi.GameLogic.Character character)
 		{
 			portrait.SetCharacterPortrait(character.PortraitName);
 

@@ -9,7 +9,7 @@ namespace Corgi.UI
 		{
 			// Sets the widget type ahead of base.Awake so it is already in place when the base
 			// setup runs.
-			CorgiWidgetType = UIWidgetType.StoryAssetWidget;
+			CorgiWidgetType = UIWidgetType.StoryAssetContainer;
 			base.Awake();
 		}
 

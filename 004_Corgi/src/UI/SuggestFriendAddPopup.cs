@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Corgi.Spec;
 using Corgi.Protocol;
 using Corgi.GameLogic;
-using Corgi.Game.Network;
 
 namespace Corgi.UI
 {
@@ -20,7 +19,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.POPUP_SuggestFriendAdd;
+			CorgiWidgetType = UIWidgetType.SuggestFirendAddDialog;
 			base.Awake();
 		}
 		/// <summary>
@@ -80,7 +79,7 @@ namespace Corgi.UI
 				_partnerId = FriendSearchRequest._resultFriend.Id;
 
 			} else {
-				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.DLG_ONE_BTN);
+				GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotFoundUser"), DialogType.OKOnly);
 				// Stopping all coroutines here ends CoRequestAddFriend before any FriendRequest is
 				// sent.
 				StopAllCoroutines();
@@ -92,7 +91,7 @@ namespace Corgi.UI
 			if (req.IsOk == false) 
 				return;
 			string message = CorgiString.Format (GameDataString.GetString ("DialogTextAddFriendRequestOk"), _partnerNickName);
-			GamePhaseManager.Instance.GetDialogUI().ShowDialog(message, DialogType.DLG_ONE_BTN);
+			GamePhaseManager.Instance.GetDialogUI().ShowDialog(message, DialogType.OKOnly);
 			ClearPartnerInfo ();
 			Close ();
 		}

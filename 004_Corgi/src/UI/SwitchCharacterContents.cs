@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UI;
 using Corgi.GameLogic;
 
 namespace Corgi.UI
@@ -21,7 +20,7 @@ namespace Corgi.UI
 
 		public bool Use { get { return IsUse; } }
 
-		public void SetCharacter(Character character, GuildRaidSwitchCharacterPanel owner, int index)
+		public void SetCharacter(Corgi.GameLogic.Character character, GuildRaidSwitchCharacterPanel owner, int index)
 		{
 			IsSet = true;
 			Owner = owner;

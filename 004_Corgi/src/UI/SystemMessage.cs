@@ -33,7 +33,7 @@ namespace Corgi.UI
 
         protected override void Awake()
         {
-            CorgiWidgetType = UIWidgetType.POP_SYSTEM_MESSAGE;
+            CorgiWidgetType = UIWidgetType.SystemMessage;
 
             base.Awake();
             // The banner starts hidden.

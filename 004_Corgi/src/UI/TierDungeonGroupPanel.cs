@@ -25,7 +25,7 @@ namespace Corgi.UI {
 		[SerializeField]
 		private TweenPosition[] m_aTweenPosition = null;
 
-		private DungeonGrade m_tabID = DungeonGrade.NORMAL;
+		private DungeonGrade m_tabID = DungeonGrade.Normal;
 		private long m_cachedTierDungeonGroupCode = 0L;
 
 		private float m_refreshCheckSec = 0f;
@@ -33,7 +33,7 @@ namespace Corgi.UI {
 
 		protected override void Awake() 
 		{
-			CorgiWidgetType = UIWidgetType.POPUP_TierDungeonGroupPanel;
+			CorgiWidgetType = UIWidgetType.TierDungeonGroupPanel;
 			base.Awake ();
 			SetCloseBasePopup (true);
 
@@ -185,7 +185,7 @@ namespace Corgi.UI {
 					continue;
 
 				// Only the first slot on the NORMAL tab gets this flag.
-				bool isFirstActiveDungeon = iSlotItemDungeon == 0 && specSpecDungeonInfo.grade == DungeonGrade.NORMAL;
+				bool isFirstActiveDungeon = iSlotItemDungeon == 0 && specSpecDungeonInfo.grade == DungeonGrade.Normal;
 
 				uiSlotItemDungeon = m_aSlotItemDungeon [iSlotItemDungeon++];
 				if (null == uiSlotItemDungeon)

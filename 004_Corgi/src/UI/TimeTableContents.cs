@@ -1,4 +1,3 @@
-using Corgi.Hive;
 using UnityEngine;
 
 namespace Corgi.UI

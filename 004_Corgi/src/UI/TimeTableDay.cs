@@ -1,5 +1,4 @@
 using UnityEngine;
-using Corgi.Hive;
 using Corgi.GameLogic;
 
 namespace Corgi.UI

@@ -19,7 +19,7 @@ namespace Corgi.UI
 
 		override protected void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.TIMETABLE_DIALOG;
+			CorgiWidgetType = UIWidgetType.GuerillaTimeTable;
 			
 			base.Awake();
 

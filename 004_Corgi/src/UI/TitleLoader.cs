@@ -241,7 +241,7 @@ namespace Corgi.UI
 	        SoundHelper.SetSceneBgmPlay(EGamePhase.Login);
 
 	        yield return StartCoroutine(GamePhaseManager.Instance.CrtLoadBlankLevel());
-	        AsyncOperation op = SceneManager.LoadSceneAsync("scene0_login");
+	        AsyncOperation op = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("scene0_login");
 
 	        while (op.isDone == false)
 	            yield return 0;
@@ -270,7 +270,7 @@ namespace Corgi.UI
 	            while (Corgi.GameLogic.Player.Instance.Id == null)
 	                yield return 0;
 
-				while( GamePhaseManager.Instance.GamePhase != EGamePhase.Lobby && GamePhaseManager.Instance.GamePhase != EGamePhase.AccountCreation && GamePhaseManager.Instance.GamePhase != EGamePhase.Title )
+				while( GamePhaseManager.Instance.GamePhase != EGamePhase.MainMenu && GamePhaseManager.Instance.GamePhase != EGamePhase.AccountCreation && GamePhaseManager.Instance.GamePhase != EGamePhase.Login )
 					yield return 0;
 
 	            GameObject loginScene = GameObject.Find("LoginScene");
@@ -300,7 +300,7 @@ namespace Corgi.UI
 	        // The kept objects are destroyed first so the reloaded intro does not run beside the
 	        // previous copies.
 	        OnDestroyDontDestroyInstance();
-	        SceneManager.LoadSceneAsync("scene0_intro");
+	        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("scene0_intro");
 	    }
 
 	    /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Corgi.Spec;
 using Corgi.GameLogic;
 
-using BBC;
 
 
 namespace Corgi.UI
@@ -52,7 +51,7 @@ protected override void Awake()
 {
 	base.Awake();
 
-	_shopType = ShopPageType.TOKEN;
+	_shopType = ShopPageType.Token;
 }
 
 protected override void Start()
@@ -338,7 +337,7 @@ public void OnClickBuyButton()
 		string message = string.Empty;
 		
 		message = CorgiString.Format(GameDataString.GetString("ConfirmTextBuyTokenEquip"), tokenItemInfo.name, _selectShopTokenEquipInfo.tokenAmount, equipInfo.name);
-		dialog.ShowDialog(message, DialogType.OKCANCEL, BuyConfirmHandler);
+		dialog.ShowDialog(message, DialogType.OKCancel, BuyConfirmHandler);
 		
 		
 		dialog.Title = GameDataString.GetString("ConfirmTitleBuyTokenEquip");

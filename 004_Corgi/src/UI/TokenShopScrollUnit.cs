@@ -52,11 +52,11 @@ namespace Corgi.UI
 		{
 			switch (equipType) 
 			{
-			case EquipType.WEAPON:
+			case EquipType.Weapon:
 				return tokenWeaponSlot;
-			case EquipType.ARMOR:
+			case EquipType.Armor:
 				return tokenArmorSlot;
-			case EquipType.CLOAK:
+			case EquipType.Cloak:
 				return tokenCloakSlot;
 			}
 			
@@ -69,7 +69,7 @@ namespace Corgi.UI
             ShopSceneManager sceneMgr = Singleton<GamePhaseManager>.Instance.GetSceneManager<ShopSceneManager>();
             if (sceneMgr != null)
             {
-                TokenShopPage page = sceneMgr.GetShopPage(ShopPageType.TOKEN) as TokenShopPage;
+                TokenShopPage page = sceneMgr.GetShopPage(ShopPageType.Token) as TokenShopPage;
                 if (page != null)
                 {	
                     bool canBuy = false;

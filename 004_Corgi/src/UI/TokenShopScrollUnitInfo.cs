@@ -1,6 +1,5 @@
 using Corgi.Spec;
 
-using CorgiGame = Corgi.GameLogic.GameLogic;
 
 namespace Corgi.UI
 {
@@ -27,11 +26,11 @@ namespace Corgi.UI
 		{
 			switch (equipType)
 			{
-			case EquipType.WEAPON:
+			case EquipType.Weapon:
 				return _weaponInfo;
-			case EquipType.ARMOR:
+			case EquipType.Armor:
 				return _armorInfo;
-			case EquipType.CLOAK:
+			case EquipType.Cloak:
 				return _cloakInfo;
 			}
 			

@@ -152,7 +152,7 @@ namespace Corgi.UI
 			ShopSceneManager sceneMgr = Singleton<GamePhaseManager>.Instance.GetSceneManager<ShopSceneManager>();
 			if (sceneMgr != null)
 			{
-				TokenShopPage page = sceneMgr.GetShopPage(ShopPageType.TOKEN) as TokenShopPage;
+				TokenShopPage page = sceneMgr.GetShopPage(ShopPageType.Token) as TokenShopPage;
 				if (page != null)
 				{	
 					bool canBuy = false;
@@ -174,15 +174,15 @@ namespace Corgi.UI
 		{
 			switch (equipType) 
 			{
-			case EquipType.WEAPON:
+			case EquipType.Weapon:
 				return m_tokenSlot[0];
-			case EquipType.ARMOR:
+			case EquipType.Armor:
 				return m_tokenSlot[1];
-			case EquipType.CLOAK:
+			case EquipType.Cloak:
 				return m_tokenSlot[2];
-			case EquipType.HEAD:
+			case EquipType.Helmet:
 				return m_tokenSlot[3];
-			case EquipType.FOOT:
+			case EquipType.Boots:
 				return m_tokenSlot[4];
 			case EquipType.BRASS:
 				return m_tokenSlot[5];

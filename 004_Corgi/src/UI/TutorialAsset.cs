@@ -39,10 +39,10 @@ namespace Corgi.UI
 
             switch (_tutorialPopupType)
             {
-                case TutorialPopupType.Tutorial:
+                case TutorialPopupType.Sequencial:
                     tutorialPopupManager = Singleton<GamePhaseManager>.Instance.GetTutorialPopup();
                     break;
-                case TutorialPopupType.InstantTutorial:
+                case TutorialPopupType.Instant:
                     tutorialPopupManager = Singleton<GamePhaseManager>.Instance.GetInstantTutorialPopup();
                     break;
             }

@@ -83,7 +83,7 @@ namespace Corgi.UI
                 {
                     if (arrow != null)
                     {
-                        Monster monster = index >= DM.MonsterList.Count ? null : DM.MonsterList[index];
+                        Corgi.GameLogic.Monster monster = index >= DM.MonsterList.Count ? null : DM.MonsterList[index];
                         if (monster != null && monster.IsAvailable())
                         {
                             // The arrow is shown only when Set could place it.

@@ -10,7 +10,7 @@ namespace Corgi.UI
     /// </summary>
     public class TutorialAssetAggroArrow : MonoBehaviour
     {
-        public bool Set(Monster monster)
+        public bool Set(Corgi.GameLogic.Monster monster)
         {
             // Rotate below works relative to the current rotation, so the arrow is reset first to
             // keep the angle absolute.

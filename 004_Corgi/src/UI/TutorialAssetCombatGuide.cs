@@ -72,7 +72,7 @@ namespace Corgi.UI
             {
                 // Moves the asset to the battle UI layer and hides all children before handing off
                 // to the next step.
-                CorgiArtTools.SetLayer(base.gameObject, CorgiLayer.UI_BATTLE, true);
+                CorgiArtTools.SetLayer(base.gameObject, CorgiLayer.UILayer, true);
                 CorgiArtTools.SetActiveAllChildren(base.gameObject, false);
             }
 

@@ -135,7 +135,7 @@ namespace Corgi.UI
 
             if (base.gameObject != null)
             {
-                CorgiArtTools.SetLayer(base.gameObject, CorgiLayer.UI_BATTLE, true);
+                CorgiArtTools.SetLayer(base.gameObject, CorgiLayer.UILayer, true);
                 CorgiArtTools.SetActiveAllChildren(base.gameObject, false);
             }
 

@@ -89,28 +89,28 @@ namespace Corgi.UI
 
             switch (characterCommand)
             {
-                case TutorialCharacterCommand.CHANGE:               // 좌우 슬라이드 없이 캐릭터 이미지를 변경(튜토리얼이 실행중이 아닐때 캐릭터가 화면에 보일때는 좌우 슬라이드가 나온다)
+                case TutorialCharacterCommand.Change:               // 좌우 슬라이드 없이 캐릭터 이미지를 변경(튜토리얼이 실행중이 아닐때 캐릭터가 화면에 보일때는 좌우 슬라이드가 나온다)
                     ResetTransform();
                     SetCharacter(characterPosition, characterType, faceSpriteName);
                     break;
-                case TutorialCharacterCommand.SWITCH:               // 좌우 슬라이드 없이 캐릭터의 상반신을 변경
+                case TutorialCharacterCommand.Set:               // 좌우 슬라이드 없이 캐릭터의 상반신을 변경
                     SetCharacter(characterPosition, characterType, faceSpriteName);
                     break;
-                case TutorialCharacterCommand.SHOW:                 // 좌우 슬라이드 연출
+                case TutorialCharacterCommand.SlideIn:                 // 좌우 슬라이드 연출
                     ResetTransform();
                     SetCharacter(characterPosition, characterType, faceSpriteName);
                     SlideIn(characterPosition);
                     break;
-                case TutorialCharacterCommand.HIDE:                 // 좌우 슬라이드 연출
+                case TutorialCharacterCommand.SlideOut:                 // 좌우 슬라이드 연출
                     ResetTransform();
                     SlideOut(characterPosition);
                     break;
-                case TutorialCharacterCommand.HOP:                  // 깡충깡춍
+                case TutorialCharacterCommand.Hop:                  // 깡충깡춍
                     ResetTransform();
                     SetCharacter(characterPosition, characterType, faceSpriteName);
                     Hop();
                     break;
-                case TutorialCharacterCommand.SHAKE:                // 난감
+                case TutorialCharacterCommand.Shaking:                // 난감
                     ResetTransform();
                     SetCharacter(characterPosition, characterType, faceSpriteName);
                     Shaking();
@@ -197,7 +197,7 @@ namespace Corgi.UI
         private void SlideIn(TutorialCharacterPosition characterPos)
         {
             // Starts 500 units off to the chosen side and eases to 0 over 0.3 s.
-            float tweenStartPos = (characterPos == TutorialCharacterPosition.LEFT) ? -500f : 500f;
+            float tweenStartPos = (characterPos == TutorialCharacterPosition.Left) ? -500f : 500f;
 
             if (null != tweenGroup)
             {
@@ -212,7 +212,7 @@ namespace Corgi.UI
             // Mirrors SlideIn: from 0 out to ±500 in 0.3 s, then Clear hides the sprites. When
             // tweenGroup is missing, no Clear is scheduled, so IsSlidingOut stays true until the
             // next Clear or ResetTransform.
-            float tweenEndPos = (characterPos == TutorialCharacterPosition.LEFT) ? -500f : 500f;
+            float tweenEndPos = (characterPos == TutorialCharacterPosition.Left) ? -500f : 500f;
 
             if (null != tweenGroup)
             {

@@ -31,7 +31,7 @@ namespace Corgi.UI
                 return false;
             }
 
-            return (_widgetType != UIWidgetType.UI_NONE);
+            return (_widgetType != UIWidgetType.Undefined);
         }
 
 

@@ -18,7 +18,7 @@ namespace Corgi.UI
             // The concrete class names do not always match the enum name. For example, _20_TAG
             // builds TutorialCommandTag, and _38_DUNGEON_CONTINUE builds TCDungeonContinue. Check
             // the class when adding a type.
-            if (commandType == TutorialCommandType._20_TAG)
+            if (commandType == TutorialCommandType.Tag)
             {
                 TutorialCommandTag newObj = new TutorialCommandTag();
                 // Load can fail when the code is in neither tutorial sheet. The partly built
@@ -30,7 +30,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._01_HIGHLIGHT)
+            else if (commandType == TutorialCommandType.Highlight)
             {
                 TutorialHighlight newObj = new TutorialHighlight();
                 if (false == newObj.Load(code))
@@ -40,7 +40,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._25_HIGHLIGHT_INVENTORY_SLOT)
+            else if (commandType == TutorialCommandType.HighlightInventorySlot)
             {
                 TutorialHighlightInventorySlot newObj = new TutorialHighlightInventorySlot();
                 if (false == newObj.Load(code))
@@ -50,7 +50,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._04_ADD_EVENT)
+            else if (commandType == TutorialCommandType.AddEvent)
             {
                 TutorialAddEvent newObj = new TutorialAddEvent();
                 if (false == newObj.Load(code))
@@ -60,7 +60,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._02_SHOW_MESSAGE)
+            else if (commandType == TutorialCommandType.ShowMessage)
             {
                 TutorialShowMessage newObj = new TutorialShowMessage();
                 if (false == newObj.Load(code))
@@ -70,7 +70,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._03_HIDE_MESSAGE)
+            else if (commandType == TutorialCommandType.HideMessage)
             {
                 TutorialHideMessage newObj = new TutorialHideMessage();
                 if (false == newObj.Load(code))
@@ -80,7 +80,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._05_ENTER_DUNGEON)
+            else if (commandType == TutorialCommandType.EnterDungeon)
             {
                 TutorialEnterDungeon newObj = new TutorialEnterDungeon();
                 if (false == newObj.Load(code))
@@ -90,7 +90,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._06_SELECT_DUNGEON_GROUP)
+            else if (commandType == TutorialCommandType.SelectDungeonGroup)
             {
                 TutorialSelectDungeonGroup newObj = new TutorialSelectDungeonGroup();
                 if (false == newObj.Load(code))
@@ -100,7 +100,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._07_CALL_METHOD)
+            else if (commandType == TutorialCommandType.CallMethod)
             {
                 TutorialCallMethod newObj = new TutorialCallMethod();
                 if(false == newObj.Load(code))
@@ -110,7 +110,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._08_ENABLE_CAMERA)
+            else if (commandType == TutorialCommandType.EnableCamera)
             {
                 TutorialEnableCamera newObj = new TutorialEnableCamera();
                 if (false == newObj.Load(code))
@@ -120,7 +120,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._09_DISABLE_CAMERA)
+            else if (commandType == TutorialCommandType.DisableCamera)
             {
                 TutorialDisableCamera newObj = new TutorialDisableCamera();
                 if (false == newObj.Load(code))
@@ -130,10 +130,10 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._16_SHOW_LEFT_TOP_ICON ||
-                     commandType == TutorialCommandType._17_SHOW_LEFT_BOTTOM_ICON ||
-                     commandType == TutorialCommandType._18_SHOW_RIGHT_TOP_ICON ||
-                     commandType == TutorialCommandType._19_SHOW_RIGHT_BOTTOM_ICON)
+            else if (commandType == TutorialCommandType.ShowUI ||
+                     commandType == TutorialCommandType.ShowMonster ||
+                     commandType == TutorialCommandType.ShowCharacter ||
+                     commandType == TutorialCommandType.ShowEffect)
             {
                 TutorialShowGroup newObj = new TutorialShowGroup();
                 if (false == newObj.Load(code))
@@ -143,10 +143,10 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._12_HIDE_LEFT_TOP_ICON ||
-                     commandType == TutorialCommandType._13_HIDE_LEFT_BOTTOM_ICON ||
-                     commandType == TutorialCommandType._14_HIDE_RIGHT_TOP_ICON ||
-                     commandType == TutorialCommandType._15_HIDE_RIGHT_BOTTOM_ICON)
+            else if (commandType == TutorialCommandType.HideUI ||
+                     commandType == TutorialCommandType.HideMonster ||
+                     commandType == TutorialCommandType.HideCharacter ||
+                     commandType == TutorialCommandType.HideEffect)
             {
                 TutorialHideGroup newObj = new TutorialHideGroup();
                 if (false == newObj.Load(code))
@@ -157,7 +157,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._10_PAUSE_SCENE_CHANGE)
+            else if (commandType == TutorialCommandType.PauseSceneChange)
             {
                 TutorialPauseSceneChange newObj = new TutorialPauseSceneChange();
                 if (false == newObj.Load(code))
@@ -167,7 +167,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._11_RESUME_SCENE_CHANGE)
+            else if (commandType == TutorialCommandType.ResumeSceneChange)
             {
                 TutorialResumeSceneChange newObj = new TutorialResumeSceneChange();
                 if (false == newObj.Load(code))
@@ -177,7 +177,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._21_NEXT_TUTORIAL)
+            else if (commandType == TutorialCommandType.NextTutorial)
             {
                 TutorialNextTutorial newObj = new TutorialNextTutorial();
                 if (false == newObj.Load(code))
@@ -187,7 +187,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._24_SHOW_CHARACTER_INFO)
+            else if (commandType == TutorialCommandType.ShowCharacterInfo)
             {
                 TutorialShowCharacterInfo newObj = new TutorialShowCharacterInfo();
                 if (false == newObj.Load(code))
@@ -197,7 +197,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._26_SHOW_SHOP_PAGE_BY_TYPE)
+            else if (commandType == TutorialCommandType.ShowShopPage)
             {
                 TutorialShowShopPage newObj = new TutorialShowShopPage();
                 if (false == newObj.Load(code))
@@ -207,7 +207,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._27_MOVE_TO_WORLDMAP)
+            else if (commandType == TutorialCommandType.MoveToWorldmap)
             {
                 TutorialMoveToWorldmap newObj = new TutorialMoveToWorldmap();
                 if (false == newObj.Load(code))
@@ -217,7 +217,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._22_HOLD_COMBAT)
+            else if (commandType == TutorialCommandType.HoldCombat)
             {
                 TutorialHoldCombat newObj = new TutorialHoldCombat();
                 if (false == newObj.Load(code))
@@ -227,7 +227,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._23_RESUME_COMBAT)
+            else if (commandType == TutorialCommandType.ResumeCombat)
             {
                 TutorialResumeCombat newObj = new TutorialResumeCombat();
                 if (false == newObj.Load(code))
@@ -237,7 +237,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._28_LOAD_ASSET)
+            else if (commandType == TutorialCommandType.LoadAsset)
             {
                 TutorialLoadAsset newObj = new TutorialLoadAsset();
                 if (false == newObj.Load(code))
@@ -247,7 +247,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._29_UNLOAD_ASSET)
+            else if (commandType == TutorialCommandType.UnloadAsset)
             {
                 TutorialUnloadAsset newObj = new TutorialUnloadAsset();
                 if (false == newObj.Load(code))
@@ -257,7 +257,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._30_JUMP_TO_CHARACTER_SKILLBOOK)
+            else if (commandType == TutorialCommandType.JumpToCharacterSkillBook)
             {
                 TutorialJumpToCharacterSkillBook newObj = new TutorialJumpToCharacterSkillBook();
                 if (false == newObj.Load(code))
@@ -267,7 +267,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._31_JUMP_TO_CHARACTER_EQUIP)
+            else if (commandType == TutorialCommandType.JumpToCharacterEquip)
             {
                 TutorialJumpToCharacterEquip newObj = new TutorialJumpToCharacterEquip();
                 if (false == newObj.Load(code))
@@ -277,7 +277,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._32_MOVE_TO_NEXT_DUNGEON)
+            else if (commandType == TutorialCommandType.MoveToNextDungeon)
             {
                 TutorialMoveToNextDungeon newObj = new TutorialMoveToNextDungeon();
                 if (false == newObj.Load(code))
@@ -287,7 +287,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._33_OPEN_EPILOGUE)
+            else if (commandType == TutorialCommandType.OpenEpilogue)
             {
                 TutorialOpenEpilogue newObj = new TutorialOpenEpilogue();
                 if (false == newObj.Load(code))
@@ -297,7 +297,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._34_JUMP_CHAPTER_TO)
+            else if (commandType == TutorialCommandType.JumpChapterTo)
             {
                 TutorialJumpChapterTo newObj = new TutorialJumpChapterTo();
                 if (false == newObj.Load(code))
@@ -307,7 +307,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._35_SET_PARTY_MEMEBER)
+            else if (commandType == TutorialCommandType.SetPartyMember)
             {
                 TutorialSetPartyMember newObj = new TutorialSetPartyMember();
                 if (false == newObj.Load(code))
@@ -317,7 +317,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._37_CLOSE_WIDGET)
+            else if (commandType == TutorialCommandType.CloseWidget)
             {
                 TutorialCommandCloseWidget newObj = new TutorialCommandCloseWidget();
                 if (false == newObj.Load(code))
@@ -327,7 +327,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._36_OPEN_WIDGET)
+            else if (commandType == TutorialCommandType.OpenWidget)
             {
                 TutorialCommandOpenWidget newObj = new TutorialCommandOpenWidget();
                 if (false == newObj.Load(code))
@@ -337,7 +337,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._38_DUNGEON_CONTINUE)
+            else if (commandType == TutorialCommandType.DungeonContinue)
             {
                 TCDungeonContinue newObj = new TCDungeonContinue();
                 if (false == newObj.Load(code))
@@ -347,7 +347,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._39_SET_CHARACTER)
+            else if (commandType == TutorialCommandType.SetMessageCharacter)
             {
                 TutorialSetCharacter newObj = new TutorialSetCharacter();
                 if (false == newObj.Load(code))
@@ -357,7 +357,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._40_SET_GUIDE_DONE)
+            else if (commandType == TutorialCommandType.SetGuideDone)
             {
                 TutorialSetGuideDone newObj = new TutorialSetGuideDone();
                 if (false == newObj.Load(code))
@@ -367,7 +367,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._41_GOTO_WORLDMAP)
+            else if (commandType == TutorialCommandType.GotoWorldmap)
             {
                 TutorialGotoWorldmap newObj = new TutorialGotoWorldmap();
                 if (false == newObj.Load(code))
@@ -377,7 +377,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._42_OPEN_SEASON2_PROLOGUE)
+            else if (commandType == TutorialCommandType.OpenPrologueS2)
             {
                 TutorialOpenPrologueS2 newObj = new TutorialOpenPrologueS2();
                 if (false == newObj.Load(code))
@@ -387,7 +387,7 @@ namespace Corgi.UI
                 }
                 return newObj;
             }
-            else if (commandType == TutorialCommandType._43_GOTO_WORLDMAP_SEASON2)
+            else if (commandType == TutorialCommandType.GotoWorldmapS2)
             {
                 TutorialGotoWorldmapS2 newObj = new TutorialGotoWorldmapS2();
                 if (false == newObj.Load(code))

@@ -19,7 +19,7 @@ namespace Corgi.UI
 		{
 			// Switches to the epilogue only in Season2, exactly as TutorialOpenEpilogueS2 does.
 			if (Singleton<GamePhaseManager>.Instance.ActiveSeasonType == SeasonType.Season2)
-				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.EpilogueCG;
+				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Epilogue;
 		}
 	}
 	public class TutorialOpenEpilogueS2 : TutorialCommand
@@ -37,7 +37,7 @@ namespace Corgi.UI
 		public override void Execute(TutorialPopupType popupType)
 		{
 			if (Singleton<GamePhaseManager>.Instance.ActiveSeasonType == SeasonType.Season2)
-				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.EpilogueCG;
+				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Epilogue;
 		}
 	}
 

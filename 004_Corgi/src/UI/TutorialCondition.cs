@@ -292,7 +292,7 @@ namespace Corgi.UI
             DungeonManager dungeonManager = Singleton<DungeonManager>.Instance;
             // Requires the dungeon to be waiting for a stage change and the combat scene to have
             // already triggered it. Outside the combat scene the result is false.
-            if(null != dungeonManager && null != dungeonManager.GetCurDungeon() && DungeonState.WaitingStageChange == dungeonManager.State)
+            if(null != dungeonManager && null != dungeonManager.GetCurDungeon() && DungeonState.Destroy == dungeonManager.State)
             {
                 CombatSceneManager combatSceneManager = Singleton<GamePhaseManager>.Instance.GetSceneManager<CombatSceneManager>();
                 if(null != combatSceneManager)

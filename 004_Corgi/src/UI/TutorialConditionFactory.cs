@@ -83,7 +83,7 @@ namespace Corgi.UI
                 }
                 return condition;
             }
-            else if(tutorialConditionType == TutorialConditionType.WorldmapRaidButtonActive)
+            else if(tutorialConditionType == TutorialConditionType.IsActiveWorldmapRaidButton)
             {
                 TCWorldmapRaidButtonAcitve condition = new TCWorldmapRaidButtonAcitve();
                 if(!condition.Parse(tutorialConditionType, paramList))
@@ -93,7 +93,7 @@ namespace Corgi.UI
                 }
                 return condition;
             }
-            else if(tutorialConditionType == TutorialConditionType.WorldmapSpecialDungeonButtonActive)
+            else if(tutorialConditionType == TutorialConditionType.IsActiveWorldmapSpecialDungeonButton)
             {
                 TCWorldmapSpecialDungeonButtonAcitve condition = new TCWorldmapSpecialDungeonButtonAcitve();
                 if(!condition.Parse(tutorialConditionType, paramList))

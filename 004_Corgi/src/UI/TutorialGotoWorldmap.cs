@@ -1,5 +1,4 @@
 using UnityEngine;
-using Corgi.Table;
 
 namespace Corgi.UI
 {

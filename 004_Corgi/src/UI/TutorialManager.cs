@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Corgi.GameLogic;
 using Corgi.Spec;
-using EvdeRo;
 
 namespace Corgi.UI
 {
@@ -541,12 +540,12 @@ namespace Corgi.UI
             // 던전 진행중 스토리모드 팝업 상호작용
             if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Dungeon)
             {
-                if (tutorialPopup.State == TutorialState.PLAY)
+                if (tutorialPopup.State == TutorialState.Playing)
                     return true;
             }
             else
             {
-                if (tutorialPopup.State == TutorialState.PLAY || tutorialPopup.State == TutorialState.TRANSITION_NEXT ||
+                if (tutorialPopup.State == TutorialState.Playing || tutorialPopup.State == TutorialState.TRANSITION_NEXT ||
                     tutorialPopup.State == TutorialState.TRANSITION_TO_CHAPTER_START)
                     return true;
             }
@@ -599,7 +598,7 @@ namespace Corgi.UI
                     return false;
 
                 // 활성화 상태면 안됨
-                if (tutorialPopupManager.State != TutorialState.IDLE)
+                if (tutorialPopupManager.State != TutorialState.Stop)
                     return false;
 
                 bool result = tutorialPopupManager.TutorialStart();
@@ -626,12 +625,12 @@ namespace Corgi.UI
                     return false;
 
                 // 활성화 상태면 안됨
-                if (tutorialPopupManager.State != TutorialState.IDLE)
+                if (tutorialPopupManager.State != TutorialState.Stop)
                     return false;
 
                 // 스토리모드 튜토리얼이 활성화된 상태면 안됨.
                 TutorialPopupManager tutorialPopup = this.GetTutorialPopupManager(TutorialPopupType.STORY);
-                if (tutorialPopup != null && tutorialPopup.State == TutorialState.PLAY)
+                if (tutorialPopup != null && tutorialPopup.State == TutorialState.Playing)
                     return false;
 
                 _instantTutorialChapterIndex = tutorialChapter;

@@ -11,8 +11,8 @@ namespace Corgi.UI
 		private Transform _parentTrans = null;
 
 		private bool _isHighlighted = false;
-		private CorgiLayer _layer = CorgiLayer.TUTORIAL;
-		private CorgiLayer _panelLayer = CorgiLayer.TUTORIAL;
+		private CorgiLayer _layer = CorgiLayer.TutorialUILayer;
+		private CorgiLayer _panelLayer = CorgiLayer.TutorialUILayer;
 
 
 		#region 프로퍼티

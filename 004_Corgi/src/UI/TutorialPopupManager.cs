@@ -68,7 +68,7 @@ namespace Corgi.UI
 		protected Vector3 TEXT_RIGHT_POSITION = new Vector3(-295, -492, 0);
 
 		protected TutorialStep _currentTutorialStep;
-		protected TutorialState _tutorialState = TutorialState.NONE;
+		protected TutorialState _tutorialState = TutorialState.Stop;
 		/// <summary>
 		/// NONE means idle and ready to start a step, OPERATE means a step is running, and WAITING
 		/// means a step's condition is still being polled.
@@ -146,7 +146,7 @@ namespace Corgi.UI
             // it on always restores the 3-line layout with the name label.
             if (!isStoryMode)
             {
-                if (_tutorialPopupType == TutorialPopupType.IN_STORY)
+                if (_tutorialPopupType == TutorialPopupType.STORY)
                 {
                     if (characterNameLabel != null)
                     {
@@ -196,7 +196,7 @@ namespace Corgi.UI
 		protected bool TutorialProgress()
 		{
 			// 현재 진행중인 튜토리얼 단계가 있다면 패스.
-			if (_tutorialState != TutorialState.NONE)
+			if (_tutorialState != TutorialState.Stop)
 			{
 				return false;
 			}
@@ -231,7 +231,7 @@ namespace Corgi.UI
                 _currentTutorialStep = updateTutorialInfo;
 
                 // 튜토리얼 진행 상태를 설정한다.
-                _tutorialState = TutorialState.OPERATE;
+                _tutorialState = TutorialState.Playing;
 
                 // When skipping, each skippable step goes straight to NextTutorial, which loops
                 // back here. A whole run of skippable steps is passed in one call until one that
@@ -257,7 +257,7 @@ namespace Corgi.UI
 
         public void TutorialStop()
         {
-            _tutorialState = TutorialState.NONE;
+            _tutorialState = TutorialState.Stop;
 
             HideMessage();
 
@@ -275,7 +275,7 @@ namespace Corgi.UI
             var dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
             if (dialog != null)
             {
-                dialog.ShowDialog("tutorial is interrupted.", DialogType.Ok, null, true, 0f);
+                dialog.ShowDialog("tutorial is interrupted.", DialogType.OKOnly, null, true, 0f);
             }
         }
         #endregion
@@ -291,7 +291,7 @@ namespace Corgi.UI
                 _currentTutorialStep.Rollback(_tutorialPopupType);
             }
 
-            ClearTutorialEvent(coverBox, TutorialEventType.ON_CLICK);
+            ClearTutorialEvent(coverBox, TutorialEventType.OnClick);
 
             _currentTutorialStep = null;
             _onPressingDelegateName = null;
@@ -302,7 +302,7 @@ namespace Corgi.UI
 		{
             // WAITING means TutorialProgressCoroutine is still polling the step's condition.
             // Advancing now would clear the step under it, so the request is dropped.
-            if (_tutorialState == TutorialState.WAITING)
+            if (_tutorialState == TutorialState.Waiting)
             {
                 UnityEngine.Debug.LogError("NextTutorial is called during the waiting state.");
                 return;
@@ -312,7 +312,7 @@ namespace Corgi.UI
             ClearPreviousTutorial();
 			// TutorialProgress refuses to run unless the state is NONE, so this reset must come
 			// before NextStep and TutorialProgress.
-			_tutorialState = TutorialState.NONE;
+			_tutorialState = TutorialState.Stop;
 			if (Singleton<TutorialManager>.Instance.NextStep(_tutorialPopupType))
 			{
 				TutorialProgress();
@@ -326,7 +326,7 @@ namespace Corgi.UI
 		public void NextTutorialAndStop()
 		{
             ClearPreviousTutorial();
-			_tutorialState = TutorialState.NONE;
+			_tutorialState = TutorialState.Stop;
 		    // The step is advanced even though the tutorial stops, so the next start resumes after
 		    // it.
 		    Singleton<TutorialManager>.Instance.NextStep(_tutorialPopupType);
@@ -379,7 +379,7 @@ namespace Corgi.UI
                 // the step is cleared from elsewhere.
                 while (_currentTutorialStep != null && _currentTutorialStep.IsConditionSatisfied() == false)
                 {
-                    _tutorialState = TutorialState.WAITING;
+                    _tutorialState = TutorialState.Waiting;
                     HideMessage();
 
                     HideBG();
@@ -398,7 +398,7 @@ namespace Corgi.UI
                 {
                     yield return 0;
                 }
-                _tutorialState = TutorialState.OPERATE;
+                _tutorialState = TutorialState.Playing;
 
                 if (IsOpen == false)
                 {
@@ -407,7 +407,7 @@ namespace Corgi.UI
 
                 // A step without SHOW_MESSAGE must not leave the previous step's balloon on
                 // screen.
-                if (!_currentTutorialStep.HaveCommandType(TutorialCommandType.SHOW_MESSAGE))
+                if (!_currentTutorialStep.HaveCommandType(TutorialCommandType.ShowMessage))
                 {
                     HideMessage();
                 }
@@ -415,7 +415,7 @@ namespace Corgi.UI
                 ShowBG();
                 // Only TUTORIAL-type popups record the chapter to restart from after an
                 // interruption. The value is written only when it changes.
-                if (_tutorialPopupType == TutorialPopupType.TUTORIAL 
+                if (_tutorialPopupType == TutorialPopupType.Sequencial 
 					&& Singleton<TutorialManager>.Instance.StartChapterWhenInterrupted != _currentTutorialStep.StartChapter)
                 {					
 					Singleton<TutorialManager>.Instance.StartChapterWhenInterrupted = _currentTutorialStep.StartChapter;
@@ -457,7 +457,7 @@ namespace Corgi.UI
                             if (tutorialArrowPanel != null)
                             {
 								panelLayer = CorgiArtTools.GetLayer(tutorialArrowPanel.gameObject);
-								Corgi.Art.CorgiArtTools.SetLayer(newTutorialArrow, panelLayer, true);
+								CorgiArtTools.SetLayer(newTutorialArrow, panelLayer, true);
 								newTutorialArrow.transform.parent = tutorialArrowPanel.transform;
 								newTutorialArrow.transform.localScale = Vector3.one;
 								// Toggling active after reparenting makes the widget's OnEnable
@@ -478,7 +478,7 @@ namespace Corgi.UI
 
 							// Green marks a pointer with no click hook and white marks one that
 							// expects a tap. Both bob 20 units down and back every 0.5 s.
-							if (tutorialEventType == TutorialEventType.NONE)
+							if (tutorialEventType == TutorialEventType.None)
 							{
                                 tutorialArrow.color = CorgiColorInst.COLOR_GREEN;
                                 LeanTween.moveLocalY(tutorialArrow.gameObject, tutorialArrow.transform.localPosition.y - 20, 0.5f).setEase(LeanTweenType.pingPong).setLoopPingPong();
@@ -543,7 +543,7 @@ namespace Corgi.UI
 		{
 			bool isOk = false;
 			if (srcObject != null
-				&& eventType != TutorialEventType.NONE
+				&& eventType != TutorialEventType.None
 				&& string.IsNullOrEmpty(methodName) == false)
 			{
 				TutorialEventTrigger tutorialEventTrigger = srcObject.GetComponent<TutorialEventTrigger>();
@@ -565,7 +565,7 @@ namespace Corgi.UI
 
                     switch (eventType)
                     {
-                        case TutorialEventType.ON_CLICK:
+                        case TutorialEventType.OnClick:
                             {
                                 // The method name is resolved on this component, so it must name a
                                 // method of TutorialPopupManager.
@@ -714,7 +714,7 @@ namespace Corgi.UI
                     eventObject = ownerTag.gameObject;
                 }
             }
-            if (command.EventType != TutorialEventType.NONE)
+            if (command.EventType != TutorialEventType.None)
             {
                 AddTutorialEvent(eventObject, command.EventType, command.EventMethodName);
             }
@@ -794,7 +794,7 @@ namespace Corgi.UI
             // its EventOwner child, can be removed below.
             GameObject owner = RemoveHighlightLayer(highlightObjectTag, command.HighlightTargetType);
 
-            if (command.EventType != TutorialEventType.NONE)
+            if (command.EventType != TutorialEventType.None)
             {
                 RemoveTutorialEvent(owner, command.EventType, command.EventMethodName);
                 if (!string.IsNullOrEmpty(command.EventOwner) && (owner != null))
@@ -917,7 +917,7 @@ namespace Corgi.UI
 
 			switch (command.CharacterPosition)
 			{
-				case TutorialCharacterPosition.LEFT:
+				case TutorialCharacterPosition.Left:
 					{
 						currentCharacter = leftCharacter;
 
@@ -925,23 +925,23 @@ namespace Corgi.UI
 						// other side is already cleared or leaving. An unknown position does
 						// nothing.
 						if(rightCharacter != null 
-                            && command.CharacterCommand != TutorialCharacterCommand.HIDE
+                            && command.CharacterCommand != TutorialCharacterCommand.SlideOut
                             && rightCharacter.IsCleared == false && rightCharacter.IsSlidingOut == false)
 						{
-							rightCharacter.SlideOut(TutorialCharacterPosition.RIGHT);
+							rightCharacter.SlideOut(TutorialCharacterPosition.Right);
 						}
                         break;
                     }
 
-				case TutorialCharacterPosition.RIGHT:
+				case TutorialCharacterPosition.Right:
 					{
 						currentCharacter = rightCharacter;
 			
 						if(leftCharacter != null 
-                            && command.CharacterCommand != TutorialCharacterCommand.HIDE
+                            && command.CharacterCommand != TutorialCharacterCommand.SlideOut
                             && leftCharacter.IsCleared == false && leftCharacter.IsSlidingOut == false)
 						{
-							leftCharacter.SlideOut(TutorialCharacterPosition.LEFT);
+							leftCharacter.SlideOut(TutorialCharacterPosition.Left);
 						}
                         break;
                     }
@@ -968,7 +968,7 @@ namespace Corgi.UI
             // on the cover fires the handler.
             var clearObject = ShowMessage(command.CharacterName, command.CharacterSpriteName, command.Message, command.MessagePosition);
 
-			if (command.EventType != TutorialEventType.NONE)
+			if (command.EventType != TutorialEventType.None)
 			{
 				ShowMessageArrow(true);
 				AddTutorialEvent(clearObject, command.EventType, command.EventMethodName);
@@ -976,7 +976,7 @@ namespace Corgi.UI
 				var dungeonMgr = Singleton<DungeonManager>.Instance;
 				// When a message with an event appears after a dungeon is complete, the combat
 				// result music is replaced by the dungeon music.
-				if(dungeonMgr != null && dungeonMgr.GetCurDungeon() != null && dungeonMgr.State == DungeonState.COMPLETE)
+				if(dungeonMgr != null && dungeonMgr.GetCurDungeon() != null && dungeonMgr.State == DungeonState.Finish)
 				{
 					SoundHelper.StopCombatResultBgm();
 					SoundHelper.LastDunngeonBgmPlay();
@@ -1093,7 +1093,7 @@ namespace Corgi.UI
 
             NextTutorialAndStop();
 
-			if(command.SceneType == TutorialSceneType.COMBAT)
+			if(command.SceneType == TutorialSceneType.Combat)
 			{
 				CombatSceneManager combatMgr = Singleton<GamePhaseManager>.Instance.GetSceneManager() as CombatSceneManager;
 				if(combatMgr != null)
@@ -1111,7 +1111,7 @@ namespace Corgi.UI
 			if (req.IsOk)
 			{
 				Singleton<DungeonManager>.Instance.OnEnterDungeon(req.Response["result"], null);
-				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.COMBAT;
+				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Combat;
 			}
 			else
 			{
@@ -1164,9 +1164,9 @@ namespace Corgi.UI
 			// to the camera manager.
 			switch (command.CommandType)
 			{
-				case TutorialCommandType.HIDE_MAIN_UI:
+				case TutorialCommandType.HideUI:
 					{
-						camera = CorgiTools.FindCameraForLayer(CorgiLayer.UI);
+						camera = CorgiTools.FindCameraForLayer(CorgiLayer.UILayer);
 						if (camera != null)
 						{
 							Singleton<CameraManager>.Instance.DisableCamera(camera.name);
@@ -1175,13 +1175,13 @@ namespace Corgi.UI
 						break;
 					}
 
-				case TutorialCommandType.HIDE_MONSTER_UI:
+				case TutorialCommandType.HideMonster:
 					{
-						camera = CorgiTools.FindCameraForLayer(CorgiLayer.AboveUICharacter);
+						camera = CorgiTools.FindCameraForLayer(CorgiLayer.AboveUICharacterLayer);
 						if (camera != null)
 						{
 							List<CorgiLayer> layerList = new List<CorgiLayer>();
-							layerList.Add(CorgiLayer.AboveUICharacter);
+							layerList.Add(CorgiLayer.AboveUICharacterLayer);
 
 							Singleton<CameraManager>.Instance.DisableCamera(camera.name, layerList);
 						}
@@ -1189,15 +1189,15 @@ namespace Corgi.UI
 						break;
 					}
 
-				case TutorialCommandType.HIDE_CHARACTER:
+				case TutorialCommandType.HideCharacter:
 					{
-						camera = CorgiTools.FindCameraForLayer(CorgiLayer.Character);
+						camera = CorgiTools.FindCameraForLayer(CorgiLayer.CharacterLayer);
 						if (camera != null)
 						{
 							Singleton<CameraManager>.Instance.DisableCamera(camera.name);
 						}
 
-						camera = CorgiTools.FindCameraForLayer(CorgiLayer.AboveUIEffect);
+						camera = CorgiTools.FindCameraForLayer(CorgiLayer.AboveEffectUILayer);
 						if (camera != null)
 						{
 							Singleton<CameraManager>.Instance.DisableCamera(camera.name);
@@ -1206,9 +1206,9 @@ namespace Corgi.UI
 						break;
 					}
 
-				case TutorialCommandType.HIDE_SKILL_UI:
+				case TutorialCommandType.HideEffect:
 					{
-						camera = CorgiTools.FindCameraForLayer(CorgiLayer.Skill);
+						camera = CorgiTools.FindCameraForLayer(CorgiLayer.UILayer);
 						if (camera != null)
 						{
 							Singleton<CameraManager>.Instance.DisableCamera(camera.name);
@@ -1234,27 +1234,27 @@ namespace Corgi.UI
             // these names must match the scene's cameras.
             switch (command.CommandType)
             {
-                case TutorialCommandType.SHOW_MAIN_UI:
+                case TutorialCommandType.ShowUI:
                     {
                         Singleton<CameraManager>.Instance.EnableCamera("UICamera");
                         FadeInUI(0.8f);
                         break;
                     }
 
-                case TutorialCommandType.SHOW_CHARACTER:
+                case TutorialCommandType.ShowCharacter:
                     {
                         Singleton<CameraManager>.Instance.EnableCamera("MainCamera");
                         break;
                     }
 
-                case TutorialCommandType.SHOW_MONSTER_UI:
+                case TutorialCommandType.ShowMonster:
                     {
                         Singleton<CameraManager>.Instance.EnableCamera("CharacterCamera");
                         Singleton<CameraManager>.Instance.EnableCamera("AboveUICharacterCamera");
                         break;
                     }
 
-                case TutorialCommandType.SHOW_SKILL_UI:
+                case TutorialCommandType.ShowEffect:
                     {
                         Singleton<CameraManager>.Instance.EnableCamera("EffectCamera");
                         break;
@@ -1267,7 +1267,7 @@ namespace Corgi.UI
 
             // In combat, the monster UI is refreshed after any show command, whichever group was
             // shown.
-            if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.COMBAT)
+            if (Singleton<GamePhaseManager>.Instance.GamePhase == EGamePhase.Combat)
             {
                 CombatSceneManager combatManager = Singleton<GamePhaseManager>.Instance.GetSceneManager() as CombatSceneManager;
                 if (combatManager != null)
@@ -1283,11 +1283,11 @@ namespace Corgi.UI
 		{
 			switch (assetType)
 			{
-				case TutorialAssetType.STORY: return "Story/";
-				case TutorialAssetType.TUTORIAL_ASSET: return "TutorialAsset/";
+				case TutorialAssetType.Story: return "Story/";
+				case TutorialAssetType.UI: return "TutorialAsset/";
 				// Sounds get no folder prefix, so the asset name is used as the sound name
 				// directly. A null folder from an unknown type makes the callers do nothing.
-				case TutorialAssetType.SOUND: return string.Empty;
+				case TutorialAssetType.SOUND_UI: return string.Empty;
 			}
 			return null;
 		}
@@ -1330,17 +1330,17 @@ namespace Corgi.UI
             IResourcesStack cStack = null;
             switch (command.AssetType)
             {
-                case TutorialAssetType.STORY:
+                case TutorialAssetType.Story:
                     cStack = ResourcePool.instance.GetResourcesStack (strAssetName);
                     break;
 
-                case TutorialAssetType.TUTORIAL_ASSET:
+                case TutorialAssetType.UI:
                     // Tutorial assets load synchronously and story assets use the pool's default
                     // load type. Both still wait for IsDone below.
                     cStack = ResourcePool.instance.GetResourcesStack (strAssetName, ResourcePool.eLoadType.E_SYNC_LOAD);
                     break;
 
-				case TutorialAssetType.SOUND:
+				case TutorialAssetType.SOUND_UI:
 					{
                         SoundHelper.PlayUISound(strAssetName);
                         yield break;
@@ -1371,7 +1371,7 @@ namespace Corgi.UI
             {
                 switch (command.AssetType)
                 {
-                    case TutorialAssetType.STORY:
+                    case TutorialAssetType.Story:
                         {
                             var storyAssetContainer = Singleton<GamePhaseManager>.Instance.GetRegisteredWidget(UIWidgetType.StoryAssetContainer) as StoryAssetContainer;
                             if (storyAssetContainer != null)
@@ -1392,7 +1392,7 @@ namespace Corgi.UI
                         }
                         break;
 
-                    case TutorialAssetType.TUTORIAL_ASSET:
+                    case TutorialAssetType.UI:
                         {
                             if (tutorialTopUIPanel != null)
                             {
@@ -1454,11 +1454,11 @@ namespace Corgi.UI
             IResourcesStack cStack = null;
             switch (command.AssetType)
             {
-                case TutorialAssetType.STORY:
+                case TutorialAssetType.Story:
                     cStack = ResourcePool.instance.GetResourcesStack(strAssetName);
                     break;
 
-                case TutorialAssetType.TUTORIAL_ASSET:
+                case TutorialAssetType.UI:
                     cStack = ResourcePool.instance.GetResourcesStack(strAssetName, ResourcePool.eLoadType.E_SYNC_LOAD);
                     break;
 
@@ -1494,9 +1494,9 @@ namespace Corgi.UI
 
 		private IEnumerator CrtJumpToCharacterSkillBook(int characterCode)
 		{
-			if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.CHARACTER)
+			if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.Character)
 			{
-				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.CHARACTER;
+				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Character;
 				yield return 0;
 			}
 
@@ -1535,9 +1535,9 @@ namespace Corgi.UI
 
 		private IEnumerator CrtJumpToCharacterEquip(int characterCode)
 		{
-			if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.CHARACTER)
+			if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.Character)
 			{
-				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.CHARACTER;
+				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.Character;
 				yield return 0;
 			}
 
@@ -1626,7 +1626,7 @@ namespace Corgi.UI
             SetMessage(text);
             // Handlers from the previous message are cleared so an old tap cannot fire after the
             // text changes. Callers add the new hook afterwards.
-            ClearTutorialEvent(coverBox, TutorialEventType.ON_CLICK);
+            ClearTutorialEvent(coverBox, TutorialEventType.OnClick);
 
             ShowMessageUI();
 
@@ -1652,17 +1652,17 @@ namespace Corgi.UI
 				{
 					switch (position)
 					{
-						case TutorialMessagePosition.TOP_RIGHT_SIDE:
-						case TutorialMessagePosition.MIDDLE_RIGHT_SIDE:
-						case TutorialMessagePosition.BOTTOM_RIGHT_SIDE:
-						case TutorialMessagePosition.TOP_GNB_RIGHT_SIDE:
-						case TutorialMessagePosition.BOTTOM_GNB_RIGHT_SIDE:
-							rightCharacter.Execute(TutorialCharacterCommand.SHOW, TutorialCharacterPosition.RIGHT, characterSpriteName, strFaceName);
+						case TutorialMessagePosition.TopRight:
+						case TutorialMessagePosition.MiddleRight:
+						case TutorialMessagePosition.BottomRight:
+						case TutorialMessagePosition.TopGNBRight:
+						case TutorialMessagePosition.BottomGNBRight:
+							rightCharacter.Execute(TutorialCharacterCommand.SlideIn, TutorialCharacterPosition.Right, characterSpriteName, strFaceName);
 							leftCharacter.Hide();
 							break;
 
 						default:
-							leftCharacter.Execute(TutorialCharacterCommand.SHOW, TutorialCharacterPosition.LEFT, characterSpriteName, strFaceName);
+							leftCharacter.Execute(TutorialCharacterCommand.SlideIn, TutorialCharacterPosition.Left, characterSpriteName, strFaceName);
 							rightCharacter.Hide();
 							break;
 					}
@@ -1675,7 +1675,7 @@ namespace Corgi.UI
         public void HideMessage()
         {
 			// clear message event!!
-			ClearTutorialEvent(coverBox, TutorialEventType.ON_CLICK);
+			ClearTutorialEvent(coverBox, TutorialEventType.OnClick);
 
 			HideMessageUI();
 		}
@@ -1750,7 +1750,7 @@ namespace Corgi.UI
                             // The object is lifted above the cover only when it needs a tap hook
                             // or has no collider. A plain collider target stays in place and just
                             // gets the arrow.
-                            if (eventType != TutorialEventType.NONE || hasCollider == false)
+                            if (eventType != TutorialEventType.None || hasCollider == false)
                             {
                                 // The object is deactivated before changing layer and parent and
                                 // reactivated afterwards, so its widgets enable again under the
@@ -1770,13 +1770,13 @@ namespace Corgi.UI
 
                     case TutorialHighlightTargetType.COVER_TUTORIAL_UI_CHARACTER: // temporary character.
                         {
-                            CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.TutorialUICharacter, true);
+                            CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.TutorialCharacterLayer, true);
                         }
                         break;
 
                     case TutorialHighlightTargetType.COVER_TUTORIAL_ABOVEUI_CHARACTER: // temporary character.
                         {
-                            CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.TutorialUIAboveUICharacter, true);
+                            CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.AboveUICharacterLayer, true);
                         }
                         break;
                 }
@@ -1811,7 +1811,7 @@ namespace Corgi.UI
 
                         // The layer captured at highlight time is restored. The panel layer wins
                         // unless it was never recorded.
-                        CorgiLayer panelLayer = (highlightObjectTag.PanelLayer == CorgiLayer.None) ? highlightObjectTag.GameObjectLayer : highlightObjectTag.PanelLayer;
+                        CorgiLayer panelLayer = (highlightObjectTag.PanelLayer == CorgiLayer.NullLayer) ? highlightObjectTag.GameObjectLayer : highlightObjectTag.PanelLayer;
 
                         bool activeState = highlightObjectTag.gameObject.activeSelf;
 
@@ -1835,11 +1835,11 @@ namespace Corgi.UI
                 case TutorialHighlightTargetType.COVER_TUTORIAL_UI_CHARACTER: // temporary character.
                     // Rollback puts these targets on fixed layers, AboveUICharacter and Character,
                     // not on any layer they had before.
-                    CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.AboveUICharacter, true);
+                    CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.AboveUICharacterLayer, true);
                     break;
 
                 case TutorialHighlightTargetType.COVER_TUTORIAL_ABOVEUI_CHARACTER: // temporary character.
-                    CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.Character, true);
+                    CorgiArtTools.SetLayer(highlightObjectTag.gameObject, CorgiLayer.CharacterLayer, true);
                     break;
             }
             return highlightObjectTag.gameObject;
@@ -1861,28 +1861,28 @@ namespace Corgi.UI
             {
                 switch (position)
                 {
-                    case TutorialMessagePosition.TOP_LEFT_BOTTOM:
-                    case TutorialMessagePosition.TOP_RIGHT_SIDE:
+                    case TutorialMessagePosition.TopLeft:
+                    case TutorialMessagePosition.TopRight:
                         TutorialMessageGroup.localPosition = TOP_POSITION;
                         break;
 
-                    case TutorialMessagePosition.MIDDLE_LEFT_BOTTOM:
-                    case TutorialMessagePosition.MIDDLE_RIGHT_SIDE:
+                    case TutorialMessagePosition.MiddleLeft:
+                    case TutorialMessagePosition.MiddleRight:
                         TutorialMessageGroup.localPosition = MIDDLE_POSITION;
                         break;
 
-                    case TutorialMessagePosition.BOTTOM_LEFT_BOTTOM:
-                    case TutorialMessagePosition.BOTTOM_RIGHT_SIDE:
+                    case TutorialMessagePosition.BottomLeft:
+                    case TutorialMessagePosition.BottomRight:
                         TutorialMessageGroup.localPosition = BOTTOM_POSITION;
                         break;
 
-                    case TutorialMessagePosition.TOP_GNB_LEFT_BOTTOM:
-                    case TutorialMessagePosition.TOP_GNB_RIGHT_SIDE:
+                    case TutorialMessagePosition.TopGNBLeft:
+                    case TutorialMessagePosition.TopGNBRight:
                         TutorialMessageGroup.localPosition = TOP_GNB_POSITION;
                         break;
 
-                    case TutorialMessagePosition.BOTTOM_GNB_LEFT_BOTTOM:
-                    case TutorialMessagePosition.BOTTOM_GNB_RIGHT_SIDE:
+                    case TutorialMessagePosition.BottomGNBLeft:
+                    case TutorialMessagePosition.BottomGNBRight:
                         TutorialMessageGroup.localPosition = BOTTOM_GNB_POSITION;
                         break;
                 }
@@ -1910,9 +1910,9 @@ namespace Corgi.UI
 
         IEnumerator CoroutineMoveToNextDungeon(int dungeonGroupCode)
         {
-			if(Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.WORLD_MAP)
+			if(Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.WorldMap)
 			{
-				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.WORLD_MAP;
+				Singleton<GamePhaseManager>.Instance.GamePhase = EGamePhase.WorldMap;
 				yield return 0;
 			}
 
@@ -1925,7 +1925,7 @@ namespace Corgi.UI
 
 			// S1 waits for the list camera to stop moving. S2 waits a fixed 2 s, and other seasons
 			// move nothing before the next step.
-			if (Singleton<GamePhaseManager>.Instance.ActiveSeasonType == SeasonType.S1)
+			if (Singleton<GamePhaseManager>.Instance.ActiveSeasonType == SeasonType.Season1)
 			{
 	            worldmapSceneMgr.dugeonListPanel.MoveNextDungeonGroup(dungeonGroupCode);
 		
@@ -1934,7 +1934,7 @@ namespace Corgi.UI
 	                yield return 0;
 	            }
 			}
-			else if (Singleton<GamePhaseManager>.Instance.ActiveSeasonType == SeasonType.S2)
+			else if (Singleton<GamePhaseManager>.Instance.ActiveSeasonType == SeasonType.Season2)
 			{
 				worldmapSceneMgr.MoveDungeonGroupS2(dungeonGroupCode);
                 yield return new WaitForSeconds(2.0f);

@@ -74,9 +74,9 @@ namespace Corgi.UI
                 // event talk table. For example, 12000 reads the tutorial table and 100500 the
                 // event table.
                 if (code < 100000) {
-                    _message = CorgiStaticStringData.Instance.GetString(LangStringType.TutorialMessage, "param0", code);
+                    _message = CorgiStaticStringData.Instance.GetString(LangStringType.tutorialInfo, "param0", code);
                 } else {
-                    _message = CorgiStaticStringData.Instance.GetString(LangStringType.EventTalk, "param0", code);
+                    _message = CorgiStaticStringData.Instance.GetString(LangStringType.tutorialInfo, "param0", code);
                 }
             }
             else {

@@ -174,7 +174,7 @@ namespace Corgi.UI
                     }
                 }
                 break;
-            case TutorialSceneType.Field:
+            case TutorialSceneType.Lobby:
                 // Field means any non-combat phase whose current scene is the main, world map,
                 // shop or character scene.
                 if (GamePhaseManager.Instance.GamePhase != EGamePhase.Combat) {

@@ -18,7 +18,7 @@ namespace Corgi.UI
         /// </summary>
         new void Awake()
         {
-            CorgiWidgetType = UIWidgetType.AbyssChallengeDialog;
+            CorgiWidgetType = UIWidgetType.AbyssStartDialog;
 
             base.Awake();
         }

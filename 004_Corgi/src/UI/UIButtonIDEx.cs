@@ -418,9 +418,9 @@ namespace Corgi.UI
 		{
 			Send(triggerHandler);
 
-			if (uiWidgetType != UIButtonWidgetType.NONE)
+			if (uiWidgetType != UIButtonWidgetType.Undefined)
 			{
-				Singleton<GuideManager>.Instance.DispatchGuideEvent (GuideEventType.CLICK, new string[] { uiWidgetType.ToString () });
+				Singleton<GuideManager>.Instance.DispatchGuideEvent (GuideEventType.Click, new string[] { uiWidgetType.ToString () });
 			}
 
 		}

@@ -60,7 +60,7 @@ namespace Corgi.UI {
 					
 					// On the heroic worldmap, levels come from the heroicDungeonInfo table;
 					// otherwise they come from dungeonInfo.
-					if ( GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.HEROICDUNGEON )
+					if ( GamePhaseManager.Instance.ActiveWorldmapType == WorldmapType.Heroic )
 					{
 						friendDungeonCode = dungeonGroupInfo.dungeonCodeList[i];
 						info = (SpecDungeonInfo)CorgiStaticData.Instance.GetData("heroicDungeonInfo", friendDungeonCode );

@@ -1,7 +1,4 @@
 using UnityEngine;
-using CorgiSpec;
-using Corgi.Kit;
-using Corgi.StaticData;
 using Corgi.UI;
 
 
@@ -30,7 +27,7 @@ namespace Corgi.UI
 						labelStatValue.text = CorgiString.Format("{0}{1:d}/{2:d}", CorgiColor.BBC_COLOR_WHITE, statValue, statValue);
 						break;
 
-					case LabelCharacterInfoType.LEVEL:
+					case LabelCharacterInfoType.LV:
 					default:
 						labelStatValue.text = CorgiString.Format("{0}{1:d}", CorgiColor.BBC_COLOR_WHITE, statValue);
 						break;

@@ -55,7 +55,7 @@ namespace Corgi.UI
 						}
 						break;
 
-					case StatType.MAX_MP:
+					case StatType.MaxPower:
 						{
 							// The bonus shows as "(+n)" after the name using its integer part,
 							// while the colour tests the float. So a bonus of 0.5 turns yellow

@@ -48,7 +48,7 @@ namespace Corgi.UI
 
 		public void SetRandomTooltip()
 		{
-			String tip = CorgiStaticStringData.Instance.GetRandomString(LangStringType.TIP_LOBBY);
+			String tip = CorgiStaticStringData.Instance.GetRandomString(LangStringType.loadingTip);
 			this.SetTip(tip);
 		}
 

@@ -1,5 +1,4 @@
 using Corgi.Spec;
-using UI;
 using UnityEngine;
 
 namespace Corgi.UI

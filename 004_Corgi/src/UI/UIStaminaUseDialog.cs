@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Corgi.GameLogic;
 using Corgi.Protocol;
 using Corgi.Spec;
-using UI;
 using UnityEngine;
 
 namespace Corgi.UI
@@ -54,7 +53,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.UIStaminaUseDialog;
+			CorgiWidgetType = UIWidgetType.StaminaUseDialog;
 			base.Awake();
 
 			// Slots can only be built once static data is loaded; the coroutine polls once per
@@ -300,7 +299,7 @@ namespace Corgi.UI
 			{
 				Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(
 					GameDataString.GetString("DialogTextNotEnoughFp"),
-					DialogType.OK);
+					DialogType.OKOnly);
 				return false;
 			}
 
@@ -313,7 +312,7 @@ namespace Corgi.UI
 		/// </summary>
 		private bool CheckFreeChargeWithFp()
 		{
-			if (Player.Instance.HasVipBonus(VipBonusType.FreeStaminaRecover))
+			if (Player.Instance.HasVipBonus(VipBonusType.FreeStamina))
 			{
 				SpecVipBonusInfo vipInfo = CorgiLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
 				// vip효과에 의해 허용된 최대 회수
@@ -335,7 +334,7 @@ namespace Corgi.UI
 			{
 				Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(
 					GameDataString.GetString("DialogTextNotEnoughGem"),
-					DialogType.OK);
+					DialogType.OKOnly);
 				return false;
 			}
 			return true;
@@ -366,7 +365,7 @@ namespace Corgi.UI
 			{
 				Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(
 					GameDataString.GetString("DialogTextStaminaFull"),
-					DialogType.OK);
+					DialogType.OKOnly);
 				return false;
 			}
 
@@ -447,7 +446,7 @@ namespace Corgi.UI
 				{
 					dialogUI.ShowDialog(
 						GameDataString.GetString("DialogTextNotEnoughFreeCharge"),
-						DialogType.OK);
+						DialogType.OKOnly);
 				}
 
 				return;
@@ -527,13 +526,13 @@ namespace Corgi.UI
 				}
 
 				string modify = CorgiString.Format(GameDataString.GetString("DialogTextChargeStaminaOk"), amount);
-				Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(modify, DialogType.OK);
+				Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(modify, DialogType.OKOnly);
 			}
 			else
 			{
 				Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(
 					GameDataString.GetString("DialogTextChargeStaminaAllOk"),
-					DialogType.OK);
+					DialogType.OKOnly);
 			}
 
 			//  체력이 회복후 열려있는 상황에서 리프레시가 필요한 다이얼로그들

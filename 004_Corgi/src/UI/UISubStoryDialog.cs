@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Corgi.Sound;
 using Corgi.GameLogic;
-using Corgi.Sound;
-using Corgi.Entity;
 using Corgi.Protocol;
 using Corgi.Spec;
 
@@ -33,7 +30,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.SUB_STORY_DIALOG;
+			CorgiWidgetType = UIWidgetType.SubStoryDialog;
 			// Static data is loaded before base.Awake, so the group list is ready before the base
 			// setup runs.
 			StaticDataLoad();
@@ -107,7 +104,7 @@ namespace Corgi.UI
 			SpecSubStoryDungeonInfo dungeonInfo = null;
 			// Builds the title key "subStoryDungeonGroupInfo_name_<code>".
 			var str_code = CorgiString.Format ("{0}_name_{1}", "subStoryDungeonGroupInfo", group.code);
-			Title.text = CorgiStaticStringData.Instance.GetString(LangStringType.DUNGEON, str_code);
+			Title.text = CorgiStaticStringData.Instance.GetString(LangStringType.dungeonInfo, str_code);
 			for (int i = 0; i < group.dungeonCodeList.Count; i++)
 			{
 				dungeonCode = group.dungeonCodeList[i];

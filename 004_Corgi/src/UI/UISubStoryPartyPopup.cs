@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Corgi.Sound;
 using Corgi.GameLogic;
 using Corgi.Protocol;
 using Corgi.Spec;
@@ -27,7 +26,7 @@ namespace Corgi.UI
 
 		protected override void Awake()
 		{
-			CorgiWidgetType = UIWidgetType.SUBSTORY_PARTY_POPUP;
+			CorgiWidgetType = UIWidgetType.SubStoryPartyDialog;
 			this.Reset();
 			base.Awake();
 		}
@@ -185,7 +184,7 @@ namespace Corgi.UI
 				GamePhaseManager.Instance.ActiveDungeonCode = cachedDungeonInfo.Code;
 				Singleton<DungeonManager>.Instance.OnEnterDungeonForStoryMode(req.Response["result"], this.subCharacterList);
 
-				GamePhaseManager.Instance.GamePhase = EGamePhase.DUNGEON_BATTLE;
+				GamePhaseManager.Instance.GamePhase = EGamePhase.Combat;
 			}
 			else
 			{

@@ -261,9 +261,9 @@ namespace Corgi.UI
         {
             switch (guerillaType)
             {
-                case GuerillaType.Exp:
-                case GuerillaType.Gold:
-                case GuerillaType.Scroll:
+                case GuerillaType.exp:
+                case GuerillaType.gold:
+                case GuerillaType.scroll:
                     return true;
             }
             return false;
@@ -273,10 +273,10 @@ namespace Corgi.UI
         {
             switch (guerillaType)
             {
-                case GuerillaType.MagicDamage:
-                case GuerillaType.Heal:
-                case GuerillaType.StatsUp:
-                case GuerillaType.StatsDown:
+                case GuerillaType.damage:
+                case GuerillaType.heal:
+                case GuerillaType.enhance:
+                case GuerillaType.weaken:
                     return true;
             }
             return false;
@@ -314,26 +314,26 @@ namespace Corgi.UI
             string returnValue = null;
             switch (guerillaType)
             {
-                case GuerillaType.Exp:
+                case GuerillaType.exp:
                     returnValue = GameDataString.GetString("Exp");
                     break;
-                case GuerillaType.Gold:
+                case GuerillaType.gold:
                     returnValue = GameDataString.GetString("Gold");
                     break;
-                case GuerillaType.Scroll:
+                case GuerillaType.scroll:
                     returnValue = GameDataString.GetString("Scroll");
                     break;
-                case GuerillaType.MagicDamage:
-                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.Essential, "Damage");
+                case GuerillaType.damage:
+                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.combat, "Damage");
                     break;
-                case GuerillaType.Heal:
-                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.Essential, "Heal");
+                case GuerillaType.heal:
+                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.combat, "Heal");
                     break;
-                case GuerillaType.StatsUp:
-                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.Essential, "Enhance");
+                case GuerillaType.enhance:
+                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.combat, "Enhance");
                     break;
-                case GuerillaType.StatsDown:
-                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.Essential, "Weaken");
+                case GuerillaType.weaken:
+                    returnValue = CorgiStaticStringData.Instance.GetString(LangStringType.combat, "Weaken");
                     break;
             }
             return returnValue;

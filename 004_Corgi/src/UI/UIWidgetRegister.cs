@@ -19,7 +19,7 @@ namespace Corgi.UI
             // different value logs an error and keeps the first.
             set
             {
-                if( UIWidgetType.None == _uiWidgetType )
+                if( UIWidgetType.Undefined == _uiWidgetType )
                     _uiWidgetType   = value;
                 else if( _uiWidgetType != value )
                     Debug.LogError( CorgiString.Format( "Try to overwrite form {0} to {1}", _uiWidgetType, value ) );

@@ -1,6 +1,5 @@
 using System;
 using Corgi.GameLogic;
-using Corgi.Pet;
 using Corgi.Spec;
 using UnityEngine;
 
@@ -118,9 +117,9 @@ namespace Corgi.UI
                 GuildExpLabel.text = CorgiString.Format("{0} / {1}", info.exp, Singleton<GuildManager>.Instance.GetGuildExpInfo(info.level, info.exp).maxExp);
             }
 
-            string strPolicy = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "GuildPolicy");
-            string strCaptain = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "Captain");
-            string strMember = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "Member");
+            string strPolicy = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "GuildPolicy");
+            string strCaptain = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Captain");
+            string strMember = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Member");
 
             int count = info.memberMaxCount;
             int curCount = members.count;
@@ -160,7 +159,7 @@ namespace Corgi.UI
                 GuildMemberCountLabel.text = CorgiString.Format("{0} - {1}/{2}", strMember, curCount, count);
             }
 
-            string strGuildRank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.BASIC_TEXT, "guildRankNum");
+            string strGuildRank = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildRankNum");
 
             if (GuildRankLabel != null)
             {
@@ -183,7 +182,7 @@ namespace Corgi.UI
                 }
             }
 
-            string strGuildGold = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.ITEM_DATA, "guildGold");
+            string strGuildGold = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "guildGold");
 
             // The gold amount is shown only for the player's own guild. Other guilds show just the
             // caption.

@@ -43,7 +43,7 @@ namespace Corgi.UI
         {
             base.Awake();
 
-            _sceneManagerType = SceneManagerType.UNIFIED;
+            _sceneManagerType = SceneManagerType.Unified;
 
             // Every view starts hidden, so only the one picked by SetSceneObject is shown.
             foreach(SceneObject obj in _sceneObjects)

@@ -544,7 +544,7 @@ public class Unit : MonoBehaviour, IOptionObserver
 			if (_statusEffectDictionary.ContainsKey(statusId))
 				continue;
 
-			var statusEffectObject = SkillEffectFactory.Create(statusId, EffectType.STATUS);
+			var statusEffectObject = SkillEffectFactory.Create(statusId, EffectType.Status);
 			if (statusEffectObject != null)
 			{
 				var statusEffectData = Singleton<CorgiStaticData>.Instance.GetData("statusEffectObjectInfo", statusId) as SpecStatusSkillEffectObjectInfo;
@@ -553,7 +553,7 @@ public class Unit : MonoBehaviour, IOptionObserver
 					continue;
 				
 				float delay = 0.0f;
-				statusEffectObject.Play(null, this, GetEffectAnchor(statusEffectData.Anchor), out delay);
+				statusEffectObject.Play(null, this, GetEffectAnchor(statusEffectData.Anchor), ref delay);
 				
 				_statusEffectDictionary.Add(statusId, statusEffectObject);
 			}

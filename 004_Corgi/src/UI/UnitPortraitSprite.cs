@@ -29,7 +29,7 @@ public class UnitPortraitSprite : MonoBehaviour
 
 	private void Start()
 	{
-		SetUnitTypeSprite(UnitType.NONE);
+		SetUnitTypeSprite(UnitType.None);
 	}
 
 	public virtual void Clear()
@@ -37,7 +37,7 @@ public class UnitPortraitSprite : MonoBehaviour
 		// Clear shows the NULL_SPRITE portrait and hides the unit type, flagship and stamina
 		// display.
 		PortraitName = CorgiConst.NULL_SPRITE;
-		SetUnitTypeSprite(UnitType.NONE);
+		SetUnitTypeSprite(UnitType.None);
 		SetFlagship(false);
 		SetStaminaVisible(false);
 	}
@@ -83,11 +83,11 @@ public class UnitPortraitSprite : MonoBehaviour
 		if (unitTypeSprite != null) {
 			switch (unitType) {
 			// The unit type sprite appears only for enemies; every other type hides it.
-			case UnitType.ENEMY:
+			case UnitType.Monster:
 				unitTypeSprite.alpha = 1;
 				break;
-			case UnitType.NONE:
-			case UnitType.ALLY:
+			case UnitType.None:
+			case UnitType.Character:
 			default:
 				unitTypeSprite.alpha = 0;
 				break;

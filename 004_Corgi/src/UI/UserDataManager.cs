@@ -28,9 +28,9 @@ namespace Corgi.UI
         {
             // Clearing first lets Init run again without Add throwing on a duplicate key.
             _userDataHandlerDict.Clear();
-            _userDataHandlerDict.Add(UserDataType.TUTORIAL, Singleton<TutorialManager>.Instance);
-            _userDataHandlerDict.Add(UserDataType.GUIDE, Singleton<GuideManager>.Instance);
-            _userDataHandlerDict.Add(UserDataType.OPTION, Singleton<OptionManager>.Instance);
+            _userDataHandlerDict.Add(UserDataType.Tutorial, Singleton<TutorialManager>.Instance);
+            _userDataHandlerDict.Add(UserDataType.Guide, Singleton<GuideManager>.Instance);
+            _userDataHandlerDict.Add(UserDataType.Option, Singleton<OptionManager>.Instance);
 
             foreach (KeyValuePair<UserDataType, IUserDataHandler> pair in _userDataHandlerDict)
             {
@@ -187,7 +187,7 @@ namespace Corgi.UI
 
         private bool SaveCombat(string fileName)
         {
-            if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.IN_COMBAT)
+            if (Singleton<GamePhaseManager>.Instance.GamePhase != EGamePhase.Combat)
             {
                 return false;
             }

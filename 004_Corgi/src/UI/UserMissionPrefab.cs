@@ -78,14 +78,14 @@ namespace Corgi.UI
 			
 			RewardSet (spec);
 
-			string rewardString = CorgiStaticStringData.Instance.GetString (LangStringType.MAIN_NOTIFY_CONTENT, "labelString_scene0_main_66");
+			string rewardString = CorgiStaticStringData.Instance.GetString (LangStringType.guildSystem, "labelString_scene0_main_66");
 			RewardGetLabel.text = rewardString;
 		
 			RewardGetButton.isEnabled = false; //기본은 false
 			RewardGetNum.text = CorgiString.Format ("{0}({1}/{2})",CorgiColor.BBC_COLOR_LIGHT_RED, index + 1, missionStepCodes.Length);
 
 
-			rewardString = CorgiStaticStringData.Instance.GetString (LangStringType.GUILD_MISSION, "guildMissionContinue");
+			rewardString = CorgiStaticStringData.Instance.GetString (LangStringType.guildSystem, "guildMissionContinue");
 			MissionStepText.text = CorgiString.Format (rewardString, 1);
 
 			CoverObj.SetActive (false);
@@ -97,20 +97,20 @@ namespace Corgi.UI
 
 			if (stepInfo.rewardGold > 0)
 			{
-				resultString = CorgiStaticStringData.Instance.GetString(LangStringType.CUSTOM_LABEL,"gameGold");
+				resultString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem,"gameGold");
 				MissionGoldReward.text = CorgiString.Format("{0} {1}", stepInfo.rewardGold.ToString(), resultString);
 
 			}			
 
 			if (stepInfo.rewardGuildExp > 0)
 			{
-				resultString = CorgiStaticStringData.Instance.GetString(LangStringType.CUSTOM_LABEL,"guildLvExp");
+				resultString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem,"guildLvExp");
 				MissionGEXPReward.text = CorgiString.Format("{0}{1}.{2}", CorgiColor.BBC_COLOR_LIGHT_GREEN, resultString, stepInfo.rewardGuildExp.ToString());
 
 			}
 			if (stepInfo.rewardContributePoint > 0)
 			{
-				resultString = CorgiStaticStringData.Instance.GetString(LangStringType.CUSTOM_LABEL,"guildContributeExp");
+				resultString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem,"guildContributeExp");
 				MissionContributeReward.text = CorgiString.Format("{0}{1} {2}", CorgiColor.BBC_COLOR_YELLOW,resultString, stepInfo.rewardContributePoint.ToString());
 
 			}
@@ -129,12 +129,12 @@ namespace Corgi.UI
                 MissionCount.text = CorgiString.Format("({0}/{1})", missionStepCodes.Length, missionStepCodes.Length);
                 missionTitle = spec.name;                
                 MissionDesc.text = CorgiString.Format(spec.desc, spec.conditionValue);                
-                string conditionString = CorgiString.Format("({0}/{1})", spec.conditionValue, spec.conditionValue);
-                MissionValue.text = conditionString;
+                string conditionString2 = CorgiString.Format("({0}/{1})", spec.conditionValue, spec.conditionValue);
+                MissionValue.text = conditionString2;
                 RewardGetNum.text = CorgiString.Format("{0}({1}/{2})",CorgiColor.BBC_COLOR_GREEN, missionStepCodes.Length, missionStepCodes.Length);                
-                string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.GUILD_MISSION, "guildMissionFinish");
-                MissionStepText.text = CorgiString.Format(rewardString, missionStepCodes.Length);
-                RewardGetLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.MAIN_NOTIFY_CONTENT, "labelString_scene0_main_120");
+                string rewardString2 = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildMissionFinish");
+                MissionStepText.text = CorgiString.Format(rewardString2, missionStepCodes.Length);
+                RewardGetLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_scene0_main_120");
                 RewardSet(spec);
                 IsComplete = true;
                 return;
@@ -176,7 +176,7 @@ namespace Corgi.UI
 			float pos = ((float)stackValue/(float)spec2.conditionValue);
 			MissionValue.text = conditionString;
 
-			string rewardString = CorgiStaticStringData.Instance.GetString (LangStringType.GUILD_MISSION, "guildMissionContinue");
+			string rewardString = CorgiStaticStringData.Instance.GetString (LangStringType.guildSystem, "guildMissionContinue");
 			MissionStepText.text = CorgiString.Format (rewardString, currentMissionInfo.step);
 		}
 		
@@ -195,9 +195,9 @@ namespace Corgi.UI
                 string conditionString = CorgiString.Format("({0}/{1})", spec.conditionValue, spec.conditionValue);
                 MissionValue.text = conditionString;
                 RewardGetNum.text = CorgiString.Format("{0}({1}/{2})", CorgiColor.BBC_COLOR_GREEN, missionStepCodes.Length, missionStepCodes.Length);
-                string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.GUILD_MISSION, "guildMissionFinish");
+                string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildMissionFinish");
                 MissionStepText.text = CorgiString.Format(rewardString, missionStepCodes.Length);
-                RewardGetLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.MAIN_NOTIFY_CONTENT, "labelString_scene0_main_120");
+                RewardGetLabel.text = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_scene0_main_120");
                 RewardSet(spec);
                 IsComplete = true;                
             }
@@ -226,11 +226,11 @@ namespace Corgi.UI
                     _tempMissionInfo = personalMissionInfo;
                     rewardCheck = true;
                     rewardIndex = personalMissionInfo.step;
-                    string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.MAIN_NOTIFY_CONTENT, "labelString_scene0_main_66");
+                    string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_scene0_main_66");
                     RewardGetLabel.text = rewardString;
                     RewardGetButton.isEnabled = true;                    
                     RewardGetNum.text = CorgiString.Format("{0}({1}/{2})",CorgiColor.BBC_COLOR_GREEN, personalMissionInfo.step, personalMissionInfo.stepTotal);
-                    rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.GUILD_MISSION, "guildMissionFinish");
+                    rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildMissionFinish");
                     MissionStepText.text = CorgiString.Format(rewardString, personalMissionInfo.step);
                     SpecGuildPersonalMissionStepInfo spec = GuildManager.Instance.GetSpecGuildPersonalMissionStep(personalMissionInfo.missionStepCode);
                     RewardSet(spec);
@@ -238,11 +238,11 @@ namespace Corgi.UI
                 }
                 else if (personalMissionInfo.rewarded && personalMissionInfo.accomplished)
                 {
-                    string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.MAIN_NOTIFY_CONTENT, "labelString_scene0_main_66");
+                    string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_scene0_main_66");
                     RewardGetLabel.text = rewardString;
                     RewardGetButton.isEnabled = false;
                     RewardGetNum.text = CorgiString.Format("{0}({1}/{2})", CorgiColor.BBC_COLOR_LIGHT_RED, personalMissionInfo.step, personalMissionInfo.stepTotal);
-                    rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.GUILD_MISSION, "guildMissionContinue");
+                    rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildMissionContinue");
                     MissionStepText.text = CorgiString.Format(rewardString, personalMissionInfo.step);
                     SpecGuildPersonalMissionStepInfo spec = GuildManager.Instance.GetSpecGuildPersonalMissionStep(personalMissionInfo.missionStepCode);
                     RewardSet(spec);
@@ -251,11 +251,11 @@ namespace Corgi.UI
                 else if (!personalMissionInfo.rewarded && !personalMissionInfo.accomplished)
                 {
                     rewardCheck = true;                    
-                    string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.MAIN_NOTIFY_CONTENT, "labelString_scene0_main_66");
+                    string rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "labelString_scene0_main_66");
                     RewardGetLabel.text = rewardString;
                     RewardGetButton.isEnabled = false;
                     RewardGetNum.text = CorgiString.Format("{0}({1}/{2})", CorgiColor.BBC_COLOR_LIGHT_RED, personalMissionInfo.step, personalMissionInfo.stepTotal);
-                    rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.GUILD_MISSION, "guildMissionContinue");
+                    rewardString = CorgiStaticStringData.Instance.GetString(LangStringType.guildSystem, "guildMissionContinue");
                     MissionStepText.text = CorgiString.Format(rewardString, personalMissionInfo.step);
                     SpecGuildPersonalMissionStepInfo spec = GuildManager.Instance.GetSpecGuildPersonalMissionStep(personalMissionInfo.missionStepCode);
                     RewardSet(spec);
@@ -284,7 +284,7 @@ namespace Corgi.UI
 
         private void OnCallbackGuildRewardGuildPersonalMission(CodeType resultCode, GuildMissions guildMissions, GuildInfo guildInfo)
         {
-            if (resultCode == CodeType.SUCCESS)
+            if (resultCode == CodeType.Ok)
             {
                 // Cleared before refreshing so that the scan in RewardCheck runs again against the
                 // updated missions.

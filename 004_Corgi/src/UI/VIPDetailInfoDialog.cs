@@ -38,7 +38,7 @@ namespace Corgi.UI
         {
             // Set before base.Awake so registration uses this type. The setter accepts only the
             // first assignment over None.
-            CorgiWidgetType = UIWidgetType._2200_Character_Dialog;
+            CorgiWidgetType = UIWidgetType.VIpDetailInfoDialog;
             base.Awake();
         }
 
@@ -69,7 +69,7 @@ namespace Corgi.UI
             _cachedPlayerVipPoint = currentPoint;
 
             // baseVipPoint and nextVipPoint bound the tier that holds the current points.
-            SpecVipBonusInfo currentVipBonusInfo = CorgiLogicHelper.GetVipBonusInfo(Singleton<Player>.Instance.VipPoint, out baseVipPoint, out nextVipPoint);
+            SpecVipBonusInfo currentVipBonusInfo = CorgiLogicHelper.GetVipBonusInfo(Singleton<Player>.Instance.VipPoint, ref baseVipPoint, ref nextVipPoint);
 
             if (currentVipBonusInfo != null)
             {
@@ -287,7 +287,7 @@ namespace Corgi.UI
             // The key is built from the enum name, for example "vipBonusLoginReward". Renaming an
             // enum member breaks the lookup.
             string key = "vipBonus" + type.ToString();
-            string format = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType._0_ErrorMessage, key);
+            string format = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, key);
             string desc = string.Empty;
 
             string firstValue = string.Empty;
@@ -297,7 +297,7 @@ namespace Corgi.UI
             if (bonusInfo == null)
                 return string.Empty;
 
-            if (type == VipBonusType.LoginReward)
+            if (type == VipBonusType.DailyLogin)
             {
                 firstValue = GetStringColorValue(bonusInfo.loginRewardGold, CorgiColor.BBC_COLOR_MUSTARD);
                 secondValue = GetStringColorValue(bonusInfo.loginRewardFP, CorgiColor.BBC_COLOR_MUSTARD);
@@ -405,7 +405,7 @@ namespace Corgi.UI
 
                 desc = CorgiString.Format(format, firstValue);
             }
-            else if(type == VipBonusType.EquipmentSmelting_Reduction)
+            else if(type == VipBonusType.SmeltDiscount)
             {
                 firstValue = GetStringColorValue(bonusInfo.equipSmeltCostDiscount, CorgiColor.BBC_COLOR_MUSTARD);
 
@@ -496,8 +496,8 @@ namespace Corgi.UI
                 Dialog dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
                 if( null != dialog )
                 {
-                    string okMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType._0_ErrorMessage, "vipEntryRewardSucceed");
-                    dialog.ShowDialog(okMsg, DialogType.Ok);
+                    string okMsg = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.gameDataString, "vipEntryRewardSucceed");
+                    dialog.ShowDialog(okMsg, DialogType.OKOnly);
                 }
 
                 if( null != m_btEntryRewardRecieve )

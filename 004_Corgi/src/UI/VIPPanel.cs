@@ -31,7 +31,7 @@ namespace Corgi.UI
         {
             if(null != inputStatusMsg)
                 inputStatusMsg.onDeSelect = OnSumitStatusMessage;
-            Singleton<Player>.Instance.AttachResourceUpdateObserver(ResourceType.VipPoint, this);
+            Singleton<Player>.Instance.AttachResourceUpdateObserver(ResourceType.VIP, this);
         }
 
         void OnDestroy()
@@ -39,12 +39,12 @@ namespace Corgi.UI
             // The Player singleton may already be gone during teardown, so it is checked before
             // detaching.
             if(null != Singleton<Player>.Instance)
-                Singleton<Player>.Instance.DetachResourceUpdateObserver(ResourceType.VipPoint, this);
+                Singleton<Player>.Instance.DetachResourceUpdateObserver(ResourceType.VIP, this);
         }
 
         public void OnResourceUpdate(ResourceType resType, int from, int to)
         {
-            if(resType != ResourceType.VipPoint)
+            if(resType != ResourceType.VIP)
                 return;
 
             SetVipInfo();
@@ -62,7 +62,7 @@ namespace Corgi.UI
 
             int beginPoint = 0;
             int endPoint = 0;
-            var info = CorgiLogicHelper.GetVipBonusInfo(_vipPoint, out beginPoint, out endPoint);
+            var info = CorgiLogicHelper.GetVipBonusInfo(_vipPoint, ref beginPoint, ref endPoint);
             if (info != null)
             {
                 // This is progress within the current rank. For example, 150 points between 100
@@ -74,7 +74,7 @@ namespace Corgi.UI
                 if (percent < 0.01F)
                     percent = 0;
 
-                Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.Vip, info.vipRank.ToString());
+                Singleton<GuideManager>.Instance.AddGuideCondition(GuideConditionType.VIPRankOver, info.vipRank.ToString());
                 SetVipName(info.name, percent, info.vipBGIndex);
             }
 
@@ -180,7 +180,7 @@ namespace Corgi.UI
             UpdateStatusMessage();
 
             var dialog = Singleton<GamePhaseManager>.Instance.GetDialogUI();
-            dialog.ShowDialog(GameDataString.GetString("DialogTextChangeStatusMsgOk"), DialogType.Ok);
+            dialog.ShowDialog(GameDataString.GetString("DialogTextChangeStatusMsgOk"), DialogType.OKOnly);
         }
 
         private void UpdateStatusMessage()

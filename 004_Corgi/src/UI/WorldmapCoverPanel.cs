@@ -10,7 +10,7 @@ namespace Corgi.UI {
         public UIButton raidButton;
 
 		protected override void Awake() {
-			CorgiWidgetType	= UIWidgetType.PANEL_WorldmapCover;
+			CorgiWidgetType	= UIWidgetType.WorldmapCover;
 			base.Awake();
 		}
 

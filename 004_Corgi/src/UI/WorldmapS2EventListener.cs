@@ -13,7 +13,7 @@ namespace Corgi.UI
 
         void Update()
         {
-            if (GamePhaseManager.Instance.GamePhase == EGamePhase.COMBAT)
+            if (GamePhaseManager.Instance.GamePhase == EGamePhase.Combat)
                 return;
 
             // 팝업으로 가려졌다면

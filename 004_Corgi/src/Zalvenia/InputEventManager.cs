@@ -1,15 +1,15 @@
 using UnityEngine;
-using Zalvenia.UI;
+using Corgi.UI;
 
-namespace Zalvenia
+namespace Corgi
 {
-	public class InputEventManager : IZalveniaInit
+	public class InputEventManager : ICorgiInit
 	{		
 		float m_secCheck = 0f;
 		bool m_isOpenedGameQuit = false;
 		
-		#region IZalveniaInit
-		void IZalveniaInit.Destroy ()
+		#region ICorgiInit
+		void ICorgiInit.Destroy ()
 		{
 		}
 		
@@ -132,16 +132,16 @@ namespace Zalvenia
 			{
 				switch(GamePhaseManager.Instance.GamePhase)
 				{
-						case EGamePhase.DUNGEON_LIST:
-						case EGamePhase.LOBBY_MAIN:
-						case EGamePhase.LOBBY_VILLAGE:
+						case EGamePhase.Dungeon:
+						case EGamePhase.MainMenu:
+						case EGamePhase.Village:
 						case EGamePhase.INGAME_QUEST:
 						OnClickHomeButton();
 					break;
 				// In INSTANCE_RANK the back key does nothing.
 				case EGamePhase.INSTANCE_RANK:
 					break;
-				case EGamePhase.COMBAT:
+				case EGamePhase.Combat:
                     OnPopupGiveupDialog();
 					break;
 				default:
@@ -180,7 +180,7 @@ namespace Zalvenia
 				{
 					string strQuit = GameDataString.GetString("ConfirmGameQuit");
 					if(string.IsNullOrEmpty(strQuit)) strQuit = "Exit Game?";
-					dialog.ShowDialog(strQuit, DialogType.OK_CANCEL, new Dialog.DialogHandler(OnConfirmGameQuitHandler), true, 0);	
+					dialog.ShowDialog(strQuit, DialogType.OKCancel, new Dialog.DialogHandler(OnConfirmGameQuitHandler), true, 0);	
 					m_isOpenedGameQuit = true;
 				}
 				else

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace Zalvenia
+namespace Corgi
 {
 	/// <summary>
 	/// Calls are only queued here. They run when Update is called, in queue order, on whatever
@@ -83,7 +83,7 @@ namespace Zalvenia
 				}
 			}
 			//여기서 삭제 반드시!
-			for(int i = 0 ; i < listRemoveDummy.Count ; ++i)
+			for(int i = listRemoveDummy.Count - 1 ; i >= 0 ; --i)
 			{
 				m_listListeners.RemoveAt(listRemoveDummy[i]);
 			}

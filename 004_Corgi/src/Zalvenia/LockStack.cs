@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Zalvenia
+namespace Corgi
 {
 	[System.SerializableAttribute]
 	public class LockStack

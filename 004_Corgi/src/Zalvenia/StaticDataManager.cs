@@ -1,4 +1,4 @@
-namespace Zalvenia
+namespace Corgi
 {
 
     using System;
@@ -14,7 +14,7 @@ namespace Zalvenia
     /// through DataCheck and DataGetEncrypted, and binary sheets described by a header and
     /// downloaded by URL. Progress is exposed through statusDesc and EventProgress.
     /// </summary>
-    public class StaticDataManager : Singleton<StaticDataManager>, IZalveniaInit
+    public class StaticDataManager : Singleton<StaticDataManager>, ICorgiInit
     {
         public string statusDesc = string.Empty;
 
@@ -33,13 +33,13 @@ namespace Zalvenia
 			_DataStatus	= new List<DataStatus>();
         }
 
-        #region IZalveniaInit 구현부.
+        #region ICorgiInit 구현부.
 		char[] delimiters = new char[] {',', '{', '}', ':', '"'};
 		private string[] _DataTypes;
 
         private List<DataStatus> _DataStatus;
-		public ZalveniaStaticDataCallback Callback = null;
-		private ZalveniaStaticDataCallback _callback = null;
+		public CorgiStaticDataCallback Callback = null;
+		private CorgiStaticDataCallback _callback = null;
 
         public delegate void DelegateProgress(string i_msg, float fProgress);
         public event DelegateProgress EventProgress;
@@ -49,7 +49,7 @@ namespace Zalvenia
         /// then "lang_{type}_{lang}" for each LangStringType in the default language. For example,
         /// type "X" with language "Y" gives "lang_X_Y".
         /// </summary>
-        void IZalveniaInit.Awake()
+        void ICorgiInit.Awake()
         {
 			List<string> dataTypeList = new List<string>();
 			_DataTypes = Enum.GetNames(typeof(StaticDataType));
@@ -76,16 +76,16 @@ namespace Zalvenia
 
         }
 
-        void IZalveniaInit.Start()
+        void ICorgiInit.Start()
         {
 
         }
 
-        void IZalveniaInit.Update()
+        void ICorgiInit.Update()
         {
 
         }
-        void IZalveniaInit.Destroy()
+        void ICorgiInit.Destroy()
         {
 
         }
@@ -108,7 +108,7 @@ namespace Zalvenia
             // can use the manager without waiting for the normal init order.
             if(_isInit == false)
             {
-                IZalveniaInit init = StaticDataManager.Instance;
+                ICorgiInit init = StaticDataManager.Instance;
 				if(init != null)
 				{
                     init.Awake();
@@ -181,18 +181,18 @@ namespace Zalvenia
                     if(dataName.Contains("skill") == true)
                     {
                         JSONObject stringJson = new JSONObject(data.Value);
-                        ZalveniaStaticStringData.Instance.ReplaceString(dataName, stringJson);
+                        CorgiStaticStringData.Instance.ReplaceString(dataName, stringJson);
                     }
                     else
                     {
-                        ZalveniaStaticStringData.Instance.RemoveString(data.Key);
+                        CorgiStaticStringData.Instance.RemoveString(data.Key);
                         JSONObject stringJson = new JSONObject(data.Value);
-                        ZalveniaStaticStringData.Instance.SaveString(data.Key, StaticDataManager.Instance.Revision, stringJson);
+                        CorgiStaticStringData.Instance.SaveString(data.Key, StaticDataManager.Instance.Revision, stringJson);
                     }
                 }
                 else
                 {
-                    ZalveniaStaticData.Instance.LoadLocalJsonData(data, Revision);
+                    CorgiStaticData.Instance.LoadLocalJsonData(data, Revision);
                 }
             }
 
@@ -203,14 +203,14 @@ namespace Zalvenia
 
         public IEnumerator AsyncLoadNewData()
 		{
-			ZalveniaClient client = ZalveniaClient.Instance;
+			CorgiClient client = CorgiClient.Instance;
 			this.statusDesc = GameDataString.GetString("LoginProcessDataCheck");
 			yield return true;
 
-            this.statusDesc = ZalveniaString.Format("Request a DataCheck protocol.");
+            this.statusDesc = CorgiString.Format("Request a DataCheck protocol.");
 			yield return 0;
-			MonoZalveniaClient.Create();
-			MonoZalveniaClient.instance.Request(new DataCheck(OnDataCheckNewCallback));
+			MonoCorgiClient.Create();
+			MonoCorgiClient.instance.Request(new DataCheck(OnDataCheckNewCallback));
 			// This wait ends only when AsyncDataCheckNew sets _isCheckData. Nothing in this class
 			// clears it again, so on a later call the wait passes at once.
 			while(_isCheckData == false)
@@ -221,7 +221,7 @@ namespace Zalvenia
             bool hasFile = HasDataFile();
 			if(hasFile == true)
 			{
-                List<FileInfo> fileList = ZalveniaFile.GetFileList(DATA_FILE_PATH);
+                List<FileInfo> fileList = CorgiFile.GetFileList(DATA_FILE_PATH);
 
 				Dictionary<string, string> _DataBuffer = new Dictionary<string, string>();
 				string[] splitJson = null;
@@ -238,7 +238,7 @@ namespace Zalvenia
                     }
 
                     dataName = fileInfo.Name;
-                    string lang = "_" + ZalveniaStaticStringData.Instance.LangTypeString;
+                    string lang = "_" + CorgiStaticStringData.Instance.LangTypeString;
                     // Cached lang files for other languages are skipped, so only the current
                     // language's strings are buffered.
                     if(dataName.Contains("lang_") == true && dataName.Contains(lang) == false) 
@@ -246,8 +246,8 @@ namespace Zalvenia
                         continue;
                     }
 
-                    this.statusDesc = ZalveniaString.Format("read Data... {0}/{1}", readIndex++, readFileNum);
-                    jsonString = ZalveniaFile.ReadStringFromFile(DATA_FILE_PATH+fileInfo.Name);
+                    this.statusDesc = CorgiString.Format("read Data... {0}/{1}", readIndex++, readFileNum);
+                    jsonString = CorgiFile.ReadStringFromFile(DATA_FILE_PATH+fileInfo.Name);
 					if(jsonString == null)
 					{
 						continue;
@@ -283,27 +283,27 @@ namespace Zalvenia
 				int processDataIndex = 1;
 				foreach(KeyValuePair<string, string> keyValue in _DataBuffer)
 				{
-					this.statusDesc = ZalveniaString.Format("buffer Data... {0}/{1}", processDataIndex++, dataNum);
+					this.statusDesc = CorgiString.Format("buffer Data... {0}/{1}", processDataIndex++, dataNum);
 					// Yields before each table so buffering is spread over frames.
 					yield return true;
-					ZalveniaStaticData.Instance.AddPreLoadBuffer(keyValue);
+					CorgiStaticData.Instance.AddPreLoadBuffer(keyValue);
 				}
 				_DataBuffer.Clear();
 			}
 			yield return 0;
-			this.statusDesc = ZalveniaString.Format("check revision. previousLoaded : {0}", hasFile);
+			this.statusDesc = CorgiString.Format("check revision. previousLoaded : {0}", hasFile);
 			yield return 0;
 			List<string> updateList = GetUnloadDataNewList();
-			this.statusDesc = ZalveniaString.Format("{0} data need to be updated.", updateList.Count);
+			this.statusDesc = CorgiString.Format("{0} data need to be updated.", updateList.Count);
 			yield return 0;
 			
 			// Completion always ends in FinishProcessNew: at once when nothing changed, or later
 			// through OnDataGetCallbackNew once the changed sheets arrive.
 			if(updateList.Count > 0)
 			{
-				ZalveniaClient zalveniaClient = ZalveniaClient.Instance;
-				MonoZalveniaClient.Create();
-				MonoZalveniaClient.instance.Request(new DataGetEncrypted(updateList, OnDataGetCallbackNew));
+				CorgiClient zalveniaClient = CorgiClient.Instance;
+				MonoCorgiClient.Create();
+				MonoCorgiClient.instance.Request(new DataGetEncrypted(updateList, OnDataGetCallbackNew));
 			}
 			else
 			{
@@ -319,7 +319,7 @@ namespace Zalvenia
             string strDataPath = Application.streamingAssetsPath + "/" + BIN_DATA_FILE_PATH;
             string strHeaderPath = strDataPath + BIN_DATA_FILE_NAME;
 
-            if(ZalveniaFile.CanRead(strDataPath) == false)
+            if(CorgiFile.CanRead(strDataPath) == false)
             {
                 Debug.Log("skip CopyBinaryData");
                 yield break;
@@ -332,14 +332,14 @@ namespace Zalvenia
                 // bundle was already copied. Its presence skips the whole copy.
                 string fileTimePath = BIN_DATA_FILE_PATH + headerFileInfo.CreationTimeUtc.Ticks.ToString();
 
-                if(ZalveniaFile.CanRead(fileTimePath) == true)
+                if(CorgiFile.CanRead(fileTimePath) == true)
                 {
                     Debug.Log("skip CopyBinaryData");
                     yield break;
                 }
             }
 
-            List<FileInfo> dataFileList = ZalveniaFile.GetFileList(strDataPath);
+            List<FileInfo> dataFileList = CorgiFile.GetFileList(strDataPath);
 
             foreach(FileInfo fileInfo in dataFileList)
             {
@@ -363,7 +363,7 @@ namespace Zalvenia
                 if (string.IsNullOrEmpty(wwwSrcData.error) == true)
                 {
                     string filePath = BIN_DATA_FILE_PATH + fileInfo.Name;
-                    string downloadPath = ZalveniaFile.PathForDocumentsFile(filePath);
+                    string downloadPath = CorgiFile.PathForDocumentsFile(filePath);
                     
                     using (Stream cs = System.IO.File.Open(downloadPath, System.IO.FileMode.Create))
                     {
@@ -376,9 +376,9 @@ namespace Zalvenia
                         // The marker is written only after the header itself is copied, so an
                         // interrupted copy is repeated on the next run.
                         string fileTimePath = BIN_DATA_FILE_PATH + fileInfo.CreationTimeUtc.Ticks.ToString();
-                        fileTimePath = ZalveniaFile.PathForDocumentsFile(fileTimePath);
+                        fileTimePath = CorgiFile.PathForDocumentsFile(fileTimePath);
 
-                        ZalveniaFile.WriteStringToFile(string.Empty, fileTimePath);
+                        CorgiFile.WriteStringToFile(string.Empty, fileTimePath);
                     }
 
                 }
@@ -393,11 +393,11 @@ namespace Zalvenia
 
 		public IEnumerator AsyncCheckBinaryData()
 		{
-			ZalveniaClient client = ZalveniaClient.Instance;
+			CorgiClient client = CorgiClient.Instance;
 			this.statusDesc = GameDataString.GetString("LoginProcessDataCheck");
 			yield return true;
 
-            this.statusDesc = ZalveniaString.Format("Request a DataCheck protocol.");
+            this.statusDesc = CorgiString.Format("Request a DataCheck protocol.");
 			yield return 0;
 
             _isRequestDataCheckBinary = false;
@@ -408,8 +408,8 @@ namespace Zalvenia
             while (_isRequestDataCheckBinary == false)
             {
                 _isRequestDataCheckBinary = true;
-                MonoZalveniaClient.Create();
-                MonoZalveniaClient.instance.Request(new DataCheckBinary(OnDataCheckBinaryCallback));
+                MonoCorgiClient.Create();
+                MonoCorgiClient.instance.Request(new DataCheckBinary(OnDataCheckBinaryCallback));
 
                 while (_isRequestDataCheckBinary == true)
                 {
@@ -429,7 +429,7 @@ namespace Zalvenia
             // checkSum, isEncrypted and localUrl, so the server's rCheckSum and url stay in place.
             string headerFile = BIN_DATA_FILE_PATH + BIN_DATA_FILE_NAME;
 
-            string headerStr = ZalveniaFile.ReadStringFromFile(headerFile);
+            string headerStr = CorgiFile.ReadStringFromFile(headerFile);
             if (headerStr != null)
             {
                 JSONObject headerObj = new JSONObject(headerStr);
@@ -447,11 +447,11 @@ namespace Zalvenia
             string url = dataStatus.url;
             bool forceCdsDownload = false;
 
-            if (ZalveniaVersion.GetVersionType() == ZalveniaVersion.eVersionType.E_RELEASE)
+            if (CorgiVersion.GetVersionType() == CorgiVersion.eVersionType.E_RELEASE)
             {
                 forceCdsDownload = true;
             }
-            else if (ZalveniaVersion.GetVersionType() == ZalveniaVersion.eVersionType.E_QA)
+            else if (CorgiVersion.GetVersionType() == CorgiVersion.eVersionType.E_QA)
             {
                 forceCdsDownload = true;
             }
@@ -484,7 +484,7 @@ namespace Zalvenia
         public IEnumerator AsyncWWWDownloadBinaryData()
         {
             List<DataStatus> updateList = GetUnloadBinaryDataList();
-            this.statusDesc = ZalveniaString.Format("{0} data need to be updated.", updateList.Count);
+            this.statusDesc = CorgiString.Format("{0} data need to be updated.", updateList.Count);
             OnEventProgress("Download data...", 0f);
             yield return 0;
 
@@ -527,7 +527,7 @@ namespace Zalvenia
 
                     //다운로드 처리.
                     string filePath = BIN_DATA_FILE_PATH + dataStatus.name;
-                    string downloadPath = ZalveniaFile.PathForDocumentsFile(filePath);
+                    string downloadPath = CorgiFile.PathForDocumentsFile(filePath);
 
                     using (Stream cs = System.IO.File.Open(downloadPath, System.IO.FileMode.Create))
                     {
@@ -546,7 +546,7 @@ namespace Zalvenia
             bool isAllDeserializeBinaryData = true;
             // Binary lang files are matched against the lowercased Lang name, not LangTypeString
             // as on the JSON path.
-            string currentLang = "_" + ZalveniaStaticStringData.Instance.Lang.ToString().ToLower();
+            string currentLang = "_" + CorgiStaticStringData.Instance.Lang.ToString().ToLower();
 
             int loadIndex = 0;
             foreach (DataStatus status in _DataStatus)
@@ -566,7 +566,7 @@ namespace Zalvenia
 
                 string localFilePath = BIN_DATA_FILE_PATH + status.name;
 
-                if (ZalveniaFile.CanRead(localFilePath) == false)
+                if (CorgiFile.CanRead(localFilePath) == false)
                 {
                     //다운로드 처리.
                     this.statusDesc = "Download data... " + status.name;
@@ -582,7 +582,7 @@ namespace Zalvenia
                     }
 
                     string filePath = BIN_DATA_FILE_PATH + status.name;
-                    string downloadPath = ZalveniaFile.PathForDocumentsFile(filePath);
+                    string downloadPath = CorgiFile.PathForDocumentsFile(filePath);
 
                     using (Stream cs = System.IO.File.Open(downloadPath, System.IO.FileMode.Create))
                     {
@@ -606,7 +606,7 @@ namespace Zalvenia
 
                 // loadIndex is post-incremented, so the shown count starts at 0 while fProgress
                 // uses the incremented value.
-                this.statusDesc = ZalveniaString.Format("load data... <{0}/{1}>", loadIndex++, _DataStatus.Count);
+                this.statusDesc = CorgiString.Format("load data... <{0}/{1}>", loadIndex++, _DataStatus.Count);
 
                 float fProgress = (float)loadIndex / (float)_DataStatus.Count;
                 OnEventProgress("Loading Sheet", fProgress);
@@ -630,7 +630,7 @@ namespace Zalvenia
             yield return 0;
 			
 			
-			ZalveniaStaticData.Instance.FinishProcessBinary();
+			CorgiStaticData.Instance.FinishProcessBinary();
 
 			if(_callback != null)
             {
@@ -648,22 +648,22 @@ namespace Zalvenia
             yield return 0;
         }
 
-		public void OnDataGetCallbackNew(ZalveniaRequest req)
+		public void OnDataGetCallbackNew(CorgiRequest req)
 		{
 			statusDesc = "Receieve a DataGet Callback.";
 			// The request callback cannot yield, so the response is processed in a coroutine.
 			StaticCoroutine.DoCoroutine(AsyncDataGetNew(req));
 		}
 
-		public void SetCallback(ZalveniaStaticDataCallback callback)
+		public void SetCallback(CorgiStaticDataCallback callback)
 		{
 			_callback = callback;
 		}
 
-		private IEnumerator AsyncDataGetNew(ZalveniaRequest req)
+		private IEnumerator AsyncDataGetNew(CorgiRequest req)
 		{
 			JSONObject json = req.Response;
-			List<JSONObject> dataList = ZalveniaJson.ParseArray(json["result"], "staticData");
+			List<JSONObject> dataList = CorgiJson.ParseArray(json["result"], "staticData");
 
 			
 			Dictionary<string, string> _DataBuffer = new Dictionary<string, string>();
@@ -671,14 +671,14 @@ namespace Zalvenia
 			int processDataIndex = 1;
 			foreach(JSONObject data in dataList)
 			{
-				string dataName = ZalveniaJson.ParseString(data, "name");
-				int revision = ZalveniaJson.ParseInt(data, "revision");
-				string checkSum = ZalveniaJson.ParseString(data, "checkSum");
+				string dataName = CorgiJson.ParseString(data, "name");
+				int revision = CorgiJson.ParseInt(data, "revision");
+				string checkSum = CorgiJson.ParseString(data, "checkSum");
 
-				this.statusDesc = ZalveniaString.Format("Process Data... {0}/{1}", processDataIndex++, dataNum);
+				this.statusDesc = CorgiString.Format("Process Data... {0}/{1}", processDataIndex++, dataNum);
 				yield return true;
 
-				string strZipData = ZalveniaJson.ParseString(data, "data");
+				string strZipData = CorgiJson.ParseString(data, "data");
 				string strUnZipData = Zipper.DecompressString(strZipData);
 
 				// When the server sends one name twice, only the first copy is buffered, tracked
@@ -708,9 +708,9 @@ namespace Zalvenia
 			processDataIndex = 0;
 			foreach(KeyValuePair<string, string> keyValue in _DataBuffer)
 			{
-				this.statusDesc = ZalveniaString.Format("buffer Data... {0}/{1}", ++processDataIndex, dataNum);
+				this.statusDesc = CorgiString.Format("buffer Data... {0}/{1}", ++processDataIndex, dataNum);
 				yield return true;
-				ZalveniaStaticData.Instance.AddPreLoadBuffer(keyValue);
+				CorgiStaticData.Instance.AddPreLoadBuffer(keyValue);
 			}
 			_DataBuffer.Clear();
 			FinishProcessNew();
@@ -746,7 +746,7 @@ namespace Zalvenia
 				}
 				
 				// Entries with no preloaded buffer stay unloaded.
-				JSONObject json = ZalveniaStaticData.Instance.GetPreLoadBuffer(data);
+				JSONObject json = CorgiStaticData.Instance.GetPreLoadBuffer(data);
 				if(json == null)
 				{
 					continue;
@@ -756,7 +756,7 @@ namespace Zalvenia
 				// false.
 				data.isLoad = true;
 			}
-			ZalveniaStaticData.Instance.FinishProcessNew(_DataStatus);
+			CorgiStaticData.Instance.FinishProcessNew(_DataStatus);
 
 			if(_callback != null)
             {
@@ -766,8 +766,8 @@ namespace Zalvenia
 
 		protected void SaveDataToFile(JSONObject data)
 		{
-            string dataName = ZalveniaJson.ParseString(data, "name");
-			ZalveniaFile.WriteStringToFile(data.print(), DATA_FILE_PATH + dataName);
+            string dataName = CorgiJson.ParseString(data, "name");
+			CorgiFile.WriteStringToFile(data.print(), DATA_FILE_PATH + dataName);
 		}
 		
 		private void SaveDataNew(DataStatus dataStatus, JSONObject dataObj)
@@ -778,11 +778,11 @@ namespace Zalvenia
 			
 			if(Enum.IsDefined(typeof(StaticDataType), dataName) == true)
 			{
-				ZalveniaStaticData.Instance.GetOrig().SaveSpec(dataName, revision, dataObj);
+				CorgiStaticData.Instance.GetOrig().SaveSpec(dataName, revision, dataObj);
 			}
 			if(dataName.IndexOf("lang_") > -1)
 			{
-				ZalveniaStaticStringData.Instance.SaveString(dataName, revision, dataObj);
+				CorgiStaticStringData.Instance.SaveString(dataName, revision, dataObj);
 			}
 			
 			// Copies rCheckSum into checkSum through UpdateDataStatus, which is what makes
@@ -799,11 +799,11 @@ namespace Zalvenia
             int revision 		= dataStatus.revision;
             string checkSum 	= dataStatus.rCheckSum;
 
-            string pathForDocuments = ZalveniaFile.PathForDocuments(BIN_DATA_FILE_PATH);
+            string pathForDocuments = CorgiFile.PathForDocuments(BIN_DATA_FILE_PATH);
             string filename = dataName;
             string listPath = pathForDocuments + "/" + filename;
 
-            string calcChecksum = ZalveniaSha1.ComputeSha1(BIN_DATA_FILE_PATH + "/", filename);
+            string calcChecksum = CorgiSha1.ComputeSha1(BIN_DATA_FILE_PATH + "/", filename);
 
             // The file on disk is hashed and compared with the server checksum. On a mismatch
             // nothing is deserialized.
@@ -812,7 +812,7 @@ namespace Zalvenia
                 return false;
             }
 
-            string key = ZalveniaAES.GetKey();
+            string key = CorgiAES.GetKey();
 
             try
             {
@@ -822,11 +822,11 @@ namespace Zalvenia
                     {
                         // Names that are neither a StaticDataType nor a "lang_" table are opened
                         // but not read, and still report success.
-                        ZalveniaStaticData.Instance.Deserialize(cs, filename);
+                        CorgiStaticData.Instance.Deserialize(cs, filename);
                     }
                     else if (dataName.IndexOf("lang_") > -1)
                     {
-                        ZalveniaStaticStringData.Instance.Deserialize(cs, filename);
+                        CorgiStaticStringData.Instance.Deserialize(cs, filename);
                     }
                     cs.Close();
                 }
@@ -840,12 +840,12 @@ namespace Zalvenia
             return true;
         }
 		
-		public void OnDataCheckNewCallback(ZalveniaRequest req)
+		public void OnDataCheckNewCallback(CorgiRequest req)
 		{
 			StaticCoroutine.DoCoroutine(AsyncDataCheckNew(req));
 		}
 
-        public void OnDataCheckBinaryCallback(ZalveniaRequest req)
+        public void OnDataCheckBinaryCallback(CorgiRequest req)
         {
             _isRequestDataCheckBinary = false;
 
@@ -863,19 +863,19 @@ namespace Zalvenia
         }
 
 		
-		private IEnumerator AsyncDataCheckNew(ZalveniaRequest req)
+		private IEnumerator AsyncDataCheckNew(CorgiRequest req)
 		{
 			this.statusDesc = "Receieve a DataCheck Callback.";
 			yield return 0;
 			JSONObject jsonObj = req.Response["result"];
-			string lang			= "_" + ZalveniaStaticStringData.Instance.LangTypeString;
+			string lang			= "_" + CorgiStaticStringData.Instance.LangTypeString;
 			foreach(string name in _DataTypes)
 			{
 				if(name.Contains("lang_") == true && name.Contains(lang) == false) 
 				{
 					continue;
 				}
-				this.statusDesc = ZalveniaString.Format("Data Checking <{0}>.", name);
+				this.statusDesc = CorgiString.Format("Data Checking <{0}>.", name);
 				yield return 0;
 				// sheetObj is only used to skip null entries. The values always come from the
 				// entry keyed by name, so each non-null entry repeats the same update.
@@ -885,8 +885,8 @@ namespace Zalvenia
                     {
                         continue;
                     }
-					int revision = ZalveniaJson.ParseInt(jsonObj["revisions"][name], "revision");
-					string checkSum = ZalveniaJson.ParseString(jsonObj["revisions"][name], "checkSum");
+					int revision = CorgiJson.ParseInt(jsonObj["revisions"][name], "revision");
+					string checkSum = CorgiJson.ParseString(jsonObj["revisions"][name], "checkSum");
 
 					DataStatus ds = null;
 					foreach(DataStatus item in _DataStatus)
@@ -920,7 +920,7 @@ namespace Zalvenia
 			yield return true;
 		}
 
-		public void Load(ZalveniaStaticDataCallback callback)
+		public void Load(CorgiStaticDataCallback callback)
 		{
             this.Callback = callback;
 		}
@@ -928,7 +928,7 @@ namespace Zalvenia
 		// 데이터 파일이 있는지 체크한다.
 		public bool HasDataFile()
 		{
-            List<FileInfo> list = ZalveniaFile.GetFileList(DATA_FILE_PATH);
+            List<FileInfo> list = CorgiFile.GetFileList(DATA_FILE_PATH);
             if (list.Count == 0)
             {
                 return false;
@@ -938,13 +938,13 @@ namespace Zalvenia
 
         public bool HasBinaryDataFile()
         {
-            string headerFile = ZalveniaFile.PathForDocumentsFile(BIN_DATA_FILE_PATH + BIN_DATA_FILE_NAME);
-            return ZalveniaFile.CanRead(headerFile);
+            string headerFile = CorgiFile.PathForDocumentsFile(BIN_DATA_FILE_PATH + BIN_DATA_FILE_NAME);
+            return CorgiFile.CanRead(headerFile);
         }
 		
 		private void ClearSpec(string name)
 		{
-			ZalveniaStaticData.Instance.ClearSpec(name);
+			CorgiStaticData.Instance.ClearSpec(name);
 		}
 		
 		private string SimpleEncrypt(byte[] buffer, string key)
@@ -1001,7 +1001,7 @@ namespace Zalvenia
 		{
 			List<string> retList = new List<string>();
 
-			string lang			= "_" + ZalveniaStaticStringData.Instance.LangTypeString;
+			string lang			= "_" + CorgiStaticStringData.Instance.LangTypeString;
 			
             foreach (DataStatus status in _DataStatus)
             {
@@ -1027,14 +1027,14 @@ namespace Zalvenia
             {
                 bool isExist = false;
 
-                string dataName = ZalveniaJson.ParseString(elem, "name");
-                string checkSumName = ZalveniaJson.ParseString(elem, "checkSum");
-                string url = ZalveniaJson.ParseString(elem, "url");
+                string dataName = CorgiJson.ParseString(elem, "name");
+                string checkSumName = CorgiJson.ParseString(elem, "checkSum");
+                string url = CorgiJson.ParseString(elem, "url");
                 bool isEncrypted = false;
 
-                if (ZalveniaJson.IsValid(elem, "isEncrypted") == true)
+                if (CorgiJson.IsValid(elem, "isEncrypted") == true)
                 {
-                    isEncrypted = ZalveniaJson.ParseBool(elem, "isEncrypted");
+                    isEncrypted = CorgiJson.ParseBool(elem, "isEncrypted");
                 }
 
                 int i = 0;
@@ -1059,7 +1059,7 @@ namespace Zalvenia
                         _DataStatus[i].isLoad = false;
 
                         string filePath = BIN_DATA_FILE_PATH + _DataStatus[i].name;
-                        if (ZalveniaFile.CanRead(filePath) == true)
+                        if (CorgiFile.CanRead(filePath) == true)
                         {
                             isExist = true;
                         }
@@ -1110,8 +1110,8 @@ namespace Zalvenia
                 jsonData.Add(elem);
             }
 
-            string headerFile = ZalveniaFile.PathForDocumentsFile(BIN_DATA_FILE_PATH + BIN_DATA_FILE_NAME);
-            ZalveniaFile.WriteStringToFile(jsonData.print(), headerFile);
+            string headerFile = CorgiFile.PathForDocumentsFile(BIN_DATA_FILE_PATH + BIN_DATA_FILE_NAME);
+            CorgiFile.WriteStringToFile(jsonData.print(), headerFile);
         }
 		
 		private List<string> GetUnloadDataList()

@@ -1,11 +1,11 @@
 using UnityEngine;
 using System;
 using System.Text;
-using Zalvenia.UI;
+using Corgi.UI;
 
-namespace Zalvenia
+namespace Corgi
 {
-	public static class ZalveniaExtensions
+	public static class CorgiExtensions
 	{
 		/// <summary>
 		/// Objects carrying a PrefabObject are handed to its Free with the delay. Any other object
@@ -49,7 +49,7 @@ namespace Zalvenia
 		{
 			// The name is trimmed before the index is appended, so " Slot " with index 2 becomes
 			// "Slot2".
-			return SetTutorialTag(go, ZalveniaString.Format("{0}{1}", tagName.Trim(), index));
+			return SetTutorialTag(go, CorgiString.Format("{0}{1}", tagName.Trim(), index));
 		}
 
 		#region Transform
@@ -92,7 +92,7 @@ namespace Zalvenia
 			if(trans.parent == null)
 				return trans.name;
 			else
-				return ZalveniaString.Format("{0}.{1}", GetPath(trans.parent), trans.name);
+				return CorgiString.Format("{0}.{1}", GetPath(trans.parent), trans.name);
 		}
 
 		#endregion

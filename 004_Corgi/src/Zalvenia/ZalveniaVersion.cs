@@ -3,9 +3,9 @@ using System.Xml;
 using System;
 using System.Collections;
 
-namespace Zalvenia
+namespace Corgi
 {
-	public static class ZalveniaVersion
+	public static class CorgiVersion
 	{
 		#region -XML Element-
 		private const string ELEMENT_OS = "android";
@@ -112,7 +112,7 @@ namespace Zalvenia
 					m_strDownloadURL = "Not Found URL";
 
 #if (ZALVENIA_QA) || (ZALVENIA_DEV)
-				Debug.Log(ZalveniaString.Format("VersionInfo : {0} / {1} / {2} / {3}",
+				Debug.Log(CorgiString.Format("VersionInfo : {0} / {1} / {2} / {3}",
 					xmlNodeAdroid != null ? xmlNodeAdroid.Value : null,
 					xmlNodeMin != null ? xmlNodeMin.Value : null,
 					xmlNodeReviewMin != null ? xmlNodeReviewMin.Value : null,
@@ -195,7 +195,7 @@ namespace Zalvenia
 				Debug.Log("not found build version file : " + BUILD_VERSION_FILE);
 
 				//AppInfo에 있는 버전을 읽어온다.
-				string strVersion = ZalveniaMobileNativeHelper.GetAppVersion();
+				string strVersion = CorgiMobileNativeHelper.GetAppVersion();
 				Debug.Log(strVersion);
 				if(!string.IsNullOrEmpty(strVersion))
 				{
@@ -410,11 +410,9 @@ namespace Zalvenia
 		{
 			if (clientVersion.Length == 4 && cdnVersion.Length == 4)
 			{
-				if(clientVersion[0] > cdnVersion[0] ||
-					clientVersion[1] > cdnVersion[1] ||
-					clientVersion[2] > cdnVersion[2] ||
-					clientVersion[3] > cdnVersion[3])
-					return true;
+				for (int i = 0; i < 4; i++)
+					if (clientVersion[i] != cdnVersion[i])
+						return clientVersion[i] > cdnVersion[i];
 			}				
 
 			return false;

@@ -109,7 +109,7 @@ using Corgi.Spec;
                         }
                         var tmp4 = default(global::Corgi.EquipGrade);
                         var val4 = source.ReadInt32();
-                        // EquipGrade codes run 0 to 5. Normal is 0, which is also the value left
+                        // EquipGrade codes run 0 to 5. None is 0, which is also the value left
                         // behind if the field is never sent.
                         switch(val4)
                         {

@@ -1,8 +1,7 @@
 using UnityEngine;
 
-using Zalvenia.Foundation.Randoms;
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
     /// <summary>
     /// Stores one unit's chosen action, target and optional value. A value of -1 in any index or in
@@ -104,17 +103,17 @@ namespace Zalvenia.GameLogic
         /// true.
         /// </summary>
         public bool Load(JSONObject json) {
-            if (ZalveniaJson.IsValid(json, "action"))
-                _actionIndex = ZalveniaJson.ParseInt(json, "action");
+            if (CorgiJson.IsValid(json, "action"))
+                _actionIndex = CorgiJson.ParseInt(json, "action");
 
-            if (ZalveniaJson.IsValid(json, "target"))
-                _targetIndex = ZalveniaJson.ParseInt(json, "target");
+            if (CorgiJson.IsValid(json, "target"))
+                _targetIndex = CorgiJson.ParseInt(json, "target");
 
-            if (ZalveniaJson.IsValid(json, "value"))
-                _value = ZalveniaJson.ParseInt(json, "value");
+            if (CorgiJson.IsValid(json, "value"))
+                _value = CorgiJson.ParseInt(json, "value");
 
-            if (ZalveniaJson.IsValid(json, "unit"))
-                _unitIndex = ZalveniaJson.ParseInt(json, "unit");
+            if (CorgiJson.IsValid(json, "unit"))
+                _unitIndex = CorgiJson.ParseInt(json, "unit");
 
             return true;
         }

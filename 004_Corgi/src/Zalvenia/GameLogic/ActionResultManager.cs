@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
     /// <summary>
     /// Collects the results of the current action for its input and target.

@@ -1,15 +1,15 @@
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
     [System.Serializable()]
     public class Attack : SkillActive
     {
-        public Attack(IUnit owner) : base(owner, null) {
+        public Attack(IUnit owner) : base(owner) {
             _actionIndex = 1;
         }
 
         public override ActionType ActionType
         {
-            get { return ActionType.Active; }
+            get { return ActionType.Attack; }
         }
 
         /// <summary>

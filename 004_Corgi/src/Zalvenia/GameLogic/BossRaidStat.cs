@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Zalvenia;
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
 	/// <summary>
 	/// When a key is missing or invalid, that field keeps its previous value. Load fails only for
@@ -36,15 +35,15 @@ namespace Zalvenia.GameLogic
 			if( null == json )
 				return false;
 			
-			if( ZalveniaJson.IsValidInt( json, "id" ) )	m_id = ZalveniaJson.ParseInt(json, "id");			
-			if( ZalveniaJson.IsValidString( json, "userId" ) )	m_userId = ZalveniaJson.ParseString(json, "userId");			
-			if( ZalveniaJson.IsValidLong( json, "lastOpenTimestamp" ) )	m_lastOpenTimestamp = ZalveniaJson.ParseLong(json, "lastOpenTimestamp");			
-			if( ZalveniaJson.IsValidInt( json, "openableCount" ) )	m_openableCount = ZalveniaJson.ParseInt(json, "openableCount");			
-			if( ZalveniaJson.IsValidInt( json, "vipOpenCount" ) )	m_vipOpenCount = ZalveniaJson.ParseInt(json, "vipOpenCount");			
-			if( ZalveniaJson.IsValidLong( json, "lastTimestampToEnterFriend" ) )	m_lastTimestampToEnterFriend = ZalveniaJson.ParseLong(json, "lastTimestampToEnterFriend");			
-			if( ZalveniaJson.IsValidInt( json, "enterableCount" ) )	m_enterableCount = ZalveniaJson.ParseInt(json, "enterableCount");			
-			if( ZalveniaJson.IsValidInt( json, "vipEnterCount" ) )	m_vipEnterCount = ZalveniaJson.ParseInt(json, "vipEnterCount");			
-			if( ZalveniaJson.IsValidString( json, "ct" ) )	m_ct = ZalveniaJson.ParseString(json, "ct");			
+			if( CorgiJson.IsValidInt( json, "id" ) )	m_id = CorgiJson.ParseInt(json, "id");			
+			if( CorgiJson.IsValidString( json, "userId" ) )	m_userId = CorgiJson.ParseString(json, "userId");			
+			if( CorgiJson.IsValidLong( json, "lastOpenTimestamp" ) )	m_lastOpenTimestamp = CorgiJson.ParseLong(json, "lastOpenTimestamp");			
+			if( CorgiJson.IsValidInt( json, "openableCount" ) )	m_openableCount = CorgiJson.ParseInt(json, "openableCount");			
+			if( CorgiJson.IsValidInt( json, "vipOpenCount" ) )	m_vipOpenCount = CorgiJson.ParseInt(json, "vipOpenCount");			
+			if( CorgiJson.IsValidLong( json, "lastTimestampToEnterFriend" ) )	m_lastTimestampToEnterFriend = CorgiJson.ParseLong(json, "lastTimestampToEnterFriend");			
+			if( CorgiJson.IsValidInt( json, "enterableCount" ) )	m_enterableCount = CorgiJson.ParseInt(json, "enterableCount");			
+			if( CorgiJson.IsValidInt( json, "vipEnterCount" ) )	m_vipEnterCount = CorgiJson.ParseInt(json, "vipEnterCount");			
+			if( CorgiJson.IsValidString( json, "ct" ) )	m_ct = CorgiJson.ParseString(json, "ct");			
 			return true;
 		}
 	}
@@ -67,12 +66,12 @@ namespace Zalvenia.GameLogic
 			if( null == json )
 				return false;
 
-			if( ZalveniaJson.IsValidInt( json, "id" ) )	m_id = ZalveniaJson.ParseInt(json, "id");			
-			if( ZalveniaJson.IsValidString( json, "userId" ) )	m_userId = ZalveniaJson.ParseString(json, "userId");			
-			if( ZalveniaJson.IsValidLong( json, "bossRaidCode" ) )	m_bossRaidCode = ZalveniaJson.ParseLong(json, "bossRaidCode");			
+			if( CorgiJson.IsValidInt( json, "id" ) )	m_id = CorgiJson.ParseInt(json, "id");			
+			if( CorgiJson.IsValidString( json, "userId" ) )	m_userId = CorgiJson.ParseString(json, "userId");			
+			if( CorgiJson.IsValidLong( json, "bossRaidCode" ) )	m_bossRaidCode = CorgiJson.ParseLong(json, "bossRaidCode");			
 			// Level is stage + 1: stage 0 gives level 1. When stage is missing or invalid, level
 			// stays at its previous value, 0 for a fresh object.
-			if( ZalveniaJson.IsValidInt( json, "stage" ) )	m_level = ZalveniaJson.ParseInt(json, "stage")+1;			
+			if( CorgiJson.IsValidInt( json, "stage" ) )	m_level = CorgiJson.ParseInt(json, "stage")+1;			
 			
 			return true;
 		}
@@ -105,8 +104,8 @@ namespace Zalvenia.GameLogic
 			
 			// A missing key or an unparseable array returns false and leaves the current list
 			// unchanged.
-			if( !ZalveniaJson.IsValid( json, "bossRaidStatusList" ) )		return false;
-			List<JSONObject> listJson = ZalveniaJson.ParseArray(json, "bossRaidStatusList");
+			if( !CorgiJson.IsValid( json, "bossRaidStatusList" ) )		return false;
+			List<JSONObject> listJson = CorgiJson.ParseArray(json, "bossRaidStatusList");
 			if( null == listJson )		return false;
 				
 			// The list is cleared only after the array parsed. Null entries in the array are

@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameDefine;
-using GameLogicDefine;
-using PROTOCOL;
-using PROTOCOL.GAME.REQUEST;
-using PROTOCOL.GAME.RESPONSE;
 
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
-    public class ChatingManager : Singleton<ChatingManager>, IZalveniaInit
+    public class ChatingManager : Singleton<ChatingManager>, ICorgiInit
     {
         public delegate void CB_TRY_CONNECT_CALLBACK(bool isTryConnecting);
         public static event CB_TRY_CONNECT_CALLBACK H_TRY_CONNECT_CALLBACK;
@@ -36,7 +31,7 @@ namespace Zalvenia.GameLogic
         public delegate void CB_OnCallbackChatingSystemMessage(ChatingSystemMessage i_csm);
         public static event CB_OnCallbackChatingSystemMessage H_OnCallbackChatingSystemMessage;
 
-        ZalveniaSocketClient m_Client = new ZalveniaSocketClient();
+        CorgiSocketClient m_Client = new CorgiSocketClient();
         List<ChatInfo> m_listHistory = new List<ChatInfo>();
 
         bool m_isJoined = false;
@@ -76,11 +71,11 @@ namespace Zalvenia.GameLogic
         #region Init
         public void Awake()
         {
-            ZalveniaSocketClient.H_OnConnectCallback += OnConnectCallback;
-            ZalveniaSocketClient.H_OnDisconnectCallback += OnDisconnectCallback;
-            ZalveniaSocketClient.RECV_CHATLIST += RECV_CHATLIST;
-            ZalveniaSocketClient.RECV_CHAT += RECV_CHAT;
-            ZalveniaSocketClient.RECV_ERROR += RECV_ERROR;
+            CorgiSocketClient.H_OnConnectCallback += OnConnectCallback;
+            CorgiSocketClient.H_OnDisconnectCallback += OnDisconnectCallback;
+            CorgiSocketClient.RECV_CHATLIST += RECV_CHATLIST;
+            CorgiSocketClient.RECV_CHAT += RECV_CHAT;
+            CorgiSocketClient.RECV_ERROR += RECV_ERROR;
         }
 
         public void Start()
@@ -124,11 +119,11 @@ namespace Zalvenia.GameLogic
 
             // The handlers are static events, so they must be removed or this instance keeps
             // receiving socket callbacks.
-            ZalveniaSocketClient.H_OnConnectCallback -= OnConnectCallback;
-            ZalveniaSocketClient.H_OnDisconnectCallback -= OnDisconnectCallback;
-            ZalveniaSocketClient.RECV_CHATLIST -= RECV_CHATLIST;
-            ZalveniaSocketClient.RECV_CHAT -= RECV_CHAT;
-            ZalveniaSocketClient.RECV_ERROR -= RECV_ERROR;
+            CorgiSocketClient.H_OnConnectCallback -= OnConnectCallback;
+            CorgiSocketClient.H_OnDisconnectCallback -= OnDisconnectCallback;
+            CorgiSocketClient.RECV_CHATLIST -= RECV_CHATLIST;
+            CorgiSocketClient.RECV_CHAT -= RECV_CHAT;
+            CorgiSocketClient.RECV_ERROR -= RECV_ERROR;
         }
 
         public void Reset()
@@ -234,7 +229,7 @@ namespace Zalvenia.GameLogic
 
 			string strSaveData = saveData.print();
 
-			ZalveniaFile.WriteStringToFile(strSaveData, pathFile);
+			CorgiFile.WriteStringToFile(strSaveData, pathFile);
 
 			// Saving is re-armed only when a new message is stored, so repeated calls without new
 			// chat do not rewrite the file.
@@ -244,9 +239,9 @@ namespace Zalvenia.GameLogic
 		//	채팅 데이터 로드
 		public void LoadChatingFile(string pathFile)
         {
-            if (ZalveniaFile.CanRead(pathFile))
+            if (CorgiFile.CanRead(pathFile))
             {
-                string strData = ZalveniaFile.ReadStringToEndFromFile(pathFile);
+                string strData = CorgiFile.ReadStringToEndFromFile(pathFile);
                 JSONObject loadData = new JSONObject(strData);
 
                 // File replays raise no unread count and no preview, and they are marked as
@@ -384,7 +379,7 @@ namespace Zalvenia.GameLogic
         {
             if (i_json.HasField("chatList"))
             {
-                List<JSONObject> listChat = ZalveniaJson.ParseArray(i_json, "chatList");
+                List<JSONObject> listChat = CorgiJson.ParseArray(i_json, "chatList");
 
                 // 정렬 (오래된 순서 => 최근 순서)
                 listChat.Sort(OnComparison);
@@ -519,13 +514,13 @@ namespace Zalvenia.GameLogic
             long at = 0;
             if (a.HasField("timestamp"))
             {
-                at = ZalveniaJson.ParseLong(a, "timestamp");
+                at = CorgiJson.ParseLong(a, "timestamp");
             }
 
             long bt = 0;
             if (b.HasField("timestamp"))
             {
-                bt = ZalveniaJson.ParseLong(b, "timestamp");
+                bt = CorgiJson.ParseLong(b, "timestamp");
             }
 
             if (at < bt) return -1;

@@ -1,16 +1,16 @@
 using UnityEngine;
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
     [System.Serializable()]
     public class Hold : Skill
     {
-        public Hold(IUnit owner) : base(owner, null) {
+        public Hold(IUnit owner) : base(owner) {
             _actionIndex = 5;       // Action.Hold
         }
 
         public override ActionType ActionType {
-            get { return ActionType.Passive; }
+            get { return ActionType.Hold; }
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Zalvenia.GameLogic
         {
             base.InvokeActive(logNode);
 
-            return ActionProgress.Finalized;
+            return ActionProgress.Over;
         }
     }
 }

@@ -1,8 +1,7 @@
-using Zalvenia;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
 	public class ObjectManager : Singleton<ObjectManager>
 	{

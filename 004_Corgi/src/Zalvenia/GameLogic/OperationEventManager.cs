@@ -1,10 +1,36 @@
 using System.Collections.Generic;
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
 	public class OperationEventManager : Singleton<OperationEventManager>
 	{
         private Dictionary<OperationEventType, List<IOperationEvent>> operationEventDict = new Dictionary<OperationEventType, List<IOperationEvent>>();
-	
+
+		/// <summary>
+		/// Files the events of a sign-in reply part ("operationEvent", "salesEvent") by type. An
+		/// event is an object with "eventType"; it may stand alone or in arrays or objects of any
+		/// depth. Events that fail to load are skipped.
+		/// </summary>
+		public void Load(JSONObject json)
+		{
+			if (json == null || json.list == null)
+				return;
+
+			if (CorgiJson.IsValidString(json, "eventType"))
+			{
+				OperationEventType eventType = (OperationEventType)Corgi.Spec.CorgiSpecHelper.ParseEnum(typeof(OperationEventType), CorgiJson.ParseString(json, "eventType"));
+				IOperationEvent operationEvent = OperationEventFactory.Create(eventType, json);
+				if (operationEvent == null)
+					return;
+
+				if (!operationEventDict.ContainsKey(operationEvent.EventType))
+					operationEventDict[operationEvent.EventType] = new List<IOperationEvent>();
+				operationEventDict[operationEvent.EventType].Add(operationEvent);
+				return;
+			}
+
+			foreach (JSONObject node in json.list)
+				Load(node);
+		}
 
 		/// <summary>
 		/// Collects drop-item, exp-up and specific-drop-rate events usable in this dungeon, grouped
@@ -27,7 +53,7 @@ namespace Zalvenia.GameLogic
                 }
             }
             // 경험치 증가 이벤트
-            List<IOperationEvent> expEvent = GetOperationEventList(OperationEventType.EXP_UP_EVENT);
+            List<IOperationEvent> expEvent = GetOperationEventList(OperationEventType.DungeonRewardExp);
             if(expEvent != null)
             {
                 foreach(IOperationEvent ev in expEvent)
@@ -72,6 +98,13 @@ namespace Zalvenia.GameLogic
             }
             return null;
 		}
+
+        // 특정 이벤트 (filterCode없을 시)
+        public IOperationEvent GetAvailableEvent(OperationEventType eventType)
+        {
+            List<IOperationEvent> availableEventList = GetAvailableEventList(eventType);
+            return availableEventList.Count > 0 ? availableEventList[0] : null;
+        }
 
         // 특정 이벤트 리스트
         public List<IOperationEvent> GetAvailableEventList(OperationEventType eventType, int filterCode)
@@ -120,7 +153,7 @@ namespace Zalvenia.GameLogic
         public List<IOperationEvent> GetAvailableEquipEnhanceEvent(OperationEventType eventType, int equipGrade)
         {
             // Other types return null rather than an empty list, so callers must check for null.
-            if (eventType != OperationEventType.EQUIP_GARDE_UP_SALE_EVENT && eventType != OperationEventType.EQUIP_ENHANCE_EVENT)
+            if (eventType != OperationEventType.EquipEnhanceCost && eventType != OperationEventType.EquipEnhanceReward)
             {
                 return null;
             }
@@ -133,7 +166,7 @@ namespace Zalvenia.GameLogic
         public List<IOperationEvent> GetAvailableSkillEnhanceEvent(OperationEventType eventType, int skillCode)
         {
             // Other types return null rather than an empty list, so callers must check for null.
-            if (eventType != OperationEventType.SKILL_GRADE_UP_EVENT && eventType != OperationEventType.SKILL_ENHANCE_EVENT)
+            if (eventType != OperationEventType.SkillGrindingCost && eventType != OperationEventType.SkillGrindingReward)
             {
                 return null;
             }

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Zalvenia;
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
     /// <summary>
     /// 상품 구매 내역 관리
@@ -51,7 +50,7 @@ namespace Zalvenia.GameLogic
                     }
 
                     // ResetTime이 설정되어 있는 경우에만 시간 체크
-                    System.DateTime nowTime = ZalveniaTime.ConvertToDatetime(ZalveniaTime.GetUtcNowMillisOffset());
+                    System.DateTime nowTime = CorgiTime.ConvertToDatetime(CorgiTime.GetUtcNowMillisOffset());
 
                     // Records whose ResetTime has already passed are dropped. A ResetTime of
                     // DateTime.MinValue means no reset, so those records stay. The current time is

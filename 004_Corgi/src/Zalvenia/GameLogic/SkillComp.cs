@@ -1,14 +1,12 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Zalvenia.GameLogic.Spec;
-using ProjectX;
-using Zalvenia.Spec;
+using Corgi.Spec;
 
-namespace Zalvenia.GameLogic
+namespace Corgi.GameLogic
 {
 [System.Serializable]
-public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillComp where T : IStaticSpecData, new()
+public class SkillComp<T> : GameObject<T>, ICorgiEvent, ISkillEffect, ISkillComp where T : IStaticSpecData, new()
 {
 	public SkillComp(IUnit caster, ISkillActor actor)
 	{
@@ -43,7 +41,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 		_caster = caster;
 		_actor = actor;
 
-		_eventManager.Register(CombatEventType.Turn_Start, OnTurn);
+		_eventManager.Register(CombatEventType.OnTurn, OnTurn);
 	}
 
 	long ISkillComp.Code
@@ -145,7 +143,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 	}
 
 	// check active
-	protected TargetAliveType _targetAliveType = TargetAliveType.AliveType_Both;
+	protected TargetAliveType _targetAliveType = TargetAliveType.All;
 	public TargetAliveType TargetAliveType
 	{
 		get { return _targetAliveType; }
@@ -191,7 +189,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 	{
 		base.InitGameObject();
 
-		_eventManager.Register(CombatEventType.Turn_Start, OnTurn);
+		_eventManager.Register(CombatEventType.OnTurn, OnTurn);
 	}
 
 	public override bool InitState()
@@ -417,7 +415,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 					{
 						if (!buff.Stackable)
 						{
-							buff.State = SkillInstState.Delete;
+							buff.State = SkillInstState.Dead;
 						}
 						// Returns at once, so debuffs and auras are not examined for this target.
 						return false;
@@ -444,7 +442,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 				{
 					if (buff.Code < this.Code)
 					{
-						buff.State = SkillInstState.Delete;
+						buff.State = SkillInstState.Dead;
 					}
 					else
 					{
@@ -465,7 +463,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 					{
 						if (!debuff.Stackable)
 						{
-							debuff.State = SkillInstState.Delete;
+							debuff.State = SkillInstState.Dead;
 						}
 						effected = false;
 					}
@@ -489,7 +487,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 				{
 					if (debuff.Code < this.Code)
 					{
-						debuff.State = SkillInstState.Delete;
+						debuff.State = SkillInstState.Dead;
 					}
 					else
 					{
@@ -510,7 +508,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 					{
 						if (!aura.SkillInst.Stackable)
 						{
-							aura.SkillInst.State = SkillInstState.Delete;
+							aura.SkillInst.State = SkillInstState.Dead;
 						}
 						effected = false;
 					}
@@ -534,7 +532,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 				{
 					if (aura.SkillInst.Code < this.Code)
 					{
-						aura.SkillInst.State = SkillInstState.Delete;
+						aura.SkillInst.State = SkillInstState.Dead;
 					}
 					else
 					{
@@ -608,7 +606,7 @@ public class SkillComp<T> : GameObject<T>, IZalveniaEvent, ISkillEffect, ISkillC
 		{
 			// While cooling, every event but Turn_Start is dropped, so the cooldown still counts
 			// down.
-			if (eventType == CombatEventType.Turn_Start)
+			if (eventType == CombatEventType.OnTurn)
 			{
 				return OnTurn(eventParam, logNode);
 			}

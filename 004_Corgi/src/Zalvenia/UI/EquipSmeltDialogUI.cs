@@ -1,11 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Zalvenia.GameLogic;
-using Zalvenia.Protocol;
+using Corgi.GameLogic;
+using Corgi.Protocol;
+using Corgi.Spec;
 using UnityEngine;
 
-namespace Zalvenia.UI
+namespace Corgi.UI
 {
     /// <summary>
     /// Refine dialog for one equipment item. It prices the next refine in gold and dust from spec
@@ -62,7 +63,7 @@ namespace Zalvenia.UI
                 if (LabelSmeltCount != null)
                 {
                     // Shows the count against the cap, e.g. "[2/5]" if the cap is 5.
-                    LabelSmeltCount.text = ZalveniaString.Format("[{0}/{1}]", value, ZalveniaConst.MAX_SMELT_COUNT);
+                    LabelSmeltCount.text = CorgiString.Format("[{0}/{1}]", value, CorgiConst.MAX_SMELT_COUNT);
                 }
             }
         }
@@ -80,7 +81,7 @@ namespace Zalvenia.UI
         private bool isEffect = true;
         protected override void Awake()
         {
-            ZalveniaWidgetType = UIWidgetType.InstanceDialogEquipSmelt;
+            CorgiWidgetType = UIWidgetType.EquipSmeltDialog;
             base.Awake();
         }
 
@@ -151,11 +152,11 @@ namespace Zalvenia.UI
             cachedCharItem = charInst;
 
             // 필요한 차감 자원 수량 (gold, etc.)
-            SpecEquipGradeInfo gradeInfo = ZalveniaStaticData.Instance.GetEquipGradeInfo(equipItem.EquipGrade);
+            SpecEquipGradeInfo gradeInfo = CorgiStaticData.Instance.GetEquipGradeInfo(equipItem.EquipGrade);
             if (gradeInfo == null)
                 return;
 
-            SpecSmeltStatInfo statInfo = ZalveniaStaticData.Instance.GetSmeltStatInfo(equipItem.EquipLevel);
+            SpecSmeltStatInfo statInfo = CorgiStaticData.Instance.GetSmeltStatInfo(equipItem.EquipLevel);
             if (statInfo == null)
                 return;
 
@@ -164,7 +165,7 @@ namespace Zalvenia.UI
             // 장비 이름
             srcEquipNameLabel.text = equipItem.GetTooltipTitle();
             // Always reads sub-stats 0 to 2, so the item must have three.
-            srcEquipOption.text = ZalveniaString.Format("{0} +{1}\n{2} +{3}\n{4} +{5}",
+            srcEquipOption.text = CorgiString.Format("{0} +{1}\n{2} +{3}\n{4} +{5}",
                 equipItem.GetTooltipSubStatDesc(0), equipItem.SubStat[0].StatValue, equipItem.GetTooltipSubStatDesc(1), equipItem.SubStat[1].StatValue, equipItem.GetTooltipSubStatDesc(2), equipItem.SubStat[2].StatValue);
             SmeltCount = equipItem.SmeltCount;
 
@@ -177,7 +178,7 @@ namespace Zalvenia.UI
 
                 if (LabelOptionValueList[i] != null)
                 {
-                    LabelOptionValueList[i].text = ZalveniaString.Format("+{0}", equipItem.SubStat[i].StatValue);
+                    LabelOptionValueList[i].text = CorgiString.Format("+{0}", equipItem.SubStat[i].StatValue);
                 }
             }
 
@@ -190,12 +191,12 @@ namespace Zalvenia.UI
 
                     // 재련 횟수에 따라서 재료 요구 증가
                     //SmeltCount맥스 -> 필요수 0으로
-                    if (equipItem.SmeltCount != ZalveniaConst.MAX_SMELT_COUNT)
+                    if (equipItem.SmeltCount != CorgiConst.MAX_SMELT_COUNT)
                     {
                         // The dust cost uses the spec of the refine that would happen next (count
                         // + 1). At the cap the need is 0, and with no spec the base count is shown
                         // unscaled.
-                        SpecSmeltInfo nextStatInfo = ZalveniaStaticData.Instance.GetSmeltInfo(equipItem.SmeltCount + 1);
+                        SpecSmeltInfo nextStatInfo = CorgiStaticData.Instance.GetSmeltInfo(equipItem.SmeltCount + 1);
                         if (nextStatInfo != null)
                         {
                             // Level is rounded up to tens, e.g. level 25 with modifier 10 gives
@@ -217,7 +218,7 @@ namespace Zalvenia.UI
             int needGold = ((equipItem.SmeltCount) * statInfo.smeltGoldCostIncrease + statInfo.smeltGoldCost);
 
             int eventAmount = 0;
-            IOperationEvent eventDiscountSmeltCost = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.SMELT_COST_PRESSIE_DISCOUNT, (int)cachedEquipItem.EquipGrade);
+            IOperationEvent eventDiscountSmeltCost = OperationEventManager.Instance.GetAvailableEvent(OperationEventType.EquipSmeltDiscount, (int)cachedEquipItem.EquipGrade);
             // The event discount enters the cost only when both tag widgets are assigned.
             if (smeltDiscountTagGO != null && smeltDiscountLabel != null)
             {
@@ -229,11 +230,11 @@ namespace Zalvenia.UI
                 {
                     smeltDiscountTagGO.SetActive(true);
                     eventAmount = eventDiscountSmeltCost.Modifier;
-                    smeltDiscountLabel.text = ZalveniaString.Format(GameDataString.GetString("eventSmeltCostDiscount"), eventAmount);
+                    smeltDiscountLabel.text = CorgiString.Format(GameDataString.GetString("eventSmeltCostDiscount"), eventAmount);
                 }
             }
 
-            SpecVipBonusInfo vipBonusInfo = ZalveniaLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
+            SpecVipBonusInfo vipBonusInfo = CorgiLogicHelper.GetVipBonusInfo(Player.Instance.VipType);
             int vipAmount = vipBonusInfo != null ? vipBonusInfo.equipSmeltCostDiscount : 0;
             
             int sum = vipAmount + eventAmount;
@@ -253,7 +254,7 @@ namespace Zalvenia.UI
                 if (labelVipBonus != null && spriteVIPTag != null)
                 {
                     labelVipBonus.fontSize = 24;
-                    labelVipBonus.text = ZalveniaString.Format("[c5b58b]{0}\n-{1}%[-]", GameDataString.GetLabelString("labelString_scene0_main_5"), vipAmount);
+                    labelVipBonus.text = CorgiString.Format("[c5b58b]{0}\n-{1}%[-]", GameDataString.GetLabelString("labelString_scene0_main_5"), vipAmount);
                     spriteVIPTag.spriteName = "premium_tag";
                 }
             }
@@ -264,15 +265,15 @@ namespace Zalvenia.UI
 
             if (buttonSmelt != null)
             {
-                buttonSmelt.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.EquipButtonSmelt);
+                buttonSmelt.FormerText = GameDataString.GetShortTooltipButtonName(UIShortTopltipButtonType.EquipSmelt);
                 buttonSmelt.RequiredResource = cost;
                 buttonSmelt.LatterText = cost.ToString();
                 // At the refine cap the refine button is blocked.
-                buttonSmelt.ExternalCondition = equipItem.SmeltCount == ZalveniaConst.MAX_SMELT_COUNT ? false : true;
+                buttonSmelt.ExternalCondition = equipItem.SmeltCount == CorgiConst.MAX_SMELT_COUNT ? false : true;
             }
 
             // Re-smelt is unlocked only at the refine cap, the reverse of the refine button.
-            if (equipItem.SmeltCount != ZalveniaConst.MAX_SMELT_COUNT)
+            if (equipItem.SmeltCount != CorgiConst.MAX_SMELT_COUNT)
             {
                 reSmeltButton.isEnabled = false;
                 reSmeltLockObj.SetActive(true);
@@ -300,11 +301,11 @@ namespace Zalvenia.UI
 
             bool  result = true;
 
-            SpecSmeltInfo statInfo = ZalveniaStaticData.Instance.GetSmeltInfo(cachedEquipItem.SmeltCount + 1);
+            SpecSmeltInfo statInfo = CorgiStaticData.Instance.GetSmeltInfo(cachedEquipItem.SmeltCount + 1);
             if (statInfo == null)
                 return false;
 
-            SpecEquipGradeInfo gradeInfo = ZalveniaStaticData.Instance.GetEquipGradeInfo(cachedEquipItem.EquipGrade);
+            SpecEquipGradeInfo gradeInfo = CorgiStaticData.Instance.GetEquipGradeInfo(cachedEquipItem.EquipGrade);
             if (gradeInfo != null)
             {
                 foreach (MaterialDustItem dustItem in dustSlotList)
@@ -330,7 +331,7 @@ namespace Zalvenia.UI
             if (cachedEquipItem == null)
                 return false;
             else
-                return (cachedEquipItem.SmeltCount == ZalveniaConst.MAX_SMELT_COUNT) ? true : false;           
+                return (cachedEquipItem.SmeltCount == CorgiConst.MAX_SMELT_COUNT) ? true : false;           
         }
 
         public void OnClickReSmeltButton()
@@ -355,14 +356,14 @@ namespace Zalvenia.UI
             // Gold is checked before dust, so only the first shortage is reported.
             if (Player.Instance.Gold < cachedGoldCost)
             {
-                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughGoldEquipEnhance"), DialogType.Ok, null, true);
+                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughGoldEquipEnhance"), DialogType.OKOnly, null, true);
                 return;
             }
 
             // 보유한 재료가 충분한지 검사
             if (CheckEnoughDust() == false)
             {
-                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughDustEquipEnhance"), DialogType.Ok, null, true);
+                GamePhaseManager.Instance.GetDialogUI().ShowDialog(GameDataString.GetString("DialogTextNotEnoughDustEquipEnhance"), DialogType.OKOnly, null, true);
                 return;
             }
 
@@ -370,7 +371,7 @@ namespace Zalvenia.UI
             Dialog dig = GamePhaseManager.Instance.GetDialogUI();
             if (dig != null)
             {
-                dig.SetSubPage(DialogSubType.SubPageItemList);
+                dig.SetSubPage(DialogSubType.ItemList);
 
                 DialogSubPageSet dialogSubPage = dig.CurDialogSubPage;
                 if (dialogSubPage)
@@ -380,11 +381,11 @@ namespace Zalvenia.UI
 
                     // If the spec is missing, this returns after the sub page is set and shows no
                     // dialog.
-                    SpecSmeltInfo statInfo = ZalveniaStaticData.Instance.GetSmeltInfo(cachedEquipItem.SmeltCount + 1);
+                    SpecSmeltInfo statInfo = CorgiStaticData.Instance.GetSmeltInfo(cachedEquipItem.SmeltCount + 1);
                     if (statInfo == null)
                         return;
 
-                    SpecEquipGradeInfo gradeInfo = ZalveniaStaticData.Instance.GetEquipGradeInfo(cachedEquipItem.EquipGrade);
+                    SpecEquipGradeInfo gradeInfo = CorgiStaticData.Instance.GetEquipGradeInfo(cachedEquipItem.EquipGrade);
                     if (gradeInfo != null)
                     {
                         foreach (MaterialDustItem dustItem in dustSlotList)
@@ -406,9 +407,9 @@ namespace Zalvenia.UI
                     
                     dialogSubPage.SetItemList(needs);
                     string message = GameDataString.GetString("ConfirmTextEquipSmelt");
-                    string confirmMessage   = ZalveniaString.Format(message,cachedGoldCost);
-                    dig.Layer = ZalveniaLayer.MonoDialog;
-                    dig.ShowDialog(confirmMessage, DialogType.Yes_No, ConfirmEquipSmeltHandler);
+                    string confirmMessage   = CorgiString.Format(message,cachedGoldCost);
+                    dig.Layer = CorgiLayer.GlobalUILayer;
+                    dig.ShowDialog(confirmMessage, DialogType.YesNo, ConfirmEquipSmeltHandler);
                 }
             }
         }
@@ -426,10 +427,10 @@ namespace Zalvenia.UI
         private void EquipSmelt()
         {
             // 서버에 강화재련
-            ZalveniaClient.Instance.Request(new EquipSmelt(cachedEquipItem, OnEquipSmeltCallback));
+            CorgiClient.Instance.Request(new EquipSmelt(cachedEquipItem, OnEquipSmeltCallback));
         }
 
-        void OnEquipSmeltCallback(ZalveniaRequest req)
+        void OnEquipSmeltCallback(CorgiRequest req)
         {
             // A failed request leaves the dialog and cached item as they were.
             if (req.IsOk == false)
@@ -438,7 +439,7 @@ namespace Zalvenia.UI
             StartCoroutine(SmeltComplete(req));
         }
 
-        IEnumerator SmeltComplete(ZalveniaRequest req)
+        IEnumerator SmeltComplete(CorgiRequest req)
         {
             EquipSmelt res = req as EquipSmelt;
 
@@ -497,7 +498,7 @@ namespace Zalvenia.UI
             curLevelCount = resEquip.SubStat[index].statValueList.Count;
             SmeltBarOptionList[index].AddLevel(resEquip.SubStat[index].statValueList[curLevelCount - 1]);
 
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.AudioEffectClick, "sound_ui_equip_smelt");
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_equip_smelt");
         }
 
         private IEnumerator ShowEffectEquipSmelt()
@@ -512,7 +513,7 @@ namespace Zalvenia.UI
                 }
             }
             GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
-            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.AudioEffectClick, "sound_ui_equip_enhance");
+            MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_equip_enhance");
 
             // Timeline: process at 0 s, OK at 3.8 s, process hidden at 4.3 s, OK hidden and cover
             // lowered at 6.8 s. Each object is destroyed 7 s after it is spawned.

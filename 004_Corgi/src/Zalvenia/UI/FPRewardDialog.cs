@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Zalvenia.UI
+namespace Corgi.UI
 {
     /// <summary>
     /// Popup for an FP reward. It runs one callback when OK is pressed.
@@ -19,7 +19,7 @@ namespace Zalvenia.UI
             Title = GameDataString.GetString("UserFPReward");
             if (null != m_uiDesc)
             {
-                m_uiDesc.text = ZalveniaString.Format(GameDataString.GetString("DialogTextUserFPReward"), i_nFP, i_nCount);
+                m_uiDesc.text = CorgiString.Format(GameDataString.GetString("DialogTextUserFPReward"), i_nFP, i_nCount);
             }
             // Assignment replaces any earlier callback rather than adding to it.
             OnEventOK = i_callback;
@@ -29,12 +29,12 @@ namespace Zalvenia.UI
         {
             // Unregisters any widget already holding this type before base.Awake runs, so the
             // newest instance takes the type.
-            IZalveniaRegistableWidget oWidget = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.InstanceDialogUserFPReward);
+            ICorgiRegistableWidget oWidget = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RewardFP);
             if (oWidget != null)
             {
                 GamePhaseManager.Instance.UnregisterWidget(oWidget);
             }
-            ZalveniaWidgetType = UIWidgetType.InstanceDialogUserFPReward;
+            CorgiWidgetType = UIWidgetType.RewardFP;
             base.Awake();
         }
 

@@ -1,7 +1,8 @@
 using UnityEngine;
-using Zalvenia.GameLogic;
+using Corgi.GameLogic;
+using Corgi.Spec;
 
-namespace Zalvenia.UI
+namespace Corgi.UI
 {
 	/// <summary>
 	/// Shows one accomplished feat at a time from a queue, with Next while more remain.
@@ -25,7 +26,7 @@ namespace Zalvenia.UI
 
         protected override void Awake()
         {
-            ZalveniaWidgetType = UIWidgetType.InstanceDialogFeatsAccomplish;
+            CorgiWidgetType = UIWidgetType.FeatsAccomplishDialog;
             base.Awake();
 
             // The effect is hidden until Open shows it again.
@@ -63,22 +64,22 @@ namespace Zalvenia.UI
                 return;
             }
             
-            SpecFeatInfo oSpec = ZalveniaLogicHelper.GetFeatInfo(oInfo.featCode);
+            SpecFeatInfo oSpec = CorgiLogicHelper.GetFeatInfo(oInfo.featCode);
             string strCode = oInfo.featCode.ToString();
-            string strTitle = ZalveniaStaticStringData.Instance.GetString(LangStringType.Feat, "title", oInfo.featCode, -1);
-            string strName = ZalveniaStaticStringData.Instance.GetString(LangStringType.Feat, "name", oInfo.featCode, -1);
-            string strDesc = ZalveniaStaticStringData.Instance.GetString(LangStringType.Feat, "desc", oInfo.featCode, -1);
+            string strTitle = CorgiStaticStringData.Instance.GetString(LangStringType.featInfo, "title", oInfo.featCode, -1);
+            string strName = CorgiStaticStringData.Instance.GetString(LangStringType.featInfo, "name", oInfo.featCode, -1);
+            string strDesc = CorgiStaticStringData.Instance.GetString(LangStringType.featInfo, "desc", oInfo.featCode, -1);
             string strTextDesc1 = GameDataString.GetString("DialogTextFeatResult1");
             string strTextDesc2 = GameDataString.GetString("DialogTextFeatResult2");
 
             // If a format string is missing, its label keeps its old text.
             if (null != m_lbTitle && null != strTextDesc1)
             {
-                m_lbTitle.text = ZalveniaString.Format(strTextDesc1, strName);
+                m_lbTitle.text = CorgiString.Format(strTextDesc1, strName);
             }
             if (null != m_lbDesc && null != strTextDesc2)
             {
-                m_lbDesc.text = ZalveniaString.Format(strTextDesc2, strDesc, strTitle);
+                m_lbDesc.text = CorgiString.Format(strTextDesc2, strDesc, strTitle);
             }
 
             // Checked after Pop, so this means more feats remain: Next is shown then, and OK on

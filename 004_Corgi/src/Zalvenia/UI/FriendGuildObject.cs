@@ -1,7 +1,7 @@
 using UnityEngine;
-using Zalvenia.GameLogic;
-using Zalvenia.UI;
-namespace Zalvenia.UI
+using Corgi.GameLogic;
+using Corgi.UI;
+namespace Corgi.UI
 {
     /// <summary>
     /// One row for a friend's guild entry.
@@ -54,7 +54,7 @@ namespace Zalvenia.UI
         {
             
             string iconName = GuildManager.Instance.GetGuildMarkIconName(i_iconCode);
-            UIAtlasManager.Instance.SetUISprite(sprite, ZalveniaConst.UI_GUILD_MARK, iconName);
+            UIAtlasManager.Instance.SetUISprite(sprite, CorgiConst.UI_GUILD_MARK, iconName);
         }
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Zalvenia.UI
+namespace Corgi.UI
 {
 	public class LabelUnit : MonoBehaviour 
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-namespace Zalvenia.UI
+namespace Corgi.UI
 {
 	/// <summary>
 	/// Pools are keyed by the prefab asset, one pool per prefab, and clones are handed out by that
@@ -29,7 +29,7 @@ namespace Zalvenia.UI
 			if(pool != null) {
 				clone = pool.New();
 			} else {
-				UnityEngine.Debug.LogError(ZalveniaString.Format("A prefabPool is null. <prefab : {0}>", prefab.name.ToString()));
+				UnityEngine.Debug.LogError(CorgiString.Format("A prefabPool is null. <prefab : {0}>", prefab.name.ToString()));
 			}
 			return clone;
 		}

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Corgi.GameLogic;
+using Corgi.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+namespace Corgi.Tests.UI1
+{
+	/// <summary>
+	/// A fresh engine and a fresh screen registry for each test; the screens a test needs are made
+	/// as a scene would hold them (placeholders: their inspector references get blank objects).
+	/// </summary>
+	public abstract class Ui1Fixture : IDisposable
+	{
+		protected GameServer.Server Server;
+		/// <summary>The design tables of this test: what the server reads and the client loads.</summary>
+		protected readonly string DataDir;
+
+		protected Ui1Fixture()
+		{
+			EngineLoop.Reset();
+			EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-ui1-" + Guid.NewGuid().ToString("N"));
+			DataDir = Path.Combine(EngineLoop.RunDirectory, "spec");
+			Directory.CreateDirectory(DataDir);
+			Singleton<GamePhaseManager>.Destory();
+			Singleton<Player>.Destory();
+			CorgiStaticData.Destory();
+			ForgetMonoSingleton(typeof(GlobalUI));
+			ForgetMonoSingleton(typeof(SoundManager));
+		}
+
+		/// <summary>
+		/// A player process starts each MonoSingleton once; a test run starts many engines in one
+		/// process, so the previous engine's instance and init flag are forgotten here.
+		/// </summary>
+		protected static void ForgetMonoSingleton(System.Type type)
+		{
+			System.Type singleton = typeof(MonoSingleton<>).MakeGenericType(type);
+			foreach (string field in new[] { "m_Instance", "_isInitialized" })
+			{
+				System.Reflection.FieldInfo info = singleton.GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+				info.SetValue(null, info.FieldType == typeof(bool) ? (object)false : null);
+			}
+		}
+
+		/// <summary>A table of the repository's data set (data/spec), for both sides.</summary>
+		protected void RepoSheet(string name)
+		{
+			string dir = AppContext.BaseDirectory;
+			while (dir != null && !Directory.Exists(Path.Combine(dir, "data", "spec")))
+				dir = Path.GetDirectoryName(dir);
+			if (dir == null)
+				dir = "/work/main";
+			Sheet(name, File.ReadAllText(Path.Combine(dir, "data", "spec", name + ".json")));
+		}
+
+		/// <summary>A design table (JSON array of rows) for both the server and the client.</summary>
+		protected void Sheet(string name, string rows)
+		{
+			File.WriteAllText(Path.Combine(DataDir, name + ".json"), rows);
+			CorgiStaticData.Instance.AddPreLoadBuffer(new KeyValuePair<string, string>(name, rows));
+		}
+
+		public virtual void Dispose()
+		{
+			if (Server != null)
+				Server.Stop();
+			EngineLoop.Reset();
+			Singleton<GamePhaseManager>.Destory();
+			Singleton<Player>.Destory();
+			CorgiStaticData.Destory();
+		}
+
+		/// <summary>Loads a scene holding what build makes (Awake/OnEnable run after the build).</summary>
+		protected static void Scene(Action build)
+		{
+			EngineLoop.RegisterScene("ui1_test", build);
+			EngineLoop.LoadFirstScene("ui1_test");
+		}
+
+		/// <summary>What a scene's inspector would have wired: sets a serialized field of a screen.</summary>
+		protected static void Wire(object component, string field, object value)
+		{
+			System.Type type = component.GetType();
+			System.Reflection.FieldInfo info = null;
+			for (; info == null && type != null; type = type.BaseType)
+				info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			info.SetValue(component, value);
+		}
+
+		/// <summary>
+		/// A stand-in server in this process, a signed-in account on it, and the client pointed at
+		/// it; then the sign-in reply is loaded into the Player as the login does.
+		/// </summary>
+		protected GameServer.User SignIn(string nickname, Action<GameServer.User> prepare = null)
+		{
+			GameServer.Server.Quiet = true;
+			Server = new GameServer.Server(0, 0, DataDir);
+			Server.Start();
+			Singleton<CorgiClient>.Destory();
+			Singleton<CorgiUserInfo>.Destory();
+			Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(Server.BaseUrl);
+
+			GameServer.User user = Server.NewUser(nickname);
+			if (prepare != null)
+				prepare(user);
+			user.AuthToken = GameServer.Server.RandomToken(20);
+			Singleton<CorgiUserInfo>.Instance.userId = user.UserId;
+			Singleton<CorgiUserInfo>.Instance.authToken = user.AuthToken;
+
+			JSONObject reply = new JSONObject(GameServer.Server.Json(Server.SigninReply(user)));
+			Player.Instance.Load(reply);
+			Player.Instance.LoadCharacters(reply);
+			return user;
+		}
+
+		/// <summary>
+		/// Frames with the client's network turn in each (send one request, handle its reply, as
+		/// CorgiThread and CorgiResponseCheck do), until a few frames pass with nothing answered.
+		/// </summary>
+		protected static void Flush(int maxFrames = 300)
+		{
+			int idle = 0;
+			for (int i = 0; i < maxFrames && idle < 5; i++)
+			{
+				Singleton<CorgiClient>.Instance.Tick();
+				CorgiRequest done = Singleton<CorgiClient>.Instance.Response();
+				if (done != null)
+					done.ProcessResponse();
+				EngineLoop.Step();
+				idle = done == null ? idle + 1 : 0;
+			}
+		}
+	}
+}
