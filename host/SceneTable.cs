@@ -43,6 +43,10 @@ namespace Host
 			EngineLoop.RegisterScene(CorgiSceneName.MAIN, () =>
 			{
 				Root("MainSceneManager", typeof(MainSceneManager));
+				// Kept across scenes from here on (MonoSingleton): the loading door, covers and
+				// epilogue popups; the worldmap.
+				Root("GlobalUI", typeof(GlobalUI));
+				Root("WorldmapBuilder", typeof(WorldmapBuilder));
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.COMBAT, () =>
 			{

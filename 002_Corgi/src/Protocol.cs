@@ -305,7 +305,6 @@ namespace Corgi
 		Grade_End = Grade_3,
 		C = 4,
 		Universal = 5,
-		Grade4 = 6,
 	}
 
 	/// <summary>
@@ -636,12 +635,11 @@ namespace Corgi
 		UpdateStat,
 		RemoveAccessoryItem,
 		ACTIVE_CURRENT,
-		COMBO_SUCCESS,
+		ACTIVE_SUCCESS,
 		COMBO_MELEE_SUCCESS,
 		COMBO_RANGED_SUCCESS,
 		SUPPORT_SUCCESS,
 		CONTRIBUTE_ON_ACTIVE,
-		UNIT_APPLY,
 		UNIT_CHANGE_EFFECT,
 	}
 

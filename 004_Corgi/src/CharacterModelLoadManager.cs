@@ -212,7 +212,7 @@ namespace Corgi
             for (int i = 0; i < _characterModelWeightInfoList.Count; i++) {
                 CharacterModelWeightInfo weightInfo = _characterModelWeightInfoList[i];
                 if (weightInfo != null) {
-                    // A model is a candidate only when it is CMT_DEFAULT or its type ranks below
+                    // A model is a candidate only when it is Normal or its type ranks below
                     // the type now loading. Models of the same or a higher type are never picked
                     // here.
                     if (weightInfo.ModelType == CharacterModelType.Normal || weightInfo.ModelType < currentModelType) {
@@ -367,7 +367,7 @@ namespace Corgi
         public void OnEndPhaseHandler()
         {
             if (GamePhaseManager.Instance.GamePhase == EGamePhase.EGP_SELECT_REWARD) {
-                // Once the reward phase starts, combat models drop to CMT_DEFAULT. From then on
+                // Once the reward phase starts, combat models drop to Normal. From then on
                 // they can be candidates for any load type.
                 for (int i = 0; i < _characterModelWeightInfoList.Count; i++) {
                     CharacterModelWeightInfo weightInfo = _characterModelWeightInfoList[i];

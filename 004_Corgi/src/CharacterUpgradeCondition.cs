@@ -157,7 +157,7 @@ namespace Corgi
 			if( characterInfo.gradeReqSkill.Count > grade )
 			{
 				JSONObject cReuqireSkillGradeType = characterInfo.gradeReqSkill[ grade ];
-				// The entry is [skill grade, count]. A missing grade falls back to Common, and a
+				// The entry is [skill grade, count]. A missing grade falls back to Apprentice, and a
 				// missing count to 0, which is always met.
 				SkillGradeType eRequireSkillGradeType = cReuqireSkillGradeType.list.Count <=0 || cReuqireSkillGradeType.list[ 0 ] == null ?
                     SkillGradeType.Apprentice : (SkillGradeType)CorgiJson.ParseInt(cReuqireSkillGradeType.list[0]);

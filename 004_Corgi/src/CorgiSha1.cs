@@ -29,7 +29,7 @@ namespace Corgi
 
             FileStream file = new FileStream(filePath, FileMode.Open, FileAccess.Read);
 
-            System.Security.Cryptography.HashAlgorithm sha = HashAlgorithm.Create();
+            System.Security.Cryptography.HashAlgorithm sha = SHA1.Create();
 
             file.Position = 0;
             result = sha.ComputeHash(file);

@@ -170,7 +170,7 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
         if (value == null) {
             // The buffer name is "lang_" + table type + "_" + current language, the name of the
             // lang sheet. For example, LangStringType.system with LangType.ko gives "lang_system_ko".
-            string buffKey = "lang_" + type.ToString() + Lang.ToString();
+            string buffKey = "lang_" + type.ToString() + "_" + Lang.ToString();
             Dictionary<string, JSONObject> dataBuffer = CorgiStaticData.Instance._DataJsonBuffer;
             if (dataBuffer.ContainsKey(buffKey)) {
                 foreach (JSONObject tempObj in dataBuffer[buffKey].list) {
@@ -214,7 +214,7 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
 		string value = _data.GetString(type, category, code, index);
 
         if( value == null ) {
-            string buffKey = "lang_" + type.ToString() + Lang.ToString();
+            string buffKey = "lang_" + type.ToString() + "_" + Lang.ToString();
             Dictionary<string, JSONObject> dataBuffer = CorgiStaticData.Instance._DataJsonBuffer;
             if (dataBuffer.ContainsKey(buffKey)) {
                 foreach (JSONObject tempObj in dataBuffer[buffKey].list) {
@@ -272,7 +272,7 @@ public class CorgiStaticStringData : Singleton<CorgiStaticStringData> {
     public SpecLangInfo GetSpec(LangStringType type, string category, long code, int index = -1) {
         SpecLangInfo spec = _data.GetSpec(type, category, code, index);
         if (spec == null) {
-            string buffKey = "lang_" + type.ToString() + Lang.ToString();
+            string buffKey = "lang_" + type.ToString() + "_" + Lang.ToString();
             Dictionary<string, JSONObject> dataBuffer = CorgiStaticData.Instance._DataJsonBuffer;
             if (dataBuffer.ContainsKey(buffKey)) {
                 foreach (JSONObject tempObj in dataBuffer[buffKey].list) {

@@ -25,6 +25,10 @@ namespace GameServer
 		/// <summary>Friends' user ids, and requests sent to this user (user ids).</summary>
 		public List<string> FriendIds = new List<string>();
 		public List<string> FriendRequestedIds = new List<string>();
+		/// <summary>The dungeon being played (dungeonId, dungeonCode, party, stage count...), null outside one.</summary>
+		public JsonObject Dungeon;
+		/// <summary>Codes of the dungeons cleared.</summary>
+		public List<long> ClearedDungeons = new List<long>();
 		/// <summary>Whether the starting objects of initInfo were given.</summary>
 		public bool Seeded;
 	}
@@ -52,6 +56,7 @@ namespace GameServer
 			};
 
 			RegisterCharacterEndpoints();
+			RegisterDungeonEndpoints();
 			RegisterExploreEndpoints();
 			RegisterShopEndpoints();
 			RegisterUserPageEndpoints();
@@ -200,6 +205,168 @@ namespace GameServer
 			character["lastConsumeTimestamp"] = NowMillis();
 		}
 
+		// ---- dungeons ----------------------------------------------------------------------
+
+		private void RegisterDungeonEndpoints()
+		{
+			// Entering: each hero pays the dungeon's stamina; the stages and their monsters come
+			// from stageInfo / unitInfo.
+			Game("dungeon/enter", call =>
+			{
+				long dungeonCode = call.Long("dungeonCode");
+				JsonNode info = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
+				if (info == null)
+					throw new GameError("invalidParameter", "no dungeon " + dungeonCode);
+				int stamina = IntOf(info, "stamina");
+
+				List<JsonObject> party = new List<JsonObject>();
+				foreach (JsonNode id in call.Body["characters"] as JsonArray ?? new JsonArray())
+				{
+					if (id == null || id.GetValueKind() != System.Text.Json.JsonValueKind.String || id.GetValue<string>() == "")
+						continue;
+					JsonObject character = FindCharacter(call.User, id.GetValue<string>());
+					if (IntOf(character, "lastStamina") < stamina)
+						throw new GameError("notEnoughStamina", "stamina");
+					party.Add(character);
+				}
+
+				long now = NowMillis();
+				JsonArray stages = new JsonArray();
+				foreach (JsonNode stageCode in info["stages"] as JsonArray ?? new JsonArray())
+				{
+					JsonNode stage = Sheet("stageInfo").FirstOrDefault(r => LongOf(r, "code") == stageCode.GetValue<long>());
+					JsonArray monsters = new JsonArray();
+					JsonArray codes = stage == null ? new JsonArray() : stage["monsters"] as JsonArray ?? new JsonArray();
+					for (int i = 0; i < codes.Count; i++)
+					{
+						JsonNode unit = Sheet("unitInfo").FirstOrDefault(r => LongOf(r, "code") == codes[i].GetValue<long>());
+						monsters.Add(new JsonObject { ["monsterCode"] = codes[i].GetValue<long>(), ["monsterId"] = State.NewId(), ["monsterIndex"] = i, ["hp"] = unit == null ? 0 : IntOf(unit, "hp") });
+					}
+					stages.Add(new JsonObject
+					{
+						["stageCode"] = stageCode.GetValue<long>(),
+						["formationCode"] = LongOf(stage, "formationCode"),
+						["patternCode"] = LongOf(stage, "patternCode"),
+						["monsters"] = monsters,
+					});
+				}
+
+				JsonArray staminaResult = new JsonArray();
+				JsonArray partyIds = new JsonArray();
+				foreach (JsonObject character in party)
+				{
+					character["lastStamina"] = IntOf(character, "lastStamina") - stamina;
+					character["lastConsumeTimestamp"] = now;
+					JsonObject result = StaminaResult(character);
+					result["lastStamina"] = IntOf(character, "lastStamina");
+					staminaResult.Add(result);
+					partyIds.Add(StrOf(character, "characterId"));
+				}
+
+				call.User.Dungeon = new JsonObject { ["dungeonId"] = State.NewId(), ["dungeonCode"] = dungeonCode, ["party"] = partyIds, ["stageCount"] = stages.Count, ["startTimestamp"] = now, ["continueCount"] = 0 };
+				return new JsonObject
+				{
+					["dungeonCode"] = dungeonCode,
+					["dungeonId"] = StrOf(call.User.Dungeon, "dungeonId"),
+					["timestamp"] = now,
+					["stages"] = stages,
+					["staminaResult"] = staminaResult,
+				};
+			});
+
+			// Cleared: the dungeon's gold (by the party's size) and experience for every hero.
+			Game("dungeon/done", call =>
+			{
+				JsonObject dungeon = CurrentDungeon(call.User, call.Str("dungeonId"));
+				JsonObject reward = DungeonReward(call.User, dungeon, 1.0);
+				call.User.ClearedDungeons.Add(LongOf(dungeon, "dungeonCode"));
+				reward["timeElasped"] = NowMillis() - LongOf(dungeon, "startTimestamp");
+				reward["itemChanges"] = new JsonObject();
+				call.User.Dungeon = null;
+				return reward;
+			});
+
+			// Given up: the share of the reward of the stages passed.
+			Game("dungeon/giveup", call =>
+			{
+				JsonObject dungeon = CurrentDungeon(call.User, call.Str("dungeonId"));
+				int stageCount = Math.Max(1, IntOf(dungeon, "stageCount"));
+				JsonObject reward = DungeonReward(call.User, dungeon, Math.Min(stageCount, Math.Max(0, call.Int("stageNumber"))) / (double)stageCount);
+				call.User.Dungeon = null;
+				return reward;
+			});
+
+			// Another try after a defeat: the gems of the n-th continue (configInfo).
+			Game("dungeon/continue", call =>
+			{
+				JsonObject dungeon = CurrentDungeon(call.User, call.Str("dungeonId"));
+				int count = IntOf(dungeon, "continueCount");
+				string[] keys = { "stageContinueFirstConsumingGem", "stageContinueSecondConsumingGem", "stageContinueThirdConsumingGem", "stageContinueFourthConsumingGem", "stageContinueFifthConsumingGem" };
+				int cost = Config(keys[Math.Min(count, keys.Length - 1)], 0);
+				Spend(call.User, "gem", cost);
+				dungeon["continueCount"] = count + 1;
+				return new JsonObject { ["consumeResult"] = ConsumeResult(call.User, "gem", cost) };
+			});
+		}
+
+		private static JsonObject CurrentDungeon(User user, string dungeonId)
+		{
+			if (user.Dungeon == null || StrOf(user.Dungeon, "dungeonId") != dungeonId)
+				throw new GameError("notFound", "no dungeon " + dungeonId);
+			return user.Dungeon;
+		}
+
+		private JsonObject DungeonReward(User user, JsonObject dungeon, double share)
+		{
+			JsonNode info = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == LongOf(dungeon, "dungeonCode"));
+			JsonArray party = dungeon["party"] as JsonArray;
+			string goldKey = party.Count == 1 ? "rewardGold" : party.Count == 2 ? "rewardGold2" : "rewardGold3";
+			int gold = (int)(IntOf(info, goldKey) * share);
+			int exp = (int)(IntOf(info, "rewardExp") * share);
+			user.Doc["gold"] = IntOf(user.Doc, "gold") + gold;
+
+			JsonArray characterRewards = new JsonArray();
+			foreach (JsonNode id in party)
+				characterRewards.Add(AwardExp(FindCharacter(user, id.GetValue<string>()), exp));
+			return new JsonObject { ["rewardResult"] = RewardResult(user, "gold", gold), ["characterRewards"] = characterRewards };
+		}
+
+		/// <summary>
+		/// Experience for a hero; it rises a level each time it reaches the level's exp in the
+		/// class's level table (the sheet named after the class).
+		/// </summary>
+		private JsonObject AwardExp(JsonObject character, int exp)
+		{
+			JsonNode classInfo = Sheet("characterInfo").FirstOrDefault(r => LongOf(r, "code") == LongOf(character, "characterCode"));
+			JsonArray levels = classInfo == null ? new JsonArray() : Sheet(StrOf(classInfo, "name"));
+			int level = Math.Max(1, IntOf(character, "level"));
+			int total = IntOf(character, "exp") + exp;
+			int levelUp = 0;
+			for (JsonNode row = levels.FirstOrDefault(r => IntOf(r, "level") == level);
+				row != null && total >= IntOf(row, "exp") && levels.Any(r => IntOf(r, "level") == level + 1);
+				row = levels.FirstOrDefault(r => IntOf(r, "level") == level))
+			{
+				level++;
+				levelUp++;
+			}
+			character["exp"] = total;
+			character["level"] = level;
+			return new JsonObject
+			{
+				["characterId"] = StrOf(character, "characterId"),
+				["rewardExp"] = new JsonObject
+				{
+					["rewardExp"] = exp,
+					["levelUp"] = levelUp,
+					["exp"] = total,
+					["level"] = level,
+					["additionalLevel"] = IntOf(character, "additionalLevel"),
+					["additionalExp"] = IntOf(character, "additionalExp"),
+					["levelAddUp"] = 0,
+				},
+			};
+		}
+
 		// ---- expeditions -------------------------------------------------------------------
 
 		private void RegisterExploreEndpoints()
@@ -290,10 +457,7 @@ namespace GameServer
 
 				JsonArray characterRewards = new JsonArray();
 				foreach (JsonObject character in ExploringCharacters(call.User, call.Str("exploreId")))
-				{
-					character["exp"] = IntOf(character, "exp") + exp;
-					characterRewards.Add(new JsonObject { ["characterId"] = StrOf(character, "characterId"), ["rewardExp"] = exp, ["exp"] = IntOf(character, "exp"), ["level"] = IntOf(character, "level") });
-				}
+					characterRewards.Add(AwardExp(character, exp));
 				JsonObject result = new JsonObject
 				{
 					["characters"] = EndExplore(call.User, call.Str("exploreId")),
@@ -478,9 +642,11 @@ namespace GameServer
 
 			Game("friend/search", call =>
 			{
+				// Nobody by that name: an ok reply without "friend" (FriendSearch leaves its result null,
+				// and AddFriendPopup says so).
 				User found = State.FindByNickname(call.Str("query"));
 				if (found == null || found == call.User)
-					throw new GameError("userNotExists", call.Str("query"));
+					return new JsonObject();
 				return new JsonObject { ["friend"] = FriendEntry(found) };
 			});
 
@@ -582,7 +748,7 @@ namespace GameServer
 			Game("bulletinBoard/get", call =>
 			{
 				List<JsonObject> threads = State.BoardThreads.Where(t => StrOf(t, "subjectType") == call.Str("subjectType") && LongOf(t, "subjectCode") == call.Long("subjectCode") && StrOf(t, "guildId") == call.Str("guildId")).ToList();
-				IEnumerable<JsonObject> sorted = call.Str("sort") == "like" ? threads.OrderByDescending(t => IntOf(t, "likeCount")) : threads.OrderByDescending(t => LongOf(t, "timestamp"));
+				IEnumerable<JsonObject> sorted = call.Str("sort") == "score" ? threads.OrderByDescending(t => IntOf(t, "likeCount")) : threads.OrderByDescending(t => LongOf(t, "timestamp"));
 				JsonArray list = new JsonArray();
 				foreach (JsonObject thread in sorted.Skip(call.Int("skip")).Take(call.Body.ContainsKey("limit") ? call.Int("limit") : int.MaxValue))
 					list.Add(ThreadEntry(thread, call.User));
@@ -594,7 +760,10 @@ namespace GameServer
 
 			Game("bulletinBoard/newThread", call =>
 			{
-				string message = call.Str("message");
+				// The client sends the text Base64 (UTF-8) encoded; the board shows it as stored.
+				string message;
+				try { message = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(call.Str("message") ?? "")); }
+				catch (FormatException) { throw new GameError("invalidParameter", "message"); }
 				if (string.IsNullOrEmpty(message))
 					throw new GameError("invalidParameter", "message");
 				JsonObject thread = new JsonObject

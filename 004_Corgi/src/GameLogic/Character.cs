@@ -271,6 +271,9 @@ namespace Corgi.GameLogic
             RegisterStat(StatType.CritModifier, true, false);
             RegisterStat(StatType.LuckRating, true, true);
             RegisterStat(StatType.PowerRegen, false, false);
+            RegisterStat(StatType.MaxPower, false, false);
+            RegisterStat(StatType.HPRegen, false, true);
+            RegisterStat(StatType.Initiative, false, true);
 
             RegisterStat(StatType.SpellPower, false, true);
             RegisterStat(StatType.MagicCritProb, false, false);

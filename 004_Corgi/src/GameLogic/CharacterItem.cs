@@ -533,7 +533,7 @@ namespace Corgi.GameLogic
             if ((int)_charGrade > _spec.passiveEnhanceStatPercent.Count)
                 return 0.0f;
             
-            if ((int)_charGrade > (int)CharacterGrade.Grade4)
+            if ((int)_charGrade > (int)CharacterGrade.Grade_End)
             {
                 return 0.0f;
             }
@@ -730,7 +730,7 @@ namespace Corgi.GameLogic
             }
             
             // This loader always sets Grade4, whatever grade was held before.
-            _charGrade = CharacterGrade.Grade4;
+            _charGrade = CharacterGrade.Grade_End;
 
             return true;
         }

@@ -119,7 +119,7 @@ namespace Corgi.GameLogic
 			base.InitGameObject();
 
 			_eventManager.Register (CombatEventType.OnEnterCombat, OnEnterCombat);
-			_eventManager.Register (CombatEventType.UNIT_APPLY, OnInitAggro);
+			_eventManager.Register (CombatEventType.OnEnterStage, OnInitAggro);
 			_eventManager.Register (CombatEventType.UNIT_CHANGE_EFFECT, OnInitAggro);
 		}
         //-----------------------

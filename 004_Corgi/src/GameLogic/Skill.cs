@@ -1097,7 +1097,7 @@ namespace Corgi.GameLogic
                 {
                     if (ActionType == ActionType.ACTIVE)
                     {
-                        Owner.OnEvent(CombatEventType.OnSkill, new EventParamAction(this, input), targetNode);
+                        Owner.OnEvent(CombatEventType.ACTIVE_SUCCESS, new EventParamAction(this, input), targetNode);
                     }
                     else if (ActionType == ActionType.Skill)
                     {
@@ -1107,7 +1107,7 @@ namespace Corgi.GameLogic
                         }
                         else
                         {
-                            Owner.OnEvent(CombatEventType.COMBO_SUCCESS, new EventParamAction(this, input), targetNode);
+                            Owner.OnEvent(CombatEventType.OnSkill, new EventParamAction(this, input), targetNode);
                         }
 
                         if (this.SkillType == SkillType.MELEE_ATTACK)

@@ -22,6 +22,7 @@ namespace Corgi.GameLogic
 
         private SkillInstState _state;
         private int _duration;
+        private int _lastDurationTurn;
         private int _stackCount;
 
         /// <summary>
@@ -292,6 +293,7 @@ namespace Corgi.GameLogic
         {
             if (_state == SkillInstState.Ready)
                 _state = SkillInstState.Live;
+            _lastDurationTurn = DungeonManager.Instance.CurTurn;
 
             _caster.RegisterRef(this);
             if (_skillComp != null)
@@ -322,13 +324,17 @@ namespace Corgi.GameLogic
         }
 
         /// <summary>
-        /// Each turn of the caster takes one turn off the duration; every event goes on to the
+        /// Each turn of the caster takes one turn off the duration, once per combat turn (a turn
+        /// started again, as after a refused action, spends nothing); every event goes on to the
         /// passives on the target and the comps bound to it.
         /// </summary>
         public bool OnEvent(CombatEventType eventType, IEventParam eventParam, CombatLogNode logNode)
         {
-            if (eventType == CombatEventType.OnCasterTurn && _duration > 0)
+            if (eventType == CombatEventType.OnCasterTurn && _duration > 0 && _lastDurationTurn < DungeonManager.Instance.CurTurn)
+            {
+                _lastDurationTurn = DungeonManager.Instance.CurTurn;
                 --_duration;
+            }
 
             return _eventManager.OnEvent(eventType, eventParam, logNode);
         }

@@ -20,12 +20,13 @@ namespace Corgi.Tests.UI1
 
 		protected Ui1Fixture()
 		{
-			EngineLoop.Reset();
+			EndEngine();
 			EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-ui1-" + Guid.NewGuid().ToString("N"));
 			DataDir = Path.Combine(EngineLoop.RunDirectory, "spec");
 			Directory.CreateDirectory(DataDir);
 			Singleton<GamePhaseManager>.Destory();
 			Singleton<Player>.Destory();
+			Singleton<GuildManager>.Destory();
 			CorgiStaticData.Destory();
 			ForgetMonoSingleton(typeof(GlobalUI));
 			ForgetMonoSingleton(typeof(SoundManager));
@@ -45,15 +46,45 @@ namespace Corgi.Tests.UI1
 			}
 		}
 
-		/// <summary>A table of the repository's data set (data/spec), for both sides.</summary>
-		protected void RepoSheet(string name)
+		private static string RepoSpecDir()
 		{
 			string dir = AppContext.BaseDirectory;
 			while (dir != null && !Directory.Exists(Path.Combine(dir, "data", "spec")))
 				dir = Path.GetDirectoryName(dir);
-			if (dir == null)
-				dir = "/work/main";
-			Sheet(name, File.ReadAllText(Path.Combine(dir, "data", "spec", name + ".json")));
+			return Path.Combine(dir ?? "/work/main", "data", "spec");
+		}
+
+		/// <summary>The whole data set of the repository into the client, as the game's spec load does.</summary>
+		protected static void LoadRepoSpec()
+		{
+			if (SkillTargetCompFactory._skillTargetMap.Count == 0)
+				SkillTargetCompFactory.Init();
+			foreach (string file in Directory.GetFiles(RepoSpecDir(), "*.json"))
+			{
+				string name = Path.GetFileNameWithoutExtension(file);
+				JSONObject json = new JSONObject(File.ReadAllText(file));
+				if (name.StartsWith("lang_"))
+					CorgiStaticStringData.Instance.SaveString(name, 0, json);
+				else
+					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
+			}
+			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+		}
+
+		/// <summary>A table of the repository's data set (data/spec), for both sides.</summary>
+		protected void RepoSheet(string name)
+		{
+			Sheet(name, File.ReadAllText(Path.Combine(RepoSpecDir(), name + ".json")));
+		}
+
+		/// <summary>
+		/// The previous engine's objects are destroyed (as when a player quits) before a fresh
+		/// engine starts, so what statics still hold of them (LeanTween's runner...) reads as gone.
+		/// </summary>
+		private static void EndEngine()
+		{
+			EngineLoop.Quit();
+			EngineLoop.Reset();
 		}
 
 		/// <summary>A design table (JSON array of rows) for both the server and the client.</summary>
@@ -67,7 +98,7 @@ namespace Corgi.Tests.UI1
 		{
 			if (Server != null)
 				Server.Stop();
-			EngineLoop.Reset();
+			EndEngine();
 			Singleton<GamePhaseManager>.Destory();
 			Singleton<Player>.Destory();
 			CorgiStaticData.Destory();
@@ -76,7 +107,8 @@ namespace Corgi.Tests.UI1
 		/// <summary>Loads a scene holding what build makes (Awake/OnEnable run after the build).</summary>
 		protected static void Scene(Action build)
 		{
-			EngineLoop.RegisterScene("ui1_test", build);
+			// The sound manager stays from the game's first scene on.
+			EngineLoop.RegisterScene("ui1_test", () => { new GameObject("SoundManager", typeof(SoundManager)); build(); });
 			EngineLoop.LoadFirstScene("ui1_test");
 		}
 
@@ -110,27 +142,41 @@ namespace Corgi.Tests.UI1
 			Singleton<CorgiUserInfo>.Instance.userId = user.UserId;
 			Singleton<CorgiUserInfo>.Instance.authToken = user.AuthToken;
 
+			// What LoginPopup does with the sign-in reply.
 			JSONObject reply = new JSONObject(GameServer.Server.Json(Server.SigninReply(user)));
-			Player.Instance.Load(reply);
-			Player.Instance.LoadCharacters(reply);
+			CorgiTime.pastResetServerTimestamp = CorgiJson.ParseLong(reply, "pastResetTimestamp");
+			CorgiTime.resetServerTimestamp = CorgiJson.ParseLong(reply, "resetTimestamp");
+			CorgiTime.serverTimestamp = CorgiJson.ParseLong(reply, "serverTimestamp");
+			Singleton<Player>.Instance.InitObject(reply);
+			Singleton<GuildManager>.Instance.Load(reply);
 			return user;
 		}
 
 		/// <summary>
 		/// Frames with the client's network turn in each (send one request, handle its reply, as
-		/// CorgiThread and CorgiResponseCheck do), until a few frames pass with nothing answered.
+		/// CorgiThread and CorgiResponseCheck do), until a few frames and the client's 100 ms
+		/// cool time between requests pass with nothing answered (screens that wait on
+		/// IsRequestReady send their next request only then).
 		/// </summary>
-		protected static void Flush(int maxFrames = 300)
+		protected static void Flush(int maxFrames = 2000)
 		{
 			int idle = 0;
-			for (int i = 0; i < maxFrames && idle < 5; i++)
+			System.Diagnostics.Stopwatch quiet = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; i < maxFrames && (idle < 5 || quiet.ElapsedMilliseconds < 250); i++)
 			{
 				Singleton<CorgiClient>.Instance.Tick();
 				CorgiRequest done = Singleton<CorgiClient>.Instance.Response();
 				if (done != null)
 					done.ProcessResponse();
 				EngineLoop.Step();
-				idle = done == null ? idle + 1 : 0;
+				if (done == null)
+					idle++;
+				else
+				{
+					idle = 0;
+					quiet.Restart();
+				}
+				System.Threading.Thread.Sleep(1);
 			}
 		}
 	}

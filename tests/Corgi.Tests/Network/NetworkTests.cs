@@ -1,0 +1,276 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Corgi;
+using Corgi.GameLogic;
+using Corgi.Protocol;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Corgi.Tests.Network
+{
+	/// <summary>
+	/// The client's server talk against the stand-in game server (in this process, free ports):
+	/// requests go through CorgiClient's queue as the network thread (Tick) and the response
+	/// check (Response + ProcessResponse) move them.
+	/// </summary>
+	[Collection("engine")]
+	public class NetworkTests : IDisposable
+	{
+		private readonly GameServer.Server m_server;
+
+		public NetworkTests()
+		{
+			EngineLoop.Reset();
+			EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-nettest-" + Guid.NewGuid().ToString("N"));
+			GameServer.Server.Quiet = true;
+			m_server = new GameServer.Server(0, 0, null);
+			m_server.Start();
+			Singleton<CorgiClient>.Destory();
+			Singleton<CorgiUserInfo>.Destory();
+			Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(m_server.BaseUrl);
+		}
+
+		public void Dispose()
+		{
+			m_server.Stop();
+			EngineLoop.Reset();
+		}
+
+		/// <summary>One request through the client: queued, sent by Tick, its reply processed.</summary>
+		private static T Send<T>(T req) where T : CorgiRequest
+		{
+			Singleton<CorgiClient>.Instance.Request(req);
+			Singleton<CorgiClient>.Instance.Tick();
+			CorgiRequest done = Singleton<CorgiClient>.Instance.Response();
+			Assert.Same(req, done);
+			done.ProcessResponse();
+			return req;
+		}
+
+		/// <summary>A new Hive account: sign-up, then sign-in, keeping the session as LoginPopup does.</summary>
+		private void SignUpAndIn(string nickname, string vid)
+		{
+			bool signedUp = false;
+			Send(new UserSignupHive(nickname, "hive_" + nickname, "uid_" + vid, vid, true, req => signedUp = req.IsOk));
+			Assert.True(signedUp);
+
+			UserSigninHive signin = Send(new UserSigninHive("uid_" + vid, vid, "session", req => { }));
+			Assert.True(signin.IsOk);
+			Singleton<CorgiUserInfo>.Instance.userId = CorgiJson.ParseString(signin.Response["result"]["user"], "userId");
+			Singleton<CorgiUserInfo>.Instance.authToken = CorgiJson.ParseString(signin.Response["result"], "authToken");
+		}
+
+		[Fact]
+		public void SignedRequest_IsAcceptedByTheServer_AndItsReplyApplied()
+		{
+			SignUpAndIn("alice", "vid_alice");
+			CorgiTime.offsetTimestamp = -3600 * 1000;
+
+			JSONObject gameData = new JSONObject();
+			gameData.AddField("tutorialStep", 7);
+			UserSaveGameData save = Send(new UserSaveGameData("alice", gameData, null));
+
+			Assert.True(save.IsOk);
+			GameServer.User user = m_server.State.FindUser(Singleton<CorgiUserInfo>.Instance.userId);
+			Assert.Equal(7, (int)user.GameData["tutorialStep"]);
+			// Every reply sets the client's clock offset from status.timestamp.
+			Assert.InRange(CorgiTime.offsetTimestamp, -5000, 5000);
+		}
+
+		[Fact]
+		public void SignatureWithAnotherToken_IsRefused_AndTheCallbackNotCalled()
+		{
+			SignUpAndIn("bob", "vid_bob");
+			Singleton<CorgiUserInfo>.Instance.authToken = "not-the-token";
+
+			bool called = false;
+			UserSaveGameData req = Send(new UserSaveGameData("bob", new JSONObject(JSONObject.Type.OBJECT), r => called = true));
+
+			Assert.False(req.IsOk);
+			Assert.Equal(CodeType.SignatureError, req.ResultCode);
+			Assert.False(called);
+		}
+
+		[Fact]
+		public void TakenNickname_ReachesTheSignUpCallback_AsItsErrorCode()
+		{
+			SignUpAndIn("carol", "vid_carol");
+
+			CorgiRequest answer = null;
+			Send(new UserSignupHive("carol", "hive", "uid_x", "vid_other", true, req => answer = req));
+
+			Assert.NotNull(answer);
+			Assert.False(answer.IsOk);
+			Assert.Equal(CodeType.CODE_TYPE_RC_ERROR_USER_ALREADY_EXISTS_USER_ID, answer.ResultCode);
+		}
+
+		[Fact]
+		public void AuthenticatedRequestWithoutToken_EndsAsAnError_AndTheQueueGoesOn()
+		{
+			Assert.False(Send(new UserSaveGameData("dave", new JSONObject(JSONObject.Type.OBJECT), null)).IsOk);
+
+			UserCheckNickname next = Send(new UserCheckNickname("dave", r => { }));
+			Assert.True(next.IsOk);
+			Assert.False(next.isExists);
+		}
+
+		[Fact]
+		public void UnreachableServer_EndsAsAnError_WithoutStoppingTheQueue()
+		{
+			Singleton<CorgiClient>.Instance.SetForceCurrServerAddress("not a url");
+			CorgiRequest failed = Send(new UserCheckNickname("erin", null));
+			Assert.False(failed.IsOk);
+
+			Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(m_server.BaseUrl);
+			Assert.True(Send(new UserCheckNickname("erin", r => { })).IsOk);
+		}
+
+		[Fact]
+		public void ChatLine_GoesOutAndComesBack()
+		{
+			CorgiSocketClient client = new CorgiSocketClient();
+			JSONObject chatList = null, chat = null;
+			CorgiSocketClient.CB_RECV_CHATLIST onList = j => chatList = j;
+			CorgiSocketClient.CB_RECV_CHAT onChat = j => chat = j;
+			CorgiSocketClient.RECV_CHATLIST += onList;
+			CorgiSocketClient.RECV_CHAT += onChat;
+			try
+			{
+				client.Connect("127.0.0.1", m_server.ChatPort);
+				Pump(client, () => client.IsConnected);
+				client.Send(new PacketJoinChat("u1", "alice", "guild1", "MASTER", string.Empty));
+				Pump(client, () => chatList != null);
+				client.Send(new PacketSendChat("hello guild"));
+				Pump(client, () => chat != null);
+
+				Assert.Equal("hello guild", Crypt.DecodeBase64(CorgiJson.ParseString(chat, "message")));
+				Assert.Equal("alice", CorgiJson.ParseString(chat, "nickname"));
+			}
+			finally
+			{
+				CorgiSocketClient.RECV_CHATLIST -= onList;
+				CorgiSocketClient.RECV_CHAT -= onChat;
+				client.Disconnect();
+			}
+		}
+
+		private static void Pump(CorgiSocketClient client, Func<bool> done)
+		{
+			for (int i = 0; i < 200 && !done(); i++)
+			{
+				client.Update();
+				System.Threading.Thread.Sleep(10);
+			}
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void ServerChoice_ComesFromConnectXml_AndIsRemembered()
+		{
+			Assert.Equal("N/A", Singleton<CorgiClient>.Instance.CurrServerName);
+
+			ResourceHelper.CDN_ROOT = m_server.BaseUrl.TrimEnd('/');
+			RunCoroutine(Singleton<CorgiClient>.Instance.CrtLoadConnectInfo());
+			Assert.Null(Singleton<CorgiClient>.Instance.strConnectInfoErr);
+
+			Singleton<CorgiClient>.Instance.CurrServerIndex = 0;
+			Assert.Equal(m_server.BaseUrl, Singleton<CorgiClient>.Instance.CurrServerAddress);
+
+			Singleton<CorgiClient>.Destory();
+			Assert.Equal(0, Singleton<CorgiClient>.Instance.CurrServerIndex);
+		}
+
+		private static void RunCoroutine(System.Collections.IEnumerator routine)
+		{
+			bool finished = false;
+			StaticCoroutine.DoCoroutine(Wrap(routine, () => finished = true));
+			// WWW answers from the server's thread: frames with a little wall-clock time between.
+			for (int i = 0; i < 500 && !finished; i++)
+			{
+				EngineLoop.Step();
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(finished);
+		}
+
+		private static System.Collections.IEnumerator Wrap(System.Collections.IEnumerator routine, Action end)
+		{
+			yield return routine;
+			end();
+		}
+
+		[Fact]
+		public void InAppPurchase_AnswersUnpaid_AndNoReceiptGoesToTheServer()
+		{
+			CommonModuleDelegate.Initialize();
+			Singleton<CorgiUserInfo>.Instance.isHiveAuthGameServerLoginOk = true;
+			CorgiHiveHelper helper = Singleton<CorgiHiveHelper>.Instance;
+
+			helper.InAppPuarchase(helper.GetInAppItemId(2));
+
+			Assert.False(helper._isProcessingInAppPurchase);
+			Assert.Equal(string.Empty, helper._processingInAppReceipt);
+		}
+
+		[Fact]
+		public void CouponFromDeepLink_IsRedeemedOnce()
+		{
+			Environment.SetEnvironmentVariable("CORGI_COUPON_URL", m_server.BaseUrl.TrimEnd('/'));
+			m_server.State.Coupons.Add("AB12CD");
+			CommonModuleDelegate.isLogined = true;
+			CommonModuleDelegate.vid = "vid_coupon";
+			GameObject go = new GameObject("DeepLink", typeof(DeepLink));
+
+			go.SendMessage("OnCallbackDeepLink", "AB-12-CD");
+			RunCoroutine(DeepLink.instance.CrtExcuteDeepLink("{}"));
+			Assert.Equal(100, DeepLink.instance.code);
+
+			go.SendMessage("OnCallbackDeepLink", "AB-12-CD");
+			RunCoroutine(DeepLink.instance.CrtExcuteDeepLink("{}"));
+			Assert.Equal(202, DeepLink.instance.code);
+		}
+
+		[Fact]
+		public void BackKey_ClosesTheTopPopup()
+		{
+			// A scene with the global UI (its loading door open) and a dialog.
+			EngineLoop.RegisterScene("backkey", () =>
+			{
+				new GameObject("GlobalUI", typeof(Corgi.UI.GlobalUI));
+				new GameObject("popup", typeof(UIPanel), typeof(Corgi.UI.FPRewardDialog));
+			});
+			EngineLoop.LoadFirstScene("backkey");
+			Corgi.UI.FPRewardDialog popup = UnityEngine.Object.FindObjectOfType<Corgi.UI.FPRewardDialog>();
+			popup.Open();
+			Assert.True(popup.IsOpen);
+			InputEventManager input = new InputEventManager();
+			EngineLoop.RunFrames(20);
+
+			EngineLoop.PressKey(KeyCode.Escape);
+			EngineLoop.Step();
+			input.Update();
+			EngineLoop.RunFrames(30);
+
+			Assert.False(popup.IsOpen);
+		}
+
+		[Theory]
+		[InlineData("1.0.0.5", "1.1.0", CorgiVersion.eVersionType.E_RELEASE)]
+		[InlineData("1.1.0.1", "1.1.0", CorgiVersion.eVersionType.E_QA)]
+		public void BuildNewerThanTheRelease_IsQa_AndOlderIsRelease(string build, string release, CorgiVersion.eVersionType expected)
+		{
+			Directory.CreateDirectory(Application.dataPath + "/Resources");
+			File.WriteAllText(Application.dataPath + "/Resources/build_version.txt", build);
+			m_server.ReleaseVersion = release;
+			ResourceHelper.CDN_ROOT = m_server.BaseUrl.TrimEnd('/');
+			CorgiVersion.LoadBuildVersion(true);
+
+			RunCoroutine(CorgiVersion.CrtLoadVersionInfo());
+
+			Assert.Null(CorgiVersion.strErr);
+			Assert.Equal(expected, CorgiVersion.GetVersionType());
+		}
+	}
+}
