@@ -13,7 +13,7 @@ namespace Host
 		/// <summary>
 		/// Host [--server URL] [--data DIR] [--run-dir DIR] [--seconds N] [--until-main] [--play [NICKNAME]]
 		/// Without --server the stand-in game server starts in this process on free ports, with the
-		/// data set of --data (default data/spec), and the design tables are made from it first with
+		/// data set of --data (default the repository's data/spec), and the design tables are made from it first with
 		/// the project's own exporter (as its admin tool does). --run-dir is the player's folder
 		/// (documents, preferences; default a new one under the system temp folder: a first start).
 		/// Runs until the game quits, the main screen is reached (--until-main) or N seconds have
@@ -40,7 +40,7 @@ namespace Host
 			GameServer.Server gameServer = null;
 			if (server == null)
 			{
-				gameServer = new GameServer.Server(0, 0, dataDir);
+				gameServer = new GameServer.Server(0, 0, dataDir ?? FindDataSet());
 				gameServer.Start();
 				server = gameServer.BaseUrl;
 				Console.WriteLine("[host] stand-in game server " + server + " chat port " + gameServer.ChatPort);
@@ -72,6 +72,21 @@ namespace Host
 			// The exit code tells whether the main screen was reached (with --until-main).
 			Environment.Exit(reachedMain || !untilMain ? 0 : 1);
 			return 0;
+		}
+
+		/// <summary>The repository's data/spec, looked for above the working folder and above this program.</summary>
+		private static string FindDataSet()
+		{
+			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			{
+				for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+				{
+					string path = Path.Combine(dir.FullName, "data", "spec");
+					if (Directory.Exists(path))
+						return path;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>

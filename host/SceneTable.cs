@@ -20,8 +20,9 @@ namespace Host
 			{
 				Root("CorgiInitObject", typeof(CorgiInitObject));
 				Root("GameLauncher", typeof(GameLauncher));
-				// Kept across scenes (MonoSingleton): the sound player.
+				// Kept across scenes (MonoSingleton): the sound player, the store of released resources.
 				Root("SoundManager", typeof(SoundManager));
+				Root("ResourceGarage", typeof(Corgi.GameLogic.ResourceGarage));
 			});
 			// The title: TitleLoader (found again by name "_TitleLoader" on restart).
 			EngineLoop.RegisterScene(CorgiSceneName.INTRO, () =>
@@ -42,7 +43,17 @@ namespace Host
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.MAIN, () =>
 			{
-				Root("MainSceneManager", typeof(MainSceneManager));
+				// The unified scene manager shows one view per scene level (GamePhase / 10): 0 the
+				// main menu, 1 the heroes, 4 the worldmap, 5 the shop.
+				GameObject unified = Root("UnifiedSceneManager", typeof(UnifiedSceneManager));
+				SceneObject[] views = new SceneObject[6];
+				views[0] = View(unified, "Main", typeof(MainSceneManager));
+				views[1] = View(unified, "Character", typeof(CharacterSceneManager));
+				views[4] = View(unified, "Worldmap", typeof(NewWorldmapSceneManager));
+				views[5] = View(unified, "Shop", typeof(ShopSceneManager));
+				Wire(unified.GetComponent<UnifiedSceneManager>(), "_sceneObjects", views);
+				// The hero models shown on the main menu (a registered widget).
+				Root("CharacterModelSet", typeof(CharacterModelSet));
 				// Kept across scenes from here on (MonoSingleton): the loading door, covers and
 				// epilogue popups; the worldmap.
 				Root("GlobalUI", typeof(GlobalUI));
@@ -62,6 +73,22 @@ namespace Host
 		private static GameObject Root(string name, params Type[] components)
 		{
 			return new GameObject(name, components);
+		}
+
+		/// <summary>A view of the unified scene: a child holding its scene manager.</summary>
+		private static SceneObject View(GameObject parent, string name, Type sceneManager)
+		{
+			GameObject go = new GameObject(name, typeof(SceneObject), sceneManager);
+			go.transform.parent = parent.transform;
+			SceneObject view = go.GetComponent<SceneObject>();
+			Wire(view, "_sceneManager", go.GetComponent(sceneManager));
+			return view;
+		}
+
+		/// <summary>A serialized reference as the scene file sets it.</summary>
+		private static void Wire(object component, string field, object value)
+		{
+			component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
 		}
 	}
 }

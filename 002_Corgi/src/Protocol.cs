@@ -76,7 +76,6 @@ namespace Corgi
 	{
 		Ready,
 		Casting,
-		ReadyToDelete,
 		Start,
 	}
 
@@ -113,8 +112,6 @@ namespace Corgi
 		None,
 		Physical,
 		Magical,
-		Damage,
-		Heal,
 	}
 
 	public enum ActiveEffectType
@@ -181,9 +178,7 @@ namespace Corgi
 		Green,
 		Orange,
 		Red,
-		Aggro = 3,
-		Normal = 4,
-		Universal = 5,
+		Universal = 3,
 	}
 
 	public enum Axis

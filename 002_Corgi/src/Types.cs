@@ -1006,7 +1006,6 @@ namespace Corgi
 		INSTANT_ACTION,
 		SET_UNIT_GRADE,
 		Sleep,
-		StatModifier,
 		StatMultiplier,
 		Stealth,
 	}
@@ -1828,7 +1827,6 @@ namespace Corgi
 		Enemy,
 		Self,
 		Dynamic,
-		Others,
 	}
 
 	[Serializable]
@@ -1838,7 +1836,6 @@ namespace Corgi
 		Targeting,
 		All,
 		Random,
-		Enemy,
 		Protector,
 		Self,
 		WHOLE_UNIT_CHOOSE,

@@ -31,6 +31,9 @@ namespace GameServer
 		public List<long> ClearedDungeons = new List<long>();
 		/// <summary>Whether the starting objects of initInfo were given.</summary>
 		public bool Seeded;
+		/// <summary>The guild this account belongs to (null: none), and when it joined or last left.</summary>
+		public string GuildId;
+		public long GuildJoinTimestamp, GuildExitTimestamp;
 	}
 
 	public partial class State
@@ -39,6 +42,11 @@ namespace GameServer
 		public readonly JsonArray Broadcasts = new JsonArray();
 		/// <summary>Comment board threads.</summary>
 		public readonly List<JsonObject> BoardThreads = new List<JsonObject>();
+		/// <summary>
+		/// Guilds by guildId: the guild object as the client reads it, plus "members" (userId to
+		/// auth "captain"/"officer"/"member" and join time) and "requests" (userId to request time).
+		/// </summary>
+		public readonly Dictionary<string, JsonObject> Guilds = new Dictionary<string, JsonObject>();
 	}
 
 	public partial class Server
@@ -53,14 +61,23 @@ namespace GameServer
 				SeedAccount(user);
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
+				result["user"]["guildId"] = user.GuildId;
+				result["user"]["guildJoinTimestamp"] = user.GuildJoinTimestamp;
+				result["user"]["guildExitTimestamp"] = user.GuildExitTimestamp;
+				if (user.GuildId != null)
+				{
+					result["guild"] = GuildEntry(State.Guilds[user.GuildId]);
+					result["chatServer"] = ChatServerEntry();
+				}
 			};
 
-			RegisterCharacterEndpoints();
-			RegisterDungeonEndpoints();
-			RegisterExploreEndpoints();
-			RegisterShopEndpoints();
-			RegisterUserPageEndpoints();
-			RegisterBoardEndpoints();
+			AddCharacterRoutes();
+			AddDungeonRoutes();
+			AddExploreRoutes();
+			AddShopRoutes();
+			AddUserPageRoutes();
+			AddBoardRoutes();
+			AddGuildRoutes();
 		}
 
 		// ---- the account -------------------------------------------------------------------
@@ -163,7 +180,7 @@ namespace GameServer
 
 		// ---- heroes and stamina ------------------------------------------------------------
 
-		private void RegisterCharacterEndpoints()
+		private void AddCharacterRoutes()
 		{
 			Game("character/setFlagShip", call =>
 			{
@@ -207,7 +224,7 @@ namespace GameServer
 
 		// ---- dungeons ----------------------------------------------------------------------
 
-		private void RegisterDungeonEndpoints()
+		private void AddDungeonRoutes()
 		{
 			// Entering: each hero pays the dungeon's stamina; the stages and their monsters come
 			// from stageInfo / unitInfo.
@@ -279,7 +296,10 @@ namespace GameServer
 			{
 				JsonObject dungeon = CurrentDungeon(call.User, call.Str("dungeonId"));
 				JsonObject reward = DungeonReward(call.User, dungeon, 1.0);
-				call.User.ClearedDungeons.Add(LongOf(dungeon, "dungeonCode"));
+				long code = LongOf(dungeon, "dungeonCode");
+				if (!State.Users.Values.Any(u => u.ClearedDungeons.Contains(code)))
+					BroadcastFirstClear(call.User, code);
+				call.User.ClearedDungeons.Add(code);
 				reward["timeElasped"] = NowMillis() - LongOf(dungeon, "startTimestamp");
 				reward["itemChanges"] = new JsonObject();
 				call.User.Dungeon = null;
@@ -307,6 +327,26 @@ namespace GameServer
 				dungeon["continueCount"] = count + 1;
 				return new JsonObject { ["consumeResult"] = ConsumeResult(call.User, "gem", cost) };
 			});
+		}
+
+		/// <summary>
+		/// The first account on the server to clear a dungeon is announced to everybody
+		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting).
+		/// </summary>
+		private void BroadcastFirstClear(User user, long dungeonCode)
+		{
+			JsonNode row = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
+			State.Broadcasts.Add(new JsonObject
+			{
+				["bcId"] = State.NewId(),
+				["bcCode"] = 2,
+				["repeat"] = false,
+				["bcParams"] = new JsonArray(
+					new JsonObject { ["type"] = "user", ["nickname"] = user.Nickname },
+					new JsonObject { ["type"] = "dungeon", ["dungeonCode"] = dungeonCode, ["dungeonType"] = StrOf(row, "dungeonType") ?? "normal" }),
+			});
+			while (State.Broadcasts.Count > 20)
+				State.Broadcasts.RemoveAt(0);
 		}
 
 		private static JsonObject CurrentDungeon(User user, string dungeonId)
@@ -369,7 +409,7 @@ namespace GameServer
 
 		// ---- expeditions -------------------------------------------------------------------
 
-		private void RegisterExploreEndpoints()
+		private void AddExploreRoutes()
 		{
 			Handler start = call =>
 			{
@@ -521,7 +561,7 @@ namespace GameServer
 
 		// ---- gold draw, expansions, attendance -----------------------------------------------
 
-		private void RegisterShopEndpoints()
+		private void AddShopRoutes()
 		{
 			// The gold draw: the price of the day's next draw (shopGoldPriceInfo by count), a row of
 			// shopGoldGachaInfo drawn at random gives the gold and its multiplier; the draws a day
@@ -607,9 +647,43 @@ namespace GameServer
 
 		// ---- achievements, titles, broadcasts, friends, other players -------------------------
 
-		private void RegisterUserPageEndpoints()
+		private void AddUserPageRoutes()
 		{
 			Game("user/getAchievement", call => new JsonObject { ["achievementList"] = call.User.Achievements.DeepClone() });
+
+			// An accomplished step's reward (achievementStepInfo rewardType/rewardValue/rewardStack), once.
+			Game("user/getAchievementReward", call =>
+			{
+				JsonObject record = call.User.Achievements.OfType<JsonObject>().FirstOrDefault(a => StrOf(a, "achievementId") == call.Str("achievementId"));
+				if (record == null)
+					throw new GameError("notFound", "achievement " + call.Str("achievementId"));
+				if (!BoolOf(record, "accomplished"))
+					throw new GameError("invalidParameter", "not accomplished");
+				if (BoolOf(record, "rewarded"))
+					throw new GameError("invalidParameter", "already rewarded");
+				JsonNode step = Sheet("achievementStepInfo").FirstOrDefault(r => LongOf(r, "code") == LongOf(record, "achievementStepCode"));
+				if (step == null)
+					throw new GameError("notFound", "achievementStepInfo " + LongOf(record, "achievementStepCode"));
+				record["rewarded"] = true;
+				record["rewardTime"] = DateTime.UtcNow.ToString("o");
+
+				string type = (StrOf(step, "rewardType") ?? "").ToLowerInvariant();
+				int value = IntOf(step, "rewardValue");
+				JsonObject result = new JsonObject();
+				if (type == "gold" || type == "gem" || type == "fp")
+				{
+					call.User.Doc[type] = IntOf(call.User.Doc, type) + value;
+					result["rewardResult"] = RewardResult(call.User, type, value);
+				}
+				else if (type.Length > 0)
+				{
+					// An item reward: rewardValue is the item code, rewardStack how many.
+					int stack = Math.Max(1, IntOf(step, "rewardStack"));
+					JsonObject item = AddItem(call.User, StrOf(step, "rewardType"), value, stack);
+					result["itemChanges"] = new JsonObject { ["addItems"] = new JsonArray(item.DeepClone()) };
+				}
+				return result;
+			});
 
 			Game("user/feats", call =>
 			{
@@ -741,9 +815,9 @@ namespace GameServer
 
 		// ---- comment boards ------------------------------------------------------------------
 
-		private void RegisterBoardEndpoints()
+		private void AddBoardRoutes()
 		{
-			// A board's threads newest first (or most liked first, sort "like"), and its three most
+			// A board's threads newest first (or most liked first, sort "score"), and its three most
 			// liked threads as the best ones.
 			Game("bulletinBoard/get", call =>
 			{
@@ -832,6 +906,265 @@ namespace GameServer
 			return thread;
 		}
 
+		// ---- guilds: founding and joining (the rest of guild management: EndpointsSocial.cs) --
+
+		private void AddGuildRoutes()
+		{
+			// Founding: no guild yet, a free name, and the gold of guildConfig guildPromotionGold.
+			Game("guild/checkFoundable", call => new JsonObject { ["foundable"] = call.User.GuildId == null && IntOf(call.User.Doc, "gold") >= GuildConfig("guildPromotionGold") });
+			Game("guild/checkName", call => new JsonObject { ["success"] = FindGuildByName(DecodeText(call.Str("name"))) == null });
+
+			Game("guild/found", call =>
+			{
+				string name = DecodeText(call.Str("name"));
+				if (string.IsNullOrWhiteSpace(name))
+					throw new GameError("invalidParameter", "name");
+				if (call.User.GuildId != null)
+					throw new GameError("alreadyHasGuild", call.User.GuildId);
+				if (FindGuildByName(name) != null)
+					throw new GameError("duplicatedName", name);
+				int cost = GuildConfig("guildPromotionGold");
+				Spend(call.User, "gold", cost);
+
+				string guildId = State.NewId();
+				JsonObject guild = new JsonObject
+				{
+					["guildId"] = guildId,
+					["name"] = name,
+					["policyCode"] = call.Long("policyCode"),
+					["iconCode"] = call.Long("iconCode"),
+					["desc"] = call.Str("desc") ?? "",
+					["notice"] = "",
+					["lang"] = call.Str("lang") ?? "",
+					["level"] = 1,
+					["exp"] = 0,
+					["rankingPoint"] = 0,
+					["founder"] = call.User.UserId,
+					["ct"] = DateTime.UtcNow.ToString("o"),
+					["members"] = new JsonObject(),
+					["requests"] = new JsonObject(),
+				};
+				State.Guilds[guildId] = guild;
+				JoinGuild(guild, call.User, "captain");
+
+				JsonObject result = GuildReply(guild, call.User);
+				result["consumeResult"] = ConsumeResult(call.User, "gold", cost);
+				return result;
+			});
+
+			Game("guild/info", call => GuildReply(FindGuild(call.Str("guildId")), call.User));
+			Game("guild/checkMyGuild", call => new JsonObject { ["guildId"] = call.User.GuildId });
+
+			// Asking to join, and the captain's (or an officer's) answer.
+			Game("guild/request", call =>
+			{
+				JsonObject guild = FindGuild(call.Str("guildId"));
+				if (call.User.GuildId != null)
+					throw new GameError("alreadyHasGuild", call.User.GuildId);
+				JsonObject requests = (JsonObject)guild["requests"];
+				if (requests.ContainsKey(call.User.UserId))
+					throw new GameError("guildAlreadyRequest", StrOf(guild, "guildId"));
+				requests[call.User.UserId] = NowMillis();
+				return new JsonObject();
+			});
+
+			Game("guild/requestList", call =>
+			{
+				JsonObject guild = ManagedGuild(call.User, call.Str("guildId"));
+				JsonArray list = new JsonArray();
+				foreach (KeyValuePair<string, JsonNode> request in (JsonObject)guild["requests"])
+				{
+					User asker = State.FindUser(request.Key);
+					if (asker == null)
+						continue;
+					JsonObject entry = FriendEntry(asker);
+					entry["requestTimestamp"] = request.Value.GetValue<long>();
+					list.Add(entry);
+				}
+				return new JsonObject { ["guildRequests"] = list };
+			});
+
+			Game("guild/requestAccept", call =>
+			{
+				JsonObject guild = ManagedGuild(call.User, call.Str("guildId"));
+				JsonObject requests = (JsonObject)guild["requests"];
+				User asker = State.FindUser(call.Str("userId"));
+				if (asker == null || !requests.ContainsKey(asker.UserId))
+					throw new GameError("notFound", "no request of " + call.Str("userId"));
+				requests.Remove(asker.UserId);
+				if (asker.GuildId != null)
+					throw new GameError("alreadyJoinedGuild", asker.GuildId);
+				if (((JsonObject)guild["members"]).Count >= GuildMemberLimit(guild))
+					throw new GameError("guildMaxMember", "the guild is full");
+				JoinGuild(guild, asker, "member");
+				ChatSystem(StrOf(guild, "guildId"), new JsonObject { ["ctype"] = "guildChatNewMember", ["nickname"] = asker.Nickname, ["userId"] = asker.UserId });
+				return new JsonObject { ["guildMember"] = MemberEntry(guild, asker), ["chatServer"] = ChatServerEntry() };
+			});
+
+			Game("guild/requestDeny", call =>
+			{
+				JsonObject guild = ManagedGuild(call.User, call.Str("guildId"));
+				((JsonObject)guild["requests"]).Remove(call.Str("userId") ?? "");
+				return new JsonObject();
+			});
+
+			// Leaving: a captain leaves last (the guild goes with it).
+			Game("guild/exit", call =>
+			{
+				if (call.User.GuildId == null)
+					throw new GameError("invalidParameter", "no guild");
+				JsonObject guild = FindGuild(call.User.GuildId);
+				JsonObject members = (JsonObject)guild["members"];
+				if (StrOf(members[call.User.UserId], "auth") == "captain" && members.Count > 1)
+					throw new GameError("invalidParameter", "the captain hands the guild over first");
+				members.Remove(call.User.UserId);
+				if (members.Count == 0)
+					State.Guilds.Remove(StrOf(guild, "guildId"));
+				call.User.GuildId = null;
+				call.User.GuildExitTimestamp = NowMillis();
+				return new JsonObject { ["user"] = new JsonObject { ["guildId"] = null, ["guildExitTimestamp"] = call.User.GuildExitTimestamp } };
+			});
+
+			Game("guild/searchByName", call =>
+			{
+				string query = DecodeText(call.Str("query")) ?? "";
+				return GuildList(State.Guilds.Values.Where(g => StrOf(g, "name").IndexOf(query, StringComparison.OrdinalIgnoreCase) >= 0));
+			});
+
+			// Guilds with room, most members first.
+			Game("guild/suggestGuildList", call => GuildList(State.Guilds.Values
+				.Where(g => ((JsonObject)g["members"]).Count < GuildMemberLimit(g))
+				.OrderByDescending(g => ((JsonObject)g["members"]).Count)
+				.Take(call.Body.ContainsKey("count") ? call.Int("count") : 10)));
+
+			// No guild mission has been started on this server: the lists are empty.
+			Game("guild/getGuildMission", call =>
+			{
+				FindGuild(call.Str("guildId"));
+				return new JsonObject { ["contributeMissions"] = new JsonArray(), ["guildMissions"] = new JsonArray(), ["guildPersonalMissions"] = new JsonArray() };
+			});
+		}
+
+		/// <summary>The client sends names and texts Base64 (UTF-8) encoded; plain text passes as it is.</summary>
+		private static string DecodeText(string text)
+		{
+			if (text == null)
+				return null;
+			try { return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text)); }
+			catch (FormatException) { return text; }
+		}
+
+		/// <summary>A value of the guildConfig sheet (each row: {"name": value, ...}).</summary>
+		private int GuildConfig(string key)
+		{
+			foreach (JsonNode row in Sheet("guildConfig"))
+				if (row is JsonObject o && o.ContainsKey(key))
+					return IntOf(o, key);
+			return 0;
+		}
+
+		/// <summary>Members a guild of this level takes (guildEXP memberCount; 30 without the sheet).</summary>
+		private int GuildMemberLimit(JsonObject guild)
+		{
+			JsonNode row = Sheet("guildEXP").FirstOrDefault(r => IntOf(r, "level") == IntOf(guild, "level"));
+			return row == null ? 30 : IntOf(row, "memberCount");
+		}
+
+		private JsonObject FindGuild(string guildId)
+		{
+			JsonObject guild;
+			if (guildId == null || !State.Guilds.TryGetValue(guildId, out guild))
+				throw new GameError("notFound", "no guild " + guildId);
+			return guild;
+		}
+
+		private JsonObject FindGuildByName(string name)
+		{
+			return State.Guilds.Values.FirstOrDefault(g => string.Equals(StrOf(g, "name"), name, StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>The caller's own guild, when the caller is its captain or an officer.</summary>
+		private JsonObject ManagedGuild(User user, string guildId)
+		{
+			JsonObject guild = FindGuild(guildId);
+			string auth = StrOf(((JsonObject)guild["members"])[user.UserId], "auth");
+			if (auth != "captain" && auth != "officer")
+				throw new GameError("notYours", "not a manager of " + guildId);
+			return guild;
+		}
+
+		private static void JoinGuild(JsonObject guild, User user, string auth)
+		{
+			user.GuildId = StrOf(guild, "guildId");
+			user.GuildJoinTimestamp = NowMillis();
+			((JsonObject)guild["members"])[user.UserId] = new JsonObject { ["auth"] = auth, ["ct"] = DateTime.UtcNow.ToString("o") };
+		}
+
+		/// <summary>The guild as the client reads it (GuildManager.OnLoadGuildInfo).</summary>
+		private JsonObject GuildEntry(JsonObject guild)
+		{
+			JsonObject members = (JsonObject)guild["members"];
+			string captainId = members.Where(m => StrOf(m.Value, "auth") == "captain").Select(m => m.Key).FirstOrDefault();
+			User captain = State.FindUser(captainId);
+			JsonObject entry = new JsonObject();
+			foreach (string key in new[] { "guildId", "name", "policyCode", "iconCode", "desc", "notice", "lang", "level", "exp", "rankingPoint", "founder", "ct" })
+				entry[key] = guild[key] == null ? null : guild[key].DeepClone();
+			entry["memberCount"] = members.Count;
+			entry["captainNickname"] = captain == null ? null : captain.Nickname;
+			return entry;
+		}
+
+		private JsonObject MemberEntry(JsonObject guild, User user)
+		{
+			JsonObject membership = (JsonObject)((JsonObject)guild["members"])[user.UserId];
+			JsonObject entry = FriendEntry(user);
+			entry["auth"] = StrOf(membership, "auth");
+			entry["ct"] = StrOf(membership, "ct");
+			return entry;
+		}
+
+		/// <summary>Rank by ranking points among all guilds (1 = first).</summary>
+		private int GuildRank(JsonObject guild)
+		{
+			return 1 + State.Guilds.Values.Count(g => IntOf(g, "rankingPoint") > IntOf(guild, "rankingPoint"));
+		}
+
+		private JsonObject ChatServerEntry()
+		{
+			return new JsonObject { ["host"] = "127.0.0.1", ["port"] = ChatPort };
+		}
+
+		/// <summary>A guild's page: the guild, its members, its rank; for its own members the chat server too.</summary>
+		private JsonObject GuildReply(JsonObject guild, User reader)
+		{
+			JsonArray members = new JsonArray();
+			foreach (KeyValuePair<string, JsonNode> member in (JsonObject)guild["members"])
+			{
+				User user = State.FindUser(member.Key);
+				if (user != null)
+					members.Add(MemberEntry(guild, user));
+			}
+			JsonObject reply = new JsonObject { ["guild"] = GuildEntry(guild), ["members"] = members, ["guildRank"] = GuildRank(guild) };
+			if (reader.GuildId == StrOf(guild, "guildId"))
+			{
+				reply["chatServer"] = ChatServerEntry();
+				reply["user"] = new JsonObject { ["guildId"] = reader.GuildId, ["guildJoinTimestamp"] = reader.GuildJoinTimestamp };
+			}
+			return reply;
+		}
+
+		private JsonObject GuildList(IEnumerable<JsonObject> guilds)
+		{
+			JsonArray list = new JsonArray();
+			foreach (JsonObject guild in guilds)
+			{
+				JsonObject entry = GuildEntry(guild);
+				entry["guildRank"] = GuildRank(guild);
+				list.Add(entry);
+			}
+			return new JsonObject { ["guildList"] = list };
+		}
+
 		// ---- design tables and JSON helpers ----------------------------------------------------
 
 		/// <summary>A sheet of the data set (empty when the server runs without one).</summary>
@@ -880,5 +1213,14 @@ namespace GameServer
 		}
 
 		public static int IntOf(JsonNode node, string key) { return (int)LongOf(node, key); }
+
+		public static bool BoolOf(JsonNode node, string key)
+		{
+			JsonNode n = node == null ? null : node[key];
+			if (n == null)
+				return false;
+			System.Text.Json.JsonValueKind kind = n.GetValueKind();
+			return kind == System.Text.Json.JsonValueKind.True || (kind == System.Text.Json.JsonValueKind.String && n.GetValue<string>() == "true");
+		}
 	}
 }

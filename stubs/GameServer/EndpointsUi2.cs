@@ -16,16 +16,32 @@ namespace GameServer
 		public JsonArray Mails = new JsonArray();
 		/// <summary>When each friendship began (friend's user id -> time), set by friend/accept.</summary>
 		public Dictionary<string, string> FriendSince = new Dictionary<string, string>();
+		/// <summary>The relics (relicId, relicCode, level, stack: the copies held).</summary>
+		public JsonArray Relics = new JsonArray();
+		/// <summary>The skill books (skillBookId, characterId, itemCode: the scroll, level, exp).</summary>
+		public JsonArray SkillBooks = new JsonArray();
 	}
 
 	public partial class Server
 	{
 		private void RegisterUi2Endpoints()
 		{
-			RegisterMailEndpoints();
-			RegisterFriendEndpoints();
-			RegisterLobbyEndpoints();
-			RegisterInventoryEndpoints();
+			AddUi2MailRoutes();
+			AddUi2FriendRoutes();
+			AddUi2LobbyRoutes();
+			AddUi2InventoryRoutes();
+			AddUi2UpgradeRoutes();
+			AddUi2SkillRoutes();
+			AddUi2ShopRoutes();
+			SigninResult += (user, result) =>
+			{
+				result["relics"] = user.Relics.DeepClone();
+				// One entry a hero: {characterId, skillBook: [its books]}.
+				JsonArray books = new JsonArray();
+				foreach (IGrouping<string, JsonObject> hero in user.SkillBooks.OfType<JsonObject>().GroupBy(b => StrOf(b, "characterId")))
+					books.Add(new JsonObject { ["characterId"] = hero.Key, ["skillBook"] = new JsonArray(hero.Select(b => (JsonNode)b.DeepClone()).ToArray()) });
+				result["skillBooks"] = books;
+			};
 		}
 
 		// ---- mail ----------------------------------------------------------------------------
@@ -47,7 +63,7 @@ namespace GameServer
 			return mail;
 		}
 
-		private void RegisterMailEndpoints()
+		private void AddUi2MailRoutes()
 		{
 			Game("mail/get", call =>
 			{
@@ -76,7 +92,7 @@ namespace GameServer
 			{
 				JsonObject mail = FindMail(call.User, call.Str("mailId"));
 				if (StrOf(mail, "attachType") == null || IntOf(mail, "attachGet") != 0)
-					throw new GameError("alreadyReceivedReward", "nothing to receive");
+					throw new GameError("invalidParameter", "nothing to receive");
 				JsonObject result = new JsonObject();
 				PayAttachments(call.User, new[] { mail }, result);
 				return result;
@@ -157,7 +173,7 @@ namespace GameServer
 
 		// ---- friends (the lists are EndpointsUi1.cs's FriendIds / FriendRequestedIds) --------
 
-		private void RegisterFriendEndpoints()
+		private void AddUi2FriendRoutes()
 		{
 			Game("friend/accept", call =>
 			{
@@ -165,7 +181,7 @@ namespace GameServer
 				if (from == null || !call.User.FriendRequestedIds.Remove(from.UserId))
 					throw new GameError("invalidParameter", "no request from " + call.Str("userId"));
 				if (call.User.FriendIds.Count >= IntOf(call.User.Doc, "friendMaxCount"))
-					throw new GameError("friendMaxCount", "friend list full");
+					throw new GameError("friendMax", "friend list full");
 				if (!call.User.FriendIds.Contains(from.UserId))
 					call.User.FriendIds.Add(from.UserId);
 				if (!from.FriendIds.Contains(call.User.UserId))
@@ -224,7 +240,7 @@ namespace GameServer
 
 		// ---- lobby: status message, VIP entry reward -------------------------------------------
 
-		private void RegisterLobbyEndpoints()
+		private void AddUi2LobbyRoutes()
 		{
 			// The client sends the text in base64 (its transport form) and reads it back plain.
 			Game("user/changeStatusMsg", call =>
@@ -245,7 +261,7 @@ namespace GameServer
 				if (claimed == null)
 					call.User.Doc["vipEntryReward"] = claimed = new JsonArray();
 				if (claimed.Any(r => (int)r == vipRank))
-					throw new GameError("alreadyReceivedReward", "vip " + vipRank);
+					throw new GameError("invalidParameter", "vip " + vipRank);
 				JsonNode row = Sheet("vipRewardInfo").FirstOrDefault(r => IntOf(r, "vipRank") == vipRank);
 				if (row != null && row["entryRewardSet"] is JsonArray rewards)
 					foreach (JsonArray reward in rewards.OfType<JsonArray>())
@@ -264,7 +280,7 @@ namespace GameServer
 
 		// ---- inventory: sell, lock ---------------------------------------------------------------
 
-		private void RegisterInventoryEndpoints()
+		private void AddUi2InventoryRoutes()
 		{
 			// Sells the items (each {itemId, itemType}) for their table sellingPrice (times the
 			// stack for stacked items); a worn or locked item refuses the whole sale.
@@ -357,6 +373,367 @@ namespace GameServer
 		private JsonNode Row(string sheet, long code)
 		{
 			return Sheet(sheet).FirstOrDefault(r => LongOf(r, "code") == code);
+		}
+
+		// ---- relics and soul stones --------------------------------------------------------------
+
+		/// <summary>A relic for the account: a new one at level 1, or one more copy of one held.</summary>
+		public JsonObject AddRelic(User user, long relicCode)
+		{
+			JsonObject relic = user.Relics.OfType<JsonObject>().FirstOrDefault(r => LongOf(r, "relicCode") == relicCode);
+			if (relic != null)
+			{
+				relic["stack"] = IntOf(relic, "stack") + 1;
+				return relic;
+			}
+			relic = new JsonObject { ["relicId"] = State.NewId(), ["relicCode"] = relicCode, ["level"] = 1, ["stack"] = 0 };
+			user.Relics.Add(relic);
+			return relic;
+		}
+
+		private void AddUi2UpgradeRoutes()
+		{
+			// One level up: relicEnhanceInfo's row of the relic's level gives the copies (column of
+			// the relic's grade) and gold (<grade>Gold) it takes; copies held are used first, the
+			// fortune coins of the grade (itemInfo itemType fortuneCoin) make up the rest.
+			Game("relic/enhance", call =>
+			{
+				User me = call.User;
+				JsonObject relic = me.Relics.OfType<JsonObject>().FirstOrDefault(r => StrOf(r, "relicId") == call.Str("relicId"));
+				if (relic == null)
+					throw new GameError("invalidParameter", "no relic " + call.Str("relicId"));
+				string grade = (StrOf(Row("relicInfo", LongOf(relic, "relicCode")), "equipGrade") ?? "common").ToLowerInvariant();
+				JsonNode enhance = Sheet("relicEnhanceInfo").FirstOrDefault(r => IntOf(r, "level") == IntOf(relic, "level"));
+				if (enhance == null)
+					throw new GameError("invalidParameter", "relic at its last level");
+				int need = IntOf(enhance, grade);
+				int gold = IntOf(enhance, grade + "Gold");
+				int copies = Math.Min(need, IntOf(relic, "stack"));
+				long coinCode = Sheet("itemInfo").Where(r => StrOf(r, "itemType") == "fortuneCoin" && (StrOf(r, "grade") ?? "").ToLowerInvariant() == grade).Select(r => LongOf(r, "code")).FirstOrDefault();
+				JsonObject changes = TakeItems(me, coinCode, need - copies);
+				Spend(me, "gold", gold);
+				relic["stack"] = IntOf(relic, "stack") - copies;
+				relic["level"] = IntOf(relic, "level") + 1;
+				JsonObject wearer = me.Characters.OfType<JsonObject>().FirstOrDefault(c => StrOf(c, "relic") == StrOf(relic, "relicId"));
+				return new JsonObject
+				{
+					["relic"] = relic.DeepClone(),
+					["character"] = wearer == null ? null : wearer.DeepClone(),
+					["itemChanges"] = changes,
+					["consumeResult"] = ConsumeResult(me, "gold", gold),
+				};
+			});
+
+			Game("relic/equip", call =>
+			{
+				JsonObject character = FindCharacter(call.User, call.Str("characterId"));
+				string relicId = call.Str("relicId");
+				if (!call.User.Relics.OfType<JsonObject>().Any(r => StrOf(r, "relicId") == relicId))
+					throw new GameError("invalidParameter", "no relic " + relicId);
+				foreach (JsonObject other in call.User.Characters.OfType<JsonObject>().Where(c => StrOf(c, "relic") == relicId))
+					other.Remove("relic");
+				character["relic"] = relicId;
+				return new JsonObject { ["character"] = character.DeepClone() };
+			});
+
+			// One level up of a soul stone: soulStoneStackCountInfo (code = the stone's level) gives
+			// the soul pieces and gold it takes.
+			Game("soulStone/enhance", call =>
+			{
+				User me = call.User;
+				JsonObject stone = FindItem(me, call.Str("soulStoneId"));
+				int level = Math.Max(1, IntOf(stone, "level"));
+				JsonNode cost = Row("soulStoneStackCountInfo", level);
+				if (cost == null)
+					throw new GameError("invalidParameter", "soul stone at its last level");
+				long pieceCode = me.Items.OfType<JsonObject>().Where(i => StrOf(i, "itemType") == "soulPiece").Select(i => LongOf(i, "itemCode")).FirstOrDefault();
+				JsonObject changes = TakeItems(me, pieceCode, IntOf(cost, "stackCount"));
+				Spend(me, "gold", IntOf(cost, "cost"));
+				stone["level"] = level + 1;
+				((JsonArray)changes["updateItems"]).Add(stone.DeepClone());
+				return new JsonObject
+				{
+					["soulStone"] = stone.DeepClone(),
+					["itemChanges"] = changes,
+					["consumeResult"] = ConsumeResult(me, "gold", IntOf(cost, "cost")),
+				};
+			});
+
+			// Sets a soul stone into a trinket (the stone names its trinket), or takes it out.
+			Game("soulStone/equip", call =>
+			{
+				JsonObject stone = FindItem(call.User, call.Str("soulStoneId"));
+				JsonObject trinket = FindItem(call.User, call.Str("trinketId"));
+				foreach (JsonObject other in call.User.Items.OfType<JsonObject>().Where(i => StrOf(i, "trinket") == StrOf(trinket, "itemId")))
+					other.Remove("trinket");
+				stone["trinket"] = StrOf(trinket, "itemId");
+				return TrinketReply(call.User, trinket);
+			});
+
+			Game("soulStone/unEquip", call =>
+			{
+				JsonObject trinket = FindItem(call.User, call.Str("trinketId"));
+				foreach (JsonObject stone in call.User.Items.OfType<JsonObject>().Where(i => StrOf(i, "trinket") == StrOf(trinket, "itemId")))
+					stone.Remove("trinket");
+				return TrinketReply(call.User, trinket);
+			});
+		}
+
+		private JsonObject TrinketReply(User user, JsonObject trinket)
+		{
+			JsonArray stones = new JsonArray();
+			foreach (JsonObject stone in user.Items.OfType<JsonObject>().Where(i => StrOf(i, "itemType") == "soulStone"))
+				stones.Add(stone.DeepClone());
+			JsonObject wearer = user.Characters.OfType<JsonObject>().FirstOrDefault(c => c.Any(slot => slot.Value is JsonValue v && v.GetValueKind() == System.Text.Json.JsonValueKind.String && (string)v == StrOf(trinket, "itemId")));
+			return new JsonObject
+			{
+				["trinket"] = trinket.DeepClone(),
+				["character"] = wearer == null ? null : wearer.DeepClone(),
+				["itemChanges"] = ItemChanges(update: stones),
+				["consumeResult"] = ConsumeResult(user, "gold", 0),
+			};
+		}
+
+		/// <summary>
+		/// Takes count of an item code from the bag's stacks (a stack used up leaves the bag), or
+		/// refuses; the itemChanges tell the client what changed.
+		/// </summary>
+		private JsonObject TakeItems(User user, long itemCode, int count)
+		{
+			JsonArray updated = new JsonArray();
+			JsonArray deleted = new JsonArray();
+			if (count <= 0)
+				return ItemChanges();
+			List<JsonObject> stacks = user.Items.OfType<JsonObject>().Where(i => LongOf(i, "itemCode") == itemCode).ToList();
+			if (itemCode == 0 || stacks.Sum(i => Math.Max(1, IntOf(i, "stack"))) < count)
+				throw new GameError("invalidParameter", "not enough of item " + itemCode);
+			foreach (JsonObject stack in stacks)
+			{
+				int take = Math.Min(count, Math.Max(1, IntOf(stack, "stack")));
+				count -= take;
+				stack["stack"] = Math.Max(1, IntOf(stack, "stack")) - take;
+				if (IntOf(stack, "stack") == 0)
+				{
+					user.Items.Remove(stack);
+					deleted.Add(new JsonObject { ["itemId"] = StrOf(stack, "itemId") });
+				}
+				else
+					updated.Add(stack.DeepClone());
+				if (count == 0)
+					break;
+			}
+			return ItemChanges(update: updated, delete: deleted);
+		}
+
+		// ---- heroes' equipment and skill books -------------------------------------------------
+
+		private void AddUi2SkillRoutes()
+		{
+			// equipEdit {weapon: itemId | null, armor: ...}: what each slot of the hero holds.
+			Game("character/equip", call => EditSlots(call, "equipEdit", id => FindItem(call.User, id)));
+
+			// skillEdit {skill0: skillBookId | null, ...}: the books in the hero's three slots.
+			Game("character/skill", call => EditSlots(call, "skillEdit", id => FindSkillBook(call.User, id)));
+
+			// A scroll of the bag becomes a level 1 skill book of the hero.
+			Game("skill/learn", call =>
+			{
+				JsonObject scroll = FindItem(call.User, call.Str("itemId"));
+				FindCharacter(call.User, call.Str("characterId"));
+				JsonNode spec = Row("skillScrollInfo", LongOf(scroll, "itemCode"));
+				JsonObject book = new JsonObject
+				{
+					["skillBookId"] = State.NewId(),
+					["userId"] = call.User.UserId,
+					["characterId"] = call.Str("characterId"),
+					["itemBaseCode"] = LongOf(spec, "baseSkillCode"),
+					["itemCode"] = LongOf(scroll, "itemCode"),
+					["level"] = 1,
+					["exp"] = 0,
+				};
+				call.User.SkillBooks.Add(book);
+				return new JsonObject { ["skillBook"] = book.DeepClone(), ["itemChanges"] = TakeItem(call.User, scroll) };
+			});
+
+			// Feeds scrolls to a skill book: each gives its materialExp (half again for the book's
+			// school), twice that with a boost; the book's level follows its skillExpTable (the
+			// cumulative exp of each level); the cost is that table's cost at the book's level.
+			Game("skill/grinding", call =>
+			{
+				User me = call.User;
+				JsonObject book = FindSkillBook(me, call.Str("skillBookId"));
+				JsonNode spec = Row("skillScrollInfo", LongOf(book, "itemCode"));
+				string table = StrOf(spec, "skillExpTable");
+				List<JsonNode> levels = Sheet("skillExpTable").Where(r => StrOf(r, "expType") == table).OrderBy(r => IntOf(r, "level")).ToList();
+				int level = IntOf(book, "level");
+				int cost = IntOf(levels.FirstOrDefault(r => IntOf(r, "level") == level), "cost");
+				List<JsonObject> scrolls = (call.Body["sourceItemIds"] as JsonArray ?? new JsonArray()).Select(id => FindItem(me, (string)id)).ToList();
+				int exp = 0;
+				foreach (JsonObject scroll in scrolls)
+				{
+					JsonNode source = Row("skillScrollInfo", LongOf(scroll, "itemCode"));
+					exp += StrOf(source, "school") == StrOf(spec, "school") ? (int)(IntOf(source, "materialExp") * 1.5f) : IntOf(source, "materialExp");
+				}
+				if (call.Bool("useBoost") || call.Bool("useBoostItem"))
+					exp *= 2;
+				Spend(me, "gold", cost);
+				JsonArray deleted = new JsonArray();
+				foreach (JsonObject scroll in scrolls)
+				{
+					me.Items.Remove(scroll);
+					deleted.Add(new JsonObject { ["itemId"] = StrOf(scroll, "itemId") });
+				}
+				int maxLevel = Math.Max(1, IntOf(spec, "maxSkillLevel"));
+				book["exp"] = IntOf(book, "exp") + exp;
+				JsonNode reached = levels.FirstOrDefault(r => IntOf(book, "exp") < IntOf(r, "exp"));
+				book["level"] = Math.Min(maxLevel, reached == null ? maxLevel : IntOf(reached, "level"));
+				return new JsonObject
+				{
+					["skillBook"] = book.DeepClone(),
+					["skillBookReward"] = new JsonObject { ["rewardExp"] = exp },
+					["itemChanges"] = ItemChanges(delete: deleted),
+					["consumeResult"] = ConsumeResult(me, "gold", cost),
+				};
+			});
+		}
+
+		/// <summary>Sets the hero's slots named in the edit object (null empties a slot).</summary>
+		private JsonObject EditSlots(Call call, string editKey, Func<string, JsonObject> check)
+		{
+			JsonObject character = FindCharacter(call.User, call.Str("characterId"));
+			foreach (KeyValuePair<string, JsonNode> slot in call.Body[editKey] as JsonObject ?? new JsonObject())
+			{
+				string id = slot.Value is JsonValue v && v.GetValueKind() == System.Text.Json.JsonValueKind.String ? (string)v : null;
+				if (id == null)
+				{
+					character.Remove(slot.Key);
+					continue;
+				}
+				check(id);
+				character[slot.Key] = id;
+			}
+			return new JsonObject { ["character"] = character.DeepClone() };
+		}
+
+		private static JsonObject FindSkillBook(User user, string skillBookId)
+		{
+			JsonObject book = user.SkillBooks.OfType<JsonObject>().FirstOrDefault(b => StrOf(b, "skillBookId") == skillBookId);
+			if (book == null)
+				throw new GameError("invalidParameter", "no skill book " + skillBookId);
+			return book;
+		}
+
+		/// <summary>Takes one of a bag item (the last of a stack leaves the bag).</summary>
+		private static JsonObject TakeItem(User user, JsonObject item)
+		{
+			int stack = Math.Max(1, IntOf(item, "stack")) - 1;
+			if (stack > 0)
+			{
+				item["stack"] = stack;
+				return ItemChanges(update: new JsonArray(item.DeepClone()));
+			}
+			user.Items.Remove(item);
+			return ItemChanges(delete: new JsonArray(new JsonObject { ["itemId"] = StrOf(item, "itemId") }));
+		}
+
+		// ---- shop: heroes, skins, token equipment, nickname ----------------------------------------
+
+		private void AddUi2ShopRoutes()
+		{
+			// A hero not yet owned, at the price shopCharacterPriceInfo gives for the number of heroes
+			// owned (gem price, else gold price).
+			Game("store/buyCharacter", call =>
+			{
+				User me = call.User;
+				long code = call.Long("characterCode");
+				if (me.Characters.OfType<JsonObject>().Any(c => LongOf(c, "characterCode") == code))
+					throw new GameError("alreadyBuy", "hero " + code);
+				JsonNode price = Sheet("shopCharacterPriceInfo").FirstOrDefault(r => IntOf(r, "count") == me.Characters.Count);
+				if (price == null)
+					throw new GameError("invalidParameter", "no price for " + me.Characters.Count + " heroes");
+				string resource = call.Bool("useGem") ? "gem" : "gold";
+				int cost = IntOf(price, resource + "Price");
+				Spend(me, resource, cost);
+				JsonObject character = AddCharacter(me, code);
+				return new JsonObject
+				{
+					["character"] = character.DeepClone(),
+					["skillBook"] = new JsonObject { ["characterId"] = StrOf(character, "characterId"), ["skillBook"] = new JsonArray() },
+					["consumeResult"] = ConsumeResult(me, resource, cost),
+					["itemChanges"] = ItemChanges(),
+				};
+			});
+
+			// skinCode is the skinInfo row: its goldAmount buys its skin (skincode) for the account.
+			Game("character/skinBuyByGold", call =>
+			{
+				User me = call.User;
+				FindCharacter(me, call.Str("characterId"));
+				JsonNode skin = Row("skinInfo", call.Long("skinCode"));
+				if (skin == null || IntOf(skin, "goldAmount") <= 0)
+					throw new GameError("invalidParameter", "no gold skin " + call.Long("skinCode"));
+				JsonArray owned = me.Doc["skinList"] as JsonArray;
+				if (owned == null)
+					me.Doc["skinList"] = owned = new JsonArray();
+				if (owned.Any(c => (long)c == LongOf(skin, "skincode")))
+					throw new GameError("alreadyBuy", "skin " + LongOf(skin, "skincode"));
+				Spend(me, "gold", IntOf(skin, "goldAmount"));
+				owned.Add(LongOf(skin, "skincode"));
+				return new JsonObject
+				{
+					["skinChanges"] = new JsonObject { ["add"] = new JsonArray(LongOf(skin, "skincode")) },
+					["consumeResult"] = ConsumeResult(me, "gold", IntOf(skin, "goldAmount")),
+				};
+			});
+
+			// The hero wears a skin the account owns (by its skin code or its skinInfo row).
+			Game("character/skinChange", call =>
+			{
+				JsonObject character = FindCharacter(call.User, call.Str("characterId"));
+				long code = call.Long("skinCode");
+				JsonNode row = Row("skinInfo", code);
+				long skinCode = row == null ? code : LongOf(row, "skincode");
+				JsonArray owned = call.User.Doc["skinList"] as JsonArray ?? new JsonArray();
+				if (skinCode != 0 && !owned.Any(c => (long)c == skinCode) && !(row != null && IntOf(row, "goldAmount") == 0 && LongOf(row, "packageCode") == 0))
+					throw new GameError("invalidParameter", "skin not owned " + skinCode);
+				character["skinCode"] = code;
+				return new JsonObject { ["skin"] = code };
+			});
+
+			// Token equipment: the shopTokenEquip row (code) takes its tokenAmount of tokenCode and
+			// gives its equipCode.
+			Game("store/buyEquipByToken", call =>
+			{
+				JsonNode row = Row("shopTokenEquip", call.Long("code"));
+				if (row == null)
+					throw new GameError("invalidParameter", "no token equipment " + call.Long("code"));
+				JsonObject changes = TakeItems(call.User, LongOf(row, "tokenCode"), IntOf(row, "tokenAmount"));
+				((JsonArray)changes["addItems"]).Add(AddItem(call.User, "equip", LongOf(row, "equipCode"), 1).DeepClone());
+				return new JsonObject { ["itemChanges"] = changes };
+			});
+
+			// Packages are bought with real money: with no paid purchase behind them (this stand-in's
+			// store never takes payment) the server refuses, with or without a receipt.
+			Game("store/buyPackage", call => { throw new GameError("notMyReceipt", "no paid purchase for " + call.Str("productCode")); });
+			Game("store/buyPackageProduct", call => { throw new GameError("notMyReceipt", "no paid purchase for " + call.Str("productCode")); });
+
+			// A new nickname for the gems of the configInfo price that the shop's changeNickName row
+			// names.
+			Game("store/changeNickname", call =>
+			{
+				User me = call.User;
+				string nickname = call.Str("nickname");
+				if (string.IsNullOrEmpty(nickname))
+					throw new GameError("invalidParameter", "nickname");
+				if (State.FindByNickname(nickname) != null)
+					throw new GameError("duplicatedName", nickname);
+				JsonNode product = Sheet("shopProductEtcInfo").FirstOrDefault(r => StrOf(r, "productType") == "changeNickName");
+				int cost = product == null ? 0 : Config(StrOf(product, "configPrice"), 0);
+				Spend(me, "gem", cost);
+				me.Nickname = nickname;
+				me.Doc["nickname"] = nickname;
+				return new JsonObject { ["consumeResult"] = ConsumeResult(me, "gem", cost), ["user"] = new JsonObject { ["nickname"] = nickname } };
+			});
 		}
 	}
 }

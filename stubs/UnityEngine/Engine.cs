@@ -564,6 +564,12 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			// The old engine's objects are gone, as after the player's teardown: `== null` holds for them.
+			foreach (GameObject go in s_objects)
+			{
+				foreach (Component c in go.m_components) c.MarkDestroyed();
+				go.MarkDestroyed();
+			}
 			s_objects.Clear();
 			s_behaviours.Clear();
 			s_coroutines.Clear();

@@ -5,7 +5,8 @@
 //   - transform.Find(path) of a missing child makes blank children along that path;
 //   - when one of its scripts awakes, its null serialized fields (public or [SerializeField], not [HideInInspector]) of a
 //     GameObject or concrete component type get a blank child object named after the field (holding a blank
-//     component of that type), null arrays and lists get empty ones and null strings "" (as Unity's loader gives).
+//     component of that type), null arrays and lists get empty ones, null strings "" and null [Serializable] class
+//     fields a new instance (as Unity's loader gives); the resource pool's marker is never added on request.
 // Blank children count one level deeper; scripts on placeholders at depth MaxFillDepth or more get no filled fields.
 using System;
 using System.Collections;
@@ -19,6 +20,10 @@ namespace UnityEngine
 		internal const int MaxFillDepth = 2;
 		const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+		// Components the game adds to loaded objects at run time and no prefab holds (the resource pool's marker):
+		// asking a placeholder for one finds none, as on a real prefab.
+		static readonly HashSet<string> s_runtimeOnly = new HashSet<string> { "Corgi.GameLogic.ResourceObject" };
+
 		static bool Blankable(Type type)
 		{
 			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.ContainsGenericParameters;
@@ -26,7 +31,7 @@ namespace UnityEngine
 
 		internal static Component AddOnRequest(GameObject go, Type type)
 		{
-			if (go.m_placeholder < 0 || go.m_destroyed || !Blankable(type)) return null;
+			if (go.m_placeholder < 0 || go.m_destroyed || !Blankable(type) || s_runtimeOnly.Contains(type.FullName)) return null;
 			return Engine.AddComponent(go, type);
 		}
 
@@ -79,6 +84,8 @@ namespace UnityEngine
 					else if (ft.IsArray) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(ft));
 					else if (ft == typeof(string)) f.SetValue(mb, "");
+					else if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(mb, Activator.CreateInstance(ft));
 				}
 		}
 	}

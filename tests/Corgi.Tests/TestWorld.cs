@@ -12,6 +12,9 @@ namespace Corgi.Tests
 	/// </summary>
 	public static class TestWorld
 	{
+		/// <summary>The repository's folder (wherever the tests were built), e.g. for its data/spec.</summary>
+		public static readonly string RepoRoot = Path.GetFullPath(typeof(TestWorld).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "RepoRoot").Value);
+
 		public static string Fresh(string name)
 		{
 			EngineLoop.Reset();

@@ -47,7 +47,7 @@ namespace Corgi.GameLogic
 
                     AggroState aggroState = chr.GetAggroState();
 
-                    if (aggroState != AggroState.Aggro)
+                    if (aggroState != AggroState.Red)
                         return 1;
                 }
             }
@@ -61,7 +61,7 @@ namespace Corgi.GameLogic
 
                     AggroState aggroState = chr.GetAggroState();
 
-                    if (aggroState == AggroState.Aggro)
+                    if (aggroState == AggroState.Red)
                         return 1;
                 }
             }

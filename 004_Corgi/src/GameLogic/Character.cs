@@ -683,7 +683,7 @@ namespace Corgi.GameLogic
                 }
             }
 
-            return AggroState.Normal;
+            return AggroState.Green;
         }
 
         bool OnAttackHit(IEventParam eventParam, CombatLogNode logNode) {

@@ -82,11 +82,15 @@ namespace Corgi.GameLogic
         }
 
         /// <summary>
-        /// Event handlers are not saved with the object (EventManager), so a loaded object
-        /// registers them again.
+        /// Event handlers (EventManager) and the spec row's tables (StaticSpecData) are not saved
+        /// with the object, so a loaded object registers its handlers again and gives its row the
+        /// loaded tables.
         /// </summary>
         public virtual void OnDeserialization(object sender)
         {
+            if (_spec != null)
+                _spec.Init(CorgiStaticData.Instance.GetOrig(), CorgiStaticStringData.Instance.GetOrig());
+
             InitGameObject();
         }
     }

@@ -167,14 +167,14 @@ namespace Corgi.GameLogic
                 }
             }
 
-            TargetType targetType = TargetType.Enemy;
+            TargetType targetType = TargetType.Targeting;
             int targetIndex = -1;
 
             List<int> targets = new List<int>();
             // targets is filled with the unit indexes this action may hit, and the returned type
             // picks the branch below.
             targetType = _owner.GetAvailableTargets(actionIndex, ref targets);
-            if (targetType == TargetType.Enemy)
+            if (targetType == TargetType.Targeting)
             {
                 // 자기자신.
                 if (targetPattern == PatternType.Self)

@@ -985,11 +985,11 @@ namespace Corgi.GameLogic {
             if (targetType == TargetType.Self)
             {
                 targetList = new List<int>();
-                if (((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Friend)))
                 {
                     targetList.Add(0xb);
                 }
-                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Friend)))
                 {
                     targetList.Add(0x15);
                 }
@@ -998,11 +998,11 @@ namespace Corgi.GameLogic {
             if (targetType == TargetType.Protector)
             {
                 targetList = new List<int>();
-                if (((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Friend)))
                 {
                     targetList.Add(12);
                 }
-                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Others)))
+                if (((this.UnitType == UnitType.Monster) && (relationType != TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType != TargetRelationType.Friend)))
                 {
                     targetList.Add(0x16);
                 }
@@ -1010,10 +1010,10 @@ namespace Corgi.GameLogic {
             }
             // A character with Enemy relation scans MonsterList, and a monster with Enemy scans
             // CharList. Others scans the caster's own side, and All scans both.
-            if (targetType == TargetType.Enemy)
+            if (targetType == TargetType.Targeting)
             {
                 targetList = new List<int>();
-                if (((this.UnitType == UnitType.Character) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Others)) || (relationType == TargetRelationType.All))
+                if (((this.UnitType == UnitType.Character) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Friend)) || (relationType == TargetRelationType.All))
                 {
                     for (int i = 0; i < Singleton<DungeonManager>.Instance.MonsterList.Count; i++)
                     {
@@ -1021,7 +1021,7 @@ namespace Corgi.GameLogic {
                         AddTarget(aliveType, unit, targetList);
                     }
                 }
-                if (((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType == TargetRelationType.Others)) || (relationType == TargetRelationType.All))
+                if (((this.UnitType == UnitType.Monster) && (relationType == TargetRelationType.Enemy)) || ((this.UnitType == UnitType.Character) && (relationType == TargetRelationType.Friend)) || (relationType == TargetRelationType.All))
                 {
                     for (int j = 0; j < Singleton<DungeonManager>.Instance.CharList.Count; j++)
                     {
@@ -1034,7 +1034,7 @@ namespace Corgi.GameLogic {
                     AddTarget(aliveType, this, targetList);
                 }
                 // For Enemy relation, each buff and debuff may edit the candidate list.
-                if ((relationType == TargetRelationType.Enemy) && (targetType == TargetType.Enemy))
+                if ((relationType == TargetRelationType.Enemy) && (targetType == TargetType.Targeting))
                 {
                     using (List<SkillInst>.Enumerator enumerator = _buffList.GetEnumerator())
                     {
@@ -1144,7 +1144,7 @@ namespace Corgi.GameLogic {
                     _curPower = 0;
                 }
             }
-            if (action.ActionState == ActionState.ReadyToDelete)
+            if (action.ActionState == ActionState.Ready)
             {
                 _curAction = null;
             }
@@ -1311,7 +1311,7 @@ namespace Corgi.GameLogic {
                 {
                     _isHold = false;
                 }
-                if ((_curAction != null) && (_curAction.ActionState == ActionState.ReadyToDelete))
+                if ((_curAction != null) && (_curAction.ActionState == ActionState.Ready))
                 {
                     _curAction = null;
                 }
@@ -1897,7 +1897,7 @@ namespace Corgi.GameLogic {
             {
                 return false;
             }
-            if (activeComp.AmountType == ActiveAmountType.Damage)
+            if (activeComp.AmountType == ActiveAmountType.Physical)
             {
                 int defence = this.Armor;
                 defence = (int)this.ApplyEnhance(EnhanceType.Armor, (float)defence);
@@ -1915,7 +1915,7 @@ namespace Corgi.GameLogic {
                 // Example: armor 1000 halves the damage; armor 500 leaves about 67%.
                 outValue = inValue * (1f - (((float)defence) / ((float)(defence + 0x3e8))));
             }
-            else if (activeComp.AmountType == ActiveAmountType.Heal)
+            else if (activeComp.AmountType == ActiveAmountType.Magical)
             {
                 // Heals are scaled by SpellResist on the same curve.
                 int resist = this.SpellResist;
@@ -2756,7 +2756,7 @@ namespace Corgi.GameLogic {
         {
             if (_passiveSkillCompList.IsUpdate())
             {
-                GetPassiveComp(SkillContinuousType.All, PassiveEffectType.StatModifier, (List<PassiveSkillComp>)_passiveSkillCompList);
+                GetPassiveComp(SkillContinuousType.All, PassiveEffectType.Stat, (List<PassiveSkillComp>)_passiveSkillCompList);
                 GetPassiveComp(SkillContinuousType.All, PassiveEffectType.StatMultiplier, (List<PassiveSkillComp>)_passiveSkillCompList);
                 _passiveSkillCompList.OnUpdate();
             }

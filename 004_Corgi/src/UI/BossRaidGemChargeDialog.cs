@@ -140,7 +140,7 @@ namespace Corgi.UI
 
 		private void OnConfirmChargeSummon(DialogAnswerType dialogAnswer)
 		{
-			if(DialogAnswerType.Yes == dialogAnswer)
+			if(DialogAnswerType.OK == dialogAnswer)
 			{
 				// The shop entry is looked up again on confirm. The request is sent only if it
 				// still exists.
@@ -157,7 +157,7 @@ namespace Corgi.UI
 		
 		private void OnConfirmChargeEnter(DialogAnswerType dialogAnswer)
 		{
-			if(DialogAnswerType.Yes == dialogAnswer)
+			if(DialogAnswerType.OK == dialogAnswer)
 			{
 				SpecShopBossRaidInfo specShopBossRaidInfo = CorgiLogicHelper.GetSpecShopBossRaidInfo(PRODUCE_TYPE_ENTER);
 				

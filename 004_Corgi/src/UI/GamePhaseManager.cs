@@ -654,7 +654,8 @@ namespace Corgi.UI
                 case EGamePhase.Equipment:
                 case EGamePhase.Character:
 			      case EGamePhase.CharacterInfo:
-			
+                case EGamePhase.Epilogue:
+                case EGamePhase.Shop:
                     return "scene0_main";
 
 
@@ -684,7 +685,8 @@ namespace Corgi.UI
 					 case EGamePhase.MainCombat:
                 case EGamePhase.Equipment:
                 case EGamePhase.Character:
-			
+                case EGamePhase.Epilogue:
+                case EGamePhase.Shop:
 					case EGamePhase.CharacterInfo:
 
                     return SceneManagerType.Main;

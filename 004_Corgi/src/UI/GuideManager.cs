@@ -590,7 +590,7 @@ namespace Corgi.UI
                 }
             }
 
-            IGuideCondition guideCondition = GuideConditionFactory.Create(GuideConditionType.DungeonClear, arg);
+            IGuideCondition guideCondition = GuideConditionFactory.Create(GuideConditionType.GetDungeonClearReward, arg);
             if (guideCondition != null)
             {
                 _guideConditionSet.Register(guideCondition);

@@ -428,7 +428,7 @@ namespace Corgi.UI
 
         private void ConfrimGuildJoinHandler(DialogAnswerType type)
         {
-            if (type == DialogAnswerType.OK)
+            if (type == DialogAnswerType.Yes)
             {
                 // Uses the guild cached by SetOtherGuild, so SetOtherGuild must have run before a
                 // join is confirmed.

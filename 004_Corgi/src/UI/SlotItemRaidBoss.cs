@@ -271,7 +271,7 @@ namespace Corgi.UI
 		/// </summary>
 		void  OnBossRaidGiveupCallback(DialogAnswerType type)
 		{
-			if (type == DialogAnswerType.Yes)
+			if (type == DialogAnswerType.OK)
 			{
 				CorgiClient.Instance.Request(new BossRaidGiveup(cachedRaid.RaidId, cachedRaid.RaidShard, OnBossRaidGiveupCallback));
 			}

@@ -430,7 +430,7 @@ namespace Corgi.UI
                 return null;
 
             List<SpecTutorialInfo> list = CorgiLogicHelper.GetSpecTutorialInfoList(chapter);
-            if (list == null)
+            if (list == null || list.Count == 0)
             {
                 return null;
             }

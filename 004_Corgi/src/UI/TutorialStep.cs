@@ -10,7 +10,7 @@ namespace Corgi.UI
     public class TutorialStep
     {
         private List<ITutorialCommand> _tutorialCommandList;
-        private TutorialSceneType _tutorialSceneType;
+        private TutorialSceneType _tutorialSceneType = TutorialSceneType.All;
         private bool _showSkipButton;
         private List<ITutorialCondition> _tutorialConditionList = new List<ITutorialCondition>();
         /// <summary>

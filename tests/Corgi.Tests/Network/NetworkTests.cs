@@ -35,6 +35,7 @@ namespace Corgi.Tests.Network
 		public void Dispose()
 		{
 			m_server.Stop();
+			EngineLoop.Quit();
 			EngineLoop.Reset();
 		}
 
@@ -242,6 +243,8 @@ namespace Corgi.Tests.Network
 				new GameObject("popup", typeof(UIPanel), typeof(Corgi.UI.FPRewardDialog));
 			});
 			EngineLoop.LoadFirstScene("backkey");
+			// Popups opened by earlier scenes are forgotten, as a scene load does (GameSceneLoader).
+			Corgi.UI.PopupBase.ClearOpenedPopupBase();
 			Corgi.UI.FPRewardDialog popup = UnityEngine.Object.FindObjectOfType<Corgi.UI.FPRewardDialog>();
 			popup.Open();
 			Assert.True(popup.IsOpen);

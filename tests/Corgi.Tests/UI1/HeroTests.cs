@@ -8,7 +8,6 @@ using Xunit;
 namespace Corgi.Tests.UI1
 {
 	/// <summary>J8 + J4: a hero made flagship, and a hero's stamina refilled with gems.</summary>
-	[Collection("engine")]
 	public class HeroTests : Ui1Fixture
 	{
 		private JsonObject m_guardian;

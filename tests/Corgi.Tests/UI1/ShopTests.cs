@@ -8,7 +8,6 @@ using Xunit;
 namespace Corgi.Tests.UI1
 {
 	/// <summary>J10: the gold draw for gems, and gems for money (the store stand-in never pays).</summary>
-	[Collection("engine")]
 	public class ShopTests : Ui1Fixture
 	{
 		private GameServer.User SignInWithGems(int gem)

@@ -20,38 +20,17 @@ namespace Corgi.Tests.UI1
 
 		protected Ui1Fixture()
 		{
-			EndEngine();
-			EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-ui1-" + Guid.NewGuid().ToString("N"));
+			// The previous engine ends as when a player quits: its objects' OnDestroy unhook what
+			// they hung on static events (the network cover on CorgiRequest's notices...).
+			EngineLoop.Quit();
+			TestWorld.Fresh("ui1");
 			DataDir = Path.Combine(EngineLoop.RunDirectory, "spec");
 			Directory.CreateDirectory(DataDir);
-			Singleton<GamePhaseManager>.Destory();
-			Singleton<Player>.Destory();
-			Singleton<GuildManager>.Destory();
-			CorgiStaticData.Destory();
-			ForgetMonoSingleton(typeof(GlobalUI));
-			ForgetMonoSingleton(typeof(SoundManager));
-		}
-
-		/// <summary>
-		/// A player process starts each MonoSingleton once; a test run starts many engines in one
-		/// process, so the previous engine's instance and init flag are forgotten here.
-		/// </summary>
-		protected static void ForgetMonoSingleton(System.Type type)
-		{
-			System.Type singleton = typeof(MonoSingleton<>).MakeGenericType(type);
-			foreach (string field in new[] { "m_Instance", "_isInitialized" })
-			{
-				System.Reflection.FieldInfo info = singleton.GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-				info.SetValue(null, info.FieldType == typeof(bool) ? (object)false : null);
-			}
 		}
 
 		private static string RepoSpecDir()
 		{
-			string dir = AppContext.BaseDirectory;
-			while (dir != null && !Directory.Exists(Path.Combine(dir, "data", "spec")))
-				dir = Path.GetDirectoryName(dir);
-			return Path.Combine(dir ?? "/work/main", "data", "spec");
+			return Path.Combine(TestWorld.RepoRoot, "data", "spec");
 		}
 
 		/// <summary>The whole data set of the repository into the client, as the game's spec load does.</summary>
@@ -77,16 +56,6 @@ namespace Corgi.Tests.UI1
 			Sheet(name, File.ReadAllText(Path.Combine(RepoSpecDir(), name + ".json")));
 		}
 
-		/// <summary>
-		/// The previous engine's objects are destroyed (as when a player quits) before a fresh
-		/// engine starts, so what statics still hold of them (LeanTween's runner...) reads as gone.
-		/// </summary>
-		private static void EndEngine()
-		{
-			EngineLoop.Quit();
-			EngineLoop.Reset();
-		}
-
 		/// <summary>A design table (JSON array of rows) for both the server and the client.</summary>
 		protected void Sheet(string name, string rows)
 		{
@@ -98,10 +67,6 @@ namespace Corgi.Tests.UI1
 		{
 			if (Server != null)
 				Server.Stop();
-			EndEngine();
-			Singleton<GamePhaseManager>.Destory();
-			Singleton<Player>.Destory();
-			CorgiStaticData.Destory();
 		}
 
 		/// <summary>Loads a scene holding what build makes (Awake/OnEnable run after the build).</summary>
@@ -131,8 +96,6 @@ namespace Corgi.Tests.UI1
 			GameServer.Server.Quiet = true;
 			Server = new GameServer.Server(0, 0, DataDir);
 			Server.Start();
-			Singleton<CorgiClient>.Destory();
-			Singleton<CorgiUserInfo>.Destory();
 			Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(Server.BaseUrl);
 
 			GameServer.User user = Server.NewUser(nickname);

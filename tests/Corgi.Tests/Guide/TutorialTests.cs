@@ -1,0 +1,51 @@
+using Corgi.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Corgi.Tests.Guide
+{
+	/// <summary>The tutorial: the opening chapter a new player gets from the navigation bar's start-up queue.</summary>
+	public class TutorialTests : GuideFixture
+	{
+		[Fact]
+		public void OpeningChapter_RunsItsStepsOnTheMainScreen_ToItsEnd_AndIsSavedDone()
+		{
+			GameServer.User me = SignIn("newcomer");
+			MainScreen();
+			LoadUserData(me);
+			GlobalNavigationManager gnb = GamePhaseManager.Instance.GetGNB();
+			gnb.Open();
+			Flush();
+			Assert.True(TutorialManager.Instance.IsForceProgressing);
+
+			gnb.StartCheckingOrderBasedPopup(EGamePhase.MainMenu);
+			EngineLoop.RunFrames(3);
+			TutorialPopupManager popup = GamePhaseManager.Instance.GetTutorialPopup();
+			Assert.True(popup.IsOpen);
+			Assert.Equal(Text(50001), popup.messageText.text);
+			Assert.False(string.IsNullOrEmpty(popup.messageText.text));
+
+			// Step 1: a message and the world-map button lifted above the cover; only the button goes on.
+			UICamera.SimulateClick(popup.coverBox);
+			EngineLoop.RunFrames(3);
+			Assert.Equal(Text(50002), popup.messageText.text);
+			Assert.Same(popup.tutorialTopUIPanel.transform, WorldmapButton.transform.parent);
+			UICamera.SimulateClick(popup.coverBox);
+			EngineLoop.RunFrames(3);
+			Assert.Equal(Text(50002), popup.messageText.text);
+			UICamera.SimulateClick(WorldmapButton);
+			EngineLoop.RunFrames(3);
+			Assert.Same(MainMenu.transform, WorldmapButton.transform.parent);
+			Assert.Equal(Text(50004), popup.messageText.text);
+
+			// The last step ends the chapter: the popup closes and the next chapter is saved.
+			UICamera.SimulateClick(popup.coverBox);
+			Flush();
+			Assert.False(popup.IsOpen);
+			Assert.Equal(TutorialState.Stop, popup.State);
+			Assert.False(TutorialManager.Instance.IsForceProgressing);
+			Assert.Equal(10001, (int)me.GameData["tutorial"]["chapter"]);
+		}
+	}
+}

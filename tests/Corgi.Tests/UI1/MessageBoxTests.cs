@@ -1,0 +1,36 @@
+using Corgi.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Corgi.Tests.UI1
+{
+	/// <summary>J3: message boxes as every screen opens them (GamePhaseManager.GetDialogUI).</summary>
+	public class MessageBoxTests : Ui1Fixture
+	{
+		[Fact]
+		public void Dialog_TheButtonPressed_ReachesTheHandler_AndTheBoxCloses()
+		{
+			Scene(() => new GameObject("Dialog", typeof(Dialog)));
+			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
+			Assert.NotNull(dialog);
+
+			DialogAnswerType? answer = null;
+			dialog.ShowDialog("Leave the dungeon?", DialogType.YesNo, a => answer = a);
+			Assert.Equal("Leave the dungeon?", dialog.MessageLabel.text);
+
+			dialog.OnClickButton(1);
+			EngineLoop.RunFrames(10);
+
+			Assert.Equal(DialogAnswerType.No, answer);
+			Assert.False(dialog.IsOpen);
+
+			// The close button of a two-button box counts as its second button.
+			answer = null;
+			dialog.ShowDialog("Buy?", DialogType.OKCancel, a => answer = a);
+			dialog.OnClickCloseButton();
+			EngineLoop.RunFrames(10);
+			Assert.Equal(DialogAnswerType.Cancel, answer);
+		}
+	}
+}
