@@ -14,23 +14,12 @@ namespace Corgi.Tests.Misc
 	{
 		protected MiscFixture()
 		{
-			EngineLoop.Reset();
-			EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-misc-" + Guid.NewGuid().ToString("N"));
-			Fresh();
+			TestWorld.Fresh("misc");
 		}
 
 		public virtual void Dispose()
 		{
 			EngineLoop.Reset();
-			Fresh();
-		}
-
-		static void Fresh()
-		{
-			CorgiStaticData.Destory();
-			CorgiStaticStringData.Destory();
-			Singleton<Player>.Destory();
-			Singleton<ResourcePool>.Destory();
 		}
 
 		/// <summary>A design table (JSON array of rows), as the client buffers a downloaded sheet.</summary>
