@@ -34,13 +34,17 @@ namespace Host
 				else if (args[i] == "--until-main") untilMain = true;
 				else if (args[i] == "--play") person = new Person(i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : "guest" + Environment.ProcessId);
 			}
-			EngineLoop.RunDirectory = runDir ?? Path.Combine(Path.GetTempPath(), "corgi-run-" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + "-" + Environment.ProcessId);
+			EngineLoop.RunDirectory = Path.GetFullPath(runDir ?? Path.Combine(Path.GetTempPath(), "corgi-run-" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + "-" + Environment.ProcessId));
 			Console.WriteLine("[host] run folder " + EngineLoop.RunDirectory);
+			dataDir = dataDir != null ? Path.GetFullPath(dataDir) : FindDataSet();
+			// The player runs in its own folder (files the code writes by relative name land there).
+			Directory.CreateDirectory(EngineLoop.RunDirectory);
+			Directory.SetCurrentDirectory(EngineLoop.RunDirectory);
 
 			GameServer.Server gameServer = null;
 			if (server == null)
 			{
-				gameServer = new GameServer.Server(0, 0, dataDir ?? FindDataSet());
+				gameServer = new GameServer.Server(0, 0, dataDir);
 				gameServer.Start();
 				server = gameServer.BaseUrl;
 				Console.WriteLine("[host] stand-in game server " + server + " chat port " + gameServer.ChatPort);

@@ -221,9 +221,6 @@ namespace Corgi
         Sequencial,
 
         Instant,
-        STORY,
-        CONTENTS,
-        Full,
     }
 
     public enum TutorialSceneType
@@ -272,6 +269,8 @@ namespace Corgi
         RankingTabButton,
 
         SpecialDungeonButton = 1900,
+
+        GuildHomePopup = 2000,
     }
 
     public enum UILabelType

@@ -394,7 +394,6 @@ namespace Corgi
 		DS_PARTY_DECK,
 		DUNGEON_GIVEUP,
 		FLAGSHIP_SELECT,
-		DUNGEON_PLAY,
 	}
 
 	[Serializable]
@@ -413,8 +412,6 @@ namespace Corgi
 		UIUpdate,
 		COMBAT_SKILL_SLOT_INIT,
 		EventTutoStartFinish,
-		MoveToWorldmap,
-		SEASON_CHANGED,
 	}
 
 	[Serializable]
@@ -639,7 +636,6 @@ namespace Corgi
 		ETC,
 		eMax,
 		Self,
-		SortByItemType,
 	}
 
 	[Serializable]

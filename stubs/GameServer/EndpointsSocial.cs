@@ -351,7 +351,7 @@ namespace GameServer
 				JsonObject raidList = new JsonObject { ["processing"] = new JsonArray(), ["completed"] = new JsonArray() };
 				JsonArray running = new JsonArray(), done = new JsonArray();
 				foreach (JsonObject raid in State.BossRaids.Where(r => BossRaidMembers(r).Any(m => StrOf(m, "userId") == call.User.UserId)))
-					(StrOf(raid["bossRaid"], "status") == "processing" ? running : done).Add(raid.DeepClone());
+					(BossRaidRunning(raid) ? running : done).Add(raid.DeepClone());
 				return new JsonObject
 				{
 					["raidList"] = raidList,
@@ -365,7 +365,7 @@ namespace GameServer
 			Game("bossRaid/open", call =>
 			{
 				JsonObject stat = BossRaidStat(call.User);
-				if (State.BossRaids.Any(r => StrOf(r["bossRaid"], "hostUserId") == call.User.UserId && StrOf(r["bossRaid"], "status") == "processing"))
+				if (State.BossRaids.Any(r => StrOf(r["bossRaid"], "hostUserId") == call.User.UserId && BossRaidRunning(r)))
 					throw new GameError("canOpenBossRaid", "a boss raid of yours is on");
 				if (IntOf(stat, "openableCount") <= 0)
 					throw new GameError("bossRaidSummonCount", "no summons left");
@@ -376,8 +376,10 @@ namespace GameServer
 				stat["openableCount"] = IntOf(stat, "openableCount") - 1;
 				stat["lastOpenTimestamp"] = NowMillis();
 
-				JsonArray stages = dungeon["stageCode"] as JsonArray ?? new JsonArray();
-				JsonNode stage = stages.Count == 0 ? null : Sheet("bossRaidStageInfo").FirstOrDefault(r => LongOf(r, "code") == stages[0].GetValue<long>());
+				// The dungeon's "stage", or the first of its "stages".
+				JsonArray stages = dungeon["stages"] as JsonArray;
+				long stageCode = dungeon["stage"] != null ? LongOf(dungeon, "stage") : stages != null && stages.Count > 0 ? stages[0].GetValue<long>() : 0;
+				JsonNode stage = Sheet("bossRaidStageInfo").FirstOrDefault(r => LongOf(r, "code") == stageCode);
 				JsonArray monsters = new JsonArray();
 				JsonArray codes = stage == null ? new JsonArray() : stage["monsters"] as JsonArray ?? new JsonArray();
 				for (int i = 0; i < codes.Count; i++)
@@ -392,7 +394,7 @@ namespace GameServer
 					{
 						["bossRaidId"] = State.NewId(),
 						["bossRaidShard"] = "0",
-						["status"] = "processing",
+						["status"] = "open",
 						["hostUserId"] = call.User.UserId,
 						["dungeonCode"] = code,
 						["bossRaidType"] = call.Str("bossRaidType"),
@@ -420,7 +422,7 @@ namespace GameServer
 				JsonObject raid = State.BossRaids.FirstOrDefault(r => StrOf(r["bossRaid"], "bossRaidId") == call.Str("bossRaidId"));
 				if (raid == null)
 					throw new GameError("notFound", "no boss raid " + call.Str("bossRaidId"));
-				if (StrOf(raid["bossRaid"], "status") != "processing")
+				if (!BossRaidRunning(raid))
 					throw new GameError("bossRaidIsDone", call.Str("bossRaidId"));
 				if (StrOf(raid["bossRaid"], "hostUserId") != call.User.UserId)
 					throw new GameError("invalidParameter", "not the host");
@@ -467,6 +469,13 @@ namespace GameServer
 			return user.BossRaidStat;
 		}
 
+		/// <summary>A boss raid still on: just opened ("open") or fought ("process").</summary>
+		private static bool BossRaidRunning(JsonObject raid)
+		{
+			string status = StrOf(raid["bossRaid"], "status");
+			return status == "open" || status == "process";
+		}
+
 		private static IEnumerable<JsonObject> BossRaidMembers(JsonObject raid)
 		{
 			return ((JsonArray)raid["bossRaidInfo"]["memberStatus"]).OfType<JsonObject>();
@@ -484,12 +493,13 @@ namespace GameServer
 
 		private void RegisterRankEndpoints()
 		{
-			// The ranked dungeons (dungeonInfo with a "ranking" type): each one's leader and the
-			// player's own place, fewest turns first.
+			// The ranked dungeons (heroic, term and tier dungeons with a "ranking" type): each one's
+			// leader and the player's own place, fewest turns first.
 			Game("rank/getRankDungeonList", call =>
 			{
 				JsonArray dungeonRanks = new JsonArray();
-				foreach (JsonNode dungeon in Sheet("dungeonInfo").Where(r => !string.IsNullOrEmpty(StrOf(r, "ranking"))))
+				foreach (string type in new[] { "heroic", "term", "tier" })
+				foreach (JsonNode dungeon in Sheet(type + "DungeonInfo").Where(r => !string.IsNullOrEmpty(StrOf(r, "ranking"))))
 				{
 					long code = LongOf(dungeon, "code");
 					List<User> ranked = DungeonRanking(code);
@@ -497,7 +507,7 @@ namespace GameServer
 					{
 						["dungeonCode"] = code,
 						["state"] = "current",
-						["dungeonType"] = StrOf(dungeon, "dungeonType") ?? "normal",
+						["dungeonType"] = type,
 						["rankType"] = StrOf(dungeon, "ranking"),
 						["userRank"] = ranked.IndexOf(call.User) + 1,
 						["userScore"] = call.User.DungeonTurns.ContainsKey(code) ? call.User.DungeonTurns[code] : 0,
@@ -512,7 +522,7 @@ namespace GameServer
 						entry["rankerCharacterLevel"] = LongOf(leader, "characterLevel");
 						entry["rankerCharacterGrade"] = LongOf(leader, "characterGrade");
 					}
-					dungeonRanks.Add(entry);
+				dungeonRanks.Add(entry);
 				}
 				return new JsonObject { ["dungeonRanks"] = dungeonRanks, ["ranks"] = new JsonArray(), ["previousRanks"] = new JsonArray() };
 			});

@@ -61,6 +61,11 @@ namespace GameServer
 				SeedAccount(user);
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
+				// The dungeons this account has cleared (Player.LoadDungeonProcess).
+				JsonArray cleared = new JsonArray();
+				foreach (long code in user.ClearedDungeons.Distinct())
+					cleared.Add(new JsonObject { ["dungeonCode"] = code, ["clearState"] = "clear" });
+				result["dungeonProcess"] = new JsonObject { ["normal"] = cleared };
 				result["user"]["guildId"] = user.GuildId;
 				result["user"]["guildJoinTimestamp"] = user.GuildJoinTimestamp;
 				result["user"]["guildExitTimestamp"] = user.GuildExitTimestamp;
@@ -75,6 +80,7 @@ namespace GameServer
 			AddDungeonRoutes();
 			AddExploreRoutes();
 			AddShopRoutes();
+			AddEquipRoutes();
 			AddUserPageRoutes();
 			AddBoardRoutes();
 			AddGuildRoutes();
@@ -300,8 +306,9 @@ namespace GameServer
 				if (!State.Users.Values.Any(u => u.ClearedDungeons.Contains(code)))
 					BroadcastFirstClear(call.User, code);
 				call.User.ClearedDungeons.Add(code);
+				RecordDungeonTurns(call.User, code, call.Int("turnCount"));
 				reward["timeElasped"] = NowMillis() - LongOf(dungeon, "startTimestamp");
-				reward["itemChanges"] = new JsonObject();
+				reward["itemChanges"] = ItemChanges();
 				call.User.Dungeon = null;
 				return reward;
 			});
@@ -559,6 +566,198 @@ namespace GameServer
 			return state;
 		}
 
+		// ---- equipment: enhancing, re-rolling an option or the smelt levels --------------------
+
+		private void AddEquipRoutes()
+		{
+			// Season 1: one level for a spare copy of the same equipment, or for the grade's dust
+			// (equipGradeInfo enhanceDust [code, count] x ceil(level / 10) x dustCountModifier);
+			// the gold is ceil(level / 10) x goldCost of the next level's equipEnhanceInfo. The
+			// odds of an enhance are the real server's own: this one has none, every try succeeds.
+			Game("equip/enhance", call =>
+			{
+				JsonObject equip = FindItem(call.User, call.Str("itemId"));
+				JsonNode info = Row("equipInfo", LongOf(equip, "itemCode"));
+				int count = IntOf(equip, "intensionCount");
+				JsonNode grade = Sheet("equipGradeInfo").FirstOrDefault(r => StrOf(r, "code") == StrOf(info, "equipGrade"));
+				JsonNode enhance = Row("equipEnhanceInfo", count + 1);
+				if (info == null || grade == null || enhance == null || count >= IntOf(grade, "maxEnhance"))
+					throw new GameError("invalidParameter", "the equipment cannot be enhanced further");
+				int tens = (int)Math.Ceiling(IntOf(info, "equipLevel") / 10.0);
+				int gold = EnhanceGold(call.User, tens * IntOf(enhance, "goldCost"));
+
+				JsonObject changes = ItemChanges();
+				string sourceId = call.Str("sourceItemId");
+				if (sourceId != null)
+				{
+					JsonObject source = FindItem(call.User, sourceId);
+					if (sourceId == StrOf(equip, "itemId") || LongOf(source, "itemCode") != LongOf(equip, "itemCode") || IntOf(source, "locked") != 0 || IsWorn(call.User, sourceId))
+						throw new GameError("invalidParameter", "not a spare copy: " + sourceId);
+					MergeChanges(changes, TakeItem(call.User, source));
+				}
+				else
+				{
+					foreach (JsonNode pair in grade["enhanceDust"] as JsonArray ?? new JsonArray())
+						MergeChanges(changes, TakeItems(call.User, pair[0].GetValue<long>(), (int)(pair[1].GetValue<int>() * (float)(tens * IntOf(enhance, "dustCountModifier")))));
+				}
+				if (call.Bool("useBoostItem"))
+					MergeChanges(changes, TakeItems(call.User, Config("equipEnhanceBoostItemCode", 0), 1));
+				Spend(call.User, "gold", gold);
+				equip["intensionCount"] = count + 1;
+				return EnhanceReply(call.User, equip, changes, gold);
+			});
+
+			// Season 2: experience from the materials (equipInfo materialExp, more for enhanced ones
+			// and for copies of the same equipment, configInfo enhanceRatio / sameEquipRatio; a
+			// fortune equipment gives fortuneEquipExp; a boost multiplies by equipBosterRatio); the
+			// level is the last equipEnhanceInfoS2 row whose enhanceExp the stacked experience
+			// reaches. The gold is the level's enchanceStatInfo goldCost + level x goldCostIncrease.
+			Game("equip/enhanceS2", call =>
+			{
+				JsonObject equip = FindItem(call.User, call.Str("equipId"));
+				JsonNode info = Row("equipInfo", LongOf(equip, "itemCode"));
+				int count = IntOf(equip, "intensionCount");
+				JsonNode stat = Sheet("enchanceStatInfo").FirstOrDefault(r => IntOf(r, "level") == IntOf(info, "equipLevel"));
+				if (info == null || stat == null || count >= IntOf(stat, "maxEnchance"))
+					throw new GameError("invalidParameter", "the equipment cannot be enhanced further");
+				int gold = EnhanceGold(call.User, IntOf(stat, "goldCost") + count * IntOf(stat, "goldCostIncrease"));
+
+				JsonObject changes = ItemChanges();
+				double exp = 0;
+				foreach (JsonNode id in call.Body["materials"] as JsonArray ?? new JsonArray())
+				{
+					JsonObject material = FindItem(call.User, id.GetValue<string>());
+					if (StrOf(material, "itemId") == StrOf(equip, "itemId") || IntOf(material, "locked") != 0 || IsWorn(call.User, StrOf(material, "itemId")))
+						throw new GameError("invalidParameter", "not a material: " + StrOf(material, "itemId"));
+					int materialExp = IntOf(Row("equipInfo", LongOf(material, "itemCode")), "materialExp");
+					exp += Math.Ceiling((materialExp + materialExp * IntOf(material, "intensionCount") * Config("enhanceRatio", 0) / 100.0)
+						* (LongOf(material, "itemCode") == LongOf(equip, "itemCode") ? Config("sameEquipRatio", 100) / 100.0 : 1));
+					MergeChanges(changes, TakeItem(call.User, material));
+				}
+				foreach (JsonNode code in call.Body["fortuneEquips"] as JsonArray ?? new JsonArray())
+				{
+					MergeChanges(changes, TakeItems(call.User, code.GetValue<long>(), 1));
+					exp += Config("fortuneEquipExp", 0);
+				}
+				if (call.Bool("boost") || call.Bool("boostItem"))
+					exp = Math.Ceiling(exp * Config("equipBosterRatio", 100) / 100.0);
+				if (call.Bool("boostItem"))
+					MergeChanges(changes, TakeItems(call.User, Config("equipEnhanceBoostItemCode", 0), 1));
+				Spend(call.User, "gold", gold);
+				int stacked = IntOf(equip, "intensionExp") + (int)exp;
+				equip["intensionExp"] = stacked;
+				foreach (JsonNode row in Sheet("equipEnhanceInfoS2").OrderBy(r => LongOf(r, "code")))
+					if (stacked >= IntOf(row, "enhanceExp") && LongOf(row, "code") <= IntOf(stat, "maxEnchance"))
+						equip["intensionCount"] = Math.Max(IntOf(equip, "intensionCount"), (int)LongOf(row, "code"));
+				return EnhanceReply(call.User, equip, changes, gold);
+			});
+
+			// One option of the equipment gets another stat: one of the smeltStatInfo row of the
+			// equipment's level that the other two options lack; its smelt levels stay. The gems are
+			// the optionResetGem of the smeltResetInfo row of the next reset (the last row after).
+			Game("equip/resetOption", call =>
+			{
+				JsonObject equip = FindItem(call.User, call.Str("equipId"));
+				int index = call.Int("index");
+				if (index < 0 || index > 2)
+					throw new GameError("invalidParameter", "no option " + index);
+				JsonObject stats = Sheet("smeltStatInfo").OfType<JsonObject>().LastOrDefault(r => IntOf(r, "level") == IntOf(Row("equipInfo", LongOf(equip, "itemCode")), "equipLevel"));
+				List<string> held = new List<string>();
+				for (int i = 1; i <= 3; i++)
+					held.Add((StrOf(equip, "option" + i + "Stat") ?? "").ToLowerInvariant());
+				List<string> choices = stats == null ? new List<string>() : stats.Where(p => p.Key != "code" && p.Key != "level" && IntOf(stats, p.Key) > 0 && !held.Contains(p.Key.ToLowerInvariant())).Select(p => p.Key).ToList();
+				if (choices.Count == 0)
+					throw new GameError("invalidParameter", "no other option for this equipment");
+				int gems = SmeltResetRow(IntOf(equip, "optionResetCnt") + 1, "optionResetGem");
+				Spend(call.User, "gem", gems);
+				equip["option" + (index + 1) + "Stat"] = choices[m_random.Next(choices.Count)];
+				equip["optionResetCnt"] = IntOf(equip, "optionResetCnt") + 1;
+				return SmeltReply(call.User, equip, gems);
+			});
+
+			// The smelt levels of the three options are dealt out again at random: each level keeps
+			// its value, the options it falls to change. The gems are the next reset's smeltResetGem.
+			Game("equip/resetSmelt", call =>
+			{
+				JsonObject equip = FindItem(call.User, call.Str("equipId"));
+				List<int> levels = new List<int>();
+				for (int i = 1; i <= 3; i++)
+					levels.AddRange((equip["option" + i + "Value"] as JsonArray ?? new JsonArray()).Select(v => v.GetValue<int>()));
+				int gems = SmeltResetRow(IntOf(equip, "smeltResetCnt") + 1, "smeltResetGem");
+				Spend(call.User, "gem", gems);
+				JsonArray[] dealt = { new JsonArray(), new JsonArray(), new JsonArray() };
+				foreach (int value in levels.OrderBy(v => m_random.Next()))
+					dealt[m_random.Next(3)].Add(value);
+				for (int i = 1; i <= 3; i++)
+				{
+					equip["option" + i + "Value"] = dealt[i - 1];
+					equip["option" + i + "Cnt"] = dealt[i - 1].Count;
+				}
+				equip["smeltResetCnt"] = IntOf(equip, "smeltResetCnt") + 1;
+				return SmeltReply(call.User, equip, gems);
+			});
+		}
+
+		/// <summary>An enhance's gold less the VIP rank's equipEnhanceCostDiscount percent (rounded up).</summary>
+		private int EnhanceGold(User user, int gold)
+		{
+			int discount = IntOf(VipRow(user), "equipEnhanceCostDiscount");
+			return discount == 0 ? gold : (int)Math.Ceiling((100 - discount) / 100.0 * gold);
+		}
+
+		/// <summary>The smeltResetInfo price of the n-th reset (rows by code; past the last row, the last).</summary>
+		private int SmeltResetRow(int count, string key)
+		{
+			List<JsonNode> rows = Sheet("smeltResetInfo").OrderBy(r => LongOf(r, "code")).ToList();
+			if (rows.Count == 0)
+				return 0;
+			return IntOf(count > rows.Count ? rows[rows.Count - 1] : rows.FirstOrDefault(r => LongOf(r, "code") == count), key);
+		}
+
+		private static void MergeChanges(JsonObject into, JsonObject from)
+		{
+			foreach (KeyValuePair<string, JsonNode> list in from)
+				foreach (JsonNode entry in ((JsonArray)list.Value).ToList())
+				{
+					((JsonArray)list.Value).Remove(entry);
+					((JsonArray)into[list.Key]).Add(entry);
+				}
+		}
+
+		/// <summary>The hero wearing an item (a slot holding its id or the item), or null.</summary>
+		private static JsonObject Wearer(User user, string itemId)
+		{
+			return user.Characters.OfType<JsonObject>().FirstOrDefault(c => c.Any(slot => slot.Key != "characterId" &&
+				(slot.Value is JsonValue v && v.GetValueKind() == System.Text.Json.JsonValueKind.String && (string)v == itemId
+				|| slot.Value is JsonObject o && StrOf(o, "itemId") == itemId)));
+		}
+
+		private static JsonObject EnhanceReply(User user, JsonObject equip, JsonObject changes, int gold)
+		{
+			((JsonArray)changes["updateItems"]).Add(equip.DeepClone());
+			JsonObject wearer = Wearer(user, StrOf(equip, "itemId"));
+			return new JsonObject
+			{
+				["success"] = true,
+				["equip"] = equip.DeepClone(),
+				["character"] = wearer == null ? null : wearer.DeepClone(),
+				["itemChanges"] = changes,
+				["consumeResult"] = ConsumeResult(user, "gold", gold),
+			};
+		}
+
+		private static JsonObject SmeltReply(User user, JsonObject equip, int gems)
+		{
+			JsonObject wearer = Wearer(user, StrOf(equip, "itemId"));
+			return new JsonObject
+			{
+				["equip"] = equip.DeepClone(),
+				["character"] = wearer == null ? null : wearer.DeepClone(),
+				["itemChanges"] = ItemChanges(update: new JsonArray(equip.DeepClone())),
+				["consumeResult"] = ConsumeResult(user, "gem", gems),
+			};
+		}
+
 		// ---- gold draw, expansions, attendance -----------------------------------------------
 
 		private void AddShopRoutes()
@@ -680,7 +879,7 @@ namespace GameServer
 					// An item reward: rewardValue is the item code, rewardStack how many.
 					int stack = Math.Max(1, IntOf(step, "rewardStack"));
 					JsonObject item = AddItem(call.User, StrOf(step, "rewardType"), value, stack);
-					result["itemChanges"] = new JsonObject { ["addItems"] = new JsonArray(item.DeepClone()) };
+					result["itemChanges"] = ItemChanges(add: new JsonArray(item.DeepClone()));
 				}
 				return result;
 			});

@@ -1,8 +1,9 @@
-// Stand-in for the game's server: the screens of mail and friends, the lobby's status message
-// and VIP reward, the inventory's selling, locking and fusing, equipping, jewels, soul stones,
-// relics, skill books, the skin and token shops, rankings, boss raids and the abyss. Each answer
-// is derived from the account's state (User.Doc, the heroes and items of EndpointsUi1.cs, the
-// mails here) and from the design tables of the data set.
+// Stand-in for the game's server: the screens of mail and friends (accept, deny, partners), the
+// lobby's status message and VIP reward, the inventory's selling, locking and fusing, equipping,
+// unbinding, jewels, soul stones, relics, skill books, stamina by FP or potion, the hero, skin,
+// token and package shops, the abyss entry and the periodic dungeons' schedule. Each answer is
+// derived from the account's state (User.Doc, the heroes and items of EndpointsUi1.cs, the mails,
+// relics, skill books here) and from the design tables of the data set.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +21,18 @@ namespace GameServer
 		public JsonArray Relics = new JsonArray();
 		/// <summary>The skill books (skillBookId, characterId, itemCode: the scroll, level, exp).</summary>
 		public JsonArray SkillBooks = new JsonArray();
+		/// <summary>The abyss record (checkPointFloor, lastClearFloor, highestClearFloor, isTrying).</summary>
+		public JsonObject Abyss = new JsonObject { ["checkPointFloor"] = 0, ["lastClearFloor"] = 0, ["highestClearFloor"] = 0, ["isTrying"] = 0 };
+	}
+
+	public partial class State
+	{
+		/// <summary>
+		/// The periodic dungeons' opening times the operators set (id, dungeonGroupCode: a
+		/// periodicDungeonGroup row, sequence: the day 0-3, startTimestamp, endTimestamp: UTC ms);
+		/// every sign-in reply carries them (dungeonInfo.periodicDungeons).
+		/// </summary>
+		public readonly JsonArray PeriodicDungeons = new JsonArray();
 	}
 
 	public partial class Server
@@ -33,14 +46,25 @@ namespace GameServer
 			AddUi2UpgradeRoutes();
 			AddUi2SkillRoutes();
 			AddUi2ShopRoutes();
+			AddUi2StaminaRoutes();
+			AddUi2EquipRoutes();
+			AddUi2AbyssRoutes();
+			AddUi2JewelRoutes();
 			SigninResult += (user, result) =>
 			{
 				result["relics"] = user.Relics.DeepClone();
+				result["abyss"] = user.Abyss.DeepClone();
 				// One entry a hero: {characterId, skillBook: [its books]}.
 				JsonArray books = new JsonArray();
 				foreach (IGrouping<string, JsonObject> hero in user.SkillBooks.OfType<JsonObject>().GroupBy(b => StrOf(b, "characterId")))
 					books.Add(new JsonObject { ["characterId"] = hero.Key, ["skillBook"] = new JsonArray(hero.Select(b => (JsonNode)b.DeepClone()).ToArray()) });
 				result["skillBooks"] = books;
+				result["dungeonInfo"] = new JsonObject
+				{
+					["heroicDungeonResetTimestamp"] = (long)result["resetTimestamp"],
+					["periodicDungeons"] = State.PeriodicDungeons.DeepClone(),
+					["termDungeons"] = new JsonArray(),
+				};
 			};
 		}
 
@@ -310,6 +334,54 @@ namespace GameServer
 					["itemChanges"] = ItemChanges(delete: deleted),
 					["rewardResult"] = RewardResult(call.User, "gold", gold),
 				};
+			});
+
+			// Fuses equipment (and jewels) into dust: each item ceil(ceil(level / 10) x the grade's
+			// fuseItemValue) x its dustRatio (equipGradeInfo, equipInfo), summed per grade (common and
+			// rare together) into the dust item of that grade (itemInfo itemType dust). Worn or
+			// locked items refuse the whole fusion.
+			Game("equip/fuseMulti", call =>
+			{
+				User me = call.User;
+				List<JsonObject> items = new List<JsonObject>();
+				foreach (string list in new[] { "items", "jewels" })
+					foreach (JsonNode id in call.Body[list] as JsonArray ?? new JsonArray())
+						items.Add(FindItem(me, (string)id));
+				if (items.Any(i => IntOf(i, "locked") != 0 || IsWorn(me, StrOf(i, "itemId"))))
+					throw new GameError("invalidParameter", "item not for fusing");
+				Dictionary<string, int> dust = new Dictionary<string, int>();
+				JsonArray deleted = new JsonArray();
+				foreach (JsonObject item in items)
+				{
+					JsonNode spec = StrOf(item, "itemType") == "equip" ? Row("equipInfo", LongOf(item, "itemCode")) : null;
+					if (spec != null)
+					{
+						string grade = (StrOf(spec, "equipGrade") ?? "").ToLowerInvariant();
+						JsonNode gradeInfo = Sheet("equipGradeInfo").FirstOrDefault(r => (StrOf(r, "code") ?? "").ToLowerInvariant() == grade);
+						double levels = Math.Ceiling(IntOf(spec, "equipLevel") * 0.1);
+						double value = Math.Ceiling(levels * (gradeInfo != null && gradeInfo["fuseItemValue"] is JsonValue fuse ? fuse.GetValue<double>() : 0));
+						string bucket = grade == "rare" ? "common" : grade;
+						dust[bucket] = (dust.TryGetValue(bucket, out int had) ? had : 0) + (int)Math.Round(value * IntOf(spec, "dustRatio"));
+					}
+					me.Items.Remove(item);
+					deleted.Add(new JsonObject { ["itemId"] = StrOf(item, "itemId") });
+				}
+				JsonObject changes = ItemChanges(delete: deleted);
+				foreach (KeyValuePair<string, int> made in dust.Where(d => d.Value > 0))
+				{
+					long code = Sheet("itemInfo").Where(r => StrOf(r, "itemType") == "dust" && (StrOf(r, "grade") ?? "").ToLowerInvariant() == made.Key).Select(r => LongOf(r, "code")).FirstOrDefault();
+					if (code == 0)
+						continue;
+					JsonObject stack = me.Items.OfType<JsonObject>().FirstOrDefault(i => LongOf(i, "itemCode") == code);
+					if (stack == null)
+						((JsonArray)changes["addItems"]).Add(AddItem(me, "dust", code, made.Value).DeepClone());
+					else
+					{
+						stack["stack"] = IntOf(stack, "stack") + made.Value;
+						((JsonArray)changes["updateItems"]).Add(stack.DeepClone());
+					}
+				}
+				return new JsonObject { ["itemChanges"] = changes };
 			});
 
 			Game("inventory/lock", call => SetLocked(call.User, call.Str("itemId"), 1));
@@ -595,6 +667,86 @@ namespace GameServer
 					["consumeResult"] = ConsumeResult(me, "gold", cost),
 				};
 			});
+
+			Game("skill/enhance", call => NextGrade(call, false));
+			Game("skill/awake", call => NextGrade(call, true));
+
+			// scrollCount scrolls of a grade and type (scrollSynthesis row) for synthesisCost gold
+			// make one scroll drawn from the row's synthesis entries ([code, weight]).
+			Game("skill/synthesis", call =>
+			{
+				User me = call.User;
+				JsonNode row = Sheet("scrollSynthesis").FirstOrDefault(r => IntOf(r, "scrollGrade") == call.Int("targetSkillGrade") && StrOf(r, "type") == call.Str("targetSkillType"));
+				List<JsonObject> sources = (call.Body["sourceSkillId"] as JsonArray ?? new JsonArray()).Select(id => FindItem(me, (string)id)).ToList();
+				List<JsonArray> draws = (row == null ? new JsonArray() : row["synthesis"] as JsonArray ?? new JsonArray()).OfType<JsonArray>().Where(e => e.Count > 0).ToList();
+				if (row == null || draws.Count == 0 || sources.Count != IntOf(row, "scrollCount"))
+					throw new GameError("invalidParameter", "no synthesis");
+				Spend(me, "gold", IntOf(row, "synthesisCost"));
+				JsonArray deleted = new JsonArray();
+				foreach (JsonObject source in sources)
+				{
+					me.Items.Remove(source);
+					deleted.Add(new JsonObject { ["itemId"] = StrOf(source, "itemId") });
+				}
+				long total = draws.Sum(e => e.Count > 1 ? (long)e[1] : 1);
+				long roll = Random.Shared.NextInt64(total);
+				JsonArray drawn = draws.First(e => (roll -= e.Count > 1 ? (long)e[1] : 1) < 0);
+				JsonObject scroll = AddItem(me, "skill", (long)drawn[0], 1);
+				return new JsonObject
+				{
+					["itemChanges"] = ItemChanges(add: new JsonArray(scroll.DeepClone()), delete: deleted),
+					["consumeResult"] = ConsumeResult(me, "gold", IntOf(row, "synthesisCost")),
+				};
+			});
+		}
+
+		/// <summary>
+		/// A skill book's next grade (its scroll code + 100, at level 1): skill/enhance {skillBookId}
+		/// for a book at its last level, paying the scroll's enhanceCost gold and enhancer items;
+		/// skill/awake {skillBookId, sourceSkillId[]} for an awakenable book, paying awakenCost
+		/// gold and neededScrollCount scrolls.
+		/// </summary>
+		private JsonObject NextGrade(Call call, bool awake)
+		{
+			User me = call.User;
+			JsonObject book = FindSkillBook(me, call.Str("skillBookId"));
+			JsonNode spec = Row("skillScrollInfo", LongOf(book, "itemCode"));
+			long nextCode = LongOf(book, "itemCode") + 100;
+			if (spec == null || Row("skillScrollInfo", nextCode) == null)
+				throw new GameError("invalidParameter", "no next grade for " + LongOf(book, "itemCode"));
+			JsonObject changes = ItemChanges();
+			int cost;
+			if (awake)
+			{
+				List<JsonObject> sources = (call.Body["sourceSkillId"] as JsonArray ?? new JsonArray()).Select(id => FindItem(me, (string)id)).ToList();
+				if (!(spec["awakenable"] is JsonValue able && able.GetValueKind() == System.Text.Json.JsonValueKind.True) || sources.Count != IntOf(spec, "neededScrollCount"))
+					throw new GameError("invalidParameter", "cannot awake");
+				cost = IntOf(spec, "awakenCost");
+				Spend(me, "gold", cost);
+				foreach (JsonObject source in sources)
+				{
+					me.Items.Remove(source);
+					((JsonArray)changes["deleteItems"]).Add(new JsonObject { ["itemId"] = StrOf(source, "itemId") });
+				}
+			}
+			else
+			{
+				if (IntOf(book, "level") < IntOf(spec, "maxSkillLevel"))
+					throw new GameError("invalidParameter", "book not at its last level");
+				cost = IntOf(spec, "enhanceCost");
+				Spend(me, "gold", cost);
+				foreach (JsonArray enhancer in (spec["enhancer"] as JsonArray ?? new JsonArray()).OfType<JsonArray>())
+				{
+					JsonObject taken = TakeItems(me, (long)enhancer[0], (int)enhancer[1]);
+					foreach (string list in new[] { "updateItems", "deleteItems" })
+						foreach (JsonNode item in ((JsonArray)taken[list]).ToList())
+							((JsonArray)changes[list]).Add(item.DeepClone());
+				}
+			}
+			book["itemCode"] = nextCode;
+			book["level"] = 1;
+			book["exp"] = 0;
+			return new JsonObject { ["skillBook"] = book.DeepClone(), ["itemChanges"] = changes, ["consumeResult"] = ConsumeResult(me, "gold", cost) };
 		}
 
 		/// <summary>Sets the hero's slots named in the edit object (null empties a slot).</summary>
@@ -734,6 +886,206 @@ namespace GameServer
 				me.Doc["nickname"] = nickname;
 				return new JsonObject { ["consumeResult"] = ConsumeResult(me, "gem", cost), ["user"] = new JsonObject { ["nickname"] = nickname } };
 			});
+		}
+
+		// ---- stamina by FP or potion (the gem ones are EndpointsUi1.cs's) ------------------------
+
+		private void AddUi2StaminaRoutes()
+		{
+			// A hero's stamina filled for the FP price of the account's VIP rank
+			// (vipBonusInfo.freeStaminaRecoverPrice), freeStaminaRecoverCount times a day.
+			Game("character/instantStaminaWithFp", call =>
+			{
+				User me = call.User;
+				JsonObject character = FindCharacter(me, call.Str("characterId"));
+				JsonNode vip = Sheet("vipBonusInfo").FirstOrDefault(r => IntOf(r, "vipRank") == VipRank(me));
+				long dayStart = new DateTimeOffset(DateTime.UtcNow.Date).ToUnixTimeMilliseconds();
+				int used = LongOf(me.Doc, "freeStaminaTimestamp") < dayStart ? 0 : IntOf(me.Doc, "freeStaminaCount");
+				if (vip == null || used >= IntOf(vip, "freeStaminaRecoverCount"))
+					throw new GameError("invalidParameter", "no FP recharge left today");
+				int cost = IntOf(vip, "freeStaminaRecoverPrice");
+				Spend(me, "fp", cost);
+				me.Doc["freeStaminaCount"] = used + 1;
+				me.Doc["freeStaminaTimestamp"] = NowMillis();
+				FillStamina(character);
+				return new JsonObject
+				{
+					["consumeResult"] = ConsumeResult(me, "fp", cost),
+					["staminaResult"] = new JsonArray(StaminaResult(character)),
+					["freeStaminaCount"] = used + 1,
+					["freeStaminaTimestamp"] = NowMillis(),
+				};
+			});
+
+			// A stamina potion of the bag (shopStaminaPotionInfo by itemCode): its amount for one
+			// hero (characterId), or for every hero when its effectRange is "all".
+			Game("character/instantStaminaWithPotion", call =>
+			{
+				User me = call.User;
+				JsonNode potion = Sheet("shopStaminaPotionInfo").FirstOrDefault(r => LongOf(r, "itemCode") == call.Long("itemCode"));
+				if (potion == null)
+					throw new GameError("invalidParameter", "no potion " + call.Long("itemCode"));
+				List<JsonObject> heroes = StrOf(potion, "effectRange") == "all" ? me.Characters.OfType<JsonObject>().ToList() : new List<JsonObject> { FindCharacter(me, call.Str("characterId")) };
+				JsonObject changes = TakeItems(me, call.Long("itemCode"), 1);
+				JsonArray staminaResult = new JsonArray();
+				foreach (JsonObject hero in heroes)
+				{
+					hero["lastStamina"] = IntOf(hero, "lastStamina") + IntOf(potion, "amount");
+					hero["lastConsumeTimestamp"] = NowMillis();
+					staminaResult.Add(StaminaResult(hero));
+				}
+				return new JsonObject { ["consumeResult"] = ConsumeResult(me, "gold", 0), ["staminaResult"] = staminaResult, ["itemChanges"] = changes };
+			});
+		}
+
+		// ---- equipment: unbinding ----------------------------------------------------------------
+
+		private void AddUi2EquipRoutes()
+		{
+			// Frees a bound item (bindState 1) not worn by a hero, for the gem cost of its grade
+			// (the equipGradeInfo row whose code is the grade: clearBindType "gem", clearBindCost).
+			Game("equip/unbind", call =>
+			{
+				User me = call.User;
+				JsonObject item = FindItem(me, call.Str("itemId"));
+				if (IntOf(item, "bindState") != 1 || IsWorn(me, StrOf(item, "itemId")))
+					throw new GameError("invalidParameter", "item not unbindable " + StrOf(item, "itemId"));
+				string grade = (StrOf(Row("equipInfo", LongOf(item, "itemCode")), "equipGrade") ?? "").ToLowerInvariant();
+				JsonNode gradeInfo = Sheet("equipGradeInfo").FirstOrDefault(r => (StrOf(r, "code") ?? "").ToLowerInvariant() == grade);
+				int cost = gradeInfo != null && StrOf(gradeInfo, "clearBindType") == "gem" ? IntOf(gradeInfo, "clearBindCost") : 0;
+				Spend(me, "gem", cost);
+				item["bindState"] = 0;
+				item.Remove("bindId");
+				return new JsonObject { ["consumeResult"] = ConsumeResult(me, "gem", cost), ["itemChanges"] = ItemChanges(update: new JsonArray(item.DeepClone())) };
+			});
+		}
+
+		// ---- the abyss ---------------------------------------------------------------------------
+
+		private void AddUi2AbyssRoutes()
+		{
+			// Entering with heroes of the account: a new run id, the party, and the account's abyss
+			// record (its checkpoint floor is where the run starts).
+			Game("abyss/enter", call =>
+			{
+				JsonArray party = new JsonArray();
+				foreach (JsonNode id in call.Body["characters"] as JsonArray ?? new JsonArray())
+					party.Add(StrOf(FindCharacter(call.User, (string)id), "characterId"));
+				if (party.Count == 0)
+					throw new GameError("invalidParameter", "no party");
+				call.User.Abyss["isTrying"] = call.Bool("isTrying") ? 1 : 0;
+				return new JsonObject
+				{
+					["dungeonId"] = State.NewId(),
+					["timestamp"] = NowMillis(),
+					["charList"] = party,
+					["abyss"] = call.User.Abyss.DeepClone(),
+				};
+			});
+		}
+
+		// ---- jewels (luxury items) in equipment, and their combining ------------------------------
+
+		private void AddUi2JewelRoutes()
+		{
+			// A jewel of the bag set into an equipment item (its jewelCode), for the fusion gold of
+			// the jewel's type and grade (luxuryAdvanceInfo luxuryFusionGold); a jewel already in it
+			// goes back to the bag. equip/jewel is the older jewel table's (jewelInfo jewelFusionCost).
+			Game("luxury/equip", call => SetJewel(call, call.Long("luxuryCode"), "luxuryInfo"));
+			Game("equip/jewel", call => SetJewel(call, call.Long("jewelCode"), "jewelInfo"));
+
+			// Takes the jewel out of an equipment item back into the bag, for its clear gem cost
+			// (luxuryAdvanceInfo luxuryClearBindGem).
+			Game("luxury/unEquip", call =>
+			{
+				User me = call.User;
+				JsonObject equip = FindItem(me, call.Str("equipId"));
+				long code = LongOf(equip, "jewelCode");
+				if (code <= 0)
+					throw new GameError("invalidParameter", "no jewel in " + StrOf(equip, "itemId"));
+				int cost = IntOf(JewelLevel(code), "luxuryClearBindGem");
+				Spend(me, "gem", cost);
+				equip.Remove("jewelCode");
+				return JewelReply(me, equip, JewelBack(me, code, null, "luxury"), "gem", cost);
+			});
+
+			// Combines luxuryAdvanceValue jewels of a code (times amount) into as many of its
+			// advanceCode, for luxuryAdvanceGold gold each.
+			Game("luxury/enhance", call =>
+			{
+				User me = call.User;
+				long code = call.Long("luxuryCode");
+				JsonNode spec = Row("luxuryInfo", code);
+				JsonNode level = JewelLevel(code);
+				int times = Math.Max(1, call.Int("amount"));
+				if (spec == null || LongOf(spec, "advanceCode") <= 0 || level == null)
+					throw new GameError("invalidParameter", "jewel " + code + " does not advance");
+				int cost = IntOf(level, "luxuryAdvanceGold") * times;
+				JsonObject changes = TakeItems(me, code, IntOf(level, "luxuryAdvanceValue") * times);
+				Spend(me, "gold", cost);
+				JsonObject made = me.Items.OfType<JsonObject>().FirstOrDefault(i => LongOf(i, "itemCode") == LongOf(spec, "advanceCode"));
+				if (made == null)
+					((JsonArray)changes["addItems"]).Add(AddItem(me, "luxury", LongOf(spec, "advanceCode"), times).DeepClone());
+				else
+				{
+					made["stack"] = IntOf(made, "stack") + times;
+					((JsonArray)changes["updateItems"]).Add(made.DeepClone());
+				}
+				return new JsonObject { ["itemChanges"] = changes, ["consumeResult"] = ConsumeResult(me, "gold", cost) };
+			});
+		}
+
+		private JsonObject SetJewel(Call call, long code, string sheet)
+		{
+			User me = call.User;
+			JsonObject equip = FindItem(me, call.Str("equipId"));
+			int cost = sheet == "jewelInfo" ? IntOf(Row("jewelInfo", code), "jewelFusionCost") : IntOf(JewelLevel(code), "luxuryFusionGold");
+			JsonObject changes = TakeItems(me, code, 1);
+			Spend(me, "gold", cost);
+			long old = LongOf(equip, "jewelCode");
+			if (old > 0)
+				JewelBack(me, old, changes, sheet == "jewelInfo" ? "jewel" : "luxury");
+			equip["jewelCode"] = code;
+			return JewelReply(me, equip, changes, "gold", cost);
+		}
+
+		/// <summary>The luxuryAdvanceInfo row of a jewel's type and grade (luxuryInfo).</summary>
+		private JsonNode JewelLevel(long code)
+		{
+			JsonNode spec = Row("luxuryInfo", code);
+			return spec == null ? null : Sheet("luxuryAdvanceInfo").FirstOrDefault(r => IntOf(r, "luxuryType") == IntOf(spec, "luxuryType") && IntOf(r, "luxuryGrade") == IntOf(spec, "luxuryGrade"));
+		}
+
+		/// <summary>One jewel of a code back into the bag (onto its stack if there is one).</summary>
+		private JsonObject JewelBack(User user, long code, JsonObject changes, string itemType)
+		{
+			changes = changes ?? ItemChanges();
+			JsonObject stack = user.Items.OfType<JsonObject>().FirstOrDefault(i => LongOf(i, "itemCode") == code);
+			if (stack == null)
+				((JsonArray)changes["addItems"]).Add(AddItem(user, itemType, code, 1).DeepClone());
+			else
+			{
+				stack["stack"] = IntOf(stack, "stack") + 1;
+				((JsonArray)changes["updateItems"]).Add(stack.DeepClone());
+			}
+			return changes;
+		}
+
+		/// <summary>
+		/// The reply of a jewel change: the equipment item in itemChanges (as "updateItems", and as
+		/// "update", the list the jewel requests rebuild the item from), its wearer, the cost.
+		/// </summary>
+		private JsonObject JewelReply(User user, JsonObject equip, JsonObject changes, string resource, int cost)
+		{
+			((JsonArray)changes["updateItems"]).Add(equip.DeepClone());
+			changes["update"] = new JsonArray(equip.DeepClone());
+			JsonObject wearer = user.Characters.OfType<JsonObject>().FirstOrDefault(c => c.Any(slot => slot.Value is JsonValue v && v.GetValueKind() == System.Text.Json.JsonValueKind.String && (string)v == StrOf(equip, "itemId")));
+			return new JsonObject
+			{
+				["itemChanges"] = changes,
+				["consumeResult"] = ConsumeResult(user, resource, cost),
+				["character"] = wearer == null ? null : wearer.DeepClone(),
+			};
 		}
 	}
 }

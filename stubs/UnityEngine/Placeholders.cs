@@ -6,7 +6,7 @@
 //   - when one of its scripts awakes, its null serialized fields (public or [SerializeField], not [HideInInspector]) of a
 //     GameObject or concrete component type get a blank child object named after the field (holding a blank
 //     component of that type), null arrays and lists get empty ones, null strings "" and null [Serializable] class
-//     fields a new instance (as Unity's loader gives); the resource pool's marker is never added on request.
+//     fields and array elements a new instance (as Unity's loader gives); the resource pool's marker is never added on request.
 // Blank children count one level deeper; scripts on placeholders at depth MaxFillDepth or more get no filled fields.
 using System;
 using System.Collections;
@@ -64,6 +64,12 @@ namespace UnityEngine
 			return child;
 		}
 
+		// A [Serializable] class that Unity's loader makes an instance of for a serialized field or array element.
+		static bool Creatable(Type t)
+		{
+			return t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
+		}
+
 		internal static void Fill(MonoBehaviour mb)
 		{
 			GameObject go = mb.m_gameObject;
@@ -80,12 +86,16 @@ namespace UnityEngine
 						GameObject child = NewChild(go, f.Name, go.m_placeholder + 1, ft == typeof(GameObject) ? null : ft);
 						f.SetValue(mb, ft == typeof(GameObject) ? (object)child : child.FindComponent(ft));
 					}
+					else if (v is Array arr && Creatable(ft.GetElementType()))
+					{
+						for (int i = 0; i < arr.Length; i++)
+							if (arr.GetValue(i) == null) arr.SetValue(Activator.CreateInstance(ft.GetElementType()), i);
+					}
 					else if (v != null) continue;
 					else if (ft.IsArray) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(ft));
 					else if (ft == typeof(string)) f.SetValue(mb, "");
-					else if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-						f.SetValue(mb, Activator.CreateInstance(ft));
+					else if (Creatable(ft)) f.SetValue(mb, Activator.CreateInstance(ft));
 				}
 		}
 	}

@@ -1532,7 +1532,7 @@ namespace Corgi.GameLogic
                         // any character's book matching both Code and Id.
                         foreach (var skillBook in charItem.Skills)
                         {
-                            if (skillBook.Code == Code)
+                            if (skillBook != null && skillBook.Code == Code)
                             {
                                 _skillBook = skillBook;
                                 break;
@@ -1547,7 +1547,7 @@ namespace Corgi.GameLogic
                             {
                                 foreach (var book in chara.Skills)
                                 {
-                                    if (book.Code == Code && book.Id == Id)
+                                    if (book != null && book.Code == Code && book.Id == Id)
                                     {
                                         _skillBook = book;
                                         isFind = true;

@@ -1880,8 +1880,8 @@ namespace Corgi.GameLogic {
         }
 
         /// <summary>
-        /// Reduces damage by armor and heals by spell resist, both on the curve amount * (1 - v /
-        /// (v + 1000)). Returns false, leaving the amount unchanged, for non-active components or
+        /// Reduces physical damage by armor and magical damage by spell resist, both on the curve
+        /// amount * (1 - v / (v + 1000)). Returns false, leaving the amount unchanged, for non-active components or
         /// when defence is ignored.
         /// </summary>
         public virtual bool ApplyDefence(SkillOutputActive output, IUnit caster)
@@ -1917,7 +1917,7 @@ namespace Corgi.GameLogic {
             }
             else if (activeComp.AmountType == ActiveAmountType.Magical)
             {
-                // Heals are scaled by SpellResist on the same curve.
+                // Magical damage is scaled by SpellResist on the same curve.
                 int resist = this.SpellResist;
                 resist = (int)this.ApplyEnhance(EnhanceType.SpellResist, (float)resist);
                 if (caster.UnitType == UnitType.Character)

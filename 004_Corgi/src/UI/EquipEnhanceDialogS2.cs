@@ -696,7 +696,7 @@ namespace Corgi.UI
 						{
 							idList.Add(item.Id);
 						}
-						else if (item.ItemType == InventoryItemType.Equip)
+						else if (item.ItemType == InventoryItemType.FortuneEquip)
 						{
 							makerEquipCode.Add(item.Code);
 						}

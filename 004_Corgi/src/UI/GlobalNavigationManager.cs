@@ -1279,7 +1279,7 @@ namespace Corgi.UI
 			// 텔레포트 동안만 막음
 			TutorialManager.Instance.PauseEnabledTutorial = false; 
 			
-			GuideManager.Instance.DispatchGuideEvent(GuideEventType.MoveToWorldmap, GamePhaseManager.Instance.ActiveSeasonType.ToString(), GamePhaseManager.Instance.ActiveWorldmapType.ToString());
+			GuideManager.Instance.DispatchGuideEvent(GuideEventType.WorldmapOpenComplete, GamePhaseManager.Instance.ActiveSeasonType.ToString(), GamePhaseManager.Instance.ActiveWorldmapType.ToString());
 			
 			if(GlobalUI.instance.uiGlobalCover)
 				GlobalUI.instance.uiGlobalCover.Close();

@@ -654,7 +654,7 @@ namespace Corgi.UI
         {
             if (Singleton<GuideManager>.Instance.IsGuideDone(_guideCode))
             {
-                var tutorialPopupManager = Singleton<TutorialManager>.Instance.GetTutorialPopupManager(TutorialPopupType.Full);
+                var tutorialPopupManager = Singleton<TutorialManager>.Instance.GetTutorialPopupManager(TutorialPopupType.Sequencial);
                 if (tutorialPopupManager != null && tutorialPopupManager.State != TutorialState.Stop)
                 {
                     return false;

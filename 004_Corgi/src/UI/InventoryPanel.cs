@@ -308,8 +308,6 @@ namespace Corgi.UI
                 case InventorySortType.All:
                     return true;
                 case InventorySortType.Skill:
-                // The skill enhance dialog's materials: the skill scrolls.
-                case InventorySortType.SortByItemType:
                     return item.ItemType == InventoryItemType.Skill;
                 case InventorySortType.ETC:
                     return item.ItemType != InventoryItemType.Equip && item.ItemType != InventoryItemType.Skill;

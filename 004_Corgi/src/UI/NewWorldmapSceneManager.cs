@@ -2031,7 +2031,7 @@ namespace Corgi.UI
                 MonoSingleton<GlobalUI>.instance.uiLoadingDoor.OpenDoor();
             }
 
-			GuideManager.Instance.DispatchGuideEvent(GuideEventType.SEASON_CHANGED, new string[] { _gamePhaseManager.ActiveSeasonType.ToString() , _gamePhaseManager.ActiveWorldmapType.ToString() });
+			GuideManager.Instance.DispatchGuideEvent(GuideEventType.WorldmapOpenComplete, new string[] { _gamePhaseManager.ActiveSeasonType.ToString() , _gamePhaseManager.ActiveWorldmapType.ToString() });
 			m_loadingS2 = false;
 		}
 
@@ -2119,7 +2119,7 @@ namespace Corgi.UI
                 shield.OnTransformNormal();
             }
 
-			GuideManager.Instance.DispatchGuideEvent(GuideEventType.SEASON_CHANGED, new string[] { _gamePhaseManager.ActiveSeasonType.ToString() , _gamePhaseManager.ActiveWorldmapType.ToString() });
+			GuideManager.Instance.DispatchGuideEvent(GuideEventType.WorldmapOpenComplete, new string[] { _gamePhaseManager.ActiveSeasonType.ToString() , _gamePhaseManager.ActiveWorldmapType.ToString() });
 			MonoSingleton<GlobalUI>.instance.uiLoadingDoor.OpenDoor();
         }
         
@@ -2652,7 +2652,7 @@ namespace Corgi.UI
 				SetPartySelectPopup();
 			}
 
-			GuideManager.Instance.AddGuideCondition(Corgi.GuideConditionType.DUNGEON_PLAY, new string[] { dungeonCode.ToString() });
+			GuideManager.Instance.AddGuideCondition(Corgi.GuideConditionType.DungeonSelect, new string[] { dungeonCode.ToString() });
         }
 
         public void OnClickExploreGroupButton()

@@ -258,7 +258,7 @@ namespace Corgi.UI
             inventoryPanel.ResetSelectMode();
             // 선택 모드 세팅
             inventoryPanel.StartSelectMode(InventorySelectModeType.SkillEnhance, 5);
-            inventoryPanel.SetInventory(InventorySortType.SortByItemType, null);
+            inventoryPanel.SetInventory(InventorySortType.Skill, null);
             yield return null;
         }
 

@@ -56,7 +56,7 @@ namespace Corgi.UI
 		public override void Execute(TutorialPopupType popupType)
 		{
 			// Always uses the CONTENTS popup manager, whatever popupType is passed in.
-			TutorialPopupManager myManager = Singleton<TutorialManager>.Instance.GetTutorialPopupManager(TutorialPopupType.CONTENTS);
+			TutorialPopupManager myManager = Singleton<TutorialManager>.Instance.GetTutorialPopupManager(TutorialPopupType.Instant);
 			if (myManager != null)
 				myManager.StartPrologueS2();
 		}

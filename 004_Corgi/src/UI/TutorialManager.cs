@@ -402,14 +402,14 @@ namespace Corgi.UI
             // the fetch is tried again on the next call.
             switch (popupType)
             {
-                case TutorialPopupType.CONTENTS:
+                case TutorialPopupType.Instant:
                     {
                         if (_instantTutorialPopupManager == null)
                             _instantTutorialPopupManager = Singleton<GamePhaseManager>.Instance.GetInstantTutorialPopup();
                     }
                     return _instantTutorialPopupManager;
 
-                case TutorialPopupType.STORY:
+                case TutorialPopupType.Sequencial:
                 default:
                     {
                         if (_tutorialPopupManager == null)
@@ -496,10 +496,10 @@ namespace Corgi.UI
         {
             switch (popupType)
             {
-                case TutorialPopupType.CONTENTS:
+                case TutorialPopupType.Instant:
                     return GetTutorialChapter(_instantTutorialChapterIndex);
 
-                case TutorialPopupType.STORY:
+                case TutorialPopupType.Sequencial:
                 default:
                     return GetTutorialChapter(_tutorialChapterIndex);
             }
@@ -514,10 +514,10 @@ namespace Corgi.UI
             {
                 switch (popupType)
                 {
-                    case TutorialPopupType.CONTENTS:
+                    case TutorialPopupType.Instant:
                         return chapter.GetStep(_instantTutorialStepIndex);
 
-                    case TutorialPopupType.STORY:
+                    case TutorialPopupType.Sequencial:
                     default:
                         return chapter.GetStep(_tutorialStepIndex);
                 }
@@ -557,7 +557,7 @@ namespace Corgi.UI
 
         public bool IsAnyTutorialPopupPlaying()
         {
-            return (IsTutorialPopupPlaying(TutorialPopupType.STORY) || IsTutorialPopupPlaying(TutorialPopupType.CONTENTS));
+            return (IsTutorialPopupPlaying(TutorialPopupType.Sequencial) || IsTutorialPopupPlaying(TutorialPopupType.Instant));
         }
 
 
@@ -593,7 +593,7 @@ namespace Corgi.UI
             // A chapter index of -1 blocks the story tutorial.
             if (_configLoaded && _tutorialEnable && _tutorialChapterIndex != -1)
             {
-                TutorialPopupManager tutorialPopupManager = this.GetTutorialPopupManager(TutorialPopupType.STORY);
+                TutorialPopupManager tutorialPopupManager = this.GetTutorialPopupManager(TutorialPopupType.Sequencial);
                 if (tutorialPopupManager == null)
                     return false;
 
@@ -620,7 +620,7 @@ namespace Corgi.UI
 
             if (_configLoaded && _tutorialEnable)
             {
-                TutorialPopupManager tutorialPopupManager = this.GetTutorialPopupManager(TutorialPopupType.CONTENTS);
+                TutorialPopupManager tutorialPopupManager = this.GetTutorialPopupManager(TutorialPopupType.Instant);
                 if (tutorialPopupManager == null)
                     return false;
 
@@ -629,7 +629,7 @@ namespace Corgi.UI
                     return false;
 
                 // 스토리모드 튜토리얼이 활성화된 상태면 안됨.
-                TutorialPopupManager tutorialPopup = this.GetTutorialPopupManager(TutorialPopupType.STORY);
+                TutorialPopupManager tutorialPopup = this.GetTutorialPopupManager(TutorialPopupType.Sequencial);
                 if (tutorialPopup != null && tutorialPopup.State == TutorialState.Playing)
                     return false;
 
@@ -705,7 +705,7 @@ namespace Corgi.UI
         public void StopTutorial(TutorialPopupType popupType)
         {
             // Sets both instant indices to -1. A STORY stop changes nothing.
-            if (popupType == TutorialPopupType.CONTENTS)
+            if (popupType == TutorialPopupType.Instant)
                 _instantTutorialChapterIndex = _instantTutorialStepIndex = -1;
         }
 
@@ -715,7 +715,7 @@ namespace Corgi.UI
         {
             Debug.LogWarning("InterruptTutorial -> " + _tutorialChapterIndex);
 
-            if (popupType == TutorialPopupType.STORY)
+            if (popupType == TutorialPopupType.Sequencial)
             {
                 // The step index is left unchanged and nothing is saved here.
                 _tutorialChapterIndex = startChapter;
@@ -731,11 +731,11 @@ namespace Corgi.UI
         {
             switch (popupType)
             {
-                case TutorialPopupType.CONTENTS:
+                case TutorialPopupType.Instant:
                     _instantTutorialStepIndex++;
                     break;
 
-                case TutorialPopupType.STORY:
+                case TutorialPopupType.Sequencial:
                 default:
                     _tutorialStepIndex++;
                     break;
@@ -760,13 +760,13 @@ namespace Corgi.UI
         {
             switch (popupType)
             {
-                case TutorialPopupType.CONTENTS:
+                case TutorialPopupType.Instant:
                     _instantTutorialChapterIndex++;
                     _instantTutorialStepIndex = 0;
 
                     break;
 
-                case TutorialPopupType.STORY:
+                case TutorialPopupType.Sequencial:
                 default:
                     _tutorialChapterIndex++;
                     _tutorialStepIndex = 0;

@@ -146,7 +146,7 @@ namespace Corgi.UI
             // it on always restores the 3-line layout with the name label.
             if (!isStoryMode)
             {
-                if (_tutorialPopupType == TutorialPopupType.STORY)
+                if (_tutorialPopupType == TutorialPopupType.Sequencial)
                 {
                     if (characterNameLabel != null)
                     {
