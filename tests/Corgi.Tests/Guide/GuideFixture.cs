@@ -13,6 +13,8 @@ namespace Corgi.Tests.Guide
 	public abstract class GuideFixture : Corgi.Tests.UI1.Ui1Fixture
 	{
 		protected GameObject MainMenu, WorldmapButton;
+		/// <summary>The loaded options set the text language (a static): it is given back at the end.</summary>
+		private readonly LangType _language = DefaultLanguage.Lang;
 
 		protected GuideFixture()
 		{
@@ -23,6 +25,12 @@ namespace Corgi.Tests.Guide
 				RepoSheet(sheet);
 		}
 
+		public override void Dispose()
+		{
+			base.Dispose();
+			DefaultLanguage.Lang = _language;
+		}
+
 		protected void MainScreen()
 		{
 			Scene(() =>
@@ -30,7 +38,7 @@ namespace Corgi.Tests.Guide
 				new GameObject("MainSceneManager", typeof(MainSceneManager));
 				new GameObject("Gnb", typeof(GlobalNavigationManager));
 				Popup("TutorialPopup", UIWidgetType.TutorialPopup, TutorialPopupType.Sequencial);
-				Popup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.CONTENTS);
+				Popup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.Instant);
 				MainMenu = new GameObject("MainMenu");
 				WorldmapButton = new GameObject("WorldmapButton", typeof(TutorialObjectTag));
 				WorldmapButton.transform.parent = MainMenu.transform;
