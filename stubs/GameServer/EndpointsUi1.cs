@@ -47,6 +47,8 @@ namespace GameServer
 		/// auth "captain"/"officer"/"member" and join time) and "requests" (userId to request time).
 		/// </summary>
 		public readonly Dictionary<string, JsonObject> Guilds = new Dictionary<string, JsonObject>();
+		/// <summary>The shop's banners (bannerId, bannerType, targetData...) the operator runs.</summary>
+		public readonly JsonArray Banners = new JsonArray();
 	}
 
 	public partial class Server
@@ -798,6 +800,63 @@ namespace GameServer
 			Game("store/buyGem", call => { throw new GameError("notMyReceipt", "no paid purchase for " + call.Str("productCode")); });
 			Game("store/buyGemProduct", call => { throw new GameError("notMyReceipt", "no paid purchase for " + call.Str("productCode")); });
 
+			// A draw: a row of the draw's table (shopFPointSkill/Item/Relic, shopGemSkill/Equip/Relic)
+			// at random, for the draw's price (shopGachaPriceInfo shop<FPoint|Gem><Skill|Equip|Relic>Cost).
+			// The tables carry no odds: every row is as likely.
+			Game("store/gacha", call =>
+			{
+				string payment = call.Str("payment");
+				string type = call.Str("gachaType") ?? "";
+				string kind = type == "item" || type == "equip" ? "Equip" : type == "skill" ? "Skill" : type == "relic" ? "Relic" : null;
+				if ((payment != "gem" && payment != "fp") || kind == null || (payment == "gem") == (type == "item"))
+					throw new GameError("invalidParameter", "no draw " + payment + " " + type);
+				string prefix = payment == "gem" ? "shopGem" : "shopFPoint";
+				JsonArray rows = Sheet(prefix + (payment == "fp" && type == "item" ? "Item" : kind));
+				JsonObject price = Sheet("shopGachaPriceInfo").OfType<JsonObject>().FirstOrDefault(r => r.ContainsKey(prefix + kind + "Cost"));
+				if (rows.Count == 0 || price == null)
+					throw new GameError("invalidParameter", "no draw " + payment + " " + type);
+				int cost = IntOf(price, prefix + kind + "Cost");
+				Spend(call.User, payment, cost);
+				JsonNode drawn = rows[m_random.Next(rows.Count)];
+				string itemType = StrOf(drawn, "itemType") ?? type;
+				JsonObject changes = itemType == "relic"
+					? ItemChanges(addRelics: new JsonArray(AddRelic(call.User, LongOf(drawn, "itemCode")).DeepClone()))
+					: ItemChanges(add: new JsonArray(AddItem(call.User, itemType, LongOf(drawn, "itemCode"), 1).DeepClone()));
+				return new JsonObject { ["consumeResult"] = ConsumeResult(call.User, payment, cost), ["itemChanges"] = changes };
+			});
+
+			// The shop's banners: the operator's banners of the moment (this server runs none).
+			Game("store/updateBanner", call => new JsonObject { ["banners"] = State.Banners.DeepClone() });
+
+			// The day's gems of a monthly product (shopProductGemInfo monthlyProduct row, dailyGemAmount)
+			// while the account holds one and has not taken today's. No purchase is ever paid here, so
+			// an account holds one only when its record says so.
+			Game("store/getMonthlyProduct", call =>
+			{
+				User me = call.User;
+				long now = NowMillis();
+				long reset = Timestamps(new JsonObject())["pastResetTimestamp"].GetValue<long>();
+				JsonNode product = Sheet("shopProductGemInfo").FirstOrDefault(r => BoolOf(r, "monthlyProduct"));
+				if (!BoolOf(me.Doc, "hasMonthlyProduct") || product == null || now > LongOf(me.Doc, "monthlyProductEndTimestamp"))
+					throw new GameError("notFound", "no monthly product");
+				if (LongOf(me.Doc, "monthlyProductLastGetTimestamp") >= reset)
+					throw new GameError("alreadyBuy", "today's gems were taken");
+				int gems = IntOf(product, "dailyGemAmount");
+				me.Doc["gem"] = IntOf(me.Doc, "gem") + gems;
+				me.Doc["monthlyProductLastGetTimestamp"] = now;
+				return new JsonObject
+				{
+					["rewardResult"] = RewardResult(me, "gem", gems),
+					["user"] = new JsonObject
+					{
+						["hasMonthlyProduct"] = true,
+						["monthlyProductStartTimestamp"] = LongOf(me.Doc, "monthlyProductStartTimestamp"),
+						["monthlyProductEndTimestamp"] = LongOf(me.Doc, "monthlyProductEndTimestamp"),
+						["monthlyProductLastGetTimestamp"] = now,
+					},
+				};
+			});
+
 			Game("inventory/expand", call => Expand(call.User, "inventoryMaxCount", "inventoryExpandGem", "inventoryExpandCount"));
 			Game("friend/expand", call => Expand(call.User, "friendMaxCount", "friendExpandGem", "friendExpandCount"));
 
@@ -961,10 +1020,21 @@ namespace GameServer
 				if (who == null)
 					throw new GameError("userNotExists", call.Str("userId"));
 				SeedAccount(who);
+				// Another player's heroes are read as friend heroes: each skill slot as the book's
+				// skill code and level (null for an empty slot).
+				JsonArray characters = (JsonArray)who.Characters.DeepClone();
+				foreach (JsonObject character in characters.OfType<JsonObject>())
+					for (int i = 0; i < 3; i++)
+						if (!character.ContainsKey("skill" + i + "Code"))
+						{
+							JsonObject book = who.SkillBooks.OfType<JsonObject>().FirstOrDefault(b => StrOf(b, "skillBookId") == StrOf(character, "skill" + i));
+							character["skill" + i + "Code"] = book == null ? null : LongOf(book, "itemCode");
+							character["skill" + i + "Level"] = book == null ? null : IntOf(book, "level");
+						}
 				return new JsonObject
 				{
 					["user"] = who.Doc.DeepClone(),
-					["characters"] = who.Characters.DeepClone(),
+					["characters"] = characters,
 					["items"] = who.Items.DeepClone(),
 					["feats"] = who.Feats.DeepClone(),
 				};

@@ -9,7 +9,7 @@ using ProtoBuf;
 /// One JSON value: an object (keys + list side by side), an array (list), a string, a number (double), a bool or null.
 /// Also a protobuf contract (the spec data keeps JSON cells in it): fields 1-6 are type, list, keys, str, n, b.
 /// </summary>
-[ProtoContract]
+[Serializable, ProtoContract]
 public class JSONObject
 {
 	/// <summary>Wire numbers are the declared values: OBJECT 0, ARRAY 1, STRING 2, NUMBER 3, BOOL 4, NULL 5.</summary>

@@ -27,20 +27,20 @@ namespace Corgi.Tests.Guide
 			Assert.False(string.IsNullOrEmpty(popup.messageText.text));
 
 			// Step 1: a message and the world-map button lifted above the cover; only the button goes on.
-			UICamera.SimulateClick(popup.coverBox);
+			Assert.True(UICamera.SimulateClick(popup.coverBox));
 			EngineLoop.RunFrames(3);
 			Assert.Equal(Text(50002), popup.messageText.text);
 			Assert.Same(popup.tutorialTopUIPanel.transform, WorldmapButton.transform.parent);
-			UICamera.SimulateClick(popup.coverBox);
+			Assert.True(UICamera.SimulateClick(popup.coverBox));
 			EngineLoop.RunFrames(3);
 			Assert.Equal(Text(50002), popup.messageText.text);
-			UICamera.SimulateClick(WorldmapButton);
+			Assert.True(UICamera.SimulateClick(WorldmapButton));
 			EngineLoop.RunFrames(3);
 			Assert.Same(MainMenu.transform, WorldmapButton.transform.parent);
 			Assert.Equal(Text(50004), popup.messageText.text);
 
 			// The last step ends the chapter: the popup closes and the next chapter is saved.
-			UICamera.SimulateClick(popup.coverBox);
+			Assert.True(UICamera.SimulateClick(popup.coverBox));
 			Flush();
 			Assert.False(popup.IsOpen);
 			Assert.Equal(TutorialState.Stop, popup.State);

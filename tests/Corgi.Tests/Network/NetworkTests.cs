@@ -22,8 +22,7 @@ namespace Corgi.Tests.Network
 
 		public NetworkTests()
 		{
-			EngineLoop.Reset();
-			EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-nettest-" + Guid.NewGuid().ToString("N"));
+			TestWorld.Fresh("nettest");
 			GameServer.Server.Quiet = true;
 			m_server = new GameServer.Server(0, 0, null);
 			m_server.Start();

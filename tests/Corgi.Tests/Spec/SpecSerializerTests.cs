@@ -16,6 +16,11 @@ namespace Corgi.Tests.Spec
 	// protobuf-net's attribute model: both must agree on every spec class, every field and every enum value.
 	public class SpecSerializerTests
 	{
+		public SpecSerializerTests()
+		{
+			TestWorld.Fresh("specserializer");
+		}
+
 		static object Value(Type t, int k, int depth)
 		{
 			if (t == typeof(string)) return "s" + k;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Corgi.GameLogic;
 using Corgi.UI;
@@ -7,7 +9,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J10: the gold draw for gems, and gems for money (the store stand-in never pays).</summary>
+	/// <summary>J10: the gold draw for gems, gems for money (the store stand-in never pays), the equipment draw.</summary>
 	public class ShopTests : Ui1Fixture
 	{
 		private GameServer.User SignInWithGems(int gem)
@@ -85,6 +87,48 @@ namespace Corgi.Tests.UI1
 			Assert.Equal(0, (int)user.Doc["gem"]);
 			Assert.Equal(0, Player.Instance.Gem);
 			Assert.True(dialog.IsOpen);
+		}
+
+		[Fact]
+		public void EquipmentDrawForGems_PaysTheTablesPrice_AndShowsTheDrawnEquipment()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("lucky", u => u.Doc["gem"] = 1000);
+			GachaShopPage page = null;
+			Scene(() =>
+			{
+				new GameObject("GlobalUI", typeof(GlobalUI));
+				new GameObject("Gnb", typeof(GlobalNavigationManager));
+				new GameObject("Dialog", typeof(Dialog));
+				new GameObject("ItemTooltip", typeof(ItemTooltipDialog));
+				page = new GameObject("Gacha", typeof(GachaShopPage)).GetComponent<GachaShopPage>();
+				// One effect a grade (GachaFxType), each with the clip's events.
+				page.prefabEffectGachaList = new List<GameObject>();
+				for (int i = 0; i < 6; i++)
+					page.prefabEffectGachaList.Add(new GameObject("GachaFx" + i, typeof(AnimationEventFx)));
+			});
+			EngineLoop.RunFrames(2);
+			page.Open();
+			EngineLoop.RunFrames(2);
+
+			// The gem equipment draw (button 4): shopGachaPriceInfo shopGemEquipCost, after a confirm.
+			page.OnClickGachaButton(4);
+			Dialog confirm = GamePhaseManager.Instance.GetDialogUI();
+			Assert.Contains("300", confirm.MessageLabel.text);
+			confirm.OnClickButton(0);
+			Flush();
+			Assert.Equal(700, (int)me.Doc["gem"]);
+			Assert.Equal(700, Player.Instance.Gem);
+
+			// The effect's clip shows the drawn item in the slot, then hands over to the tooltip.
+			AnimationEventFx fx = Object.FindObjectsOfType<AnimationEventFx>().Single(f => f.onParam != null);
+			fx.OnEventParam("");
+			Assert.Equal(8001, page.gachaResultSlot.InventoryItem.Code);
+			fx.OnEventSelfDestoryParent(0.5f);
+			EngineLoop.RunFrames(30);
+			Assert.True(GamePhaseManager.Instance.GetItemTooltip().IsOpen);
+			Assert.Single(Player.Instance.Inventory.FindItems(8001));
+			Assert.Equal(8001L, (long)me.Items.Single()["itemCode"]);
 		}
 	}
 }

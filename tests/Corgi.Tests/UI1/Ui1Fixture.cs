@@ -24,6 +24,8 @@ namespace Corgi.Tests.UI1
 			// they hung on static events (the network cover on CorgiRequest's notices...).
 			EngineLoop.Quit();
 			TestWorld.Fresh("ui1");
+			// The options load first, as the game's start has them: the text language is this machine's.
+			OptionManager.Instance.Load();
 			DataDir = Path.Combine(EngineLoop.RunDirectory, "spec");
 			Directory.CreateDirectory(DataDir);
 		}
@@ -50,6 +52,14 @@ namespace Corgi.Tests.UI1
 			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
 		}
 
+		/// <summary>The whole data set of the repository for both the client and the server.</summary>
+		protected void RepoSpecForBoth()
+		{
+			LoadRepoSpec();
+			foreach (string file in Directory.GetFiles(RepoSpecDir(), "*.json"))
+				File.Copy(file, Path.Combine(DataDir, Path.GetFileName(file)), true);
+		}
+
 		/// <summary>A table of the repository's data set (data/spec), for both sides.</summary>
 		protected void RepoSheet(string name)
 		{
@@ -67,6 +77,10 @@ namespace Corgi.Tests.UI1
 		{
 			if (Server != null)
 				Server.Stop();
+			// This test's objects end too: what they hung on static events goes with them.
+			EngineLoop.Quit();
+			// The options of a screen set the text language from this machine's; a new process starts in Korean.
+			DefaultLanguage.Lang = LangType.ko;
 		}
 
 		/// <summary>Loads a scene holding what build makes (Awake/OnEnable run after the build).</summary>

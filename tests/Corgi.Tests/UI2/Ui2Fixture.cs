@@ -14,6 +14,15 @@ namespace Corgi.Tests.UI2
 	/// </summary>
 	public abstract class Ui2Fixture : Corgi.Tests.UI1.Ui1Fixture
 	{
+		/// <summary>The stand-in server with no account yet, and the client pointed at it.</summary>
+		protected void StartServer()
+		{
+			GameServer.Server.Quiet = true;
+			Server = new GameServer.Server(0, 0, DataDir);
+			Server.Start();
+			Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(Server.BaseUrl);
+		}
+
 		/// <summary>
 		/// The server list of connect.xml, as the launcher loads it from the CDN (the stand-in
 		/// server), with its first entry chosen.
@@ -39,6 +48,9 @@ namespace Corgi.Tests.UI2
 		/// </summary>
 		protected void AllRepoSheets()
 		{
+			// CorgiInitObject does this once when the game starts (the combat's skill targets).
+			if (Corgi.GameLogic.SkillTargetCompFactory._skillTargetMap.Count == 0)
+				Corgi.GameLogic.SkillTargetCompFactory.Init();
 			foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(TestWorld.RepoRoot, "data", "spec"), "*.json"))
 			{
 				string name = System.IO.Path.GetFileNameWithoutExtension(file);

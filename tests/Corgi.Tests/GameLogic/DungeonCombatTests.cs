@@ -1,0 +1,393 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Corgi;
+using Corgi.GameLogic;
+using Corgi.Spec;
+using Xunit;
+
+namespace Corgi.Tests.GameLogic
+{
+	// The combat state lives in singletons (DungeonManager, Player, CorgiStaticData): these tests run alone.
+	[CollectionDefinition("combat", DisableParallelization = true)]
+	public class CombatCollection { }
+
+	// Dungeon combats of the shipped spec data (data/spec), driven the way CombatSceneManager steps DungeonManager.
+	[Collection("combat")]
+	public class DungeonCombatTests
+	{
+		public DungeonCombatTests()
+		{
+			TestWorld.Fresh("gamelogic");
+		}
+
+		// Other tests reset the spec singletons, so the sheets are loaded whenever they are missing.
+		static void LoadSpec([CallerFilePath] string sourceFile = "")
+		{
+			// CorgiInitObject does this when the game starts.
+			if (SkillTargetCompFactory._skillTargetMap.Count == 0)
+				SkillTargetCompFactory.Init();
+
+			if (CorgiStaticData.Instance.GetData("characterInfo") != null)
+				return;
+
+			string dir = Path.GetDirectoryName(sourceFile);
+			while (dir != null && !Directory.Exists(Path.Combine(dir, "data", "spec")))
+				dir = Path.GetDirectoryName(dir);
+			Assert.NotNull(dir);
+
+			foreach (string file in Directory.GetFiles(Path.Combine(dir, "data", "spec"), "*.json"))
+			{
+				string name = Path.GetFileNameWithoutExtension(file);
+				JSONObject json = new JSONObject(File.ReadAllText(file));
+				if (name.StartsWith("lang_"))
+					CorgiStaticStringData.Instance.SaveString(name, 0, json);
+				else
+					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
+			}
+			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+		}
+
+		// Signs a player in with the given characters (id, character code, level), as the sign-in reply's gameData;
+		// skillBook gives the first character a skill book of that skill code in its first slot.
+		static void SignIn(params (string id, long code, int level)[] characters)
+		{
+			SignIn(0, characters);
+		}
+
+		static void SignIn(long skillBook, params (string id, long code, int level)[] characters)
+		{
+			LoadSpec();
+			Singleton<DungeonManager>.Instance.OnDestroy();
+			ObjectManager.Instance.OnDestroy();
+			Player.Destory();
+
+			JSONObject gameData = new JSONObject();
+			JSONObject user = new JSONObject();
+			user.AddField("userId", "user1");
+			user.AddField("nickname", "tester");
+			gameData.AddField("user", user);
+			JSONObject chars = new JSONObject(JSONObject.Type.ARRAY);
+			foreach (var c in characters)
+			{
+				JSONObject ch = new JSONObject();
+				ch.AddField("characterId", c.id);
+				ch.AddField("characterCode", c.code);
+				ch.AddField("level", c.level);
+				if (skillBook > 0 && chars.Count == 0)
+					ch.AddField("skill0", "book1");
+				chars.Add(ch);
+			}
+			gameData.AddField("characters", chars);
+			JSONObject books = new JSONObject(JSONObject.Type.ARRAY);
+			if (skillBook > 0)
+			{
+				JSONObject book = new JSONObject();
+				book.AddField("skillBookId", "book1");
+				book.AddField("characterId", characters[0].id);
+				book.AddField("itemCode", skillBook);
+				book.AddField("level", 1);
+				JSONObject inventory = new JSONObject();
+				inventory.AddField("characterId", characters[0].id);
+				inventory.AddField("skillBook", new JSONObject(JSONObject.Type.ARRAY));
+				inventory["skillBook"].Add(book);
+				books.Add(inventory);
+			}
+			gameData.AddField("skillBooks", books);
+			foreach (string key in new[] { "relics", "friends", "friendsRequested", "purchaseHistory" })
+				gameData.AddField(key, new JSONObject(JSONObject.Type.ARRAY));
+			Assert.True(Player.Instance.Load(gameData));
+		}
+
+		// The dungeon/enter reply of the server for a dungeon of the spec data (the keys Dungeon.Load reads).
+		static JSONObject EnterReply(long dungeonCode, List<string> charIds)
+		{
+			SpecDungeonInfo dungeon = CorgiLogicHelper.GetSpecDungeonInfo(dungeonCode);
+			JSONObject reply = new JSONObject();
+			reply.AddField("dungeonCode", dungeonCode);
+			reply.AddField("dungeonId", "dungeon-" + dungeonCode);
+			JSONObject stages = new JSONObject(JSONObject.Type.ARRAY);
+			int monsterId = 0;
+			foreach (long stageCode in dungeon.stages)
+			{
+				SpecStageInfo spec = CorgiLogicHelper.GetSpecStageInfo(stageCode);
+				JSONObject stage = new JSONObject();
+				stage.AddField("stageCode", stageCode);
+				stage.AddField("formationCode", spec.formationCode);
+				stage.AddField("patternCode", spec.patternCode);
+				JSONObject monsters = new JSONObject(JSONObject.Type.ARRAY);
+				for (int i = 0; i < spec.monsters.Count; ++i)
+				{
+					SpecUnitInfo unit = (SpecUnitInfo)CorgiStaticData.Instance.GetData("unitInfo", spec.monsters[i]);
+					JSONObject monster = new JSONObject();
+					monster.AddField("monsterCode", spec.monsters[i]);
+					monster.AddField("monsterId", "m" + (++monsterId));
+					monster.AddField("monsterIndex", i);
+					monster.AddField("hp", unit.hp);
+					monsters.Add(monster);
+				}
+				stage.AddField("monsters", monsters);
+				stage.AddField("gold", 10);
+				stages.Add(stage);
+			}
+			reply.AddField("stages", stages);
+			JSONObject stamina = new JSONObject(JSONObject.Type.ARRAY);
+			foreach (string id in charIds)
+			{
+				JSONObject s = new JSONObject();
+				s.AddField("characterId", id);
+				s.AddField("currentStamina", 10);
+				s.AddField("lastStamina", 10);
+				s.AddField("lastConsumeTimestamp", 0L);
+				stamina.Add(s);
+			}
+			reply.AddField("staminaResult", stamina);
+			return reply;
+		}
+
+		// Every player turn: the normal attack on the first living monster.
+		static ActionInput AttackFirstMonster(DungeonManager dm)
+		{
+			IUnit target = dm.MonsterList.First(m => m.IsAlive());
+			return new ActionInput(dm.GetCurUnit(), 1, target.UnitIndex);
+		}
+
+		// One step of the combat screen's loop over DungeonManager's states; false once the dungeon has ended.
+		static bool Step(DungeonManager dm, Func<DungeonManager, ActionInput> playerAction)
+		{
+			switch (dm.State)
+			{
+				case DungeonState.Enter:
+					Assert.True(dm.EnterStage());
+					// The test tool's play mode: the offline dungeon's units end their turns as in a normal combat.
+					foreach (CharacterTest c in dm.CharList.OfType<CharacterTest>()) c.IsTestPlayMode = true;
+					foreach (MonsterTest m in dm.MonsterList.OfType<MonsterTest>()) m.IsTestPlayMode = true;
+					break;
+				case DungeonState.EnterStage: Assert.True(dm.EnterTurn()); break;
+				case DungeonState.PreAction: dm.DoPreAction(); break;
+				case DungeonState.MonsterAction: dm.DoMonsterAction(-1); break;
+				case DungeonState.PlayerAction: dm.DoPlayerAction(playerAction(dm)); break;
+				case DungeonState.FinishTurn: Assert.True(dm.FinishTurn()); break;
+				case DungeonState.FinishStage: Assert.True(dm.FinishStage()); break;
+				case DungeonState.Finish: Assert.True(dm.FinishDungeon()); break;
+				case DungeonState.Reward: Assert.True(dm.RewardDungeon()); break;
+				case DungeonState.FinishReward: Assert.True(dm.FinishRewardDungeon()); break;
+				case DungeonState.GameOver: Assert.True(dm.GameOverDungeon()); break;
+				case DungeonState.Destroy: return false;
+				default: throw new InvalidOperationException("unexpected state " + dm.State);
+			}
+			return true;
+		}
+
+		// Plays the dungeon to its end. Returns the states seen.
+		static List<DungeonState> Run(Func<DungeonManager, ActionInput> playerAction = null)
+		{
+			DungeonManager dm = DungeonManager.Instance;
+			List<DungeonState> seen = new List<DungeonState>();
+			for (int step = 0; step < 5000; ++step)
+			{
+				if (seen.Count == 0 || seen[seen.Count - 1] != dm.State)
+					seen.Add(dm.State);
+				if (!Step(dm, playerAction ?? AttackFirstMonster))
+					return seen;
+			}
+			throw new InvalidOperationException("combat did not end: " + string.Join(",", seen.Skip(Math.Max(0, seen.Count - 12))));
+		}
+
+		// Plays on (every other character attacking) until the unit's own action is asked for.
+		static void RunUntilTurnOf(DungeonManager dm, IUnit unit, Func<DungeonManager, ActionInput> playerAction = null)
+		{
+			for (int step = 0; step < 500; ++step)
+			{
+				if (dm.State == DungeonState.PlayerAction && dm.GetCurUnit() == unit)
+					return;
+				Assert.True(Step(dm, playerAction ?? AttackFirstMonster));
+			}
+			throw new InvalidOperationException("no turn of unit " + unit.UnitIndex);
+		}
+
+		[Fact]
+		public void OfflineTestDungeonIsWonAndItsLogIsSent()
+		{
+			SignIn(("c1", 1, 10), ("c2", 2, 10), ("c3", 3, 10));
+			DungeonReplay.enableSendLog = true;
+			DungeonReplay.enableSendLogDungeon = true;
+			DungeonManager dm = DungeonManager.Instance;
+			List<string> party = new List<string> { "c1", "c2", "c3" };
+
+			Assert.True(dm.EnterDungeon(11L, party));
+			Assert.True(dm.IsTestDungeon);
+			dm.OnEnterDungeon(null, null);   // the offline dungeon has no server reply
+			List<DungeonState> seen = Run();
+
+			Assert.Contains(DungeonState.Finish, seen);
+			Assert.DoesNotContain(DungeonState.GameOver, seen);
+			Assert.Equal(2, dm.CurStage);
+			Assert.All(dm.MonsterList, m => Assert.False(m.IsAlive()));
+
+			JSONObject log = dm.GetCombatLog();
+			Assert.False(log["bad"].b);
+			JSONObject liver = log["liver"];
+			Assert.Equal(11, (long)liver["liver1"]["DUNGEON_CODE"].n);
+			Assert.Equal(3, liver["liver3"].Count);
+			JSONObject replay = new JSONObject(Zipper.DecompressString(log["replay"].str));
+			Assert.Equal(dm.CombatRandom.Seed, (int)replay["seed"].n);
+			Assert.Equal(3, replay["characters"].Count);
+			List<JSONObject> inputs = replay["inputs"].list;
+			Assert.Equal(2, inputs.Count(i => (int)i["action"].n == DungeonReplay.DUNGEON_STAGE_CLEAR_INDEX));
+			Assert.True(inputs.Count(i => (int)i["action"].n == 1) >= 3);
+		}
+
+		[Fact]
+		public void ServerDungeonIsLostAgainstAStrongMonster()
+		{
+			SignIn(("c1", 2, 1));
+			DungeonReplay.enableSendLog = false;
+			DungeonManager dm = DungeonManager.Instance;
+			List<string> party = new List<string> { "c1" };
+
+			Assert.True(dm.EnterDungeon(12L, party));
+			Assert.False(dm.IsTestDungeon);
+			dm.OnEnterDungeon(EnterReply(12L, party), null);
+			Assert.Equal("dungeon-12", dm.GetCurDungeon().DungeonId);
+			List<DungeonState> seen = Run();
+
+			Assert.Contains(DungeonState.GameOver, seen);
+			Assert.DoesNotContain(DungeonState.Finish, seen);
+			Assert.True(dm.IsGameOver);
+			Assert.False(dm.CharList[0].IsAlive());
+			Assert.True(dm.MonsterList[0].IsAlive());
+
+			JSONObject log = dm.GetCombatLog();
+			Assert.True(log.HasField("liver"));
+			Assert.False(log.HasField("replay"));
+		}
+	
+		[Fact]
+		public void SkillHitsAppliesItsDebuffAndCoolsDownThenBothRunOut()
+		{
+			SignIn(1201, ("c1", 1, 10));
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+
+			Skill skill = (Skill)guardian.GetAction(2);
+			Monster target = dm.MonsterList.First(m => m.IsAlive());
+			int hp = target.CurHP, power = guardian.CurPower, armor = target.Armor;
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, target.UnitIndex)));
+
+			// Damage: the logged amount is what the target lost; the cost is paid; the debuff (armor -30%) lands for 2 turns.
+			JSONObject action = dm.DungeonResult.LastLog.Serialize();
+			int damage = (int)action["children"].list.First(c => c["logType"].str == "DamageHP")["damage"].n;
+			Assert.True(damage > 0);
+			Assert.Equal(hp - damage, target.CurHP);
+			Assert.Equal(power - 30, guardian.CurPower);
+			SkillInst debuff = Assert.Single(target.DebuffList);
+			Assert.Equal(20001L, debuff.Code);
+			Assert.Equal(2, debuff.Duration);
+			Assert.Equal((int)(armor * 0.7f), target.Armor);
+			Assert.True(skill.IsCoolTime());
+
+			// The caster's next turn: one turn of the debuff is spent and the skill is refused while it cools down.
+			RunUntilTurnOf(dm, guardian);
+			Assert.Equal(1, debuff.Duration);
+			hp = target.CurHP;
+			Assert.Equal(ActionProgress.Error, dm.DoPlayerAction(new ActionInput(guardian, 2, target.UnitIndex)));
+			Assert.Equal(hp, target.CurHP);
+
+			// The turn after: the debuff is gone (its removal logged) and the skill can be used again.
+			RunUntilTurnOf(dm, guardian);
+			Assert.Equal(1, debuff.Duration);
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(AttackFirstMonster(dm)));
+			RunUntilTurnOf(dm, guardian);
+			Assert.Empty(target.DebuffList);
+			Assert.Equal(armor, target.Armor);
+			Assert.Contains("DebuffRemove", dm.GetCombatRaidLog().print());
+			Assert.False(skill.IsCoolTime());
+			Assert.True(skill.CanAction());
+		}
+
+		[Fact]
+		public void MonstersTurnOnTheCharacterWithTheMostAggro()
+		{
+			SignIn(("c1", 1, 10), ("c2", 2, 10));
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
+			// Only the wizard hits the first monster; the guardian skips.
+			Func<DungeonManager, ActionInput> wizardOnly = d => d.GetCurUnit() == wizard ? AttackFirstMonster(d) : new ActionInput(d.GetCurUnit(), 0, -1);
+			RunUntilTurnOf(dm, wizard, wizardOnly);
+			Monster monster = dm.MonsterList.First(m => m.IsAlive());
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(AttackFirstMonster(dm)));
+
+			Assert.Same(wizard, monster.AggroTarget);
+			Assert.True(monster.AggroList.First(a => a.Unit == wizard).Aggro > monster.AggroList.First(a => a.Unit == guardian).Aggro);
+			while (!(dm.State == DungeonState.MonsterAction && dm.GetCurUnit() == monster))
+				Assert.True(Step(dm, wizardOnly));
+			Assert.Equal(ActionProgress.Over, dm.DoMonsterAction(-1));
+			Assert.Equal(wizard.UnitIndex, dm.DungeonResult.LastLog.ActionInput.TargetIndex);
+		}
+
+		[Fact]
+		public void TheSameSeedPlaysTheSameCombat()
+		{
+			CorgiCombatRandom a = new CorgiCombatRandom(), b = new CorgiCombatRandom();
+			a.SetSeed(42);
+			b.SetSeed(42);
+			for (int i = 0; i < 100; ++i)
+			{
+				int n = a.Range(0, 3);
+				Assert.Equal(n, b.Range(0, 3));
+				Assert.InRange(n, 0, 2);
+			}
+
+			string Play(int seed)
+			{
+				SignIn(("c1", 1, 10), ("c2", 2, 10), ("c3", 3, 10));
+				DungeonManager dm = DungeonManager.Instance;
+				Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2", "c3" }));
+				dm.CombatRandom.SetSeed(seed);
+				dm.OnEnterDungeon(null, null);
+				Run();
+				return dm.GetCombatRaidLog().print();
+			}
+			string first = Play(7);
+			Assert.Equal(first, Play(7));
+			Assert.NotEqual(first, Play(8));
+		}
+	
+		[Fact]
+		public void ACombatSavedMidwayIsResumedAndPlayedToItsEnd()
+		{
+			UnityEngine.StandIn.EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-combat-save-" + Guid.NewGuid().ToString("N"));
+			SignIn(("c1", 1, 10), ("c2", 2, 10));
+			DungeonManager dm = DungeonManager.Instance;
+			List<string> party = new List<string> { "c1", "c2" };
+			Assert.True(dm.EnterDungeon(12L, party));
+			dm.OnEnterDungeon(EnterReply(12L, party), null);
+			while (!(dm.State == DungeonState.PlayerAction && dm.CurTurn == 2))
+				Assert.True(Step(dm, AttackFirstMonster));
+			int monsterHP = dm.MonsterList[0].CurHP;
+			int[] heroHP = dm.CharList.Select(c => c.CurHP).ToArray();
+			Assert.True(monsterHP < dm.MonsterList[0].MaxHP);
+
+			// What UserDataManager does when the game is left mid-combat and started again.
+			CorgiFile.Serialize<CombatManager>("unfinishedDungeon", dm.GetManagerForSave());
+			dm.OnDestroy();
+			CombatManager saved = CorgiFile.DeSerialize<CombatManager>("unfinishedDungeon");
+			saved.OnDeserialized();
+			dm.SetManagerForLoad(saved);
+
+			Assert.Equal(DungeonState.PlayerAction, dm.State);
+			Assert.Equal(monsterHP, dm.MonsterList[0].CurHP);
+			Assert.Equal(heroHP, dm.CharList.Select(c => c.CurHP).ToArray());
+			Assert.Same(Player.Instance.GetCharacter("c1"), dm.CharList[0].CharacterItem);
+			Assert.Contains(DungeonState.GameOver, Run());
+		}
+	}
+}

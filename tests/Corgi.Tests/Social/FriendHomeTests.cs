@@ -1,0 +1,74 @@
+using System.Linq;
+using Corgi.GameLogic;
+using Corgi.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Corgi.Tests.Social
+{
+	/// <summary>Friends: another player's home (opened from a guild member, a ranker, a mail...), its friend list, and asking it to be a friend.</summary>
+	public class FriendHomeTests : SocialFixture
+	{
+		[Fact]
+		public void AnotherPlayersHome_ShowsHisFriends_AndAsksHimToBeAFriend()
+		{
+			LoadRepoSpec();
+			Texts("gameDataString", "DialogTextAddFriendRequestOk", "Asked {0}.");
+			Texts("labelString", "labelString_scene0_main_57", "friends");
+			GameServer.User bob = null, carol = null;
+			GameServer.User me = SignIn("alice", u =>
+			{
+				bob = Server.NewUser("bob");
+				carol = Server.NewUser("carol");
+				bob.Doc["statusMsg"] = "Out raiding";
+				// His hero, with its three skill slots (empty: null) as another player's page carries them.
+				System.Text.Json.Nodes.JsonObject hero = Server.AddCharacter(bob, 1);
+				for (int i = 0; i < 3; i++)
+				{
+					hero["skill" + i + "Code"] = null;
+					hero["skill" + i + "Level"] = null;
+				}
+				bob.FriendIds.Add(carol.UserId);
+				carol.FriendIds.Add(bob.UserId);
+			});
+			Scene(() =>
+			{
+				new GameObject("Dialog", typeof(Dialog));
+				// The friend list as its prefab holds it: a row template, and the wrapped list of rows.
+				GameObject friendRow = new GameObject("FriendRow", typeof(SlotItemFriend));
+				FriendOfFriendDialog friends = new GameObject("FriendsOfFriend", typeof(FriendOfFriendDialog)).GetComponent<FriendOfFriendDialog>();
+				friends.baseSlot = friendRow.GetComponent<SlotItemFriend>();
+				GameObject list = new GameObject("List", typeof(UIPanel), typeof(UIScrollView));
+				list.transform.parent = friends.transform;
+				new GameObject("Rows", typeof(UIWrapContent)).transform.parent = list.transform;
+				// The home's hero strip: a slot template the strip clones a slot a hero from.
+				CharacterSelectSlot heroSlot = new GameObject("HeroSlot", typeof(CharacterSelectSlot)).GetComponent<CharacterSelectSlot>();
+				CharacterSelectSlotListPanel heroes = new GameObject("Heroes", typeof(CharacterSelectSlotListPanel)).GetComponent<CharacterSelectSlotListPanel>();
+				heroes.baseSlot = heroSlot;
+				FriendHomeDialog home = new GameObject("FriendHome", typeof(FriendHomeDialog)).GetComponent<FriendHomeDialog>();
+				home.friendOfFriendDialog = friends;
+				home.characterSelectPanel = heroes;
+			});
+			FriendHomeDialog dialog = GamePhaseManager.Instance.GetFriendHomeDialog();
+
+			// What a guild member's row, a ranker or a mail's sender does: the player's page is asked for.
+			GamePhaseManager.Instance.RequestUserInfo(bob.UserId, null);
+			Flush();
+			Assert.True(dialog.IsOpen);
+			Assert.Equal("Out raiding", dialog.todayMessage.text);
+			Assert.True(dialog.addFriendButton.gameObject.activeSelf);
+
+			dialog.OnClickFriendListButton();
+			Flush();
+			Assert.True(dialog.friendOfFriendDialog.IsOpen);
+			SlotItemFriend[] rows = dialog.friendOfFriendDialog.GetComponentsInChildren<SlotItemFriend>(false);
+			Assert.Equal(new[] { "carol" }, rows.Select(r => r.FriendNameLabel.text).ToArray());
+
+			dialog.OnClickAddFriendButton();
+			Flush();
+			Assert.Equal(new[] { me.UserId }, bob.FriendRequestedIds.ToArray());
+			Assert.Equal("Asked bob.", GamePhaseManager.Instance.GetDialogUI().MessageLabel.text);
+		}
+	}
+}

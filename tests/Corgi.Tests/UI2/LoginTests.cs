@@ -1,0 +1,62 @@
+using System.Linq;
+using Corgi.GameLogic;
+using Corgi.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Corgi.Tests.UI2
+{
+	/// <summary>J1 logging in: a new player's Hive login, nickname, sign-up and sign-in, then the lobby.</summary>
+	[Collection("engine")]
+	public class LoginTests : Ui2Fixture
+	{
+		[Fact]
+		public void NewPlayer_ChoosesANickname_IsSignedUpAndIn_AndTheMainSceneOpens()
+		{
+			AllRepoSheets();
+			StartServer();
+			// What the launcher did before: the Hive SDK initialized.
+			CommonModuleDelegate.Reset();
+			CommonModuleDelegate.Initialize();
+			Assert.True(EngineLoop.RunUntil(() => CommonModuleDelegate.isInitilized, 100));
+			bool mainLoaded = false;
+			// The main scene, with the parts the login reaches into (the worldmap preload).
+			EngineLoop.RegisterScene(CorgiSceneName.MAIN, () =>
+			{
+				mainLoaded = true;
+				new GameObject("GlobalUI", typeof(GlobalUI));
+				new GameObject("CharacterModelSet", typeof(CharacterModelSet));
+				new GameObject("WorldmapBuilder", typeof(WorldmapBuilder));
+			});
+			Scene(() =>
+			{
+				new GameObject("GameStartLoading", typeof(UIGameStartLoading));
+				LoginPopup login = new GameObject("Login", typeof(LoginPopup)).GetComponent<LoginPopup>();
+				login.nicknamePopup = new GameObject("Nickname", typeof(NicknamePopup)).GetComponent<NicknamePopup>();
+				new GameObject("Dialog", typeof(Dialog));
+			});
+			EngineLoop.RunFrames(2);
+			LoginPopup popup = GamePhaseManager.Instance.GetLoginPopup();
+
+			// The Hive login button: the account is new to the game server, so the nickname
+			// popup asks for a name.
+			popup.OnClickHiveLoginButton();
+			Flush();
+			Assert.True(popup.nicknamePopup.IsOpen);
+			popup.nicknamePopup.nicknameInput.value = "newbie";
+			popup.nicknamePopup.OnCheckNicknameButton();
+			Flush();
+			EngineLoop.RunFrames(60);
+
+			GameServer.User user = Server.State.FindByNickname("newbie");
+			Assert.NotNull(user);
+			Assert.Equal(CommonModuleDelegate.vid, user.Vid);
+			Assert.True(Singleton<CorgiUserInfo>.Instance.isHiveAuthGameServerLoginOk);
+			Assert.Equal(user.UserId, Player.Instance.Id);
+			Assert.Equal("newbie", Player.Instance.Nickname);
+			Assert.True(mainLoaded);
+			Assert.Equal(EGamePhase.MainMenu, GamePhaseManager.Instance.GamePhase);
+		}
+	}
+}
