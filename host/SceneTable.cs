@@ -23,6 +23,9 @@ namespace Host
 				// Kept across scenes (MonoSingleton): the sound player, the store of released resources.
 				Root("SoundManager", typeof(SoundManager));
 				Root("ResourceGarage", typeof(Corgi.GameLogic.ResourceGarage));
+				// Also kept across scenes: the preloaded combat resources, the iOS quick-action receiver.
+				Root("PreloadManager", typeof(Corgi.GameLogic.PreloadManager));
+				Root("IosQuickAction", typeof(IosQuickAction));
 			});
 			// The title: TitleLoader (found again by name "_TitleLoader" on restart).
 			EngineLoop.RegisterScene(CorgiSceneName.INTRO, () =>
