@@ -117,6 +117,24 @@ namespace Corgi.Tests
 			return copy;
 		}
 
+		/// <summary>The repository's data set (data/spec) into the client, as the game's spec load does, with the
+		/// skill target factory that CorgiInitObject sets up at the start.</summary>
+		public static void LoadRepoSpec()
+		{
+			if (Corgi.GameLogic.SkillTargetCompFactory._skillTargetMap.Count == 0)
+				Corgi.GameLogic.SkillTargetCompFactory.Init();
+			foreach (string file in Directory.GetFiles(Path.Combine(RepoRoot, "data", "spec"), "*.json"))
+			{
+				string name = Path.GetFileNameWithoutExtension(file);
+				JSONObject json = new JSONObject(File.ReadAllText(file));
+				if (name.StartsWith("lang_"))
+					CorgiStaticStringData.Instance.SaveString(name, 0, json);
+				else
+					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
+			}
+			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+		}
+
 		public static string Fresh(string name)
 		{
 			foreach (Saved saved in s_statics)

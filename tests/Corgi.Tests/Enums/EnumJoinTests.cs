@@ -18,28 +18,12 @@ namespace Corgi.Tests.Enums
 			TestWorld.Fresh("enums");
 		}
 
-		static void LoadSpec()
-		{
-			if (CorgiStaticData.Instance.GetData("characterInfo") != null)
-				return;
-			foreach (string file in Directory.GetFiles(Path.Combine(TestWorld.RepoRoot, "data", "spec"), "*.json"))
-			{
-				string name = Path.GetFileNameWithoutExtension(file);
-				JSONObject json = new JSONObject(File.ReadAllText(file));
-				if (name.StartsWith("lang_"))
-					CorgiStaticStringData.Instance.SaveString(name, 0, json);
-				else
-					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
-			}
-			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
-		}
-
 		// Skill registers its cooldown handler (Skill.InitGameObject) and Unit.DoPreAction fires the turn event:
 		// the cooldown of a skill counts down when the turn of the unit that owns it starts.
 		[Fact]
 		public void TurnEventFiredByTheUnit_TicksTheCooldownOfItsSkill()
 		{
-			LoadSpec();
+			TestWorld.LoadRepoSpec();
 			Singleton<DungeonManager>.Instance.OnDestroy();
 			Player.Destory();
 			JSONObject gameData = new JSONObject("{\"user\":{\"userId\":\"user1\",\"nickname\":\"tester\"},\"characters\":[{\"characterId\":\"c1\",\"characterCode\":1,\"level\":10}],\"relics\":[],\"friends\":[],\"friendsRequested\":[],\"purchaseHistory\":[],\"skillBooks\":[]}");

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Corgi;
 using Corgi.GameLogic;
 using Corgi.Spec;
@@ -23,33 +22,6 @@ namespace Corgi.Tests.GameLogic
 			TestWorld.Fresh("gamelogic");
 		}
 
-		// Other tests reset the spec singletons, so the sheets are loaded whenever they are missing.
-		static void LoadSpec([CallerFilePath] string sourceFile = "")
-		{
-			// CorgiInitObject does this when the game starts.
-			if (SkillTargetCompFactory._skillTargetMap.Count == 0)
-				SkillTargetCompFactory.Init();
-
-			if (CorgiStaticData.Instance.GetData("characterInfo") != null)
-				return;
-
-			string dir = Path.GetDirectoryName(sourceFile);
-			while (dir != null && !Directory.Exists(Path.Combine(dir, "data", "spec")))
-				dir = Path.GetDirectoryName(dir);
-			Assert.NotNull(dir);
-
-			foreach (string file in Directory.GetFiles(Path.Combine(dir, "data", "spec"), "*.json"))
-			{
-				string name = Path.GetFileNameWithoutExtension(file);
-				JSONObject json = new JSONObject(File.ReadAllText(file));
-				if (name.StartsWith("lang_"))
-					CorgiStaticStringData.Instance.SaveString(name, 0, json);
-				else
-					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
-			}
-			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
-		}
-
 		// Signs a player in with the given characters (id, character code, level), as the sign-in reply's gameData;
 		// skillBook gives the first character a skill book of that skill code in its first slot.
 		static void SignIn(params (string id, long code, int level)[] characters)
@@ -59,7 +31,7 @@ namespace Corgi.Tests.GameLogic
 
 		static void SignIn(long skillBook, params (string id, long code, int level)[] characters)
 		{
-			LoadSpec();
+			TestWorld.LoadRepoSpec();
 			Singleton<DungeonManager>.Instance.OnDestroy();
 			ObjectManager.Instance.OnDestroy();
 			Player.Destory();
@@ -364,7 +336,6 @@ namespace Corgi.Tests.GameLogic
 		[Fact]
 		public void ACombatSavedMidwayIsResumedAndPlayedToItsEnd()
 		{
-			UnityEngine.StandIn.EngineLoop.RunDirectory = Path.Combine(Path.GetTempPath(), "corgi-combat-save-" + Guid.NewGuid().ToString("N"));
 			SignIn(("c1", 1, 10), ("c2", 2, 10));
 			DungeonManager dm = DungeonManager.Instance;
 			List<string> party = new List<string> { "c1", "c2" };

@@ -13,22 +13,11 @@ namespace Corgi.Tests.Guide
 	public abstract class GuideFixture : Corgi.Tests.UI1.Ui1Fixture
 	{
 		protected GameObject MainMenu, WorldmapButton;
-		/// <summary>The loaded options set the text language (a static): it is given back at the end.</summary>
-		private readonly LangType _language = DefaultLanguage.Lang;
 
 		protected GuideFixture()
 		{
-			TestWorld.Fresh("guide");
-			UICamera.InputStopping = false;
-			TutorialEventTrigger.current = null;
 			foreach (string sheet in new[] { "configInfo", "tutorialInfo", "instantTutorialInfo", "guideInfo", "lang_tutorialInfo_ko", "lang_tutorialInfo_en" })
 				RepoSheet(sheet);
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			DefaultLanguage.Lang = _language;
 		}
 
 		protected void MainScreen()

@@ -13,14 +13,6 @@ namespace Corgi.Tests.Social
 	/// </summary>
 	public abstract class SocialFixture : Corgi.Tests.UI1.Ui1Fixture
 	{
-		protected SocialFixture()
-		{
-			// The screens' fixture has ended the previous engine; this part's fresh world.
-			TestWorld.Fresh("social");
-			// Touches reach the screens (a static another test may have left stopped).
-			UICamera.InputStopping = false;
-		}
-
 		/// <summary>
 		/// Plays on as another account of the running server: the client signs in as it, and the
 		/// sign-in reply is loaded as the login does.

@@ -38,18 +38,7 @@ namespace Corgi.Tests.UI1
 		/// <summary>The whole data set of the repository into the client, as the game's spec load does.</summary>
 		protected static void LoadRepoSpec()
 		{
-			if (SkillTargetCompFactory._skillTargetMap.Count == 0)
-				SkillTargetCompFactory.Init();
-			foreach (string file in Directory.GetFiles(RepoSpecDir(), "*.json"))
-			{
-				string name = Path.GetFileNameWithoutExtension(file);
-				JSONObject json = new JSONObject(File.ReadAllText(file));
-				if (name.StartsWith("lang_"))
-					CorgiStaticStringData.Instance.SaveString(name, 0, json);
-				else
-					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
-			}
-			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+			TestWorld.LoadRepoSpec();
 		}
 
 		/// <summary>The whole data set of the repository for both the client and the server.</summary>
@@ -79,8 +68,6 @@ namespace Corgi.Tests.UI1
 				Server.Stop();
 			// This test's objects end too: what they hung on static events goes with them.
 			EngineLoop.Quit();
-			// The options of a screen set the text language from this machine's; a new process starts in Korean.
-			DefaultLanguage.Lang = LangType.ko;
 		}
 
 		/// <summary>Loads a scene holding what build makes (Awake/OnEnable run after the build).</summary>
