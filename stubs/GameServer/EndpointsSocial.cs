@@ -314,7 +314,7 @@ namespace GameServer
 				if (IntOf(member, "joinCount") >= IntOf(dungeon, "battleCount"))
 					throw new GameError("invalidParameter", "no tries left");
 				member["joinCount"] = IntOf(member, "joinCount") + 1;
-				return (JsonObject)raid.DeepClone();
+				return GuildRaidEnterReply(call, raid);
 			});
 		}
 
@@ -344,14 +344,14 @@ namespace GameServer
 
 		private void RegisterBossRaidEndpoints()
 		{
-			// The raids the player takes part in: the boss raids (running and done) it opened or
-			// joined, and its guild's raids for raidType "guild"; with the player's boss raid counts.
+			// The raids of the player's list: the friend raids of raidType's circle (EndpointsRaid.cs),
+			// the boss raids (running and done) it is in or may join; with its boss raid counts.
 			Game("raid/list", call =>
 			{
-				JsonObject raidList = new JsonObject { ["processing"] = new JsonArray(), ["completed"] = new JsonArray() };
+				JsonObject raidList = FriendRaidList(call.User, call.Str("raidType"));
 				JsonArray running = new JsonArray(), done = new JsonArray();
-				foreach (JsonObject raid in State.BossRaids.Where(r => BossRaidMembers(r).Any(m => StrOf(m, "userId") == call.User.UserId)))
-					(BossRaidRunning(raid) ? running : done).Add(raid.DeepClone());
+				foreach (JsonObject raid in State.BossRaids.Where(r => BossRaidListed(r, call.User)))
+					(BossRaidRunning(raid) ? running : done).Add(BossRaidEntry(raid));
 				return new JsonObject
 				{
 					["raidList"] = raidList,
@@ -373,6 +373,7 @@ namespace GameServer
 				JsonNode dungeon = Sheet("bossRaidDungeonInfo").FirstOrDefault(r => LongOf(r, "code") == code);
 				if (dungeon == null)
 					throw new GameError("invalidParameter", "no boss raid " + code);
+				JsonArray staminaResult = RaidParty(call.User, call.Body["characters"], IntOf(dungeon, "stamina"));
 				stat["openableCount"] = IntOf(stat, "openableCount") - 1;
 				stat["lastOpenTimestamp"] = NowMillis();
 
@@ -411,7 +412,7 @@ namespace GameServer
 					},
 				};
 				State.BossRaids.Add(raid);
-				JsonObject result = (JsonObject)raid.DeepClone();
+				JsonObject result = RaidEnterReply(BossRaidKind, raid, call.User, staminaResult);
 				result["bossRaidStat"] = stat.DeepClone();
 				return result;
 			});
@@ -524,7 +525,7 @@ namespace GameServer
 					}
 				dungeonRanks.Add(entry);
 				}
-				return new JsonObject { ["dungeonRanks"] = dungeonRanks, ["ranks"] = new JsonArray(), ["previousRanks"] = new JsonArray() };
+				return MoreRankRows(call.User, new JsonObject { ["dungeonRanks"] = dungeonRanks, ["ranks"] = new JsonArray(), ["previousRanks"] = new JsonArray() });
 			});
 
 			// One dungeon's ranks min..max, the player's own and its friends'. Only the running

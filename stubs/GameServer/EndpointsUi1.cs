@@ -503,6 +503,7 @@ namespace GameServer
 				int gold = group == null ? 0 : IntOf(group, "exploreGold");
 				int exp = exploreInfo != null ? IntOf(exploreInfo, "exploreExp") : group == null ? 0 : IntOf(group, "exploreExp");
 				call.User.Doc["gold"] = IntOf(call.User.Doc, "gold") + gold;
+				GuildPersonalMissionProgress(call.User, "exploreFinish", 1);
 
 				JsonArray characterRewards = new JsonArray();
 				foreach (JsonObject character in ExploringCharacters(call.User, call.Str("exploreId")))
@@ -605,6 +606,7 @@ namespace GameServer
 				if (call.Bool("useBoostItem"))
 					MergeChanges(changes, TakeItems(call.User, Config("equipEnhanceBoostItemCode", 0), 1));
 				Spend(call.User, "gold", gold);
+				GuildPersonalMissionProgress(call.User, "equipEnhanceCount", 1);
 				equip["intensionCount"] = count + 1;
 				return EnhanceReply(call.User, equip, changes, gold);
 			});
@@ -646,6 +648,7 @@ namespace GameServer
 				if (call.Bool("boostItem"))
 					MergeChanges(changes, TakeItems(call.User, Config("equipEnhanceBoostItemCode", 0), 1));
 				Spend(call.User, "gold", gold);
+				GuildPersonalMissionProgress(call.User, "equipEnhanceCount", 1);
 				int stacked = IntOf(equip, "intensionExp") + (int)exp;
 				equip["intensionExp"] = stacked;
 				foreach (JsonNode row in Sheet("equipEnhanceInfoS2").OrderBy(r => LongOf(r, "code")))
@@ -1306,11 +1309,11 @@ namespace GameServer
 				.OrderByDescending(g => ((JsonObject)g["members"]).Count)
 				.Take(call.Body.ContainsKey("count") ? call.Int("count") : 10)));
 
-			// No guild mission has been started on this server: the lists are empty.
+			// No guild-wide mission has been started on this server; the member's personal missions are EndpointsHeroes.cs's.
 			Game("guild/getGuildMission", call =>
 			{
 				FindGuild(call.Str("guildId"));
-				return new JsonObject { ["contributeMissions"] = new JsonArray(), ["guildMissions"] = new JsonArray(), ["guildPersonalMissions"] = new JsonArray() };
+				return new JsonObject { ["contributeMissions"] = new JsonArray(), ["guildMissions"] = new JsonArray(), ["guildPersonalMissions"] = call.User.GuildId == call.Str("guildId") ? PersonalMissionEntries(call.User) : new JsonArray() };
 			});
 		}
 
@@ -1376,7 +1379,7 @@ namespace GameServer
 			string captainId = members.Where(m => StrOf(m.Value, "auth") == "captain").Select(m => m.Key).FirstOrDefault();
 			User captain = State.FindUser(captainId);
 			JsonObject entry = new JsonObject();
-			foreach (string key in new[] { "guildId", "name", "policyCode", "iconCode", "desc", "notice", "lang", "level", "exp", "rankingPoint", "founder", "ct" })
+			foreach (string key in new[] { "guildId", "name", "policyCode", "iconCode", "desc", "notice", "lang", "level", "exp", "rankingPoint", "founder", "ct", "guildGold", "guildBless" })
 				entry[key] = guild[key] == null ? null : guild[key].DeepClone();
 			entry["memberCount"] = members.Count;
 			entry["captainNickname"] = captain == null ? null : captain.Nickname;

@@ -7,7 +7,7 @@ namespace Corgi.UI
 {
     /// <summary>
     /// Shows one ranking at a time (dungeon, weekly or abyss), with a full-ranking tab at index 0
-    /// and a friends tab. Only the COMPLETED and YESTERDAY states draw anything.
+    /// and a friends tab. Only the current, finished and previous states draw anything.
     /// </summary>
     public class AchievementRankListDialog : DialogBase
     {
@@ -400,8 +400,8 @@ namespace Corgi.UI
 
 
         /// <summary>
-        /// Redraws from the current state, tab and rank type. Any state other than COMPLETED or
-        /// YESTERDAY returns at once, leaving the title, tabs and rows as they were.
+        /// Redraws from the current state, tab and rank type. Any state other than current, finished
+        /// or previous returns at once, leaving the title, tabs and rows as they were.
         /// </summary>
         private void Invalidate()
         {
@@ -409,13 +409,14 @@ namespace Corgi.UI
 
             switch (_dungeonRankingState)
             {
+                case DungeonRankingState.Current:
                 case DungeonRankingState.Finished:
                     Title = CorgiString.Format("'{0}'", DungeonName);
 
                     rankInfoList = (_currentTabIndex == 0 ? _rankInfoList : _friendRankInfoList);
                     break;
 
-                // YESTERDAY always shows the full list, whichever tab was selected, and its tab
+                // The previous state always shows the full list, whichever tab was selected, and its tab
                 // buttons are hidden.
                 case DungeonRankingState.Prev:
                     Title = CorgiString.Format("'{0}'", DungeonName);
@@ -495,6 +496,7 @@ namespace Corgi.UI
         {
             switch (_dungeonRankingState)
             {
+                case DungeonRankingState.Current:
                 case DungeonRankingState.Finished:
                     SetActiveGO(tabButtonsGO, true);
                     SetActiveGO(annotateGO, false);
@@ -570,7 +572,7 @@ namespace Corgi.UI
         private void SwitchTab(int tabIndex)
         {
             // Tab 0 is the full list and any other index is the friend list. The choice only
-            // matters in the COMPLETED state.
+            // matters in the current and finished states.
             _currentTabIndex = tabIndex;
 
             // 탭 버튼을 갱신함.

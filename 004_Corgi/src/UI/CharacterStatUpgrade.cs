@@ -357,7 +357,7 @@ namespace Corgi.UI
         // 현재 보유한 강화 오파츠 갯수.
         private int HasItemCount()
         {
-            return Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.Item, ITEM_CODE);
+            return Singleton<Player>.Instance.Inventory.GetInventoryItemCount(InventoryItemType.Essence, ITEM_CODE);
         }
 
         // 해당 키를 가지고 있는 범위 얻기.

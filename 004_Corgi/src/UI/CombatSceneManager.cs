@@ -4514,7 +4514,8 @@ namespace Corgi.UI
 
 		/// <summary>
 		/// Sends the raid-death report once per scene, even when neither raid branch sends
-		/// anything. For a regular raid, nothing is sent unless RaidManager knows the raid.
+		/// anything. A friend or boss raid's shard is RaidManager's record of the raid, or the
+		/// raid's own when the raid list does not hold it (a boss raid, a raid the player opened).
 		/// </summary>
 		public void RequestRaidDead()
 		{
@@ -4533,7 +4534,7 @@ namespace Corgi.UI
 				{
 
 
-					RaidInfo raidInfo = RaidManager.Instance.FindRaidInfo(raidDungeon.RaidId);
+					RaidInfo raidInfo = RaidManager.Instance.FindRaidInfo(raidDungeon.RaidId) ?? raidDungeon.RaidInfo;
 
 					if (raidInfo != null)
 					{

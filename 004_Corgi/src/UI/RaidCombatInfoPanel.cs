@@ -37,7 +37,7 @@ namespace Corgi.UI
             if (raidInfo == null)
                 return;
 
-            SetBossHp(raidInfo.GetCurRaidMonsterHp(), raidInfo.GetTotalRaidMonsterHP());
+            SetBossHp(raidInfo.GetCurStage(), raidInfo.GetTotalRaidMonsterHP());
             SetMemberCount(raidInfo.MemberCount, raidInfo.MaxMemberCount);
         }
 
@@ -46,7 +46,7 @@ namespace Corgi.UI
             if (guildRaidInfo == null)
                 return;
 
-            SetBossHp(guildRaidInfo.GetCurRaidMonsterHp(), guildRaidInfo.GetMaxRaidMonsterHP());
+            SetBossHp(guildRaidInfo.GetCurStage(), guildRaidInfo.GetMaxRaidMonsterHP());
             SetMemberCount(guildRaidInfo.memberCount, guildRaidInfo.maxMemberCount);
         }
 
@@ -98,8 +98,16 @@ namespace Corgi.UI
                 popupRaidDone.SetActive(true);
         }
 
-        void SetBossHp(int curHp, int maxHp)
+        /// <summary>
+        /// The hp the raid's monsters have now (the stage fought, as the server's last answer set
+        /// it) out of their full hp.
+        /// </summary>
+        void SetBossHp(IDungeonStage stage, int maxHp)
         {
+            int curHp = 0;
+            for (int i = 0; stage != null && i < stage.MonsterCount; i++)
+                curHp += Mathf.Max(0, stage.GetMonster(i).CurHP);
+
             if (labelBossHp != null)
                 labelBossHp.text = CorgiString.Format("{0}/{1}", curHp, maxHp);
 

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Corgi.GameLogic;
+using Corgi.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Corgi.Tests.Heroes
+{
+	/// <summary>
+	/// Rankings: the ranking tab's abyss, weekly and tier group rows with their leaders, a row's rank list, and a tier
+	/// dungeon group's top ranker.
+	/// </summary>
+	public class RankingTests : HeroesFixture
+	{
+		/// <summary>A tier dungeon group of two dungeons; alice and bob's abyss floors, tier dungeon turns and boss raid damage this week.</summary>
+		private GameServer.User Rankers()
+		{
+			Sheet("rankingInfo", "[{\"code\":102,\"name\":\"raid\",\"ranking\":\"raid\",\"rankingReward\":\"\"}]");
+			Sheet("tierDungeonGroupInfo", "[{\"code\":301,\"dungeon\":[2201,2202],\"ranking\":\"score\",\"mapId\":1}]");
+			Texts("gameDataString", "FirstRank", "1st", "rankRanking", "th", "rankFloor", "{0}F", "rankTypeScore", "score");
+			return SignIn("alice", u =>
+			{
+				GameServer.User bob = Server.NewUser("bob");
+				u.Abyss["highestClearFloor"] = 12;
+				bob.Abyss["highestClearFloor"] = 20;
+				u.DungeonTurns[2201] = 9;
+				bob.DungeonTurns[2201] = 7;
+				bob.DungeonTurns[2202] = 8;
+				JsonArray members = new JsonArray(new JsonObject { ["userId"] = u.UserId, ["damage"] = 500 }, new JsonObject { ["userId"] = bob.UserId, ["damage"] = 300 });
+				Server.State.BossRaids.Add(new JsonObject { ["bossRaid"] = new JsonObject { ["status"] = "done" }, ["ct"] = DateTime.UtcNow.ToString("o"), ["bossRaidInfo"] = new JsonObject { ["memberStatus"] = members } });
+			});
+		}
+
+		[Fact]
+		public void TheRankingTab_ListsTheAbyssWeeklyAndTierGroupLeaders_AndTheAbyssRowOpensItsRanks()
+		{
+			Rankers();
+			AchievementPopupManager.AchievementTabInfo rankTab = null;
+			AchievementRankListDialog rankList = null;
+			Scene(() =>
+			{
+				Make<GlobalNavigationManager>("Gnb");
+				MessageBox();
+				GameObject row = new GameObject("RankRow", typeof(RankingScrollItem));
+				SocialTabButton tabButton = Make<SocialTabButton>("RankTab");
+				GameObject window = new GameObject("Achievements");
+				GameObject list = new GameObject("RankList", typeof(UIPanel), typeof(UIScrollView));
+				list.transform.parent = window.transform;
+				rankTab = new AchievementPopupManager.AchievementTabInfo
+				{
+					tabType = AchievementPopupManager.AchievementTabMenu.Ranking,
+					tabPage = new GameObject("RankPage"),
+					scrollView = list.GetComponent<UIScrollView>(),
+					tableList = Make<UITable>("RankTable"),
+					subtableList = Make<UITable>("WeeklyTable"),
+					slotItemBase = row,
+					tabButton = tabButton,
+				};
+				window.AddComponent<AchievementPopupManager>().TabInfoList = new List<AchievementPopupManager.AchievementTabInfo> { rankTab };
+				GameObject ranker = new GameObject("RankerRow", typeof(RankInfoScrollItem));
+				rankList = Make<AchievementRankListDialog>("RankListDialog");
+				Wire(rankList, "rankInfoScrollItemGo", ranker);
+			});
+
+			GamePhaseManager.Instance.GetGNB().OnClickAchievementButton();
+			GamePhaseManager.Instance.GetAchievementDialog().OnClickRankingTabButton();
+			Flush();
+
+			// The abyss leads the tab, then the tier group's total; the weekly rankings of this week and the last below.
+			RankingScrollItem[] rows = rankTab.tableList.GetComponentsInChildren<RankingScrollItem>(true);
+			Assert.Equal(2, rows.Length);
+			Assert.EndsWith("1st[-] bob", rows[0].firstRankerNameLabel.text);
+			Assert.Equal("2th", rows[0].userRankLabel.text);
+			Assert.EndsWith("1st[-] bob", rows[1].firstRankerNameLabel.text);
+			RankingScrollItem[] weekly = rankTab.subtableList.GetComponentsInChildren<RankingScrollItem>(true);
+			Assert.Equal(2, weekly.Length);
+			Assert.Contains("alice", weekly[0].firstRankerNameLabel.text);
+			Assert.DoesNotContain("alice", weekly[1].firstRankerNameLabel.text);
+
+			rows[0].OnClickRankListButton();
+			Flush();
+
+			Assert.True(rankList.IsOpen);
+			RankInfoScrollItem[] ranks = rankList.GetComponentsInChildren<RankInfoScrollItem>(false);
+			Assert.Equal(new[] { "alice", "bob", "alice" }, ranks.Select(r => r.NickNameLabel.text.Contains("alice") ? "alice" : r.NickNameLabel.text));
+			Assert.Equal(new[] { "12F", "20F", "12F" }, ranks.Select(r => r.ScoreLabel.text));
+		}
+
+		[Fact]
+		public void TheTierGroupPanel_ShowsTheGroupsTopRanker()
+		{
+			Rankers();
+			TierDungeonGroupPanel panel = null;
+			RankingScrollItem ranker = null;
+			Scene(() =>
+			{
+				Make<GlobalNavigationManager>("Gnb");
+				MessageBox();
+				ranker = Make<RankingScrollItem>("TopRanker");
+				panel = Make<TierDungeonGroupPanel>("TierGroup");
+				Wire(panel, "m_RankingScrollItem", ranker);
+				Wire(panel, "m_tabButtons", Many<UITabButton>("GradeTab", 3));
+			});
+
+			panel.SetTierDungeonGroup(301);
+			panel.Open();
+			Flush();
+
+			// Bob cleared both of the group's dungeons, alice one.
+			Assert.True(ranker.gameObject.activeSelf);
+			Assert.Contains("bob", ranker.firstRankerNameLabel.text);
+			Assert.EndsWith("- 2", ranker.rankingTypeLabel.text);
+		}
+	}
+}

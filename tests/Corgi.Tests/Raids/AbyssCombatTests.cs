@@ -1,0 +1,52 @@
+using System.Linq;
+using Corgi.GameLogic;
+using Corgi.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Corgi.Tests.Raids
+{
+	/// <summary>The abyss: a challenge from its start dialog, floors fought until the party falls, the run's result from abyss/done.</summary>
+	public class AbyssCombatTests : RaidFixture
+	{
+		[Fact]
+		public void AnAbyssChallenge_ClearsAFloorAndFallsOnTheNext_AndTheResultShowsTheClearedFloorsReward()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("diver", u =>
+			{
+				foreach (long code in new long[] { 1, 2, 3 })
+					Server.AddCharacter(u, code);
+			});
+			GamePhaseManager phases = RaidWorld(() =>
+			{
+				new GameObject("Dialog", typeof(Dialog));
+				new GameObject("AbyssStart", typeof(UIAbyssStartDialog));
+				PartyPopup<AbyssPartySelectPopup>(UIWidgetType.Undefined);
+			});
+
+			// The challenge from the start dialog, with the three heroes.
+			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
+			AbyssPartySelectPopup popup = GamePhaseManager.Instance.GetAbyssPartySelectDialog();
+			Assert.True(popup.IsOpen);
+			AddHeroes(3);
+			popup.OnClickStartButton();
+
+			// Floor 1 (two goblins, a checkpoint) is cleared; the troll of floor 2 beats the party.
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
+			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
+			Assert.True(Play(() => (int)me.Abyss["isTrying"] == 0 && combat.combatResultDialog.goldLabel.text == "25"));
+			Assert.Equal(1, dm.CurStage);
+			Assert.True(dm.CharList.All(c => !c.IsAlive()));
+
+			// The server keeps the run: one floor cleared, the next run starts after the checkpoint.
+			Assert.Equal(1, (int)me.Abyss["lastClearFloor"]);
+			Assert.Equal(1, (int)me.Abyss["highestClearFloor"]);
+			Assert.Equal(1, (int)me.Abyss["checkPointFloor"]);
+			Assert.Equal(25, (int)me.Doc["gold"]);
+			Assert.Equal(25, Player.Instance.Gold);
+			Assert.Equal(1, Player.Instance.AbyssInfo.nCheckPointFloor);
+		}
+	}
+}
