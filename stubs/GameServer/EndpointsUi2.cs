@@ -671,30 +671,31 @@ namespace GameServer
 			Game("skill/enhance", call => NextGrade(call, false));
 			Game("skill/awake", call => NextGrade(call, true));
 
-			// scrollCount scrolls of a grade and type (scrollSynthesis row) for synthesisCost gold
-			// make one scroll drawn from the row's synthesis entries ([code, weight]).
+			// scrollCount scrolls of the grade below (scrollSynthesis row of the target grade and type),
+			// the row's synthesis materials ([itemCode, stack]) and synthesisCost gold make one scroll
+			// of that grade and type (skillScrollInfo skillGrade and type), drawn at random.
 			Game("skill/synthesis", call =>
 			{
 				User me = call.User;
-				JsonNode row = Sheet("scrollSynthesis").FirstOrDefault(r => IntOf(r, "scrollGrade") == call.Int("targetSkillGrade") && StrOf(r, "type") == call.Str("targetSkillType"));
+				int grade = call.Int("targetSkillGrade");
+				string type = call.Str("targetSkillType");
+				JsonNode row = Sheet("scrollSynthesis").FirstOrDefault(r => IntOf(r, "scrollGrade") == grade && StrOf(r, "type") == type);
 				List<JsonObject> sources = (call.Body["sourceSkillId"] as JsonArray ?? new JsonArray()).Select(id => FindItem(me, (string)id)).ToList();
-				List<JsonArray> draws = (row == null ? new JsonArray() : row["synthesis"] as JsonArray ?? new JsonArray()).OfType<JsonArray>().Where(e => e.Count > 0).ToList();
-				if (row == null || draws.Count == 0 || sources.Count != IntOf(row, "scrollCount"))
+				List<JsonNode> results = Sheet("skillScrollInfo").Where(r => IntOf(r, "skillGrade") == grade && StrOf(r, "type") == type).ToList();
+				if (row == null || results.Count == 0 || sources.Count != IntOf(row, "scrollCount")
+					|| sources.Any(i => StrOf(i, "itemType") != "skill" || IntOf(Row("skillScrollInfo", LongOf(i, "itemCode")), "skillGrade") != grade - 1))
 					throw new GameError("invalidParameter", "no synthesis");
 				Spend(me, "gold", IntOf(row, "synthesisCost"));
-				JsonArray deleted = new JsonArray();
+				JsonObject changes = ItemChanges();
 				foreach (JsonObject source in sources)
-				{
-					me.Items.Remove(source);
-					deleted.Add(new JsonObject { ["itemId"] = StrOf(source, "itemId") });
-				}
-				long total = draws.Sum(e => e.Count > 1 ? (long)e[1] : 1);
-				long roll = Random.Shared.NextInt64(total);
-				JsonArray drawn = draws.First(e => (roll -= e.Count > 1 ? (long)e[1] : 1) < 0);
-				JsonObject scroll = AddItem(me, "skill", (long)drawn[0], 1);
+					MergeChanges(changes, TakeItem(me, source));
+				foreach (JsonArray material in (row["synthesis"] as JsonArray ?? new JsonArray()).OfType<JsonArray>().Where(e => e.Count > 1))
+					MergeChanges(changes, TakeItems(me, (long)material[0], (int)material[1]));
+				JsonObject scroll = AddItem(me, "skill", LongOf(results[Random.Shared.Next(results.Count)], "code"), 1);
+				((JsonArray)changes["addItems"]).Add(scroll.DeepClone());
 				return new JsonObject
 				{
-					["itemChanges"] = ItemChanges(add: new JsonArray(scroll.DeepClone()), delete: deleted),
+					["itemChanges"] = changes,
 					["consumeResult"] = ConsumeResult(me, "gold", IntOf(row, "synthesisCost")),
 				};
 			});

@@ -1137,8 +1137,9 @@ namespace Corgi.UI
         }
 
         /// <summary>
-        /// For the main scene, a registered UnifiedSceneManager hands back its current sub-manager.
-        /// Any other main manager is returned as is. Phases with no manager type return null.
+        /// For the main scene, a registered UnifiedSceneManager (it registers as Unified) hands back
+        /// its current sub-manager; without one, the Main manager is returned as is. Phases with no
+        /// manager type return null.
         /// </summary>
         public SceneManager GetSceneManager()
         {
@@ -1153,7 +1154,7 @@ namespace Corgi.UI
 
             if (SceneManagerType.Main == type)
             {
-                UnifiedSceneManager unifiedSceneMgr = sceneMgr as UnifiedSceneManager;
+                UnifiedSceneManager unifiedSceneMgr = GetSceneManager(SceneManagerType.Unified) as UnifiedSceneManager;
 
                 if (null != unifiedSceneMgr)
                     return unifiedSceneMgr.GetCurrentSceneManager();
