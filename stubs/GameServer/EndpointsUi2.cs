@@ -409,9 +409,7 @@ namespace GameServer
 		/// </summary>
 		private static bool IsWorn(User user, string itemId)
 		{
-			return user.Characters.OfType<JsonObject>().Any(c => c.Any(slot => slot.Key != "characterId" &&
-				(slot.Value is JsonValue v && v.GetValueKind() == System.Text.Json.JsonValueKind.String && (string)v == itemId
-				|| slot.Value is JsonObject o && StrOf(o, "itemId") == itemId)));
+			return Wearer(user, itemId) != null;
 		}
 
 		/// <summary>An itemChanges object as the client reads it, every list present.</summary>

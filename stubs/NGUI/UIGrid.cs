@@ -10,20 +10,15 @@ public class UIGrid : UIWidgetContainer
 	public delegate void OnReposition();
 
 	public enum Arrangement { Horizontal, Vertical, CellSnap }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
 	public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 	/// <summary>Cells per row (per column when vertical); 0: all on one line.</summary>
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool animateSmoothly;
 	public bool hideInactive = true;
-	public bool keepWithinPanel;
 	public OnReposition onReposition;
-	public Comparison<Transform> onCustomSort;
 
 	bool mReposition;
 
@@ -44,21 +39,19 @@ public class UIGrid : UIWidgetContainer
 	/// <summary>The children that take a cell, in layout order.</summary>
 	public List<Transform> GetChildList()
 	{
+		return ChildList(transform, hideInactive);
+	}
+
+	/// <summary>A layout's children in order, the inactive ones left out when hideInactive is set.</summary>
+	internal static List<Transform> ChildList(Transform parent, bool hideInactive)
+	{
 		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < transform.childCount; i++)
+		for (int i = 0; i < parent.childCount; i++)
 		{
-			Transform t = transform.GetChild(i);
+			Transform t = parent.GetChild(i);
 			if (!hideInactive || t.gameObject.activeSelf)
 				list.Add(t);
 		}
-		if (sorting == Sorting.Alphabetic)
-			NGUIMath.StableSort(list, (a, b) => string.CompareOrdinal(a.name, b.name));
-		else if (sorting == Sorting.Horizontal)
-			NGUIMath.StableSort(list, (a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-		else if (sorting == Sorting.Vertical)
-			NGUIMath.StableSort(list, (a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-		else if (sorting == Sorting.Custom && onCustomSort != null)
-			NGUIMath.StableSort(list, onCustomSort);
 		return list;
 	}
 
@@ -128,17 +121,13 @@ public class UITable : UIWidgetContainer
 	public delegate void OnReposition();
 
 	public enum Direction { Down, Up }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
 
 	/// <summary>Cells per row; 0: one row.</summary>
 	public int columns;
 	public Direction direction = Direction.Down;
-	public Sorting sorting = Sorting.None;
 	public bool hideInactive = true;
-	public bool keepWithinPanel;
 	public Vector2 padding = Vector2.zero;
 	public OnReposition onReposition;
-	public Comparison<Transform> onCustomSort;
 
 	bool mReposition;
 
@@ -158,22 +147,7 @@ public class UITable : UIWidgetContainer
 
 	public List<Transform> GetChildList()
 	{
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < transform.childCount; i++)
-		{
-			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf)
-				list.Add(t);
-		}
-		if (sorting == Sorting.Alphabetic)
-			NGUIMath.StableSort(list, (a, b) => string.CompareOrdinal(a.name, b.name));
-		else if (sorting == Sorting.Horizontal)
-			NGUIMath.StableSort(list, (a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-		else if (sorting == Sorting.Vertical)
-			NGUIMath.StableSort(list, (a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-		else if (sorting == Sorting.Custom && onCustomSort != null)
-			NGUIMath.StableSort(list, onCustomSort);
-		return list;
+		return UIGrid.ChildList(transform, hideInactive);
 	}
 
 	/// <summary>Lays the children out now: each cell as wide as its column's widest child and as high as its row's highest.</summary>

@@ -25,16 +25,7 @@ namespace Corgi.Tests.Raids
 			Become(me);
 			GamePhaseManager phases = RaidWorld(() =>
 			{
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("GuildHome", typeof(GuildMainPanel));
-				GameObject row = new GameObject("RaidRow", typeof(SlotItemGuildRaidDungeon));
-				GameObject doneRow = new GameObject("RaidDoneRow", typeof(SlotItemGuildRaidDungeon));
-				GuildRaidDialog raids = new GameObject("GuildRaid", typeof(GuildRaidDialog)).GetComponent<GuildRaidDialog>();
-				raids.raidPrefab = row;
-				raids.raidFinPrefab = doneRow;
-				row.GetComponent<SlotItemGuildRaidDungeon>().Owner = raids;
-				doneRow.GetComponent<SlotItemGuildRaidDungeon>().Owner = raids;
+				GuildRaidScreens();
 				GuildRaidPartySelectPanel party = new GameObject("GuildRaidParty", typeof(GuildRaidPartySelectPanel)).GetComponent<GuildRaidPartySelectPanel>();
 				party.raidPartySlotList = new RaidPartySlot[8];
 				for (int i = 0; i < 8; i++)
@@ -43,8 +34,7 @@ namespace Corgi.Tests.Raids
 					party.raidPartySlotList[i].owner = party;
 				}
 			});
-			GameObject.Find("RaidRow").SetActive(false);
-			GameObject.Find("RaidDoneRow").SetActive(false);
+			HideGuildRaidRows();
 
 			// The captain declares the raid on dungeon 1001 (a troll) and goes in with four heroes.
 			GuildMainPanel.instance.OnClickGuildRaidButton();

@@ -65,42 +65,10 @@ namespace Corgi.Tests.Raids
 			return phases;
 		}
 
-		/// <summary>
-		/// Frames with the client's network turn, the animation events of the clips the screens
-		/// start (the loading door, the banners, the stage's entry), and the player, who taps the
-		/// first living monster whenever a hero is to act.
-		/// </summary>
-		protected static bool Play(Func<bool> until, int maxFrames = 6000)
+		/// <summary>The combat screen's frames (Ui1Fixture.Play), with room for a raid's longer fights.</summary>
+		protected static new bool Play(Func<bool> until, int maxFrames = 6000)
 		{
-			LoadingDoor door = GlobalUI.instance.uiLoadingDoor;
-			Animator doorClips = (Animator)typeof(LoadingDoor).GetField("m_Animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(door);
-			for (int i = 0; i < maxFrames && !until(); i++)
-			{
-				Singleton<CorgiClient>.Instance.Tick();
-				CorgiRequest done = Singleton<CorgiClient>.Instance.Response();
-				if (done != null)
-					done.ProcessResponse();
-				EngineLoop.Step();
-
-				CombatSceneManager combat = UnityEngine.Object.FindObjectOfType<CombatSceneManager>();
-				if (doorClips.gameObject.activeSelf && !door.IsClose)
-					door.OnNtyCloseDoor();
-				else if (door.IsClose && doorClips.GetBool("open"))
-				{
-					doorClips.SetBool("open", false);
-					door.OnNtyOpenDoor();
-					if (combat != null)
-						combat.OnEnterDungeonAnimationFinish();
-				}
-				foreach (AnimationBanner banner in UnityEngine.Object.FindObjectsOfType<AnimationBanner>())
-					if (banner.IsOpen && !banner.Finished)
-						banner.OnAnimationBannerFinished();
-				DungeonManager dm = DungeonManager.Instance;
-				if (combat != null && combat.IsRunning && dm.GetCurDungeon() != null && dm.State == DungeonState.PlayerAction && dm.MonsterList.Any(m => m != null && m.IsAlive()))
-					combat.OnClickUnit(dm.MonsterList.First(m => m != null && m.IsAlive()).UnitIndex);
-				System.Threading.Thread.Sleep(1);
-			}
-			return until();
+			return Corgi.Tests.UI1.Ui1Fixture.Play(until, maxFrames);
 		}
 
 		/// <summary>A party popup of four places, in the world map's scene (the party goes to the world map, which enters the combat).</summary>

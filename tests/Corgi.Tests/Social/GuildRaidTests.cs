@@ -22,20 +22,9 @@ namespace Corgi.Tests.Social
 			StartChat();
 			Scene(() =>
 			{
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("GuildHome", typeof(GuildMainPanel));
-				// The dungeon rows as the prefab holds them (a hidden template with its labels and buttons).
-				GameObject row = new GameObject("RaidRow", typeof(SlotItemGuildRaidDungeon));
-				GameObject doneRow = new GameObject("RaidDoneRow", typeof(SlotItemGuildRaidDungeon));
-				GuildRaidDialog raids = new GameObject("GuildRaid", typeof(GuildRaidDialog)).GetComponent<GuildRaidDialog>();
-				raids.raidPrefab = row;
-				raids.raidFinPrefab = doneRow;
-				row.GetComponent<SlotItemGuildRaidDungeon>().Owner = raids;
-				doneRow.GetComponent<SlotItemGuildRaidDungeon>().Owner = raids;
+				GuildRaidScreens();
 			});
-			GameObject.Find("RaidRow").SetActive(false);
-			GameObject.Find("RaidDoneRow").SetActive(false);
+			HideGuildRaidRows();
 			GuildMainPanel home = GuildMainPanel.instance;
 			GuildRaidDialog dialog = GamePhaseManager.Instance.GetGuildRaidDialog();
 

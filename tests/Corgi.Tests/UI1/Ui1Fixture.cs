@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Corgi.GameLogic;
 using Corgi.UI;
 using UnityEngine;
@@ -114,6 +115,47 @@ namespace Corgi.Tests.UI1
 			Singleton<Player>.Instance.InitObject(reply);
 			Singleton<GuildManager>.Instance.Load(reply);
 			return user;
+		}
+
+		/// <summary>
+		/// Frames with the client's network turn, the animation events of the clips that the
+		/// screens start (the loading door, the banners, the stage's entry), and the player, who
+		/// taps the first living monster whenever a hero is to act (the base attack is armed); a
+		/// millisecond a frame lets the server's replies come in.
+		/// </summary>
+		protected static bool Play(Func<bool> until, int maxFrames = 3000)
+		{
+			LoadingDoor door = GlobalUI.instance.uiLoadingDoor;
+			Animator doorClips = (Animator)typeof(LoadingDoor).GetField("m_Animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(door);
+			for (int i = 0; i < maxFrames && !until(); i++)
+			{
+				Singleton<CorgiClient>.Instance.Tick();
+				CorgiRequest done = Singleton<CorgiClient>.Instance.Response();
+				if (done != null)
+					done.ProcessResponse();
+				EngineLoop.Step();
+
+				CombatSceneManager combat = UnityEngine.Object.FindObjectOfType<CombatSceneManager>();
+				// The door's closing clip plays while its animator is shown, the opening one on "open";
+				// the stage's entry clip follows the opening.
+				if (doorClips.gameObject.activeSelf && !door.IsClose)
+					door.OnNtyCloseDoor();
+				else if (door.IsClose && doorClips.GetBool("open"))
+				{
+					doorClips.SetBool("open", false);
+					door.OnNtyOpenDoor();
+					if (combat != null)
+						combat.OnEnterDungeonAnimationFinish();
+				}
+				foreach (AnimationBanner banner in UnityEngine.Object.FindObjectsOfType<AnimationBanner>())
+					if (banner.IsOpen && !banner.Finished)
+						banner.OnAnimationBannerFinished();
+				DungeonManager dm = DungeonManager.Instance;
+				if (combat != null && combat.IsRunning && dm.GetCurDungeon() != null && dm.State == DungeonState.PlayerAction && dm.MonsterList.Any(m => m != null && m.IsAlive()))
+					combat.OnClickUnit(dm.MonsterList.First(m => m != null && m.IsAlive()).UnitIndex);
+				System.Threading.Thread.Sleep(1);
+			}
+			return until();
 		}
 
 		/// <summary>
