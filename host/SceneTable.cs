@@ -9,23 +9,18 @@ namespace Host
 	/// <summary>
 	/// The scenes the game loads by name, each as the root objects (with their scripts) that the
 	/// scene file would hold. Scene files are not in the repository: what a scene holds is read off
-	/// the code (who loads it, who looks for what once it is loaded).
+	/// the code (who loads it, who looks for what once it is loaded). The main and combat scenes'
+	/// areas stand in the other SceneTable.*.cs files, one file an area.
 	/// </summary>
-	public static class SceneTable
+	public static partial class SceneTable
 	{
 		public static void Register()
 		{
 			// The first scene: the launcher and the persistent services (CorgiInitObject).
 			EngineLoop.RegisterScene(CorgiSceneName.LAUNCHER, () =>
 			{
-				Root("CorgiInitObject", typeof(CorgiInitObject));
+				Services();
 				Root("GameLauncher", typeof(GameLauncher));
-				// Kept across scenes (MonoSingleton): the sound player, the store of released resources.
-				Root("SoundManager", typeof(SoundManager));
-				Root("ResourceGarage", typeof(Corgi.GameLogic.ResourceGarage));
-				// Also kept across scenes: the preloaded combat resources, the iOS quick-action receiver.
-				Root("PreloadManager", typeof(Corgi.GameLogic.PreloadManager));
-				Root("IosQuickAction", typeof(IosQuickAction));
 			});
 			// The title: TitleLoader (found again by name "_TitleLoader" on restart).
 			EngineLoop.RegisterScene(CorgiSceneName.INTRO, () =>
@@ -61,10 +56,18 @@ namespace Host
 				// epilogue popups; the worldmap.
 				Root("GlobalUI", typeof(GlobalUI));
 				Root("WorldmapBuilder", typeof(WorldmapBuilder));
+				MainNavigation(unified);
+				MainWorldmap(unified);
+				MainRaids(unified);
+				MainHeroes(unified);
+				MainSocial(unified);
+				MainLobby(unified);
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.COMBAT, () =>
 			{
-				Root("CombatSceneManager", typeof(CombatSceneManager));
+				GameObject combat = Root("CombatSceneManager", typeof(CombatSceneManager));
+				CombatScene(combat);
+				CombatRaids(combat);
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.LOADING, () =>
 			{
@@ -73,13 +76,33 @@ namespace Host
 			EngineLoop.RegisterScene(CorgiSceneName.BLANK, () => { });
 		}
 
-		private static GameObject Root(string name, params Type[] components)
+		/// <summary>
+		/// The launcher scene's objects that stay across scenes: CorgiInitObject (the services and
+		/// the phase manager), the sound player, the store of released resources, the preloaded
+		/// combat resources and the iOS quick-action receiver (MonoSingleton, kept on load).
+		/// </summary>
+		public static void Services()
+		{
+			Root("CorgiInitObject", typeof(CorgiInitObject));
+			Root("SoundManager", typeof(SoundManager));
+			Root("ResourceGarage", typeof(Corgi.GameLogic.ResourceGarage));
+			Root("PreloadManager", typeof(Corgi.GameLogic.PreloadManager));
+			Root("IosQuickAction", typeof(IosQuickAction));
+			LauncherLobby();
+		}
+
+		/// <summary>The navigation bar of the main scene and what its buttons need.</summary>
+		private static void MainNavigation(GameObject unified)
+		{
+		}
+
+		internal static GameObject Root(string name, params Type[] components)
 		{
 			return new GameObject(name, components);
 		}
 
 		/// <summary>A view of the unified scene: a child holding its scene manager.</summary>
-		private static SceneObject View(GameObject parent, string name, Type sceneManager)
+		internal static SceneObject View(GameObject parent, string name, Type sceneManager)
 		{
 			GameObject go = new GameObject(name, typeof(SceneObject), sceneManager);
 			go.transform.parent = parent.transform;
@@ -89,7 +112,7 @@ namespace Host
 		}
 
 		/// <summary>A serialized reference as the scene file sets it.</summary>
-		private static void Wire(object component, string field, object value)
+		internal static void Wire(object component, string field, object value)
 		{
 			component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the design tables. The data set is the folder given by --data
-// (one JSON array per sheet, see /work/dev/spec-data.md); the admin tool reads it (adminData/get)
+// (one JSON array per sheet, see the README: Design data); the admin tool reads it (adminData/get)
 // and uploads the binary tables it makes (adminData/pushBinary); the client asks which tables
 // there are (data/checkBinary) and downloads them (binData/<name>).
 using System;

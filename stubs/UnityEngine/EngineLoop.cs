@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's main loop (NOT Unity API): the host and the tests drive the stand-in engine through this.
-// See /work/dev/engine-api.md (and the README) for what each call does.
+// See the README (Stand-ins: stubs/UnityEngine/) for what each call does.
 using System;
 using System.Diagnostics;
 using System.Threading;
