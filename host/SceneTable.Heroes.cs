@@ -10,6 +10,176 @@ namespace Host
 	{
 		private static void MainHeroes(GameObject unified)
 		{
+			HeroesView(unified.transform.Find("Character").gameObject);
+			HeroInfo();
+			SkinShop();
+			SkillBooks();
+			Tooltips();
+		}
+
+		/// <summary>
+		/// The heroes view: the hero list and the model slide (CharacterInventory), the hero's info,
+		/// skill and equipment panels, the slide-out bag. The view's manager reads them as it awakes
+		/// and is enabled, before they awake: what it reads is wired here as the scene file has it.
+		/// </summary>
+		private static void HeroesView(GameObject view)
+		{
+			CharacterSceneManager heroes = view.GetComponent<CharacterSceneManager>();
+
+			CharacterInventory list = Part<CharacterInventory>(heroes, "characterInventoryPanel");
+			CharacterSelectScrollS2 scroll = Part<CharacterSelectScrollS2>(list, "characterSelectScroll");
+			Part<UIGrid>(scroll, "grid");
+			Part<CharacterSelectSlotS2>(scroll, "baseSlot").selectScroll = scroll;
+			CharacterSlidePanelS2 slide = Part<CharacterSlidePanelS2>(list, "characterSlide");
+			Part<UIPanel>(slide, "scrollView");
+			Part<CharacterModelController>(slide, "centerModel");
+			Parts(slide, "preModel", "nextModel");
+
+			CharacterInfoPanel info = Part<CharacterInfoPanel>(heroes, "characterInfoPanel");
+			Parts(info, "spriteRoleType", "spriteExpBar", "spriteStaminaBar", "labelCharLevel", "labelCharName", "labelExp", "labelStamina", "flagshipButton", "NewSkinObj", "SkinButton", "SkinLabel");
+
+			CharacterSkillSlotPanel skills = Part<CharacterSkillSlotPanel>(heroes, "characterSkillPanel");
+			Part<UIGrid>(skills, "grid");
+			Part<SkillBookSlot>(skills, "baseSlot");
+
+			// One slot an equipment type (EquipType Weapon .. HonorFlag), and the relic's.
+			CharacterEquipSlotPanel equips = Part<CharacterEquipSlotPanel>(heroes, "characterEquipPanel");
+			for (int i = 0; i <= (int)EquipType.HonorFlag; i++)
+				equips.slotList.Add(Child(equips.gameObject, ((EquipType)i).ToString(), typeof(InventorySlot)).GetComponent<InventorySlot>());
+			Part<InventorySlot>(equips, "relicSlot");
+
+			InventoryPopup bag = Part<InventoryPopup>(heroes, "inventoryPopup");
+			Bag(bag, "inventoryPanel");
+		}
+
+		/// <summary>
+		/// The hero's info screen (prefab loaded into the UI layer: the loader's OnPreLoadComplete
+		/// registers it) with its passive skills (a slot a grade), the grade-up and stat-up dialogs.
+		/// </summary>
+		private static void HeroInfo()
+		{
+			GameObject go = Root("CharacterInfoDialog", typeof(CharacterInfoDialog));
+			go.layer = (int)CorgiLayer.UILayer;
+			CharacterInfoDialog info = go.GetComponent<CharacterInfoDialog>();
+			CharacterUpgrade upgrade = Child(go, "CharacterUpgrade", typeof(CharacterUpgrade)).GetComponent<CharacterUpgrade>();
+			Wire(upgrade, "m_aConditionItems", Slots<InventorySlot>(upgrade.gameObject, "ConditionItem", 3));
+			CharacterPassiveSkills passives = Part<CharacterPassiveSkills>(info, "m_uiCharacterPassiveSkills");
+			Wire(passives, "m_uiCharUpgrade", upgrade);
+			Wire(passives, "m_aUiSkillBookSlots", Slots<SkillBookSlot>(passives.gameObject, "PassiveSlot", 4));
+			Part<CharacterStatUpgrade>(info, "m_uiCharStatUpgrade");
+			info.OnPreLoadComplete();
+		}
+
+		/// <summary>The skin shop: every hero in the list (owned or to buy), the chosen hero's skins.</summary>
+		private static void SkinShop()
+		{
+			SkinShopPanel shop = Root("SkinShopPanel", typeof(SkinShopPanel)).GetComponent<SkinShopPanel>();
+			SkinShopSelectScroll heroes = Part<SkinShopSelectScroll>(shop, "characterSelectScroll");
+			Part<UIGrid>(heroes, "grid");
+			Part<CharacterSelectSlot>(heroes, "baseSlot");
+			// A skin's icon (prefab) knows the shop.
+			shop.IconSlotPrefab = Prefab<SkinShopIcon>("SkinShopIcon").gameObject;
+			shop.IconSlotPrefab.GetComponent<SkinShopIcon>().owner = shop;
+			// The package page of the skin's confirmation, shown when a package skin is bought.
+			Part<DialogSubPagePackageItemBuy>(shop, "SkinPackageSubPage").gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// The hero's skill books (its three slots and the books learned), the scroll to learn chosen
+		/// from the bag, and the learning dialog (the scroll, the book it makes, the heroes who can
+		/// learn it).
+		/// </summary>
+		private static void SkillBooks()
+		{
+			SkillBookDialog books = Root("SkillBookDialog", typeof(SkillBookDialog)).GetComponent<SkillBookDialog>();
+			books.equipedSkillBookSlots.AddRange(Slots<SkillBookSlot>(books.gameObject, "EquipedSkillBook", 3));
+
+			SkillScrollSelectDialog scrolls = Root("SkillScrollSelectDialog", typeof(SkillScrollSelectDialog)).GetComponent<SkillScrollSelectDialog>();
+			Bag(scrolls, "inventoryPanel");
+
+			SkillLearnDialog learn = Root("SkillLearnDialog", typeof(SkillLearnDialog)).GetComponent<SkillLearnDialog>();
+			CharacterSelectSlotListPanel heroes = Part<CharacterSelectSlotListPanel>(learn, "characterSelectPanel");
+			Part<UIGrid>(heroes, "grid");
+			Part<CharacterSelectSlot>(heroes, "baseSlot");
+			foreach (string pages in new[] { "subNewSkillInfo", "subUpdateSkillInfo" })
+			{
+				SkillLearnDialog.SubPageSkillInfo[] page = new SkillLearnDialog.SubPageSkillInfo[2];
+				for (int i = 0; i < page.Length; i++)
+				{
+					page[i] = new SkillLearnDialog.SubPageSkillInfo();
+					Parts(page[i], Child(learn.gameObject, pages + i), "LabelName", "LabelInfo", "LabelDesc", "skillScrollSlot", "skillBookSlot");
+				}
+				Wire(learn, pages, page);
+			}
+		}
+
+		/// <summary>
+		/// The short tooltip of a bag item or a book (its pages: normal and equipment, each with its
+		/// buttons made from a template) and the item's full tooltip.
+		/// </summary>
+		private static void Tooltips()
+		{
+			ShortTooltip tooltip = Root("ShortTooltip", typeof(ShortTooltip)).GetComponent<ShortTooltip>();
+			foreach (ShortTooltip.subTooltipPageType type in Enum.GetValues(typeof(ShortTooltip.subTooltipPageType)))
+			{
+				ShortTooltip.SubTooltipPage page = new ShortTooltip.SubTooltipPage();
+				GameObject go = Child(tooltip.gameObject, type.ToString());
+				page.pageGo = go;
+				Parts(page, go, "labelTitle", "labelStat", "labelDesc", "grid", "baseButton", "itemSlot", "skillbookSlot");
+				tooltip.subPageList.Add(page);
+			}
+			Root("ItemTooltipDialog", typeof(ItemTooltipDialog));
+		}
+
+		/// <summary>An item list of a dialog (in its field): the grid of slots made from a slot prefab.</summary>
+		private static InventoryPanel Bag(Component owner, string field)
+		{
+			InventoryPanel panel = Part<InventoryPanel>(owner, field);
+			Part<UIGrid>(panel, "grid");
+			panel.slotPrefab = Prefab<InventorySlot>("InventorySlot");
+			return panel;
+		}
+
+		/// <summary>A prefab that a scene object refers to (a blank prefab asset holding T): cloned by the code, never in the scene.</summary>
+		private static T Prefab<T>(string name) where T : Component
+		{
+			return Resources.Load<T>("Prefabs/" + name);
+		}
+
+		/// <summary>Slots of a scene object, children of parent.</summary>
+		private static T[] Slots<T>(GameObject parent, string name, int count) where T : Component
+		{
+			T[] slots = new T[count];
+			for (int i = 0; i < count; i++)
+				slots[i] = Child(parent, name + i, typeof(T)).GetComponent<T>();
+			return slots;
+		}
+
+		/// <summary>A part of a scene object: a child holding T, in the owner's serialized field of that name.</summary>
+		private static T Part<T>(Component owner, string field) where T : Component
+		{
+			T part = Child(owner.gameObject, field, typeof(T)).GetComponent<T>();
+			Wire(owner, field, part);
+			return part;
+		}
+
+		/// <summary>Blank parts (a child each, of the field's type) in the owner's serialized fields that the code reads before the owner awakes.</summary>
+		private static void Parts(Component owner, params string[] fields)
+		{
+			Parts(owner, owner.gameObject, fields);
+		}
+
+		/// <summary>The same for the fields of a serialized class that a scene object holds (its parts children of parent).</summary>
+		private static void Parts(object owner, GameObject parent, params string[] fields)
+		{
+			foreach (string field in fields)
+			{
+				System.Reflection.FieldInfo info = null;
+				for (Type type = owner.GetType(); info == null && type != null; type = type.BaseType)
+					info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+				GameObject child = info.FieldType == typeof(GameObject) ? Child(parent, field) : Child(parent, field, info.FieldType);
+				info.SetValue(owner, info.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(info.FieldType));
+			}
 		}
 	}
 }

@@ -61,6 +61,9 @@ namespace GameServer
 			SigninResult += (user, result) =>
 			{
 				SeedAccount(user);
+				// The reply's user was copied before a first sign-in seeded the account.
+				foreach (string resource in new[] { "gold", "gem", "fp" })
+					result["user"][resource] = user.Doc[resource] == null ? null : user.Doc[resource].DeepClone();
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
 				// The dungeons this account has cleared (Player.LoadDungeonProcess).
@@ -91,8 +94,8 @@ namespace GameServer
 		// ---- the account -------------------------------------------------------------------
 
 		/// <summary>
-		/// The first sign-in gives the objects of the initInfo table (objectType character / item /
-		/// gold / gem, objectId the code or the amount).
+		/// The first sign-in gives the objects of the initInfo table (objectType character / relic /
+		/// an item type / gold / gem, objectId the code or the amount).
 		/// </summary>
 		private void SeedAccount(User user)
 		{
@@ -108,6 +111,8 @@ namespace GameServer
 					AddCharacter(user, id);
 				else if (type == "gold" || type == "gem" || type == "fp")
 					user.Doc[type] = IntOf(user.Doc, type) + (int)id;
+				else if (type == "relic")
+					AddRelic(user, id);
 				else if (type != null)
 					AddItem(user, type, id, 1);
 			}
