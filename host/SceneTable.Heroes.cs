@@ -10,11 +10,38 @@ namespace Host
 	{
 		private static void MainHeroes(GameObject unified)
 		{
+			s_prefabs = Root("HeroesPrefabs");
+			s_prefabs.SetActive(false);
+			MessageBox();
 			HeroesView(unified.transform.Find("Character").gameObject);
 			HeroInfo();
 			SkinShop();
 			SkillBooks();
+			SkillEnhance();
+			Equipment();
 			Tooltips();
+		}
+
+		/// <summary>The holder of the prefabs that this area's scene objects refer to (inactive: they never awake).</summary>
+		private static GameObject s_prefabs;
+
+		/// <summary>
+		/// The main scene's message box, with a sub page a DialogSubType (the confirmations that list
+		/// items, an enhance's materials or the items sold, show them on the ItemList page's row of slots).
+		/// </summary>
+		private static void MessageBox()
+		{
+			Dialog box = Root("Dialog", typeof(Dialog)).GetComponent<Dialog>();
+			foreach (DialogSubType type in Enum.GetValues(typeof(DialogSubType)))
+			{
+				DialogSubPageSet page = Child(box.gameObject, type.ToString(), typeof(DialogSubPageSet)).GetComponent<DialogSubPageSet>();
+				page.owner = box;
+				page.subType = type;
+				box.subPageList.Add(page);
+			}
+			Transform items = Child(box.subPageList[(int)DialogSubType.ItemList].gameObject, "rootGrid").transform;
+			box.subPageList[(int)DialogSubType.ItemList].rootGrid = items;
+			Slots<InventorySlot>(items.gameObject, "Item", 10);
 		}
 
 		/// <summary>
@@ -114,6 +141,65 @@ namespace Host
 		}
 
 		/// <summary>
+		/// A skill book fed with scrolls (the book, the scrolls of the bag to choose), and scrolls
+		/// combined: the grade and the type's materials first, then the scrolls, a row of slots at a
+		/// time.
+		/// </summary>
+		private static void SkillEnhance()
+		{
+			SkillEnhanceDialog enhance = Root("SkillEnhanceDialog", typeof(SkillEnhanceDialog)).GetComponent<SkillEnhanceDialog>();
+			Bag(enhance, "inventoryPanel");
+
+			SkillCombineDialog combine = Root("SkillCombineDialog", typeof(SkillCombineDialog)).GetComponent<SkillCombineDialog>();
+			SkillCombineStep1 step1 = Part<SkillCombineStep1>(combine, "SkillCombineStep1");
+			SkillType[] types = { SkillType.Damage, SkillType.Heal, SkillType.Enhance, SkillType.Weaken };
+			step1.SkillCombineMaterials = Slots<SkillCombineMaterial>(step1.gameObject, "Material", types.Length);
+			for (int i = 0; i < types.Length; i++)
+				step1.SkillCombineMaterials[i].SkillType = types[i];
+			SkillCombineStep2 step2 = Part<SkillCombineStep2>(combine, "SkillCombineStep2");
+			SlotGroup row = Prefab<SlotGroup>("ScrollGroup");
+			Slots<InventorySlot>(row.gameObject, "Slot", 5);
+			step2.ScrollGroupPrafab = row.gameObject;
+		}
+
+		/// <summary>
+		/// Equipment and relics: a hero's equipment of a slot chosen from the bag, an equipment
+		/// enhanced (its materials made from a prefab) and smelted (a bar of nine blocks an option),
+		/// the relics of a class and a relic enhanced; what selling and expanding the bag show.
+		/// </summary>
+		private static void Equipment()
+		{
+			EquipDialog equip = Root("EquipDialog", typeof(EquipDialog)).GetComponent<EquipDialog>();
+			Bag(equip, "inventoryPanel");
+			// The hero's worn equipment, a slot an equipment type.
+			for (int i = 0; i <= (int)EquipType.HonorFlag; i++)
+				equip.equipSlotList.Add(Child(equip.gameObject, "Equiped" + (EquipType)i, typeof(InventorySlot)).GetComponent<InventorySlot>());
+
+			EquipEnhanceDialog enhance = Root("EquipEnhanceDialog", typeof(EquipEnhanceDialog)).GetComponent<EquipEnhanceDialog>();
+			enhance.materialEquipPrefab = Prefab<InventorySlot>("MaterialEquip").gameObject;
+
+			EquipSmeltDialogUI smelt = Root("EquipSmeltDialogUI", typeof(EquipSmeltDialogUI)).GetComponent<EquipSmeltDialogUI>();
+			for (int i = 0; i < smelt.SmeltBarOptionList.Length; i++)
+			{
+				EquipSmeltBar bar = Child(smelt.gameObject, "SmeltBar" + i, typeof(EquipSmeltBar)).GetComponent<EquipSmeltBar>();
+				bar.smeltSpriteList = Slots<UISprite>(bar.gameObject, "Block", bar.smeltSpriteList.Length);
+				for (int j = 0; j < bar.smeltEffectList.Length; j++)
+					bar.smeltEffectList[j] = Child(bar.gameObject, "BlockEffect" + j);
+				smelt.SmeltBarOptionList[i] = bar;
+			}
+
+			RelicDialog relics = Root("RelicDialog", typeof(RelicDialog)).GetComponent<RelicDialog>();
+			SkinShopSelectScroll heroes = Part<SkinShopSelectScroll>(relics, "characterSelectScroll");
+			Part<UIGrid>(heroes, "grid");
+			Part<CharacterSelectSlot>(heroes, "baseSlot");
+			relics.relicSlotPrefab = Prefab<InventorySlot>("RelicSlot").gameObject;
+			Root("RelicEnhanceDialog", typeof(RelicEnhanceDialog));
+
+			Root("SellResultDialog", typeof(SellResultDialog));
+			Root("InventoryHelpPopup", typeof(InventoryHelpPopup));
+		}
+
+		/// <summary>
 		/// The short tooltip of a bag item or a book (its pages: normal and equipment, each with its
 		/// buttons made from a template) and the item's full tooltip.
 		/// </summary>
@@ -125,7 +211,9 @@ namespace Host
 				ShortTooltip.SubTooltipPage page = new ShortTooltip.SubTooltipPage();
 				GameObject go = Child(tooltip.gameObject, type.ToString());
 				page.pageGo = go;
-				Parts(page, go, "labelTitle", "labelStat", "labelDesc", "grid", "baseButton", "itemSlot", "skillbookSlot");
+				Parts(page, go, "labelTitle", "labelSetTitle", "labelBindDesc", "labelRequireLevel", "labelStat", "labelDesc", "grid", "baseButton", "itemSlot", "skillbookSlot", "lockButton", "unBindButton", "stoneManagerButton", "stoneManagerLabel", "bindIcon", "subBG");
+				// The caption of each button made from the template.
+				Child(page.baseButton.gameObject, "Label", typeof(UILabel));
 				tooltip.subPageList.Add(page);
 			}
 			Root("ItemTooltipDialog", typeof(ItemTooltipDialog));
@@ -140,10 +228,10 @@ namespace Host
 			return panel;
 		}
 
-		/// <summary>A prefab that a scene object refers to (a blank prefab asset holding T): cloned by the code, never in the scene.</summary>
+		/// <summary>A prefab that a scene object refers to, holding T: cloned by the code, never awake itself.</summary>
 		private static T Prefab<T>(string name) where T : Component
 		{
-			return Resources.Load<T>("Prefabs/" + name);
+			return Child(s_prefabs, name, typeof(T)).GetComponent<T>();
 		}
 
 		/// <summary>Slots of a scene object, children of parent.</summary>

@@ -102,6 +102,8 @@ namespace GameServer
 			if (user.Seeded)
 				return;
 			user.Seeded = true;
+			// The account's goods come at one moment.
+			string seeded = DateTime.UtcNow.ToString("o");
 
 			foreach (JsonNode row in Sheet("initInfo"))
 			{
@@ -114,7 +116,7 @@ namespace GameServer
 				else if (type == "relic")
 					AddRelic(user, id);
 				else if (type != null)
-					AddItem(user, type, id, 1);
+					AddItem(user, type, id, 1)["ct"] = seeded;
 			}
 		}
 
@@ -146,9 +148,22 @@ namespace GameServer
 				["stack"] = stack,
 				["ct"] = DateTime.UtcNow.ToString("o"),
 			};
+			// An equipment's random options (equipInfo randomStatCount, three at most): stats that the
+			// smeltStatInfo row of its level raises, drawn once each.
+			if (itemType == "equip")
+			{
+				JsonNode info = Row("equipInfo", itemCode);
+				JsonObject smelt = Sheet("smeltStatInfo").OfType<JsonObject>().FirstOrDefault(r => IntOf(r, "level") == IntOf(info, "equipLevel"));
+				List<string> stats = smelt == null ? new List<string>() : smelt.Where(p => !s_smeltColumns.Contains(p.Key) && p.Value is JsonValue v && v.GetValueKind() == System.Text.Json.JsonValueKind.Number && (double)v != 0).Select(p => p.Key).OrderBy(k => m_random.Next()).ToList();
+				for (int i = 0; i < Math.Min(3, Math.Min(IntOf(info, "randomStatCount"), stats.Count)); i++)
+					item["option" + (i + 1) + "Stat"] = stats[i];
+			}
 			user.Items.Add(item);
 			return item;
 		}
+
+		/// <summary>The columns of smeltStatInfo that are no stat.</summary>
+		private static readonly HashSet<string> s_smeltColumns = new HashSet<string> { "code", "level", "smeltGoldCost", "smeltGoldCostIncrease", "enhanceEarningExp", "enhanceEarningGold", "powerConsumption" };
 
 		private static JsonObject FindCharacter(User user, string characterId)
 		{
@@ -865,7 +880,7 @@ namespace GameServer
 				};
 			});
 
-			Game("inventory/expand", call => Expand(call.User, "inventoryMaxCount", "inventoryExpandGem", "inventoryExpandCount"));
+			Game("inventory/expand", call => Expand(call.User, "inventoryMaxCount", "inventoryExtensionCost", "inventoryExtensionAmount"));
 			Game("friend/expand", call => Expand(call.User, "friendMaxCount", "friendExpandGem", "friendExpandCount"));
 
 			// Attendance: one step a day (after the daily reset), the step's loginReward row paid.
