@@ -7,18 +7,20 @@ namespace Host
 	/// The animation events of a scene object's clips (scene data, not code): the stand-in
 	/// Animator plays no clips, so each event is sent by name when its clip would reach it, as
 	/// Unity sends an animation event to the components of the animator's object.
-	/// A clip starts when the object is enabled (its default state) or when an Animator bool
-	/// parameter turns true.
+	/// A clip starts when the object is enabled (its default state), when an Animator bool
+	/// parameter turns true, when a trigger is set, or when Animator.Play starts its state.
 	/// </summary>
 	public class ClipEvents : MonoBehaviour
 	{
 		private class ClipEvent
 		{
-			public string startBool;   // null: the default state, started on enable
+			public string startBool;   // an Animator bool whose turning true starts the clip
+			public string trigger;     // an Animator trigger that starts the clip (its transition takes it)
+			public string state;       // the state whose Animator.Play starts the clip
 			public float at;
 			public string function;
 			public float startedAt = -1f;
-			public bool sent;
+			public bool on;            // the start as last seen: the clip starts again when it turns true again
 		}
 
 		private readonly List<ClipEvent> m_events = new List<ClipEvent>();
@@ -38,11 +40,25 @@ namespace Host
 			return this;
 		}
 
+		/// <summary>An event of the clip that the Animator trigger starts.</summary>
+		public ClipEvents OnTrigger(string trigger, float at, string function)
+		{
+			m_events.Add(new ClipEvent { trigger = trigger, at = at, function = function });
+			return this;
+		}
+
+		/// <summary>An event of the clip of the state that Animator.Play starts.</summary>
+		public ClipEvents OnState(string state, float at, string function)
+		{
+			m_events.Add(new ClipEvent { state = state, at = at, function = function });
+			return this;
+		}
+
 		private void OnEnable()
 		{
 			m_animator = GetComponent<Animator>();
 			foreach (ClipEvent e in m_events)
-				if (e.startBool == null && !e.sent)
+				if (e.startBool == null && e.trigger == null && e.state == null)
 					e.startedAt = Time.time;
 		}
 
@@ -50,13 +66,21 @@ namespace Host
 		{
 			foreach (ClipEvent e in m_events)
 			{
-				if (e.sent)
-					continue;
-				if (e.startedAt < 0f && e.startBool != null && m_animator != null && m_animator.GetBool(e.startBool))
+				if (m_animator != null && (e.startBool != null || e.state != null))
+				{
+					bool on = e.startBool != null ? m_animator.GetBool(e.startBool) : m_animator.GetCurrentAnimatorStateInfo(0).IsName(e.state);
+					if (on && !e.on)
+						e.startedAt = Time.time;
+					e.on = on;
+				}
+				else if (m_animator != null && e.trigger != null && m_animator.GetBool(e.trigger))
+				{
+					m_animator.ResetTrigger(e.trigger);
 					e.startedAt = Time.time;
+				}
 				if (e.startedAt >= 0f && Time.time - e.startedAt >= e.at)
 				{
-					e.sent = true;
+					e.startedAt = -1f;
 					SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
 				}
 			}

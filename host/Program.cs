@@ -17,7 +17,9 @@ namespace Host
 		/// the project's own exporter (as its admin tool does). --run-dir is the player's folder
 		/// (documents, preferences; default a new one under the system temp folder: a first start).
 		/// Runs until the game quits, the main screen is reached (--until-main) or N seconds have
-		/// passed (default 300). --play puts a person at the title screen (see Person).
+		/// passed (default 300). --play puts a person at the title screen (see Person). The lines of
+		/// standard input are a person's taps (see Taps), taken once the main screen is reached with
+		/// --play, at once without it.
 		/// </summary>
 		public static int Main(string[] args)
 		{
@@ -59,11 +61,19 @@ namespace Host
 
 			Stopwatch clock = Stopwatch.StartNew();
 			bool reachedMain = false;
+			Taps taps = new Taps();
+			Corgi.EGamePhase phase = Corgi.UI.GamePhaseManager.Instance.GamePhase;
 			while (!EngineLoop.QuitRequested && clock.Elapsed.TotalSeconds < seconds)
 			{
 				EngineLoop.Step();
 				if (person != null) person.Update();
-				if (!reachedMain && Corgi.UI.GamePhaseManager.Instance.GamePhase == Corgi.EGamePhase.MainMenu)
+				if (reachedMain || person == null) taps.Update();
+				if (Corgi.UI.GamePhaseManager.Instance.GamePhase != phase)
+				{
+					phase = Corgi.UI.GamePhaseManager.Instance.GamePhase;
+					Console.WriteLine("[host] GamePhase " + phase);
+				}
+				if (!reachedMain && phase == Corgi.EGamePhase.MainMenu)
 				{
 					reachedMain = true;
 					Console.WriteLine("[host] main screen (GamePhase MainMenu) after " + clock.Elapsed.TotalSeconds.ToString("0.0") + " s");

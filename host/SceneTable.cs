@@ -91,9 +91,21 @@ namespace Host
 			LauncherLobby();
 		}
 
-		/// <summary>The navigation bar of the main scene and what its buttons need.</summary>
+		/// <summary>
+		/// The navigation bar of the main scene (a registered widget, shown from the start) and what
+		/// its buttons need: the animated shield, hero and shop buttons (click triggers) and the
+		/// door, whose closing clip (state ui_dooropening_close) ends with OnFinishedCloseDoor and
+		/// whose opening clip (trigger open) ends with OnFinishedOpenDoor.
+		/// </summary>
 		private static void MainNavigation(GameObject unified)
 		{
+			GameObject gnb = Root("GlobalNavigationManager", typeof(GlobalNavigationManager));
+			Wire(gnb.GetComponent<GlobalNavigationManager>(), "showOnStart", true);
+			Child(gnb, "Shield", typeof(Animator), typeof(GNBShield));
+			Child(gnb, "Character", typeof(Animator), typeof(GNBCharacter));
+			Child(gnb, "Shop", typeof(Animator), typeof(GNBShop));
+			Child(gnb, "Door", typeof(Animator), typeof(GNBDoor), typeof(ClipEvents)).GetComponent<ClipEvents>()
+				.OnState("ui_dooropening_close", 1.0f, "OnFinishedCloseDoor").OnTrigger("open", 1.0f, "OnFinishedOpenDoor");
 		}
 
 		internal static GameObject Root(string name, params Type[] components)
@@ -101,11 +113,18 @@ namespace Host
 			return new GameObject(name, components);
 		}
 
+		/// <summary>A child object holding the components.</summary>
+		internal static GameObject Child(GameObject parent, string name, params Type[] components)
+		{
+			GameObject go = new GameObject(name, components);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
 		/// <summary>A view of the unified scene: a child holding its scene manager.</summary>
 		internal static SceneObject View(GameObject parent, string name, Type sceneManager)
 		{
-			GameObject go = new GameObject(name, typeof(SceneObject), sceneManager);
-			go.transform.parent = parent.transform;
+			GameObject go = Child(parent, name, typeof(SceneObject), sceneManager);
 			SceneObject view = go.GetComponent<SceneObject>();
 			Wire(view, "_sceneManager", go.GetComponent(sceneManager));
 			return view;
@@ -114,7 +133,10 @@ namespace Host
 		/// <summary>A serialized reference as the scene file sets it.</summary>
 		internal static void Wire(object component, string field, object value)
 		{
-			component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
+			System.Reflection.FieldInfo info = null;
+			for (Type type = component.GetType(); info == null && type != null; type = type.BaseType)
+				info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+			info.SetValue(component, value);
 		}
 	}
 }

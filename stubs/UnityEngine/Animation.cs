@@ -205,6 +205,7 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { Set(name, value); }
 		public void SetFloat(string name, float value) { Set(name, value); }
 		public void SetTrigger(string name) { Set(name, true); }
+		public void ResetTrigger(string name) { Set(name, false); }
 
 		// Unity's state and parameter hash: CRC-32 of the name.
 		public static int StringToHash(string name)

@@ -68,6 +68,7 @@ namespace UnityEngine
 		// ---- Find (active objects only, as in Unity) ----
 		public static Object FindObjectOfType(Type type) { Object[] all = Engine.FindObjects(type, false); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type, false); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(Engine.FindObjects(typeof(T), false), o => (T)o); }
 		internal void MarkDestroyed() { m_destroyed = true; }
 	}

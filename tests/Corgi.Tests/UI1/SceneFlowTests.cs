@@ -48,35 +48,38 @@ namespace Corgi.Tests.UI1
 		}
 
 		[Fact]
-		public void ShopButton_ShowsTheShopViewOfTheMainScene_WithoutALoad()
+		public void NavigationBar_ShowsTheViewsOfTheMainScene_TheWorldmapBehindTheDoor()
 		{
-			UnifiedSceneManager unified = null;
-			SceneObject shopView = null;
-			Scene(() =>
-			{
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				new GameObject("GnbDoor", typeof(GNBDoor));
-				// The main scene's views, one per scene level (GamePhase / 10); 5 is the shop.
-				unified = new GameObject("UnifiedSceneManager", typeof(UnifiedSceneManager)).GetComponent<UnifiedSceneManager>();
-				GameObject shop = new GameObject("Shop", typeof(SceneObject), typeof(ShopSceneManager));
-				shop.transform.parent = unified.transform;
-				shopView = shop.GetComponent<SceneObject>();
-				Wire(shopView, "_sceneManager", shop.GetComponent<ShopSceneManager>());
-				Wire(unified, "_sceneObjects", new SceneObject[] { null, null, null, null, null, shopView });
-			});
-			// The scene's managers start (the unified one hooks the phase changes).
-			EngineLoop.RunFrames(1);
+			RepoSpecForBoth();
+			SignIn("navigator");
+			MainScene();
 			GamePhaseManager phases = GamePhaseManager.Instance;
-			phases.GamePhase = EGamePhase.MainMenu;
-			EngineLoop.RunFrames(2);
+			GlobalNavigationManager gnb = phases.GetGNB();
+			UnifiedSceneManager unified = Object.FindObjectOfType<UnifiedSceneManager>();
 
-			phases.GetGNB().OnClickShopButton();
+			// From the main menu the shop and the heroes show at once, without a load.
+			gnb.OnClickShopButton();
 			EngineLoop.RunFrames(2);
-
 			Assert.Equal(EGamePhase.Shop, phases.GamePhase);
-			Assert.Equal("scene0_main", phases.NextSceneName);
-			Assert.True(shopView.gameObject.activeSelf);
 			Assert.IsType<ShopSceneManager>(unified.GetCurrentSceneManager());
+			gnb.OnClickCharacterButton();
+			EngineLoop.RunFrames(2);
+			Assert.IsType<CharacterSceneManager>(unified.GetCurrentSceneManager());
+
+			// The world map comes behind the door: closed first, the view changed, opened again.
+			gnb.OnClickWorldmapButton();
+			EngineLoop.RunFrames(2);
+			Assert.Equal(EGamePhase.Character, phases.GamePhase);
+			GNBDoor door = (GNBDoor)phases.GetRegisteredWidget(UIWidgetType.GNBDoor);
+			Assert.True(door.IsClosing);
+			bool ok = EngineLoop.RunUntil(() => phases.GamePhase == EGamePhase.WorldMap && !door.gameObject.activeSelf, 600);
+			Assert.True(ok, phases.GamePhase + " closing " + door.IsClosing + " opening " + door.IsOpenning);
+			Assert.IsType<NewWorldmapSceneManager>(unified.GetCurrentSceneManager());
+
+			// Home from the world map goes behind the door too.
+			gnb.OnClickHomeButton();
+			Assert.True(EngineLoop.RunUntil(() => phases.GamePhase == EGamePhase.MainMenu && !door.gameObject.activeSelf, 600));
+			Assert.Equal("scene0_main", phases.NextSceneName);
 		}
 	}
 }

@@ -79,6 +79,27 @@ namespace Corgi.Tests.UI1
 			EngineLoop.LoadFirstScene("ui1_test");
 		}
 
+		/// <summary>
+		/// The host's scenes (host/SceneTable.cs), after SignIn: the launcher's kept objects (CorgiInitObject
+		/// and the services it runs: the network thread, the response check, the phase manager...), then
+		/// scene0_main loaded over them as the login loads it, the season-1 world map preloaded, and the
+		/// phase set to MainMenu, as the login (LoginPopup.ProcessLoadMainScene) does for a season-1 player.
+		/// </summary>
+		protected static void MainScene()
+		{
+			Host.SceneTable.Register();
+			EngineLoop.RegisterScene("launcher_services", Host.SceneTable.Services);
+			EngineLoop.LoadFirstScene("launcher_services");
+			UnityEngine.SceneManagement.SceneManager.LoadScene(CorgiSceneName.MAIN, UnityEngine.SceneManagement.LoadSceneMode.Additive);
+			EngineLoop.RunFrames(2);
+			GamePhaseManager.Instance.ActiveSeasonType = SeasonType.Season1;
+			WorldmapBuilder.instance.LoadWorldmapNormal();
+			EngineLoop.RunUntil(() => WorldmapBuilder.instance.isLoadedWorldmapNormal(), 300);
+			WorldmapBuilder.instance.HideWorldmap(WorldmapType.Normal, true);
+			GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
+			EngineLoop.RunFrames(2);
+		}
+
 		/// <summary>What a scene's inspector would have wired: sets a serialized field of a screen.</summary>
 		protected static void Wire(object component, string field, object value)
 		{
@@ -160,9 +181,9 @@ namespace Corgi.Tests.UI1
 
 		/// <summary>
 		/// Frames with the client's network turn in each (send one request, handle its reply, as
-		/// CorgiThread and CorgiResponseCheck do), until a few frames and the client's 100 ms
-		/// cool time between requests pass with nothing answered (screens that wait on
-		/// IsRequestReady send their next request only then).
+		/// CorgiThread and CorgiResponseCheck do; with the host's scenes loaded they do it too),
+		/// until a few frames and the client's 100 ms cool time between requests pass with no
+		/// request waiting (screens that wait on IsRequestReady send their next request only then).
 		/// </summary>
 		protected static void Flush(int maxFrames = 2000)
 		{
@@ -175,7 +196,7 @@ namespace Corgi.Tests.UI1
 				if (done != null)
 					done.ProcessResponse();
 				EngineLoop.Step();
-				if (done == null)
+				if (done == null && RequestsIdle())
 					idle++;
 				else
 				{
@@ -184,6 +205,14 @@ namespace Corgi.Tests.UI1
 				}
 				System.Threading.Thread.Sleep(1);
 			}
+		}
+
+		/// <summary>No request of the client's queue waits to be sent, answered or handled.</summary>
+		private static bool RequestsIdle()
+		{
+			System.Reflection.BindingFlags own = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			object processor = typeof(CorgiClient).GetField("_processor", own).GetValue(Singleton<CorgiClient>.Instance);
+			return (CorgiProcessor.ReqStatus)typeof(CorgiProcessor).GetField("_reqStatus", own).GetValue(processor) == CorgiProcessor.ReqStatus.Ready;
 		}
 	}
 }
