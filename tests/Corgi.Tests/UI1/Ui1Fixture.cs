@@ -87,9 +87,7 @@ namespace Corgi.Tests.UI1
 		/// </summary>
 		protected static void MainScene()
 		{
-			Host.SceneTable.Register();
-			EngineLoop.RegisterScene("launcher_services", Host.SceneTable.Services);
-			EngineLoop.LoadFirstScene("launcher_services");
+			LauncherServices();
 			UnityEngine.SceneManagement.SceneManager.LoadScene(CorgiSceneName.MAIN, UnityEngine.SceneManagement.LoadSceneMode.Additive);
 			EngineLoop.RunFrames(2);
 			GamePhaseManager.Instance.ActiveSeasonType = SeasonType.Season1;
@@ -98,6 +96,14 @@ namespace Corgi.Tests.UI1
 			WorldmapBuilder.instance.HideWorldmap(WorldmapType.Normal, true);
 			GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
 			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>The host's scene table, and the launcher scene's kept objects loaded as the first scene.</summary>
+		protected static void LauncherServices()
+		{
+			Host.SceneTable.Register();
+			EngineLoop.RegisterScene("launcher_services", Host.SceneTable.Services);
+			EngineLoop.LoadFirstScene("launcher_services");
 		}
 
 		/// <summary>What a scene's inspector would have wired: sets a serialized field of a screen.</summary>

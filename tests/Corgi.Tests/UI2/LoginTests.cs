@@ -20,22 +20,9 @@ namespace Corgi.Tests.UI2
 			CommonModuleDelegate.Reset();
 			CommonModuleDelegate.Initialize();
 			Assert.True(EngineLoop.RunUntil(() => CommonModuleDelegate.isInitilized, 100));
-			bool mainLoaded = false;
-			// The main scene, with the parts the login reaches into (the worldmap preload).
-			EngineLoop.RegisterScene(CorgiSceneName.MAIN, () =>
-			{
-				mainLoaded = true;
-				new GameObject("GlobalUI", typeof(GlobalUI));
-				new GameObject("CharacterModelSet", typeof(CharacterModelSet));
-				new GameObject("WorldmapBuilder", typeof(WorldmapBuilder));
-			});
-			Scene(() =>
-			{
-				new GameObject("GameStartLoading", typeof(UIGameStartLoading));
-				LoginPopup login = new GameObject("Login", typeof(LoginPopup)).GetComponent<LoginPopup>();
-				login.nicknamePopup = new GameObject("Nickname", typeof(NicknamePopup)).GetComponent<NicknamePopup>();
-				new GameObject("Dialog", typeof(Dialog));
-			});
+			// The host's login scene over the launcher's kept objects, as the title loads it.
+			LauncherServices();
+			UnityEngine.SceneManagement.SceneManager.LoadScene(CorgiSceneName.LOGIN, UnityEngine.SceneManagement.LoadSceneMode.Additive);
 			EngineLoop.RunFrames(2);
 			LoginPopup popup = GamePhaseManager.Instance.GetLoginPopup();
 
@@ -47,7 +34,7 @@ namespace Corgi.Tests.UI2
 			popup.nicknamePopup.nicknameInput.value = "newbie";
 			popup.nicknamePopup.OnCheckNicknameButton();
 			Flush();
-			EngineLoop.RunFrames(60);
+			Assert.True(EngineLoop.RunUntil(() => GamePhaseManager.Instance.GamePhase == EGamePhase.MainMenu, 600));
 
 			GameServer.User user = Server.State.FindByNickname("newbie");
 			Assert.NotNull(user);
@@ -55,7 +42,7 @@ namespace Corgi.Tests.UI2
 			Assert.True(Singleton<CorgiUserInfo>.Instance.isHiveAuthGameServerLoginOk);
 			Assert.Equal(user.UserId, Player.Instance.Id);
 			Assert.Equal("newbie", Player.Instance.Nickname);
-			Assert.True(mainLoaded);
+			Assert.NotNull(Object.FindObjectOfType<UnifiedSceneManager>());
 			Assert.Equal(EGamePhase.MainMenu, GamePhaseManager.Instance.GamePhase);
 		}
 	}
