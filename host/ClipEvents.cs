@@ -8,7 +8,8 @@ namespace Host
 	/// Animator plays no clips, so each event is sent by name when its clip would reach it, as
 	/// Unity sends an animation event to the components of the animator's object.
 	/// A clip starts when the object is enabled (its default state), when an Animator bool
-	/// parameter turns true, when a trigger is set, or when Animator.Play starts its state.
+	/// parameter turns true, when a trigger is set, when Animator.Play starts its state, or when
+	/// a legacy Animation's Play starts the clip (a blank clip is given its length here).
 	/// </summary>
 	public class ClipEvents : MonoBehaviour
 	{
@@ -17,6 +18,8 @@ namespace Host
 			public string startBool;   // an Animator bool whose turning true starts the clip
 			public string trigger;     // an Animator trigger that starts the clip (its transition takes it)
 			public string state;       // the state whose Animator.Play starts the clip
+			public string clip;        // the legacy Animation clip that Animation.Play starts
+			public float length;       // that clip's length
 			public float at;
 			public string function;
 			public float startedAt = -1f;
@@ -54,11 +57,20 @@ namespace Host
 			return this;
 		}
 
+		/// <summary>An event of the legacy Animation's clip (of its length in seconds) that Animation.Play starts.</summary>
+		public ClipEvents OnClip(string clip, float length, float at, string function)
+		{
+			m_events.Add(new ClipEvent { clip = clip, length = length, at = at, function = function });
+			return this;
+		}
+
 		private void OnEnable()
 		{
 			m_animator = GetComponent<Animator>();
 			foreach (ClipEvent e in m_events)
-				if (e.startBool == null && e.trigger == null && e.state == null)
+				if (e.clip != null)
+					GetComponent<Animation>()[e.clip].clip.length = e.length;
+				else if (e.startBool == null && e.trigger == null && e.state == null)
 					e.startedAt = Time.time;
 		}
 
@@ -66,9 +78,9 @@ namespace Host
 		{
 			foreach (ClipEvent e in m_events)
 			{
-				if (m_animator != null && (e.startBool != null || e.state != null))
+				if (e.clip != null || m_animator != null && (e.startBool != null || e.state != null))
 				{
-					bool on = e.startBool != null ? m_animator.GetBool(e.startBool) : m_animator.GetCurrentAnimatorStateInfo(0).IsName(e.state);
+					bool on = e.clip != null ? GetComponent<Animation>().IsPlaying(e.clip) : e.startBool != null ? m_animator.GetBool(e.startBool) : m_animator.GetCurrentAnimatorStateInfo(0).IsName(e.state);
 					if (on && !e.on)
 						e.startedAt = Time.time;
 					e.on = on;
