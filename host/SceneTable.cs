@@ -52,6 +52,8 @@ namespace Host
 				Wire(unified.GetComponent<UnifiedSceneManager>(), "_sceneObjects", views);
 				// The hero models shown on the main menu (a registered widget).
 				Root("CharacterModelSet", typeof(CharacterModelSet));
+				// The message dialog of the scene's screens (GetDialogUI, a registered widget).
+				Root("Dialog", typeof(Dialog));
 				// Kept across scenes from here on (MonoSingleton): the loading door, covers and
 				// epilogue popups; the worldmap.
 				Root("GlobalUI", typeof(GlobalUI));
