@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Corgi;
 using Corgi.UI;
@@ -10,7 +11,172 @@ namespace Host
 	{
 		private static void MainSocial(GameObject unified)
 		{
+			// The message box every screen opens (GamePhaseManager.GetDialogUI).
+			Root("Dialog", typeof(Dialog));
+			GuildHome(unified);
+			GuildDialogs();
+			GuildChat();
 			SocialPopup();
+			FriendHome();
+			CommentBoard();
+			// The start-up queue's daily attendance (GlobalNavigationManager.CrtCheckOrderBasedPopup):
+			// four rows of seven days, today's reward and its message.
+			AttendanceDialog attendance = Part<AttendanceDialog>(null, "AttendanceDialog");
+			List<SlotList> rows = new List<SlotList>();
+			for (int row = 0; row < 4; row++)
+			{
+				SlotList days = Part<SlotList>(attendance.gameObject, "Week" + (row + 1));
+				days.Slots = new BaseSlot[7];
+				for (int day = 0; day < 7; day++)
+					days.Slots[day] = Part<AttendanceRewardSlot>(days.gameObject, "Day" + (row * 7 + day + 1));
+				rows.Add(days);
+			}
+			Wire(attendance, "slotListGroup", rows);
+			// The banner that scrolls the server's announcements (BroadcastManager).
+			Root("SystemMessage", typeof(SystemMessage));
+		}
+
+		/// <summary>The combat scene's comment board (the drop info's comment button opens it on the dungeon).</summary>
+		private static void CombatSocial(GameObject combat)
+		{
+			CommentBoard();
+		}
+
+		/// <summary>
+		/// The guild page, which the main view's slide panel holds beside the home page: the guild
+		/// home (GuildMainPanel.instance) with its three views as SetMyGuild and SetOtherGuild show
+		/// them: the own guild's labels, the founding text and button of a player without a guild,
+		/// another guild's labels and join button.
+		/// </summary>
+		private static void GuildHome(GameObject unified)
+		{
+			MainSceneManager main = unified.transform.Find("Main").GetComponent<MainSceneManager>();
+			GameObject slide = Child(main.gameObject, "MainMenuSlidePanel", typeof(MainMenuSlidePanel));
+			main.mainMenuSlidePanel = slide.GetComponent<MainMenuSlidePanel>();
+			GuildMainPanel home = Part<GuildMainPanel>(slide, "GuildHome");
+			main.mainMenuSlidePanel.guildMainPanel = home;
+
+			home.GuildUserPopup = Child(home.gameObject, "MyGuild");
+			home.MyGuildNameLabel = Part<UILabel>(home.GuildUserPopup, "Name");
+			home.MyGuildLevelLabel = Part<UILabel>(home.GuildUserPopup, "Level");
+			home.MyGuildRankLabel = Part<UILabel>(home.GuildUserPopup, "Rank");
+			home.MyGuildRaidLabel = Part<UILabel>(home.GuildUserPopup, "Raid");
+			home.GuildNotify = Part<UILabel>(home.GuildUserPopup, "Notice");
+			home.GuildMissionNewIcon = Child(home.GuildUserPopup, "MissionNew");
+			home.GuildGuerillaNewIcon = Child(home.GuildUserPopup, "GuerillaNew");
+
+			home.NoGuildUserPopup = Child(home.gameObject, "NoGuild");
+			home.GuildCreateInfo = Part<UILabel>(home.NoGuildUserPopup, "CreateInfo");
+			home.GuildCreateButton = Part<UIButton>(home.NoGuildUserPopup, "CreateButton");
+
+			home.OtherGuild = Child(home.gameObject, "OtherGuild");
+			home.OtherGuildNameLabel = Part<UILabel>(home.OtherGuild, "Name");
+			home.OtherGuildLevelLabel = Part<UILabel>(home.OtherGuild, "Level");
+			home.OtherGuildRankLabel = Part<UILabel>(home.OtherGuild, "Rank");
+			home.OtherGuildMark = Part<UISprite>(home.OtherGuild, "Mark");
+			home.OtherTopRankSprite = Part<UISprite>(home.OtherGuild, "TopRank");
+			home.OtherGuildJoinButton = Child(home.OtherGuild, "JoinButton");
+		}
+
+		/// <summary>
+		/// The guild home's dialogs (registered widgets): founding, the guild's info with its tabs
+		/// (home with the member rows, achievements, study), its settings with the join requests,
+		/// the missions, and the guild ranking with the search by name.
+		/// </summary>
+		private static void GuildDialogs()
+		{
+			GuildCreateDialog create = Part<GuildCreateDialog>(null, "GuildCreateDialog");
+			for (int i = 0; i < 3; i++)
+			{
+				create.baseMarkLabel[i] = Part<UILabel>(create.gameObject, "MarkLabel" + i);
+				create.baseMarkSprite[i] = Part<UISprite>(create.gameObject, "Mark" + i);
+			}
+
+			GuildInfoDialog info = Part<GuildInfoDialog>(null, "GuildInfoDialog");
+			for (int i = 0; i < 3; i++)
+			{
+				info.GuildInfoTabList[i] = Child(info.gameObject, "Tab" + i);
+				info.GuildInfoTabButton[i] = Part<UIButton>(info.gameObject, "TabButton" + i, typeof(UIToggle));
+			}
+			info._wrapContent = Part<UIWrapContent>(info.GuildInfoTabList[0], "Members");
+			info.GuildMemberPrefab = Child(info.GuildInfoTabList[0], "MemberRow", typeof(GuildMemberContents));
+			info.GuildMemberPrefab.SetActive(false);
+			info.guildAchievePopup = Part<GuildAchievePopup>(info.GuildInfoTabList[1], "Achievements");
+			for (int i = 0; i < 3; i++)
+			{
+				info.guildAchievePopup.achieveList[i] = Part<GuildAchieveList>(info.guildAchievePopup.gameObject, "List" + i);
+				info.guildAchievePopup.achieveCategoryTab[i] = Part<UIToggle>(info.guildAchievePopup.gameObject, "Category" + i);
+			}
+			info.guildStudyPopup = Part<GuildStudyPopup>(info.GuildInfoTabList[2], "Study");
+
+			GuildSettingDialog setting = Part<GuildSettingDialog>(null, "GuildSettingDialog");
+			for (int i = 0; i < 3; i++)
+			{
+				setting.ManageLabel[i] = Child(setting.gameObject, "ManageLabel" + i);
+				setting.ManageToggleButton[i] = Part<UIButton>(setting.gameObject, "ManageToggle" + i);
+			}
+			setting.NewMemberPrefab = Child(setting.gameObject, "RequestRow", typeof(SlotItemGuildMember));
+
+			GuildMissionDialog missions = Part<GuildMissionDialog>(null, "GuildMissionDialog");
+			missions.UserMissionRoot = Part<UIGrid>(missions.gameObject, "PersonalMissions");
+			missions.GuildMissionRoot = Part<UIGrid>(missions.gameObject, "GuildMissions");
+			missions.UserMissionPrefab = Child(missions.gameObject, "PersonalMissionRow", typeof(UserMissionPrefab));
+			missions.UserMissionPrefab.GetComponent<UserMissionPrefab>().Owner = missions;
+			missions.GuildMissionPrefab = Child(missions.gameObject, "GuildMissionRow", typeof(GuildMissionPrefab));
+			missions.GuildMissionPrefab.GetComponent<GuildMissionPrefab>().Owner = missions;
+			missions.missionDetailPopup = Part<MissionDetailPopup>(missions.gameObject, "MissionDetail");
+			missions.missionDetailPopup.owner = missions;
+
+			GuildRankDialog ranking = Part<GuildRankDialog>(null, "GuildRankDialog");
+			ranking.GuildSearchPopup = Child(ranking.gameObject, "SearchResults");
+			ranking.GuildSearchListRoot = Child(ranking.GuildSearchPopup, "Rows", typeof(UIGrid));
+			ranking.GuildSearchPrefab = Child(ranking.gameObject, "SearchRow", typeof(GuildSearchPrefab));
+			ranking.GuildSearchPrefab.SetActive(false);
+			ranking.RecommendListRoot = Child(ranking.gameObject, "Recommended", typeof(UIGrid));
+			ranking.GuildRankListRoot = Child(ranking.gameObject, "Ranks", typeof(UIGrid));
+			ranking.GuildRankPrefab = Child(ranking.gameObject, "RankRow", typeof(GuildRankPrefab));
+			ranking.GuildRankPrefab.SetActive(false);
+		}
+
+		/// <summary>
+		/// The guild chat: its button on the navigation bar (GuildChatObject, shown with a guild),
+		/// which opens the chat popup; the popup's input, its line template, and its guild home
+		/// button.
+		/// </summary>
+		private static void GuildChat()
+		{
+			GlobalNavigationManager gnb = UnityEngine.Object.FindObjectOfType<GlobalNavigationManager>();
+			gnb.guildChatObj = Part<GuildChatObject>(gnb.gameObject, "GuildChat", typeof(ClickChatingNotice));
+			gnb.guildChatObj.GuildName = Part<UILabel>(gnb.guildChatObj.gameObject, "GuildName");
+
+			ChatingPopup chat = Part<ChatingPopup>(null, "ChatingPopup");
+			ChatingScrollItem line = Part<ChatingScrollItem>(chat.gameObject, "Line");
+			line.nickNameLabel = Part<UILabel>(line.gameObject, "Nickname");
+			line.talkMessageLabel = Part<UILabel>(line.gameObject, "Message");
+			Wire(chat, "baseScrollUnit", line);
+			Wire(chat, "m_uiGuildHomeBtn", Part<UIButton>(chat.gameObject, "GuildHomeButton", typeof(ClickGuildHome)));
+		}
+
+		/// <summary>
+		/// Another player's home (GamePhaseManager.RequestUserInfo opens it): his heroes' strip,
+		/// cloned from a slot template, and his friend list with its row template and wrapped rows.
+		/// </summary>
+		private static void FriendHome()
+		{
+			FriendHomeDialog home = Part<FriendHomeDialog>(null, "FriendHomeDialog");
+			home.characterSelectPanel = Part<CharacterSelectSlotListPanel>(home.gameObject, "Heroes");
+			home.characterSelectPanel.baseSlot = Part<CharacterSelectSlot>(home.characterSelectPanel.gameObject, "HeroSlot");
+			home.friendOfFriendDialog = Part<FriendOfFriendDialog>(home.gameObject, "FriendsOfFriend");
+			home.friendOfFriendDialog.baseSlot = Part<SlotItemFriend>(home.friendOfFriendDialog.gameObject, "FriendSlot");
+			GameObject list = Child(home.friendOfFriendDialog.gameObject, "List", typeof(UIPanel), typeof(UIScrollView));
+			Child(list, "Rows", typeof(UIWrapContent));
+		}
+
+		/// <summary>A comment board (dungeon, raid, skill...): its comments scroll in a clipped panel.</summary>
+		private static void CommentBoard()
+		{
+			CommentBoardDialog board = Part<CommentBoardDialog>(null, "CommentBoardDialog");
+			board.scrollview = Part<UIScrollView>(board.gameObject, "Scroll View", typeof(UIPanel));
 		}
 
 		/// <summary>
@@ -52,6 +218,15 @@ namespace Host
 			social.TabInfoList.Add(Tab(eSocialTabMenu.eSocialTab_MailBox, mailPage, social.mailScrollList.baseSlot.gameObject));
 
 			social.addFriendPopup = Child(root, "AddFriendPopup", typeof(AddFriendPopup)).GetComponent<AddFriendPopup>();
+		}
+
+		/// <summary>A child (a root when parent is null) holding T and the other components; T is returned.</summary>
+		private static T Part<T>(GameObject parent, string name, params Type[] more) where T : Component
+		{
+			Type[] components = new Type[more.Length + 1];
+			components[0] = typeof(T);
+			more.CopyTo(components, 1);
+			return (parent == null ? Root(name, components) : Child(parent, name, components)).GetComponent<T>();
 		}
 
 		/// <summary>A friend list (friends or requests) with its row template and wrapped rows.</summary>

@@ -963,6 +963,17 @@ namespace GameServer
 
 			Game("user/checkBroadcasting", call => new JsonObject { ["broadcasting"] = State.Broadcasts.DeepClone() });
 
+			// The operators' console: an announcement (BroadcastType.AdminText = 1) in one language
+			// (the client's text language, "en" when none is given) to everybody.
+			Game("admin/broadcast", call =>
+			{
+				if (string.IsNullOrEmpty(call.Str("message")))
+					throw new GameError("invalidParameter", "message");
+				JsonObject announcement = new JsonObject { ["bcId"] = State.NewId(), ["bcCode"] = 1, ["repeat"] = false, ["bcMessage"] = call.Str("message"), ["lang"] = call.Str("lang") ?? "en" };
+				State.Broadcasts.Add(announcement);
+				return new JsonObject { ["broadcast"] = announcement.DeepClone() };
+			}, auth: false);
+
 			Game("user/changeNickname", call =>
 			{
 				string nickname = call.Str("nickname");

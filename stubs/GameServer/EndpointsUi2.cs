@@ -89,6 +89,23 @@ namespace GameServer
 
 		private void AddUi2MailRoutes()
 		{
+			// The operators' console: a mail from the system to the account of that nickname, with
+			// its attachment (attachType gold / gem / fp or an item type, attachValue).
+			Game("admin/sendMail", call =>
+			{
+				User to = State.FindByNickname(call.Str("nickname"));
+				if (to == null)
+					throw new GameError("userNotExists", call.Str("nickname") ?? "");
+				JsonObject mail = new JsonObject { ["senderType"] = "system", ["message"] = call.Str("message") ?? "" };
+				if (call.Str("attachType") != null)
+				{
+					mail["attachType"] = call.Str("attachType");
+					mail["attachValue"] = call.Long("attachValue");
+					mail["attachStack"] = 1;
+				}
+				return new JsonObject { ["mail"] = SendMail(to, mail).DeepClone() };
+			}, auth: false);
+
 			Game("mail/get", call =>
 			{
 				int limit = call.Body["limit"] == null ? 100 : call.Int("limit");

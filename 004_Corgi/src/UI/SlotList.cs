@@ -15,7 +15,6 @@ namespace Corgi.UI
 	public class SlotList : MonoBehaviour
     {
 		#region Parameters
-		[NonSerialized]
         public BaseSlot[]      Slots;
 
         protected bool      _isEnabled = false;
