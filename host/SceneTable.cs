@@ -68,6 +68,7 @@ namespace Host
 				GameObject combat = Root("CombatSceneManager", typeof(CombatSceneManager));
 				CombatScene(combat);
 				CombatRaids(combat);
+				CombatSocial(combat);
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.LOADING, () =>
 			{
