@@ -13,8 +13,8 @@ namespace Host
 		/// <summary>
 		/// Host [--server URL] [--data DIR] [--run-dir DIR] [--seconds N] [--until-main] [--play [NICKNAME]]
 		/// Without --server the stand-in game server starts in this process on free ports, with the
-		/// data set of --data (default the repository's data/spec), and the design tables are made from it first with
-		/// the project's own exporter (as its admin tool does). --run-dir is the player's folder
+		/// data set of --data (default the repository's data/spec). The design tables are made first from the
+		/// server's data set with the project's own exporter (as its admin tool does), for a server started alone too. --run-dir is the player's folder
 		/// (documents, preferences; default a new one under the system temp folder: a first start).
 		/// Runs until the game quits, the main screen is reached (--until-main) or N seconds have
 		/// passed (default 300). --play puts a person at the title screen (see Person). The lines of
@@ -50,8 +50,8 @@ namespace Host
 				gameServer.Start();
 				server = gameServer.BaseUrl;
 				Console.WriteLine("[host] stand-in game server " + server + " chat port " + gameServer.ChatPort);
-				ExportSpecTables(server);
 			}
+			ExportSpecTables(server);
 			PointHostsAt(server.TrimEnd('/'));
 
 			SceneTable.Register();
