@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Corgi;
 using Corgi.UI;
@@ -10,10 +11,88 @@ namespace Host
 	{
 		private static void MainLobby(GameObject unified)
 		{
+			MainAchievements();
+			MainOptions();
 		}
 
 		private static void LauncherLobby()
 		{
+		}
+
+		/// <summary>A child object holding the components.</summary>
+		private static GameObject Under(GameObject parent, string name, params Type[] components)
+		{
+			GameObject go = new GameObject(name, components);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		/// <summary>
+		/// The achievement window (GNB achievement button, VIP panel): its titles, achievements and
+		/// ranking tabs, each a page with a list and the row the list is made of; the ranking tab
+		/// lists into two tables (the dungeons, the weekly rankings) and takes its abyss row from
+		/// its own template. A ranking row opens the rank list dialog.
+		/// </summary>
+		private static void MainAchievements()
+		{
+			GameObject window = Root("AchievementPopup");
+			List<AchievementPopupManager.AchievementTabInfo> tabs = new List<AchievementPopupManager.AchievementTabInfo>
+			{
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Feat, typeof(FeatScrollItem)),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Achievement, typeof(AchievementScrollItem)),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Ranking, typeof(RankingScrollItem)),
+			};
+			AchievementPopupManager.AchievementTabInfo ranking = tabs[2];
+			ranking.tableList = Under(ranking.scrollView.gameObject, "RankTable", typeof(UITable)).GetComponent<UITable>();
+			ranking.subtableList = Under(ranking.scrollView.gameObject, "WeeklyTable", typeof(UITable)).GetComponent<UITable>();
+			AchievementPopupManager manager = window.AddComponent<AchievementPopupManager>();
+			manager.TabInfoList = tabs;
+			manager.abyssSlotItemBase = Under(ranking.tabPage, "AbyssRow", typeof(RankingScrollItem));
+
+			GameObject rankList = Root("AchievementRankListDialog", typeof(AchievementRankListDialog));
+			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Under(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());
+			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", Under(rankList, "RankerRow", typeof(RankInfoScrollItem)));
+		}
+
+		/// <summary>A tab of the achievement window: its page, list, row template and tab button (label and sprite as the prefab wires them).</summary>
+		private static AchievementPopupManager.AchievementTabInfo AchievementTab(GameObject window, AchievementPopupManager.AchievementTabMenu type, Type row)
+		{
+			GameObject page = Under(window, type + "Page");
+			GameObject list = Under(page, type + "List", typeof(UIPanel), typeof(UIScrollView));
+			SocialTabButton button = Under(window, type + "Tab", typeof(SocialTabButton)).GetComponent<SocialTabButton>();
+			button.nameLabel = Under(button.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
+			button.backgroundSprite = Under(button.gameObject, "Background", typeof(UISprite)).GetComponent<UISprite>();
+			return new AchievementPopupManager.AchievementTabInfo
+			{
+				tabType = type,
+				tabPage = page,
+				scrollView = list.GetComponent<UIScrollView>(),
+				wrapContents = Under(list, type + "Wrap", typeof(UIWrapContent)).GetComponent<UIWrapContent>(),
+				slotItemBase = Under(page, type + "Row", row),
+				tabButton = button,
+			};
+		}
+
+		/// <summary>
+		/// The option dialog (GNB option button): the graphic quality (three) and frame rate (two)
+		/// toggles its values index, the help and sign-in/out buttons; the BGM and SFX sliders
+		/// report their changes to it.
+		/// </summary>
+		private static void MainOptions()
+		{
+			GameObject go = Root("OptionDialog");
+			OptionDialog options = go.AddComponent<OptionDialog>();
+			for (int i = 0; i < 3; i++)
+				options.graphicQulityButtons.Add(Under(go, "GraphicQuality" + i, typeof(UIToggle)).GetComponent<UIToggle>());
+			for (int i = 0; i < 2; i++)
+				options.frameRateButtons.Add(Under(go, "FrameRate" + i, typeof(UIToggle)).GetComponent<UIToggle>());
+			options.bgmSlider = Under(go, "BgmSlider", typeof(UISlider)).GetComponent<UISlider>();
+			options.bgmSlider.onChange.Add(new EventDelegate(options.OnChangeBGM));
+			options.sfxSlider = Under(go, "SfxSlider", typeof(UISlider)).GetComponent<UISlider>();
+			options.sfxSlider.onChange.Add(new EventDelegate(options.OnChangeSFX));
+			Under(go, "HelpButton", typeof(ClickHelp));
+			GameObject logInOut = Under(go, "LogInOutButton", typeof(ClickHiveLogInOut));
+			Under(logInOut, "Label", typeof(UIIconLabel));
 		}
 	}
 }

@@ -22,6 +22,8 @@ namespace GameServer
 		public JsonArray Achievements = new JsonArray();
 		/// <summary>Titles (feats) won (featCode, ct).</summary>
 		public JsonArray Feats = new JsonArray();
+		/// <summary>The days (UTC dates) the account signed in on.</summary>
+		public HashSet<string> SigninDays = new HashSet<string>();
 		/// <summary>Friends' user ids, and requests sent to this user (user ids).</summary>
 		public List<string> FriendIds = new List<string>();
 		public List<string> FriendRequestedIds = new List<string>();
@@ -908,9 +910,42 @@ namespace GameServer
 
 		// ---- achievements, titles, broadcasts, friends, other players -------------------------
 
+		/// <summary>
+		/// The steps of the achievements this server counts (connectionStack: the days signed in
+		/// on), a record each (stackValue the count), accomplished once the count reaches the
+		/// step's conditionValue (achievementStepInfo).
+		/// </summary>
+		private void CountAchievements(User user)
+		{
+			foreach (JsonNode info in Sheet("achievementInfo").Where(r => StrOf(r, "achievementType") == "connectionStack"))
+			{
+				foreach (JsonNode stepCode in info["steps"] as JsonArray ?? new JsonArray())
+				{
+					long code = (long)stepCode;
+					JsonNode step = Sheet("achievementStepInfo").FirstOrDefault(r => LongOf(r, "code") == code);
+					JsonObject record = user.Achievements.OfType<JsonObject>().FirstOrDefault(a => LongOf(a, "achievementStepCode") == code);
+					if (record == null)
+						user.Achievements.Add(record = new JsonObject { ["achievementId"] = State.NewId(), ["achievementCode"] = LongOf(info, "code"), ["achievementStepCode"] = code, ["accomplished"] = false, ["rewarded"] = false });
+					if (step == null || BoolOf(record, "accomplished"))
+						continue;
+					record["stackValue"] = user.SigninDays.Count;
+					if (user.SigninDays.Count >= LongOf(step, "conditionValue"))
+					{
+						record["accomplished"] = true;
+						record["accomplishTime"] = DateTime.UtcNow.ToString("o");
+					}
+				}
+			}
+		}
+
 		private void AddUserPageRoutes()
 		{
-			Game("user/getAchievement", call => new JsonObject { ["achievementList"] = call.User.Achievements.DeepClone() });
+			SigninResult += (user, result) => user.SigninDays.Add(DateTime.UtcNow.ToString("yyyy-MM-dd"));
+			Game("user/getAchievement", call =>
+			{
+				CountAchievements(call.User);
+				return new JsonObject { ["achievementList"] = call.User.Achievements.DeepClone() };
+			});
 
 			// An accomplished step's reward (achievementStepInfo rewardType/rewardValue/rewardStack), once.
 			Game("user/getAchievementReward", call =>
