@@ -13,6 +13,7 @@ namespace Host
 		{
 			MainAchievements();
 			MainOptions();
+			MainTutorial();
 		}
 
 		private static void LauncherLobby()
@@ -93,6 +94,26 @@ namespace Host
 			Under(go, "HelpButton", typeof(ClickHelp));
 			GameObject logInOut = Under(go, "LogInOutButton", typeof(ClickHiveLogInOut));
 			Under(logInOut, "Label", typeof(UIIconLabel));
+		}
+	
+		/// <summary>
+		/// The tutorial's two popups (the chapters' sequential one and the guides' instant one, of
+		/// the widget and popup types their prefabs set) and the tagged world-map button of the
+		/// navigation bar that the opening chapter lifts above its cover.
+		/// </summary>
+		private static void MainTutorial()
+		{
+			TutorialPopup("TutorialPopup", UIWidgetType.TutorialPopup, TutorialPopupType.Sequencial);
+			TutorialPopup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.Instant);
+			GameObject worldmapButton = Under(GameObject.Find("GlobalNavigationManager"), "WorldmapButton", typeof(TutorialObjectTag));
+			Wire(worldmapButton.GetComponent<TutorialObjectTag>(), "_tagName", "MAIN_WORLDMAP_BUTTON");
+		}
+
+		private static void TutorialPopup(string name, UIWidgetType widgetType, TutorialPopupType popupType)
+		{
+			TutorialPopupManager popup = Root(name, typeof(TutorialPopupManager)).GetComponent<TutorialPopupManager>();
+			popup.CorgiWidgetType = widgetType;
+			Wire(popup, "_tutorialPopupType", popupType);
 		}
 	}
 }
