@@ -124,7 +124,7 @@ namespace VelraRia
 	{
 		/// <summary>
 		/// Null or no type signs in with the platform account, {type:"guest"} as guest; answers Sns_Login with vid, uid,
-		/// sessionToken (and the type for a guest).
+		/// sessionToken and the type signed in with ("guest" or "platform").
 		/// </summary>
 		public static bool Login(Parameter param, out Error error)
 		{
@@ -155,6 +155,7 @@ namespace VelraRia
 					HiveState.accountVid = HiveState.NewId();
 					HiveState.accountUid = HiveState.NewId();
 				}
+				arg["type"] = "platform";
 				arg["vid"] = HiveState.accountVid;
 				arg["uid"] = HiveState.accountUid;
 				HiveState.signedInType = "platform";
