@@ -52,6 +52,8 @@ namespace Host
 				Wire(unified.GetComponent<UnifiedSceneManager>(), "_sceneObjects", views);
 				// The hero models shown on the main menu (a registered widget).
 				Root("CharacterModelSet", typeof(CharacterModelSet));
+				// The message box the main scene's screens show (GetDialogUI).
+				Root("Dialog", typeof(Dialog));
 				// Kept across scenes from here on (MonoSingleton): the loading door, covers and
 				// epilogue popups; the worldmap.
 				Root("GlobalUI", typeof(GlobalUI));
