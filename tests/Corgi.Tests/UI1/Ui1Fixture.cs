@@ -101,6 +101,8 @@ namespace Corgi.Tests.UI1
 		/// <summary>The host's scene table, and the launcher scene's kept objects loaded as the first scene.</summary>
 		protected static void LauncherServices()
 		{
+			// A fresh start: CorgiInitObject's Awake fills the combat's skill targets itself.
+			Corgi.GameLogic.SkillTargetCompFactory._skillTargetMap.Clear();
 			Host.SceneTable.Register();
 			EngineLoop.RegisterScene("launcher_services", Host.SceneTable.Services);
 			EngineLoop.LoadFirstScene("launcher_services");
