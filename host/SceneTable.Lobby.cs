@@ -20,14 +20,6 @@ namespace Host
 		{
 		}
 
-		/// <summary>A child object holding the components.</summary>
-		private static GameObject Under(GameObject parent, string name, params Type[] components)
-		{
-			GameObject go = new GameObject(name, components);
-			go.transform.parent = parent.transform;
-			return go;
-		}
-
 		/// <summary>
 		/// The achievement window (GNB achievement button, VIP panel): its titles, achievements and
 		/// ranking tabs, each a page with a list and the row the list is made of; the ranking tab
@@ -44,32 +36,32 @@ namespace Host
 				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Ranking, typeof(RankingScrollItem)),
 			};
 			AchievementPopupManager.AchievementTabInfo ranking = tabs[2];
-			ranking.tableList = Under(ranking.scrollView.gameObject, "RankTable", typeof(UITable)).GetComponent<UITable>();
-			ranking.subtableList = Under(ranking.scrollView.gameObject, "WeeklyTable", typeof(UITable)).GetComponent<UITable>();
+			ranking.tableList = Child(ranking.scrollView.gameObject, "RankTable", typeof(UITable)).GetComponent<UITable>();
+			ranking.subtableList = Child(ranking.scrollView.gameObject, "WeeklyTable", typeof(UITable)).GetComponent<UITable>();
 			AchievementPopupManager manager = window.AddComponent<AchievementPopupManager>();
 			manager.TabInfoList = tabs;
-			manager.abyssSlotItemBase = Under(ranking.tabPage, "AbyssRow", typeof(RankingScrollItem));
+			manager.abyssSlotItemBase = Child(ranking.tabPage, "AbyssRow", typeof(RankingScrollItem));
 
 			GameObject rankList = Root("AchievementRankListDialog", typeof(AchievementRankListDialog));
-			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Under(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());
-			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", Under(rankList, "RankerRow", typeof(RankInfoScrollItem)));
+			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Child(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());
+			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", Child(rankList, "RankerRow", typeof(RankInfoScrollItem)));
 		}
 
 		/// <summary>A tab of the achievement window: its page, list, row template and tab button (label and sprite as the prefab wires them).</summary>
 		private static AchievementPopupManager.AchievementTabInfo AchievementTab(GameObject window, AchievementPopupManager.AchievementTabMenu type, Type row)
 		{
-			GameObject page = Under(window, type + "Page");
-			GameObject list = Under(page, type + "List", typeof(UIPanel), typeof(UIScrollView));
-			SocialTabButton button = Under(window, type + "Tab", typeof(SocialTabButton)).GetComponent<SocialTabButton>();
-			button.nameLabel = Under(button.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
-			button.backgroundSprite = Under(button.gameObject, "Background", typeof(UISprite)).GetComponent<UISprite>();
+			GameObject page = Child(window, type + "Page");
+			GameObject list = Child(page, type + "List", typeof(UIPanel), typeof(UIScrollView));
+			SocialTabButton button = Child(window, type + "Tab", typeof(SocialTabButton)).GetComponent<SocialTabButton>();
+			button.nameLabel = Child(button.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
+			button.backgroundSprite = Child(button.gameObject, "Background", typeof(UISprite)).GetComponent<UISprite>();
 			return new AchievementPopupManager.AchievementTabInfo
 			{
 				tabType = type,
 				tabPage = page,
 				scrollView = list.GetComponent<UIScrollView>(),
-				wrapContents = Under(list, type + "Wrap", typeof(UIWrapContent)).GetComponent<UIWrapContent>(),
-				slotItemBase = Under(page, type + "Row", row),
+				wrapContents = Child(list, type + "Wrap", typeof(UIWrapContent)).GetComponent<UIWrapContent>(),
+				slotItemBase = Child(page, type + "Row", row),
 				tabButton = button,
 			};
 		}
@@ -84,16 +76,16 @@ namespace Host
 			GameObject go = Root("OptionDialog");
 			OptionDialog options = go.AddComponent<OptionDialog>();
 			for (int i = 0; i < 3; i++)
-				options.graphicQulityButtons.Add(Under(go, "GraphicQuality" + i, typeof(UIToggle)).GetComponent<UIToggle>());
+				options.graphicQulityButtons.Add(Child(go, "GraphicQuality" + i, typeof(UIToggle)).GetComponent<UIToggle>());
 			for (int i = 0; i < 2; i++)
-				options.frameRateButtons.Add(Under(go, "FrameRate" + i, typeof(UIToggle)).GetComponent<UIToggle>());
-			options.bgmSlider = Under(go, "BgmSlider", typeof(UISlider)).GetComponent<UISlider>();
+				options.frameRateButtons.Add(Child(go, "FrameRate" + i, typeof(UIToggle)).GetComponent<UIToggle>());
+			options.bgmSlider = Child(go, "BgmSlider", typeof(UISlider)).GetComponent<UISlider>();
 			options.bgmSlider.onChange.Add(new EventDelegate(options.OnChangeBGM));
-			options.sfxSlider = Under(go, "SfxSlider", typeof(UISlider)).GetComponent<UISlider>();
+			options.sfxSlider = Child(go, "SfxSlider", typeof(UISlider)).GetComponent<UISlider>();
 			options.sfxSlider.onChange.Add(new EventDelegate(options.OnChangeSFX));
-			Under(go, "HelpButton", typeof(ClickHelp));
-			GameObject logInOut = Under(go, "LogInOutButton", typeof(ClickHiveLogInOut));
-			Under(logInOut, "Label", typeof(UIIconLabel));
+			Child(go, "HelpButton", typeof(ClickHelp));
+			GameObject logInOut = Child(go, "LogInOutButton", typeof(ClickHiveLogInOut));
+			Child(logInOut, "Label", typeof(UIIconLabel));
 		}
 	
 		/// <summary>
@@ -105,14 +97,14 @@ namespace Host
 		{
 			TutorialPopup("TutorialPopup", UIWidgetType.TutorialPopup, TutorialPopupType.Sequencial);
 			TutorialPopup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.Instant);
-			GameObject worldmapButton = Under(GameObject.Find("GlobalNavigationManager"), "WorldmapButton", typeof(TutorialObjectTag));
+			GameObject worldmapButton = Child(GameObject.Find("GlobalNavigationManager"), "WorldmapButton", typeof(TutorialObjectTag));
 			Wire(worldmapButton.GetComponent<TutorialObjectTag>(), "_tagName", "MAIN_WORLDMAP_BUTTON");
 		}
 
 		private static void TutorialPopup(string name, UIWidgetType widgetType, TutorialPopupType popupType)
 		{
 			TutorialPopupManager popup = Root(name, typeof(TutorialPopupManager)).GetComponent<TutorialPopupManager>();
-			popup.CorgiWidgetType = widgetType;
+			Wire(popup, "_uiWidgetType", widgetType);
 			Wire(popup, "_tutorialPopupType", popupType);
 		}
 	}
