@@ -11,8 +11,6 @@ namespace Host
 	{
 		private static void MainSocial(GameObject unified)
 		{
-			// The message box every screen opens (GamePhaseManager.GetDialogUI).
-			Root("Dialog", typeof(Dialog));
 			GuildHome(unified);
 			GuildDialogs();
 			GuildChat();
@@ -21,14 +19,14 @@ namespace Host
 			CommentBoard();
 			// The start-up queue's daily attendance (GlobalNavigationManager.CrtCheckOrderBasedPopup):
 			// four rows of seven days, today's reward and its message.
-			AttendanceDialog attendance = Part<AttendanceDialog>(null, "AttendanceDialog");
+			AttendanceDialog attendance = Holder<AttendanceDialog>(null, "AttendanceDialog");
 			List<SlotList> rows = new List<SlotList>();
 			for (int row = 0; row < 4; row++)
 			{
-				SlotList days = Part<SlotList>(attendance.gameObject, "Week" + (row + 1));
+				SlotList days = Holder<SlotList>(attendance.gameObject, "Week" + (row + 1));
 				days.Slots = new BaseSlot[7];
 				for (int day = 0; day < 7; day++)
-					days.Slots[day] = Part<AttendanceRewardSlot>(days.gameObject, "Day" + (row * 7 + day + 1));
+					days.Slots[day] = Holder<AttendanceRewardSlot>(days.gameObject, "Day" + (row * 7 + day + 1));
 				rows.Add(days);
 			}
 			Wire(attendance, "slotListGroup", rows);
@@ -53,28 +51,28 @@ namespace Host
 			MainSceneManager main = unified.transform.Find("Main").GetComponent<MainSceneManager>();
 			GameObject slide = Child(main.gameObject, "MainMenuSlidePanel", typeof(MainMenuSlidePanel));
 			main.mainMenuSlidePanel = slide.GetComponent<MainMenuSlidePanel>();
-			GuildMainPanel home = Part<GuildMainPanel>(slide, "GuildHome");
+			GuildMainPanel home = Holder<GuildMainPanel>(slide, "GuildHome");
 			main.mainMenuSlidePanel.guildMainPanel = home;
 
 			home.GuildUserPopup = Child(home.gameObject, "MyGuild");
-			home.MyGuildNameLabel = Part<UILabel>(home.GuildUserPopup, "Name");
-			home.MyGuildLevelLabel = Part<UILabel>(home.GuildUserPopup, "Level");
-			home.MyGuildRankLabel = Part<UILabel>(home.GuildUserPopup, "Rank");
-			home.MyGuildRaidLabel = Part<UILabel>(home.GuildUserPopup, "Raid");
-			home.GuildNotify = Part<UILabel>(home.GuildUserPopup, "Notice");
+			home.MyGuildNameLabel = Holder<UILabel>(home.GuildUserPopup, "Name");
+			home.MyGuildLevelLabel = Holder<UILabel>(home.GuildUserPopup, "Level");
+			home.MyGuildRankLabel = Holder<UILabel>(home.GuildUserPopup, "Rank");
+			home.MyGuildRaidLabel = Holder<UILabel>(home.GuildUserPopup, "Raid");
+			home.GuildNotify = Holder<UILabel>(home.GuildUserPopup, "Notice");
 			home.GuildMissionNewIcon = Child(home.GuildUserPopup, "MissionNew");
 			home.GuildGuerillaNewIcon = Child(home.GuildUserPopup, "GuerillaNew");
 
 			home.NoGuildUserPopup = Child(home.gameObject, "NoGuild");
-			home.GuildCreateInfo = Part<UILabel>(home.NoGuildUserPopup, "CreateInfo");
-			home.GuildCreateButton = Part<UIButton>(home.NoGuildUserPopup, "CreateButton");
+			home.GuildCreateInfo = Holder<UILabel>(home.NoGuildUserPopup, "CreateInfo");
+			home.GuildCreateButton = Holder<UIButton>(home.NoGuildUserPopup, "CreateButton");
 
 			home.OtherGuild = Child(home.gameObject, "OtherGuild");
-			home.OtherGuildNameLabel = Part<UILabel>(home.OtherGuild, "Name");
-			home.OtherGuildLevelLabel = Part<UILabel>(home.OtherGuild, "Level");
-			home.OtherGuildRankLabel = Part<UILabel>(home.OtherGuild, "Rank");
-			home.OtherGuildMark = Part<UISprite>(home.OtherGuild, "Mark");
-			home.OtherTopRankSprite = Part<UISprite>(home.OtherGuild, "TopRank");
+			home.OtherGuildNameLabel = Holder<UILabel>(home.OtherGuild, "Name");
+			home.OtherGuildLevelLabel = Holder<UILabel>(home.OtherGuild, "Level");
+			home.OtherGuildRankLabel = Holder<UILabel>(home.OtherGuild, "Rank");
+			home.OtherGuildMark = Holder<UISprite>(home.OtherGuild, "Mark");
+			home.OtherTopRankSprite = Holder<UISprite>(home.OtherGuild, "TopRank");
 			home.OtherGuildJoinButton = Child(home.OtherGuild, "JoinButton");
 		}
 
@@ -85,49 +83,49 @@ namespace Host
 		/// </summary>
 		private static void GuildDialogs()
 		{
-			GuildCreateDialog create = Part<GuildCreateDialog>(null, "GuildCreateDialog");
+			GuildCreateDialog create = Holder<GuildCreateDialog>(null, "GuildCreateDialog");
 			for (int i = 0; i < 3; i++)
 			{
-				create.baseMarkLabel[i] = Part<UILabel>(create.gameObject, "MarkLabel" + i);
-				create.baseMarkSprite[i] = Part<UISprite>(create.gameObject, "Mark" + i);
+				create.baseMarkLabel[i] = Holder<UILabel>(create.gameObject, "MarkLabel" + i);
+				create.baseMarkSprite[i] = Holder<UISprite>(create.gameObject, "Mark" + i);
 			}
 
-			GuildInfoDialog info = Part<GuildInfoDialog>(null, "GuildInfoDialog");
+			GuildInfoDialog info = Holder<GuildInfoDialog>(null, "GuildInfoDialog");
 			for (int i = 0; i < 3; i++)
 			{
 				info.GuildInfoTabList[i] = Child(info.gameObject, "Tab" + i);
-				info.GuildInfoTabButton[i] = Part<UIButton>(info.gameObject, "TabButton" + i, typeof(UIToggle));
+				info.GuildInfoTabButton[i] = Holder<UIButton>(info.gameObject, "TabButton" + i, typeof(UIToggle));
 			}
-			info._wrapContent = Part<UIWrapContent>(info.GuildInfoTabList[0], "Members");
+			info._wrapContent = Holder<UIWrapContent>(info.GuildInfoTabList[0], "Members");
 			info.GuildMemberPrefab = Child(info.GuildInfoTabList[0], "MemberRow", typeof(GuildMemberContents));
 			info.GuildMemberPrefab.SetActive(false);
-			info.guildAchievePopup = Part<GuildAchievePopup>(info.GuildInfoTabList[1], "Achievements");
+			info.guildAchievePopup = Holder<GuildAchievePopup>(info.GuildInfoTabList[1], "Achievements");
 			for (int i = 0; i < 3; i++)
 			{
-				info.guildAchievePopup.achieveList[i] = Part<GuildAchieveList>(info.guildAchievePopup.gameObject, "List" + i);
-				info.guildAchievePopup.achieveCategoryTab[i] = Part<UIToggle>(info.guildAchievePopup.gameObject, "Category" + i);
+				info.guildAchievePopup.achieveList[i] = Holder<GuildAchieveList>(info.guildAchievePopup.gameObject, "List" + i);
+				info.guildAchievePopup.achieveCategoryTab[i] = Holder<UIToggle>(info.guildAchievePopup.gameObject, "Category" + i);
 			}
-			info.guildStudyPopup = Part<GuildStudyPopup>(info.GuildInfoTabList[2], "Study");
+			info.guildStudyPopup = Holder<GuildStudyPopup>(info.GuildInfoTabList[2], "Study");
 
-			GuildSettingDialog setting = Part<GuildSettingDialog>(null, "GuildSettingDialog");
+			GuildSettingDialog setting = Holder<GuildSettingDialog>(null, "GuildSettingDialog");
 			for (int i = 0; i < 3; i++)
 			{
 				setting.ManageLabel[i] = Child(setting.gameObject, "ManageLabel" + i);
-				setting.ManageToggleButton[i] = Part<UIButton>(setting.gameObject, "ManageToggle" + i);
+				setting.ManageToggleButton[i] = Holder<UIButton>(setting.gameObject, "ManageToggle" + i);
 			}
 			setting.NewMemberPrefab = Child(setting.gameObject, "RequestRow", typeof(SlotItemGuildMember));
 
-			GuildMissionDialog missions = Part<GuildMissionDialog>(null, "GuildMissionDialog");
-			missions.UserMissionRoot = Part<UIGrid>(missions.gameObject, "PersonalMissions");
-			missions.GuildMissionRoot = Part<UIGrid>(missions.gameObject, "GuildMissions");
+			GuildMissionDialog missions = Holder<GuildMissionDialog>(null, "GuildMissionDialog");
+			missions.UserMissionRoot = Holder<UIGrid>(missions.gameObject, "PersonalMissions");
+			missions.GuildMissionRoot = Holder<UIGrid>(missions.gameObject, "GuildMissions");
 			missions.UserMissionPrefab = Child(missions.gameObject, "PersonalMissionRow", typeof(UserMissionPrefab));
 			missions.UserMissionPrefab.GetComponent<UserMissionPrefab>().Owner = missions;
 			missions.GuildMissionPrefab = Child(missions.gameObject, "GuildMissionRow", typeof(GuildMissionPrefab));
 			missions.GuildMissionPrefab.GetComponent<GuildMissionPrefab>().Owner = missions;
-			missions.missionDetailPopup = Part<MissionDetailPopup>(missions.gameObject, "MissionDetail");
+			missions.missionDetailPopup = Holder<MissionDetailPopup>(missions.gameObject, "MissionDetail");
 			missions.missionDetailPopup.owner = missions;
 
-			GuildRankDialog ranking = Part<GuildRankDialog>(null, "GuildRankDialog");
+			GuildRankDialog ranking = Holder<GuildRankDialog>(null, "GuildRankDialog");
 			ranking.GuildSearchPopup = Child(ranking.gameObject, "SearchResults");
 			ranking.GuildSearchListRoot = Child(ranking.GuildSearchPopup, "Rows", typeof(UIGrid));
 			ranking.GuildSearchPrefab = Child(ranking.gameObject, "SearchRow", typeof(GuildSearchPrefab));
@@ -146,15 +144,15 @@ namespace Host
 		private static void GuildChat()
 		{
 			GlobalNavigationManager gnb = UnityEngine.Object.FindObjectOfType<GlobalNavigationManager>();
-			gnb.guildChatObj = Part<GuildChatObject>(gnb.gameObject, "GuildChat", typeof(ClickChatingNotice));
-			gnb.guildChatObj.GuildName = Part<UILabel>(gnb.guildChatObj.gameObject, "GuildName");
+			gnb.guildChatObj = Holder<GuildChatObject>(gnb.gameObject, "GuildChat", typeof(ClickChatingNotice));
+			gnb.guildChatObj.GuildName = Holder<UILabel>(gnb.guildChatObj.gameObject, "GuildName");
 
-			ChatingPopup chat = Part<ChatingPopup>(null, "ChatingPopup");
-			ChatingScrollItem line = Part<ChatingScrollItem>(chat.gameObject, "Line");
-			line.nickNameLabel = Part<UILabel>(line.gameObject, "Nickname");
-			line.talkMessageLabel = Part<UILabel>(line.gameObject, "Message");
+			ChatingPopup chat = Holder<ChatingPopup>(null, "ChatingPopup");
+			ChatingScrollItem line = Holder<ChatingScrollItem>(chat.gameObject, "Line");
+			line.nickNameLabel = Holder<UILabel>(line.gameObject, "Nickname");
+			line.talkMessageLabel = Holder<UILabel>(line.gameObject, "Message");
 			Wire(chat, "baseScrollUnit", line);
-			Wire(chat, "m_uiGuildHomeBtn", Part<UIButton>(chat.gameObject, "GuildHomeButton", typeof(ClickGuildHome)));
+			Wire(chat, "m_uiGuildHomeBtn", Holder<UIButton>(chat.gameObject, "GuildHomeButton", typeof(ClickGuildHome)));
 		}
 
 		/// <summary>
@@ -163,11 +161,11 @@ namespace Host
 		/// </summary>
 		private static void FriendHome()
 		{
-			FriendHomeDialog home = Part<FriendHomeDialog>(null, "FriendHomeDialog");
-			home.characterSelectPanel = Part<CharacterSelectSlotListPanel>(home.gameObject, "Heroes");
-			home.characterSelectPanel.baseSlot = Part<CharacterSelectSlot>(home.characterSelectPanel.gameObject, "HeroSlot");
-			home.friendOfFriendDialog = Part<FriendOfFriendDialog>(home.gameObject, "FriendsOfFriend");
-			home.friendOfFriendDialog.baseSlot = Part<SlotItemFriend>(home.friendOfFriendDialog.gameObject, "FriendSlot");
+			FriendHomeDialog home = Holder<FriendHomeDialog>(null, "FriendHomeDialog");
+			home.characterSelectPanel = Holder<CharacterSelectSlotListPanel>(home.gameObject, "Heroes");
+			home.characterSelectPanel.baseSlot = Holder<CharacterSelectSlot>(home.characterSelectPanel.gameObject, "HeroSlot");
+			home.friendOfFriendDialog = Holder<FriendOfFriendDialog>(home.gameObject, "FriendsOfFriend");
+			home.friendOfFriendDialog.baseSlot = Holder<SlotItemFriend>(home.friendOfFriendDialog.gameObject, "FriendSlot");
 			GameObject list = Child(home.friendOfFriendDialog.gameObject, "List", typeof(UIPanel), typeof(UIScrollView));
 			Child(list, "Rows", typeof(UIWrapContent));
 		}
@@ -175,8 +173,8 @@ namespace Host
 		/// <summary>A comment board (dungeon, raid, skill...): its comments scroll in a clipped panel.</summary>
 		private static void CommentBoard()
 		{
-			CommentBoardDialog board = Part<CommentBoardDialog>(null, "CommentBoardDialog");
-			board.scrollview = Part<UIScrollView>(board.gameObject, "Scroll View", typeof(UIPanel));
+			CommentBoardDialog board = Holder<CommentBoardDialog>(null, "CommentBoardDialog");
+			board.scrollview = Holder<UIScrollView>(board.gameObject, "Scroll View", typeof(UIPanel));
 		}
 
 		/// <summary>
@@ -221,7 +219,7 @@ namespace Host
 		}
 
 		/// <summary>A child (a root when parent is null) holding T and the other components; T is returned.</summary>
-		private static T Part<T>(GameObject parent, string name, params Type[] more) where T : Component
+		private static T Holder<T>(GameObject parent, string name, params Type[] more) where T : Component
 		{
 			Type[] components = new Type[more.Length + 1];
 			components[0] = typeof(T);
