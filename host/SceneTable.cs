@@ -53,7 +53,7 @@ namespace Host
 				// The hero models shown on the main menu (a registered widget).
 				Root("CharacterModelSet", typeof(CharacterModelSet));
 				// The message dialog of the scene's screens (GetDialogUI, a registered widget).
-				Root("Dialog", typeof(Dialog));
+				MessageBox(Root("Dialog", typeof(Dialog)).GetComponent<Dialog>());
 				// Kept across scenes from here on (MonoSingleton): the loading door, covers and
 				// epilogue popups; the worldmap.
 				Root("GlobalUI", typeof(GlobalUI));
@@ -92,6 +92,25 @@ namespace Host
 			Root("PreloadManager", typeof(Corgi.GameLogic.PreloadManager));
 			Root("IosQuickAction", typeof(IosQuickAction));
 			LauncherLobby();
+		}
+
+		/// <summary>
+		/// The message dialog's sub pages, one a DialogSubType: the confirmations that list items (an
+		/// enhance's or a smelt's materials, the items sold) show them on the ItemList page's slots.
+		/// </summary>
+		private static void MessageBox(Dialog box)
+		{
+			foreach (DialogSubType type in Enum.GetValues(typeof(DialogSubType)))
+			{
+				DialogSubPageSet page = Child(box.gameObject, type.ToString(), typeof(DialogSubPageSet)).GetComponent<DialogSubPageSet>();
+				page.owner = box;
+				page.subType = type;
+				box.subPageList.Add(page);
+			}
+			GameObject items = Child(box.subPageList[(int)DialogSubType.ItemList].gameObject, "rootGrid");
+			box.subPageList[(int)DialogSubType.ItemList].rootGrid = items.transform;
+			for (int i = 0; i < 10; i++)
+				Child(items, "Item" + i, typeof(InventorySlot));
 		}
 
 		/// <summary>
