@@ -12,7 +12,6 @@ namespace Host
 		{
 			s_prefabs = Root("HeroesPrefabs");
 			s_prefabs.SetActive(false);
-			MessageBox();
 			HeroesView(unified.transform.Find("Character").gameObject);
 			HeroInfo();
 			SkinShop();
@@ -24,25 +23,6 @@ namespace Host
 
 		/// <summary>The holder of the prefabs that this area's scene objects refer to (inactive: they never awake).</summary>
 		private static GameObject s_prefabs;
-
-		/// <summary>
-		/// The main scene's message box, with a sub page a DialogSubType (the confirmations that list
-		/// items, an enhance's materials or the items sold, show them on the ItemList page's row of slots).
-		/// </summary>
-		private static void MessageBox()
-		{
-			Dialog box = Root("Dialog", typeof(Dialog)).GetComponent<Dialog>();
-			foreach (DialogSubType type in Enum.GetValues(typeof(DialogSubType)))
-			{
-				DialogSubPageSet page = Child(box.gameObject, type.ToString(), typeof(DialogSubPageSet)).GetComponent<DialogSubPageSet>();
-				page.owner = box;
-				page.subType = type;
-				box.subPageList.Add(page);
-			}
-			Transform items = Child(box.subPageList[(int)DialogSubType.ItemList].gameObject, "rootGrid").transform;
-			box.subPageList[(int)DialogSubType.ItemList].rootGrid = items;
-			Slots<InventorySlot>(items.gameObject, "Item", 10);
-		}
 
 		/// <summary>
 		/// The heroes view: the hero list and the model slide (CharacterInventory), the hero's info,
