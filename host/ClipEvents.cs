@@ -13,6 +13,7 @@ namespace Host
 	/// </summary>
 	public class ClipEvents : MonoBehaviour
 	{
+		[System.Serializable]
 		private class ClipEvent
 		{
 			public string startBool;   // an Animator bool whose turning true starts the clip
@@ -22,17 +23,36 @@ namespace Host
 			public float length;       // that clip's length
 			public float at;
 			public string function;
+			public string stringParameter;   // the event's parameter, by its type (none, string or float)
+			public float floatParameter;
+			public System.TypeCode parameter;
 			public float startedAt = -1f;
 			public bool on;            // the start as last seen: the clip starts again when it turns true again
 		}
 
-		private readonly List<ClipEvent> m_events = new List<ClipEvent>();
+		// Serialized, as clip data is: a prefab's clones have its events.
+		[SerializeField]
+		private List<ClipEvent> m_events = new List<ClipEvent>();
 		private Animator m_animator;
 
 		/// <summary>An event of the default state's clip, at seconds after the object is enabled.</summary>
 		public ClipEvents OnDefault(float at, string function)
 		{
 			m_events.Add(new ClipEvent { at = at, function = function });
+			return this;
+		}
+
+		/// <summary>An event of the default state's clip with a string parameter.</summary>
+		public ClipEvents OnDefault(float at, string function, string parameter)
+		{
+			m_events.Add(new ClipEvent { at = at, function = function, stringParameter = parameter, parameter = System.TypeCode.String });
+			return this;
+		}
+
+		/// <summary>An event of the default state's clip with a float parameter.</summary>
+		public ClipEvents OnDefault(float at, string function, float parameter)
+		{
+			m_events.Add(new ClipEvent { at = at, function = function, floatParameter = parameter, parameter = System.TypeCode.Single });
 			return this;
 		}
 
@@ -93,7 +113,12 @@ namespace Host
 				if (e.startedAt >= 0f && Time.time - e.startedAt >= e.at)
 				{
 					e.startedAt = -1f;
-					SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
+					if (e.parameter == System.TypeCode.String)
+						SendMessage(e.function, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+					else if (e.parameter == System.TypeCode.Single)
+						SendMessage(e.function, e.floatParameter, SendMessageOptions.DontRequireReceiver);
+					else
+						SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}
