@@ -13,6 +13,7 @@ namespace Host
 			s_prefabs = Root("HeroesPrefabs");
 			s_prefabs.SetActive(false);
 			HeroesView(unified.transform.Find("Character").gameObject);
+			ShopView(unified.transform.Find("Shop").gameObject);
 			HeroInfo();
 			SkinShop();
 			SkillBooks();
@@ -57,6 +58,36 @@ namespace Host
 
 			InventoryPopup bag = Part<InventoryPopup>(heroes, "inventoryPopup");
 			Bag(bag, "inventoryPanel");
+		}
+
+		/// <summary>
+		/// The shop view: its tabs and their pages (each registers with the view's manager as it
+		/// awakes): the draws (an effect prefab a draw's grade, whose clip shows the drawn item and
+		/// then hands it to the tooltip), the gems for money and the other goods (the gold draw).
+		/// </summary>
+		private static void ShopView(GameObject view)
+		{
+			ShopTabPanel tabs = Child(view, "ShopTabPanel", typeof(ShopTabPanel)).GetComponent<ShopTabPanel>();
+			foreach (ShopPageType type in new[] { ShopPageType.Gacha, ShopPageType.Gem, ShopPageType.Etc })
+				tabs.tabButtons.Add(new ShopTabPanel.ShopTabInfo { type = type, toggleSprite = Child(tabs.gameObject, type + "Tab", typeof(UIToggleSprite)).GetComponent<UIToggleSprite>() });
+
+			GachaShopPage draws = Child(view, "GachaShopPage", typeof(GachaShopPage)).GetComponent<GachaShopPage>();
+			draws.prefabEffectGachaList = new System.Collections.Generic.List<GameObject>();
+			foreach (GachaShopPage.GachaFxType grade in Enum.GetValues(typeof(GachaShopPage.GachaFxType)))
+			{
+				AnimationEventFx fx = Prefab<AnimationEventFx>("GachaFx" + grade);
+				fx.gameObject.AddComponent<ClipEvents>().OnDefault(1.0f, "OnEventParam", "").OnDefault(2.0f, "OnEventSelfDestoryParent", 0.5f);
+				draws.prefabEffectGachaList.Add(fx.gameObject);
+			}
+
+			GemShopPage gems = Child(view, "GemShopPage", typeof(GemShopPage)).GetComponent<GemShopPage>();
+			gems.baseGemShopItem = Prefab<GemShopItem>("GemShopItem");
+
+			Child(view, "EtcShopPage", typeof(EtcShopPage));
+
+			// The gold draw (the other goods' first row) and its result.
+			Root("GoldGachaDialog", typeof(GoldGachaDialog));
+			Root("GoldGachaResultDialog", typeof(GoldGachaResultDialog));
 		}
 
 		/// <summary>
