@@ -79,6 +79,27 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 					case (Corgi.GuildShopCategory)3:
 						ProtoWriter.WriteInt32((int)3, dest);
 						break;
+					case (Corgi.GuildShopCategory)4:
+						ProtoWriter.WriteInt32((int)4, dest);
+						break;
+					case (Corgi.GuildShopCategory)5:
+						ProtoWriter.WriteInt32((int)5, dest);
+						break;
+					case (Corgi.GuildShopCategory)6:
+						ProtoWriter.WriteInt32((int)6, dest);
+						break;
+					case (Corgi.GuildShopCategory)7:
+						ProtoWriter.WriteInt32((int)7, dest);
+						break;
+					case (Corgi.GuildShopCategory)8:
+						ProtoWriter.WriteInt32((int)8, dest);
+						break;
+					case (Corgi.GuildShopCategory)9:
+						ProtoWriter.WriteInt32((int)9, dest);
+						break;
+					case (Corgi.GuildShopCategory)10:
+						ProtoWriter.WriteInt32((int)10, dest);
+						break;
 					default:
 						ProtoWriter.ThrowEnumException(dest, val3);
 						break;
@@ -269,6 +290,20 @@ public sealed partial class CorgiSpecSerializer : TypeModel {
 							obj.category = (Corgi.GuildShopCategory)2; break;
 						case (int)3:
 							obj.category = (Corgi.GuildShopCategory)3; break;
+						case (int)4:
+							obj.category = (Corgi.GuildShopCategory)4; break;
+						case (int)5:
+							obj.category = (Corgi.GuildShopCategory)5; break;
+						case (int)6:
+							obj.category = (Corgi.GuildShopCategory)6; break;
+						case (int)7:
+							obj.category = (Corgi.GuildShopCategory)7; break;
+						case (int)8:
+							obj.category = (Corgi.GuildShopCategory)8; break;
+						case (int)9:
+							obj.category = (Corgi.GuildShopCategory)9; break;
+						case (int)10:
+							obj.category = (Corgi.GuildShopCategory)10; break;
 						default:
 							source.ThrowEnumException(typeof(Corgi.GuildShopCategory), val3); break;
 					}

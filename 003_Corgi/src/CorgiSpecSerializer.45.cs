@@ -367,8 +367,8 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     }
 
     /// <summary>
-    /// The four categories take 0 to 3, so a payload written with a larger number fails in Read
-    /// instead of being mapped to another category.
+    /// Each category goes by its value (0 to 10, the shop tabs' categories included), so a payload
+    /// written with a larger number fails in Read instead of being mapped to another category.
     /// </summary>
     private static void Write(GuildShopCategory a, ProtoWriter b)
     {
@@ -386,6 +386,27 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 break;
             case GuildShopCategory.Special:
                 ProtoWriter.WriteInt32(3, b);
+                break;
+            case GuildShopCategory.Gear:
+                ProtoWriter.WriteInt32(4, b);
+                break;
+            case GuildShopCategory.Item:
+                ProtoWriter.WriteInt32(5, b);
+                break;
+            case GuildShopCategory.Material:
+                ProtoWriter.WriteInt32(6, b);
+                break;
+            case GuildShopCategory.SPECIAL1:
+                ProtoWriter.WriteInt32(7, b);
+                break;
+            case GuildShopCategory.STORE:
+                ProtoWriter.WriteInt32(8, b);
+                break;
+            case GuildShopCategory.UserDayLimit:
+                ProtoWriter.WriteInt32(9, b);
+                break;
+            case GuildShopCategory.UserOnce:
+                ProtoWriter.WriteInt32(10, b);
                 break;
             default:
                 ProtoWriter.ThrowEnumException(b, a);
@@ -410,6 +431,27 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 break;
             case 3:
                 value = GuildShopCategory.Special;
+                break;
+            case 4:
+                value = GuildShopCategory.Gear;
+                break;
+            case 5:
+                value = GuildShopCategory.Item;
+                break;
+            case 6:
+                value = GuildShopCategory.Material;
+                break;
+            case 7:
+                value = GuildShopCategory.SPECIAL1;
+                break;
+            case 8:
+                value = GuildShopCategory.STORE;
+                break;
+            case 9:
+                value = GuildShopCategory.UserDayLimit;
+                break;
+            case 10:
+                value = GuildShopCategory.UserOnce;
                 break;
             default:
                 b.ThrowEnumException(typeof(GuildShopCategory), num);
