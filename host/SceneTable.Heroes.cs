@@ -88,6 +88,15 @@ namespace Host
 			// The gold draw (the other goods' first row) and its result.
 			Root("GoldGachaDialog", typeof(GoldGachaDialog));
 			Root("GoldGachaResultDialog", typeof(GoldGachaResultDialog));
+
+			// The guild store that the guild home opens: a list a category (gear, items, materials),
+			// each with its row template.
+			GuildShopDialog guild = Root("GuildShopDialog", typeof(GuildShopDialog)).GetComponent<GuildShopDialog>();
+			for (int i = 0; i < guild.ShopList.Length; i++)
+			{
+				guild.ShopList[i] = Child(guild.gameObject, "ShopList" + i, typeof(GuildShopList)).GetComponent<GuildShopList>();
+				guild.ShopList[i].shopItemPrefab = Child(guild.ShopList[i].gameObject, "ShopRow", typeof(GuildShopItemPrefab));
+			}
 		}
 
 		/// <summary>

@@ -8,139 +8,77 @@ using Xunit;
 
 namespace Corgi.Tests.Heroes
 {
-	/// <summary>A hero's stat enhanced, and its grade raised when the grade-up condition holds, from the hero screen.</summary>
+	/// <summary>A hero's stat raised, and its grade raised once the grade-up condition holds, from the hero's info.</summary>
 	public class HeroGradeTests : HeroesFixture
 	{
-		/// <summary>A class of the data set with a requirement each grade: grade 1 at level 5, 1000 gold and two of item 9001.</summary>
-		private static string Hero(int code, string name, string charType)
+		private static JsonObject Cleric(GameServer.User me)
 		{
-			return "{\"code\": " + code + ", \"name\": \"" + name + "\", \"modelName\": \"" + name + "\", \"charType\": \"" + charType + "\", \"type\": \"Tank\", \"characterPassive\": [1501, 1502, 1503, 1504], \"passiveEnhanceStat\": [], \"passiveEnhanceStatPercent\": [], \"passiveOpenGrade\": [0, 1, 2, 3], \"gradeReqLevel\": [1, 5, 8, 10], \"gradeReqSkill\": [], \"upgradeGold\": [0, 1000, 2000, 3000], \"upgradeItem\": [[], [[9001, 2]], [], []], \"normalAttack\": 1001, \"skillSlots\": [], \"equipmentSlots\": [], \"level\": 1, \"enhanceableStat\": [\"attackPower\", \"armor\", \"hp\"], \"characterGuildBuff\": []}";
-		}
-
-		private void HeroTables()
-		{
-			RepoSpecForBoth();
-			Sheet("characterInfo", "[" + Hero(11, "guardian", "Guardian") + "," + Hero(12, "wizard", "Wizard") + "]");
-			Sheet("itemInfo", "[{\"code\":100,\"iconName\":\"icon_essence\",\"stackCount\":99,\"itemType\":\"essence\",\"sellingPrice\":0},{\"code\":9001,\"iconName\":\"icon_dust\",\"stackCount\":99,\"itemType\":\"dust\",\"sellingPrice\":0}]");
-			Sheet("configInfo", "[{\"maxStamina\":100},{\"charStatEnhanceMaxValue\":10},{\"charStatEnhancePriceGold\":300}]");
-			Sheet("configCharacterEnhance", "[{\"charStatEnhanceValueGold\":[4]}]");
-		}
-
-		private CharacterInfoDialog m_screen;
-		private CharacterPassiveSkills m_passives;
-		private CharacterUpgrade m_upgrade;
-		private CharacterStatUpgrade m_statUpgrade;
-
-		/// <summary>The hero screen as its prefab holds it: the passive skills panel with its four slots and the two upgrade dialogs.</summary>
-		private CharacterInfoDialog HeroScreen()
-		{
-			Scene(() =>
-			{
-				Make<GlobalUI>("GlobalUI");
-				Make<GlobalNavigationManager>("Gnb");
-				MessageBox();
-				m_upgrade = Make<CharacterUpgrade>("Upgrade");
-				Wire(m_upgrade, "m_aConditionItems", Many<InventorySlot>("UpgradeItem", 3));
-				m_passives = Make<CharacterPassiveSkills>("Passives");
-				Wire(m_passives, "m_aUiSkillBookSlots", Enumerable.Range(0, 4).Select(i => new GameObject("PassiveSlot" + i, typeof(SkillBookSlot), typeof(UITabPassiveSkill)).GetComponent<SkillBookSlot>()).ToArray());
-				Wire(m_passives, "m_uiCharUpgrade", m_upgrade);
-				m_statUpgrade = Make<CharacterStatUpgrade>("StatUpgrade");
-				m_screen = Make<CharacterInfoDialog>("CharacterInfo");
-				Wire(m_screen, "m_uiCharacterPassiveSkills", m_passives);
-				Wire(m_screen, "m_uiCharStatUpgrade", m_statUpgrade);
-			});
-			// What the prefab loader does with a screen of the UI layer.
-			m_screen.gameObject.layer = (int)CorgiLayer.UILayer;
-			m_screen.OnPreLoadComplete();
-			return m_screen;
+			return me.Characters.OfType<JsonObject>().Single(c => (long)c["characterCode"] == 3);
 		}
 
 		[Fact]
-		public void StatEnhanceForGold_TakesTheEssenceAndTheGold_AndRaisesTheStat()
+		public void StatRaisedForGold_TakesAnEssenceAndTheGold_AndRaisesTheStat()
 		{
-			HeroTables();
-			JsonObject hero = null;
-			GameServer.User me = SignIn("trainer", u =>
-			{
-				u.Doc["gold"] = 500;
-				hero = Server.AddCharacter(u, 11);
-				Server.AddItem(u, "essence", 100, 1);
-			});
-			CharacterInfoDialog screen = HeroScreen();
-			CharacterItem guardian = Player.Instance.CharList[0];
-			screen.SetCharacterInfo(guardian);
+			GameServer.User me = NewAccount("trainer");
+			int gold = (int)me.Doc["gold"];
+			Heroes(CharacterType.Cleric).characterInfoPanel.OnClickCharacterDetailButton();
+			EngineLoop.RunFrames(10);
+			GamePhaseManager.Instance.GetCharacterInfoDialog().OpenStatUpgrade();
+			CharacterStatUpgrade statUp = Object.FindObjectOfType<CharacterStatUpgrade>();
+			// The class's first stat (spell power), three essences held of the one it takes.
+			InventorySlot essence = statUp.GetComponentsInChildren<InventorySlot>().Single();
+			Assert.Equal("3/1", essence.StackCount.text);
 
-			screen.OpenStatUpgrade();
-			CharacterStatUpgrade statUpgrade = m_statUpgrade;
-			InventorySlot essence = Field<InventorySlot>(statUpgrade, "m_ConditionItem");
-			// The essence the enhance asks for is held (one of one).
-			Assert.True(essence.IsSelected);
-			Assert.Equal("1/1", essence.StackCount.text);
-
-			statUpgrade.UpgradeStatByGold();
+			statUp.UpgradeStatByGold();
 			Flush();
-			EngineLoop.RunFrames(200);   // the enhance effect
+			EngineLoop.RunFrames(200);
 
-			Assert.Equal(4, guardian.PlusAttackPower);
-			Assert.Equal(4, (int)hero["attackPowerPlus"]);
-			Assert.Equal(200, Player.Instance.Gold);
-			Assert.Equal(200, (int)me.Doc["gold"]);
-			Assert.Empty(me.Items);
-			Assert.Equal(0, Player.Instance.Inventory.GetInventoryItemCount(100));
-			Assert.False(statUpgrade.IsOpen);
-			Assert.True(GamePhaseManager.Instance.GetDialogUI().IsOpen);
+			CharacterItem cleric = Player.Instance.CharList.Single(c => c.Code == 3);
+			Assert.Equal(4, cleric.PlusSpellPower);
+			Assert.Equal(4, (int)Cleric(me)["spellPowerPlus"]);
+			Assert.Equal(gold - 300, (int)me.Doc["gold"]);
+			Assert.Equal(gold - 300, Player.Instance.Gold);
+			Assert.Equal(2, Player.Instance.Inventory.GetInventoryItemCount(100));
+			Assert.False(statUp.IsOpen);
 		}
 
 		[Fact]
-		public void GradeUp_IsRefusedWhileTheConditionFails_AndRaisesTheGradeWhenItHolds()
+		public void GradeUp_IsRefusedUntilTheClericHasLearnedASkill_ThenRaisesTheGrade()
 		{
-			HeroTables();
-			JsonObject guardianOnServer = null, wizardOnServer = null;
-			GameServer.User me = SignIn("promoter", u =>
-			{
-				u.Doc["gold"] = 1500;
-				guardianOnServer = Server.AddCharacter(u, 11);
-				guardianOnServer["level"] = 5;
-				wizardOnServer = Server.AddCharacter(u, 12);
-				wizardOnServer["level"] = 4;
-				Server.AddItem(u, "dust", 9001, 2);
-			});
-			CharacterInfoDialog screen = HeroScreen();
-			CharacterPassiveSkills passives = m_passives;
-			CharacterUpgrade upgrade = m_upgrade;
-			ResourceButton upgradeButton = Field<ResourceButton>(upgrade, "m_btnUpgrade");
-
-			// The wizard is a level short: the button stays off, and the server refuses the request too.
-			CharacterItem wizard = Player.Instance.CharList.Single(c => c.Code == 12);
-			Assert.False(wizard.GetCharacterUpgradeCondition().bIsCondition);
-			screen.SetCharacterInfo(wizard);
+			GameServer.User me = NewAccount("promoter");
+			int gold = (int)me.Doc["gold"];
+			Heroes(CharacterType.Cleric).characterInfoPanel.OnClickCharacterDetailButton();
+			EngineLoop.RunFrames(10);
+			CharacterPassiveSkills passives = Object.FindObjectOfType<CharacterPassiveSkills>();
 			passives.OpenCharacterUpgrade();
-			Assert.False(upgradeButton.IsEnabled);
+			CharacterUpgrade upgrade = Object.FindObjectOfType<CharacterUpgrade>();
+			ResourceButton button = upgrade.GetComponentsInChildren<ResourceButton>().Single();
+
+			// Grade 1 asks one learned apprentice skill: none yet, the button is off and the server refuses.
+			Assert.False(button.IsEnabled);
 			upgrade.CharacterUpgradeRequest();
 			Flush();
-			Assert.Equal(0, (int)wizardOnServer["characterGrade"]);
-			Assert.Equal(CharacterGrade.Grade_0, wizard.CharacterGrade);
-			Assert.Equal(1500, (int)me.Doc["gold"]);
-			GamePhaseManager.Instance.GetDialogUI().Close();
+			Assert.Equal(0, (int)Cleric(me)["characterGrade"]);
+			Assert.Equal(gold, (int)me.Doc["gold"]);
+			Answer();
 			upgrade.Close();
+			GamePhaseManager.Instance.GetCharacterInfoDialog().OnClickOKButton();
 			EngineLoop.RunFrames(10);
 
-			// The guardian meets level, gold and items: it reaches grade 1 for grade 1's gold and items.
-			CharacterItem guardian = Player.Instance.CharList.Single(c => c.Code == 11);
-			Assert.True(guardian.GetCharacterUpgradeCondition().bIsCondition);
-			screen.SetCharacterInfo(guardian);
+			LearnHolyStrike();
+			Heroes(CharacterType.Cleric).characterInfoPanel.OnClickCharacterDetailButton();
+			EngineLoop.RunFrames(10);
 			passives.OpenCharacterUpgrade();
-			Assert.True(upgradeButton.IsEnabled);
+			Assert.True(button.IsEnabled);
 			upgrade.CharacterUpgradeRequest();
 			Flush();
 			EngineLoop.RunFrames(10);
 
-			Assert.Equal(1, (int)guardianOnServer["characterGrade"]);
-			Assert.Equal(CharacterGrade.Grade_1, guardian.CharacterGrade);
-			Assert.Equal(500, (int)me.Doc["gold"]);
-			Assert.Equal(500, Player.Instance.Gold);
-			Assert.Empty(me.Items);
-			Assert.Equal(0, Player.Instance.Inventory.GetInventoryItemCount(9001));
+			// Grade 1's 1000 gold and essence are paid.
+			Assert.Equal(1, (int)Cleric(me)["characterGrade"]);
+			Assert.Equal(CharacterGrade.Grade_1, Player.Instance.CharList.Single(c => c.Code == 3).CharacterGrade);
+			Assert.Equal(gold - 1000, (int)me.Doc["gold"]);
+			Assert.Equal(2, Player.Instance.Inventory.GetInventoryItemCount(100));
 			Assert.False(upgrade.IsOpen);
 		}
 	}

@@ -1,4 +1,4 @@
-using System.Text.Json.Nodes;
+using System.Linq;
 using Corgi.GameLogic;
 using Corgi.UI;
 using UnityEngine;
@@ -7,73 +7,76 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J8 + J4: a hero made flagship, and a hero's stamina refilled with gems.</summary>
-	public class HeroTests : Ui1Fixture
+	/// <summary>Heroes: a hero's info, a hero bought in the skin shop, a hero made flagship, from the heroes view.</summary>
+	public class HeroTests : Heroes.HeroesFixture
 	{
-		private JsonObject m_guardian;
-
-		private GameServer.User SignInWithAGuardian(int gem, int stamina)
-		{
-			RepoSheet("characterInfo");
-			RepoSheet("guardian");
-			Sheet("configInfo", "[{\"maxStamina\":100},{\"staminaRechargeTerm\":300},{\"staminaRechargeValue\":1},{\"instantStaminaGem\":30},{\"instantAllStaminaGem\":80}]");
-			Sheet("vipBonusInfo", "[{\"code\":1,\"vipRank\":0,\"name\":\"none\",\"desc\":\"\",\"needVipPoint\":0,\"freeStaminaRecoverPrice\":10},{\"code\":2,\"vipRank\":1,\"name\":\"family\",\"desc\":\"\",\"needVipPoint\":100,\"freeStaminaRecoverPrice\":10}]");
-			return SignIn("hero_owner", u =>
-			{
-				u.Doc["gem"] = gem;
-				m_guardian = Server.AddCharacter(u, 1);
-				m_guardian["lastStamina"] = stamina;
-			});
-		}
-
 		[Fact]
-		public void FlagshipButton_TheServerKeepsIt_AndThePlayerShowsIt()
+		public void HeroesView_ShowsAHerosInfo_BuysTheFourthHeroForGold_AndMakesAHeroFlagship()
 		{
-			GameServer.User user = SignInWithAGuardian(0, 100);
-			Scene(() => new GameObject("InfoPanel", typeof(CharacterInfoPanel)));
-			CharacterInfoPanel panel = GameObject.Find("InfoPanel").GetComponent<CharacterInfoPanel>();
-			CharacterItem guardian = Player.Instance.CharList[0];
+			GameServer.User me = NewAccount("collector");
+			CharacterSceneManager heroes = Heroes(CharacterType.Wizard);
+			Assert.StartsWith("Wizard 0", heroes.characterInfoPanel.labelCharName.text);
 
-			panel.SetCharacterInfo(guardian);
-			panel.OnClickFlagshipButton();
-			Flush();
-
-			Assert.Equal(guardian.Id, (string)user.Doc["flagShipCharacter"]);
-			Assert.Same(guardian, Player.Instance.FlagShipChar);
-		}
-
-		[Fact]
-		public void StaminaRefillWithGems_AskedAndConfirmed_SpendsTheServersPrice_AndFillsTheHero()
-		{
-			GameServer.User user = SignInWithAGuardian(50, 10);
-			Scene(() =>
-			{
-				new GameObject("ChargeStamina", typeof(ChargeStaminaDialog));
-				new GameObject("Dialog", typeof(Dialog));
-			});
-			ChargeStaminaDialog charge = GamePhaseManager.Instance.GetStaminaChargeDialog();
-			CharacterItem guardian = Player.Instance.CharList[0];
-			Assert.True(guardian.CurStamina < guardian.MaxStamina);
-
-			charge.SetCharagerId(guardian.Id);
-			charge.Open();
-			charge.OnclickChargeStaminaWithGem();
-			Dialog confirm = GamePhaseManager.Instance.GetDialogUI();
-			Assert.True(confirm.IsOpen);
-			confirm.OnClickButton(0);
-			EngineLoop.RunFrames(5);
-			Flush();
-
-			Assert.Equal(20, (int)user.Doc["gem"]);
-			Assert.Equal(20, Player.Instance.Gem);
-			Assert.Equal(guardian.MaxStamina, guardian.CurStamina);
-
-			// A second refill is refused on the client: the hero is full.
-			confirm.Close();
+			heroes.characterInfoPanel.OnClickCharacterDetailButton();
 			EngineLoop.RunFrames(10);
-			charge.OnclickChargeStaminaWithGem();
+			CharacterInfoDialog info = GamePhaseManager.Instance.GetCharacterInfoDialog();
+			Assert.True(info.IsOpen);
+			Assert.Equal("Wizard", info.nameLabel.text);
+			info.OnClickOKButton();
+
+			heroes.characterInfoPanel.OnClickFlagshipButton();
 			Flush();
-			Assert.Equal(20, (int)user.Doc["gem"]);
+			CharacterItem wizard = CharacterSceneManager.SelectedCharacter;
+			Assert.Equal(wizard.Id, (string)me.Doc["flagShipCharacter"]);
+			Assert.Same(wizard, Player.Instance.FlagShipChar);
+
+			// The skin shop lists every hero; the ranger (code 4, slot 4) is not owned: three heroes price it at 3000 gold.
+			heroes.characterInfoPanel.OnClickSkilShopButton();
+			EngineLoop.RunFrames(5);
+			SkinShopPanel shop = GamePhaseManager.Instance.GetSkinShopDialog();
+			Object.FindObjectsOfType<CharacterSelectSlot>().Single(s => s.owner == shop.characterSelectScroll.gameObject && s.slotIndex == 3).OnSelectSlot();
+			EngineLoop.RunFrames(5);
+			Assert.Equal("3,000", shop.Price.text);
+			int gold = (int)me.Doc["gold"];
+			shop.ProcessButtonState();
+			Answer();
+			Flush();
+
+			Assert.Equal(new long[] { 1, 2, 3, 4 }, me.Characters.Select(c => (long)c["characterCode"]).OrderBy(c => c).ToArray());
+			Assert.True(Player.Instance.HasCharacter(4));
+			Assert.Equal(gold - 3000, (int)me.Doc["gold"]);
+			Assert.Equal(gold - 3000, Player.Instance.Gold);
+		}
+
+		[Fact]
+		public void AHeroDearerThanTheGoldHeld_IsNotOffered_AndTheServerRefusesItsPurchase()
+		{
+			// Three heroes and less gold than the fourth costs (3000).
+			GameServer.User me = NewAccount("pauper", u =>
+			{
+				u.Seeded = true;
+				for (int code = 1; code <= 3; code++)
+					Server.AddCharacter(u, code);
+				u.Doc["gold"] = 2000;
+			});
+			int gold = (int)me.Doc["gold"];
+			CharacterSceneManager heroes = Heroes(CharacterType.Cleric);
+			heroes.characterInfoPanel.OnClickSkilShopButton();
+			EngineLoop.RunFrames(5);
+			SkinShopPanel shop = GamePhaseManager.Instance.GetSkinShopDialog();
+			Object.FindObjectsOfType<CharacterSelectSlot>().Single(s => s.owner == shop.characterSelectScroll.gameObject && s.slotIndex == 3).OnSelectSlot();
+			EngineLoop.RunFrames(5);
+
+			// The price shows red and the buy button is off.
+			Assert.False(shop.BuyButton.IsEnabled);
+			Assert.Equal(CorgiColor.BBC_COLOR_LIGHT_RED + "3000", shop.Price.text);
+
+			// Asked anyway, the server keeps its gold and heroes.
+			shop.RequestBuyCharacter("4", PaymentType.Gold);
+			Flush();
+			Assert.Equal(3, me.Characters.Count);
+			Assert.Equal(gold, (int)me.Doc["gold"]);
+			Assert.False(Player.Instance.HasCharacter(4));
 		}
 	}
 }

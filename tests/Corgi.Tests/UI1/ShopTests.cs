@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Corgi.GameLogic;
@@ -9,126 +8,100 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J10: the gold draw for gems, gems for money (the store stand-in never pays), the equipment draw.</summary>
-	public class ShopTests : Ui1Fixture
+	/// <summary>The shop view: the gold draw for gems until the day's draws run out, gems for money (the store never pays), the equipment draw.</summary>
+	public class ShopTests : Heroes.HeroesFixture
 	{
-		private GameServer.User SignInWithGems(int gem)
+		/// <summary>The shop view from the navigation bar, on the tab of the page.</summary>
+		private static T Shop<T>(System.Action<ShopTabPanel> tab) where T : ShopPage
 		{
-			Sheet("configInfo", "[{\"maxStamina\":100}]");
-			Sheet("vipBonusInfo", "[{\"code\":1,\"vipRank\":0,\"name\":\"none\",\"desc\":\"\",\"needVipPoint\":0,\"goldGachaCount\":2},{\"code\":2,\"vipRank\":1,\"name\":\"family\",\"desc\":\"\",\"needVipPoint\":100,\"goldGachaCount\":5}]");
-			Sheet("shopGoldPriceInfo", "[{\"code\":1,\"count\":1,\"price\":10},{\"code\":2,\"count\":2,\"price\":20}]");
-			Sheet("shopGoldGachaInfo", "[{\"code\":1,\"productType\":\"gold\",\"itemAmount\":500,\"amountModifier\":1},{\"code\":2,\"productType\":\"gold\",\"itemAmount\":1000,\"amountModifier\":2}]");
-			Sheet("shopProductGemInfo", "[{\"code\":7,\"productCode\":7,\"gemAmount\":100,\"bonus\":0,\"firstBonus\":10,\"inAppID\":\"gem100\"}]");
-			return SignIn("shopper", u => u.Doc["gem"] = gem);
+			GamePhaseManager.Instance.GetGNB().OnClickShopButton();
+			EngineLoop.RunFrames(5);
+			tab(Object.FindObjectOfType<ShopTabPanel>());
+			EngineLoop.RunFrames(5);
+			return Object.FindObjectOfType<T>();
 		}
 
 		[Fact]
 		public void GoldDraw_PaysTheDaysPrice_ShowsTheServersGold_UntilTheDrawsRunOut()
 		{
-			GameServer.User user = SignInWithGems(25);
-			Scene(() =>
+			GameServer.User me = NewAccount("gambler");
+			int gold = (int)me.Doc["gold"], gem = (int)me.Doc["gem"];
+			EtcShopItem goldDraw = Shop<EtcShopPage>(tabs => tabs.OnClickTabEtcShop()).GetComponentsInChildren<EtcShopItem>().Single();
+			GoldGachaDialog draw = (GoldGachaDialog)GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GoldGachaDialog);
+			GoldGachaResultDialog result = (GoldGachaResultDialog)GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GoldGachaResultDialog);
+
+			// The family rank's two draws a day: 10 gems, then 20.
+			foreach (int gems in new[] { gem - 10, gem - 30 })
 			{
-				new GameObject("GoldGacha", typeof(GoldGachaDialog));
-				new GameObject("GoldGachaResult", typeof(GoldGachaResultDialog));
-				new GameObject("Dialog", typeof(Dialog));
-			});
-			GoldGachaDialog draw = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GoldGachaDialog) as GoldGachaDialog;
-			GoldGachaResultDialog result = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GoldGachaResultDialog) as GoldGachaResultDialog;
+				goldDraw.OnClickBuyButton();
+				Assert.True(draw.IsOpen);
+				draw.OnClickGachaButton();
+				Flush();
+				Assert.True(result.IsOpen);
+				Assert.Equal(gems, (int)me.Doc["gem"]);
+				Assert.Equal(gems, Player.Instance.Gem);
+				result.Close();
+				EngineLoop.RunFrames(10);
+			}
+			Assert.Equal((int)me.Doc["gold"], Player.Instance.Gold);
+			// Two draws of 500 or 1000 gold each (shopGoldGachaInfo).
+			Assert.InRange((int)me.Doc["gold"], gold + 1000, gold + 2000);
 
-			draw.Open();
-			draw.OnClickGachaButton();
-			Flush();
-
-			Assert.Equal(15, (int)user.Doc["gem"]);
-			Assert.Equal(15, Player.Instance.Gem);
-			Assert.Contains((int)user.Doc["gold"], new[] { 500, 1000 });
-			Assert.Equal((int)user.Doc["gold"], Player.Instance.Gold);
-			Assert.True(result.IsOpen);
-			Assert.Equal(1, Player.Instance.CurrentGoldGachaCount);
-
-			// The second draw costs 20 and only 15 gems are left: refused, nothing changes.
-			draw.Open();
-			draw.OnClickGachaButton();
-			Flush();
-			Assert.Equal(15, (int)user.Doc["gem"]);
-			Assert.Equal(1, Player.Instance.CurrentGoldGachaCount);
+			// A third is refused on the client: the draws are used up.
+			goldDraw.OnClickBuyButton();
+			Assert.False(draw.IsOpen);
+			Assert.Equal(GameDataString.GetString("DialogTextGachaCountFull"), GamePhaseManager.Instance.GetDialogUI().Message);
+			Assert.Equal(gem - 30, (int)me.Doc["gem"]);
 		}
 
 		[Fact]
 		public void BuyingGems_TheStoreAnswersUnpaid_NoGemsAreCredited()
 		{
-			GameServer.User user = SignInWithGems(0);
-			Scene(() =>
-			{
-				new GameObject("GemItem", typeof(GemShopItem));
-				new GameObject("Dialog", typeof(Dialog));
-			});
-			GemShopItem item = GameObject.Find("GemItem").GetComponent<GemShopItem>();
-			item.SetItem(CorgiStaticData.Instance.GetData("shopProductGemInfo", 7) as Corgi.Spec.SpecShopProductGemInfo, false);
-			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
+			GameServer.User me = NewAccount("spender");
+			int gem = (int)me.Doc["gem"];
+			GemShopItem gems = Shop<GemShopPage>(tabs => tabs.OnClickTabGemShop()).GetComponentsInChildren<GemShopItem>().First();
 
-			// Signed in to the platform: the purchase goes to the store first, which cancels it.
+			// Signed in to the platform: the purchase goes to the store first, which does not pay.
 			MethodInfo resultDelegate = typeof(CommonModuleDelegate).GetMethod("ResultDelegate", BindingFlags.Static | BindingFlags.NonPublic);
 			VelraRia.Social.SetCommonResultDelegate((VelraRia.ResultDelegate)System.Delegate.CreateDelegate(typeof(VelraRia.ResultDelegate), resultDelegate));
 			CorgiUserInfo.Instance.isHiveAuthGameServerLoginOk = true;
-			item.OnClickBuyGemButton();
-			dialog.OnClickButton(0);
+			gems.OnClickBuyGemButton();
+			Answer();
 			Flush();
 			Assert.False(Singleton<CorgiHiveHelper>.Instance._isProcessingInAppPurchase);
-			Assert.Equal(0, (int)user.Doc["gem"]);
 
 			// Not signed in: the game asks the server directly, which has no paid purchase to credit.
 			CorgiUserInfo.Instance.isHiveAuthGameServerLoginOk = false;
-			dialog.Close();
 			EngineLoop.RunFrames(10);
-			item.OnClickBuyGemButton();
-			dialog.OnClickButton(0);
+			gems.OnClickBuyGemButton();
+			Answer();
 			Flush();
-			Assert.Equal(0, (int)user.Doc["gem"]);
-			Assert.Equal(0, Player.Instance.Gem);
-			Assert.True(dialog.IsOpen);
+			Assert.Equal(gem, (int)me.Doc["gem"]);
+			Assert.Equal(gem, Player.Instance.Gem);
 		}
 
 		[Fact]
 		public void EquipmentDrawForGems_PaysTheTablesPrice_AndShowsTheDrawnEquipment()
 		{
-			RepoSpecForBoth();
-			GameServer.User me = SignIn("lucky", u => u.Doc["gem"] = 1000);
-			GachaShopPage page = null;
-			Scene(() =>
-			{
-				new GameObject("GlobalUI", typeof(GlobalUI));
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("ItemTooltip", typeof(ItemTooltipDialog));
-				page = new GameObject("Gacha", typeof(GachaShopPage)).GetComponent<GachaShopPage>();
-				// One effect a grade (GachaFxType), each with the clip's events.
-				page.prefabEffectGachaList = new List<GameObject>();
-				for (int i = 0; i < 6; i++)
-					page.prefabEffectGachaList.Add(new GameObject("GachaFx" + i, typeof(AnimationEventFx)));
-			});
-			EngineLoop.RunFrames(2);
-			page.Open();
-			EngineLoop.RunFrames(2);
+			GameServer.User me = NewAccount("lucky");
+			int gem = (int)me.Doc["gem"];
+			GachaShopPage page = Shop<GachaShopPage>(tabs => tabs.OnClickTabGachaShop());
 
-			// The gem equipment draw (button 4): shopGachaPriceInfo shopGemEquipCost, after a confirm.
+			// The gem equipment draw (button 4): shopGachaPriceInfo shopGemEquipCost, after a question.
 			page.OnClickGachaButton(4);
-			Dialog confirm = GamePhaseManager.Instance.GetDialogUI();
-			Assert.Contains("300", confirm.MessageLabel.text);
-			confirm.OnClickButton(0);
+			Assert.Contains("300", GamePhaseManager.Instance.GetDialogUI().Message);
+			Answer();
 			Flush();
-			Assert.Equal(700, (int)me.Doc["gem"]);
-			Assert.Equal(700, Player.Instance.Gem);
+			Assert.Equal(gem - 300, (int)me.Doc["gem"]);
+			Assert.Equal(gem - 300, Player.Instance.Gem);
 
-			// The effect's clip shows the drawn item in the slot, then hands over to the tooltip.
-			AnimationEventFx fx = Object.FindObjectsOfType<AnimationEventFx>().Single(f => f.onParam != null);
-			fx.OnEventParam("");
+			// The effect's clip shows the drawn item in the slot, then hands it over to the tooltip.
+			EngineLoop.RunFrames(90);
+			ItemTooltipDialog tooltip = GamePhaseManager.Instance.GetItemTooltip();
+			Assert.True(tooltip.IsOpen);
 			Assert.Equal(8001, page.gachaResultSlot.InventoryItem.Code);
-			fx.OnEventSelfDestoryParent(0.5f);
-			EngineLoop.RunFrames(30);
-			Assert.True(GamePhaseManager.Instance.GetItemTooltip().IsOpen);
-			Assert.Single(Player.Instance.Inventory.FindItems(8001));
-			Assert.Equal(8001L, (long)me.Items.Single()["itemCode"]);
+			Assert.Equal(3, Player.Instance.Inventory.FindItems(8001).Length);
+			Assert.Equal(3, me.Items.Count(i => (long)i["itemCode"] == 8001));
 		}
 	}
 }

@@ -7,44 +7,62 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J6 the inventory: the slide-out bag of the hero screen, selling several items.</summary>
-	[Collection("engine")]
-	public class InventoryTests : Ui2Fixture
+	/// <summary>The bag of the heroes view: items chosen and sold for their table price; the bag expanded for gems.</summary>
+	public class InventoryTests : Heroes.HeroesFixture
 	{
 		[Fact]
-		public void SelectedItems_AreSoldForTheirTablePrice_AndLeaveTheBag()
+		public void SellingNothing_IsRefused_SelectedItems_AreSoldForTheirTablePrice_AndLeaveTheBag()
 		{
-			Sheet("itemInfo", "[{\"code\":5001,\"iconName\":\"icon_dust\",\"stackCount\":99,\"itemType\":\"dust\",\"sellingPrice\":30}]");
-			GameServer.User me = SignIn("seller", u => { Server.AddItem(u, "dust", 5001, 3); Server.AddItem(u, "dust", 5001, 2); });
-			Scene(() =>
-			{
-				InventoryPopup bag = new GameObject("Inventory", typeof(InventoryPopup)).GetComponent<InventoryPopup>();
-				bag.inventoryPanel = new GameObject("InventoryPanel", typeof(InventoryPanel)).GetComponent<InventoryPanel>();
-				bag.inventoryPanel.slotPrefab = new GameObject("InventorySlot", typeof(InventorySlot)).GetComponent<InventorySlot>();
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("SellResult", typeof(SellResultDialog));
-			});
-			EngineLoop.RunFrames(2);
-			InventoryPopup popup = GamePhaseManager.Instance.GetInventoryPopup();
+			GameServer.User me = NewAccount("seller");
+			int gold = (int)me.Doc["gold"], gem = (int)me.Doc["gem"];
+			InventoryPopup bag = Heroes(CharacterType.Cleric).inventoryPopup;
+			bag.OnClickInventoryButton();
+			bag.OnClickSelectSellButton();
+			EngineLoop.RunFrames(5);
+			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 
-			popup.OnClickInventoryButton();
-			popup.OnClickSelectSellButton();
-			EngineLoop.RunFrames(2);
-			InventorySlot[] slots = popup.inventoryPanel.GetComponentsInChildren<InventorySlot>().Where(s => s.gameObject.activeSelf && s.InventoryItem != null).ToArray();
-			Assert.Equal(2, slots.Length);
-			foreach (InventorySlot slot in slots)
+			// Nothing chosen: the message box says so and nothing is asked of the server.
+			bag.OnClickOkButton();
+			Assert.Equal(GameDataString.GetString("DialogTextNeedSelectItems"), dialog.Message);
+			Answer();
+			Assert.Equal(16, me.Items.Count);
+
+			// The two dusts at 30 gold each, after the question that lists them.
+			foreach (InventorySlot slot in bag.inventoryPanel.GetComponentsInChildren<InventorySlot>().Where(s => s.InventoryItem != null && s.InventoryItem.Code == 5001))
 				slot.OnClickSlot(0);
-			popup.OnClickOkButton();
-			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
+			bag.OnClickOkButton();
+			Assert.Equal(2, dialog.CurDialogSubPage.inventorySlotList.Count(s => s.InventoryItem != null));
+			Answer();
 			Flush();
 
-			Assert.Equal(150, (int)me.Doc["gold"]);
-			Assert.Empty(me.Items);
-			Assert.Equal(150, Player.Instance.Gold);
-			Assert.Empty(Player.Instance.InventoryItemList);
+			Assert.Equal(gold + 60, (int)me.Doc["gold"]);
+			Assert.Equal(gold + 60, Player.Instance.Gold);
+			Assert.DoesNotContain(me.Items, i => (long)i["itemCode"] == 5001);
+			Assert.Empty(Player.Instance.Inventory.FindItems(5001));
 			SellResultDialog result = GamePhaseManager.Instance.GetSellResultDialog();
 			Assert.True(result.IsOpen);
-			Assert.Equal("150", result.labelGold.text);
+			Assert.Equal("60", result.labelGold.text);
+		}
+
+		[Fact]
+		public void TheBag_IsExpandedForTheConfiguredGems_ByTheConfiguredSlots()
+		{
+			GameServer.User me = NewAccount("hoarder");
+			int gold = (int)me.Doc["gold"], gem = (int)me.Doc["gem"];
+			InventoryPopup bag = Heroes(CharacterType.Cleric).inventoryPopup;
+			bag.OnClickInventoryButton();
+			EngineLoop.RunFrames(5);
+			Assert.EndsWith("/100", bag.labelItemNum.text);
+
+			// configInfo inventoryExtensionCost 50 gems, inventoryExtensionAmount 10 slots, up to inventoryMaxAmount.
+			bag.OnClickInventoryExpandButton();
+			Answer();
+			Flush();
+
+			Assert.Equal(110, (int)me.Doc["inventoryMaxCount"]);
+			Assert.Equal(gem - 50, (int)me.Doc["gem"]);
+			Assert.Equal(gem - 50, Player.Instance.Gem);
+			Assert.EndsWith("/110", bag.labelItemNum.text);
 		}
 	}
 }
