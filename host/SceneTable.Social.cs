@@ -108,6 +108,13 @@ namespace Host
 				info.guildAchievePopup.achieveCategoryTab[i] = Part<UIToggle>(info.guildAchievePopup.gameObject, "Category" + i);
 			}
 			info.guildStudyPopup = Part<GuildStudyPopup>(info.GuildInfoTabList[2], "Study");
+			// A page of six benefits, cloned a page per six benefits.
+			info.guildStudyPopup.studyPageRoot = Part<UIGrid>(info.guildStudyPopup.gameObject, "Pages");
+			GuildStudySubjectPage studyPage = Part<GuildStudySubjectPage>(info.guildStudyPopup.gameObject, "Page");
+			for (int i = 0; i < 6; i++)
+				studyPage.subjectList[i] = Part<GuildStudySubject>(studyPage.gameObject, "Benefit" + i);
+			studyPage.gameObject.SetActive(false);
+			info.guildStudyPopup.studyPagePrefab = studyPage.gameObject;
 
 			GuildSettingDialog setting = Part<GuildSettingDialog>(null, "GuildSettingDialog");
 			for (int i = 0; i < 3; i++)
@@ -120,10 +127,15 @@ namespace Host
 			GuildMissionDialog missions = Part<GuildMissionDialog>(null, "GuildMissionDialog");
 			missions.UserMissionRoot = Part<UIGrid>(missions.gameObject, "PersonalMissions");
 			missions.GuildMissionRoot = Part<UIGrid>(missions.gameObject, "GuildMissions");
-			missions.UserMissionPrefab = Child(missions.gameObject, "PersonalMissionRow", typeof(UserMissionPrefab));
-			missions.UserMissionPrefab.GetComponent<UserMissionPrefab>().Owner = missions;
-			missions.GuildMissionPrefab = Child(missions.gameObject, "GuildMissionRow", typeof(GuildMissionPrefab));
-			missions.GuildMissionPrefab.GetComponent<GuildMissionPrefab>().Owner = missions;
+			// The mission rows, each with its steps' dots.
+			UserMissionPrefab personalRow = Part<UserMissionPrefab>(missions.gameObject, "PersonalMissionRow");
+			personalRow.Owner = missions;
+			personalRow.missionNavi = MissionNavi(personalRow.gameObject);
+			missions.UserMissionPrefab = personalRow.gameObject;
+			GuildMissionPrefab guildRow = Part<GuildMissionPrefab>(missions.gameObject, "GuildMissionRow");
+			guildRow.Owner = missions;
+			guildRow.missionNavi = MissionNavi(guildRow.gameObject);
+			missions.GuildMissionPrefab = guildRow.gameObject;
 			missions.missionDetailPopup = Part<MissionDetailPopup>(missions.gameObject, "MissionDetail");
 			missions.missionDetailPopup.owner = missions;
 
@@ -163,6 +175,8 @@ namespace Host
 		/// </summary>
 		private static void FriendHome()
 		{
+			// A friend row's portrait asks for the player's page only where the friend info box is.
+			Root("FriendInfoDialog", typeof(FriendInfoDialog));
 			FriendHomeDialog home = Part<FriendHomeDialog>(null, "FriendHomeDialog");
 			home.characterSelectPanel = Part<CharacterSelectSlotListPanel>(home.gameObject, "Heroes");
 			home.characterSelectPanel.baseSlot = Part<CharacterSelectSlot>(home.characterSelectPanel.gameObject, "HeroSlot");
@@ -218,6 +232,15 @@ namespace Host
 			social.TabInfoList.Add(Tab(eSocialTabMenu.eSocialTab_MailBox, mailPage, social.mailScrollList.baseSlot.gameObject));
 
 			social.addFriendPopup = Child(root, "AddFriendPopup", typeof(AddFriendPopup)).GetComponent<AddFriendPopup>();
+		}
+
+		/// <summary>A mission row's step dots.</summary>
+		private static GuildMissionNavi MissionNavi(GameObject row)
+		{
+			GuildMissionNavi navi = Part<GuildMissionNavi>(row, "Steps");
+			for (int i = 0; i < navi.DotList.Length; i++)
+				navi.DotList[i] = Part<UISprite>(navi.gameObject, "Dot" + i);
+			return navi;
 		}
 
 		/// <summary>A child (a root when parent is null) holding T and the other components; T is returned.</summary>
