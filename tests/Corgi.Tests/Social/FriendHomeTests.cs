@@ -13,9 +13,7 @@ namespace Corgi.Tests.Social
 		[Fact]
 		public void AnotherPlayersHome_ShowsHisFriends_AndAsksHimToBeAFriend()
 		{
-			LoadRepoSpec();
-			Texts("gameDataString", "DialogTextAddFriendRequestOk", "Asked {0}.");
-			Texts("labelString", "labelString_scene0_main_57", "friends");
+			RepoSpecForBoth();
 			GameServer.User bob = null, carol = null;
 			GameServer.User me = SignIn("alice", u =>
 			{
@@ -32,24 +30,7 @@ namespace Corgi.Tests.Social
 				bob.FriendIds.Add(carol.UserId);
 				carol.FriendIds.Add(bob.UserId);
 			});
-			Scene(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				// The friend list as its prefab holds it: a row template, and the wrapped list of rows.
-				GameObject friendRow = new GameObject("FriendRow", typeof(SlotItemFriend));
-				FriendOfFriendDialog friends = new GameObject("FriendsOfFriend", typeof(FriendOfFriendDialog)).GetComponent<FriendOfFriendDialog>();
-				friends.baseSlot = friendRow.GetComponent<SlotItemFriend>();
-				GameObject list = new GameObject("List", typeof(UIPanel), typeof(UIScrollView));
-				list.transform.parent = friends.transform;
-				new GameObject("Rows", typeof(UIWrapContent)).transform.parent = list.transform;
-				// The home's hero strip: a slot template the strip clones a slot a hero from.
-				CharacterSelectSlot heroSlot = new GameObject("HeroSlot", typeof(CharacterSelectSlot)).GetComponent<CharacterSelectSlot>();
-				CharacterSelectSlotListPanel heroes = new GameObject("Heroes", typeof(CharacterSelectSlotListPanel)).GetComponent<CharacterSelectSlotListPanel>();
-				heroes.baseSlot = heroSlot;
-				FriendHomeDialog home = new GameObject("FriendHome", typeof(FriendHomeDialog)).GetComponent<FriendHomeDialog>();
-				home.friendOfFriendDialog = friends;
-				home.characterSelectPanel = heroes;
-			});
+			MainScene();
 			FriendHomeDialog dialog = GamePhaseManager.Instance.GetFriendHomeDialog();
 
 			// What a guild member's row, a ranker or a mail's sender does: the player's page is asked for.
@@ -68,7 +49,7 @@ namespace Corgi.Tests.Social
 			dialog.OnClickAddFriendButton();
 			Flush();
 			Assert.Equal(new[] { me.UserId }, bob.FriendRequestedIds.ToArray());
-			Assert.Equal("Asked bob.", GamePhaseManager.Instance.GetDialogUI().MessageLabel.text);
+			Assert.Equal("Asked bob to be your friend.", GamePhaseManager.Instance.GetDialogUI().MessageLabel.text);
 		}
 	}
 }

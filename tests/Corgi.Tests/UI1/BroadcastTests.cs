@@ -7,55 +7,51 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J15: server-wide announcements polled from the server and scrolled in the system message banner.</summary>
+	/// <summary>J15: server-wide announcements polled from the server and scrolled in the host's system-message banner.</summary>
 	public class BroadcastTests : Ui1Fixture
 	{
-		/// <summary>Game frames as CorgiInitObject runs them: the broadcast manager's turn, then the network's.</summary>
-		private static void Frames(int frames)
-		{
-			for (int i = 0; i < frames; i++)
-			{
-				BroadcastManager.Instance.Update();
-				Singleton<CorgiClient>.Instance.Tick();
-				CorgiRequest done = Singleton<CorgiClient>.Instance.Response();
-				if (done != null)
-					done.ProcessResponse();
-				EngineLoop.Step();
-				System.Threading.Thread.Sleep(1);
-			}
-		}
-
 		[Fact]
-		public void AnAnnouncementOnTheServer_IsShownInTheBanner_AndAFirstClearIsWorded()
+		public void AnAnnouncementOnTheServer_IsShownInTheBanner_OutsideTheMainMenu_AndAFirstClearIsWorded()
 		{
-			Sheet("broadcastListInfo", "[{\"code\":1,\"desc\":\"bcAdmin\",\"duration\":5,\"nextCount\":0},{\"code\":2,\"desc\":\"bcFirstCleared\",\"duration\":5,\"nextCount\":0}]");
+			RepoSpecForBoth();
 			SignIn("listener");
-			Scene(() => new GameObject("SystemMessage", typeof(SystemMessage)));
+			MainScene();
+			Flush();
 			SystemMessage banner = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.SystemMessage) as SystemMessage;
-			// The texts in the account's language (the sign-in sets it).
-			Sheet("lang_broadcast_" + CorgiStaticStringData.Instance.Lang, "[{\"k\":\"bcFirstCleared\",\"t\":\"{0} was the first to clear {1}!\"}]");
-			Sheet("lang_dungeonInfo_" + CorgiStaticStringData.Instance.Lang, "[{\"k\":\"dungeonInfo_name_12\",\"t\":\"Goblin Cave\"}]");
 
-			// What the operators' console and the dungeon server posted.
-			Server.State.Broadcasts.Add(new JsonObject { ["bcId"] = "op1", ["bcCode"] = 1, ["repeat"] = false, ["bcMessage"] = "Maintenance at noon.", ["lang"] = CorgiStaticStringData.Instance.Lang.ToString() });
+			// What the operators posted through the console entry, and what the dungeon server posted.
+			using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+				Assert.Contains("\"code\":\"ok\"", http.PostAsync(Server.BaseUrl + "admin/broadcast", new System.Net.Http.StringContent("{\"message\":\"Maintenance at noon.\",\"lang\":\"" + CorgiStaticStringData.Instance.Lang + "\"}")).Result.Content.ReadAsStringAsync().Result);
 			Server.State.Broadcasts.Add(new JsonObject
 			{
 				["bcId"] = "fc1", ["bcCode"] = 2, ["repeat"] = false,
 				["bcParams"] = new JsonArray(new JsonObject { ["type"] = "user", ["nickname"] = "bob" }, new JsonObject { ["type"] = "dungeon", ["dungeonCode"] = 12, ["dungeonType"] = "normal" }),
 			});
 
-			// After the login the manager loads its table and polls the server.
+			// After the login the manager loads its table and polls the server; on the main menu it waits.
 			BroadcastManager.Instance.Load();
-			Frames(10);
+			Frames(60);
 			Assert.False(banner.IsOpen);
 
-			// The queue is looked at every 10 s while nothing shows; then each message in turn.
+			// Elsewhere (the shop) it asks the server at once, looks at its queue every 10 s while
+			// nothing shows, and shows each message in turn.
+			GamePhaseManager.Instance.GetGNB().OnClickShopButton();
 			Frames(330);
 			Assert.True(banner.IsOpen);
 			Assert.Equal("Maintenance at noon.", banner.MessageLabel.text);
 
 			Frames(15 * 30 + 30);
-			Assert.Equal("bob was the first to clear Goblin Cave!", banner.MessageLabel.text);
+			Assert.Equal("bob was the first to clear Troll's Den!", banner.MessageLabel.text);
+		}
+
+		/// <summary>Game frames (CorgiInitObject runs the broadcast manager's and the network's turns).</summary>
+		private static void Frames(int frames)
+		{
+			for (int i = 0; i < frames; i++)
+			{
+				Flush(1);
+				System.Threading.Thread.Sleep(1);
+			}
 		}
 	}
 }

@@ -5,13 +5,15 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J3: message boxes as every screen opens them (GamePhaseManager.GetDialogUI).</summary>
+	/// <summary>J3: the message box of the host's main scene, as every screen opens it (GamePhaseManager.GetDialogUI).</summary>
 	public class MessageBoxTests : Ui1Fixture
 	{
 		[Fact]
 		public void Dialog_TheButtonPressed_ReachesTheHandler_AndTheBoxCloses()
 		{
-			Scene(() => new GameObject("Dialog", typeof(Dialog)));
+			RepoSpecForBoth();
+			SignIn("reader");
+			MainScene();
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 			Assert.NotNull(dialog);
 

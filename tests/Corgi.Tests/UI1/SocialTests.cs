@@ -7,33 +7,31 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J16: asking another player to be a friend, and a dungeon's comment board.</summary>
+	/// <summary>J16: asking another player to be a friend, and a dungeon's comment board, in the host's main scene.</summary>
 	public class SocialTests : Ui1Fixture
 	{
-		/// <summary>The texts in the account's language (the sign-in sets it).</summary>
-		private void Strings()
-		{
-			Sheet("lang_gameDataString_" + CorgiStaticStringData.Instance.Lang,
-				"[{\"k\":\"DialogTextAddFriendRequestOk\",\"t\":\"Asked {0} to be your friend.\"},{\"k\":\"DialogTextNotFoundUser\",\"t\":\"No such player.\"}," +
-				"{\"k\":\"CommentBoardEmpty\",\"t\":\"No comments yet.\"},{\"k\":\"CommentBoardConfirmDelete\",\"t\":\"Delete?\"}]");
-		}
-
 		[Fact]
-		public void AddFriend_SearchesTheNickname_ThenTheFoundPlayerIsAsked()
+		public void AddFriend_RefusesAnEmptyNickname_SearchesTheNickname_ThenTheFoundPlayerIsAsked()
 		{
+			RepoSpecForBoth();
 			SignIn("alice");
-			Strings();
 			GameServer.User bob = Server.NewUser("bob");
-			Scene(() =>
-			{
-				new GameObject("AddFriend", typeof(AddFriendPopup));
-				new GameObject("Dialog", typeof(Dialog));
-			});
-			AddFriendPopup popup = GameObject.Find("AddFriend").GetComponent<AddFriendPopup>();
+			MainScene();
+			// The social popup's add-friend box, as its friend tab opens it.
+			GamePhaseManager.Instance.GetGNB().OnClickMailButton();
+			Flush();
+			GamePhaseManager.Instance.GetSocialDialog().OnAddFriendButton();
+			AddFriendPopup popup = GamePhaseManager.Instance.GetSocialDialog().addFriendPopup;
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 
+			// Nothing typed: the player is asked for a nickname, and nothing is searched.
+			popup.userNameInput.value = " ";
+			popup.OnAddFriendButton();
+			Assert.Equal("Enter a nickname.", dialog.MessageLabel.text);
+			dialog.OnClickButton(0);
+			EngineLoop.RunFrames(10);
+
 			// Nobody by that name: the player is told so, and nobody is asked.
-			popup.Open();
 			popup.userNameInput.value = "nobody";
 			popup.OnAddFriendButton();
 			Flush();
@@ -54,19 +52,10 @@ namespace Corgi.Tests.UI1
 		[Fact]
 		public void CommentBoard_AWrittenCommentIsListedFromTheServer_AndCanBeDeleted()
 		{
+			RepoSpecForBoth();
 			SignIn("alice");
-			Strings();
-			Scene(() =>
-			{
-				GameObject boardObject = new GameObject("Board", typeof(CommentBoardDialog));
-				// The list scrolls in a clipped panel, as in the prefab.
-				GameObject list = new GameObject("Scroll View", typeof(UIPanel), typeof(UIScrollView));
-				list.transform.parent = boardObject.transform;
-				Wire(boardObject.GetComponent<CommentBoardDialog>(), "scrollview", list.GetComponent<UIScrollView>());
-				new GameObject("Dialog", typeof(Dialog));
-			});
+			MainScene();
 			CommentBoardDialog board = GamePhaseManager.Instance.GetCommentBoardDialog();
-			EngineLoop.RunFrames(2);
 
 			board.SetBoard("dungeon", 11);
 			board.Open();
