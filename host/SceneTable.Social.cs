@@ -110,7 +110,12 @@ namespace Host
 			info.guildStudyPopup.studyPageRoot = Holder<UIGrid>(info.guildStudyPopup.gameObject, "Pages");
 			GuildStudySubjectPage studyPage = Holder<GuildStudySubjectPage>(info.guildStudyPopup.gameObject, "Page");
 			for (int i = 0; i < 6; i++)
-				studyPage.subjectList[i] = Holder<GuildStudySubject>(studyPage.gameObject, "Benefit" + i);
+			{
+				GuildStudySubject benefit = studyPage.subjectList[i] = Holder<GuildStudySubject>(studyPage.gameObject, "Benefit" + i);
+				benefit.level = Holder<UILabel>(benefit.gameObject, "Level");
+				benefit.name = Holder<UILabel>(benefit.gameObject, "Name");
+				benefit.effect = Holder<UILabel>(benefit.gameObject, "Effect");
+			}
 			studyPage.gameObject.SetActive(false);
 			info.guildStudyPopup.studyPagePrefab = studyPage.gameObject;
 

@@ -7,44 +7,37 @@ using Xunit;
 
 namespace Corgi.Tests.Social
 {
-	/// <summary>The guild chat: a line typed in the chat popup goes to the chat server and comes back into it.</summary>
+	/// <summary>The guild chat of the host's main scene: a line typed in the chat popup goes to the chat server and comes back into it.</summary>
 	public class ChatTests : SocialFixture
 	{
 		[Fact]
-		public void ALineTypedInTheGuildChat_ComesBackThroughTheChatServer_IntoThePopup()
+		public void ALineTypedInTheGuildChat_ComesBackThroughTheChatServer_IntoThePopup_AnEmptyLineIsNotSent()
 		{
-			GuildSheets();
-			GameServer.User alice = SignIn("alice", u => { u.Doc["gold"] = 1500; u.ClearedDungeons.Add(11); });
+			RepoSpecForBoth();
+			GameServer.User alice = SignIn("alice");
 			FoundGuild("Corgis");
-			ChatingPopup popup = null;
-			Scene(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				popup = new GameObject("Chat", typeof(ChatingPopup)).GetComponent<ChatingPopup>();
-				// A line of the chat as the prefab holds it: a hidden template with its labels.
-				GameObject line = new GameObject("Line", typeof(ChatingScrollItem));
-				ChatingScrollItem item = line.GetComponent<ChatingScrollItem>();
-				item.nickNameLabel = new GameObject("Nick", typeof(UILabel)).GetComponent<UILabel>();
-				item.talkMessageLabel = new GameObject("Text", typeof(UILabel)).GetComponent<UILabel>();
-				item.nickNameLabel.transform.parent = line.transform;
-				item.talkMessageLabel.transform.parent = line.transform;
-				Wire(popup, "baseScrollUnit", item);
-				new GameObject("ChatButton", typeof(ClickChatingNotice), typeof(BoxCollider));
-			});
-			// A player of a guild signs in and joins its chat.
-			Become(alice);
-			StartChat();
+			// A player of a guild reaches the main menu: the navigation bar's chat button joins the guild's chat.
+			MainScene();
+			Assert.True(RunUntil(() => ChatingManager.Instance.IsJoined));
 
-			UICamera.SimulateClick(GameObject.Find("ChatButton"));
+			ClickChatingNotice button = Object.FindObjectOfType<ClickChatingNotice>();
+			button.SendMessage("OnClick");
+			ChatingPopup popup = GamePhaseManager.Instance.GetChatingPopup();
 			Assert.True(RunUntil(() => popup.IsOpen));
 			UIInput input = popup.transform.Find("m_uiChatInput").GetComponent<UIInput>();
+
+			// An empty line is dropped: the input is cleared and nothing goes to the chat server.
+			input.value = "";
+			popup.OnSubmit();
+			RunUntil(() => false, 30);
+			Assert.DoesNotContain(ChatingManager.Instance.Histroy, c => c.userID == alice.UserId);
+
 			input.value = "hello guild";
 			popup.OnSubmit();
 			Assert.Equal(string.Empty, input.value ?? string.Empty);
 
 			Assert.True(RunUntil(() => Lines(popup).Any(l => l.Contains("hello guild"))));
-			Assert.Single(ChatingManager.Instance.Histroy);
-			Assert.Equal(alice.UserId, ChatingManager.Instance.Histroy[0].userID);
+			Assert.Single(ChatingManager.Instance.Histroy, c => c.userID == alice.UserId);
 		}
 
 		private static string[] Lines(ChatingPopup popup)

@@ -8,68 +8,40 @@ using Xunit;
 
 namespace Corgi.Tests.Social
 {
-	/// <summary>Guilds: founding one from the guild home, asking to join it, and taking the asker in.</summary>
+	/// <summary>Guilds in the host's main scene: founding one from the guild home, asking to join it, and taking the asker in.</summary>
 	public class GuildTests : SocialFixture
 	{
-		/// <summary>The guild tables of the data set, and the texts the test reads.</summary>
-		private void GuildTables()
+		[Fact]
+		public void TheGuildHomeWakes_WithoutAGuild_FoundingClosedUntilTheConditionDungeonIsCleared()
 		{
-			GuildSheets();
-			Texts("labelString", "GuildFoundConfirmText", "{0} is founded!", "basicNotice", "Welcome to {0}");
-			Texts("guildSystem", "SendGuildAssignConfirm", "Ask to join?", "SendGuildAssignText", "Asked.");
-		}
-
-		private void GuildScreens()
-		{
-			Scene(() =>
-			{
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("GuildHome", typeof(GuildMainPanel));
-				GuildCreateDialog create = new GameObject("GuildCreate", typeof(GuildCreateDialog)).GetComponent<GuildCreateDialog>();
-				for (int i = 0; i < 3; i++)
-				{
-					create.baseMarkLabel[i] = new GameObject("MarkLabel" + i, typeof(UILabel)).GetComponent<UILabel>();
-					create.baseMarkSprite[i] = new GameObject("MarkSprite" + i, typeof(UISprite)).GetComponent<UISprite>();
-				}
-				GuildInfoDialog info = new GameObject("GuildInfo", typeof(GuildInfoDialog)).GetComponent<GuildInfoDialog>();
-				for (int i = 0; i < 3; i++)
-				{
-					info.GuildInfoTabList[i] = new GameObject("InfoTab" + i);
-					info.GuildInfoTabButton[i] = new GameObject("InfoTabButton" + i, typeof(UIButton), typeof(UIToggle)).GetComponent<UIButton>();
-				}
-				// The achievements tab: one list a category.
-				info.guildAchievePopup = new GameObject("Achievements", typeof(GuildAchievePopup)).GetComponent<GuildAchievePopup>();
-				for (int i = 0; i < 3; i++)
-					info.guildAchievePopup.achieveList[i] = new GameObject("AchieveList" + i, typeof(GuildAchieveList)).GetComponent<GuildAchieveList>();
-				// The member rows: a hidden row template, cloned into the wrapped list.
-				GameObject memberRow = new GameObject("MemberRow", typeof(GuildMemberContents));
-				memberRow.SetActive(false);
-				info.GuildMemberPrefab = memberRow;
-				GuildSettingDialog setting = new GameObject("GuildSetting", typeof(GuildSettingDialog)).GetComponent<GuildSettingDialog>();
-				for (int i = 0; i < 3; i++)
-				{
-					setting.ManageLabel[i] = new GameObject("ManageLabel" + i);
-					setting.ManageToggleButton[i] = new GameObject("ManageToggle" + i, typeof(UIButton)).GetComponent<UIButton>();
-				}
-				setting.NewMemberPrefab = new GameObject("RequestRow", typeof(SlotItemGuildMember));
-			});
-			// The guild info's study (benefits) page is not looked at here: left out, as the dialog allows.
-			GamePhaseManager.Instance.GetGuildInfoDialog().guildStudyPopup = null;
-			EngineLoop.RunFrames(2);
+			RepoSpecForBoth();
+			SignIn("newbie");
+			MainScene();
+			GuildMainPanel home = GuildMainPanel.instance;
+			Assert.NotNull(home);
+			Assert.True(home.NoGuildUserPopup.activeInHierarchy);
+			Assert.False(home.GuildUserPopup.activeSelf);
+			Assert.False(home.OtherGuild.activeSelf);
+			Assert.False(home.GuildCreateButton.isEnabled);
+			Assert.Contains("Clear Forest of Trials to found a guild.", home.GuildCreateInfo.text);
 		}
 
 		[Fact]
 		public void AGuildIsFounded_AnotherPlayerAsksToJoin_AndTheCaptainTakesHimIn()
 		{
-			GuildTables();
+			RepoSpecForBoth();
 			GameServer.User bob = null;
-			GameServer.User alice = SignIn("alice", u => { u.Doc["gold"] = 1500; u.ClearedDungeons.Add(11); bob = Server.NewUser("bob"); });
-			GuildScreens();
+			GameServer.User alice = SignIn("alice", u => bob = Server.NewUser("bob"));
+			MainScene();
+			Flush();
+			int gold = (int)alice.Doc["gold"];
 			GuildMainPanel home = GuildMainPanel.instance;
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 			Assert.True(home.NoGuildUserPopup.activeSelf);
-			// The founding dungeon (guildConfig guildFoundConditionDungeonCode) is cleared: founding is open.
+			// The founding dungeon (guildConfig guildFoundConditionDungeonCode) is cleared, as a won
+			// combat's result marks it: the guild page, shown again, opens founding.
+			Player.Instance.UpdateDungeonProcess(11);
+			home.SetMyGuild();
 			Assert.True(home.GuildCreateButton.isEnabled);
 
 			// Founding, from the guild home of a player without a guild.
@@ -80,8 +52,7 @@ namespace Corgi.Tests.Social
 			create.ShowConfirmPopup();
 			create.OnClickGuildCreateButton();
 			Flush();
-			Assert.Equal(500, (int)alice.Doc["gold"]);
-			Assert.Equal(500, Player.Instance.Gold);
+			Assert.Equal(gold - 1000, (int)alice.Doc["gold"]);
 			Assert.True(GuildManager.Instance.HasGuild);
 			Assert.Equal("Corgis is founded!", dialog.MessageLabel.text);
 			Assert.True(home.GuildUserPopup.activeSelf);
@@ -99,7 +70,7 @@ namespace Corgi.Tests.Social
 			home.OnClickGuildJoinButton();
 			dialog.OnClickButton(0);
 			Flush();
-			Assert.Equal("Asked.", dialog.MessageLabel.text);
+			Assert.Equal("Your request was sent.", dialog.MessageLabel.text);
 			Assert.True(((JsonObject)Server.State.Guilds[guildId]["requests"]).ContainsKey(bob.UserId));
 
 			// The captain's guild info lists the members; its settings the player asking, who is taken in.
