@@ -92,6 +92,38 @@ namespace Corgi.Tests.Social
 			Assert.Equal(new[] { "alice", "bob" }, Names(info));
 		}
 
+		[Fact]
+		public void APersonalMissionAccomplished_ItsRewardIsTakenOnce_FromTheMissionDialog()
+		{
+			RepoSpecForBoth();
+			GameServer.User alice = SignIn("alice");
+			FoundGuild("Corgis");
+			MainScene();
+			Flush();
+			// An equipment enhance counts for the personal mission (guildPersonalMissionInfo 1, one to accomplish).
+			Server.GuildPersonalMissionProgress(alice, "equipEnhanceCount", 1);
+			int gold = (int)alice.Doc["gold"];
+
+			GuildMainPanel.instance.OnClickGuildMissionButton();
+			Flush();
+			GuildMissionDialog missions = GamePhaseManager.Instance.GetGuildMissionDialog();
+			Assert.True(missions.IsOpen);
+			UserMissionPrefab row = missions.UserMissionRoot.GetComponentsInChildren<UserMissionPrefab>().Single();
+			Assert.Equal("Enhance equipment", row.MissionTitle.text);
+			Assert.True(row.RewardGetButton.isEnabled);
+
+			row.OnClickRewardButton();
+			Flush();
+			Assert.Equal(gold + 100, (int)alice.Doc["gold"]);
+			// Its only step rewarded, the mission is complete: its row is covered.
+			Assert.True(row.CoverObj.activeSelf);
+
+			// Taken again (pressed twice before the cover came): the server refuses, nothing is paid.
+			row.OnClickRewardButton();
+			Flush();
+			Assert.Equal(gold + 100, (int)alice.Doc["gold"]);
+		}
+
 		/// <summary>The member rows' names (the player's own is coloured).</summary>
 		private static string[] Names(GuildInfoDialog info)
 		{
