@@ -1074,21 +1074,10 @@ namespace GameServer
 				if (who == null)
 					throw new GameError("userNotExists", call.Str("userId"));
 				SeedAccount(who);
-				// Another player's heroes are read as friend heroes: each skill slot as the book's
-				// skill code and level (null for an empty slot).
-				JsonArray characters = (JsonArray)who.Characters.DeepClone();
-				foreach (JsonObject character in characters.OfType<JsonObject>())
-					for (int i = 0; i < 3; i++)
-						if (!character.ContainsKey("skill" + i + "Code"))
-						{
-							JsonObject book = who.SkillBooks.OfType<JsonObject>().FirstOrDefault(b => StrOf(b, "skillBookId") == StrOf(character, "skill" + i));
-							character["skill" + i + "Code"] = book == null ? null : LongOf(book, "itemCode");
-							character["skill" + i + "Level"] = book == null ? null : IntOf(book, "level");
-						}
 				return new JsonObject
 				{
 					["user"] = who.Doc.DeepClone(),
-					["characters"] = characters,
+					["characters"] = new JsonArray(who.Characters.OfType<JsonObject>().Select(c => (JsonNode)FriendHero(who, c)).ToArray()),
 					["items"] = who.Items.DeepClone(),
 					["feats"] = who.Feats.DeepClone(),
 				};
@@ -1366,6 +1355,23 @@ namespace GameServer
 				FindGuild(call.Str("guildId"));
 				return new JsonObject { ["contributeMissions"] = new JsonArray(), ["guildMissions"] = new JsonArray(), ["guildPersonalMissions"] = call.User.GuildId == call.Str("guildId") ? PersonalMissionEntries(call.User) : new JsonArray() };
 			});
+		}
+
+		/// <summary>
+		/// Another player's hero as the client reads a friend's (his page, a partner): each skill
+		/// slot as the book's skill code and level (null for an empty slot).
+		/// </summary>
+		private static JsonObject FriendHero(User who, JsonObject hero)
+		{
+			JsonObject character = (JsonObject)hero.DeepClone();
+			for (int i = 0; i < 3; i++)
+				if (!character.ContainsKey("skill" + i + "Code"))
+				{
+					JsonObject book = who.SkillBooks.OfType<JsonObject>().FirstOrDefault(b => StrOf(b, "skillBookId") == StrOf(character, "skill" + i));
+					character["skill" + i + "Code"] = book == null ? null : LongOf(book, "itemCode");
+					character["skill" + i + "Level"] = book == null ? null : IntOf(book, "level");
+				}
+			return character;
 		}
 
 		/// <summary>The client sends names and texts Base64 (UTF-8) encoded; plain text passes as it is.</summary>

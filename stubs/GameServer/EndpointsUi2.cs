@@ -251,7 +251,7 @@ namespace GameServer
 						["userId"] = other.UserId,
 						["nickname"] = other.Nickname,
 						["titleCode"] = IntOf(other.Doc, "titleCode"),
-						["characterInfo"] = other.Characters[0].DeepClone(),
+						["characterInfo"] = FriendHero(other, (JsonObject)other.Characters[0]),
 					};
 					if (isFriend)
 					{

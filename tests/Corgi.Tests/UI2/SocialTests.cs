@@ -27,7 +27,7 @@ namespace Corgi.Tests.UI2
 		{
 			RepoSpecForBoth();
 			GameServer.User bob = null;
-			GameServer.User me = SignIn("alice", u => { bob = Server.NewUser("bob"); u.FriendRequestedIds.Add(bob.UserId); });
+			GameServer.User me = SignIn("alice", u => { bob = Server.NewUser("bob"); Server.AddCharacter(bob, 1); u.FriendRequestedIds.Add(bob.UserId); });
 			SocialPopupManager social = OpenSocial();
 			Assert.Empty(FriendManager.Instance.FriendList);
 
@@ -42,6 +42,14 @@ namespace Corgi.Tests.UI2
 			Assert.Contains(me.UserId, bob.FriendIds);
 			Assert.Empty(me.FriendRequestedIds);
 			Assert.Equal("bob", FriendManager.Instance.FriendList.Single().Name);
+
+			// The new friend's hero is offered as a partner, as the party popup asks for them.
+			Corgi.Protocol.FriendGetPartnerList partners = new Corgi.Protocol.FriendGetPartnerList(null);
+			CorgiClient.Instance.Request(partners);
+			Flush();
+			Partner partner = partners.SuggestList.Single(p => !p.isSuggest);
+			Assert.Equal("bob", partner.Name);
+			Assert.NotNull(partner.Character);
 		}
 
 		[Fact]
