@@ -12,8 +12,9 @@ namespace Host
 		/// The loading door of GlobalUI: its animator's object, shown to close the door, plays the
 		/// closing clip (ending with OnFinishedCloseDoor), and the trigger open plays the opening
 		/// clip (ending with OnFinishedOpenDoor); the door's DoorEventListener hands both on.
-		/// The world map view: its render texture's UITexture with a material, and the party popup
-		/// with three member slots, the friend slot and the partner list.
+		/// The world map view: its render texture's UITexture with a material, the builder's maps and
+		/// the drag panel, the party popup with three member slots, the friend slot and the partner
+		/// list; the stamina dialog.
 		/// </summary>
 		private static void MainWorldmap(GameObject unified)
 		{
@@ -44,6 +45,8 @@ namespace Host
 			party.friendScrollList = Child(party.gameObject, "Partners", typeof(PartySelectFriendScrollList)).GetComponent<PartySelectFriendScrollList>();
 			party.friendScrollList.scrollview = Child(party.friendScrollList.gameObject, "ScrollView", typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>();
 			Child(party.friendScrollList.scrollview.gameObject, "WrapContent", typeof(UIWrapContent));
+			// The stamina dialog that a hero's slot opens (a registered widget).
+			Root("UIStaminaUseDialog", typeof(UIStaminaUseDialog));
 		}
 
 		/// <summary>
