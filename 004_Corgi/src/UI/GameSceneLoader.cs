@@ -237,9 +237,9 @@ namespace Corgi.UI
 
 			EGamePhase curPhase = GamePhaseManager.Instance.GamePhase;
 
-			// The world map also waits for its own loading before the door opens. Other phases
-			// never open the door here.
-			if (curPhase == EGamePhase.WorldMap || curPhase == EGamePhase.WorldMap)
+			// The world map, and the main menu that a combat goes back to, wait for the world map's
+			// loading before the door opens. Other phases never open the door here.
+			if (curPhase == EGamePhase.WorldMap || curPhase == EGamePhase.MainMenu)
 			{
 				NewWorldmapSceneManager sceneManager = GamePhaseManager.Instance.GetSceneManager<NewWorldmapSceneManager>();
 
