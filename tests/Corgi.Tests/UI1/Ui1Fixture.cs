@@ -101,6 +101,8 @@ namespace Corgi.Tests.UI1
 		/// <summary>The host's scene table, and the launcher scene's kept objects loaded as the first scene.</summary>
 		protected static void LauncherServices()
 		{
+			// A fresh start: CorgiInitObject's Awake fills the combat's skill targets itself.
+			Corgi.GameLogic.SkillTargetCompFactory._skillTargetMap.Clear();
 			Host.SceneTable.Register();
 			EngineLoop.RegisterScene("launcher_services", Host.SceneTable.Services);
 			EngineLoop.LoadFirstScene("launcher_services");
@@ -141,19 +143,18 @@ namespace Corgi.Tests.UI1
 			CorgiTime.serverTimestamp = CorgiJson.ParseLong(reply, "serverTimestamp");
 			Singleton<Player>.Instance.InitObject(reply);
 			Singleton<GuildManager>.Instance.Load(reply);
+			Singleton<CharacterModelLoadManager>.Instance.Init();
 			return user;
 		}
 
 		/// <summary>
-		/// Frames with the client's network turn, the animation events of the clips that the
-		/// screens start (the loading door, the banners, the stage's entry), and the player, who
-		/// taps the first living monster whenever a hero is to act (the base attack is armed); a
-		/// millisecond a frame lets the server's replies come in.
+		/// Frames with the client's network turn, and the player, who taps the first living monster
+		/// whenever a hero is to act (the base attack is armed); the clips that the screens wait
+		/// for (the loading door, the banners, the stage's entry) send their events themselves
+		/// (the host's ClipEvents). A millisecond a frame lets the server's replies come in.
 		/// </summary>
 		protected static bool Play(Func<bool> until, int maxFrames = 3000)
 		{
-			LoadingDoor door = GlobalUI.instance.uiLoadingDoor;
-			Animator doorClips = (Animator)typeof(LoadingDoor).GetField("m_Animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(door);
 			for (int i = 0; i < maxFrames && !until(); i++)
 			{
 				Singleton<CorgiClient>.Instance.Tick();
@@ -163,20 +164,6 @@ namespace Corgi.Tests.UI1
 				EngineLoop.Step();
 
 				CombatSceneManager combat = UnityEngine.Object.FindObjectOfType<CombatSceneManager>();
-				// The door's closing clip plays while its animator is shown, the opening one on "open";
-				// the stage's entry clip follows the opening.
-				if (doorClips.gameObject.activeSelf && !door.IsClose)
-					door.OnNtyCloseDoor();
-				else if (door.IsClose && doorClips.GetBool("open"))
-				{
-					doorClips.SetBool("open", false);
-					door.OnNtyOpenDoor();
-					if (combat != null)
-						combat.OnEnterDungeonAnimationFinish();
-				}
-				foreach (AnimationBanner banner in UnityEngine.Object.FindObjectsOfType<AnimationBanner>())
-					if (banner.IsOpen && !banner.Finished)
-						banner.OnAnimationBannerFinished();
 				DungeonManager dm = DungeonManager.Instance;
 				if (combat != null && combat.IsRunning && dm.GetCurDungeon() != null && dm.State == DungeonState.PlayerAction && dm.MonsterList.Any(m => m != null && m.IsAlive()))
 					combat.OnClickUnit(dm.MonsterList.First(m => m != null && m.IsAlive()).UnitIndex);
