@@ -73,6 +73,9 @@ namespace Host
 				scene.skillSlots.Slots[i] = Child(scene.skillSlots.gameObject, "Slot" + i, typeof(CombatSkillSlot)).GetComponent<CombatSkillSlot>();
 			scene.combatResultDialog = Child(combat, "CombatResultDialog", typeof(CombatResultDialog)).GetComponent<CombatResultDialog>();
 			scene.dropItemInfoDialog = Child(combat, "DropInfoDialog", typeof(DropInfoDialog)).GetComponent<DropInfoDialog>();
+			// The drop list's panel starts hidden: the result shows it a moment after a defeat.
+			scene.dropItemInfoDialog.dropInfoDialogTrans = Child(scene.dropItemInfoDialog.gameObject, "DropInfoPanel").transform;
+			scene.dropItemInfoDialog.dropInfoDialogTrans.gameObject.SetActive(false);
 			// The drop dialog's combat options: the three speeds (OptionManager.SetCombatSpeed).
 			GameObject options = Child(scene.dropItemInfoDialog.gameObject, "CombatOptionPopup", typeof(CombatOptionPopup));
 			Wire(options.GetComponent<CombatOptionPopup>(), "combatSpeedButtons", new System.Collections.Generic.List<UIToggle> { Child(options, "Speed0", typeof(UIToggle)).GetComponent<UIToggle>(), Child(options, "Speed1", typeof(UIToggle)).GetComponent<UIToggle>(), Child(options, "Speed2", typeof(UIToggle)).GetComponent<UIToggle>() });

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Corgi.GameLogic;
 using Corgi.UI;
 using UnityEngine;
@@ -7,32 +6,39 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J7: the result of a lost dungeon, with the drop list the combat screen keeps.</summary>
+	/// <summary>J7: the result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps.</summary>
 	public class CombatResultTests : Ui1Fixture
 	{
 		[Fact]
-		public void Defeat_ShowsTheStageReached_AndOpensTheDropPanelAfterAMoment()
+		public void ADungeonLostAgainstAStrongMonster_ShowsTheDefeatAndTheStageReached_AndOpensTheDropPanelAfterAMoment()
 		{
-			LoadRepoSpec();
-			SignIn("loser", u => Server.AddCharacter(u, 1));
-			Scene(() =>
-			{
-				new GameObject("CombatResult", typeof(CombatResultDialog));
-				new GameObject("DropInfo", typeof(DropInfoDialog));
-			});
-			CombatResultDialog result = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.CombatResultDialog) as CombatResultDialog;
-			DropInfoDialog drops = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.DropInfoDialog) as DropInfoDialog;
-			drops.HideDropInfoDialogTransform();
+			RepoSpecForBoth();
+			// A player past the opening chapter of the tutorial (a defeat in it is the tutorial's to handle).
+			GameServer.User me = SignIn("loser", u => u.GameData = System.Text.Json.Nodes.JsonNode.Parse("{\"tutorial\": {\"enable\": true, \"chapter\": 10001}, \"guide\": {}, \"option\": {}}"));
+			Assert.True(Singleton<UserDataManager>.Instance.Init(new JSONObject(GameServer.Server.Json(Server.SigninReply(me)))["gameData"]));
+			MainScene();
+			GamePhaseManager phases = GamePhaseManager.Instance;
 
-			// The party in the offline test dungeon of the data set.
+			// Dungeon 12: one stage of a monster far above a level-1 hero.
+			CombatTests.Worldmap().OnClickDungeonButton(12);
+			Flush();
+			CombatTests.Heroes()[0].OnClickAddPartyButton();
+			phases.GetPartySelectDialog().OnClickStartButton();
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { Player.Instance.CharList[0].Id }));
-			dm.OnEnterDungeon(null, null);
+			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.State == DungeonState.PlayerAction));
+			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
+			CombatResultDialog result = combat.combatResultDialog;
+			DropInfoDialog drops = combat.dropItemInfoDialog;
+			Assert.True(Play(() => result.gameObject.activeSelf));
 
-			result.SetDungeonGameOver(DungeonState.GameOver, dm.GetCurDungeon(), dm.GetCurDrop());
+			Assert.True(dm.IsGameOver);
+			Assert.True(dm.MonsterList[0].IsAlive());
+			Assert.Contains(string.Format(GameDataString.GetString("defeatStageProgress"), 1, 1), result.stageProgressLabel.text);
+			Assert.True(result.LeaveButton.gameObject.activeSelf);
+			Assert.False(result.OKButton.gameObject.activeSelf);
 			Assert.False(drops.dropInfoDialogTrans.gameObject.activeSelf);
-
 			EngineLoop.RunFrames(60);   // two seconds
+			Assert.True(result.IsOpen);
 			Assert.True(drops.dropInfoDialogTrans.gameObject.activeSelf);
 		}
 	}

@@ -24,7 +24,7 @@ namespace Corgi.Tests.UI1
 		}
 
 		/// <summary>The world map, opened from the navigation bar behind its door.</summary>
-		private static NewWorldmapSceneManager Worldmap()
+		internal static NewWorldmapSceneManager Worldmap()
 		{
 			GamePhaseManager phases = GamePhaseManager.Instance;
 			phases.GetGNB().OnClickWorldmapButton();
@@ -33,7 +33,7 @@ namespace Corgi.Tests.UI1
 		}
 
 		/// <summary>The player's heroes listed in the party popup that the dungeon button opened.</summary>
-		private static List<SlotItemSubCharacter> Heroes()
+		internal static List<SlotItemSubCharacter> Heroes()
 		{
 			Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectsOfType<SlotItemSubCharacter>().Any(s => s.CachedCharacter != null), 30));
 			return UnityEngine.Object.FindObjectsOfType<SlotItemSubCharacter>().Where(s => s.CachedCharacter != null).ToList();
