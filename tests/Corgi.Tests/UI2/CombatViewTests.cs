@@ -7,42 +7,32 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J5 the combat view: a monster of the dungeon on screen, and a hit's floating text.</summary>
+	/// <summary>J5 the combat view: a monster place of the host's combat scene showing its unit's health, lowered by a hit after the hit's text.</summary>
 	[Collection("engine")]
 	public class CombatViewTests : Ui2Fixture
 	{
 		[Fact]
-		public void MonsterView_ShowsItsUnitsHealth_AndAHitLowersItAfterTheTextsHitDelay()
+		public void MonsterPlace_ShowsItsUnitsHealth_AndAHitLowersItAfterTheHitsText()
 		{
-			AllRepoSheets();
-			GameServer.User me = SignIn("fighter", u => Server.AddCharacter(u, 1));
-			Scene(() =>
-			{
-				Corgi.UI.Monster view = new GameObject("MonsterView", typeof(Corgi.UI.Monster)).GetComponent<Corgi.UI.Monster>();
-				view.healthBar = new GameObject("HealthBar", typeof(UISprite)).GetComponent<UISprite>();
-				new GameObject("SCT", typeof(SCTObject));
-				new GameObject("SCTContainer");
-			});
-			EngineLoop.RunFrames(2);
+			RepoSpecForBoth();
+			SignIn("fighter");
+			MainScene();
+			// Dungeon 11, as the party popup enters it, with one hero.
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11, new List<string> { Player.Instance.CharList[0].Id }));
+			dm.OnEnterDungeon(null, null);
+			GamePhaseManager.Instance.GamePhase = EGamePhase.Combat;
+			Assert.True(Play(() => dm.State == DungeonState.PlayerAction));
+			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
+			Corgi.GameLogic.Monster goblin = dm.MonsterList[0];
+			Corgi.UI.Monster place = combat.GetMonsterUI(combat.GetSlotIndex(UnitType.Monster, goblin.UnitIndex));
+			Assert.Equal(1f, place.healthBar.fillAmount);
 
-			// Dungeon 11, as the party popup enters it, at its first stage (as the combat scene steps it).
-			Assert.True(DungeonManager.Instance.EnterDungeon(11, new List<string> { Player.Instance.CharList[0].Id }));
-			DungeonManager.Instance.OnEnterDungeon(null, null);
-			Assert.True(DungeonManager.Instance.EnterStage());
-			Corgi.GameLogic.Monster monster = DungeonManager.Instance.MonsterList[0];
-			Corgi.UI.Monster monsterView = Find<Corgi.UI.Monster>("MonsterView");
-			Assert.True(monsterView.BindUnit(monster));
-			// What the combat scene does for a unit it updates.
-			monsterView.UpdateStatus(monster, true);
-			EngineLoop.RunFrames(30);
-			Assert.Equal(1f, monsterView.healthBar.fillAmount);
-
-			// A hit of a quarter of its health: the bar follows once the text's hit delay passed.
-			int damage = monster.MaxHP / 4;
-			float delay = 0f;
-			Find<SCTObject>("SCT").ShowSCT(null, monsterView, GameObject.Find("SCTContainer"), new TextUIMessage(TextUIType.Info, damage.ToString()), DungeonLogType.PhysicalPlayer, ref delay, damage);
-			EngineLoop.RunFrames(90);
-			Assert.InRange(monsterView.healthBar.fillAmount, 0.74f, 0.76f);
+			// The hero hits the goblin: the bar waits for the hit's floating text, then follows.
+			Assert.True(EngineLoop.RunUntil(() => { combat.OnClickUnit(goblin.UnitIndex); return goblin.CurHP < goblin.MaxHP; }, 300));
+			Assert.Equal(1f, place.healthBar.fillAmount);
+			float health = (float)goblin.CurHP / goblin.MaxHP;
+			Assert.True(EngineLoop.RunUntil(() => System.Math.Abs(place.healthBar.fillAmount - health) < 0.01f, 300));
 		}
 	}
 }

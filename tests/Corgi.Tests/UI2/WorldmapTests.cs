@@ -13,60 +13,33 @@ namespace Corgi.Tests.UI2
 	public class WorldmapTests : Ui2Fixture
 	{
 		[Fact]
-		public void TestDungeon_IsEnteredFromThePartyPopup_WithoutAServerRequest_AndCombatBegins()
+		public void TestDungeon_IsEnteredFromThePartyPopup_WithoutAServerRequest_AndAWinGoesStraightBack()
 		{
-			AllRepoSheets();
-			GameServer.User me = SignIn("hero", u => Server.AddCharacter(u, 1));
-			Scene(() =>
-			{
-				new GameObject("GlobalUI", typeof(GlobalUI));
-				new GameObject("WorldmapBuilder", typeof(WorldmapBuilder));
-				NewWorldmapSceneManager worldmap = new GameObject("Worldmap", typeof(NewWorldmapSceneManager)).GetComponent<NewWorldmapSceneManager>();
-				NewPartySelectPopup party = new GameObject("Party", typeof(NewPartySelectPopup)).GetComponent<NewPartySelectPopup>();
-				party.worldSceneManager = worldmap;
-				// What the scene holds: the render target's texture with its material, the two maps.
-				worldmap.UIworldmapRT = new GameObject("WorldmapRT", typeof(UITexture)).GetComponent<UITexture>();
-				worldmap.UIworldmapRT.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-				worldmap.worldmapNormal = new NewWorldmapSceneManager.WorldmapAssetGroup();
-				worldmap.worldmapHeroic = new NewWorldmapSceneManager.WorldmapAssetGroup();
-				for (int i = 0; i < 2; i++)
-				{
-					SlotItemPartyMember member = new GameObject("Member" + i, typeof(SlotItemPartyMember)).GetComponent<SlotItemPartyMember>();
-					member.owner = party;
-					party.slotPartyMemberList.Add(member);
-				}
-				party.slotPartyFriend = new GameObject("FriendSlot", typeof(SlotItemPartyFriend)).GetComponent<SlotItemPartyFriend>();
-				party.slotPartyFriend.owner = party;
-				party.friendScrollList = new GameObject("Partners", typeof(PartySelectFriendScrollList)).GetComponent<PartySelectFriendScrollList>();
-				party.friendScrollList.owner = party;
-				new GameObject("Dialog", typeof(Dialog));
-			});
-			EngineLoop.RunFrames(2);
-			NewWorldmapSceneManager map = Find<NewWorldmapSceneManager>("Worldmap");
-			// What the main scene's UnifiedSceneManager listens with: a phase change ends the view.
-			int ended = 0;
-			GamePhaseManager.Instance.SetEndPhaseHandler(() => ended++);
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("hero");
+			MainScene();
+			GamePhaseManager phases = GamePhaseManager.Instance;
 
 			// The dungeon button asks for the partners, then opens the party popup with the heroes.
-			map.OnClickDungeonButton(11);
+			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickDungeonButton(11);
 			Flush();
-			NewPartySelectPopup popup = GamePhaseManager.Instance.GetPartySelectDialog();
+			NewPartySelectPopup popup = phases.GetPartySelectDialog();
 			Assert.True(popup.IsOpen);
-			EngineLoop.RunFrames(5);
-			SlotItemSubCharacter hero = Object.FindObjectsOfType<SlotItemSubCharacter>().Single(s => s.CachedCharacter != null);
+			SlotItemSubCharacter hero = Corgi.Tests.UI1.CombatTests.Heroes()[0];
 			hero.OnClickAddPartyButton();
-			Assert.Equal((string)me.Characters[0]["characterId"], popup.GetPartyMemeberList()[0]);
+			Assert.Equal(hero.CachedCharacter.Id, popup.GetPartyMemeberList()[0]);
 
-			// Dungeon 11 is entered with a reply made on the spot: no server is needed.
-			Server.Stop();
-			Server = null;
+			// Dungeon 11 is entered with a reply made on the spot: the server hears of no dungeon.
 			popup.OnClickStartButton();
-			Flush();
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.State == DungeonState.PlayerAction));
+			Assert.True(dm.IsTestDungeon);
+			Assert.Null(me.Dungeon);
 
-			Assert.Equal(11, DungeonManager.Instance.GetCurDungeon().Code);
-			Assert.Equal(EGamePhase.Combat, GamePhaseManager.Instance.GamePhase);
-			Assert.Equal(1, ended);
-			Assert.Equal(CorgiSceneName.COMBAT, GamePhaseManager.Instance.NextSceneName);
+			// Won: in this player the offline dungeon shows no result; the combat goes straight back.
+			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
+			Assert.True(Play(() => phases.GamePhase == EGamePhase.MainMenu && combat == null && !GlobalUI.instance.uiLoadingDoor.IsClose));
+			Assert.Empty(me.ClearedDungeons);
 		}
 
 		[Fact]
@@ -84,33 +57,19 @@ namespace Corgi.Tests.UI2
 				hero["exploreStartTimestamp"] = now - 300000;
 				hero["exploreEndTimestamp"] = now + 900000;
 			});
+			MainScene();
 			// The last normal dungeon of season 1 is cleared, so the normal map stays chosen.
 			Player.Instance.LoadDungeonProcess(new JSONObject("{\"normal\": [{\"dungeonCode\": 11, \"clearState\": \"clear\"}]}"));
-			GamePhaseManager.Instance.ActiveSeasonType = SeasonType.Season1;
 			GamePhaseManager.Instance.ActiveWorldmapType = WorldmapType.Normal;
+			// The normal map's art, loaded with it from the pool: dungeon 1's marker (the gauge
+			// ring, the completion effect, two flags) and its group's button on the world map view;
+			// the builder's flag material of the exploring hero's class.
 			WorldmapDungeonFlag marker = null;
-			Scene(() =>
+			EngineLoop.RegisterScene("worldmap_art", () =>
 			{
-				new GameObject("GlobalUI", typeof(GlobalUI));
-				WorldmapBuilder builder = new GameObject("WorldmapBuilder", typeof(WorldmapBuilder)).GetComponent<WorldmapBuilder>();
-				builder.worldmapNormal = new WorldmapBuilder.WorldmapInfo { prefabWorldmap = "worldmap_normal", prefabCamera = "camera_normal", nameScrollview = "WorldmapDragPanel" };
-				builder.exploreFlagMatList.Add(new WorldmapBuilder.ExploreFlagInfo { chrType = Player.Instance.CharList[0].CharType, mat = new Material(Shader.Find("Unlit/Transparent Colored")) });
-				new GameObject("WorldmapDragPanel", typeof(UIPanel), typeof(UIScrollView));
-				// The main scene: its UnifiedSceneManager shows the world map view in the world map phase.
-				UnifiedSceneManager main = new GameObject("Main", typeof(UnifiedSceneManager)).GetComponent<UnifiedSceneManager>();
-				SceneObject view = new GameObject("WorldmapView", typeof(SceneObject)).GetComponent<SceneObject>();
-				NewWorldmapSceneManager worldmap = view.gameObject.AddComponent<NewWorldmapSceneManager>();
-				Wire(view, "_sceneManager", worldmap);
-				SceneObject[] views = new SceneObject[GamePhaseManager.GetSceneLevel(EGamePhase.WorldMap) + 1];
-				views[views.Length - 1] = view;
-				Wire(main, "_sceneObjects", views);
-				worldmap.UIworldmapRT = new GameObject("WorldmapRT", typeof(UITexture)).GetComponent<UITexture>();
-				worldmap.UIworldmapRT.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-				worldmap.worldmapNormal = new NewWorldmapSceneManager.WorldmapAssetGroup();
-				worldmap.worldmapHeroic = new NewWorldmapSceneManager.WorldmapAssetGroup();
-				worldmap.dungeonGroupButtons.Add(new GameObject("DungeonGroup1", typeof(DungeonGroupButton)).GetComponent<DungeonGroupButton>());
-				// Dungeon 1's marker as the map's art holds it: the gauge ring, the completion effect, two flags.
+				WorldmapBuilder.instance.exploreFlagMatList.Add(new WorldmapBuilder.ExploreFlagInfo { chrType = Player.Instance.CharList[0].CharType, mat = new Material(Shader.Find("Unlit/Transparent Colored")) });
 				GameObject flag = new GameObject("dungeon_1");
+				flag.transform.parent = WorldmapBuilder.instance.worldmapNormal.worldmapGo.transform;
 				GameObject gauge = new GameObject("effect_worldMap_stage_new", typeof(Animator));
 				gauge.transform.parent = flag.transform;
 				new GameObject("fx_line_circle_01").transform.parent = gauge.transform;
@@ -123,10 +82,12 @@ namespace Corgi.Tests.UI2
 				new GameObject("flag_bar").transform.parent = flag.transform;
 				marker = flag.AddComponent<WorldmapDungeonFlag>();
 				marker.dungeonIndex = 1;
+				NewWorldmapSceneManager view = Object.FindObjectOfType<UnifiedSceneManager>().transform.Find("Worldmap").GetComponent<NewWorldmapSceneManager>();
+				view.dungeonGroupButtons.Add(new GameObject("DungeonGroup1", typeof(DungeonGroupButton)).GetComponent<DungeonGroupButton>());
 			});
-			EngineLoop.RunFrames(2);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("worldmap_art", UnityEngine.SceneManagement.LoadSceneMode.Additive);
 
-			GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
+			Corgi.Tests.UI1.CombatTests.Worldmap();
 			Assert.True(EngineLoop.RunUntil(() => WorldmapBuilder.IsInit && marker.dungeonGroupCode == 101, 300));
 			EngineLoop.RunFrames(2);
 
