@@ -22,6 +22,8 @@ namespace GameServer
 		public JsonArray Achievements = new JsonArray();
 		/// <summary>Titles (feats) won (featCode, ct).</summary>
 		public JsonArray Feats = new JsonArray();
+		/// <summary>The days (UTC dates) the account signed in on.</summary>
+		public HashSet<string> SigninDays = new HashSet<string>();
 		/// <summary>Friends' user ids, and requests sent to this user (user ids).</summary>
 		public List<string> FriendIds = new List<string>();
 		public List<string> FriendRequestedIds = new List<string>();
@@ -61,6 +63,9 @@ namespace GameServer
 			SigninResult += (user, result) =>
 			{
 				SeedAccount(user);
+				// The reply's user was copied before a first sign-in seeded the account.
+				foreach (string resource in new[] { "gold", "gem", "fp" })
+					result["user"][resource] = user.Doc[resource] == null ? null : user.Doc[resource].DeepClone();
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
 				// The dungeons this account has cleared (Player.LoadDungeonProcess).
@@ -91,8 +96,8 @@ namespace GameServer
 		// ---- the account -------------------------------------------------------------------
 
 		/// <summary>
-		/// The first sign-in gives the objects of the initInfo table (objectType character / item /
-		/// gold / gem, objectId the code or the amount).
+		/// The first sign-in gives the objects of the initInfo table (objectType character / relic /
+		/// an item type / gold / gem, objectId the code or the amount).
 		/// </summary>
 		private void SeedAccount(User user)
 		{
@@ -108,6 +113,8 @@ namespace GameServer
 					AddCharacter(user, id);
 				else if (type == "gold" || type == "gem" || type == "fp")
 					user.Doc[type] = IntOf(user.Doc, type) + (int)id;
+				else if (type == "relic")
+					AddRelic(user, id);
 				else if (type != null)
 					AddItem(user, type, id, 1);
 			}
@@ -908,9 +915,42 @@ namespace GameServer
 
 		// ---- achievements, titles, broadcasts, friends, other players -------------------------
 
+		/// <summary>
+		/// The steps of the achievements this server counts (connectionStack: the days signed in
+		/// on), a record each (stackValue the count), accomplished once the count reaches the
+		/// step's conditionValue (achievementStepInfo).
+		/// </summary>
+		private void CountAchievements(User user)
+		{
+			foreach (JsonNode info in Sheet("achievementInfo").Where(r => StrOf(r, "achievementType") == "connectionStack"))
+			{
+				foreach (JsonNode stepCode in info["steps"] as JsonArray ?? new JsonArray())
+				{
+					long code = (long)stepCode;
+					JsonNode step = Sheet("achievementStepInfo").FirstOrDefault(r => LongOf(r, "code") == code);
+					JsonObject record = user.Achievements.OfType<JsonObject>().FirstOrDefault(a => LongOf(a, "achievementStepCode") == code);
+					if (record == null)
+						user.Achievements.Add(record = new JsonObject { ["achievementId"] = State.NewId(), ["achievementCode"] = LongOf(info, "code"), ["achievementStepCode"] = code, ["accomplished"] = false, ["rewarded"] = false });
+					if (step == null || BoolOf(record, "accomplished"))
+						continue;
+					record["stackValue"] = user.SigninDays.Count;
+					if (user.SigninDays.Count >= LongOf(step, "conditionValue"))
+					{
+						record["accomplished"] = true;
+						record["accomplishTime"] = DateTime.UtcNow.ToString("o");
+					}
+				}
+			}
+		}
+
 		private void AddUserPageRoutes()
 		{
-			Game("user/getAchievement", call => new JsonObject { ["achievementList"] = call.User.Achievements.DeepClone() });
+			SigninResult += (user, result) => user.SigninDays.Add(DateTime.UtcNow.ToString("yyyy-MM-dd"));
+			Game("user/getAchievement", call =>
+			{
+				CountAchievements(call.User);
+				return new JsonObject { ["achievementList"] = call.User.Achievements.DeepClone() };
+			});
 
 			// An accomplished step's reward (achievementStepInfo rewardType/rewardValue/rewardStack), once.
 			Game("user/getAchievementReward", call =>
@@ -962,6 +1002,17 @@ namespace GameServer
 			});
 
 			Game("user/checkBroadcasting", call => new JsonObject { ["broadcasting"] = State.Broadcasts.DeepClone() });
+
+			// The operators' console: an announcement (BroadcastType.AdminText = 1) in one language
+			// (the client's text language, "en" when none is given) to everybody.
+			Game("admin/broadcast", call =>
+			{
+				if (string.IsNullOrEmpty(call.Str("message")))
+					throw new GameError("invalidParameter", "message");
+				JsonObject announcement = new JsonObject { ["bcId"] = State.NewId(), ["bcCode"] = 1, ["repeat"] = false, ["bcMessage"] = call.Str("message"), ["lang"] = call.Str("lang") ?? "en" };
+				State.Broadcasts.Add(announcement);
+				return new JsonObject { ["broadcast"] = announcement.DeepClone() };
+			}, auth: false);
 
 			Game("user/changeNickname", call =>
 			{
