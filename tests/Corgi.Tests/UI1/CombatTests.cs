@@ -67,6 +67,7 @@ namespace Corgi.Tests.UI1
 			// first turn begins (dungeon 13: one stage of two goblins).
 			heroes[0].OnClickAddPartyButton();
 			heroes[1].OnClickAddPartyButton();
+			int gold = (int)me.Doc["gold"];
 			party.OnClickStartButton();
 			DungeonManager dm = DungeonManager.Instance;
 			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.State == DungeonState.PlayerAction));
@@ -83,15 +84,15 @@ namespace Corgi.Tests.UI1
 			Assert.True(result.IsOpen);
 			Assert.Equal("40", result.goldLabel.text);
 			Assert.Equal("Exp. 10", result.expLabel.text);
-			Assert.Equal(10040, (int)me.Doc["gold"]);
-			Assert.Equal(10040, Player.Instance.Gold);
+			Assert.Equal(gold + 40, (int)me.Doc["gold"]);
+			Assert.Equal(gold + 40, Player.Instance.Gold);
 			Assert.Contains(13L, me.ClearedDungeons);
 
 			// OK: the door closes again and the main scene comes back, its bar showing the gold.
 			result.OnClickOKButton();
 			Assert.True(Play(() => phases.GamePhase == EGamePhase.MainMenu && combat == null && !GlobalUI.instance.uiLoadingDoor.IsClose));
 			Flush();
-			Assert.Equal("10040", phases.GetGNB().GoldLabel.text);
+			Assert.Equal((gold + 40).ToString(), phases.GetGNB().GoldLabel.text);
 		}
 
 		[Fact]
