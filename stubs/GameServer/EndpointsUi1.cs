@@ -322,12 +322,13 @@ namespace GameServer
 				return reward;
 			});
 
-			// Given up: the share of the reward of the stages passed.
+			// Given up: the share of the reward of the stages passed (stageNumber is the 1-based
+			// stage the party is on, as the result dialog counts it).
 			Game("dungeon/giveup", call =>
 			{
 				JsonObject dungeon = CurrentDungeon(call.User, call.Str("dungeonId"));
 				int stageCount = Math.Max(1, IntOf(dungeon, "stageCount"));
-				JsonObject reward = DungeonReward(call.User, dungeon, Math.Min(stageCount, Math.Max(0, call.Int("stageNumber"))) / (double)stageCount);
+				JsonObject reward = DungeonReward(call.User, dungeon, Math.Min(stageCount, Math.Max(0, call.Int("stageNumber") - 1)) / (double)stageCount);
 				call.User.Dungeon = null;
 				return reward;
 			});

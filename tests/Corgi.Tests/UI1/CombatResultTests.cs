@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J7: the result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps.</summary>
+	/// <summary>J7: the result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps, and leaving it.</summary>
 	public class CombatResultTests : Ui1Fixture
 	{
 		[Fact]
@@ -23,6 +23,7 @@ namespace Corgi.Tests.UI1
 			CombatTests.Worldmap().OnClickDungeonButton(12);
 			Flush();
 			CombatTests.Heroes()[0].OnClickAddPartyButton();
+			int gold = (int)me.Doc["gold"];
 			phases.GetPartySelectDialog().OnClickStartButton();
 			DungeonManager dm = DungeonManager.Instance;
 			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.State == DungeonState.PlayerAction));
@@ -40,6 +41,15 @@ namespace Corgi.Tests.UI1
 			EngineLoop.RunFrames(60);   // two seconds
 			Assert.True(result.IsOpen);
 			Assert.True(drops.dropInfoDialogTrans.gameObject.activeSelf);
+
+			// Leaving, asked and answered Yes: dungeon/giveup pays the share of the stages passed
+			// (none, as the result shows), and the main menu comes back.
+			Assert.Equal("0", result.goldLabel.text);
+			result.OnClickLeaveButton();
+			phases.GetDialogUI().OnClickButton(0);
+			Assert.True(Play(() => phases.GamePhase == EGamePhase.MainMenu && combat == null && !GlobalUI.instance.uiLoadingDoor.IsClose));
+			Assert.Null(me.Dungeon);
+			Assert.Equal(gold, (int)me.Doc["gold"]);
 		}
 	}
 }
