@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J3 the world map: a dungeon button, the party popup, entering the dungeon; season 1's exploration gauges.</summary>
+	/// <summary>J3 the world map: a dungeon button, the party popup, entering the dungeon, a hero's stamina refilled; season 1's exploration gauges.</summary>
 	[Collection("engine")]
 	public class WorldmapTests : Ui2Fixture
 	{
@@ -40,6 +40,39 @@ namespace Corgi.Tests.UI2
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => phases.GamePhase == EGamePhase.MainMenu && combat == null && !GlobalUI.instance.uiLoadingDoor.IsClose));
 			Assert.Empty(me.ClearedDungeons);
+		}
+
+		[Fact]
+		public void AHerosStamina_IsRefilledWithGems_FromItsSlotInThePartyPopup()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("tired", u => Server.AddCharacter(u, 1)["lastStamina"] = 40);
+			MainScene();
+			GamePhaseManager phases = GamePhaseManager.Instance;
+			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickDungeonButton(13);
+			Flush();
+			SlotItemSubCharacter slot = Corgi.Tests.UI1.CombatTests.Heroes().Single(s => s.CachedCharacter.CurStamina == 40);
+			string heroId = slot.CachedCharacter.Id;
+
+			// The slot's charge button opens the stamina dialog; its second row refills this hero
+			// for instantStaminaGem gems, once the question is answered Yes.
+			slot.OnClickChargeStaminaButton();
+			UIStaminaUseDialog stamina = phases.GetStaminaUseDialog();
+			// The rows are made from the dialog's row prefabs once it has opened.
+			System.Func<UIStaminaSlot[]> rows = () => Object.FindObjectsOfType<UIStaminaSlot>().Where(r => r.name.EndsWith("(Clone)")).ToArray();
+			Assert.True(EngineLoop.RunUntil(() => stamina.IsOpen && rows().Length >= 3, 100));
+			rows()[1].UseStamina();
+			Dialog dialog = phases.GetDialogUI();
+			Assert.Equal(string.Format(GameDataString.GetString("ConfirmTextChargeStaminaUseGem"), 10), dialog.Message);
+			dialog.OnClickButton(0);
+			Flush();
+
+			CharacterItem hero = Player.Instance.GetCharacter(heroId);
+			Assert.Equal(hero.MaxStamina, hero.CurStamina);
+			Assert.Equal(hero.MaxStamina, (int)me.Characters.OfType<JsonObject>().Single(c => (string)c["characterId"] == heroId)["lastStamina"]);
+			Assert.Equal(490, (int)me.Doc["gem"]);
+			Assert.Equal(490, Player.Instance.Gem);
+			Assert.Equal(GameDataString.GetString("DialogTextChargeStaminaAllOk"), dialog.Message);
 		}
 
 		[Fact]
