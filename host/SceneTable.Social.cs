@@ -6,7 +6,7 @@ using Corgi.UI;
 
 namespace Host
 {
-	/// <summary>The scenes' social area: the guild home, the social popup (friends, mail), the chat popup, the comment board.</summary>
+	/// <summary>The scenes' social area: the guild home and its dialogs, the social popup (friends, mail), the guild chat, a friend's home, the comment board, the start-up queue's attendance and the system-message banner.</summary>
 	public static partial class SceneTable
 	{
 		private static void MainSocial(GameObject unified)
