@@ -11,9 +11,10 @@ namespace Host
 {
 	/// <summary>
 	/// A person's input on standard input, a line a frame (see README, Start): tap, type, key, look
-	/// and wait. A tap calls the handler that the scene wires to the button, on the active object
-	/// holding the script; each act is logged as the --play person's are. A line that can't be done
-	/// is said in one line and the run goes on; the end of the input ends nothing.
+	/// and wait. A tap calls the handler that the scene wires to the button, on the shown object
+	/// holding the script (active, and not in a closed popup, whose panel is faded out); each act
+	/// is logged as the --play person's are. A line that can't be done is said in one line and the
+	/// run goes on; the end of the input ends nothing.
 	/// </summary>
 	public class Taps
 	{
@@ -130,12 +131,12 @@ namespace Host
 			if (type == null)
 				return;
 			Component[] held = Holders(type);
-			Console.WriteLine("[host] look " + words[1] + ": " + held.Length + " active");
+			Console.WriteLine("[host] look " + words[1] + ": " + held.Length + " shown");
 			for (int i = 0; i < held.Length; i++)
 			{
 				Console.WriteLine("[host]   #" + (i + 1) + " " + PathOf(held[i].transform));
 				foreach (UILabel label in held[i].GetComponentsInChildren<UILabel>())
-					if (!string.IsNullOrEmpty(label.text))
+					if (!string.IsNullOrEmpty(label.text) && Shown(label))
 						Console.WriteLine("[host]     " + label.name + ": " + label.text.Replace("\n", " / "));
 			}
 		}
@@ -147,7 +148,7 @@ namespace Host
 			m_nextAt = Time.realtimeSinceStartup + seconds;
 		}
 
-		/// <summary>The active object named by TYPE or TYPE#N (before the dot), said when there is none.</summary>
+		/// <summary>The shown object named by TYPE or TYPE#N (before the dot), said when there is none.</summary>
 		private static Component Target(string word)
 		{
 			string typeName = word.Substring(0, word.IndexOf('.'));
@@ -162,14 +163,25 @@ namespace Host
 			if (type == null)
 				return null;
 			Component[] held = Holders(type);
-			if (held.Length < n) { Say(held.Length == 0 ? "no active object holds " + typeName : "only " + held.Length + " active objects hold " + typeName); return null; }
+			if (held.Length < n) { Say(held.Length == 0 ? "no object shown holds " + typeName : "only " + held.Length + " objects shown hold " + typeName); return null; }
 			return held[n - 1];
 		}
 
-		/// <summary>The active objects holding the script, in the order the scene made them.</summary>
+		/// <summary>The shown objects holding the script, in the order the scenes made them.</summary>
 		private static Component[] Holders(System.Type type)
 		{
-			return UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+			return UnityEngine.Object.FindObjectsOfType(type).OfType<Component>().Where(Shown).ToArray();
+		}
+
+		/// <summary>Active, and under no faded-out panel (NGUI shows nothing that a panel of alpha 0 holds: a closed popup).</summary>
+		private static bool Shown(Component c)
+		{
+			if (!c.gameObject.activeInHierarchy)
+				return false;
+			for (Transform t = c.transform; t != null; t = t.parent)
+				if (t.GetComponents<UIPanel>().Any(panel => panel.alpha <= 0f))
+					return false;
+			return true;
 		}
 
 		/// <summary>A script of the game or the stand-ins by its short class name.</summary>
