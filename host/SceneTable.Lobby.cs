@@ -22,33 +22,39 @@ namespace Host
 
 		/// <summary>
 		/// The achievement window (GNB achievement button, VIP panel): its titles, achievements and
-		/// ranking tabs, each a page with a list and the row the list is made of; the ranking tab
-		/// lists into two tables (the dungeons, the weekly rankings) and takes its abyss row from
-		/// its own template. A ranking row opens the rank list dialog.
+		/// ranking tabs, each a page with a list and the row prefab the list is made of (wired, as a
+		/// prefab is, before the window hides it); the ranking tab lists into two tables (the
+		/// dungeons, the weekly rankings) and takes its abyss row from a prefab of its own. A ranking
+		/// row opens the rank list dialog.
 		/// </summary>
 		private static void MainAchievements()
 		{
+			GameObject featRow = Root("FeatRow", typeof(FeatScrollItem));
+			GameObject achievementRow = Root("AchievementRow", typeof(AchievementScrollItem));
+			GameObject rankingRow = Root("RankingRow", typeof(RankingScrollItem));
+			GameObject abyssRow = Root("AbyssRow", typeof(RankingScrollItem));
 			GameObject window = Root("AchievementPopup");
 			List<AchievementPopupManager.AchievementTabInfo> tabs = new List<AchievementPopupManager.AchievementTabInfo>
 			{
-				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Feat, typeof(FeatScrollItem)),
-				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Achievement, typeof(AchievementScrollItem)),
-				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Ranking, typeof(RankingScrollItem)),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Feat, featRow),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Achievement, achievementRow),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Ranking, rankingRow),
 			};
 			AchievementPopupManager.AchievementTabInfo ranking = tabs[2];
 			ranking.tableList = Child(ranking.scrollView.gameObject, "RankTable", typeof(UITable)).GetComponent<UITable>();
 			ranking.subtableList = Child(ranking.scrollView.gameObject, "WeeklyTable", typeof(UITable)).GetComponent<UITable>();
 			AchievementPopupManager manager = window.AddComponent<AchievementPopupManager>();
 			manager.TabInfoList = tabs;
-			manager.abyssSlotItemBase = Child(ranking.tabPage, "AbyssRow", typeof(RankingScrollItem));
+			manager.abyssSlotItemBase = abyssRow;
 
+			GameObject rankerRow = Root("RankerRow", typeof(RankInfoScrollItem));
 			GameObject rankList = Root("AchievementRankListDialog", typeof(AchievementRankListDialog));
 			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Child(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());
-			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", Child(rankList, "RankerRow", typeof(RankInfoScrollItem)));
+			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", rankerRow);
 		}
 
-		/// <summary>A tab of the achievement window: its page, list, row template and tab button (label and sprite as the prefab wires them).</summary>
-		private static AchievementPopupManager.AchievementTabInfo AchievementTab(GameObject window, AchievementPopupManager.AchievementTabMenu type, Type row)
+		/// <summary>A tab of the achievement window: its page, list, row prefab and tab button (label and sprite as the prefab wires them).</summary>
+		private static AchievementPopupManager.AchievementTabInfo AchievementTab(GameObject window, AchievementPopupManager.AchievementTabMenu type, GameObject row)
 		{
 			GameObject page = Child(window, type + "Page");
 			GameObject list = Child(page, type + "List", typeof(UIPanel), typeof(UIScrollView));
@@ -61,7 +67,7 @@ namespace Host
 				tabPage = page,
 				scrollView = list.GetComponent<UIScrollView>(),
 				wrapContents = Child(list, type + "Wrap", typeof(UIWrapContent)).GetComponent<UIWrapContent>(),
-				slotItemBase = Child(page, type + "Row", row),
+				slotItemBase = row,
 				tabButton = button,
 			};
 		}

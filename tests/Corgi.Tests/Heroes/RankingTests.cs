@@ -19,6 +19,8 @@ namespace Corgi.Tests.Heroes
 		/// <summary>A tier dungeon group of two dungeons; alice and bob's abyss floors, tier dungeon turns and boss raid damage this week.</summary>
 		private GameServer.User Rankers()
 		{
+			// The achievement window opens on its achievements tab (the data set's achievements).
+			RepoSpecForBoth();
 			Sheet("rankingInfo", "[{\"code\":102,\"name\":\"raid\",\"ranking\":\"raid\",\"rankingReward\":\"\"}]");
 			Sheet("tierDungeonGroupInfo", "[{\"code\":301,\"dungeon\":[2201,2202],\"ranking\":\"score\",\"mapId\":1}]");
 			Texts("gameDataString", "FirstRank", "1st", "rankRanking", "th", "rankFloor", "{0}F", "rankTypeScore", "score");
@@ -39,32 +41,9 @@ namespace Corgi.Tests.Heroes
 		public void TheRankingTab_ListsTheAbyssWeeklyAndTierGroupLeaders_AndTheAbyssRowOpensItsRanks()
 		{
 			Rankers();
-			AchievementPopupManager.AchievementTabInfo rankTab = null;
-			AchievementRankListDialog rankList = null;
-			Scene(() =>
-			{
-				Make<GlobalNavigationManager>("Gnb");
-				MessageBox();
-				GameObject row = new GameObject("RankRow", typeof(RankingScrollItem));
-				SocialTabButton tabButton = Make<SocialTabButton>("RankTab");
-				GameObject window = new GameObject("Achievements");
-				GameObject list = new GameObject("RankList", typeof(UIPanel), typeof(UIScrollView));
-				list.transform.parent = window.transform;
-				rankTab = new AchievementPopupManager.AchievementTabInfo
-				{
-					tabType = AchievementPopupManager.AchievementTabMenu.Ranking,
-					tabPage = new GameObject("RankPage"),
-					scrollView = list.GetComponent<UIScrollView>(),
-					tableList = Make<UITable>("RankTable"),
-					subtableList = Make<UITable>("WeeklyTable"),
-					slotItemBase = row,
-					tabButton = tabButton,
-				};
-				window.AddComponent<AchievementPopupManager>().TabInfoList = new List<AchievementPopupManager.AchievementTabInfo> { rankTab };
-				GameObject ranker = new GameObject("RankerRow", typeof(RankInfoScrollItem));
-				rankList = Make<AchievementRankListDialog>("RankListDialog");
-				Wire(rankList, "rankInfoScrollItemGo", ranker);
-			});
+			MainScene();
+			AchievementPopupManager.AchievementTabInfo rankTab = GamePhaseManager.Instance.GetAchievementDialog().TabInfoList.Single(t => t.tabType == AchievementPopupManager.AchievementTabMenu.Ranking);
+			AchievementRankListDialog rankList = GamePhaseManager.Instance.GetAchievementRankListDialog();
 
 			GamePhaseManager.Instance.GetGNB().OnClickAchievementButton();
 			GamePhaseManager.Instance.GetAchievementDialog().OnClickRankingTabButton();

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Corgi.GameLogic;
 using Corgi.UI;
@@ -15,6 +14,8 @@ namespace Corgi.Tests.Social
 		public void TheRankingTab_ShowsEachRankedDungeonsLeader_AndThePlayersOwnPlace()
 		{
 			Sheet("heroicDungeonInfo", "[{\"code\":2101,\"stages\":[1101],\"stamina\":0,\"ranking\":\"turn\"},{\"code\":2102,\"stages\":[1102],\"stamina\":0}]");
+			// The window opens on its achievements tab (the data set's achievements).
+			RepoSpecForBoth();
 			Texts("heroicDungeonInfo", "heroicDungeonInfo_name_2101", "Goblin Keep");
 			Texts("gameDataString", "FirstRank", "1st", "rankRanking", "th");
 			GameServer.User me = SignIn("alice", u =>
@@ -24,30 +25,9 @@ namespace Corgi.Tests.Social
 				Server.NewUser("bob").DungeonTurns[2101] = 7;
 				Server.NewUser("carol").DungeonTurns[2101] = 12;
 			});
-			AchievementPopupManager.AchievementTabInfo rankTab = null;
-			Scene(() =>
-			{
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				new GameObject("Dialog", typeof(Dialog));
-				GameObject row = new GameObject("RankRow", typeof(RankingScrollItem));
-				// The tab bar wakes before the window, which sets its tabs up as it wakes.
-				SocialTabButton tabButton = new GameObject("RankTab", typeof(SocialTabButton)).GetComponent<SocialTabButton>();
-				GameObject window = new GameObject("Achievements");
-				GameObject list = new GameObject("RankList", typeof(UIPanel), typeof(UIScrollView));
-				list.transform.parent = window.transform;
-				rankTab = new AchievementPopupManager.AchievementTabInfo
-				{
-					tabType = AchievementPopupManager.AchievementTabMenu.Ranking,
-					tabPage = new GameObject("RankPage"),
-					scrollView = list.GetComponent<UIScrollView>(),
-					tableList = new GameObject("RankTable", typeof(UITable)).GetComponent<UITable>(),
-					subtableList = new GameObject("WeeklyTable", typeof(UITable)).GetComponent<UITable>(),
-					slotItemBase = row,
-					tabButton = tabButton,
-				};
-				window.AddComponent<AchievementPopupManager>().TabInfoList = new List<AchievementPopupManager.AchievementTabInfo> { rankTab };
-			});
+			MainScene();
 			AchievementPopupManager window = GamePhaseManager.Instance.GetAchievementDialog();
+			AchievementPopupManager.AchievementTabInfo rankTab = window.TabInfoList.Single(t => t.tabType == AchievementPopupManager.AchievementTabMenu.Ranking);
 
 			GamePhaseManager.Instance.GetGNB().OnClickAchievementButton();
 			window.OnClickRankingTabButton();
