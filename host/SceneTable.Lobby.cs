@@ -14,6 +14,7 @@ namespace Host
 			MainAchievements();
 			MainOptions();
 			MainTutorial();
+			MainVip(unified);
 		}
 
 		private static void LauncherLobby()
@@ -112,6 +113,28 @@ namespace Host
 			TutorialPopupManager popup = Root(name, typeof(TutorialPopupManager)).GetComponent<TutorialPopupManager>();
 			Wire(popup, "_uiWidgetType", widgetType);
 			Wire(popup, "_tutorialPopupType", popupType);
+		}
+
+		/// <summary>
+		/// The main view's VIP panel, wired as its prefab is (the main view hides it before it
+		/// wakes): the player's name, VIP rank and bar, title and its badges, and the status
+		/// message input, whose label shows the message. The VIP detail dialog it opens.
+		/// </summary>
+		private static void MainVip(GameObject unified)
+		{
+			GameObject main = unified.transform.Find("Main").gameObject;
+			VIPPanel panel = Child(main, "VIPPanel", typeof(VIPPanel)).GetComponent<VIPPanel>();
+			panel.userNameLabel = Child(panel.gameObject, "UserName", typeof(UILabel)).GetComponent<UILabel>();
+			panel.vipNameLabel = Child(panel.gameObject, "VipName", typeof(UILabel)).GetComponent<UILabel>();
+			panel.vipBar = Child(panel.gameObject, "VipBar", typeof(UISprite)).GetComponent<UISprite>();
+			panel.vipBackground = Child(panel.gameObject, "VipBackground", typeof(UISprite)).GetComponent<UISprite>();
+			panel.featTitleLabel = Child(panel.gameObject, "FeatTitle", typeof(UILabel)).GetComponent<UILabel>();
+			panel.featFlagSprite = Child(panel.gameObject, "FeatFlag", typeof(UISprite)).GetComponent<UISprite>();
+			panel.featIconSprite = Child(panel.gameObject, "FeatIcon", typeof(UISprite)).GetComponent<UISprite>();
+			panel.inputStatusMsg = Child(panel.gameObject, "StatusMsgInput", typeof(UIInput)).GetComponent<UIInput>();
+			panel.inputStatusMsg.label = Child(panel.inputStatusMsg.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
+			main.GetComponent<MainSceneManager>().vipPanel = panel;
+			Root("VIPDetailInfoDialog", typeof(VIPDetailInfoDialog));
 		}
 	}
 }
