@@ -14,33 +14,32 @@ namespace Corgi.Tests.UI2
 		[Fact]
 		public void StatusMessage_IsSavedOnTheServer_AndVipEntryReward_ComesByMailOnce()
 		{
-			Sheet("vipBonusInfo", "[{\"code\":1,\"vipRank\":1,\"name\":\"family\",\"desc\":\"\",\"needVipPoint\":0},{\"code\":2,\"vipRank\":2,\"name\":\"bronze\",\"desc\":\"\",\"needVipPoint\":100},{\"code\":3,\"vipRank\":3,\"name\":\"silver\",\"desc\":\"\",\"needVipPoint\":1000}]");
-			Sheet("vipRewardInfo", "[{\"vipRank\":2,\"entryRewardSet\":[[\"gold\",300,7]]}]");
-			GameServer.User me = SignIn("vip", u => u.Doc["vip"] = 150);
-			Scene(() =>
-			{
-				new GameObject("VIPPanel", typeof(VIPPanel));
-				new GameObject("VIPDetail", typeof(VIPDetailInfoDialog));
-				new GameObject("Dialog", typeof(Dialog));
-			});
-			EngineLoop.RunFrames(2);
-			VIPPanel panel = Find<VIPPanel>("VIPPanel");
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("vip");
+			MainScene();
+			VIPPanel panel = (GamePhaseManager.Instance.GetSceneManager() as MainSceneManager).vipPanel;
+			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
 
 			panel.inputStatusMsg.value = " hello guild ";
 			panel.OnSumitStatusMessage();
-			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
+			Assert.Equal("Change your status message?", dialog.MessageLabel.text);
+			dialog.OnClickButton(0);
 			Flush();
 			Assert.Equal("hello guild", (string)me.Doc["statusMsg"]);
 			Assert.Equal("hello guild", Player.Instance.StatusMessage);
-			Assert.Equal("hello guild", panel.inputStatusMsg.defaultText);
+			Assert.Equal("hello guild", panel.inputStatusMsg.label.text);
+			dialog.OnClickButton(0);
 
+			// A new account is of the first VIP rank, whose entry reward it claims once.
 			panel.OnClickDetailInfoButton();
 			VIPDetailInfoDialog detail = GamePhaseManager.Instance.GetVipDetailInfoDialog();
 			Assert.True(detail.IsOpen);
 			detail.OnClickEntryRewardReceive();
 			Flush();
 			Assert.Equal("gold", (string)me.Mails.Single()["attachType"]);
-			Assert.True(Player.Instance.VipStateInfo.IsEntryRewarded(2));
+			Assert.True(Player.Instance.VipStateInfo.IsEntryRewarded(1));
+			Assert.Equal("The entry reward was sent to your mailbox.", dialog.MessageLabel.text);
+			dialog.OnClickButton(0);
 			// Claimed once: the server refuses a second claim of the rank.
 			detail.OnClickEntryRewardReceive();
 			Flush();
