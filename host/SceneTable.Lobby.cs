@@ -15,6 +15,7 @@ namespace Host
 			MainOptions();
 			MainTutorial();
 			MainVip(unified);
+			MainTimeTable();
 		}
 
 		private static void LauncherLobby()
@@ -135,6 +136,38 @@ namespace Host
 			panel.inputStatusMsg.label = Child(panel.inputStatusMsg.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
 			main.GetComponent<MainSceneManager>().vipPanel = panel;
 			Root("VIPDetailInfoDialog", typeof(VIPDetailInfoDialog));
+		}
+
+		/// <summary>
+		/// The periodic dungeons' timetable (the world map's dungeon list opens it): the guerilla and
+		/// material panels, each six time labels and four days of six cells (a label and a pin).
+		/// </summary>
+		private static void MainTimeTable()
+		{
+			GameObject go = Root("TimeTableDialog", typeof(TimeTableDialog));
+			TimeTableDialog dialog = go.GetComponent<TimeTableDialog>();
+			dialog.guerillaPanel = TimeTablePanel(go, "GuerillaPanel");
+			dialog.materialPanel = TimeTablePanel(go, "MaterialPanel");
+		}
+
+		private static TimeTableSubPanel TimeTablePanel(GameObject dialog, string name)
+		{
+			TimeTableSubPanel panel = Child(dialog, name, typeof(TimeTableSubPanel)).GetComponent<TimeTableSubPanel>();
+			for (int i = 0; i < panel.TableTimeLabel.Length; i++)
+				panel.TableTimeLabel[i] = Child(panel.gameObject, "Time" + i, typeof(UILabel)).GetComponent<UILabel>();
+			for (int day = 0; day < panel.TimeTableDayList.Length; day++)
+			{
+				TimeTableDay column = Child(panel.gameObject, "Day" + day, typeof(TimeTableDay)).GetComponent<TimeTableDay>();
+				for (int i = 0; i < column.SubjectList.Length; i++)
+				{
+					TimeTableContents cell = Child(column.gameObject, "Cell" + i, typeof(TimeTableContents)).GetComponent<TimeTableContents>();
+					cell.SubjectLabel = Child(cell.gameObject, "Subject", typeof(UILabel)).GetComponent<UILabel>();
+					cell.PinObject = Child(cell.gameObject, "Pin");
+					column.SubjectList[i] = cell;
+				}
+				panel.TimeTableDayList[day] = column;
+			}
+			return panel;
 		}
 	}
 }

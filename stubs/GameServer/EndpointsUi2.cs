@@ -59,6 +59,8 @@ namespace GameServer
 				foreach (IGrouping<string, JsonObject> hero in user.SkillBooks.OfType<JsonObject>().GroupBy(b => StrOf(b, "characterId")))
 					books.Add(new JsonObject { ["characterId"] = hero.Key, ["skillBook"] = new JsonArray(hero.Select(b => (JsonNode)b.DeepClone()).ToArray()) });
 				result["skillBooks"] = books;
+				if (State.PeriodicDungeons.Count == 0)
+					ScheduleEachPeriodicDungeonGroup();
 				result["dungeonInfo"] = new JsonObject
 				{
 					["heroicDungeonResetTimestamp"] = (long)result["resetTimestamp"],
@@ -66,6 +68,25 @@ namespace GameServer
 					["termDungeons"] = new JsonArray(),
 				};
 			};
+		}
+
+		/// <summary>
+		/// No schedule set by the operators: each periodicDungeonGroup row opens for an hour a day,
+		/// one after another from the next whole hour on, on the four days the timetable shows.
+		/// </summary>
+		private void ScheduleEachPeriodicDungeonGroup()
+		{
+			long hour = 3600L * 1000, day = 24 * hour;
+			long first = (NowMillis() / hour + 1) * hour;
+			for (int sequence = 0; sequence < 4; sequence++)
+			{
+				int slot = 0;
+				foreach (JsonNode group in Sheet("periodicDungeonGroup"))
+				{
+					long start = first + sequence * day + slot++ * hour;
+					State.PeriodicDungeons.Add(new JsonObject { ["id"] = State.PeriodicDungeons.Count + 1, ["dungeonGroupCode"] = LongOf(group, "code"), ["sequence"] = sequence, ["startTimestamp"] = start, ["endTimestamp"] = start + hour });
+				}
+			}
 		}
 
 		// ---- mail ----------------------------------------------------------------------------
