@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Corgi.UI;
 using UnityEngine;
@@ -7,49 +8,63 @@ using Xunit;
 namespace Corgi.Tests.UI1
 {
 	/// <summary>J17: the option screen's links: a page of the string table, and signing out of the platform account.</summary>
-	public class PlatformLinkTests : Ui1Fixture
+	public class PlatformLinkTests : Corgi.Tests.UI2.Ui2Fixture
 	{
 		[Fact]
-		public void HelpOpensTheTablesUrl_AndSignOutConfirmed_EndsTheSession_AndRestartsAtTheLauncher()
+		public void HelpOpensTheTablesUrl_AndAGuestSignedInToThePlatform_SignsOut_AndRestartsAtTheLauncher()
 		{
-			LoadRepoSpec();
-			Sheet("lang_gameDataString_" + CorgiStaticStringData.Instance.Lang, "[{\"k\":\"ConfigUrlHelp\",\"t\":\"https://help.example/faq\"},{\"k\":\"DialogTextHiveLogOut\",\"t\":\"Sign out?\"}]");
+			RepoSpecForBoth();
 			SignIn("linked");
-			Scene(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("IosQuickAction", typeof(IosQuickAction));
-				new GameObject("Help", typeof(ClickHelp));
-				new GameObject("LogInOut", typeof(ClickHiveLogInOut));
-			});
-			EngineLoop.RegisterScene("scene0_launcher", () => new GameObject("Launcher"));
-			// What the launcher and the sign-in did: the SDK started, a platform account signed in.
+			LoadConnectInfo();
+			// What the launcher and the guest sign-in did: the SDK started, the guest signed in.
 			CommonModuleDelegate.Initialize();
+			Assert.True(EngineLoop.RunUntil(() => CommonModuleDelegate.isInitilized, 100));
 			CorgiUserInfo.Instance.isHiveAuthGameServerLoginOk = true;
-			CorgiUserInfo.Instance.isGuset = false;
-			EngineLoop.RunFrames(2);
+			CorgiUserInfo.Instance.isGuset = true;
+			MainScene();
+			GamePhaseManager.Instance.GetGNB().OnClickOptionButton();
+			Flush();
+			GameObject help = UnityEngine.Object.FindObjectOfType<ClickHelp>().gameObject;
+			GameObject logInOut = UnityEngine.Object.FindObjectOfType<ClickHiveLogInOut>().gameObject;
 
 			List<string> log = new List<string>();
 			Application.LogCallback record = (message, stack, type) => log.Add(message);
 			Application.logMessageReceived += record;
 			try
 			{
-				UICamera.SimulateClick(GameObject.Find("Help"));
+				UICamera.SimulateClick(help);
 			}
 			finally
 			{
 				Application.logMessageReceived -= record;
 			}
-			Assert.Contains("[Application.OpenURL] https://help.example/faq", log);
+			Assert.Contains("[Application.OpenURL] http://127.0.0.1/help", log);
 
-			UICamera.SimulateClick(GameObject.Find("LogInOut"));
+			// A guest signs in to the platform account first; then the button signs out.
+			UICamera.SimulateClick(logInOut);
+			EngineLoop.RunFrames(2);
+			Assert.False(CorgiUserInfo.Instance.isGuset);
+			UICamera.SimulateClick(logInOut);
 			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
-			Assert.Equal("Sign out?", dialog.MessageLabel.text);
-			dialog.OnClickButton(0);
-			EngineLoop.RunFrames(5);
+			Assert.Equal("Sign out of this account?", dialog.MessageLabel.text);
+
+			// The restarted launcher asks the stand-in server, as the host points it.
+			string cds = Environment.GetEnvironmentVariable("CORGI_CDS_URL"), cdn = Environment.GetEnvironmentVariable("CORGI_CDN_URL");
+			Environment.SetEnvironmentVariable("CORGI_CDS_URL", Server.BaseUrl.TrimEnd('/'));
+			Environment.SetEnvironmentVariable("CORGI_CDN_URL", Server.BaseUrl.TrimEnd('/'));
+			try
+			{
+				dialog.OnClickButton(0);
+				EngineLoop.RunFrames(5);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("CORGI_CDS_URL", cds);
+				Environment.SetEnvironmentVariable("CORGI_CDN_URL", cdn);
+			}
 
 			Assert.False(CorgiUserInfo.Instance.isHiveAuthGameServerLoginOk);
-			Assert.NotNull(GameObject.Find("Launcher"));
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<GameLauncher>());
 		}
 	}
 }

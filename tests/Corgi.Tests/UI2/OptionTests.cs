@@ -14,42 +14,35 @@ namespace Corgi.Tests.UI2
 		[Fact]
 		public void Options_SetInTheDialog_AreWrittenToTheFile_AndSentToTheServerWithTheUserData()
 		{
+			RepoSpecForBoth();
 			GameServer.User user = SignIn("options");
 			LoadConnectInfo();
 			Singleton<UserDataManager>.Instance.Init(null);
-			Scene(() =>
-			{
-				new GameObject("GNB", typeof(GlobalNavigationManager));
-				OptionDialog options = new GameObject("Options", typeof(OptionDialog)).GetComponent<OptionDialog>();
-				for (int i = 0; i < 3; i++)
-					options.graphicQulityButtons.Add(new GameObject("Quality" + i, typeof(UIToggle)).GetComponent<UIToggle>());
-				for (int i = 0; i < 2; i++)
-					options.frameRateButtons.Add(new GameObject("FrameRate" + i, typeof(UIToggle)).GetComponent<UIToggle>());
-				new GameObject("Dialog", typeof(Dialog));
-				// The prefab wires the slider's change to the dialog.
-				options.bgmSlider = new GameObject("Bgm", typeof(UISlider)).GetComponent<UISlider>();
-				options.bgmSlider.onChange.Add(new EventDelegate(options.OnChangeBGM));
-			});
-			EngineLoop.RunFrames(2);
+			MainScene();
 
-			Find<GlobalNavigationManager>("GNB").OnClickOptionButton();
+			GamePhaseManager.Instance.GetGNB().OnClickOptionButton();
 			OptionDialog dialog = GamePhaseManager.Instance.GetOptionDialog();
 			Assert.True(dialog.IsOpen);
 			Assert.Equal(1f, dialog.bgmSlider.value);
 
+			// The slider reports its change to the dialog; the graphic quality changes too, which
+			// the dialog says needs a word.
 			dialog.bgmSlider.value = 0.25f;
+			dialog.OnClickGraphicOption(1);
 			dialog.Apply();
 			Flush();
 			EngineLoop.RunFrames(10);
 
 			Assert.False(dialog.IsOpen);
+			Assert.Equal("The graphic quality applies from the next start.", GamePhaseManager.Instance.GetDialogUI().MessageLabel.text);
 			Assert.Contains("0.25", File.ReadAllText(Path.Combine(Application.persistentDataPath, "OptionConfig.json")));
 			Singleton<OptionManager>.Destory();
 			Singleton<OptionManager>.Instance.Load();
 			Assert.Equal(0.25f, Singleton<OptionManager>.Instance.OptionValues.bgmVolume);
+			Assert.Equal(1, Singleton<OptionManager>.Instance.OptionValues.graphicQuality);
 
 			// The next sign-in hands the record back, and every section of it is read.
-			Assert.NotNull(user.GameData["option"]);
+			Assert.Equal(1, (int)user.GameData["option"]["graphicQuality"]);
 			Assert.NotNull(user.GameData["tutorial"]);
 			Singleton<UserDataManager>.Destory();
 			Assert.True(Singleton<UserDataManager>.Instance.Init(new JSONObject(GameServer.Server.Json(user.GameData))));
