@@ -1,3 +1,4 @@
+using System.Linq;
 using Corgi.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -6,9 +7,9 @@ using Xunit;
 namespace Corgi.Tests.Guide
 {
 	/// <summary>
-	/// The main screen as its scene holds it (the main scene manager, the navigation bar, the two
-	/// tutorial popups, a tagged world-map button) on the shipped tutorial and guide sheets, for a
-	/// player signed in on the stand-in server.
+	/// The host's main scene (the navigation bar, the two tutorial popups, the tagged world-map
+	/// button) on the shipped tutorial and guide sheets, for a player signed in on the stand-in
+	/// server.
 	/// </summary>
 	public abstract class GuideFixture : Corgi.Tests.UI1.Ui1Fixture
 	{
@@ -20,28 +21,12 @@ namespace Corgi.Tests.Guide
 				RepoSheet(sheet);
 		}
 
+		/// <summary>The host's main scene; its navigation bar's tagged world-map button.</summary>
 		protected void MainScreen()
 		{
-			Scene(() =>
-			{
-				new GameObject("MainSceneManager", typeof(MainSceneManager));
-				new GameObject("Gnb", typeof(GlobalNavigationManager));
-				Popup("TutorialPopup", UIWidgetType.TutorialPopup, TutorialPopupType.Sequencial);
-				Popup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.Instant);
-				MainMenu = new GameObject("MainMenu");
-				WorldmapButton = new GameObject("WorldmapButton", typeof(TutorialObjectTag));
-				WorldmapButton.transform.parent = MainMenu.transform;
-				Wire(WorldmapButton.GetComponent<TutorialObjectTag>(), "_tagName", "MAIN_WORLDMAP_BUTTON");
-			});
-			EngineLoop.RunFrames(2);
-		}
-
-		/// <summary>A tutorial popup with the widget and popup type its prefab sets.</summary>
-		private static void Popup(string name, UIWidgetType widgetType, TutorialPopupType popupType)
-		{
-			TutorialPopupManager popup = new GameObject(name, typeof(TutorialPopupManager)).GetComponent<TutorialPopupManager>();
-			Wire(popup, "_uiWidgetType", widgetType);
-			Wire(popup, "_tutorialPopupType", popupType);
+			MainScene();
+			WorldmapButton = Object.FindObjectsOfType<TutorialObjectTag>().Single(t => t.TagName == "MAIN_WORLDMAP_BUTTON").gameObject;
+			MainMenu = WorldmapButton.transform.parent.gameObject;
 		}
 
 		/// <summary>What LoginPopup does with the sign-in reply's saved game data.</summary>

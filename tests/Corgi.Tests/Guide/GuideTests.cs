@@ -16,17 +16,13 @@ namespace Corgi.Tests.Guide
 		{
 			// A player past the opening chapter.
 			GameServer.User me = SignIn("returner", u => u.GameData = JsonNode.Parse("{\"tutorial\":{\"enable\":true,\"chapter\":10001},\"guide\":[],\"option\":{}}"));
-			MainScreen();
 			LoadUserData(me);
-			GlobalNavigationManager gnb = GamePhaseManager.Instance.GetGNB();
-			gnb.Open();
+			MainScreen();
 			Flush();
-			// The world map's scene manager begins its phase with the navigation bar's start-up queue.
-			GamePhaseManager.Instance.SetEndPhaseHandler(() => gnb.StopCheckingOrderBasedPopup(GamePhaseManager.Instance.GamePhase));
-			GamePhaseManager.Instance.SetBeginPhaseHandler(() => gnb.StartCheckingOrderBasedPopup(GamePhaseManager.Instance.GamePhase));
 			TutorialPopupManager popup = GamePhaseManager.Instance.GetInstantTutorialPopup();
 
-			// Entering the world map before dungeon 11 is cleared: nothing.
+			// Entering the world map (its phase begins with the navigation bar's start-up queue)
+			// before dungeon 11 is cleared: nothing.
 			GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
 			Flush();
 			Assert.False(popup.IsOpen);
@@ -38,7 +34,9 @@ namespace Corgi.Tests.Guide
 			drop.Add(new List<DropItem> { new DropItem { ItemCode = 5001, Stack = 1 } });
 			GuideManager.Instance.AddGuideConditionDungeonClearReward(drop);
 
-			gnb.StartCheckingOrderBasedPopup(EGamePhase.WorldMap);
+			GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
+			Flush();
+			GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
 			EngineLoop.RunFrames(3);
 			Assert.True(popup.IsOpen);
 			Assert.Equal(Text(60001), popup.messageText.text);
@@ -50,7 +48,9 @@ namespace Corgi.Tests.Guide
 			Assert.False(popup.IsOpen);
 
 			// Done and not repeatable: the next visit shows nothing.
-			gnb.StartCheckingOrderBasedPopup(EGamePhase.WorldMap);
+			GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
+			Flush();
+			GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
 			Flush();
 			Assert.False(popup.IsOpen);
 		}

@@ -5,22 +5,18 @@ using Xunit;
 
 namespace Corgi.Tests.Guide
 {
-	/// <summary>The tutorial: the opening chapter a new player gets from the navigation bar's start-up queue.</summary>
+	/// <summary>The tutorial: the opening chapter a new player gets on reaching the main screen.</summary>
 	public class TutorialTests : GuideFixture
 	{
 		[Fact]
 		public void OpeningChapter_RunsItsStepsOnTheMainScreen_ToItsEnd_AndIsSavedDone()
 		{
 			GameServer.User me = SignIn("newcomer");
-			MainScreen();
 			LoadUserData(me);
-			GlobalNavigationManager gnb = GamePhaseManager.Instance.GetGNB();
-			gnb.Open();
+			MainScreen();
+			// The main screen's phase begins with the navigation bar's start-up queue, which starts the chapter.
 			Flush();
 			Assert.True(TutorialManager.Instance.IsForceProgressing);
-
-			gnb.StartCheckingOrderBasedPopup(EGamePhase.MainMenu);
-			EngineLoop.RunFrames(3);
 			TutorialPopupManager popup = GamePhaseManager.Instance.GetTutorialPopup();
 			Assert.True(popup.IsOpen);
 			Assert.Equal(Text(50001), popup.messageText.text);
