@@ -18,8 +18,13 @@ namespace Host
 			MainTimeTable();
 		}
 
+		/// <summary>
+		/// The launcher's kept deep-link receiver (MonoSingleton, kept on load): the OS's message
+		/// with a coupon reaches it by its object's name.
+		/// </summary>
 		private static void LauncherLobby()
 		{
+			Root("DeepLink", typeof(DeepLink));
 		}
 
 		/// <summary>
