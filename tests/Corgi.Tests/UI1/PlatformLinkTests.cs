@@ -66,5 +66,43 @@ namespace Corgi.Tests.UI1
 			Assert.False(CorgiUserInfo.Instance.isHiveAuthGameServerLoginOk);
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<GameLauncher>());
 		}
+
+		[Fact]
+		public void ACouponFromTheDeepLink_IsRedeemedOnce_ThenRefused_AndTheBackKeyClosesTheAnswer()
+		{
+			RepoSpecForBoth();
+			SignIn("coupon");
+			Server.State.Coupons.Add("WELCOME001");
+			CommonModuleDelegate.isLogined = true;
+			CommonModuleDelegate.vid = "vid_coupon";
+			MainScene();
+			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
+			string couponUrl = Environment.GetEnvironmentVariable("CORGI_COUPON_URL");
+			Environment.SetEnvironmentVariable("CORGI_COUPON_URL", Server.BaseUrl.TrimEnd('/'));
+			try
+			{
+				// The OS's message reaches the launcher's receiver by its name; the next phase's
+				// start-up queue sends the coupon and says the answer.
+				GameObject.Find("DeepLink").SendMessage("OnCallbackDeepLink", "WELCOME-001");
+				GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
+				Flush();
+				Assert.Equal("Coupon WELCOME001 is redeemed.", dialog.MessageLabel.text);
+
+				GameObject.Find("DeepLink").SendMessage("OnCallbackDeepLink", "WELCOME-001");
+				GamePhaseManager.Instance.GamePhase = EGamePhase.MainMenu;
+				Flush();
+				Assert.Equal("Coupon WELCOME001 was already used. (202)", dialog.MessageLabel.text);
+				Assert.True(dialog.IsOpen);
+
+				// The back key closes the answer, the popup on top.
+				EngineLoop.PressKey(KeyCode.Escape);
+				Flush();
+				Assert.False(dialog.IsOpen);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("CORGI_COUPON_URL", couponUrl);
+			}
+		}
 	}
 }
