@@ -103,13 +103,16 @@ namespace Host
 	
 		/// <summary>
 		/// The tutorial's two popups (the chapters' sequential one and the guides' instant one, of
-		/// the widget and popup types their prefabs set) and the tagged world-map button of the
-		/// navigation bar that the opening chapter lifts above its cover.
+		/// the widget and popup types their prefabs set), the tagged world-map button of the
+		/// navigation bar that the opening chapter lifts above its cover, and the guide balloons.
 		/// </summary>
 		private static void MainTutorial()
 		{
 			TutorialPopup("TutorialPopup", UIWidgetType.TutorialPopup, TutorialPopupType.Sequencial);
 			TutorialPopup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.Instant);
+			// The balloon a held guided widget shows, and the option dialog's own for its push switches.
+			Root("BalloonGuidePopup", typeof(BalloonGuidePopup));
+			Root("OptionBalloonGuidePopup", typeof(OptionBalloonGuidePopup));
 			GameObject worldmapButton = Child(GameObject.Find("GlobalNavigationManager"), "WorldmapButton", typeof(TutorialObjectTag));
 			Wire(worldmapButton.GetComponent<TutorialObjectTag>(), "_tagName", "MAIN_WORLDMAP_BUTTON");
 		}

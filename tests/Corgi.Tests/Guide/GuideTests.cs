@@ -60,16 +60,14 @@ namespace Corgi.Tests.Guide
 		{
 			RepoSheet("lang_system_ko");
 			RepoSheet("lang_system_en");
-			Scene(() =>
-			{
-				new GameObject("Balloon", typeof(BalloonGuidePopup));
-				GameObject armor = new GameObject("ArmorStat", typeof(BalloonGuideOwner));
-				armor.GetComponent<BalloonGuideOwner>().balloonGuideKeyList.Add("Armor");
-				armor.GetComponent<BalloonGuideOwner>().OwnerLabelList.Add(new GameObject("ArmorLabel", typeof(UILabel)).GetComponent<UILabel>());
-			});
+			SignIn("holder");
+			MainScene();
+			// A stat of the hero info's stat viewer, as its prefab holds it: a guided widget (with its collider) and its label.
+			GameObject owner = new GameObject("ArmorStat", typeof(BoxCollider), typeof(BalloonGuideOwner));
+			owner.GetComponent<BalloonGuideOwner>().balloonGuideKeyList.Add("Armor");
+			owner.GetComponent<BalloonGuideOwner>().OwnerLabelList.Add(new GameObject("ArmorLabel", typeof(UILabel)).GetComponent<UILabel>());
 			EngineLoop.RunFrames(2);
 			BalloonGuidePopup balloon = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.BalloonGuidePopup) as BalloonGuidePopup;
-			GameObject owner = GameObject.Find("ArmorStat");
 			UILabel label = GameObject.Find("ArmorLabel").GetComponent<UILabel>();
 			label.color = Color.white;
 
