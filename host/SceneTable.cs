@@ -52,7 +52,7 @@ namespace Host
 				Wire(unified.GetComponent<UnifiedSceneManager>(), "_sceneObjects", views);
 				// The hero models shown on the main menu (a registered widget).
 				Root("CharacterModelSet", typeof(CharacterModelSet));
-				// The message box the main scene's screens show (GetDialogUI).
+				// The message dialog of the scene's screens (GetDialogUI, a registered widget).
 				Root("Dialog", typeof(Dialog));
 				// Kept across scenes from here on (MonoSingleton): the loading door, covers and
 				// epilogue popups; the worldmap.
@@ -70,6 +70,7 @@ namespace Host
 				GameObject combat = Root("CombatSceneManager", typeof(CombatSceneManager));
 				CombatScene(combat);
 				CombatRaids(combat);
+				CombatSocial(combat);
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.LOADING, () =>
 			{

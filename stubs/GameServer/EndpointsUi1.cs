@@ -63,6 +63,9 @@ namespace GameServer
 			SigninResult += (user, result) =>
 			{
 				SeedAccount(user);
+				// The reply's user was copied before a first sign-in seeded the account.
+				foreach (string resource in new[] { "gold", "gem", "fp" })
+					result["user"][resource] = user.Doc[resource] == null ? null : user.Doc[resource].DeepClone();
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
 				// The dungeons this account has cleared (Player.LoadDungeonProcess).
@@ -93,8 +96,8 @@ namespace GameServer
 		// ---- the account -------------------------------------------------------------------
 
 		/// <summary>
-		/// The first sign-in gives the objects of the initInfo table (objectType character / item /
-		/// gold / gem, objectId the code or the amount).
+		/// The first sign-in gives the objects of the initInfo table (objectType character / relic /
+		/// an item type / gold / gem, objectId the code or the amount).
 		/// </summary>
 		private void SeedAccount(User user)
 		{
@@ -110,6 +113,8 @@ namespace GameServer
 					AddCharacter(user, id);
 				else if (type == "gold" || type == "gem" || type == "fp")
 					user.Doc[type] = IntOf(user.Doc, type) + (int)id;
+				else if (type == "relic")
+					AddRelic(user, id);
 				else if (type != null)
 					AddItem(user, type, id, 1);
 			}
@@ -997,6 +1002,17 @@ namespace GameServer
 			});
 
 			Game("user/checkBroadcasting", call => new JsonObject { ["broadcasting"] = State.Broadcasts.DeepClone() });
+
+			// The operators' console: an announcement (BroadcastType.AdminText = 1) in one language
+			// (the client's text language, "en" when none is given) to everybody.
+			Game("admin/broadcast", call =>
+			{
+				if (string.IsNullOrEmpty(call.Str("message")))
+					throw new GameError("invalidParameter", "message");
+				JsonObject announcement = new JsonObject { ["bcId"] = State.NewId(), ["bcCode"] = 1, ["repeat"] = false, ["bcMessage"] = call.Str("message"), ["lang"] = call.Str("lang") ?? "en" };
+				State.Broadcasts.Add(announcement);
+				return new JsonObject { ["broadcast"] = announcement.DeepClone() };
+			}, auth: false);
 
 			Game("user/changeNickname", call =>
 			{
