@@ -8,7 +8,7 @@ namespace Corgi.Tests.Guide
 {
 	/// <summary>
 	/// The host's main scene (the navigation bar, the two tutorial popups, the tagged world-map
-	/// button) on the shipped tutorial and guide sheets, for a player signed in on the stand-in
+	/// button) on the repository's data set, for a player signed in on the stand-in
 	/// server.
 	/// </summary>
 	public abstract class GuideFixture : Corgi.Tests.UI1.Ui1Fixture
@@ -17,8 +17,7 @@ namespace Corgi.Tests.Guide
 
 		protected GuideFixture()
 		{
-			foreach (string sheet in new[] { "configInfo", "tutorialInfo", "instantTutorialInfo", "guideInfo", "lang_tutorialInfo_ko", "lang_tutorialInfo_en" })
-				RepoSheet(sheet);
+			RepoSpecForBoth();
 		}
 
 		/// <summary>The host's main scene; its navigation bar's tagged world-map button.</summary>

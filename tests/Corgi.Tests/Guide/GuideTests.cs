@@ -58,8 +58,6 @@ namespace Corgi.Tests.Guide
 		[Fact]
 		public void HoldingAGuidedWidget_ShowsItsBalloon_AndLettingGoHidesIt()
 		{
-			RepoSheet("lang_system_ko");
-			RepoSheet("lang_system_en");
 			SignIn("holder");
 			MainScene();
 			// A stat of the hero info's stat viewer, as its prefab holds it: a guided widget (with its collider) and its label.

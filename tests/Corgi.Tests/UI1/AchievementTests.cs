@@ -26,6 +26,8 @@ namespace Corgi.Tests.UI1
 				u.Feats.Add(new JsonObject { ["featId"] = "f1", ["userId"] = u.UserId, ["featCode"] = 1, ["accomplishTime"] = "2024-05-01T00:00:00Z" });
 			});
 			MainScene();
+			// The main screen's start-up popups (the day's login reward) come first.
+			Flush();
 			int gold = (int)user.Doc["gold"];
 
 			// The first day signed in accomplished the first step of the days-played achievement.
