@@ -54,6 +54,10 @@ namespace Host
 			manager.TabInfoList = tabs;
 			manager.abyssSlotItemBase = abyssRow;
 
+			// What the navigation bar's start-up queue shows of a title or a step won.
+			Root("FeatsAccomplishDialog", typeof(FeatsAccomplishDialog));
+			Root("AchievementAccomplishDialog", typeof(AchievementAccomplishDialog));
+
 			GameObject rankerRow = Root("RankerRow", typeof(RankInfoScrollItem));
 			GameObject rankList = Root("AchievementRankListDialog", typeof(AchievementRankListDialog));
 			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Child(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());

@@ -313,7 +313,12 @@ namespace GameServer
 				JsonObject reward = DungeonReward(call.User, dungeon, 1.0);
 				long code = LongOf(dungeon, "dungeonCode");
 				if (!State.Users.Values.Any(u => u.ClearedDungeons.Contains(code)))
+				{
 					BroadcastFirstClear(call.User, code);
+					JsonArray feats = WinFirstClearFeats(call.User);
+					if (feats.Count > 0)
+						reward["feats"] = feats;
+				}
 				call.User.ClearedDungeons.Add(code);
 				RecordDungeonTurns(call.User, code, call.Int("turnCount"));
 				reward["timeElasped"] = NowMillis() - LongOf(dungeon, "startTimestamp");
@@ -349,6 +354,19 @@ namespace GameServer
 		/// The first account on the server to clear a dungeon is announced to everybody
 		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting).
 		/// </summary>
+		/// <summary>The titles (featInfo rows of featType "firstClear") that the server's first clear of a dungeon wins, each once an account.</summary>
+		private JsonArray WinFirstClearFeats(User user)
+		{
+			JsonArray won = new JsonArray();
+			foreach (JsonNode row in Sheet("featInfo").Where(r => StrOf(r, "featType") == "firstClear" && !user.Feats.OfType<JsonObject>().Any(f => LongOf(f, "featCode") == LongOf(r, "code"))).ToList())
+			{
+				JsonObject feat = new JsonObject { ["featId"] = State.NewId(), ["userId"] = user.UserId, ["featCode"] = LongOf(row, "code"), ["accomplishTime"] = DateTime.UtcNow.ToString("o") };
+				user.Feats.Add(feat);
+				won.Add(feat.DeepClone());
+			}
+			return won;
+		}
+
 		private void BroadcastFirstClear(User user, long dungeonCode)
 		{
 			JsonNode row = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
