@@ -23,7 +23,7 @@ namespace Corgi.Tests.Heroes
 			RepoSpecForBoth();
 			Sheet("rankingInfo", "[{\"code\":102,\"name\":\"raid\",\"ranking\":\"raid\",\"rankingReward\":\"\"}]");
 			Sheet("tierDungeonGroupInfo", "[{\"code\":301,\"dungeon\":[2201,2202],\"ranking\":\"score\",\"mapId\":1}]");
-			Texts("gameDataString", "FirstRank", "1st", "rankRanking", "th", "rankFloor", "{0}F", "rankTypeScore", "score");
+			Texts("gameDataString", "rankFloor", "{0}F", "rankTypeScore", "score");
 			return SignIn("alice", u =>
 			{
 				GameServer.User bob = Server.NewUser("bob");
@@ -53,7 +53,7 @@ namespace Corgi.Tests.Heroes
 			RankingScrollItem[] rows = rankTab.tableList.GetComponentsInChildren<RankingScrollItem>(true);
 			Assert.Equal(2, rows.Length);
 			Assert.EndsWith("1st[-] bob", rows[0].firstRankerNameLabel.text);
-			Assert.Equal("2th", rows[0].userRankLabel.text);
+			Assert.Equal("2 place", rows[0].userRankLabel.text);
 			Assert.EndsWith("1st[-] bob", rows[1].firstRankerNameLabel.text);
 			RankingScrollItem[] weekly = rankTab.subtableList.GetComponentsInChildren<RankingScrollItem>(true);
 			Assert.Equal(2, weekly.Length);

@@ -17,7 +17,6 @@ namespace Corgi.Tests.Social
 			// The window opens on its achievements tab (the data set's achievements).
 			RepoSpecForBoth();
 			Texts("heroicDungeonInfo", "heroicDungeonInfo_name_2101", "Goblin Keep");
-			Texts("gameDataString", "FirstRank", "1st", "rankRanking", "th");
 			GameServer.User me = SignIn("alice", u =>
 			{
 				// Who cleared the heroic dungeon in how few turns so far.
@@ -37,7 +36,7 @@ namespace Corgi.Tests.Social
 			Assert.Single(rows);
 			Assert.Contains("Goblin Keep", rows[0].dungeonNameLabel.text);
 			Assert.EndsWith("1st[-] bob", rows[0].firstRankerNameLabel.text);
-			Assert.Equal("2th", rows[0].userRankLabel.text);
+			Assert.Equal("2 place", rows[0].userRankLabel.text);
 		}
 	}
 }
