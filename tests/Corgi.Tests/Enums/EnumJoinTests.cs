@@ -26,7 +26,7 @@ namespace Corgi.Tests.Enums
 			TestWorld.LoadRepoSpec();
 			Singleton<DungeonManager>.Instance.OnDestroy();
 			Player.Destory();
-			JSONObject gameData = new JSONObject("{\"user\":{\"userId\":\"user1\",\"nickname\":\"tester\"},\"characters\":[{\"characterId\":\"c1\",\"characterCode\":1,\"level\":10}],\"relics\":[],\"friends\":[],\"friendsRequested\":[],\"purchaseHistory\":[],\"skillBooks\":[]}");
+			JSONObject gameData = new JSONObject("{\"user\":{\"userId\":\"user1\",\"nickname\":\"tester\",\"vip\":0},\"characters\":[{\"characterId\":\"c1\",\"characterCode\":1,\"level\":10}],\"relics\":[],\"friends\":[],\"friendsRequested\":[],\"purchaseHistory\":[],\"skillBooks\":[]}");
 			Assert.True(Player.Instance.Load(gameData));
 
 			DungeonManager dm = DungeonManager.Instance;

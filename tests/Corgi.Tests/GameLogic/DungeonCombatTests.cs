@@ -40,6 +40,7 @@ namespace Corgi.Tests.GameLogic
 			JSONObject user = new JSONObject();
 			user.AddField("userId", "user1");
 			user.AddField("nickname", "tester");
+			user.AddField("vip", 0);
 			gameData.AddField("user", user);
 			JSONObject chars = new JSONObject(JSONObject.Type.ARRAY);
 			foreach (var c in characters)
