@@ -14,41 +14,58 @@ namespace Host
 			MainAchievements();
 			MainOptions();
 			MainTutorial();
+			MainVip(unified);
+			MainTimeTable();
 		}
 
+		/// <summary>
+		/// The launcher's kept deep-link receiver (MonoSingleton, kept on load): the OS's message
+		/// with a coupon reaches it by its object's name.
+		/// </summary>
 		private static void LauncherLobby()
 		{
+			Root("DeepLink", typeof(DeepLink));
 		}
 
 		/// <summary>
 		/// The achievement window (GNB achievement button, VIP panel): its titles, achievements and
-		/// ranking tabs, each a page with a list and the row the list is made of; the ranking tab
-		/// lists into two tables (the dungeons, the weekly rankings) and takes its abyss row from
-		/// its own template. A ranking row opens the rank list dialog.
+		/// ranking tabs, each a page with a list and the row prefab the list is made of (wired, as a
+		/// prefab is, before the window hides it); the ranking tab lists into two tables (the
+		/// dungeons, the weekly rankings) and takes its abyss row from a prefab of its own. A ranking
+		/// row opens the rank list dialog.
 		/// </summary>
 		private static void MainAchievements()
 		{
+			GameObject featRow = Root("FeatRow", typeof(FeatScrollItem));
+			GameObject achievementRow = Root("AchievementRow", typeof(AchievementScrollItem));
+			GameObject rankingRow = Root("RankingRow", typeof(RankingScrollItem));
+			GameObject abyssRow = Root("AbyssRow", typeof(RankingScrollItem));
 			GameObject window = Root("AchievementPopup");
 			List<AchievementPopupManager.AchievementTabInfo> tabs = new List<AchievementPopupManager.AchievementTabInfo>
 			{
-				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Feat, typeof(FeatScrollItem)),
-				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Achievement, typeof(AchievementScrollItem)),
-				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Ranking, typeof(RankingScrollItem)),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Feat, featRow),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Achievement, achievementRow),
+				AchievementTab(window, AchievementPopupManager.AchievementTabMenu.Ranking, rankingRow),
 			};
 			AchievementPopupManager.AchievementTabInfo ranking = tabs[2];
 			ranking.tableList = Child(ranking.scrollView.gameObject, "RankTable", typeof(UITable)).GetComponent<UITable>();
 			ranking.subtableList = Child(ranking.scrollView.gameObject, "WeeklyTable", typeof(UITable)).GetComponent<UITable>();
 			AchievementPopupManager manager = window.AddComponent<AchievementPopupManager>();
 			manager.TabInfoList = tabs;
-			manager.abyssSlotItemBase = Child(ranking.tabPage, "AbyssRow", typeof(RankingScrollItem));
+			manager.abyssSlotItemBase = abyssRow;
 
+			// What the navigation bar's start-up queue shows of a title or a step won.
+			Root("FeatsAccomplishDialog", typeof(FeatsAccomplishDialog));
+			Root("AchievementAccomplishDialog", typeof(AchievementAccomplishDialog));
+
+			GameObject rankerRow = Root("RankerRow", typeof(RankInfoScrollItem));
 			GameObject rankList = Root("AchievementRankListDialog", typeof(AchievementRankListDialog));
 			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Child(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());
-			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", Child(rankList, "RankerRow", typeof(RankInfoScrollItem)));
+			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", rankerRow);
 		}
 
-		/// <summary>A tab of the achievement window: its page, list, row template and tab button (label and sprite as the prefab wires them).</summary>
-		private static AchievementPopupManager.AchievementTabInfo AchievementTab(GameObject window, AchievementPopupManager.AchievementTabMenu type, Type row)
+		/// <summary>A tab of the achievement window: its page, list, row prefab and tab button (label and sprite as the prefab wires them).</summary>
+		private static AchievementPopupManager.AchievementTabInfo AchievementTab(GameObject window, AchievementPopupManager.AchievementTabMenu type, GameObject row)
 		{
 			GameObject page = Child(window, type + "Page");
 			GameObject list = Child(page, type + "List", typeof(UIPanel), typeof(UIScrollView));
@@ -61,7 +78,7 @@ namespace Host
 				tabPage = page,
 				scrollView = list.GetComponent<UIScrollView>(),
 				wrapContents = Child(list, type + "Wrap", typeof(UIWrapContent)).GetComponent<UIWrapContent>(),
-				slotItemBase = Child(page, type + "Row", row),
+				slotItemBase = row,
 				tabButton = button,
 			};
 		}
@@ -90,13 +107,16 @@ namespace Host
 	
 		/// <summary>
 		/// The tutorial's two popups (the chapters' sequential one and the guides' instant one, of
-		/// the widget and popup types their prefabs set) and the tagged world-map button of the
-		/// navigation bar that the opening chapter lifts above its cover.
+		/// the widget and popup types their prefabs set), the tagged world-map button of the
+		/// navigation bar that the opening chapter lifts above its cover, and the guide balloons.
 		/// </summary>
 		private static void MainTutorial()
 		{
 			TutorialPopup("TutorialPopup", UIWidgetType.TutorialPopup, TutorialPopupType.Sequencial);
 			TutorialPopup("InstantTutorialPopup", UIWidgetType.InstantTutorialPopup, TutorialPopupType.Instant);
+			// The balloon a held guided widget shows, and the option dialog's own for its push switches.
+			Root("BalloonGuidePopup", typeof(BalloonGuidePopup));
+			Root("OptionBalloonGuidePopup", typeof(OptionBalloonGuidePopup));
 			GameObject worldmapButton = Child(GameObject.Find("GlobalNavigationManager"), "WorldmapButton", typeof(TutorialObjectTag));
 			Wire(worldmapButton.GetComponent<TutorialObjectTag>(), "_tagName", "MAIN_WORLDMAP_BUTTON");
 		}
@@ -106,6 +126,60 @@ namespace Host
 			TutorialPopupManager popup = Root(name, typeof(TutorialPopupManager)).GetComponent<TutorialPopupManager>();
 			Wire(popup, "_uiWidgetType", widgetType);
 			Wire(popup, "_tutorialPopupType", popupType);
+		}
+
+		/// <summary>
+		/// The main view's VIP panel, wired as its prefab is (the main view hides it before it
+		/// wakes): the player's name, VIP rank and bar, title and its badges, and the status
+		/// message input, whose label shows the message. The VIP detail dialog it opens.
+		/// </summary>
+		private static void MainVip(GameObject unified)
+		{
+			GameObject main = unified.transform.Find("Main").gameObject;
+			VIPPanel panel = Child(main, "VIPPanel", typeof(VIPPanel)).GetComponent<VIPPanel>();
+			panel.userNameLabel = Child(panel.gameObject, "UserName", typeof(UILabel)).GetComponent<UILabel>();
+			panel.vipNameLabel = Child(panel.gameObject, "VipName", typeof(UILabel)).GetComponent<UILabel>();
+			panel.vipBar = Child(panel.gameObject, "VipBar", typeof(UISprite)).GetComponent<UISprite>();
+			panel.vipBackground = Child(panel.gameObject, "VipBackground", typeof(UISprite)).GetComponent<UISprite>();
+			panel.featTitleLabel = Child(panel.gameObject, "FeatTitle", typeof(UILabel)).GetComponent<UILabel>();
+			panel.featFlagSprite = Child(panel.gameObject, "FeatFlag", typeof(UISprite)).GetComponent<UISprite>();
+			panel.featIconSprite = Child(panel.gameObject, "FeatIcon", typeof(UISprite)).GetComponent<UISprite>();
+			panel.inputStatusMsg = Child(panel.gameObject, "StatusMsgInput", typeof(UIInput)).GetComponent<UIInput>();
+			panel.inputStatusMsg.label = Child(panel.inputStatusMsg.gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
+			main.GetComponent<MainSceneManager>().vipPanel = panel;
+			Root("VIPDetailInfoDialog", typeof(VIPDetailInfoDialog));
+		}
+
+		/// <summary>
+		/// The periodic dungeons' timetable (the world map's dungeon list opens it): the guerilla and
+		/// material panels, each six time labels and four days of six cells (a label and a pin).
+		/// </summary>
+		private static void MainTimeTable()
+		{
+			GameObject go = Root("TimeTableDialog", typeof(TimeTableDialog));
+			TimeTableDialog dialog = go.GetComponent<TimeTableDialog>();
+			dialog.guerillaPanel = TimeTablePanel(go, "GuerillaPanel");
+			dialog.materialPanel = TimeTablePanel(go, "MaterialPanel");
+		}
+
+		private static TimeTableSubPanel TimeTablePanel(GameObject dialog, string name)
+		{
+			TimeTableSubPanel panel = Child(dialog, name, typeof(TimeTableSubPanel)).GetComponent<TimeTableSubPanel>();
+			for (int i = 0; i < panel.TableTimeLabel.Length; i++)
+				panel.TableTimeLabel[i] = Child(panel.gameObject, "Time" + i, typeof(UILabel)).GetComponent<UILabel>();
+			for (int day = 0; day < panel.TimeTableDayList.Length; day++)
+			{
+				TimeTableDay column = Child(panel.gameObject, "Day" + day, typeof(TimeTableDay)).GetComponent<TimeTableDay>();
+				for (int i = 0; i < column.SubjectList.Length; i++)
+				{
+					TimeTableContents cell = Child(column.gameObject, "Cell" + i, typeof(TimeTableContents)).GetComponent<TimeTableContents>();
+					cell.SubjectLabel = Child(cell.gameObject, "Subject", typeof(UILabel)).GetComponent<UILabel>();
+					cell.PinObject = Child(cell.gameObject, "Pin");
+					column.SubjectList[i] = cell;
+				}
+				panel.TimeTableDayList[day] = column;
+			}
+			return panel;
 		}
 	}
 }
