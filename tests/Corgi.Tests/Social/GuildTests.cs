@@ -40,7 +40,7 @@ namespace Corgi.Tests.Social
 			Assert.True(home.NoGuildUserPopup.activeSelf);
 			// The founding dungeon (guildConfig guildFoundConditionDungeonCode) is cleared, as a won
 			// combat's result marks it: the guild page, shown again, opens founding.
-			Player.Instance.UpdateDungeonProcess(11);
+			Player.Instance.UpdateDungeonProcess(13);
 			home.SetMyGuild();
 			Assert.True(home.GuildCreateButton.isEnabled);
 
