@@ -23,7 +23,7 @@ namespace Corgi.Tests.Social
 			Assert.False(home.GuildUserPopup.activeSelf);
 			Assert.False(home.OtherGuild.activeSelf);
 			Assert.False(home.GuildCreateButton.isEnabled);
-			Assert.Contains("Clear Forest of Trials to found a guild.", home.GuildCreateInfo.text);
+			Assert.Contains("Clear Goblin Camp to found a guild.", home.GuildCreateInfo.text);
 		}
 
 		[Fact]
