@@ -6,7 +6,7 @@ using Corgi.UI;
 
 namespace Host
 {
-	/// <summary>The scenes' social area: the guild home, the social popup (friends, mail), the chat popup, the comment board.</summary>
+	/// <summary>The scenes' social area: the guild home and its dialogs, the social popup (friends, mail), the guild chat, a friend's home, the comment board, the start-up queue's attendance and the system-message banner.</summary>
 	public static partial class SceneTable
 	{
 		private static void MainSocial(GameObject unified)
@@ -106,6 +106,18 @@ namespace Host
 				info.guildAchievePopup.achieveCategoryTab[i] = Holder<UIToggle>(info.guildAchievePopup.gameObject, "Category" + i);
 			}
 			info.guildStudyPopup = Holder<GuildStudyPopup>(info.GuildInfoTabList[2], "Study");
+			// A page of six benefits, cloned a page per six benefits.
+			info.guildStudyPopup.studyPageRoot = Holder<UIGrid>(info.guildStudyPopup.gameObject, "Pages");
+			GuildStudySubjectPage studyPage = Holder<GuildStudySubjectPage>(info.guildStudyPopup.gameObject, "Page");
+			for (int i = 0; i < 6; i++)
+			{
+				GuildStudySubject benefit = studyPage.subjectList[i] = Holder<GuildStudySubject>(studyPage.gameObject, "Benefit" + i);
+				benefit.level = Holder<UILabel>(benefit.gameObject, "Level");
+				benefit.name = Holder<UILabel>(benefit.gameObject, "Name");
+				benefit.effect = Holder<UILabel>(benefit.gameObject, "Effect");
+			}
+			studyPage.gameObject.SetActive(false);
+			info.guildStudyPopup.studyPagePrefab = studyPage.gameObject;
 
 			GuildSettingDialog setting = Holder<GuildSettingDialog>(null, "GuildSettingDialog");
 			for (int i = 0; i < 3; i++)
@@ -118,10 +130,15 @@ namespace Host
 			GuildMissionDialog missions = Holder<GuildMissionDialog>(null, "GuildMissionDialog");
 			missions.UserMissionRoot = Holder<UIGrid>(missions.gameObject, "PersonalMissions");
 			missions.GuildMissionRoot = Holder<UIGrid>(missions.gameObject, "GuildMissions");
-			missions.UserMissionPrefab = Child(missions.gameObject, "PersonalMissionRow", typeof(UserMissionPrefab));
-			missions.UserMissionPrefab.GetComponent<UserMissionPrefab>().Owner = missions;
-			missions.GuildMissionPrefab = Child(missions.gameObject, "GuildMissionRow", typeof(GuildMissionPrefab));
-			missions.GuildMissionPrefab.GetComponent<GuildMissionPrefab>().Owner = missions;
+			// The mission rows, each with its steps' dots.
+			UserMissionPrefab personalRow = Holder<UserMissionPrefab>(missions.gameObject, "PersonalMissionRow");
+			personalRow.Owner = missions;
+			personalRow.missionNavi = MissionNavi(personalRow.gameObject);
+			missions.UserMissionPrefab = personalRow.gameObject;
+			GuildMissionPrefab guildRow = Holder<GuildMissionPrefab>(missions.gameObject, "GuildMissionRow");
+			guildRow.Owner = missions;
+			guildRow.missionNavi = MissionNavi(guildRow.gameObject);
+			missions.GuildMissionPrefab = guildRow.gameObject;
 			missions.missionDetailPopup = Holder<MissionDetailPopup>(missions.gameObject, "MissionDetail");
 			missions.missionDetailPopup.owner = missions;
 
@@ -161,6 +178,8 @@ namespace Host
 		/// </summary>
 		private static void FriendHome()
 		{
+			// A friend row's portrait asks for the player's page only where the friend info box is.
+			Root("FriendInfoDialog", typeof(FriendInfoDialog));
 			FriendHomeDialog home = Holder<FriendHomeDialog>(null, "FriendHomeDialog");
 			home.characterSelectPanel = Holder<CharacterSelectSlotListPanel>(home.gameObject, "Heroes");
 			home.characterSelectPanel.baseSlot = Holder<CharacterSelectSlot>(home.characterSelectPanel.gameObject, "HeroSlot");
@@ -216,6 +235,15 @@ namespace Host
 			social.TabInfoList.Add(Tab(eSocialTabMenu.eSocialTab_MailBox, mailPage, social.mailScrollList.baseSlot.gameObject));
 
 			social.addFriendPopup = Child(root, "AddFriendPopup", typeof(AddFriendPopup)).GetComponent<AddFriendPopup>();
+		}
+
+		/// <summary>A mission row's step dots.</summary>
+		private static GuildMissionNavi MissionNavi(GameObject row)
+		{
+			GuildMissionNavi navi = Holder<GuildMissionNavi>(row, "Steps");
+			for (int i = 0; i < navi.DotList.Length; i++)
+				navi.DotList[i] = Holder<UISprite>(navi.gameObject, "Dot" + i);
+			return navi;
 		}
 
 		/// <summary>A child (a root when parent is null) holding T and the other components; T is returned.</summary>

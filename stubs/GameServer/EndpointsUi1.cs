@@ -328,7 +328,12 @@ namespace GameServer
 				JsonObject reward = DungeonReward(call.User, dungeon, 1.0);
 				long code = LongOf(dungeon, "dungeonCode");
 				if (!State.Users.Values.Any(u => u.ClearedDungeons.Contains(code)))
+				{
 					BroadcastFirstClear(call.User, code);
+					JsonArray feats = WinFirstClearFeats(call.User);
+					if (feats.Count > 0)
+						reward["feats"] = feats;
+				}
 				call.User.ClearedDungeons.Add(code);
 				RecordDungeonTurns(call.User, code, call.Int("turnCount"));
 				reward["timeElasped"] = NowMillis() - LongOf(dungeon, "startTimestamp");
@@ -337,12 +342,13 @@ namespace GameServer
 				return reward;
 			});
 
-			// Given up: the share of the reward of the stages passed.
+			// Given up: the share of the reward of the stages passed (stageNumber is the 1-based
+			// stage the party is on, as the result dialog counts it).
 			Game("dungeon/giveup", call =>
 			{
 				JsonObject dungeon = CurrentDungeon(call.User, call.Str("dungeonId"));
 				int stageCount = Math.Max(1, IntOf(dungeon, "stageCount"));
-				JsonObject reward = DungeonReward(call.User, dungeon, Math.Min(stageCount, Math.Max(0, call.Int("stageNumber"))) / (double)stageCount);
+				JsonObject reward = DungeonReward(call.User, dungeon, Math.Min(stageCount, Math.Max(0, call.Int("stageNumber") - 1)) / (double)stageCount);
 				call.User.Dungeon = null;
 				return reward;
 			});
@@ -364,6 +370,19 @@ namespace GameServer
 		/// The first account on the server to clear a dungeon is announced to everybody
 		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting).
 		/// </summary>
+		/// <summary>The titles (featInfo rows of featType "firstClear") that the server's first clear of a dungeon wins, each once an account.</summary>
+		private JsonArray WinFirstClearFeats(User user)
+		{
+			JsonArray won = new JsonArray();
+			foreach (JsonNode row in Sheet("featInfo").Where(r => StrOf(r, "featType") == "firstClear" && !user.Feats.OfType<JsonObject>().Any(f => LongOf(f, "featCode") == LongOf(r, "code"))).ToList())
+			{
+				JsonObject feat = new JsonObject { ["featId"] = State.NewId(), ["userId"] = user.UserId, ["featCode"] = LongOf(row, "code"), ["accomplishTime"] = DateTime.UtcNow.ToString("o") };
+				user.Feats.Add(feat);
+				won.Add(feat.DeepClone());
+			}
+			return won;
+		}
+
 		private void BroadcastFirstClear(User user, long dungeonCode)
 		{
 			JsonNode row = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
@@ -1089,21 +1108,10 @@ namespace GameServer
 				if (who == null)
 					throw new GameError("userNotExists", call.Str("userId"));
 				SeedAccount(who);
-				// Another player's heroes are read as friend heroes: each skill slot as the book's
-				// skill code and level (null for an empty slot).
-				JsonArray characters = (JsonArray)who.Characters.DeepClone();
-				foreach (JsonObject character in characters.OfType<JsonObject>())
-					for (int i = 0; i < 3; i++)
-						if (!character.ContainsKey("skill" + i + "Code"))
-						{
-							JsonObject book = who.SkillBooks.OfType<JsonObject>().FirstOrDefault(b => StrOf(b, "skillBookId") == StrOf(character, "skill" + i));
-							character["skill" + i + "Code"] = book == null ? null : LongOf(book, "itemCode");
-							character["skill" + i + "Level"] = book == null ? null : IntOf(book, "level");
-						}
 				return new JsonObject
 				{
 					["user"] = who.Doc.DeepClone(),
-					["characters"] = characters,
+					["characters"] = new JsonArray(who.Characters.OfType<JsonObject>().Select(c => (JsonNode)FriendHero(who, c)).ToArray()),
 					["items"] = who.Items.DeepClone(),
 					["feats"] = who.Feats.DeepClone(),
 				};
@@ -1381,6 +1389,23 @@ namespace GameServer
 				FindGuild(call.Str("guildId"));
 				return new JsonObject { ["contributeMissions"] = new JsonArray(), ["guildMissions"] = new JsonArray(), ["guildPersonalMissions"] = call.User.GuildId == call.Str("guildId") ? PersonalMissionEntries(call.User) : new JsonArray() };
 			});
+		}
+
+		/// <summary>
+		/// Another player's hero as the client reads a friend's (his page, a partner): each skill
+		/// slot as the book's skill code and level (null for an empty slot).
+		/// </summary>
+		private static JsonObject FriendHero(User who, JsonObject hero)
+		{
+			JsonObject character = (JsonObject)hero.DeepClone();
+			for (int i = 0; i < 3; i++)
+				if (!character.ContainsKey("skill" + i + "Code"))
+				{
+					JsonObject book = who.SkillBooks.OfType<JsonObject>().FirstOrDefault(b => StrOf(b, "skillBookId") == StrOf(character, "skill" + i));
+					character["skill" + i + "Code"] = book == null ? null : LongOf(book, "itemCode");
+					character["skill" + i + "Level"] = book == null ? null : IntOf(book, "level");
+				}
+			return character;
 		}
 
 		/// <summary>The client sends names and texts Base64 (UTF-8) encoded; plain text passes as it is.</summary>
