@@ -56,7 +56,9 @@ namespace Host
 				equips.slotList.Add(Child(equips.gameObject, ((EquipType)i).ToString(), typeof(InventorySlot)).GetComponent<InventorySlot>());
 			Part<InventorySlot>(equips, "relicSlot");
 
+			// The bag: shown with the view (its handle slides it out).
 			InventoryPopup bag = Part<InventoryPopup>(heroes, "inventoryPopup");
+			Wire(bag, "showOnStart", true);
 			Bag(bag, "inventoryPanel");
 		}
 

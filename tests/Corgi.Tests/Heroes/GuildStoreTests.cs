@@ -16,15 +16,20 @@ namespace Corgi.Tests.Heroes
 			GameServer.User me = NewAccount("buyer");
 			int gold = (int)me.Doc["gold"];
 			FoundGuild("Corgis");
-			// The next start of the game: the member's contribution level comes with the sign-in.
-			Become(me);
+			// A founder's contribution level comes with the next sign-in, or with a reward of the guild: an
+			// equipment enhanced (as equip/enhance counts it), the personal mission's reward taken.
+			Server.GuildPersonalMissionProgress(me, "EquipEnhanceCount", 1);
+			GuildMainPanel.instance.OnClickGuildMissionButton();
 			Flush();
+			GamePhaseManager.Instance.GetGuildMissionDialog().UserMissionRoot.GetComponentsInChildren<UserMissionPrefab>().Single().OnClickRewardButton();
+			Flush();
+			GamePhaseManager.Instance.GetGuildMissionDialog().Close();
 
 			GuildMainPanel.instance.OnClickGuildShopButton();
 			Flush();
 			GuildShopDialog shop = GamePhaseManager.Instance.GetGuildShopDialog();
 			Assert.True(shop.IsOpen);
-			// The store level (benefit 401) is open to the member: three dust for 300 gold, once a day.
+			// The store's first level (benefit 401) is open to the member: three dust for 300 gold, once a day.
 			GuildShopItemPrefab dust = shop.ShopList[1].gridRoot.GetComponentsInChildren<GuildShopItemPrefab>().Single(r => r._cachedShopInfo.code == 21);
 			Assert.False(dust.CoverObj.gameObject.activeSelf);
 
@@ -32,9 +37,9 @@ namespace Corgi.Tests.Heroes
 			shop.ItemDetailPopup.OnClickBuyButton();
 			Flush();
 
-			// The guild's founding (1000) and the dust (300).
-			Assert.Equal(gold - 1300, (int)me.Doc["gold"]);
-			Assert.Equal(gold - 1300, Player.Instance.Gold);
+			// The guild's founding (1000), the mission's reward (100) and the dust (300).
+			Assert.Equal(gold - 1200, (int)me.Doc["gold"]);
+			Assert.Equal(gold - 1200, Player.Instance.Gold);
 			Assert.Equal(5, Player.Instance.Inventory.GetInventoryItemCount(5001));
 			GuildPersonalItem bought = GuildManager.Instance.GuildStoreInfo.guildPersonalItem.Single();
 			Assert.Equal(21, bought.guildStoreCode);
@@ -44,7 +49,7 @@ namespace Corgi.Tests.Heroes
 			// Once a day: a second purchase is refused.
 			shop.ItemDetailPopup.OnClickBuyButton();
 			Flush();
-			Assert.Equal(gold - 1300, (int)me.Doc["gold"]);
+			Assert.Equal(gold - 1200, (int)me.Doc["gold"]);
 			Assert.Equal(5, Player.Instance.Inventory.GetInventoryItemCount(5001));
 		}
 	}
