@@ -13,19 +13,10 @@ namespace Corgi.Tests.Raids
 		public void AnAbyssChallenge_ClearsAFloorAndFallsOnTheNext_AndTheResultShowsTheClearedFloorsReward()
 		{
 			RepoSpecForBoth();
-			GameServer.User me = SignIn("diver", u =>
-			{
-				foreach (long code in new long[] { 1, 2, 3 })
-					Server.AddCharacter(u, code);
-			});
-			GamePhaseManager phases = RaidWorld(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("AbyssStart", typeof(UIAbyssStartDialog));
-				PartyPopup<AbyssPartySelectPopup>(UIWidgetType.Undefined);
-			});
+			GameServer.User me = SignIn("diver");
 
-			// The challenge from the start dialog, with the three heroes.
+			// The challenge from the world map's abyss start dialog, with the three heroes.
+			Worldmap().OnClickAbyssStartPopupButton();
 			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
 			AbyssPartySelectPopup popup = GamePhaseManager.Instance.GetAbyssPartySelectDialog();
 			Assert.True(popup.IsOpen);
@@ -34,7 +25,7 @@ namespace Corgi.Tests.Raids
 
 			// Floor 1 (two goblins, a checkpoint) is cleared; the troll of floor 2 beats the party.
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => (int)me.Abyss["isTrying"] == 0 && combat.combatResultDialog.goldLabel.text == "25"));
 			Assert.Equal(1, dm.CurStage);
@@ -44,8 +35,8 @@ namespace Corgi.Tests.Raids
 			Assert.Equal(1, (int)me.Abyss["lastClearFloor"]);
 			Assert.Equal(1, (int)me.Abyss["highestClearFloor"]);
 			Assert.Equal(1, (int)me.Abyss["checkPointFloor"]);
-			Assert.Equal(25, (int)me.Doc["gold"]);
-			Assert.Equal(25, Player.Instance.Gold);
+			Assert.Equal(10025, (int)me.Doc["gold"]);
+			Assert.Equal(10025, Player.Instance.Gold);
 			Assert.Equal(1, Player.Instance.AbyssInfo.nCheckPointFloor);
 		}
 	}

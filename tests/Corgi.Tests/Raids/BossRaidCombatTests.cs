@@ -10,8 +10,8 @@ using Xunit;
 namespace Corgi.Tests.Raids
 {
 	/// <summary>
-	/// Boss raids on the combat screen: one another player summoned, joined from the raid list
-	/// through the party popup and fought to the boss's death; one the player summons, where its
+	/// Boss raids from the world map's raid list: one another player summoned, joined through the
+	/// party popup and fought to the boss's death; one the player summons from the list, where its
 	/// party falls.
 	/// </summary>
 	public class BossRaidCombatTests : RaidFixture
@@ -24,8 +24,6 @@ namespace Corgi.Tests.Raids
 			JsonObject bobsHero = null;
 			GameServer.User me = SignIn("alice", u =>
 			{
-				Server.AddCharacter(u, 1);
-				Server.AddCharacter(u, 2);
 				bob = Server.NewUser("bob");
 				bobsHero = Server.AddCharacter(bob, 1);
 			});
@@ -33,43 +31,24 @@ namespace Corgi.Tests.Raids
 			As(bob, () => Singleton<CorgiClient>.Instance.Request(new BossRaidOpen(3102, "all", new List<string> { (string)bobsHero["characterId"] }, null)));
 			JsonObject raid = Server.State.BossRaids.Single();
 			As(bob, () => Singleton<CorgiClient>.Instance.Request(new BossRaidSendMessage("0", (string)raid["bossRaid"]["bossRaidId"], "Come and help!", 0, null)));
-			GamePhaseManager phases = RaidWorld(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				List<RaidListPopup.TabInfo> tabs = new List<RaidListPopup.TabInfo>();
-				foreach (RaidListPopup.eTabMenu tab in new[] { RaidListPopup.eTabMenu.eTab_RaidPlaying, RaidListPopup.eTabMenu.eTab_BossRaidPlaying, RaidListPopup.eTabMenu.eTab_RaidCompleted })
-					tabs.Add(new RaidListPopup.TabInfo { tabType = tab, slotItemBase = new GameObject(tab + "Row"), tabPage = new GameObject(tab + "Page"), tabButton = new GameObject(tab + "Tab", typeof(SocialTabButton)).GetComponent<SocialTabButton>(), scrollView = new GameObject(tab + "List", typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>() });
-				RaidListPopup list = new GameObject("RaidList").AddComponent<RaidListPopup>();
-				list.TabInfoList = tabs;
-				list.raidDetailInfoPopup = new GameObject("RaidDetail", typeof(SimpleCover)).GetComponent<SimpleCover>();
-				list.raidPlayingList = new GameObject("RaidRows", typeof(RaidScrollList)).GetComponent<RaidScrollList>();
-				list.raidCompletedList = new GameObject("DoneRaidRows", typeof(RaidScrollList)).GetComponent<RaidScrollList>();
-				list.bossRaidPlayingList = new GameObject("BossRaidRows", typeof(RaidScrollList)).GetComponent<RaidScrollList>();
-				foreach (RaidScrollList rows in new[] { list.raidPlayingList, list.raidCompletedList, list.bossRaidPlayingList })
-				{
-					rows.owner = list;
-					rows.baseSlot = new GameObject(rows.name + "Row", typeof(SlotItemRaidBoss)).GetComponent<SlotItemRaidBoss>();
-				}
-				PartyPopup<NewPartySelectPopup>(UIWidgetType.RaidPartySelectDialog);
-			});
 
-			// The raid list (as the world map asks for it) shows Bob's raid; Alice joins it with her heroes.
-			Singleton<CorgiClient>.Instance.Request(new RaidGetList("friend"));
+			// The world map's raid list shows Bob's raid; Alice joins it with her heroes.
+			Worldmap().OnClickRaidPopupButton();
 			Flush();
 			RaidListPopup raids = GamePhaseManager.Instance.GetRaidListDialog();
-			raids.Open();
+			Assert.True(raids.IsOpen);
 			raids.OnClickBossRaidPlayingTabButton();
-			System.Func<SlotItemRaidBoss> row = () => Object.FindObjectsOfType<SlotItemRaidBoss>().SingleOrDefault(r => r.raidBossHpText != null && r.raidBossHpText.text == "300/300");
+			System.Func<SlotItemRaidBoss> row = () => Object.FindObjectsOfType<SlotItemRaidBoss>().SingleOrDefault(r => r.raidBossHpText.text == "300/300");
 			Assert.True(Play(() => row() != null));
 			row().OnClickRaidJoinButton();
 			NewPartySelectPopup popup = GamePhaseManager.Instance.GetRaidPartySelectDialog();
 			Assert.True(popup.IsOpen);
-			AddHeroes(2);
+			AddHeroes(3);
 			popup.OnClickStartButton();
 
 			// On the combat screen, each action's damage goes to the server's boss; its death ends the raid.
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => !dm.MonsterList.Any(m => m.IsAlive()) && combat.raidInfoPanel.popupRaidDone.activeSelf));
 			Flush();
@@ -89,28 +68,30 @@ namespace Corgi.Tests.Raids
 		}
 
 		[Fact]
-		public void APartyFallingInTheBossRaidItSummoned_IsReportedDeadToTheServer()
+		public void APartyFallingInTheBossRaidItSummonedFromTheList_IsReportedDeadToTheServer()
 		{
 			RepoSpecForBoth();
-			GameServer.User me = SignIn("alice", u => { Server.AddCharacter(u, 1); Server.AddCharacter(u, 2); });
-			GamePhaseManager phases = RaidWorld(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("BossSummon", typeof(BossRaidSummonDialog));
-				PartyPopup<NewPartySelectPopup>(UIWidgetType.RaidPartySelectDialog);
-			});
+			GameServer.User me = SignIn("alice");
 
-			// The troll of boss raid 3101, as its summon slot selects it, summoned for all players.
-			BossRaidSummonInfo troll = new BossRaidSummonInfo();
-			Assert.True(troll.Load(3101, 1));
-			RaidManager.Instance.selectedBossRaidSummonInfo = troll;
-			(GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.BossRaidSummonDialog) as BossRaidSummonDialog).ClickSummonButton();
+			// The raid list's summon button opens the summon dialog; the troll of boss raid 3101 is
+			// chosen from its slots and summoned for all players with the party.
+			Worldmap().OnClickRaidPopupButton();
+			Flush();
+			RaidListPopup raids = GamePhaseManager.Instance.GetRaidListDialog();
+			raids.OnClickBossRaidPlayingTabButton();
+			raids.OnClickBossRaidBossSummonButton();
+			BossRaidSummonDialog summon = GamePhaseManager.Instance.GetBossRaidSummonDialog();
+			System.Func<BossRaidSummonSlot> troll = () => Object.FindObjectsOfType<BossRaidSummonSlot>().FirstOrDefault(s => s.bossRaidSummonInfo != null && s.bossRaidSummonInfo.specRaidDungeonInfo.code == 3101);
+			Assert.True(Play(() => summon.IsOpen && troll() != null, 60));
+			troll().OnClickSlot(0);
+			summon.TabAll();
+			summon.ClickSummonButton();
 			NewPartySelectPopup popup = GamePhaseManager.Instance.GetRaidPartySelectDialog();
-			AddHeroes(2);
+			AddHeroes(3);
 			popup.OnClickStartButton();
 
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => combat.raidInfoPanel.popupRaidDone.activeSelf));
 			Flush();
@@ -118,6 +99,8 @@ namespace Corgi.Tests.Raids
 			// The server knows the party fell; the troll keeps its wounds for the raid's other members.
 			JsonObject raid = Server.State.BossRaids.Single();
 			JsonObject alice = raid["bossRaidInfo"]["memberStatus"].AsArray().OfType<JsonObject>().Single();
+			Assert.Equal(3101, (long)raid["bossRaid"]["dungeonCode"]);
+			Assert.Equal("all", (string)raid["bossRaid"]["bossRaidType"]);
 			Assert.True(dm.CharList.All(c => !c.IsAlive()));
 			Assert.Equal("dead", (string)alice["live"]);
 			Assert.Equal("process", (string)raid["bossRaid"]["status"]);

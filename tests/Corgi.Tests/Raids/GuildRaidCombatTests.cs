@@ -14,27 +14,11 @@ namespace Corgi.Tests.Raids
 		public void AGuildRaidJoinedFromTheWindow_TakesThePartysDamage_AndThePartysFallIsKeptOnTheServer()
 		{
 			RepoSpecForBoth();
-			GameServer.User me = SignIn("alice", u =>
-			{
-				u.Doc["gold"] = 1500;
-				u.ClearedDungeons.Add(11);
-				foreach (long code in new long[] { 1, 2, 3, 1 })
-					Server.AddCharacter(u, code);
-			});
+			// A fourth hero: the guild raid's party has four places.
+			GameServer.User me = SignIn("alice", u => Server.AddCharacter(u, 1));
 			FoundGuild("Corgis");
 			Become(me);
-			GamePhaseManager phases = RaidWorld(() =>
-			{
-				GuildRaidScreens();
-				GuildRaidPartySelectPanel party = new GameObject("GuildRaidParty", typeof(GuildRaidPartySelectPanel)).GetComponent<GuildRaidPartySelectPanel>();
-				party.raidPartySlotList = new RaidPartySlot[8];
-				for (int i = 0; i < 8; i++)
-				{
-					party.raidPartySlotList[i] = new GameObject("PartySlot" + i, typeof(RaidPartySlot)).GetComponent<RaidPartySlot>();
-					party.raidPartySlotList[i].owner = party;
-				}
-			});
-			HideGuildRaidRows();
+			MainScene();
 
 			// The captain declares the raid on dungeon 1001 (a troll) and goes in with four heroes.
 			GuildMainPanel.instance.OnClickGuildRaidButton();
@@ -51,7 +35,7 @@ namespace Corgi.Tests.Raids
 			popup.OnClickRaidStartButton();
 
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is GuildRaid && dm.State == DungeonState.PlayerAction));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is GuildRaid && dm.State == DungeonState.PlayerAction));
 			Assert.Equal(4, dm.CharList.Count);
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => combat.raidInfoPanel.popupRaidDone.activeSelf));

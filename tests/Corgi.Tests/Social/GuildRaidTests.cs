@@ -13,18 +13,14 @@ namespace Corgi.Tests.Social
 		[Fact]
 		public void TheCaptainDeclaresARaid_ItsDungeonShowsItOn_AndTheNextWaitsForIt()
 		{
-			GuildSheets();
+			RepoSpecForBoth();
 			Texts("guildSystem", "OngoingRaid", "On", "WatingRaid", "Waiting", "attackNumber", "{0} tries left", "GuildRaid", "Raid");
-			GameServer.User alice = SignIn("alice", u => { u.Doc["gold"] = 1500; u.ClearedDungeons.Add(11); });
+			GameServer.User alice = SignIn("alice");
 			FoundGuild("Corgis");
 			Become(alice);
-			// The guild's events come through its chat.
-			StartChat();
-			Scene(() =>
-			{
-				GuildRaidScreens();
-			});
-			HideGuildRaidRows();
+			// The main scene, whose services join the guild's chat: the guild's events come through it.
+			MainScene();
+			Assert.True(RunUntil(() => Singleton<ChatingManager>.Instance.IsJoined));
 			GuildMainPanel home = GuildMainPanel.instance;
 			GuildRaidDialog dialog = GamePhaseManager.Instance.GetGuildRaidDialog();
 

@@ -78,31 +78,6 @@ namespace Corgi.Tests.Social
 		}
 
 		/// <summary>
-		/// In a scene build: the navigation bar, the message box, the guild home and its raid window
-		/// with the dungeon rows as the prefab holds them (a template with its labels and buttons).
-		/// </summary>
-		protected static void GuildRaidScreens()
-		{
-			new GameObject("Gnb", typeof(GlobalNavigationManager));
-			new GameObject("Dialog", typeof(Dialog));
-			new GameObject("GuildHome", typeof(GuildMainPanel));
-			GameObject row = new GameObject("RaidRow", typeof(SlotItemGuildRaidDungeon));
-			GameObject doneRow = new GameObject("RaidDoneRow", typeof(SlotItemGuildRaidDungeon));
-			GuildRaidDialog raids = new GameObject("GuildRaid", typeof(GuildRaidDialog)).GetComponent<GuildRaidDialog>();
-			raids.raidPrefab = row;
-			raids.raidFinPrefab = doneRow;
-			row.GetComponent<SlotItemGuildRaidDungeon>().Owner = raids;
-			doneRow.GetComponent<SlotItemGuildRaidDungeon>().Owner = raids;
-		}
-
-		/// <summary>Once the scene has woken: the row templates hidden, as the prefab keeps them.</summary>
-		protected static void HideGuildRaidRows()
-		{
-			GameObject.Find("RaidRow").SetActive(false);
-			GameObject.Find("RaidDoneRow").SetActive(false);
-		}
-
-		/// <summary>
 		/// Game frames as CorgiInitObject runs them: the network's turn (send, answer) and the chat
 		/// manager's (the socket pumped), until the condition holds (false when it never does).
 		/// </summary>
