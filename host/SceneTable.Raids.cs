@@ -90,7 +90,7 @@ namespace Host
 			return button;
 		}
 
-		/// <summary>A party popup as the world map's: three party places, the friend's place and the partner list.</summary>
+		/// <summary>A party popup as the world map's: three party places, the friend's place and the partners' list (a scroll view whose wrap content holds their slots).</summary>
 		private static NewPartySelectPopup RaidsPartyPopup(GameObject parent, string name, Type popupType)
 		{
 			NewPartySelectPopup popup = (NewPartySelectPopup)Child(parent, name, popupType).GetComponent(popupType);
@@ -98,6 +98,8 @@ namespace Host
 				popup.slotPartyMemberList.Add(Child(popup.gameObject, "Member" + i, typeof(SlotItemPartyMember)).GetComponent<SlotItemPartyMember>());
 			popup.slotPartyFriend = Child(popup.gameObject, "FriendSlot", typeof(SlotItemPartyFriend)).GetComponent<SlotItemPartyFriend>();
 			popup.friendScrollList = Child(popup.gameObject, "Partners", typeof(PartySelectFriendScrollList)).GetComponent<PartySelectFriendScrollList>();
+			popup.friendScrollList.scrollview = Child(popup.friendScrollList.gameObject, "ScrollView", typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>();
+			Child(popup.friendScrollList.scrollview.gameObject, "WrapContent", typeof(UIWrapContent));
 			return popup;
 		}
 

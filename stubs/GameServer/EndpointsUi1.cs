@@ -504,7 +504,8 @@ namespace GameServer
 					throw new GameError("tooShortTime", "still exploring");
 				JsonNode group = Sheet("dungeonGroupInfo").FirstOrDefault(r => LongOf(r, "code") == LongOf(explore, "dungeonGroupCode"));
 				JsonNode exploreInfo = Sheet("exploreInfo").FirstOrDefault(r => LongOf(r, "code") == LongOf(explore, "exploreCode"));
-				int gold = group == null ? 0 : IntOf(group, "exploreGold");
+				// Each hero's exploreGold, as the info popup's preview counts it (the group's for a group without exploreInfo).
+				int gold = exploreInfo != null ? IntOf(exploreInfo, "exploreGold") * IntOf(explore, "characterCount") : group == null ? 0 : IntOf(group, "exploreGold");
 				int exp = exploreInfo != null ? IntOf(exploreInfo, "exploreExp") : group == null ? 0 : IntOf(group, "exploreExp");
 				call.User.Doc["gold"] = IntOf(call.User.Doc, "gold") + gold;
 				GuildPersonalMissionProgress(call.User, "exploreFinish", 1);

@@ -34,7 +34,7 @@ namespace Corgi.Tests.UI1
 			Assert.True(info.IsOpen);
 			Assert.False(party.IsOpen);
 
-			// Finish now: 3 heroes x 4 gems for (almost) all of the time.
+			// Finish now: 3 heroes x 4 gems for (almost) all of the time; the reward is 20 gold a hero.
 			info.OnClickExploreFastDoneButton();
 			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
 			Flush();
@@ -43,8 +43,8 @@ namespace Corgi.Tests.UI1
 
 			info.OnClickExploreRewardButton();
 			Flush();
-			Assert.Equal(10040, (int)user.Doc["gold"]);
-			Assert.Equal(10040, Player.Instance.Gold);
+			Assert.Equal(10060, (int)user.Doc["gold"]);
+			Assert.Equal(10060, Player.Instance.Gold);
 			Assert.All(user.Characters, c => Assert.Null(c["exploreId"]));
 			Assert.All(Player.Instance.CharList, c => Assert.Null(c.ExploreId));
 		}
