@@ -61,10 +61,6 @@ namespace GameServer
 			SigninResult += (user, result) =>
 			{
 				SeedAccount(user);
-				// The reply's user object was copied before the first sign-in's seeding: its gold and gems as seeded.
-				foreach (string key in new[] { "gold", "gem", "fp" })
-					if (user.Doc[key] != null)
-						result["user"][key] = user.Doc[key].DeepClone();
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
 				// The dungeons this account has cleared (Player.LoadDungeonProcess).
