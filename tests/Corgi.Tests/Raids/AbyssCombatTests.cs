@@ -16,7 +16,9 @@ namespace Corgi.Tests.Raids
 			GameServer.User me = SignIn("diver");
 
 			// The challenge from the world map's abyss start dialog, with the three heroes.
-			Worldmap().OnClickAbyssStartPopupButton();
+			NewWorldmapSceneManager worldmap = Worldmap();
+			int gold = (int)me.Doc["gold"];
+			worldmap.OnClickAbyssStartPopupButton();
 			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
 			AbyssPartySelectPopup popup = GamePhaseManager.Instance.GetAbyssPartySelectDialog();
 			Assert.True(popup.IsOpen);
@@ -35,8 +37,8 @@ namespace Corgi.Tests.Raids
 			Assert.Equal(1, (int)me.Abyss["lastClearFloor"]);
 			Assert.Equal(1, (int)me.Abyss["highestClearFloor"]);
 			Assert.Equal(1, (int)me.Abyss["checkPointFloor"]);
-			Assert.Equal(10025, (int)me.Doc["gold"]);
-			Assert.Equal(10025, Player.Instance.Gold);
+			Assert.Equal(gold + 25, (int)me.Doc["gold"]);
+			Assert.Equal(gold + 25, Player.Instance.Gold);
 			Assert.Equal(1, Player.Instance.AbyssInfo.nCheckPointFloor);
 		}
 	}

@@ -14,7 +14,7 @@ namespace Corgi.Tests.Social
 		public void TheCaptainDeclaresARaid_ItsDungeonShowsItOn_AndTheNextWaitsForIt()
 		{
 			RepoSpecForBoth();
-			Texts("guildSystem", "OngoingRaid", "On", "WatingRaid", "Waiting", "attackNumber", "{0} tries left", "GuildRaid", "Raid");
+			Texts("guildSystem", "OngoingRaid", "On", "WatingRaid", "Waiting", "attackNumber", "{0} tries left");
 			GameServer.User alice = SignIn("alice");
 			FoundGuild("Corgis");
 			Become(alice);
@@ -39,7 +39,7 @@ namespace Corgi.Tests.Social
 			Assert.False(Rows(dialog)[0].DeclareButton.activeSelf);
 			Assert.Equal("trying", (string)Server.State.GuildRaids[GuildManager.Instance.MyGuildID].Single()["raid"]["state"]);
 			// The raid's start comes to the guild through its chat: the guild home counts the tries left.
-			Assert.True(RunUntil(() => home.MyGuildRaidLabel.text.StartsWith("Raid 3/3")));
+			Assert.True(RunUntil(() => home.MyGuildRaidLabel.text.StartsWith("Guild raid 3/3")));
 		}
 
 		private static SlotItemGuildRaidDungeon[] Rows(GuildRaidDialog dialog)

@@ -41,10 +41,11 @@ namespace Corgi.Tests.UI1
 			Assert.Equal(488, (int)user.Doc["gem"]);
 			Assert.Equal(488, Player.Instance.Gem);
 
+			int gold = (int)user.Doc["gold"];
 			info.OnClickExploreRewardButton();
 			Flush();
-			Assert.Equal(10060, (int)user.Doc["gold"]);
-			Assert.Equal(10060, Player.Instance.Gold);
+			Assert.Equal(gold + 60, (int)user.Doc["gold"]);
+			Assert.Equal(gold + 60, Player.Instance.Gold);
 			Assert.All(user.Characters, c => Assert.Null(c["exploreId"]));
 			Assert.All(Player.Instance.CharList, c => Assert.Null(c.ExploreId));
 		}
