@@ -563,7 +563,7 @@ namespace Corgi.UI
                     title = GameDataString.GetString("CombatDialogTitleGiveUp");
                 }
 
-                dialogUI.ShowDialog(content, DialogType.OKCancel, OnGiveUpDialogCallBack);
+                dialogUI.ShowDialog(content, DialogType.YesNo, OnGiveUpDialogCallBack);
                 dialogUI.Title = title;
                 dialogUI.Open();
             }

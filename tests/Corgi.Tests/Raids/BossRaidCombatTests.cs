@@ -11,8 +11,8 @@ namespace Corgi.Tests.Raids
 {
 	/// <summary>
 	/// Boss raids from the world map's raid list: one another player summoned, joined through the
-	/// party popup and fought to the boss's death; one the player summons from the list, where its
-	/// party falls.
+	/// party popup and fought to the boss's death; one the player summons from the list and leaves
+	/// at once.
 	/// </summary>
 	public class BossRaidCombatTests : RaidFixture
 	{
@@ -68,43 +68,46 @@ namespace Corgi.Tests.Raids
 		}
 
 		[Fact]
-		public void APartyFallingInTheBossRaidItSummonedFromTheList_IsReportedDeadToTheServer()
+		public void TheSummonerGivingUpItsFight_IsDeadInTheRaid_WhichGoesOnForTheOthers()
 		{
 			RepoSpecForBoth();
-			GameServer.User me = SignIn("alice");
+			GameServer.User me = SignIn("bob");
 
-			// The raid list's summon button opens the summon dialog; the troll of boss raid 3101 is
-			// chosen from its slots and summoned for all players with the party.
+			// The raid list's summon button opens the summon dialog (its last boss, the goblin of
+			// boss raid 3102, chosen), summoned for all players with the party.
 			Worldmap().OnClickRaidPopupButton();
 			Flush();
 			RaidListPopup raids = GamePhaseManager.Instance.GetRaidListDialog();
 			raids.OnClickBossRaidPlayingTabButton();
 			raids.OnClickBossRaidBossSummonButton();
 			BossRaidSummonDialog summon = GamePhaseManager.Instance.GetBossRaidSummonDialog();
-			System.Func<BossRaidSummonSlot> troll = () => Object.FindObjectsOfType<BossRaidSummonSlot>().FirstOrDefault(s => s.bossRaidSummonInfo != null && s.bossRaidSummonInfo.specRaidDungeonInfo.code == 3101);
-			Assert.True(Play(() => summon.IsOpen && troll() != null, 60));
-			troll().OnClickSlot(0);
+			Assert.True(Play(() => summon.IsOpen && RaidManager.Instance.selectedBossRaidSummonInfo != null, 60));
 			summon.TabAll();
 			summon.ClickSummonButton();
 			NewPartySelectPopup popup = GamePhaseManager.Instance.GetRaidPartySelectDialog();
 			AddHeroes(3);
 			popup.OnClickStartButton();
-
 			DungeonManager dm = DungeonManager.Instance;
 			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
+
+			// Give up from the drop info, as soon as the first hero is to act: the answer Yes leaves.
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
-			Assert.True(Play(() => combat.raidInfoPanel.popupRaidDone.activeSelf));
+			combat.OnClickDropInfoButton();
+			Object.FindObjectOfType<DropInfoDialog>().OnClickGiveupButton();
+			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.MainMenu, 600));
 			Flush();
 
-			// The server knows the party fell; the troll keeps its wounds for the raid's other members.
+			// The server knows its summoner left unhurt and without a blow: the goblin waits for the others.
 			JsonObject raid = Server.State.BossRaids.Single();
-			JsonObject alice = raid["bossRaidInfo"]["memberStatus"].AsArray().OfType<JsonObject>().Single();
-			Assert.Equal(3101, (long)raid["bossRaid"]["dungeonCode"]);
+			JsonObject bob = raid["bossRaidInfo"]["memberStatus"].AsArray().OfType<JsonObject>().Single();
+			Assert.Equal(3102, (long)raid["bossRaid"]["dungeonCode"]);
 			Assert.Equal("all", (string)raid["bossRaid"]["bossRaidType"]);
-			Assert.True(dm.CharList.All(c => !c.IsAlive()));
-			Assert.Equal("dead", (string)alice["live"]);
-			Assert.Equal("process", (string)raid["bossRaid"]["status"]);
-			Assert.Equal(5000 - (int)alice["damage"], (int)raid["bossRaidInfo"]["monsters"][0]["hp"]);
+			Assert.Equal("dead", (string)bob["live"]);
+			Assert.Equal(0, (int)bob["damage"]);
+			Assert.Equal(300, (int)raid["bossRaidInfo"]["monsters"][0]["hp"]);
+			Assert.Contains((string)raid["bossRaid"]["status"], new[] { "open", "process" });
+			Assert.Equal("giveUp", (string)Server.State.RaidHistories[(string)raid["bossRaid"]["bossRaidId"]].Livers.Single()["state"]);
 			Assert.Equal(0, (int)me.BossRaidStat["openableCount"]);
 		}
 	}
