@@ -14,7 +14,6 @@ namespace Corgi.Tests.Social
 		public void TheCaptainDeclaresARaid_ItsDungeonShowsItOn_AndTheNextWaitsForIt()
 		{
 			RepoSpecForBoth();
-			Texts("guildSystem", "OngoingRaid", "On", "WatingRaid", "Waiting", "attackNumber", "{0} tries left");
 			GameServer.User alice = SignIn("alice");
 			FoundGuild("Corgis");
 			Become(alice);
