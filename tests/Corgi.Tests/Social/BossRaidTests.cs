@@ -16,7 +16,6 @@ namespace Corgi.Tests.Social
 		public void ASummonBoughtForGems_IsCountedOnTheServer_AndShownInTheRaidList()
 		{
 			RepoSpecForBoth();
-			Sheet("vipBonusInfo", "[{\"code\":1,\"vipRank\":1,\"name\":\"family\",\"desc\":\"\",\"needVipPoint\":0,\"bossRaidSummon\":1,\"bossRaidParticipate\":2},{\"code\":2,\"vipRank\":2,\"name\":\"bronze\",\"desc\":\"\",\"needVipPoint\":100,\"bossRaidSummon\":2,\"bossRaidParticipate\":3}]");
 			Texts("labelString", "labelString_BossRaid_4", "Summon ({0})", "labelString_BossRaidGemCharge_2", "{0} more today", "labelString_BossRaidGemCharge_4", "Buy?");
 			GameServer.User me = SignIn("raider");
 
