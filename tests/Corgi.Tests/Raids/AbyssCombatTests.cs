@@ -16,9 +16,7 @@ namespace Corgi.Tests.Raids
 			GameServer.User me = SignIn("diver");
 
 			// The challenge from the world map's abyss start dialog, with the three heroes.
-			NewWorldmapSceneManager worldmap = Worldmap();
-			int gold = (int)me.Doc["gold"];
-			worldmap.OnClickAbyssStartPopupButton();
+			Worldmap().OnClickAbyssStartPopupButton();
 			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
 			AbyssPartySelectPopup popup = GamePhaseManager.Instance.GetAbyssPartySelectDialog();
 			Assert.True(popup.IsOpen);
@@ -28,6 +26,8 @@ namespace Corgi.Tests.Raids
 			// Floor 1 (two goblins, a checkpoint) is cleared; the troll of floor 2 beats the party.
 			DungeonManager dm = DungeonManager.Instance;
 			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
+			// A new account's gold is not only initInfo's (the main screen's day reward comes first).
+			int gold = (int)me.Doc["gold"];
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => (int)me.Abyss["isTrying"] == 0 && combat.combatResultDialog.goldLabel.text == "25"));
 			Assert.Equal(1, dm.CurStage);
