@@ -11,9 +11,9 @@ namespace Host
 		/// <summary>
 		/// The world map view's popups that the raids, the abyss and the expeditions open (each a
 		/// registered widget, awake once the view is first shown): the raid list, the boss summon
-		/// dialog and the one that buys more summons, the party popups of the raids, the abyss and the expeditions, the abyss
-		/// start dialog and the expedition's info popup. The guild raid window and its party popup
-		/// stand over the guild home (roots).
+		/// dialog and the one that buys more summons, the party popups of the raids, the abyss and
+		/// the expeditions, the abyss start dialog and the expedition's info popup. The guild raid
+		/// window and its party popup stand over the guild home (roots).
 		/// </summary>
 		private static void MainRaids(GameObject unified)
 		{
