@@ -10,9 +10,9 @@ using Xunit;
 namespace Corgi.Tests.Raids
 {
 	/// <summary>
-	/// Boss raids on the combat screen: one another player summoned, joined from the raid list
-	/// through the party popup and fought to the boss's death; one the player summons, where its
-	/// party falls.
+	/// Boss raids from the world map's raid list: one another player summoned, joined through the
+	/// party popup and fought to the boss's death; one the player summons from the list and leaves
+	/// at once.
 	/// </summary>
 	public class BossRaidCombatTests : RaidFixture
 	{
@@ -24,8 +24,6 @@ namespace Corgi.Tests.Raids
 			JsonObject bobsHero = null;
 			GameServer.User me = SignIn("alice", u =>
 			{
-				Server.AddCharacter(u, 1);
-				Server.AddCharacter(u, 2);
 				bob = Server.NewUser("bob");
 				bobsHero = Server.AddCharacter(bob, 1);
 			});
@@ -33,43 +31,24 @@ namespace Corgi.Tests.Raids
 			As(bob, () => Singleton<CorgiClient>.Instance.Request(new BossRaidOpen(3102, "all", new List<string> { (string)bobsHero["characterId"] }, null)));
 			JsonObject raid = Server.State.BossRaids.Single();
 			As(bob, () => Singleton<CorgiClient>.Instance.Request(new BossRaidSendMessage("0", (string)raid["bossRaid"]["bossRaidId"], "Come and help!", 0, null)));
-			GamePhaseManager phases = RaidWorld(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				List<RaidListPopup.TabInfo> tabs = new List<RaidListPopup.TabInfo>();
-				foreach (RaidListPopup.eTabMenu tab in new[] { RaidListPopup.eTabMenu.eTab_RaidPlaying, RaidListPopup.eTabMenu.eTab_BossRaidPlaying, RaidListPopup.eTabMenu.eTab_RaidCompleted })
-					tabs.Add(new RaidListPopup.TabInfo { tabType = tab, slotItemBase = new GameObject(tab + "Row"), tabPage = new GameObject(tab + "Page"), tabButton = new GameObject(tab + "Tab", typeof(SocialTabButton)).GetComponent<SocialTabButton>(), scrollView = new GameObject(tab + "List", typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>() });
-				RaidListPopup list = new GameObject("RaidList").AddComponent<RaidListPopup>();
-				list.TabInfoList = tabs;
-				list.raidDetailInfoPopup = new GameObject("RaidDetail", typeof(SimpleCover)).GetComponent<SimpleCover>();
-				list.raidPlayingList = new GameObject("RaidRows", typeof(RaidScrollList)).GetComponent<RaidScrollList>();
-				list.raidCompletedList = new GameObject("DoneRaidRows", typeof(RaidScrollList)).GetComponent<RaidScrollList>();
-				list.bossRaidPlayingList = new GameObject("BossRaidRows", typeof(RaidScrollList)).GetComponent<RaidScrollList>();
-				foreach (RaidScrollList rows in new[] { list.raidPlayingList, list.raidCompletedList, list.bossRaidPlayingList })
-				{
-					rows.owner = list;
-					rows.baseSlot = new GameObject(rows.name + "Row", typeof(SlotItemRaidBoss)).GetComponent<SlotItemRaidBoss>();
-				}
-				PartyPopup<NewPartySelectPopup>(UIWidgetType.RaidPartySelectDialog);
-			});
 
-			// The raid list (as the world map asks for it) shows Bob's raid; Alice joins it with her heroes.
-			Singleton<CorgiClient>.Instance.Request(new RaidGetList("friend"));
+			// The world map's raid list shows Bob's raid; Alice joins it with her heroes.
+			Worldmap().OnClickRaidPopupButton();
 			Flush();
 			RaidListPopup raids = GamePhaseManager.Instance.GetRaidListDialog();
-			raids.Open();
+			Assert.True(raids.IsOpen);
 			raids.OnClickBossRaidPlayingTabButton();
-			System.Func<SlotItemRaidBoss> row = () => Object.FindObjectsOfType<SlotItemRaidBoss>().SingleOrDefault(r => r.raidBossHpText != null && r.raidBossHpText.text == "300/300");
+			System.Func<SlotItemRaidBoss> row = () => Object.FindObjectsOfType<SlotItemRaidBoss>().SingleOrDefault(r => r.raidBossHpText.text == "300/300");
 			Assert.True(Play(() => row() != null));
 			row().OnClickRaidJoinButton();
 			NewPartySelectPopup popup = GamePhaseManager.Instance.GetRaidPartySelectDialog();
 			Assert.True(popup.IsOpen);
-			AddHeroes(2);
+			AddHeroes(3);
 			popup.OnClickStartButton();
 
 			// On the combat screen, each action's damage goes to the server's boss; its death ends the raid.
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			Assert.True(Play(() => !dm.MonsterList.Any(m => m.IsAlive()) && combat.raidInfoPanel.popupRaidDone.activeSelf));
 			Flush();
@@ -89,39 +68,46 @@ namespace Corgi.Tests.Raids
 		}
 
 		[Fact]
-		public void APartyFallingInTheBossRaidItSummoned_IsReportedDeadToTheServer()
+		public void TheSummonerGivingUpItsFight_IsDeadInTheRaid_WhichGoesOnForTheOthers()
 		{
 			RepoSpecForBoth();
-			GameServer.User me = SignIn("alice", u => { Server.AddCharacter(u, 1); Server.AddCharacter(u, 2); });
-			GamePhaseManager phases = RaidWorld(() =>
-			{
-				new GameObject("Dialog", typeof(Dialog));
-				new GameObject("BossSummon", typeof(BossRaidSummonDialog));
-				PartyPopup<NewPartySelectPopup>(UIWidgetType.RaidPartySelectDialog);
-			});
+			GameServer.User me = SignIn("bob");
 
-			// The troll of boss raid 3101, as its summon slot selects it, summoned for all players.
-			BossRaidSummonInfo troll = new BossRaidSummonInfo();
-			Assert.True(troll.Load(3101, 1));
-			RaidManager.Instance.selectedBossRaidSummonInfo = troll;
-			(GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.BossRaidSummonDialog) as BossRaidSummonDialog).ClickSummonButton();
+			// The raid list's summon button opens the summon dialog (its last boss, the goblin of
+			// boss raid 3102, chosen), summoned for all players with the party.
+			Worldmap().OnClickRaidPopupButton();
+			Flush();
+			RaidListPopup raids = GamePhaseManager.Instance.GetRaidListDialog();
+			raids.OnClickBossRaidPlayingTabButton();
+			raids.OnClickBossRaidBossSummonButton();
+			BossRaidSummonDialog summon = GamePhaseManager.Instance.GetBossRaidSummonDialog();
+			Assert.True(Play(() => summon.IsOpen && RaidManager.Instance.selectedBossRaidSummonInfo != null, 60));
+			summon.TabAll();
+			summon.ClickSummonButton();
 			NewPartySelectPopup popup = GamePhaseManager.Instance.GetRaidPartySelectDialog();
-			AddHeroes(2);
+			AddHeroes(3);
 			popup.OnClickStartButton();
-
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Raid && dm.State == DungeonState.PlayerAction));
+
+			// Give up from the drop info, as soon as the first hero is to act: the answer Yes leaves.
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
-			Assert.True(Play(() => combat.raidInfoPanel.popupRaidDone.activeSelf));
+			combat.OnClickDropInfoButton();
+			Object.FindObjectOfType<DropInfoDialog>().OnClickGiveupButton();
+			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.MainMenu, 600));
 			Flush();
 
-			// The server knows the party fell; the troll keeps its wounds for the raid's other members.
+			// The server knows its summoner left unhurt and without a blow: the goblin waits for the others.
 			JsonObject raid = Server.State.BossRaids.Single();
-			JsonObject alice = raid["bossRaidInfo"]["memberStatus"].AsArray().OfType<JsonObject>().Single();
-			Assert.True(dm.CharList.All(c => !c.IsAlive()));
-			Assert.Equal("dead", (string)alice["live"]);
-			Assert.Equal("process", (string)raid["bossRaid"]["status"]);
-			Assert.Equal(5000 - (int)alice["damage"], (int)raid["bossRaidInfo"]["monsters"][0]["hp"]);
+			JsonObject bob = raid["bossRaidInfo"]["memberStatus"].AsArray().OfType<JsonObject>().Single();
+			Assert.Equal(3102, (long)raid["bossRaid"]["dungeonCode"]);
+			Assert.Equal("all", (string)raid["bossRaid"]["bossRaidType"]);
+			Assert.Equal("dead", (string)bob["live"]);
+			Assert.Equal(0, (int)bob["damage"]);
+			Assert.Equal(300, (int)raid["bossRaidInfo"]["monsters"][0]["hp"]);
+			Assert.Contains((string)raid["bossRaid"]["status"], new[] { "open", "process" });
+			Assert.Equal("giveUp", (string)Server.State.RaidHistories[(string)raid["bossRaid"]["bossRaidId"]].Livers.Single()["state"]);
 			Assert.Equal(0, (int)me.BossRaidStat["openableCount"]);
 		}
 	}

@@ -13,18 +13,13 @@ namespace Corgi.Tests.Social
 		[Fact]
 		public void TheCaptainDeclaresARaid_ItsDungeonShowsItOn_AndTheNextWaitsForIt()
 		{
-			GuildSheets();
-			Texts("guildSystem", "OngoingRaid", "On", "WatingRaid", "Waiting", "attackNumber", "{0} tries left", "GuildRaid", "Raid");
-			GameServer.User alice = SignIn("alice", u => { u.Doc["gold"] = 1500; u.ClearedDungeons.Add(11); });
+			RepoSpecForBoth();
+			GameServer.User alice = SignIn("alice");
 			FoundGuild("Corgis");
 			Become(alice);
-			// The guild's events come through its chat.
-			StartChat();
-			Scene(() =>
-			{
-				GuildRaidScreens();
-			});
-			HideGuildRaidRows();
+			// The main scene, whose services join the guild's chat: the guild's events come through it.
+			MainScene();
+			Assert.True(RunUntil(() => Singleton<ChatingManager>.Instance.IsJoined));
 			GuildMainPanel home = GuildMainPanel.instance;
 			GuildRaidDialog dialog = GamePhaseManager.Instance.GetGuildRaidDialog();
 
@@ -43,7 +38,7 @@ namespace Corgi.Tests.Social
 			Assert.False(Rows(dialog)[0].DeclareButton.activeSelf);
 			Assert.Equal("trying", (string)Server.State.GuildRaids[GuildManager.Instance.MyGuildID].Single()["raid"]["state"]);
 			// The raid's start comes to the guild through its chat: the guild home counts the tries left.
-			Assert.True(RunUntil(() => home.MyGuildRaidLabel.text.StartsWith("Raid 3/3")));
+			Assert.True(RunUntil(() => home.MyGuildRaidLabel.text.StartsWith("Guild raid 3/3")));
 		}
 
 		private static SlotItemGuildRaidDungeon[] Rows(GuildRaidDialog dialog)
