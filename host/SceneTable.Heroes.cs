@@ -10,12 +10,20 @@ namespace Host
 	{
 		private static void MainHeroes(GameObject unified)
 		{
+			s_prefabs = Root("HeroesPrefabs");
+			s_prefabs.SetActive(false);
 			HeroesView(unified.transform.Find("Character").gameObject);
+			ShopView(unified.transform.Find("Shop").gameObject);
 			HeroInfo();
 			SkinShop();
 			SkillBooks();
+			SkillEnhance();
+			Equipment();
 			Tooltips();
 		}
+
+		/// <summary>The holder of the prefabs that this area's scene objects refer to (inactive: they never awake).</summary>
+		private static GameObject s_prefabs;
 
 		/// <summary>
 		/// The heroes view: the hero list and the model slide (CharacterInventory), the hero's info,
@@ -48,8 +56,49 @@ namespace Host
 				equips.slotList.Add(Child(equips.gameObject, ((EquipType)i).ToString(), typeof(InventorySlot)).GetComponent<InventorySlot>());
 			Part<InventorySlot>(equips, "relicSlot");
 
+			// The bag: shown with the view (its handle slides it out).
 			InventoryPopup bag = Part<InventoryPopup>(heroes, "inventoryPopup");
+			Wire(bag, "showOnStart", true);
 			Bag(bag, "inventoryPanel");
+		}
+
+		/// <summary>
+		/// The shop view: its tabs and their pages (each registers with the view's manager as it
+		/// awakes): the draws (an effect prefab a draw's grade, whose clip shows the drawn item and
+		/// then hands it to the tooltip), the gems for money and the other goods (the gold draw).
+		/// </summary>
+		private static void ShopView(GameObject view)
+		{
+			ShopTabPanel tabs = Child(view, "ShopTabPanel", typeof(ShopTabPanel)).GetComponent<ShopTabPanel>();
+			foreach (ShopPageType type in new[] { ShopPageType.Gacha, ShopPageType.Gem, ShopPageType.Etc })
+				tabs.tabButtons.Add(new ShopTabPanel.ShopTabInfo { type = type, toggleSprite = Child(tabs.gameObject, type + "Tab", typeof(UIToggleSprite)).GetComponent<UIToggleSprite>() });
+
+			GachaShopPage draws = Child(view, "GachaShopPage", typeof(GachaShopPage)).GetComponent<GachaShopPage>();
+			draws.prefabEffectGachaList = new System.Collections.Generic.List<GameObject>();
+			foreach (GachaShopPage.GachaFxType grade in Enum.GetValues(typeof(GachaShopPage.GachaFxType)))
+			{
+				AnimationEventFx fx = Prefab<AnimationEventFx>("GachaFx" + grade);
+				fx.gameObject.AddComponent<ClipEvents>().OnDefault(1.0f, "OnEventParam", "").OnDefault(2.0f, "OnEventSelfDestoryParent", 0.5f);
+				draws.prefabEffectGachaList.Add(fx.gameObject);
+			}
+
+			GemShopPage gems = Child(view, "GemShopPage", typeof(GemShopPage)).GetComponent<GemShopPage>();
+			gems.baseGemShopItem = Prefab<GemShopItem>("GemShopItem");
+
+			Child(view, "EtcShopPage", typeof(EtcShopPage));
+
+			// The gold draw (the other goods' first row) and its result.
+			Root("GoldGachaDialog", typeof(GoldGachaDialog));
+			Root("GoldGachaResultDialog", typeof(GoldGachaResultDialog));
+
+			// The guild store that the guild home opens: a list a category (gear, items, materials),
+			// each with its row template.
+			GuildShopDialog guild = Root("GuildShopDialog", typeof(GuildShopDialog)).GetComponent<GuildShopDialog>();
+			for (int i = 0; i < guild.ShopList.Length; i++)
+			{
+				guild.ShopList[i] = Child(guild.gameObject, "ShopList" + i, typeof(GuildShopList)).GetComponent<GuildShopList>();
+				guild.ShopList[i].shopItemPrefab = Child(guild.ShopList[i].gameObject, "ShopRow", typeof(GuildShopItemPrefab));
+			}
 		}
 
 		/// <summary>
@@ -114,6 +163,65 @@ namespace Host
 		}
 
 		/// <summary>
+		/// A skill book fed with scrolls (the book, the scrolls of the bag to choose), and scrolls
+		/// combined: the grade and the type's materials first, then the scrolls, a row of slots at a
+		/// time.
+		/// </summary>
+		private static void SkillEnhance()
+		{
+			SkillEnhanceDialog enhance = Root("SkillEnhanceDialog", typeof(SkillEnhanceDialog)).GetComponent<SkillEnhanceDialog>();
+			Bag(enhance, "inventoryPanel");
+
+			SkillCombineDialog combine = Root("SkillCombineDialog", typeof(SkillCombineDialog)).GetComponent<SkillCombineDialog>();
+			SkillCombineStep1 step1 = Part<SkillCombineStep1>(combine, "SkillCombineStep1");
+			SkillType[] types = { SkillType.Damage, SkillType.Heal, SkillType.Enhance, SkillType.Weaken };
+			step1.SkillCombineMaterials = Slots<SkillCombineMaterial>(step1.gameObject, "Material", types.Length);
+			for (int i = 0; i < types.Length; i++)
+				step1.SkillCombineMaterials[i].SkillType = types[i];
+			SkillCombineStep2 step2 = Part<SkillCombineStep2>(combine, "SkillCombineStep2");
+			SlotGroup row = Prefab<SlotGroup>("ScrollGroup");
+			Slots<InventorySlot>(row.gameObject, "Slot", 5);
+			step2.ScrollGroupPrafab = row.gameObject;
+		}
+
+		/// <summary>
+		/// Equipment and relics: a hero's equipment of a slot chosen from the bag, an equipment
+		/// enhanced (its materials made from a prefab) and smelted (a bar of nine blocks an option),
+		/// the relics of a class and a relic enhanced; what selling and expanding the bag show.
+		/// </summary>
+		private static void Equipment()
+		{
+			EquipDialog equip = Root("EquipDialog", typeof(EquipDialog)).GetComponent<EquipDialog>();
+			Bag(equip, "inventoryPanel");
+			// The hero's worn equipment, a slot an equipment type.
+			for (int i = 0; i <= (int)EquipType.HonorFlag; i++)
+				equip.equipSlotList.Add(Child(equip.gameObject, "Equiped" + (EquipType)i, typeof(InventorySlot)).GetComponent<InventorySlot>());
+
+			EquipEnhanceDialog enhance = Root("EquipEnhanceDialog", typeof(EquipEnhanceDialog)).GetComponent<EquipEnhanceDialog>();
+			enhance.materialEquipPrefab = Prefab<InventorySlot>("MaterialEquip").gameObject;
+
+			EquipSmeltDialogUI smelt = Root("EquipSmeltDialogUI", typeof(EquipSmeltDialogUI)).GetComponent<EquipSmeltDialogUI>();
+			for (int i = 0; i < smelt.SmeltBarOptionList.Length; i++)
+			{
+				EquipSmeltBar bar = Child(smelt.gameObject, "SmeltBar" + i, typeof(EquipSmeltBar)).GetComponent<EquipSmeltBar>();
+				bar.smeltSpriteList = Slots<UISprite>(bar.gameObject, "Block", bar.smeltSpriteList.Length);
+				for (int j = 0; j < bar.smeltEffectList.Length; j++)
+					bar.smeltEffectList[j] = Child(bar.gameObject, "BlockEffect" + j);
+				smelt.SmeltBarOptionList[i] = bar;
+			}
+
+			RelicDialog relics = Root("RelicDialog", typeof(RelicDialog)).GetComponent<RelicDialog>();
+			SkinShopSelectScroll heroes = Part<SkinShopSelectScroll>(relics, "characterSelectScroll");
+			Part<UIGrid>(heroes, "grid");
+			Part<CharacterSelectSlot>(heroes, "baseSlot");
+			relics.relicSlotPrefab = Prefab<InventorySlot>("RelicSlot").gameObject;
+			Root("RelicEnhanceDialog", typeof(RelicEnhanceDialog));
+
+			Root("SellResultDialog", typeof(SellResultDialog));
+			Root("InventoryHelpPopup", typeof(InventoryHelpPopup));
+		}
+
+		/// <summary>
 		/// The short tooltip of a bag item or a book (its pages: normal and equipment, each with its
 		/// buttons made from a template) and the item's full tooltip.
 		/// </summary>
@@ -125,7 +233,9 @@ namespace Host
 				ShortTooltip.SubTooltipPage page = new ShortTooltip.SubTooltipPage();
 				GameObject go = Child(tooltip.gameObject, type.ToString());
 				page.pageGo = go;
-				Parts(page, go, "labelTitle", "labelStat", "labelDesc", "grid", "baseButton", "itemSlot", "skillbookSlot");
+				Parts(page, go, "labelTitle", "labelSetTitle", "labelBindDesc", "labelRequireLevel", "labelStat", "labelDesc", "grid", "baseButton", "itemSlot", "skillbookSlot", "lockButton", "unBindButton", "stoneManagerButton", "stoneManagerLabel", "bindIcon", "subBG");
+				// The caption of each button made from the template.
+				Child(page.baseButton.gameObject, "Label", typeof(UILabel));
 				tooltip.subPageList.Add(page);
 			}
 			Root("ItemTooltipDialog", typeof(ItemTooltipDialog));
@@ -140,10 +250,10 @@ namespace Host
 			return panel;
 		}
 
-		/// <summary>A prefab that a scene object refers to (a blank prefab asset holding T): cloned by the code, never in the scene.</summary>
+		/// <summary>A prefab that a scene object refers to, holding T: cloned by the code, never awake itself.</summary>
 		private static T Prefab<T>(string name) where T : Component
 		{
-			return Resources.Load<T>("Prefabs/" + name);
+			return Child(s_prefabs, name, typeof(T)).GetComponent<T>();
 		}
 
 		/// <summary>Slots of a scene object, children of parent.</summary>
