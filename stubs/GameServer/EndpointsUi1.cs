@@ -903,7 +903,7 @@ namespace GameServer
 			});
 
 			Game("inventory/expand", call => Expand(call.User, "inventoryMaxCount", "inventoryExtensionCost", "inventoryExtensionAmount"));
-			Game("friend/expand", call => Expand(call.User, "friendMaxCount", "friendExpandGem", "friendExpandCount"));
+			Game("friend/expand", call => Expand(call.User, "friendMaxCount", "friendExtensionCost", "friendExtensionAmount"));
 
 			// Attendance: one step a day (after the daily reset), the step's loginReward row paid.
 			Game("user/getDailyReward", call =>
