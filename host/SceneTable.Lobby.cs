@@ -62,6 +62,10 @@ namespace Host
 			GameObject rankList = Root("AchievementRankListDialog", typeof(AchievementRankListDialog));
 			Wire(rankList.GetComponent<AchievementRankListDialog>(), "scrollItemTable", Child(rankList, "RankerTable", typeof(UITable)).GetComponent<UITable>());
 			Wire(rankList.GetComponent<AchievementRankListDialog>(), "rankInfoScrollItemGo", rankerRow);
+			// The reward tiers that the rank list opens (a registered widget), with its guide: a held
+			// press on that button (its collider) shows the balloon.
+			GameObject rankReward = Root("RankRewardDialog", typeof(RankRewardDialog));
+			rankReward.GetComponent<RankRewardDialog>().ballonGuide = Child(rankReward, "BalloonGuide", typeof(BoxCollider), typeof(BalloonGuideOwner)).GetComponent<BalloonGuideOwner>();
 		}
 
 		/// <summary>A tab of the achievement window: its page, list, row prefab and tab button (label and sprite as the prefab wires them).</summary>

@@ -60,23 +60,25 @@ namespace Corgi.Tests.Guide
 		{
 			SignIn("holder");
 			MainScene();
-			// A stat of the hero info's stat viewer, as its prefab holds it: a guided widget (with its collider) and its label.
-			GameObject owner = new GameObject("ArmorStat", typeof(BoxCollider), typeof(BalloonGuideOwner));
-			owner.GetComponent<BalloonGuideOwner>().balloonGuideKeyList.Add("Armor");
-			owner.GetComponent<BalloonGuideOwner>().OwnerLabelList.Add(new GameObject("ArmorLabel", typeof(UILabel)).GetComponent<UILabel>());
+			// The rank list's reward tiers, as the rank list opens them: its guide holds the reward text's key.
+			RankRewardDialog rewards = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.RankRewardDialog) as RankRewardDialog;
+			rewards.SetWeeklyRankingReward(CorgiLogicHelper.GetSpecRankingInfo(102).rankingReward);
+			rewards.Open();
+			BalloonGuideOwner owner = rewards.ballonGuide;
+			owner.OwnerLabelList.Add(new GameObject("GuideLabel", typeof(UILabel)).GetComponent<UILabel>());
 			EngineLoop.RunFrames(2);
 			BalloonGuidePopup balloon = GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.BalloonGuidePopup) as BalloonGuidePopup;
-			UILabel label = GameObject.Find("ArmorLabel").GetComponent<UILabel>();
+			UILabel label = owner.OwnerLabelList[0];
 			label.color = Color.white;
 
 			// What NGUI sends when a touch goes down on the widget and stays.
-			owner.SendMessage("OnPress", true);
+			owner.gameObject.SendMessage("OnPress", true);
 			EngineLoop.RunFrames(2);
 			Assert.True(balloon.IsOpen);
-			Assert.Equal(CorgiStaticStringData.Instance.GetString(LangStringType.system, "Armor"), balloon.guideMessage.text);
+			Assert.Equal(CorgiStaticStringData.Instance.GetString(LangStringType.system, "OtherRankRewardTextKST"), balloon.guideMessage.text);
 			Assert.Equal(Corgi.Art.CorgiColorInst.COLOR_BALLOON_TARGET, label.color);
 
-			owner.SendMessage("OnPress", false);
+			owner.gameObject.SendMessage("OnPress", false);
 			EngineLoop.RunFrames(2);
 			Assert.False(balloon.IsOpen);
 			Assert.Equal(Color.white, label.color);
