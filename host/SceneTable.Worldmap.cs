@@ -37,14 +37,7 @@ namespace Host
 			builder.worldmapHero = new WorldmapBuilder.WorldmapInfo { prefabWorldmap = "worldmap_heroic", prefabCamera = "camera_heroic", nameScrollview = "WorldmapDragPanel" };
 			Child(worldmap.gameObject, "WorldmapDragPanel", typeof(UIPanel), typeof(UIScrollView));
 
-			NewPartySelectPopup party = Child(worldmap.gameObject, "PartySelectPopup", typeof(NewPartySelectPopup)).GetComponent<NewPartySelectPopup>();
-			for (int i = 0; i < 3; i++)
-				party.slotPartyMemberList.Add(Child(party.gameObject, "Member" + i, typeof(SlotItemPartyMember)).GetComponent<SlotItemPartyMember>());
-			party.slotPartyFriend = Child(party.gameObject, "FriendSlot", typeof(SlotItemPartyFriend)).GetComponent<SlotItemPartyFriend>();
-			// The partners' list: a scroll view whose wrap content holds the partners' slots.
-			party.friendScrollList = Child(party.gameObject, "Partners", typeof(PartySelectFriendScrollList)).GetComponent<PartySelectFriendScrollList>();
-			party.friendScrollList.scrollview = Child(party.friendScrollList.gameObject, "ScrollView", typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>();
-			Child(party.friendScrollList.scrollview.gameObject, "WrapContent", typeof(UIWrapContent));
+			RaidsPartyPopup(worldmap.gameObject, "PartySelectPopup", typeof(NewPartySelectPopup));
 			// The stamina dialog that a hero's slot opens (a registered widget).
 			Root("UIStaminaUseDialog", typeof(UIStaminaUseDialog));
 		}
