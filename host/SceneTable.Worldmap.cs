@@ -38,6 +38,9 @@ namespace Host
 			Child(worldmap.gameObject, "WorldmapDragPanel", typeof(UIPanel), typeof(UIScrollView));
 
 			RaidsPartyPopup(worldmap.gameObject, "PartySelectPopup", typeof(NewPartySelectPopup));
+			// The dungeon list that a dungeon group opens, with its group item (the time table button is on this panel).
+			worldmap.dugeonListPanel = Child(worldmap.gameObject, "dugeonListPanel", typeof(DungeonListPanel)).GetComponent<DungeonListPanel>();
+			worldmap.dugeonListPanel.dungeonGroupItem = Child(worldmap.dugeonListPanel.gameObject, "DungeonGroupItem", typeof(DungeonGroupItem)).GetComponent<DungeonGroupItem>();
 			// The stamina dialog that a hero's slot opens (a registered widget).
 			Root("UIStaminaUseDialog", typeof(UIStaminaUseDialog));
 		}

@@ -72,7 +72,9 @@ namespace Host
 			MethodInfo method = null;
 			for (System.Type t = target.GetType(); method == null && t != null; t = t.BaseType)
 				method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(m => m.Name == name && args.Length <= m.GetParameters().Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+					.FirstOrDefault(m => m.Name == name && args.Length <= m.GetParameters().Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional)
+						// A line's words become numbers, strings, bools and enums: an overload taking an object is passed over.
+						&& m.GetParameters().Take(args.Length).All(p => p.ParameterType.IsPrimitive || p.ParameterType.IsEnum || p.ParameterType == typeof(string)));
 			if (method == null) { Say("no method " + name + " with " + args.Length + " argument(s) on " + target.GetType().Name); return; }
 			ParameterInfo[] parameters = method.GetParameters();
 			object[] values = new object[parameters.Length];

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J4 the periodic dungeons' timetable, opened from the world map's dungeon list.</summary>
+	/// <summary>J4 the periodic dungeons' timetable, opened from the world map's special dungeons' list.</summary>
 	[Collection("engine")]
 	public class TimeTableTests : Ui2Fixture
 	{
@@ -30,7 +30,12 @@ namespace Corgi.Tests.UI2
 			GamePhaseManager.Instance.GamePhase = EGamePhase.WorldMap;
 			EngineLoop.RunFrames(5);
 
-			UnityEngine.Object.FindObjectOfType<DungeonListPanel>().OnClickGuerillaTimeTableButton();
+			// The special dungeons' list (its panel holds the time table button).
+			NewWorldmapSceneManager worldmap = UnityEngine.Object.FindObjectOfType<NewWorldmapSceneManager>();
+			worldmap.OnClickSpecialDungeonButton();
+			Flush();
+			Assert.True(worldmap.dugeonListPanel.IsOpen);
+			worldmap.dugeonListPanel.OnClickGuerillaTimeTableButton();
 			TimeTableDialog dialog = GamePhaseManager.Instance.GetTimeTablePopup();
 			Assert.True(dialog.IsOpen);
 			TimeTableContents[] today = dialog.guerillaPanel.TimeTableDayList[0].SubjectList;
