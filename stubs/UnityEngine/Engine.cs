@@ -125,7 +125,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Start before the first Update, for every enabled behaviour of an active object (repeats for objects made by Start).
+		// Start before the first Update, for every enabled behaviour of an active object that is not being destroyed (repeats for objects made by Start).
 		static void ProcessStarts()
 		{
 			for (int pass = 0; pass < 100; pass++)
@@ -134,6 +134,8 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				{
 					if (mb.m_started || mb.m_destroyed || !mb.m_enabled || !mb.m_gameObject.m_wasActive) continue;
+					// One destroyed before its first frame (Destroy in its Awake) never starts.
+					if (s_destroyQueue.Exists(e => (e.Key == mb || e.Key == mb.m_gameObject) && Time.s_time >= e.Value)) continue;
 					mb.m_started = true;
 					any = true;
 					object r = CallMessage(mb, "Start");
