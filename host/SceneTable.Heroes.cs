@@ -253,7 +253,7 @@ namespace Host
 		/// <summary>A prefab that a scene object refers to, holding T: cloned by the code, never awake itself.</summary>
 		private static T Prefab<T>(string name) where T : Component
 		{
-			return Child(s_prefabs, name, typeof(T)).GetComponent<T>();
+			return Holder<T>(s_prefabs, name);
 		}
 
 		/// <summary>Slots of a scene object, children of parent.</summary>
@@ -261,14 +261,14 @@ namespace Host
 		{
 			T[] slots = new T[count];
 			for (int i = 0; i < count; i++)
-				slots[i] = Child(parent, name + i, typeof(T)).GetComponent<T>();
+				slots[i] = Holder<T>(parent, name + i);
 			return slots;
 		}
 
 		/// <summary>A part of a scene object: a child holding T, in the owner's serialized field of that name.</summary>
 		private static T Part<T>(Component owner, string field) where T : Component
 		{
-			T part = Child(owner.gameObject, field, typeof(T)).GetComponent<T>();
+			T part = Holder<T>(owner.gameObject, field);
 			Wire(owner, field, part);
 			return part;
 		}
@@ -284,9 +284,7 @@ namespace Host
 		{
 			foreach (string field in fields)
 			{
-				System.Reflection.FieldInfo info = null;
-				for (Type type = owner.GetType(); info == null && type != null; type = type.BaseType)
-					info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+				System.Reflection.FieldInfo info = FieldOf(owner, field);
 				GameObject child = info.FieldType == typeof(GameObject) ? Child(parent, field) : Child(parent, field, info.FieldType);
 				info.SetValue(owner, info.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(info.FieldType));
 			}

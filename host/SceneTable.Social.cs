@@ -246,15 +246,6 @@ namespace Host
 			return navi;
 		}
 
-		/// <summary>A child (a root when parent is null) holding T and the other components; T is returned.</summary>
-		private static T Holder<T>(GameObject parent, string name, params Type[] more) where T : Component
-		{
-			Type[] components = new Type[more.Length + 1];
-			components[0] = typeof(T);
-			more.CopyTo(components, 1);
-			return (parent == null ? Root(name, components) : Child(parent, name, components)).GetComponent<T>();
-		}
-
 		/// <summary>A friend list (friends or requests) with its row template and wrapped rows.</summary>
 		private static SocialFriendScrollList FriendList(GameObject parent, string name, SocialPopupManager social)
 		{

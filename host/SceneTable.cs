@@ -143,6 +143,15 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>A child (a root when parent is null) holding T and the other components; T is returned.</summary>
+		internal static T Holder<T>(GameObject parent, string name, params Type[] more) where T : Component
+		{
+			Type[] components = new Type[more.Length + 1];
+			components[0] = typeof(T);
+			more.CopyTo(components, 1);
+			return (parent == null ? Root(name, components) : Child(parent, name, components)).GetComponent<T>();
+		}
+
 		/// <summary>A view of the unified scene: a child holding its scene manager.</summary>
 		internal static SceneObject View(GameObject parent, string name, Type sceneManager)
 		{
@@ -155,10 +164,16 @@ namespace Host
 		/// <summary>A serialized reference as the scene file sets it.</summary>
 		internal static void Wire(object component, string field, object value)
 		{
+			FieldOf(component, field).SetValue(component, value);
+		}
+
+		/// <summary>A field of the object's class or of a base class, private ones included.</summary>
+		internal static System.Reflection.FieldInfo FieldOf(object component, string field)
+		{
 			System.Reflection.FieldInfo info = null;
 			for (Type type = component.GetType(); info == null && type != null; type = type.BaseType)
 				info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
-			info.SetValue(component, value);
+			return info;
 		}
 	}
 }

@@ -366,10 +366,6 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>
-		/// The first account on the server to clear a dungeon is announced to everybody
-		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting).
-		/// </summary>
 		/// <summary>The titles (featInfo rows of featType "firstClear") that the server's first clear of a dungeon wins, each once an account.</summary>
 		private JsonArray WinFirstClearFeats(User user)
 		{
@@ -383,6 +379,10 @@ namespace GameServer
 			return won;
 		}
 
+		/// <summary>
+		/// The first account on the server to clear a dungeon is announced to everybody
+		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting).
+		/// </summary>
 		private void BroadcastFirstClear(User user, long dungeonCode)
 		{
 			JsonNode row = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
