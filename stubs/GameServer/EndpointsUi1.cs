@@ -175,13 +175,18 @@ namespace GameServer
 			return character;
 		}
 
+		/// <summary>Refuses with the code of the missing resource unless the account holds the cost.</summary>
+		private static void Afford(User user, string resource, int amount)
+		{
+			if (IntOf(user.Doc, resource) < amount)
+				throw new GameError(resource == "gem" ? "notEnoughGem" : resource == "gold" ? "notEnoughGold" : "error", "not enough " + resource);
+		}
+
 		/// <summary>Takes the cost from the account, or refuses with the code of the missing resource.</summary>
 		private static void Spend(User user, string resource, int amount)
 		{
-			int have = IntOf(user.Doc, resource);
-			if (have < amount)
-				throw new GameError(resource == "gem" ? "notEnoughGem" : resource == "gold" ? "notEnoughGold" : "error", "not enough " + resource);
-			user.Doc[resource] = have - amount;
+			Afford(user, resource, amount);
+			user.Doc[resource] = IntOf(user.Doc, resource) - amount;
 		}
 
 		/// <summary>The consumeResult the client applies: the new total and what was spent.</summary>
@@ -633,21 +638,17 @@ namespace GameServer
 
 				JsonObject changes = ItemChanges();
 				string sourceId = call.Str("sourceItemId");
-				if (sourceId != null)
-				{
-					JsonObject source = FindItem(call.User, sourceId);
-					if (sourceId == StrOf(equip, "itemId") || LongOf(source, "itemCode") != LongOf(equip, "itemCode") || IntOf(source, "locked") != 0 || IsWorn(call.User, sourceId))
-						throw new GameError("invalidParameter", "not a spare copy: " + sourceId);
-					MergeChanges(changes, TakeItem(call.User, source));
-				}
-				else
-				{
-					foreach (JsonNode pair in grade["enhanceDust"] as JsonArray ?? new JsonArray())
-						MergeChanges(changes, TakeItems(call.User, pair[0].GetValue<long>(), (int)(pair[1].GetValue<int>() * (float)(tens * IntOf(enhance, "dustCountModifier")))));
-				}
+				JsonObject source = sourceId == null ? null : FindItem(call.User, sourceId);
+				if (source != null && (sourceId == StrOf(equip, "itemId") || LongOf(source, "itemCode") != LongOf(equip, "itemCode") || IntOf(source, "locked") != 0 || IsWorn(call.User, sourceId)))
+					throw new GameError("invalidParameter", "not a spare copy: " + sourceId);
+				// Without a spare copy the grade's dust; the boost item when asked; then the gold.
+				List<(long, int)> items = (source != null ? new JsonArray() : grade["enhanceDust"] as JsonArray ?? new JsonArray())
+					.Select(pair => (pair[0].GetValue<long>(), (int)(pair[1].GetValue<int>() * (float)(tens * IntOf(enhance, "dustCountModifier"))))).ToList();
 				if (call.Bool("useBoostItem"))
-					MergeChanges(changes, TakeItems(call.User, Config("equipEnhanceBoostItemCode", 0), 1));
-				Spend(call.User, "gold", gold);
+					items.Add((Config("equipEnhanceBoostItemCode", 0), 1));
+				Pay(call.User, gold, items, changes);
+				if (source != null)
+					MergeChanges(changes, TakeItem(call.User, source));
 				GuildPersonalMissionProgress(call.User, "equipEnhanceCount", 1);
 				equip["intensionCount"] = count + 1;
 				return EnhanceReply(call.User, equip, changes, gold);
@@ -1135,8 +1136,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A player as friend lists read them (Friend.Load): id, nickname, status, title and the
-		/// flagship hero's fields (characterId, characterCode, level, grade).
+		/// A player as friend lists read them (Friend.Load): id, nickname, status, title, the last
+		/// connection (friend rows: lastSignInTime and lastActiveTimestamp, guild members:
+		/// lastConnectCheckTimestamp, UTC ms) and the flagship hero's fields (characterId,
+		/// characterCode, level, grade).
 		/// </summary>
 		private static JsonObject FriendEntry(User user)
 		{
@@ -1150,6 +1153,12 @@ namespace GameServer
 			};
 			if (StrOf(user.Doc, "statusMsg") != null)
 				entry["statusMsg"] = StrOf(user.Doc, "statusMsg");
+			if (user.LastConnect != 0)
+			{
+				entry["lastSignInTime"] = DateTimeOffset.FromUnixTimeMilliseconds(user.LastConnect).UtcDateTime.ToString("o");
+				entry["lastActiveTimestamp"] = user.LastConnect;
+				entry["lastConnectCheckTimestamp"] = user.LastConnect;
+			}
 			if (flagShip != null)
 			{
 				entry["characterId"] = StrOf(flagShip, "characterId");
@@ -1374,7 +1383,8 @@ namespace GameServer
 
 			Game("guild/searchByName", call =>
 			{
-				string query = DecodeText(call.Str("query")) ?? "";
+				// The client sends the query as typed (GuildSearchByName), not encoded.
+				string query = call.Str("query") ?? "";
 				return GuildList(State.Guilds.Values.Where(g => StrOf(g, "name").IndexOf(query, StringComparison.OrdinalIgnoreCase) >= 0));
 			});
 
@@ -1409,7 +1419,7 @@ namespace GameServer
 			return character;
 		}
 
-		/// <summary>The client sends names and texts Base64 (UTF-8) encoded; plain text passes as it is.</summary>
+		/// <summary>A guild name the client sends Base64 (UTF-8) encoded (GuildCreateDialog's); plain text passes as it is.</summary>
 		private static string DecodeText(string text)
 		{
 			if (text == null)

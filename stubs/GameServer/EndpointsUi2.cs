@@ -108,6 +108,19 @@ namespace GameServer
 			return mail;
 		}
 
+		/// <summary>A mail from the system (the operators, a coupon), with its attachment when attachType is given.</summary>
+		public JsonObject SystemMail(User to, string message, string attachType, long attachValue)
+		{
+			JsonObject mail = new JsonObject { ["senderType"] = "system", ["message"] = message };
+			if (attachType != null)
+			{
+				mail["attachType"] = attachType;
+				mail["attachValue"] = attachValue;
+				mail["attachStack"] = 1;
+			}
+			return SendMail(to, mail);
+		}
+
 		private void AddUi2MailRoutes()
 		{
 			// The operators' console: a mail from the system to the account of that nickname, with
@@ -117,14 +130,7 @@ namespace GameServer
 				User to = State.FindByNickname(call.Str("nickname"));
 				if (to == null)
 					throw new GameError("userNotExists", call.Str("nickname") ?? "");
-				JsonObject mail = new JsonObject { ["senderType"] = "system", ["message"] = call.Str("message") ?? "" };
-				if (call.Str("attachType") != null)
-				{
-					mail["attachType"] = call.Str("attachType");
-					mail["attachValue"] = call.Long("attachValue");
-					mail["attachStack"] = 1;
-				}
-				return new JsonObject { ["mail"] = SendMail(to, mail).DeepClone() };
+				return new JsonObject { ["mail"] = SystemMail(to, call.Str("message") ?? "", call.Str("attachType"), call.Long("attachValue")).DeepClone() };
 			}, auth: false);
 
 			Game("mail/get", call =>
@@ -518,8 +524,8 @@ namespace GameServer
 				int gold = IntOf(enhance, grade + "Gold");
 				int copies = Math.Min(need, IntOf(relic, "stack"));
 				long coinCode = Sheet("itemInfo").Where(r => StrOf(r, "itemType") == "fortuneCoin" && (StrOf(r, "grade") ?? "").ToLowerInvariant() == grade).Select(r => LongOf(r, "code")).FirstOrDefault();
-				JsonObject changes = TakeItems(me, coinCode, need - copies);
-				Spend(me, "gold", gold);
+				JsonObject changes = ItemChanges();
+				Pay(me, gold, new[] { (coinCode, need - copies) }, changes);
 				relic["stack"] = IntOf(relic, "stack") - copies;
 				relic["level"] = IntOf(relic, "level") + 1;
 				JsonObject wearer = me.Characters.OfType<JsonObject>().FirstOrDefault(c => StrOf(c, "relic") == StrOf(relic, "relicId"));
@@ -612,9 +618,8 @@ namespace GameServer
 			JsonArray deleted = new JsonArray();
 			if (count <= 0)
 				return ItemChanges();
+			NeedItems(user, itemCode, count);
 			List<JsonObject> stacks = user.Items.OfType<JsonObject>().Where(i => LongOf(i, "itemCode") == itemCode).ToList();
-			if (itemCode == 0 || stacks.Sum(i => Math.Max(1, IntOf(i, "stack"))) < count)
-				throw new GameError("invalidParameter", "not enough of item " + itemCode);
 			foreach (JsonObject stack in stacks)
 			{
 				int take = Math.Min(count, Math.Max(1, IntOf(stack, "stack")));
@@ -631,6 +636,28 @@ namespace GameServer
 					break;
 			}
 			return ItemChanges(update: updated, delete: deleted);
+		}
+
+		/// <summary>Refuses unless the bag's stacks hold count of an item code.</summary>
+		private static void NeedItems(User user, long itemCode, int count)
+		{
+			if (count > 0 && (itemCode == 0 || user.Items.OfType<JsonObject>().Where(i => LongOf(i, "itemCode") == itemCode).Sum(i => Math.Max(1, IntOf(i, "stack"))) < count))
+				throw new GameError("invalidParameter", "not enough of item " + itemCode);
+		}
+
+		/// <summary>
+		/// A price of gold and items (item code, count), all or nothing: each is checked before any
+		/// is taken; what the bag gave goes into changes.
+		/// </summary>
+		private void Pay(User user, int gold, IEnumerable<(long, int)> items, JsonObject changes)
+		{
+			List<(long code, int count)> price = items.ToList();
+			Afford(user, "gold", gold);
+			foreach ((long code, int count) in price)
+				NeedItems(user, code, count);
+			foreach ((long code, int count) in price)
+				MergeChanges(changes, TakeItems(user, code, count));
+			Spend(user, "gold", gold);
 		}
 
 		// ---- heroes' equipment and skill books -------------------------------------------------
@@ -721,12 +748,10 @@ namespace GameServer
 				if (row == null || results.Count == 0 || sources.Count != IntOf(row, "scrollCount")
 					|| sources.Any(i => StrOf(i, "itemType") != "skill" || IntOf(Row("skillScrollInfo", LongOf(i, "itemCode")), "skillGrade") != grade - 1))
 					throw new GameError("invalidParameter", "no synthesis");
-				Spend(me, "gold", IntOf(row, "synthesisCost"));
 				JsonObject changes = ItemChanges();
+				Pay(me, IntOf(row, "synthesisCost"), (row["synthesis"] as JsonArray ?? new JsonArray()).OfType<JsonArray>().Where(e => e.Count > 1).Select(m => ((long)m[0], (int)m[1])), changes);
 				foreach (JsonObject source in sources)
 					MergeChanges(changes, TakeItem(me, source));
-				foreach (JsonArray material in (row["synthesis"] as JsonArray ?? new JsonArray()).OfType<JsonArray>().Where(e => e.Count > 1))
-					MergeChanges(changes, TakeItems(me, (long)material[0], (int)material[1]));
 				JsonObject scroll = AddItem(me, "skill", LongOf(results[Random.Shared.Next(results.Count)], "code"), 1);
 				((JsonArray)changes["addItems"]).Add(scroll.DeepClone());
 				return new JsonObject

@@ -10,6 +10,8 @@ namespace GameServer
 	{
 		/// <summary>The seed handed out by getSeed; the next sign-in's ccm is made from it.</summary>
 		public string Seed;
+		/// <summary>The account's last sign-in or signed request (UTC ms; 0 before the first).</summary>
+		public long LastConnect;
 	}
 
 	public partial class Server
@@ -67,6 +69,7 @@ namespace GameServer
 				if (user == null)
 					throw new GameError("userNotExists", "no account");
 				user.AuthToken = RandomToken(20);
+				user.LastConnect = NowMillis();
 				return SigninReply(user);
 			}, auth: false);
 

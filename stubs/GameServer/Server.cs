@@ -214,7 +214,10 @@ namespace GameServer
 					lock (m_lock)
 					{
 						if (!m_noAuth.Contains(call.Path))
+						{
 							call.User = Authenticate(authHeader, doc.RootElement);
+							call.User.LastConnect = NowMillis();
+						}
 						reply["result"] = handler(call) ?? new JsonObject();
 					}
 				}

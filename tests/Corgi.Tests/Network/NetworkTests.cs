@@ -218,9 +218,9 @@ namespace Corgi.Tests.Network
 		public void CouponFromDeepLink_IsRedeemedOnce()
 		{
 			Environment.SetEnvironmentVariable("CORGI_COUPON_URL", m_server.BaseUrl.TrimEnd('/'));
-			m_server.State.Coupons.Add("AB12CD");
+			m_server.State.AddCoupon("AB12CD gold 10");
 			CommonModuleDelegate.isLogined = true;
-			CommonModuleDelegate.vid = "vid_coupon";
+			CommonModuleDelegate.vid = m_server.NewUser("cora").Vid = "vid_coupon";
 			GameObject go = new GameObject("DeepLink", typeof(DeepLink));
 
 			go.SendMessage("OnCallbackDeepLink", "AB-12-CD");

@@ -71,8 +71,8 @@ namespace Corgi.Tests.UI1
 		public void ACouponFromTheDeepLink_IsRedeemedOnce_ThenRefused_AndTheBackKeyClosesTheAnswer()
 		{
 			RepoSpecForBoth();
-			SignIn("coupon");
-			Server.State.Coupons.Add("WELCOME001");
+			SignIn("coupon", u => u.Vid = "vid_coupon");
+			Server.State.AddCoupon("WELCOME001 gem 100");
 			CommonModuleDelegate.isLogined = true;
 			CommonModuleDelegate.vid = "vid_coupon";
 			MainScene();
