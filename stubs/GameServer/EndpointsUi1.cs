@@ -1137,8 +1137,8 @@ namespace GameServer
 
 		/// <summary>
 		/// A player as friend lists read them (Friend.Load): id, nickname, status, title, the last
-		/// connection (friend rows: lastSignInTime and lastActiveTimestamp, guild members:
-		/// lastConnectCheckTimestamp, UTC ms) and the flagship hero's fields (characterId,
+		/// sign-in or request (friend rows: lastSignInTime as date text, lastActiveTimestamp; guild
+		/// members: lastConnectCheckTimestamp; UTC ms) and the flagship hero's fields (characterId,
 		/// characterCode, level, grade).
 		/// </summary>
 		private static JsonObject FriendEntry(User user)
