@@ -82,8 +82,24 @@ namespace Host
 				draws.prefabEffectGachaList.Add(fx.gameObject);
 			}
 
+			// The gem draws' buttons (skill, equipment, relic: ids 3 to 5), priced in gems: with
+			// too few gems a tap opens the gem shop popup instead.
+			string[] gemDraws = { "GemSkillButton", "GemEquipButton", "GemRelicButton" };
+			for (int i = 0; i < gemDraws.Length; i++)
+			{
+				ResourceButton button = Part<ResourceButton>(draws, gemDraws[i]);
+				button.buttonID = 3 + i;
+				button.buttonEvents.Add(new ButtonEvent(draws.gameObject, ButtonEvent.ButtonEventType.OnClick, "OnClickGachaButton"));
+				Wire(Part<ResourceButtonLabel>(button, "resourceButtonLabel"), "_resourceType", ResourceType.Gem);
+			}
+
 			GemShopPage gems = Child(view, "GemShopPage", typeof(GemShopPage)).GetComponent<GemShopPage>();
 			gems.baseGemShopItem = Prefab<GemShopItem>("GemShopItem");
+			// The gem shop popup that a want of gems opens (a registered widget): its rows, made
+			// from a prefab, in a table.
+			GemShopDialog gemDialog = Holder<GemShopDialog>(null, "GemShopDialog");
+			gemDialog.gemItemParentTrans = Holder<UITable>(gemDialog.gameObject, "GemItemTable");
+			gemDialog.gemItemPrefab = Prefab<GemShopDialogItem>("GemShopDialogItem").gameObject;
 
 			Child(view, "EtcShopPage", typeof(EtcShopPage));
 

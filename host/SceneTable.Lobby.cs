@@ -90,7 +90,9 @@ namespace Host
 		/// <summary>
 		/// The option dialog (GNB option button): the graphic quality (three) and frame rate (two)
 		/// toggles its values index, the help and sign-in/out buttons; the BGM and SFX sliders
-		/// report their changes to it.
+		/// report their changes to it, and so do the server, language and voice lists and the
+		/// switches, each to the handler that reads it (UIPopupList.current, UIOnOff.current); the
+		/// rows it lays out hold the combat display's two switches.
 		/// </summary>
 		private static void MainOptions()
 		{
@@ -107,6 +109,35 @@ namespace Host
 			Child(go, "HelpButton", typeof(ClickHelp));
 			GameObject logInOut = Child(go, "LogInOutButton", typeof(ClickHiveLogInOut));
 			Child(logInOut, "Label", typeof(UIIconLabel));
+			Part<UIPopupList>(options, "m_uiConnectingServer").onChange.Add(new EventDelegate(options.OnChangeConnectServer));
+			Part<UIPopupList>(options, "m_uiLaguage").onChange.Add(new EventDelegate(options.OnChangeLanguage));
+			Part<UIPopupList>(options, "m_uiLaguageVoice").onChange.Add(new EventDelegate(options.OnChangeLanguageVoice));
+			Switch(Part<UIOnOff>(options, "m_uiAlimVibration"), options.OnAlimVibration);
+			Switch(Part<UIOnOff>(options, "m_uiAlwaysShowStory"), options.OnAlwaysShowStory);
+			Switch(Part<UIOnOff>(options, "m_uiAlimGame"), options.OnAlimExploreEnd);
+			Switch(Part<UIOnOff>(options, "m_uiAlimNotice"), options.OnAlimMail);
+			Switch(Part<UIOnOff>(options, "m_uiAlimNightNotice"), options.OnAlimRaidBoss);
+			Switch(Part<UIOnOff>(options, "m_uiAlimPushOn"), options.OnAlimPushOn);
+			Switch(Part<UIOnOff>(options, "m_uiDisplayChatingPreview"), options.OnDisplayChatingPreview);
+			List<OptionUnit> rows = (List<OptionUnit>)FieldOf(options, "optionUnitList").GetValue(options);
+			rows.Add(OptionRow(go, "DisplayNameRow", options.OnDisplayName));
+			rows.Add(OptionRow(go, "DisplayPercentRow", options.OnDisplayPercent));
+		}
+
+		/// <summary>A switch whose change the scene joins to the handler.</summary>
+		private static UIOnOff Switch(UIOnOff onOff, EventDelegate.Callback handler)
+		{
+			((List<EventDelegate>)FieldOf(onOff, "onChange").GetValue(onOff)).Add(new EventDelegate(handler));
+			return onOff;
+		}
+
+		/// <summary>A row of the option dialog's layout, shown in every language, holding a switch.</summary>
+		private static OptionUnit OptionRow(GameObject dialog, string name, EventDelegate.Callback handler)
+		{
+			OptionUnit row = new OptionUnit();
+			Wire(row, "optionUnit", Switch(Holder<UIOnOff>(dialog, name), handler).gameObject);
+			Wire(row, "useOnlyInKorean", false);
+			return row;
 		}
 	
 		/// <summary>

@@ -107,10 +107,35 @@ namespace Host
 				page.subType = type;
 				box.subPageList.Add(page);
 			}
-			GameObject items = Child(box.subPageList[(int)DialogSubType.ItemList].gameObject, "rootGrid");
-			box.subPageList[(int)DialogSubType.ItemList].rootGrid = items.transform;
+			DialogSubPageSet itemList = box.subPageList[(int)DialogSubType.ItemList];
+			GameObject items = Child(itemList.gameObject, "rootGrid");
+			itemList.rootGrid = items.transform;
 			for (int i = 0; i < 10; i++)
 				Child(items, "Item" + i, typeof(InventorySlot));
+			// The page lists on its grid alone: its single slot is left empty.
+			LeftEmpty none = itemList.gameObject.AddComponent<LeftEmpty>();
+			none.owner = itemList;
+			none.field = "inventorySlot";
+		}
+
+		/// <summary>
+		/// A reference that the scene file leaves empty (None) on the script before this one on its
+		/// object: the stand-in's placeholder rule fills each empty reference of a scene object as
+		/// its script awakes; this, awaking next, empties it again and drops the blank, before any
+		/// Start.
+		/// </summary>
+		public class LeftEmpty : MonoBehaviour
+		{
+			public Component owner;
+			public string field;
+
+			private void Awake()
+			{
+				Component blank = (Component)FieldOf(owner, field).GetValue(owner);
+				FieldOf(owner, field).SetValue(owner, null);
+				if (blank != null)
+					Destroy(blank.gameObject);
+			}
 		}
 
 		/// <summary>

@@ -28,11 +28,13 @@ namespace GameServer
 			// this CDN holds no patches.
 			File(path => path.EndsWith("/patch_list.xml"), call => FileReply.Text("<root></root>"));
 
-			// The server list, one per version type; this server is the only entry.
+			// The server list, one per version type: this server, twice under two names (the
+			// options' server list has another entry to choose).
 			foreach (string name in new[] { "connect", "connect_qa", "connect_dev", "connect_review" })
 			{
 				File("root/connect/" + name + ".xml", call => FileReply.Text(
-					"<root><server url=\"" + BaseUrl + "\" name_ko=\"LOCAL\" name_en=\"LOCAL\"/></root>"));
+					"<root><server url=\"" + BaseUrl + "\" name_ko=\"LOCAL\" name_en=\"LOCAL\"/>" +
+					"<server url=\"" + BaseUrl + "\" name_ko=\"LOCAL2\" name_en=\"LOCAL2\"/></root>"));
 			}
 		}
 	}

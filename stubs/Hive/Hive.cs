@@ -244,13 +244,14 @@ namespace VelraRia
 			return true;
 		}
 
-		/// <summary>Stores the given switches and answers Push_Description with all of them.</summary>
+		/// <summary>Stores the given switches, logs them all and answers Push_Description with them all.</summary>
 		public static bool Description(Parameter param, out Error error)
 		{
 			error = null;
 			if (param != null)
 				foreach (KeyValuePair<string, object> kv in param)
 					settings[kv.Key] = kv.Value;
+			HiveState.Log("push settings: " + string.Join(", ", new List<string>(settings.Keys).ConvertAll(k => k + " " + settings[k])));
 			HiveState.Answer(Api.Push_Description, new Parameter(settings), null);
 			return true;
 		}
