@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Corgi.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -33,6 +34,23 @@ namespace Corgi.Tests.UI1
 			dialog.OnClickCloseButton();
 			EngineLoop.RunFrames(10);
 			Assert.Equal(DialogAnswerType.Cancel, answer);
+		}
+
+		[Fact]
+		public void TheItemListPage_ListsOnItsGridAlone_SoTheSceneLoadsWithoutItsError()
+		{
+			RepoSpecForBoth();
+			SignIn("lister");
+			List<string> errors = new List<string>();
+			Application.LogCallback record = (message, stack, type) => { if (type == LogType.Error) errors.Add(message); };
+			Application.logMessageReceived += record;
+			MainScene();
+			Application.logMessageReceived -= record;
+
+			DialogSubPageSet items = GamePhaseManager.Instance.GetDialogUI().subPageList[(int)DialogSubType.ItemList];
+			Assert.Null(items.inventorySlot);
+			Assert.Equal(10, items.inventorySlotList.Count);
+			Assert.DoesNotContain("inventorySlot != null && inventorySlotList.Count > 0", errors);
 		}
 	}
 }

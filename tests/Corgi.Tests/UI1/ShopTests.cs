@@ -103,5 +103,38 @@ namespace Corgi.Tests.UI1
 			Assert.Equal(3, Player.Instance.Inventory.FindItems(8001).Length);
 			Assert.Equal(3, me.Items.Count(i => (long)i["itemCode"] == 8001));
 		}
+
+		[Fact]
+		public void GemShopPopup_OpensForTheGemButtonShortOfGems_AndForTheServersWantOfGems_ItsPurchaseStaysUnpaid()
+		{
+			GameServer.User me = NewAccount("short");
+			GachaShopPage page = Shop<GachaShopPage>(tabs => tabs.OnClickTabGachaShop());
+			GameObject button = page.GetComponentsInChildren<ResourceButton>().Single(b => b.name == "GemEquipButton").gameObject;
+			GemShopDialog popup = GamePhaseManager.Instance.GetGemShopDialog();
+
+			// The equipment draw's button: the first draw is paid (300 of 500 gems); with 200 left it opens the popup.
+			UICamera.SimulateClick(button);
+			Answer();
+			Flush();
+			Assert.Equal(200, Player.Instance.Gem);
+			EngineLoop.RunFrames(90);
+			UICamera.SimulateClick(button);
+			EngineLoop.RunFrames(10);
+			Assert.True(popup.IsOpen);
+			popup.Close();
+			EngineLoop.RunFrames(10);
+
+			// The draw asked of the server all the same: its answer (notEnoughGem) opens the popup.
+			page.OnClickGachaButton(4);
+			Answer();
+			Flush();
+			Assert.True(popup.IsOpen);
+			Assert.Equal("Not enough gems", popup.Title);
+
+			popup.GetComponentsInChildren<GemShopDialogItem>().First().OnClickBuyGemButton();
+			Answer();
+			Flush();
+			Assert.Equal(200, (int)me.Doc["gem"]);
+		}
 	}
 }
