@@ -47,8 +47,8 @@ namespace Host
 
 		/// <summary>
 		/// The combat scene as its prefab holds it: four hero places and seven monster places
-		/// (unit indices 0-3 and 4-10), six skill slots, the result, drop and unit info dialogs, the
-		/// stage, final stage and turn banners (the trigger show plays a clip that ends with
+		/// (unit indices 0-3 and 4-10) with their buff and debuff icons, six skill slots, the result,
+		/// drop and unit info dialogs, the stage, final stage and turn banners (the trigger show plays a clip that ends with
 		/// OnAnimationBannerFinished), the combat camera whose stage animation plays the entry clip
 		/// (ending with OnEnterDungeonAnimationFinish), and the scene's message dialog.
 		/// </summary>
@@ -57,11 +57,11 @@ namespace Host
 			CombatSceneManager scene = combat.GetComponent<CombatSceneManager>();
 			scene.CharacterCombatComponentList = new CharacterCombatComponent[4];
 			for (int i = 0; i < scene.CharacterCombatComponentList.Length; i++)
-				scene.CharacterCombatComponentList[i] = new CharacterCombatComponent(Child(combat, "Hero" + i, typeof(Corgi.UI.Character)).GetComponent<Corgi.UI.Character>(),
+				scene.CharacterCombatComponentList[i] = new CharacterCombatComponent(UnitUI<Corgi.UI.Character>(combat, "Hero" + i),
 					Child(combat, "HeroButton" + i, typeof(UIButtonIDEx)).GetComponent<UIButtonIDEx>(), Child(combat, "HeroTouch" + i, typeof(UnitTouchIndicator)).GetComponent<UnitTouchIndicator>());
 			scene.MonsterCombatComponentList = new MonsterCombatComponent[7];
 			for (int i = 0; i < scene.MonsterCombatComponentList.Length; i++)
-				scene.MonsterCombatComponentList[i] = new MonsterCombatComponent(Child(combat, "MonsterModel" + i), Child(combat, "Monster" + i, typeof(Corgi.UI.Monster)).GetComponent<Corgi.UI.Monster>(),
+				scene.MonsterCombatComponentList[i] = new MonsterCombatComponent(Child(combat, "MonsterModel" + i), UnitUI<Corgi.UI.Monster>(combat, "Monster" + i),
 					Child(combat, "MonsterButton" + i, typeof(UIButtonIDEx)).GetComponent<UIButtonIDEx>(), Child(combat, "MonsterTouch" + i, typeof(UnitTouchIndicator)).GetComponent<UnitTouchIndicator>());
 			scene.skillSlots = Child(combat, "SkillSlots", typeof(CombatSkillSlotList)).GetComponent<CombatSkillSlotList>();
 			scene.skillSlots.Slots = new BaseSlot[6];
@@ -90,6 +90,15 @@ namespace Host
 			Wire(camera.GetComponent<CombatCamera>(), "stageAnimationList", new System.Collections.Generic.List<Animation> { stage.GetComponent<Animation>() });
 			Wire(scene, "combatCamera", camera.GetComponent<CombatCamera>());
 			Root("Dialog", typeof(Dialog));
+		}
+
+		/// <summary>A hero's or monster's place: its unit UI with four buff and debuff icons (ContinousList).</summary>
+		private static T UnitUI<T>(GameObject combat, string name) where T : Corgi.UI.Unit
+		{
+			T unit = Holder<T>(combat, name);
+			unit.continousList = Holder<ContinousList>(unit.gameObject, "continousList");
+			unit.continousList.ContinousIconList = Slots<ContinousIcon>(unit.continousList.gameObject, "ContinousIcon", 4);
+			return unit;
 		}
 	}
 }

@@ -71,6 +71,7 @@ namespace Host
 				CombatScene(combat);
 				CombatRaids(combat);
 				CombatSocial(combat);
+				CombatTestTool();
 			});
 			EngineLoop.RegisterScene(CorgiSceneName.LOADING, () =>
 			{

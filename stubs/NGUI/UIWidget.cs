@@ -281,6 +281,13 @@ public class UILabel : UIWidget
 	public Color gradientTop { get { return mGradientTop; } set { mGradientTop = value; } }
 	public Color gradientBottom { get { return mGradientBottom; } set { mGradientBottom = value; } }
 
+	/// <summary>Shows the choice of the popup list whose onChange list is running (a scene wires it there).</summary>
+	public void SetCurrentSelection()
+	{
+		if (UIPopupList.current != null)
+			text = UIPopupList.current.value;
+	}
+
 	/// <summary>The label's width (older name).</summary>
 	public int lineWidth { get { return width; } set { width = value; } }
 

@@ -99,8 +99,8 @@ namespace Corgi.UI
 
             foreach (var skill in selectedUnit.Skills)
             {
-                // Conditional skills and skills with code 2 or below are left out of the list.
-                if (skill.ActivateType != ActionActivateType.CONDITION
+                // Empty skill slots, conditional skills and skills with code 2 or below are left out of the list.
+                if (skill != null && skill.ActivateType != ActionActivateType.CONDITION
                     && skill.Code > 2)
                 {
                     // Entries read "code_name". OnClickLoadButton parses the code from the text

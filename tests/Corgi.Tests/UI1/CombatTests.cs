@@ -12,7 +12,7 @@ namespace Corgi.Tests.UI1
 	/// <summary>
 	/// J6: a dungeon entered from the world map's party popup and fought on the host's combat
 	/// scene, from the loading door to the result and back; J19: the combat test tool of the
-	/// offline test dungeon moving a monster of the formation.
+	/// offline test dungeon, on the host's combat scene.
 	/// </summary>
 	public class CombatTests : Ui1Fixture
 	{
@@ -95,50 +95,135 @@ namespace Corgi.Tests.UI1
 			Assert.Equal((gold + 40).ToString(), phases.GetGNB().GoldLabel.text);
 		}
 
-		[Fact]
-		public void TestDungeon_TheToolOpens_AndAnArrowKeyInItsFormationEditorMovesTheMonster()
+		/// <summary>Dungeon 11 entered from the world map with the first heroes, fought on the host's combat scene, whose test tool opens with it.</summary>
+		private CombatTestToolManager TestDungeon(int heroes)
 		{
 			RepoSpecForBoth();
 			SignIn("developer");
 			MainScene();
-			GamePhaseManager phases = GamePhaseManager.Instance;
-			// Dungeon 11 is entered offline (NewWorldmapSceneManager.OnTestDungeonEnter).
-			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, Player.Instance.CharList.Select(c => c.Id).ToList()));
-			dm.OnEnterDungeon(null, null);
-			phases.GamePhase = EGamePhase.Combat;
-			// The developers' build adds its combat test tool, with the formation editor, to the combat scene.
-			Assert.True(Play(() => UnityEngine.Object.FindObjectOfType<CombatSceneManager>() != null, 600));
-			CombatTestToolManager tool = null;
-			EngineLoop.RegisterScene("combat_test_tool", () =>
-			{
-				tool = new GameObject("CombatTestTool", typeof(CombatTestToolManager)).GetComponent<CombatTestToolManager>();
-				tool.characterChangeButtonList = new List<UIButton>();
-				for (int i = 0; i < 4; i++)
-					tool.characterChangeButtonList.Add(new GameObject("CharacterChange" + i, typeof(UIButton)).GetComponent<UIButton>());
-				tool.formationEditorDialog = new GameObject("FormationEditor", typeof(FormationDialog)).GetComponent<FormationDialog>();
-				List<MonsterPositionEditor> editors = new List<MonsterPositionEditor>();
-				for (int i = 0; i < 4; i++)
-					editors.Add(new GameObject("MonsterPositionEditor" + i, typeof(MonsterPositionEditor)).GetComponent<MonsterPositionEditor>());
-				Wire(tool.formationEditorDialog, "monPositionEditorList", editors);
-			});
-			UnityEngine.SceneManagement.SceneManager.LoadScene("combat_test_tool", UnityEngine.SceneManagement.LoadSceneMode.Additive);
-			Assert.True(Play(() => dm.State == DungeonState.PlayerAction));
-
-			// The stage's formation (monsterFormationInfo 4001) is in the editor.
-			CombatSceneManager combat = UnityEngine.Object.FindObjectOfType<CombatSceneManager>();
+			Worldmap().OnClickDungeonButton(11);
+			Flush();
+			foreach (SlotItemSubCharacter hero in Heroes().Take(heroes))
+				hero.OnClickAddPartyButton();
+			GamePhaseManager.Instance.GetPartySelectDialog().OnClickStartButton();
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && DungeonManager.Instance.State == DungeonState.PlayerAction));
+			CombatTestToolManager tool = UnityEngine.Object.FindObjectOfType<CombatTestToolManager>();
 			Assert.True(tool.IsOpen);
-			Transform goblin = combat.MonsterCombatComponentList[0].monsterModel.transform;
-			MonsterPositionEditor editor = tool.formationEditorDialog.GetMonsterPositionEditor(0);
-			Assert.Equal(goblin.position.x, editor.PosXInput);
+			return tool;
+		}
 
+		/// <summary>A code typed into the tool's input dialog and submitted.</summary>
+		private static void Submit(CombatTestToolManager tool, string code)
+		{
+			Assert.True(tool.commonInputDialog.IsOpen);
+			tool.commonInputDialog.InputValue = code;
+			tool.commonInputDialog.DialogInput.Submit();
+		}
+
+		[Fact]
+		public void TestTool_AMonstersCommandAddsAContinuous_AndAStageLoadedByCodeHasItsMonsterWaitForTheSkillPicked()
+		{
+			CombatTestToolManager tool = TestDungeon(1);
+			DungeonManager dm = DungeonManager.Instance;
+
+			// Mon0 chosen, its command AddContinous executed: the sunder debuff on unit 4, its icon shown.
+			tool.unitPopupList.value = tool.unitPopupList.items.Single(i => i.Contains("Mon0"));
+			tool.unitCommandPopupList.value = "AddContinous";
+			Assert.True(tool.unitCommandExecuteButton.isEnabled);
+			tool.OnClickExecuteButton();
+			Submit(tool, "20001");
+			Assert.Equal(20001L, dm.GetUnit(4).DebuffList.Single().Code);
+			Assert.Equal("2", UnityEngine.Object.FindObjectOfType<CombatSceneManager>().GetMonsterUI(0).GetComponentsInChildren<UILabel>().Single(l => l.name == "durationLabel").text);
+
+			// Stage 1201 by its code: its troll acts first and waits for the tool; the phase set, the skill picked acts.
+			tool.OnClickStageButton();
+			Submit(tool, "1201");
+			Assert.True(EngineLoop.RunUntil(() => dm.State == DungeonState.MonsterAction && tool.monsterSkillActionButton.gameObject.activeSelf, 1000));
+			Assert.Equal("0_7001", tool.monsterPhasePopupList.value);
+			tool.OnClickMonsterSetPhaseButton();
+			int hp = dm.CharList[0].CurHP;
+			EngineLoop.RunFrames(30);
+			Assert.Equal(hp, dm.CharList[0].CurHP);
+			Assert.StartsWith("0_1101_", tool.monsterSkillPopupList.value);
+			tool.OnClickMonsterSkillActionButton();
+			Assert.True(EngineLoop.RunUntil(() => dm.CharList[0].CurHP < hp, 1000));
+		}
+
+		[Fact]
+		public void TestTool_AnUnknownCodeIsRefusedWithAMessage_AndADungeonCodeLoadsThatDungeon()
+		{
+			CombatTestToolManager tool = TestDungeon(1);
+			tool.OnClickStageButton();
+			Submit(tool, "9999");
+			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
+			Assert.True(dialog.IsOpen);
+			Assert.Equal("Can't load a stage/dungeon Info. <code : 9999>", dialog.Message);
+			Assert.Equal(11L, DungeonManager.Instance.GetCurDungeon().Code);
+			dialog.OnClickButton(0);
+
+			tool.OnClickStageButton();
+			Submit(tool, "12");
+			Assert.Equal(12L, DungeonManager.Instance.GetCurDungeon().Code);
+			Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<CombatSceneManager>().GetMonsterUI(0).monsterNameLabel.text == "Troll", 1000));
+		}
+
+		[Fact]
+		public void TestTool_TheFormationEditorShowsTheStagesFormation_AMovedPositionIsApplied_AndUndoPutsItBack()
+		{
+			CombatTestToolManager tool = TestDungeon(1);
+			Transform goblin = UnityEngine.Object.FindObjectOfType<CombatSceneManager>().MonsterCombatComponentList[0].monsterModel.transform;
+			MonsterPositionEditor editor = tool.formationEditorDialog.GetMonsterPositionEditor(0);
 			tool.OnClickFormationButton();
-			editor.IsSelected = true;
-			float x = goblin.position.x;
+			Assert.True(tool.formationEditorDialog.IsOpen);
+			Assert.Equal("FormationCode : 4001", tool.formationEditorDialog.Title);
+			Assert.Equal(-1.5f, editor.PosX);
+
+			editor.posXInput.value = "-2";
+			tool.OnClickFormationApplyButton();
+			Assert.Equal(-2f, goblin.position.x);
+			// The arrow key moves the selected monster a step at once.
 			EngineLoop.PressKey(KeyCode.RightArrow);
 			EngineLoop.RunFrames(3);
-			Assert.Equal(x + 0.01f, goblin.position.x, 3);
-			Assert.Equal(x + 0.01f, editor.PosXInput, 3);
+			Assert.Equal(-1.99f, goblin.position.x, 3);
+
+			tool.OnClickFormationUndoButton();
+			EngineLoop.RunFrames(2);
+			Assert.Equal(-1.5f, goblin.position.x);
+			Assert.Equal(-1.5f, editor.PosXInput);
+		}
+
+		[Fact]
+		public void TestTool_F6SwitchesToTheSkillEffectTool_WhoseLoadOpensTheCurrentHerosSkillInTheEditor()
+		{
+			CombatTestToolManager tool = TestDungeon(1);
+			EngineLoop.PressKey(KeyCode.F6);
+			EngineLoop.RunFrames(3);
+			Assert.False(tool.combatToolGroup.activeSelf);
+			SkillEffectToolManager effects = tool.skillEffectToolGroup;
+			Assert.True(effects.gameObject.activeSelf);
+			Assert.Equal(new List<string> { "1003_Holy Strike" }, effects.unitSkillPopupList.items);
+			effects.OnClickLoadButton();
+			Assert.True(effects.skillEffectEditorDialog.IsOpen);
+			Assert.Equal("Skill Effect Editor", effects.skillEffectEditorDialog.Title);
+		}
+
+		[Fact]
+		public void TestTool_WithoutThePlayModeAMonstersTurnWaits_InItTheStagesAreFoughtToTheirEnd()
+		{
+			CombatTestToolManager tool = TestDungeon(3);
+			DungeonManager dm = DungeonManager.Instance;
+			// A test hero keeps its turn until the play mode: the goblins never act.
+			Assert.True(Play(() => dm.MonsterList[0].CurHP < dm.MonsterList[0].MaxHP));
+			Assert.True(dm.CharList.All(c => c.CurHP == c.MaxHP));
+
+			EngineLoop.PressKey(KeyCode.F6);
+			EngineLoop.RunFrames(2);
+			Assert.True(tool.IsTestPlayMode);
+			bool over = Play(() => dm.CurStage >= 1 && dm.MonsterList.All(m => !m.IsAlive()), 20000);
+			Assert.True(over, dm.CurStage + " " + dm.State + " " + string.Join(",", dm.MonsterList.Select(m => m.CurHP)) + " " + string.Join(",", dm.CharList.Select(c => c.CurHP)));
+			Assert.True(dm.CharList.Any(c => c.CurHP < c.MaxHP));
+			EngineLoop.RunFrames(300);
+			Assert.Equal(DungeonState.PlayerAction, dm.State);
 		}
 	}
 }
