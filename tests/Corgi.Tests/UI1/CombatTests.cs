@@ -193,22 +193,29 @@ namespace Corgi.Tests.UI1
 		}
 
 		[Fact]
-		public void TestTool_F6SwitchesToTheSkillEffectTool_WhoseLoadOpensTheCurrentHerosSkillInTheEditor()
+		public void TestTool_ASkillLoadedInTheHerosSlot_IsShownWithItsEffectSettings_InTheSkillEffectToolThatF6SwitchesTo()
 		{
 			CombatTestToolManager tool = TestDungeon(1);
+			tool.OnClickSkillLoadButton(0);
+			Submit(tool, "1201");
 			EngineLoop.PressKey(KeyCode.F6);
 			EngineLoop.RunFrames(3);
 			Assert.False(tool.combatToolGroup.activeSelf);
 			SkillEffectToolManager effects = tool.skillEffectToolGroup;
 			Assert.True(effects.gameObject.activeSelf);
-			Assert.Equal(new List<string> { "1003_Holy Strike" }, effects.unitSkillPopupList.items);
+			// The hero's empty skill slots are passed over.
+			Assert.Equal(new List<string> { "1003_Holy Strike", "1201_Sunder Armor" }, effects.unitSkillPopupList.items);
+
+			effects.unitSkillPopupList.value = effects.unitSkillPopupList.items[1];
 			effects.OnClickLoadButton();
-			Assert.True(effects.skillEffectEditorDialog.IsOpen);
-			Assert.Equal("Skill Effect Editor", effects.skillEffectEditorDialog.Title);
+			SkillEffectEditorDialog editor = effects.skillEffectEditorDialog;
+			Assert.True(editor.IsOpen);
+			Assert.Contains("sunder_cast", editor.transform.Find("skillTitleLabel").GetComponent<UILabel>().text);
+			Assert.Equal("0.5", editor.transform.Find("durationEditor/origLabel").GetComponent<UILabel>().text);
 		}
 
 		[Fact]
-		public void TestTool_WithoutThePlayModeAMonstersTurnWaits_InItTheStagesAreFoughtToTheirEnd()
+		public void TestTool_WithoutThePlayModeAHeroKeepsItsTurn_InItTheStagesAreFoughtToTheirEnd()
 		{
 			CombatTestToolManager tool = TestDungeon(3);
 			DungeonManager dm = DungeonManager.Instance;
@@ -219,8 +226,8 @@ namespace Corgi.Tests.UI1
 			EngineLoop.PressKey(KeyCode.F6);
 			EngineLoop.RunFrames(2);
 			Assert.True(tool.IsTestPlayMode);
-			bool over = Play(() => dm.CurStage >= 1 && dm.MonsterList.All(m => !m.IsAlive()), 20000);
-			Assert.True(over, dm.CurStage + " " + dm.State + " " + string.Join(",", dm.MonsterList.Select(m => m.CurHP)) + " " + string.Join(",", dm.CharList.Select(c => c.CurHP)));
+			// The monsters act by themselves; both stages are fought to the last monster, and the heroes keep the field.
+			Assert.True(Play(() => dm.CurStage >= 1 && dm.MonsterList.All(m => !m.IsAlive()), 20000));
 			Assert.True(dm.CharList.Any(c => c.CurHP < c.MaxHP));
 			EngineLoop.RunFrames(300);
 			Assert.Equal(DungeonState.PlayerAction, dm.State);
