@@ -48,8 +48,8 @@ namespace Host
 		/// <summary>
 		/// The combat scene as its prefab holds it: four hero places and seven monster places
 		/// (unit indices 0-3 and 4-10) with their buff and debuff icons, six skill slots, the result,
-		/// drop and unit info dialogs, the stage, final stage and turn banners (the trigger show plays a clip that ends with
-		/// OnAnimationBannerFinished), the combat camera whose stage animation plays the entry clip
+		/// drop and unit info dialogs, the stage, final stage and turn banners (the trigger show plays a
+		/// clip that ends with OnAnimationBannerFinished), the combat camera whose stage animation plays the entry clip
 		/// (ending with OnEnterDungeonAnimationFinish), and the scene's message dialog.
 		/// </summary>
 		private static void CombatScene(GameObject combat)

@@ -99,7 +99,7 @@ namespace Corgi.UI
 
             foreach (var skill in selectedUnit.Skills)
             {
-                // Empty skill slots, conditional skills and skills with code 2 or below are left out of the list.
+                // Empty slots, conditional skills and skills with code 2 or below are left out of the list.
                 if (skill != null && skill.ActivateType != ActionActivateType.CONDITION
                     && skill.Code > 2)
                 {

@@ -226,11 +226,13 @@ namespace Corgi.Tests.UI1
 			EngineLoop.PressKey(KeyCode.F6);
 			EngineLoop.RunFrames(2);
 			Assert.True(tool.IsTestPlayMode);
-			// The monsters act by themselves; both stages are fought to the last monster, and the heroes keep the field.
-			Assert.True(Play(() => dm.CurStage >= 1 && dm.MonsterList.All(m => !m.IsAlive()), 20000));
+			// The monsters act by themselves; both stages are fought to their end, and the heroes keep the field.
+			Assert.True(Play(() => dm.CurStage == dm.MaxStage, 20000));
 			Assert.True(dm.CharList.Any(c => c.CurHP < c.MaxHP));
 			EngineLoop.RunFrames(300);
 			Assert.Equal(DungeonState.PlayerAction, dm.State);
+			Assert.Empty(dm.MonsterList);
+			Assert.Equal(EGamePhase.Combat, GamePhaseManager.Instance.GamePhase);
 		}
 	}
 }
