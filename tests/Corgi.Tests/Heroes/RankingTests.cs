@@ -23,7 +23,7 @@ namespace Corgi.Tests.Heroes
 			RepoSpecForBoth();
 			Sheet("rankingInfo", "[{\"code\":102,\"name\":\"raid\",\"ranking\":\"raid\",\"rankingReward\":\"\"}]");
 			Sheet("tierDungeonGroupInfo", "[{\"code\":301,\"dungeon\":[2201,2202],\"ranking\":\"score\",\"mapId\":1}]");
-			Texts("gameDataString", "rankFloor", "{0}F", "rankTypeScore", "score");
+			Texts("gameDataString", "rankTypeScore", "score");
 			return SignIn("alice", u =>
 			{
 				GameServer.User bob = Server.NewUser("bob");
@@ -66,7 +66,7 @@ namespace Corgi.Tests.Heroes
 			Assert.True(rankList.IsOpen);
 			RankInfoScrollItem[] ranks = rankList.GetComponentsInChildren<RankInfoScrollItem>(false);
 			Assert.Equal(new[] { "alice", "bob", "alice" }, ranks.Select(r => r.NickNameLabel.text.Contains("alice") ? "alice" : r.NickNameLabel.text));
-			Assert.Equal(new[] { "12F", "20F", "12F" }, ranks.Select(r => r.ScoreLabel.text));
+			Assert.Equal(new[] { "Floor 12", "Floor 20", "Floor 12" }, ranks.Select(r => r.ScoreLabel.text));
 		}
 
 		[Fact]
