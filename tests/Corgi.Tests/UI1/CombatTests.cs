@@ -133,7 +133,7 @@ namespace Corgi.Tests.UI1
 			tool.OnClickExecuteButton();
 			Submit(tool, "20001");
 			Assert.Equal(20001L, dm.GetUnit(4).DebuffList.Single().Code);
-			Assert.Equal("2", UnityEngine.Object.FindObjectOfType<CombatSceneManager>().GetMonsterUI(0).GetComponentsInChildren<UILabel>().Single(l => l.name == "durationLabel").text);
+			Assert.Equal("2 turn", UnityEngine.Object.FindObjectOfType<CombatSceneManager>().GetMonsterUI(0).GetComponentsInChildren<UILabel>().Single(l => l.name == "durationLabel").text);
 
 			// Stage 1201 by its code: its troll acts first and waits for the tool; the phase set, the skill picked acts.
 			tool.OnClickStageButton();
