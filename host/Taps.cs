@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -47,7 +48,7 @@ namespace Host
 			{
 				switch (words[0])
 				{
-					case "tap": Tap(words); break;
+					case "tap": Tap(line, words); break;
 					case "type": Type(line, words); break;
 					case "key": Key(words); break;
 					case "look": Look(words); break;
@@ -61,7 +62,7 @@ namespace Host
 			}
 		}
 
-		private void Tap(string[] words)
+		private void Tap(string line, string[] words)
 		{
 			if (words.Length < 2 || words[1].IndexOf('.') < 0) { Say("tap TYPE.METHOD [ARG ...]"); return; }
 			Component target = Target(words[1]);
@@ -72,11 +73,12 @@ namespace Host
 			MethodInfo method = null;
 			for (System.Type t = target.GetType(); method == null && t != null; t = t.BaseType)
 				method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(m => m.Name == name && args.Length <= m.GetParameters().Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional)
-						// A line's words become numbers, strings, bools and enums: an overload taking an object is passed over.
-						&& m.GetParameters().Take(args.Length).All(p => p.ParameterType.IsPrimitive || p.ParameterType.IsEnum || p.ParameterType == typeof(string)));
+					.Where(m => m.Name == name).OrderBy(m => m.GetParameters().Length < args.Length)
+					.FirstOrDefault(m => Fits(m.GetParameters(), args.Length));
 			if (method == null) { Say("no method " + name + " with " + args.Length + " argument(s) on " + target.GetType().Name); return; }
 			ParameterInfo[] parameters = method.GetParameters();
+			if (args.Length > parameters.Length)
+				args = args.Take(parameters.Length - 1).Concat(new[] { Regex.Match(line, @"^(\S+\s+){" + (parameters.Length + 1) + @"}(.*)$").Groups[2].Value }).ToArray();
 			object[] values = new object[parameters.Length];
 			for (int i = 0; i < parameters.Length; i++)
 			{
@@ -94,6 +96,19 @@ namespace Host
 			}
 			Act("taps " + words[1] + (args.Length > 0 ? " " + string.Join(" ", args) : ""));
 			method.Invoke(target, values);
+		}
+
+		/// <summary>
+		/// The words given fill the parameters, the optional ones may stay out; where a method takes
+		/// fewer parameters than the words given, its last string parameter takes the rest of the line.
+		/// A line's words become numbers, strings, bools and enums: an overload taking an object is passed over.
+		/// </summary>
+		private static bool Fits(ParameterInfo[] parameters, int given)
+		{
+			if (given > parameters.Length && (parameters.Length == 0 || parameters[parameters.Length - 1].ParameterType != typeof(string)))
+				return false;
+			return parameters.Skip(given).All(p => p.IsOptional)
+				&& parameters.Take(given).All(p => p.ParameterType.IsPrimitive || p.ParameterType.IsEnum || p.ParameterType == typeof(string));
 		}
 
 		private void Type(string line, string[] words)

@@ -493,7 +493,7 @@ namespace GameServer
 					continue;
 				foreach (string resource in new[] { "gold", "gem" })
 					if (IntOf(reward, resource) > 0)
-						SendMail(user, new JsonObject { ["senderType"] = "system", ["attachType"] = resource, ["attachValue"] = IntOf(reward, resource), ["attachStack"] = 1 });
+						SystemMail(user, kind == BossRaidKind ? "Boss raid reward" : "Raid reward", resource, IntOf(reward, resource));
 			}
 		}
 

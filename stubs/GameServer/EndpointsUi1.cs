@@ -1110,9 +1110,11 @@ namespace GameServer
 				if (who == null)
 					throw new GameError("userNotExists", call.Str("userId"));
 				SeedAccount(who);
+				JsonObject user = (JsonObject)who.Doc.DeepClone();
+				user["lastActiveTimestamp"] = who.LastConnect;
 				return new JsonObject
 				{
-					["user"] = who.Doc.DeepClone(),
+					["user"] = user,
 					["characters"] = new JsonArray(who.Characters.OfType<JsonObject>().Select(c => (JsonNode)FriendHero(who, c)).ToArray()),
 					["items"] = who.Items.DeepClone(),
 					["feats"] = who.Feats.DeepClone(),

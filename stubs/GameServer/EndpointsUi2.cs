@@ -211,7 +211,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Gives the mails' attachments: currencies into the account (rewardResult), items into the
-		/// bag (itemChanges.addItems); each mail is marked received and read.
+		/// bag (itemChanges.addItems, sent even when empty: the reward-all answer is read for it);
+		/// each mail is marked received and read.
 		/// </summary>
 		private void PayAttachments(User user, IEnumerable<JsonObject> mails, JsonObject result)
 		{
@@ -235,8 +236,7 @@ namespace GameServer
 			}
 			if (reward != null)
 				result["rewardResult"] = reward;
-			if (addItems.Count > 0)
-				result["itemChanges"] = ItemChanges(add: addItems);
+			result["itemChanges"] = ItemChanges(add: addItems);
 		}
 
 		// ---- friends (the lists are EndpointsUi1.cs's FriendIds / FriendRequestedIds) --------

@@ -244,6 +244,9 @@ namespace Corgi.Tests.GameLogic
 			SignIn(1201, ("c1", 1, 10));
 			DungeonManager dm = DungeonManager.Instance;
 			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
+			// A set seed, so the turns are the same in every run: with some (81, 508) the guardian's luck
+			// gives it a second action in turn 2 and the debuff outlasts the turns counted here.
+			dm.CombatRandom.SetSeed(100);
 			dm.OnEnterDungeon(null, null);
 			Character guardian = dm.CharList[0];
 			RunUntilTurnOf(dm, guardian);

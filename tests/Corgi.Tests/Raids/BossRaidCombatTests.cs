@@ -61,7 +61,7 @@ namespace Corgi.Tests.Raids
 			Assert.Equal(300, (int)alice["damage"]);
 			Assert.Equal(0, (int)me.BossRaidStat["enterableCount"]);
 			// Alice hit the boss: the reward set's gold and gems come by mail; Bob, who did not, gets none.
-			Assert.Equal(new[] { "gold:100", "gem:5" }, me.Mails.Select(m => (string)m["attachType"] + ":" + (int)m["attachValue"]).ToArray());
+			Assert.Equal(new[] { "gold:100 Boss raid reward", "gem:5 Boss raid reward" }, me.Mails.Select(m => (string)m["attachType"] + ":" + (long)m["attachValue"] + " " + (string)m["message"]).ToArray());
 			Assert.Empty(bob.Mails);
 			// The combat log of the end went with the raid.
 			Assert.Equal("done", (string)Server.State.RaidHistories[(string)raid["bossRaid"]["bossRaidId"]].Livers.Single()["state"]);

@@ -20,6 +20,7 @@ namespace Corgi.Tests.Social
 				bob = Server.NewUser("bob");
 				carol = Server.NewUser("carol");
 				bob.Doc["statusMsg"] = "Out raiding";
+				bob.LastConnect = GameServer.Server.NowMillis() - 3 * 3600 * 1000L;
 				// His hero, with its three skill slots (empty: null) as another player's page carries them.
 				System.Text.Json.Nodes.JsonObject hero = Server.AddCharacter(bob, 1);
 				for (int i = 0; i < 3; i++)
@@ -38,6 +39,7 @@ namespace Corgi.Tests.Social
 			Flush();
 			Assert.True(dialog.IsOpen);
 			Assert.Equal("Out raiding", dialog.todayMessage.text);
+			Assert.Equal("3 hours ago", dialog.lastDungeonClearLabel.text);
 			Assert.True(dialog.addFriendButton.gameObject.activeSelf);
 
 			dialog.OnClickFriendListButton();

@@ -1,4 +1,5 @@
 using Corgi;
+using Corgi.Spec;
 using Xunit;
 
 namespace Corgi.Tests.Spec
@@ -37,6 +38,12 @@ namespace Corgi.Tests.Spec
 			new object[] { LangStringType.labelString, "Officer", 0 },
 			new object[] { LangStringType.system, "CannotSummonBossRaid", 0 },
 			new object[] { LangStringType.guildSystem, "guildRaidMaxMemberError", 0 },
+			new object[] { LangStringType.guildSystem, "guildConfirmationMessage3", 1 },
+			new object[] { LangStringType.guildSystem, "guildChatAppointOfficer", 2 },
+			new object[] { LangStringType.guildSystem, "Appoint", 0 },
+			new object[] { LangStringType.guildSystem, "Demotion", 0 },
+			new object[] { LangStringType.gameDataString, "DialogTextNotEnoughFp", 0 },
+			new object[] { LangStringType.gameDataString, "DialogTextNotEnoughFreeCharge", 0 },
 			new object[] { LangStringType.NETWORK, "errorCode001", 0 },
 			new object[] { LangStringType.NETWORK, "alreadyGotGuildReward", 0 },
 		};
@@ -51,6 +58,16 @@ namespace Corgi.Tests.Spec
 				string shown = CorgiString.Format(text, new object[(int)row[2]]);
 				Assert.DoesNotContain("FormatError", shown);
 			}
+		}
+
+		/// <summary>The combat's skill line and effect tooltips read each skill's and each continuous effect's texts by code.</summary>
+		[Fact]
+		public void EachSkillAndContinuousEffectOfTheDataSet_HasItsNameAndDescriptions()
+		{
+			foreach (SpecSkillInfo skill in CorgiStaticData.Instance.GetData("skillInfo"))
+				Assert.DoesNotContain("Invalid", skill.name + skill.desc + skill.shortDesc);
+			foreach (SpecSkillContinuousInfo effect in CorgiStaticData.Instance.GetData("skillContinuousInfo"))
+				Assert.DoesNotContain("Invalid", effect.name + effect.desc);
 		}
 	}
 }

@@ -82,5 +82,26 @@ namespace Corgi.Tests.UI2
 			Flush();
 			Assert.Equal(gold + 500, (int)me.Doc["gold"]);
 		}
+
+		[Fact]
+		public void RewardAll_PaysTheMailsGold_AndWithNothingLeftSaysSo()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("dave", u => Server.SystemMail(u, "gift", "gold", 300));
+			SocialPopupManager social = OpenSocial();
+			int gold = (int)me.Doc["gold"];
+			social.OnMailBoxTabButton();
+			Flush();
+			social.OnClickRewardAllMail();
+			Flush();
+			ConfirmRewardAllMailPopup confirm = Object.FindObjectOfType<ConfirmRewardAllMailPopup>();
+
+			confirm.OnClickReward();
+			Flush();
+			Assert.Equal(gold + 300, Player.Instance.Gold);
+			confirm.OnClickReward();
+			Flush();
+			Assert.Equal("There is nothing to receive.", GamePhaseManager.Instance.GetDialogUI().Message);
+		}
 	}
 }

@@ -21,6 +21,9 @@ namespace Corgi.Tests.UI2
 			EngineLoop.RunFrames(10);
 			RelicDialog relics = GamePhaseManager.Instance.GetRelicDialog();
 			Slot(relics.grid, 7001).OnClickSlot(0);
+			EngineLoop.RunFrames(10);
+			// The tooltip tells the skill of the relic's level.
+			Assert.Contains(GamePhaseManager.Instance.GetShortTooltip().GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("The relic's light strikes one foe."));
 			TapTooltip(UIShortTopltipButtonType.RelicUpgrade);
 			EngineLoop.RunFrames(10);
 
