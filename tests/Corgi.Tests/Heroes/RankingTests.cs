@@ -23,7 +23,6 @@ namespace Corgi.Tests.Heroes
 			RepoSpecForBoth();
 			Sheet("rankingInfo", "[{\"code\":102,\"name\":\"raid\",\"ranking\":\"raid\",\"rankingReward\":\"\"}]");
 			Sheet("tierDungeonGroupInfo", "[{\"code\":301,\"dungeon\":[2201,2202],\"ranking\":\"score\",\"mapId\":1}]");
-			Texts("gameDataString", "rankTypeScore", "score");
 			return SignIn("alice", u =>
 			{
 				GameServer.User bob = Server.NewUser("bob");

@@ -16,7 +16,7 @@ namespace Corgi.Tests.Social
 		public void ASummonBoughtForGems_IsCountedOnTheServer_AndShownInTheRaidList()
 		{
 			RepoSpecForBoth();
-			Texts("labelString", "labelString_BossRaid_4", "Summon ({0})", "labelString_BossRaidGemCharge_2", "{0} more today", "labelString_BossRaidGemCharge_4", "Buy?");
+			Texts("labelString", "labelString_BossRaidGemCharge_2", "{0} more today");
 			GameServer.User me = SignIn("raider");
 
 			// The raid list carries the boss raid counts.
@@ -55,7 +55,6 @@ namespace Corgi.Tests.Social
 		public void TheHostGivesUpItsBossRaid_FromItsRow_AndTheServerEndsIt()
 		{
 			RepoSpecForBoth();
-			Texts("labelString", "labelString_BossRaid_7", "Give up?");
 			GameServer.User me = SignIn("raider");
 			// A boss summoned with the party (what the party popup sends).
 			Singleton<CorgiClient>.Instance.Request(new BossRaidOpen(3101, "boss", new List<string> { (string)me.Characters[0]["characterId"] }, null));
