@@ -145,8 +145,8 @@ namespace Corgi.UI
 									 
 						 
         /// <summary>
-        /// The stored int is cast to the enum without a range check. A stored Normal value is
-        /// downgraded to None, and written back, when the active season's last normal dungeon is
+        /// The stored int is cast to the enum without a range check. A stored Heroic value is
+        /// downgraded to Normal, and written back, when the active season's last normal dungeon is
         /// not cleared. Reading this property can therefore change the saved value.
         /// </summary>
         public WorldmapType ActiveWorldmapType
@@ -166,7 +166,7 @@ namespace Corgi.UI
 			
 
 				//★.도달하지 못한 지역에 대한 보정(서버 데이터==클라이언트 데이터가 되지 않아 체크 필요)
-				if (type == WorldmapType.Normal)
+				if (type == WorldmapType.Heroic)
                 {
                     // Season_02 uses the S2 config key. Every other season uses the S1 key.
                     int lastNormalDungeonCodeS1 = CorgiStaticData.Instance.GetConfig("lastNormalDungeonCodeS1");
@@ -175,10 +175,10 @@ namespace Corgi.UI
 
                     var dungeonProcess = Player.Instance.GetNormalDungeonProcess(lastNormalDungeonCodeS1);
                     // Only the exact string "clear" counts as cleared. A missing process record
-                    // also forces None.
+                    // also forces Normal.
                     if (dungeonProcess == null || dungeonProcess.clearState != "clear")
                     {
-                        type = WorldmapType.Unknown;
+                        type = WorldmapType.Normal;
                         PlayerPrefs.SetInt(WORLDMAP_TYPE_FILE, (int)type);
                     }
                 }
@@ -459,7 +459,7 @@ namespace Corgi.UI
         {
             _gamePhase = EGamePhase.Unknown;
 
-            ActiveWorldmapType = WorldmapType.Unknown;
+            ActiveWorldmapType = WorldmapType.Normal;
             _activeDungeonGroupCode = -1;
             _activeDungeonCode = -1;
             _invalidateCharacterList = true;
