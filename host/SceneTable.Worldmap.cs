@@ -43,6 +43,7 @@ namespace Host
 			worldmap.dugeonListPanel.dungeonGroupItem = Child(worldmap.dugeonListPanel.gameObject, "DungeonGroupItem", typeof(DungeonGroupItem)).GetComponent<DungeonGroupItem>();
 			// The stamina dialog that a hero's slot opens (a registered widget).
 			Root("UIStaminaUseDialog", typeof(UIStaminaUseDialog));
+			MainSeason2(worldmap.gameObject);
 		}
 
 		/// <summary>
