@@ -30,9 +30,9 @@ namespace Host
 			foreach (string file in new[] { WorldmapSeason2.WORLDMAP_NOMAL_FILE, WorldmapSeason2.WORLDMAP_HEROIC_FILE })
 				Season2Map(file.Replace(".prefab", string.Empty));
 
-			// The dungeon list of a group: its dungeons' rows, the expedition row and the tier button.
+			// The dungeon list of a group: a row for each of its dungeons (the data set's groups hold two), the expedition row and the tier button.
 			DungeonListPanelS2 list = Holder<DungeonListPanelS2>(worldmapView, "DungeonListPanelS2");
-			Wire(list, "m_aSlotDungeons", Slots<SlotItemDungeon>(list.gameObject, "Dungeon", 4));
+			Wire(list, "m_aSlotDungeons", Slots<SlotItemDungeon>(list.gameObject, "Dungeon", 2));
 			Wire(list, "m_slotExplore", Holder<SlotItemDungeon>(list.gameObject, "Explore"));
 			Wire(list, "m_bntTier", Holder<UIButton>(list.gameObject, "TierButton"));
 			worldmap.dugeonListPanelS2 = list;
