@@ -84,6 +84,8 @@ namespace Corgi.Tests.Heroes
 				Wire(panel, "m_tabButtons", Many<UITabButton>("GradeTab", 3));
 			});
 
+			// A frame on: the panel asks for the top ranker once tierGroupRankingRefreshSec has passed since the start.
+			EngineLoop.Step();
 			panel.SetTierDungeonGroup(301);
 			panel.Open();
 			Flush();

@@ -13,9 +13,10 @@ namespace Corgi.Tests.Social
 		[Fact]
 		public void TheRankingTab_ShowsEachRankedDungeonsLeader_AndThePlayersOwnPlace()
 		{
-			Sheet("heroicDungeonInfo", "[{\"code\":2101,\"stages\":[1101],\"stamina\":0,\"ranking\":\"turn\"},{\"code\":2102,\"stages\":[1102],\"stamina\":0}]");
-			// The window opens on its achievements tab (the data set's achievements).
+			// The window opens on its achievements tab (the data set's achievements); no tier group is ranked.
 			RepoSpecForBoth();
+			Sheet("heroicDungeonInfo", "[{\"code\":2101,\"stages\":[1101],\"stamina\":0,\"ranking\":\"turn\"},{\"code\":2102,\"stages\":[1102],\"stamina\":0}]");
+			Sheet("tierDungeonGroupInfo", "[]");
 			Texts("heroicDungeonInfo", "heroicDungeonInfo_name_2101", "Goblin Keep");
 			GameServer.User me = SignIn("alice", u =>
 			{
