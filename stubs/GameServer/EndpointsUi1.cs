@@ -31,6 +31,8 @@ namespace GameServer
 		public JsonObject Dungeon;
 		/// <summary>Codes of the dungeons cleared.</summary>
 		public List<long> ClearedDungeons = new List<long>();
+		/// <summary>When each cleared dungeon was last done (the lastDoneTimestamp of the sign-in's dungeonProcess).</summary>
+		public Dictionary<long, long> DungeonDoneTimestamps = new Dictionary<long, long>();
 		/// <summary>Whether the starting objects of initInfo were given.</summary>
 		public bool Seeded;
 		/// <summary>The guild this account belongs to (null: none), and when it joined or last left.</summary>
@@ -68,11 +70,21 @@ namespace GameServer
 					result["user"][resource] = user.Doc[resource] == null ? null : user.Doc[resource].DeepClone();
 				result["characters"] = user.Characters.DeepClone();
 				result["items"] = user.Items.DeepClone();
-				// The dungeons this account has cleared (Player.LoadDungeonProcess).
-				JsonArray cleared = new JsonArray();
+				// The dungeons this account has cleared, a list for each kind Player.LoadDungeonProcess
+				// reads (it reads none for term and periodic ones); all but normal ones carry lastDoneTimestamp.
+				JsonObject process = new JsonObject { ["normal"] = new JsonArray(), ["heroic"] = new JsonArray(), ["tier"] = new JsonArray(), ["subStory"] = new JsonArray() };
 				foreach (long code in user.ClearedDungeons.Distinct())
-					cleared.Add(new JsonObject { ["dungeonCode"] = code, ["clearState"] = "clear" });
-				result["dungeonProcess"] = new JsonObject { ["normal"] = cleared };
+				{
+					string kind;
+					DungeonRow(code, out kind);
+					if (!(process[kind ?? ""] is JsonArray cleared))
+						continue;
+					JsonObject entry = new JsonObject { ["dungeonCode"] = code, ["clearState"] = "clear" };
+					if (kind != "normal")
+						entry["lastDoneTimestamp"] = user.DungeonDoneTimestamps[code];
+					cleared.Add(entry);
+				}
+				result["dungeonProcess"] = process;
 				result["user"]["guildId"] = user.GuildId;
 				result["user"]["guildJoinTimestamp"] = user.GuildJoinTimestamp;
 				result["user"]["guildExitTimestamp"] = user.GuildExitTimestamp;
@@ -259,6 +271,29 @@ namespace GameServer
 
 		// ---- dungeons ----------------------------------------------------------------------
 
+		/// <summary>
+		/// The dungeon tables the client reads (GameLogic/Dungeon.cs DUNGEON_TABLES, in its order), each
+		/// with the kind that names it in the sign-in's dungeonProcess and the broadcasts.
+		/// </summary>
+		private static readonly string[,] s_dungeonTables = { { "dungeonInfo", "normal" }, { "heroicDungeonInfo", "heroic" }, { "termDungeonInfo", "term" }, { "periodicDungeonInfo", "periodic" }, { "subStoryDungeonInfo", "subStory" }, { "tierDungeonInfo", "tier" } };
+
+		/// <summary>The stage tables, in the order DungeonStage.Load looks a stage code up.</summary>
+		private static readonly string[] s_stageTables = { "stageInfo", "termStageInfo", "periodicStageInfo", "heroicStageInfo", "abyssStageInfo", "subStoryStageInfo", "tierStageInfo" };
+
+		/// <summary>A dungeon's row in the first table that holds its code, and that table's kind (null: none).</summary>
+		private JsonNode DungeonRow(long dungeonCode, out string kind)
+		{
+			for (int i = 0; i < s_dungeonTables.GetLength(0); i++)
+			{
+				JsonNode row = Sheet(s_dungeonTables[i, 0]).FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
+				kind = s_dungeonTables[i, 1];
+				if (row != null)
+					return row;
+			}
+			kind = null;
+			return null;
+		}
+
 		private void AddDungeonRoutes()
 		{
 			// Entering: each hero pays the dungeon's stamina; the stages and their monsters come
@@ -266,7 +301,7 @@ namespace GameServer
 			Game("dungeon/enter", call =>
 			{
 				long dungeonCode = call.Long("dungeonCode");
-				JsonNode info = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
+				JsonNode info = DungeonRow(dungeonCode, out _);
 				if (info == null)
 					throw new GameError("invalidParameter", "no dungeon " + dungeonCode);
 				int stamina = IntOf(info, "stamina");
@@ -286,7 +321,7 @@ namespace GameServer
 				JsonArray stages = new JsonArray();
 				foreach (JsonNode stageCode in info["stages"] as JsonArray ?? new JsonArray())
 				{
-					JsonNode stage = Sheet("stageInfo").FirstOrDefault(r => LongOf(r, "code") == stageCode.GetValue<long>());
+					JsonNode stage = s_stageTables.Select(t => Sheet(t).FirstOrDefault(r => LongOf(r, "code") == stageCode.GetValue<long>())).FirstOrDefault(r => r != null);
 					JsonArray monsters = new JsonArray();
 					JsonArray codes = stage == null ? new JsonArray() : stage["monsters"] as JsonArray ?? new JsonArray();
 					for (int i = 0; i < codes.Count; i++)
@@ -340,6 +375,7 @@ namespace GameServer
 						reward["feats"] = feats;
 				}
 				call.User.ClearedDungeons.Add(code);
+				call.User.DungeonDoneTimestamps[code] = NowMillis();
 				RecordDungeonTurns(call.User, code, call.Int("turnCount"));
 				reward["timeElasped"] = NowMillis() - LongOf(dungeon, "startTimestamp");
 				reward["itemChanges"] = ItemChanges();
@@ -386,11 +422,15 @@ namespace GameServer
 
 		/// <summary>
 		/// The first account on the server to clear a dungeon is announced to everybody
-		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting).
+		/// (BroadcastType.FirstCleared = 2, read by BroadcastManager through user/checkBroadcasting). Only
+		/// normal and heroic dungeons, the kinds whose names it reads: a heroic one's under "CHALLENGE".
 		/// </summary>
 		private void BroadcastFirstClear(User user, long dungeonCode)
 		{
-			JsonNode row = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == dungeonCode);
+			string kind;
+			DungeonRow(dungeonCode, out kind);
+			if (kind != "normal" && kind != "heroic")
+				return;
 			State.Broadcasts.Add(new JsonObject
 			{
 				["bcId"] = State.NewId(),
@@ -398,7 +438,7 @@ namespace GameServer
 				["repeat"] = false,
 				["bcParams"] = new JsonArray(
 					new JsonObject { ["type"] = "user", ["nickname"] = user.Nickname },
-					new JsonObject { ["type"] = "dungeon", ["dungeonCode"] = dungeonCode, ["dungeonType"] = StrOf(row, "dungeonType") ?? "normal" }),
+					new JsonObject { ["type"] = "dungeon", ["dungeonCode"] = dungeonCode, ["dungeonType"] = kind == "heroic" ? "CHALLENGE" : kind }),
 			});
 			while (State.Broadcasts.Count > 20)
 				State.Broadcasts.RemoveAt(0);
@@ -413,7 +453,7 @@ namespace GameServer
 
 		private JsonObject DungeonReward(User user, JsonObject dungeon, double share)
 		{
-			JsonNode info = Sheet("dungeonInfo").FirstOrDefault(r => LongOf(r, "code") == LongOf(dungeon, "dungeonCode"));
+			JsonNode info = DungeonRow(LongOf(dungeon, "dungeonCode"), out _);
 			JsonArray party = dungeon["party"] as JsonArray;
 			string goldKey = party.Count == 1 ? "rewardGold" : party.Count == 2 ? "rewardGold2" : "rewardGold3";
 			int gold = (int)(IntOf(info, goldKey) * share);

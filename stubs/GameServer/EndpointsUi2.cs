@@ -61,30 +61,38 @@ namespace GameServer
 				result["skillBooks"] = books;
 				if (State.PeriodicDungeons.Count == 0)
 					ScheduleEachPeriodicDungeonGroup();
+				// No term set by the operators: each term group (termDungeonGroupInfo) is open from
+				// the start of this day (UTC) for a week.
+				long today = NowMillis() / (24 * 3600L * 1000) * (24 * 3600L * 1000);
+				JsonArray terms = new JsonArray();
+				foreach (JsonNode group in Sheet("termDungeonGroupInfo"))
+					terms.Add(new JsonObject { ["dungeonGroupCode"] = LongOf(group, "code"), ["active"] = 1, ["startTimestamp"] = today, ["endTimestamp"] = today + 7 * 24 * 3600L * 1000 });
 				result["dungeonInfo"] = new JsonObject
 				{
 					["heroicDungeonResetTimestamp"] = (long)result["resetTimestamp"],
 					["periodicDungeons"] = State.PeriodicDungeons.DeepClone(),
-					["termDungeons"] = new JsonArray(),
+					["termDungeons"] = terms,
 				};
 			};
 		}
 
 		/// <summary>
-		/// No schedule set by the operators: each periodicDungeonGroup row opens for an hour a day,
-		/// one after another from the next whole hour on, on the four days the timetable shows.
+		/// No schedule set by the operators: each tab of the time table (TimeTableManager: the material
+		/// types damage / heal / enhance / weaken, and the others) gets six openings of four hours a day,
+		/// its periodicDungeonGroup rows in turn, from this whole hour on (the first one is open now), on
+		/// the four days the time table shows (sequence 0-3).
 		/// </summary>
 		private void ScheduleEachPeriodicDungeonGroup()
 		{
-			long hour = 3600L * 1000, day = 24 * hour;
-			long first = (NowMillis() / hour + 1) * hour;
-			for (int sequence = 0; sequence < 4; sequence++)
+			long hour = 3600L * 1000, day = 24 * hour, opening = day / 6;
+			long first = NowMillis() / hour * hour;
+			string[] material = { "damage", "heal", "enhance", "weaken" };
+			foreach (List<JsonNode> tab in Sheet("periodicDungeonGroup").GroupBy(g => material.Contains(StrOf(g, "guerillaType"))).Select(g => g.ToList()).ToList())
 			{
-				int slot = 0;
-				foreach (JsonNode group in Sheet("periodicDungeonGroup"))
+				for (int slot = 0; slot < 4 * 6; slot++)
 				{
-					long start = first + sequence * day + slot++ * hour;
-					State.PeriodicDungeons.Add(new JsonObject { ["id"] = State.PeriodicDungeons.Count + 1, ["dungeonGroupCode"] = LongOf(group, "code"), ["sequence"] = sequence, ["startTimestamp"] = start, ["endTimestamp"] = start + hour });
+					long start = first + slot * opening;
+					State.PeriodicDungeons.Add(new JsonObject { ["id"] = State.PeriodicDungeons.Count + 1, ["dungeonGroupCode"] = LongOf(tab[slot % tab.Count], "code"), ["sequence"] = slot / 6, ["startTimestamp"] = start, ["endTimestamp"] = start + opening });
 				}
 			}
 		}
