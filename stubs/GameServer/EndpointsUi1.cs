@@ -541,7 +541,8 @@ namespace GameServer
 					character["lastConsumeTimestamp"] = now;
 					character["exploreId"] = exploreId;
 					character["exploreDungeonGroupCode"] = call.Long("dungeonGroupCode");
-					character["exploreDungeonGroupType"] = call.Str("dungeonGroupType") ?? "normal";
+					// A season 2 expedition (exploreStartS2, no dungeonGroupType) is told by its exploreCode.
+					character["exploreDungeonGroupType"] = call.Str("dungeonGroupType") ?? exploreCode.ToString();
 					character["exploreStartTimestamp"] = now;
 					character["exploreEndTimestamp"] = now + seconds * 1000;
 					characters.Add(ExploreState(character));
