@@ -44,6 +44,13 @@ namespace Corgi.Tests.UI2
 			return combat.combatResultDialog;
 		}
 
+		/// <summary>The navigation bar's world map button, once its door has opened (the button waits for it).</summary>
+		private static void WorldmapButton()
+		{
+			Assert.True(Play(() => !((GNBDoor)GamePhaseManager.Instance.GetRegisteredWidget(UIWidgetType.GNBDoor)).gameObject.activeSelf, 600));
+			GamePhaseManager.Instance.GetGNB().OnClickWorldmapButton();
+		}
+
 		/// <summary>A screen's serialized part.</summary>
 		private static T Field<T>(object screen, string name)
 		{
@@ -152,7 +159,7 @@ namespace Corgi.Tests.UI2
 			Assert.Equal(GameDataString.GetString("WorldmapNormalTitle"), phases.GetGNB().Title);
 
 			// The world map button on the world map turns nothing heroic; a heroic choice kept from before reads normal.
-			phases.GetGNB().OnClickWorldmapButton();
+			WorldmapButton();
 			Assert.True(Play(() => !GlobalUI.instance.uiLoadingDoor.IsClose && !UICamera.InputStopping, 300));
 			Assert.Equal(WorldmapType.Normal, phases.ActiveWorldmapType);
 			phases.ActiveWorldmapType = WorldmapType.Heroic;
@@ -164,7 +171,7 @@ namespace Corgi.Tests.UI2
 		{
 			NewWorldmapSceneManager worldmap = Cleared13(out GameServer.User me);
 			GamePhaseManager phases = GamePhaseManager.Instance;
-			phases.GetGNB().OnClickWorldmapButton();
+			WorldmapButton();
 			Assert.True(Play(() => phases.ActiveWorldmapType == WorldmapType.Heroic && WorldmapBuilder.instance.isLoadedWorldmapHeroic() && !UICamera.InputStopping, 600));
 			Assert.Equal(GameDataString.GetString("WorldmapHeroicTitle"), phases.GetGNB().Title);
 
@@ -181,7 +188,7 @@ namespace Corgi.Tests.UI2
 			// The world map comes back heroic; the button turns it normal.
 			worldmap = Worldmap();
 			Assert.Equal(WorldmapType.Heroic, phases.ActiveWorldmapType);
-			phases.GetGNB().OnClickWorldmapButton();
+			WorldmapButton();
 			Assert.True(Play(() => phases.ActiveWorldmapType == WorldmapType.Normal && !UICamera.InputStopping, 600));
 			Assert.Equal(GameDataString.GetString("WorldmapNormalTitle"), phases.GetGNB().Title);
 		}
