@@ -43,7 +43,7 @@ namespace Host
 			ExploreInfoPopupS2 info = Holder<ExploreInfoPopupS2>(worldmapView, "ExploreInfoPopupS2");
 			for (int i = 0; i < 3; i++)
 				info.charSlotList.Add(ExplorerSlot(info.gameObject, "Explorer" + i));
-			// The tier dungeon panel: its three grade tabs and a row of each.
+			// The tier dungeon panel: its three grade tabs and three rows for the chosen grade's dungeons.
 			TierDungeonGroupPanel tier = Holder<TierDungeonGroupPanel>(worldmapView, "TierDungeonGroupPanel");
 			Wire(tier, "m_tabButtons", Slots<UITabButton>(tier.gameObject, "Tab", 3));
 			Wire(tier, "m_aSlotItemDungeon", Slots<SlotItemDungeon>(tier.gameObject, "TierDungeon", 3));
