@@ -201,7 +201,10 @@ namespace Corgi.Tests.UI2
 			worldmap.OnClickDungeonGroupButton(4, 4001);
 			TierDungeonGroupPanel tier = GamePhaseManager.Instance.GetTierDungeonGroupPanel();
 			Assert.True(Play(() => tier.IsOpen, 300));
+			// The normal grade's tab lists tier dungeon 51.
+			tier.OnClickTab((int)DungeonGrade.Normal);
 			SlotItemDungeon row = Field<SlotItemDungeon[]>(tier, "m_aSlotItemDungeon")[0];
+			Assert.True(row.gameObject.activeInHierarchy);
 			Assert.Equal("Frozen Pass: Tier 1", row.labelDungeonName.text);
 			row.OnClickDungeonButton();
 			Flush();
