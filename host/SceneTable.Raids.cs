@@ -25,10 +25,35 @@ namespace Host
 			Child(worldmap, "AbyssStartDialog", typeof(UIAbyssStartDialog));
 			RaidsPartyPopup(worldmap, "AbyssPartySelectPopup", typeof(AbyssPartySelectPopup));
 			RaidsPartyPopup(worldmap, "ExplorePartySelectPopup", typeof(ExplorePartySelectPopup));
-			ExploreInfoPopup info = Child(worldmap, "ExploreInfoPopup", typeof(ExploreInfoPopup)).GetComponent<ExploreInfoPopup>();
+			ExploreInfoParts(Child(worldmap, "ExploreInfoPopup", typeof(ExploreInfoPopup)).GetComponent<ExploreInfoPopup>());
+			GuildRaidScreens();
+		}
+
+		/// <summary>
+		/// The parts of an expedition's info popup (the season 2 popup, a subclass, has the same):
+		/// its heroes' slots and its layouts, each a group that the popup switches: the running one
+		/// (visibleExploreList: the time left, the finish-now button with its price), the reward
+		/// preview (in the running and the done layouts: visibleExploreList and
+		/// visibleExploreDoneList) and the reward taken (visibleExploreRewardList: the gold and the
+		/// reward slots over their background).
+		/// </summary>
+		private static void ExploreInfoParts(ExploreInfoPopup info)
+		{
 			for (int i = 0; i < 3; i++)
 				info.charSlotList.Add(ExplorerSlot(info.gameObject, "Explorer" + i));
-			GuildRaidScreens();
+			GameObject running = Child(info.gameObject, "Running");
+			info.labelExploreDoneTime = Holder<UILabel>(running, "TimeLeft");
+			info.buttonFastDone = Holder<UIButtonIDEx>(running, "FastDoneButton");
+			GameObject preview = Child(info.gameObject, "RewardPreview");
+			info.labelPreviewRewardGold = Holder<UILabel>(preview, "Gold");
+			info.labelPreviewRewardExp = Holder<UILabel>(preview, "Exp");
+			GameObject reward = Child(info.gameObject, "Reward");
+			info.labelRewardGold = Holder<UILabel>(reward, "Gold");
+			info.exploreSlotBG = Child(reward, "SlotBackground");
+			info.exploreRewardRoot = Child(reward, "RewardSlots", typeof(UIGrid));
+			info.visibleExploreList.AddRange(new[] { running, preview });
+			info.visibleExploreDoneList.Add(preview);
+			info.visibleExploreRewardList.Add(reward);
 		}
 
 		/// <summary>

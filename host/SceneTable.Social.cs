@@ -201,7 +201,7 @@ namespace Host
 		/// tabs in eSocialTabMenu order (friends, requests and guild invites, mail), each a page with
 		/// its count labels; the friend tab shows the friend count, the request tab also the request
 		/// and guild invite counts. Each list clones its row template into its wrapped rows; the
-		/// add-friend box opens from the friend tab.
+		/// add-friend box opens from the friend tab, the reward popup from the mail tab.
 		/// </summary>
 		private static void SocialPopup()
 		{
@@ -235,6 +235,10 @@ namespace Host
 			social.TabInfoList.Add(Tab(eSocialTabMenu.eSocialTab_MailBox, mailPage, social.mailScrollList.baseSlot.gameObject));
 
 			social.addFriendPopup = Child(root, "AddFriendPopup", typeof(AddFriendPopup)).GetComponent<AddFriendPopup>();
+			// The popup of the rewards received (receive-all, a mail of several tickets): it clones
+			// its group of five slots into its grid, a group per five rewards.
+			social.multiRewardPopup = Holder<MultiRewardPopup>(root, "MultiRewardPopup");
+			Slots<InventorySlot>(Part<SlotGroup>(social.multiRewardPopup, "m_baseSlot").gameObject, "Slot", 5);
 		}
 
 		/// <summary>A mission row's step dots.</summary>

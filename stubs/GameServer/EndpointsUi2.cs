@@ -210,9 +210,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Gives the mails' attachments: currencies into the account (rewardResult), items into the
-		/// bag (itemChanges.addItems, sent even when empty: the reward-all answer is read for it);
-		/// each mail is marked received and read.
+		/// Gives the mails' attachments: currencies into the account (rewardResult: the totals and
+		/// each currency's gain summed over the mails), items into the bag (itemChanges.addItems,
+		/// sent even when empty: the reward-all answer is read for it); each mail is marked
+		/// received and read.
 		/// </summary>
 		private void PayAttachments(User user, IEnumerable<JsonObject> mails, JsonObject result)
 		{
@@ -226,7 +227,12 @@ namespace GameServer
 				if (type == "gold" || type == "gem" || type == "fp")
 				{
 					user.Doc[type] = IntOf(user.Doc, type) + (int)value;
-					reward = RewardResult(user, type, (int)value);
+					JsonObject gained = RewardResult(user, type, (int)value);
+					// The earlier mails' gains (rewardGold, rewardGem, rewardFp) add to this one's.
+					foreach (KeyValuePair<string, JsonNode> earlier in reward ?? new JsonObject())
+						if (earlier.Key.StartsWith("reward"))
+							gained[earlier.Key] = IntOf(gained, earlier.Key) + (int)earlier.Value;
+					reward = gained;
 				}
 				else
 					addItems.Add(AddItem(user, type, value, stack).DeepClone());

@@ -47,6 +47,8 @@ namespace Corgi.Tests.Social
 			Assert.True(dialog.friendOfFriendDialog.IsOpen);
 			SlotItemFriend[] rows = dialog.friendOfFriendDialog.GetComponentsInChildren<SlotItemFriend>(false);
 			Assert.Equal(new[] { "carol" }, rows.Select(r => r.FriendNameLabel.text).ToArray());
+			// His maximum: the server's 30, with his VIP rank's friend slots (none).
+			Assert.StartsWith("1/30 ", dialog.friendOfFriendDialog.labelFriendCount.text);
 
 			dialog.OnClickAddFriendButton();
 			Flush();

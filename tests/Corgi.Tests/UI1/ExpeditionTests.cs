@@ -40,6 +40,9 @@ namespace Corgi.Tests.UI1
 			Flush();
 			Assert.Equal(488, (int)user.Doc["gem"]);
 			Assert.Equal(488, Player.Instance.Gem);
+			// The done layout only: the time left and the finish-now price go.
+			Assert.False(info.labelExploreDoneTime.gameObject.activeInHierarchy);
+			Assert.False(info.buttonFastDone.gameObject.activeInHierarchy);
 
 			int gold = (int)user.Doc["gold"];
 			info.OnClickExploreRewardButton();

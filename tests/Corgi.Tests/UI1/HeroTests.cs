@@ -15,7 +15,7 @@ namespace Corgi.Tests.UI1
 		{
 			GameServer.User me = NewAccount("collector");
 			CharacterSceneManager heroes = Heroes(CharacterType.Wizard);
-			Assert.StartsWith("Wizard 0", heroes.characterInfoPanel.labelCharName.text);
+			Assert.StartsWith("Wizard (", heroes.characterInfoPanel.labelCharName.text);
 
 			heroes.characterInfoPanel.OnClickCharacterDetailButton();
 			EngineLoop.RunFrames(10);

@@ -84,12 +84,17 @@ namespace Corgi.Tests.UI2
 		}
 
 		[Fact]
-		public void RewardAll_PaysTheMailsGold_AndWithNothingLeftSaysSo()
+		public void RewardAll_PaysEachMail_ShowsTheSummedGoldAndGems_AndWithNothingLeftSaysSo()
 		{
 			RepoSpecForBoth();
-			GameServer.User me = SignIn("dave", u => Server.SystemMail(u, "gift", "gold", 300));
+			GameServer.User me = SignIn("dave", u =>
+			{
+				Server.SystemMail(u, "gift", "gold", 500);
+				Server.SystemMail(u, "gift", "gold", 300);
+				Server.SystemMail(u, "gift", "gem", 50);
+			});
 			SocialPopupManager social = OpenSocial();
-			int gold = (int)me.Doc["gold"];
+			int gold = (int)me.Doc["gold"], gem = (int)me.Doc["gem"];
 			social.OnMailBoxTabButton();
 			Flush();
 			social.OnClickRewardAllMail();
@@ -98,7 +103,14 @@ namespace Corgi.Tests.UI2
 
 			confirm.OnClickReward();
 			Flush();
-			Assert.Equal(gold + 300, Player.Instance.Gold);
+			EngineLoop.RunFrames(30);
+			Assert.Equal(gold + 800, (int)me.Doc["gold"]);
+			Assert.Equal(gold + 800, Player.Instance.Gold);
+			Assert.Equal(gem + 50, Player.Instance.Gem);
+			// The reward popup's slots: the gems, then the gold, each with its summed gain.
+			Assert.True(social.multiRewardPopup.IsOpen);
+			InventorySlot[] slots = social.multiRewardPopup.GetComponentsInChildren<SlotGroup>().Single().InventorySlots;
+			Assert.Equal(new[] { "icon_gem 50", "icon_gold 800" }, slots.Take(2).Select(s => s.IconName + " " + s.StackCount.text).ToArray());
 			confirm.OnClickReward();
 			Flush();
 			Assert.Equal("There is nothing to receive.", GamePhaseManager.Instance.GetDialogUI().Message);
