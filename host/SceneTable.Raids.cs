@@ -44,6 +44,7 @@ namespace Host
 			GameObject running = Child(info.gameObject, "Running");
 			info.labelExploreDoneTime = Holder<UILabel>(running, "TimeLeft");
 			info.buttonFastDone = Holder<UIButtonIDEx>(running, "FastDoneButton");
+			info.buttonFastDone.buttonLabel = Holder<UILabel>(info.buttonFastDone.gameObject, "Price");
 			GameObject preview = Child(info.gameObject, "RewardPreview");
 			info.labelPreviewRewardGold = Holder<UILabel>(preview, "Gold");
 			info.labelPreviewRewardExp = Holder<UILabel>(preview, "Exp");
