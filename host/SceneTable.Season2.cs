@@ -40,9 +40,7 @@ namespace Host
 			ExploreSelectDialog choice = Holder<ExploreSelectDialog>(worldmapView, "ExploreSelectDialog");
 			Wire(choice, "m_aSlots", Slots<SlotItemDungeon>(choice.gameObject, "Expedition", 8));
 			RaidsPartyPopup(worldmapView, "ExplorePartySelectPopupS2", typeof(ExplorePartySelectPopupS2));
-			ExploreInfoPopupS2 info = Holder<ExploreInfoPopupS2>(worldmapView, "ExploreInfoPopupS2");
-			for (int i = 0; i < 3; i++)
-				info.charSlotList.Add(ExplorerSlot(info.gameObject, "Explorer" + i));
+			ExploreInfoParts(Holder<ExploreInfoPopupS2>(worldmapView, "ExploreInfoPopupS2"));
 			// The tier dungeon panel: its three grade tabs and three rows for the chosen grade's dungeons.
 			TierDungeonGroupPanel tier = Holder<TierDungeonGroupPanel>(worldmapView, "TierDungeonGroupPanel");
 			Wire(tier, "m_tabButtons", Slots<UITabButton>(tier.gameObject, "Tab", 3));
