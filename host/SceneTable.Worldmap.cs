@@ -14,7 +14,7 @@ namespace Host
 		/// clip (ending with OnFinishedOpenDoor); the door's DoorEventListener hands both on.
 		/// The world map view: its render texture's UITexture with a material, the builder's maps and
 		/// the drag panel, the party popup with three member slots, the friend slot and the partner
-		/// list; the stamina dialog.
+		/// list; the side story's dialog and party popup; the stamina dialog.
 		/// </summary>
 		private static void MainWorldmap(GameObject unified)
 		{
@@ -41,8 +41,36 @@ namespace Host
 			// The dungeon list that a dungeon group opens, with its group item (the time table button is on this panel).
 			worldmap.dugeonListPanel = Child(worldmap.gameObject, "dugeonListPanel", typeof(DungeonListPanel)).GetComponent<DungeonListPanel>();
 			worldmap.dugeonListPanel.dungeonGroupItem = Child(worldmap.dugeonListPanel.gameObject, "DungeonGroupItem", typeof(DungeonGroupItem)).GetComponent<DungeonGroupItem>();
+			SubStoryScreens(worldmap.gameObject);
 			// The stamina dialog that a hero's slot opens (a registered widget).
 			Root("UIStaminaUseDialog", typeof(UIStaminaUseDialog));
+		}
+
+		/// <summary>
+		/// The side story's screens of the world map view (registered widgets): its dialog, one
+		/// hero's slot a group on the list of heroes, and the dungeon list with its row template
+		/// (hidden, cloned onto the grid) and title; the party popup of the preset heroes (the view's
+		/// scene manager wired), four places with their lock icons and the heroes' slots on its panel.
+		/// </summary>
+		private static void SubStoryScreens(GameObject worldmap)
+		{
+			UISubStoryDialog dialog = Holder<UISubStoryDialog>(worldmap, "UISubStoryDialog");
+			dialog.CharListPanel = Child(dialog.gameObject, "CharListPanel");
+			UISubStorySlot slot = Holder<UISubStorySlot>(dialog.CharListPanel, "SubStorySlot");
+			slot.Owner = dialog;
+			dialog.charSubSlotList.Add(slot);
+			dialog.DungeonListPanel = Child(dialog.gameObject, "DungeonListPanel");
+			dialog.Title = Holder<UILabel>(dialog.DungeonListPanel, "Title");
+			dialog.baseSlotDungeon = Child(dialog.DungeonListPanel, "DungeonRow", typeof(SlotItemDungeon));
+			dialog.grid = Child(dialog.DungeonListPanel, "Grid", typeof(UIGrid));
+
+			UISubStoryPartyPopup party = Holder<UISubStoryPartyPopup>(worldmap, "UISubStoryPartyPopup");
+			party.worldSceneManager = worldmap.GetComponent<NewWorldmapSceneManager>();
+			party.SubHeroPanel = Child(party.gameObject, "SubHeroPanel");
+			party.partySlotList = Slots<SlotItemPartyMember>(party.gameObject, "Member", 4);
+			party.partySlotSubCharList = Slots<SlotItemSubCharacter>(party.SubHeroPanel, "Hero", 4);
+			for (int i = 0; i < party.LockIcon.Length; i++)
+				party.LockIcon[i] = Child(party.gameObject, "Lock" + i);
 		}
 
 		/// <summary>
