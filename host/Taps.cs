@@ -68,6 +68,8 @@ namespace Host
 			Component target = Target(words[1]);
 			if (target == null)
 				return;
+			// A disabled button's collider takes no touch (as UICamera.SimulateClick).
+			if (target.GetComponents<UIButton>().Any(button => !button.isEnabled)) { Say("the button of " + words[1] + " is disabled"); return; }
 			string name = words[1].Substring(words[1].IndexOf('.') + 1);
 			string[] args = words.Skip(2).ToArray();
 			MethodInfo method = null;
