@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using Corgi.GameLogic;
 using Corgi.UI;
@@ -50,6 +51,31 @@ namespace Corgi.Tests.UI2
 			Singleton<TimeTableManager>.Destory();
 			Assert.True(TimeTableManager.Instance.GuerillaSubjectList[0].isPinCheck);
 			Assert.False(TimeTableManager.Instance.GuerillaSubjectList[1].isPinCheck);
+		}
+
+		[Fact]
+		public void TheServersSchedule_FillsDayOnesSixRows_AtTheTimesOfTheRowLabels_AndTheMaterialTab()
+		{
+			RepoSpecForBoth();
+			SignIn("early bird");
+			Singleton<UserDataManager>.Instance.Init(null);
+			MainScene();
+			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickSpecialDungeonButton();
+			Flush();
+			GamePhaseManager.Instance.GetSceneManager<NewWorldmapSceneManager>().dugeonListPanel.OnClickGuerillaTimeTableButton();
+			TimeTableDialog dialog = GamePhaseManager.Instance.GetTimeTablePopup();
+			Assert.True(dialog.IsOpen);
+
+			// Day 1 holds six openings, the r-th in row r, at the time of row r's label.
+			System.Collections.Generic.List<TimeTableSubject> dayOne = TimeTableManager.Instance.GuerillaSubjectList.Where(s => s.day == 1).ToList();
+			Assert.Equal(6, dayOne.Count);
+			for (int row = 0; row < 6; row++)
+			{
+				Assert.Equal(dayOne[row].SubjectTitle, dialog.guerillaPanel.TimeTableDayList[1].SubjectList[row].SubjectLabel.text);
+				Assert.Equal("   " + dayOne[row].startTime + "\n~" + dayOne[row].endTime, dialog.guerillaPanel.TableTimeLabel[row].text);
+			}
+			dialog.OnClickMaterial();
+			Assert.Equal("Damage", dialog.materialPanel.TimeTableDayList[0].SubjectList[0].SubjectLabel.text);
 		}
 	}
 }
