@@ -96,7 +96,8 @@ namespace Corgi.Tests.UI2
 			MainScene();
 			SlotItemDungeon[] episodes = SideStoryEpisodes();
 			Assert.Equal(2, episodes.Length);
-			Assert.False(UICamera.SimulateClick(episodes[1].gameObject));
+			// The second episode's button takes no touch until the first is cleared.
+			Assert.False(episodes[1].buttonEnterDungeon.isEnabled);
 
 			// The first episode's party: the preset heroes, locked in their places.
 			episodes[0].OnClickDungeonButton();
@@ -117,10 +118,10 @@ namespace Corgi.Tests.UI2
 
 			// Back on the world map, the second episode can be entered.
 			combat.combatResultDialog.OnClickOKButton();
-			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.MainMenu && combat == null));
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.MainMenu && combat == null && !GlobalUI.instance.uiLoadingDoor.IsClose));
 			Flush();
 			episodes = SideStoryEpisodes();
-			Assert.True(UICamera.SimulateClick(episodes[1].gameObject));
+			Assert.True(episodes[1].buttonEnterDungeon.isEnabled);
 		}
 	}
 }
