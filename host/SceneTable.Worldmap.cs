@@ -44,6 +44,7 @@ namespace Host
 			SubStoryScreens(worldmap.gameObject);
 			// The stamina dialog that a hero's slot opens (a registered widget).
 			Root("UIStaminaUseDialog", typeof(UIStaminaUseDialog));
+			MainSeason2(worldmap.gameObject);
 		}
 
 		/// <summary>
