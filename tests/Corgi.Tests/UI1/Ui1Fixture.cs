@@ -111,11 +111,17 @@ namespace Corgi.Tests.UI1
 		/// <summary>What a scene's inspector would have wired: sets a serialized field of a screen.</summary>
 		protected static void Wire(object component, string field, object value)
 		{
+			FieldOf(component, field).SetValue(component, value);
+		}
+
+		/// <summary>A screen's serialized field, declared by its class or a base class.</summary>
+		protected static System.Reflection.FieldInfo FieldOf(object component, string field)
+		{
 			System.Type type = component.GetType();
 			System.Reflection.FieldInfo info = null;
 			for (; info == null && type != null; type = type.BaseType)
 				info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-			info.SetValue(component, value);
+			return info;
 		}
 
 		/// <summary>

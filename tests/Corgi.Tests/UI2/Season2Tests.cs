@@ -54,10 +54,7 @@ namespace Corgi.Tests.UI2
 		/// <summary>A screen's serialized part.</summary>
 		private static T Field<T>(object screen, string name)
 		{
-			System.Reflection.FieldInfo info = null;
-			for (System.Type type = screen.GetType(); info == null; type = type.BaseType)
-				info = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			return (T)info.GetValue(screen);
+			return (T)FieldOf(screen, name).GetValue(screen);
 		}
 
 		[Fact]
