@@ -26,7 +26,8 @@ namespace Corgi.Tests.UI1
 			int gold = (int)me.Doc["gold"];
 			phases.GetPartySelectDialog().OnClickStartButton();
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.State == DungeonState.PlayerAction));
+			// The first turn is the faster monster's; with some of the combat's seeds it fells the hero before the hero's turn.
+			Assert.True(Play(() => phases.GamePhase == EGamePhase.Combat && dm.State == DungeonState.MonsterAction));
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
 			CombatResultDialog result = combat.combatResultDialog;
 			DropInfoDialog drops = combat.dropItemInfoDialog;
