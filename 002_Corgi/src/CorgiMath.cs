@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Corgi {
     public static class CorgiMath {
@@ -24,22 +25,22 @@ namespace Corgi {
                     stack.Push(substr);
                     // Each operator pushes the digits read before it, so every operator must
                     // follow a number. double.Parse throws on empty text.
-                    stack2.Push(double.Parse(operand));
+                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals("-")) {
                     // SUBTRACTION
                     stack.Push(substr);
-                    stack2.Push(double.Parse(operand));
+                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals("*")) {
                     // MULTIPLICATION
                     stack.Push(substr);
-                    stack2.Push(double.Parse(operand));
+                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals("/")) {
                     // DIVISION
                     stack.Push(substr);
-                    stack2.Push(double.Parse(operand));
+                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals(")")) {
                     // CALCULATION
-                    stack2.Push(double.Parse(operand));
+                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                     // Reduces every stacked operator from right to left with no precedence.
                     // "1-2+3" gives 1-(2+3) = -4, and "2*3+4" gives 2*(3+4) = 14.
                     int z = stack.Count;
