@@ -16,8 +16,7 @@ namespace Corgi {
             get { return this._sizeList; }
             set {
                 this._sizeList = value;
-                // Sync appends groups to the nested view, so the nested view depends on the order
-                // in which the two setters run.
+                // Sync rebuilds the nested view from both flat lists each time either setter runs.
                 this.Sync();
             }
         }
@@ -70,12 +69,17 @@ namespace Corgi {
         /// Keeps the nested view and both flat lists in step.
         /// </summary>
         public void Add(List<T> list) {
+            if (this._list.Count == 0)
+                this.Sync();
+
             this._list.Add(list);
             this._sizeList.Add(list.Count);
             this._arrayList.AddRange(list);
         }
 
         private void Sync() {
+            this._list.Clear();
+
             if (this._arrayList.Count == 0 || this._arrayList.Count == 0)
                 return;
 
