@@ -158,8 +158,9 @@ namespace Corgi.Spec
             this.param4 = CorgiJson.ParseString(obj, "param4");
             this.param5 = CorgiJson.ParseString(obj, "param5");
 
-            // face is never read from the sheet here and keeps its null default.
+            // face and voice are read from the sheet here.
             this.voice = CorgiJson.ParseString(obj, "voice");
+            this.face = CorgiJson.ParseString(obj, "face");
 
             return base.Parse(obj);
         }
