@@ -93,7 +93,8 @@ namespace Corgi.Spec
             vipName = CorgiJson.ParseString(obj, "name");
             desc = CorgiJson.ParseString(obj, "desc");
             // Every slash is removed from the description text, e.g. a/b becomes ab.
-            desc = desc.Replace("/", "");
+            if (desc != null)
+                desc = desc.Replace("/", "");
             needVipPoint = CorgiJson.ParseInt(obj, "needVipPoint");
             loginRewardGold = CorgiJson.ParseInt(obj, "loginRewardGold");
             loginRewardFP = CorgiJson.ParseInt(obj, "loginRewardFP");
