@@ -441,9 +441,9 @@ namespace Corgi
                 return -1;
             else if (string.IsNullOrEmpty(b.ModelPrefab))
                 return 1;
-            else if (a.ModelPrefab.Contains("_ghost"))
+            else if (a.ModelPrefab.Contains("_ghost") && !b.ModelPrefab.Contains("_ghost"))
                 return -1;
-            else if (b.ModelPrefab.Contains("_ghost"))
+            else if (b.ModelPrefab.Contains("_ghost") && !a.ModelPrefab.Contains("_ghost"))
                 return 1;
             else if (a.Weight > b.Weight)
                 return 1;
