@@ -121,7 +121,10 @@ namespace Corgi
             // The ciphertext length is at least the plaintext length, because padding only adds
             // bytes.
             byte[] plainText = new byte[encryptedBytes.Length];
-            int decryptedCount = cs.Read(plainText, 0, plainText.Length);
+            int decryptedCount = 0;
+            int read;
+            while ((read = cs.Read(plainText, decryptedCount, plainText.Length - decryptedCount)) > 0)
+                decryptedCount += read;
 
             ms.Close();
             cs.Close();
