@@ -51,6 +51,7 @@ public class CorgiFileBrowser : MonoBehaviour
         if (_fb.draw())
         { //true is returned when a file has been selected
             //the output file is a member if the FileInfo class, if cancel was selected the value is null
+            isShow = false;
 
             if (OnImportHandler != null && _fb.outputFile != null)
                 OnImportHandler(_fb.outputFile.FullName);
