@@ -68,11 +68,14 @@ namespace Corgi {
 			CorgiTrackingHelper.Init();
 		}
 		
-		void OnDestory()
+		void OnDestroy()
 		{
 			CorgiSocketClient.OnLogHandler -= OnLog;
 			CorgiSocketClient.OnWarringHandler -= OnWarning;
 			CorgiSocketClient.OnErrorHandler -= OnError;
+
+			if (_initList == null)
+				return;
 
 			for(int i = 0; i < _initList.Count; ++i)
 			{
