@@ -226,6 +226,7 @@ namespace Corgi
                 // The list is replaced only after every node has parsed. A failure in any node
                 // leaves the previous list, or null, in place and puts the message in strErr.
                 m_aElements = listElements.ToArray();
+                m_isReady = true;
             }
             catch (Exception e)
             {
