@@ -364,7 +364,14 @@ namespace Corgi
                     {
                         var resStr = sr.ReadToEnd();
                         DebugUtils.LogForce("stream size : " + resStr.Length);
-                        File.WriteAllText(@"d:\resStr.json", resStr);
+                        try
+                        {
+                            File.WriteAllText(@"d:\resStr.json", resStr);
+                        }
+                        catch (Exception e)
+                        {
+                            DebugUtils.LogWarningForce("resStr dump skipped : " + e.Message);
+                        }
                         list = new JSONObject(resStr);
                         _exportState = ExportState.DOWNLOAD_FINISHED;
                     }
@@ -492,7 +499,7 @@ namespace Corgi
                 }
 
                 _sheetList.Clear();
-                _exportState = ExportState.UPLOAD_FINISHED;
+                _exportState = response != null ? ExportState.UPLOAD_FINISHED : ExportState.UPLOAD_FAILURE;
             }
 
             catch (Exception e)
