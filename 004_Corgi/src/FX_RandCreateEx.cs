@@ -27,6 +27,8 @@ namespace Corgi
 
         private Vector3 _currentOffset = Vector3.zero;
 
+        private bool _started;
+
         // Use this for initialization
         void Awake()
         {
@@ -41,12 +43,16 @@ namespace Corgi
         // Use this for initialization
         void Start()
         {
+            _started = true;
             StartCoroutine(OffsetSpawnAround());
         }
 
         private void OnEnable()
         {
-            StartCoroutine(OffsetSpawnAround());
+            if (_started)
+            {
+                StartCoroutine(OffsetSpawnAround());
+            }
         }
 
         // Use this for initialization
