@@ -87,6 +87,7 @@ namespace Corgi.GameLogic
 
 
 			if (_spec.stages == null) return false;
+			if (_curStage >= _spec.stages.Count) return false;
 			
 			if (!LoadStage(_curStage))return false;
 
@@ -123,13 +124,16 @@ namespace Corgi.GameLogic
 		}
 
         /// <summary>
-        /// Returns null when _curStage is outside [0, StageSize). Otherwise it always returns the
-        /// single cached stage.
+        /// Returns null when _curStage is outside [0, StageSize). Otherwise it returns the single
+        /// cached stage, or for AbyssTest the prebuilt stage whose Index matches.
         /// </summary>
         public IDungeonStage GetCurStage()
 		{
 			if(_curStage < 0 || _curStage >= StageSize)
 				return null;
+
+			if( this is AbyssTest )
+				return _stages.Find( s => s.Index == _curStage );
 
 			// 갱신
 			LoadStage( _curStage );
