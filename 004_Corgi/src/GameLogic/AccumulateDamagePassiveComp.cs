@@ -50,12 +50,12 @@ namespace Corgi.GameLogic
 
         private bool OnBeingHit(IEventParam eventParam, CombatLogNode logNode)
         {
-            // Nothing here resets _amount, so once the threshold is met, every later ReducingHP
-            // event fires the skill again.
+            // Once the threshold is met, _amount starts over, so the skill fires once per threshold.
             if (_amount < _activateHPAmount)
             {
                 return false;
             }
+            _amount = 0;
             return InvokeActive(logNode);
         }
 
