@@ -926,12 +926,18 @@ namespace Corgi.GameLogic
 
             if (this._isSubStoryMode && this._charItem != null) {
                 foreach (var skill in this._skills) {
+                    if (skill == null) {
+                        continue;
+                    }
                     skill.OnDeserialized(_charItem);
                 }
             }
 
             if (this._isFriend && this._savedData != null && this._charItem != null) {
                 foreach (var skill in this._skills) {
+                    if (skill == null) {
+                        continue;
+                    }
                     skill.OnDeserialized(_charItem);
                 }
 
