@@ -58,6 +58,7 @@ namespace Corgi.GameLogic
                 return false;
 
             _target = target;
+            _isExit = false;
             if( null == _savedSklils)
             {
                 _savedSklils = new List<Skill>();
@@ -94,8 +95,8 @@ namespace Corgi.GameLogic
 
         private bool OnExit(IEventParam eventParam, CombatLogNode logNode)
         {
-            // Both leave events call OnExit. Since _isExit is never set back to false in this
-            // class, only the first call restores the skills.
+            // Both leave events call OnExit. Since _isExit is set back to false only in OnEnter,
+            // only the first call after each enter restores the skills.
             if (_isExit)
                 return false;
 
