@@ -113,7 +113,8 @@ namespace Corgi.GameLogic
 				if (!testAbyss.Load(code))
 					return false;
 
-				_saveDungeon = _dungeon;
+				if (_saveDungeon == null)
+					_saveDungeon = _dungeon;
 				_dungeon = testAbyss;
 			}
 			else
