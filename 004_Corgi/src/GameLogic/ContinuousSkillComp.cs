@@ -146,7 +146,7 @@ namespace Corgi.GameLogic
                 {
                     if (instTemp.Code == inst.Code)
                     {
-                        if (IsUnique && Owner.UnitIndex != inst.Caster.UnitIndex)
+                        if (IsUnique && Owner.UnitIndex != instTemp.Caster.UnitIndex)
                             continue;
 
                         // Stackable and Coverable are independent. A merge can add stacks, reset
