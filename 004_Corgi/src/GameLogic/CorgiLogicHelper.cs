@@ -213,7 +213,7 @@ namespace Corgi.GameLogic
                     }
 
 
-                    for (int k = 0; k < preSetInfo.eventRewardSet.Count; k++)
+                    for (int k = 0; preSetInfo.eventRewardSet != null && k < preSetInfo.eventRewardSet.Count; k++)
                     {
                         long itemCode = preSetInfo.eventRewardSet[k];
                         bool isAdd = true;
