@@ -157,9 +157,9 @@ namespace Corgi.GameLogic
                 {
                     int pro = SkillInst.Caster.SpellPower;
 
-                    // This branch assigns absValue instead of adding to it. BaseAbsolute 10,
-                    // SpellPower 30, param2 2 and 2 stacks give 20 + 30 * 4 = 140.
-                    absValue = BaseAbsolute * StackCount;
+                    // This branch adds to absValue. BaseAbsolute 10,
+                    // SpellPower 30, param2 2 and 2 stacks add 20 + 30 * 4 = 140.
+                    absValue = absValue + BaseAbsolute * StackCount;
                     absValue = absValue + (pro * ((float)_spec.param2 * StackCount));
                 }
                 else if (_masteryOptionStatList.Contains(_statChangeType) && SkillInst.Caster.UnitType == UnitType.Character)
