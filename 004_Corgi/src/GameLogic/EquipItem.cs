@@ -817,7 +817,7 @@ namespace Corgi.GameLogic
             // = 120.
             double enhancedValue = ((_spec.equipLevel - passiveValue <= 0)
                 ? origStat * (intensionIncreaseValue)
-                : origStat * (1 + intensionIncreaseValue) * (_spec.equipLevel / (_spec.equipLevel - passiveValue)));
+                : origStat * (1 + intensionIncreaseValue) * ((double)_spec.equipLevel / (_spec.equipLevel - passiveValue)));
 
             // With a passive value, the result is scaled by (1.6 / grade factor)^1.8. A grade
             // factor of 1.6 leaves it unchanged, and 3.2 multiplies it by about 0.287.
