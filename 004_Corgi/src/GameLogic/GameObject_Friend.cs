@@ -252,6 +252,7 @@ namespace Corgi.GameLogic
             // Skill codes <= 0 are not stored, so _skills is dense. For example, with skill1
             // missing, skill2 sits at index 1. GetSkillIcon and GetSkillSpec take this list
             // position, not the slot number.
+            _skills.Clear();
             long code = CorgiJson.ParseLong(json, "skill0Code");
             if (code > 0)
             {
