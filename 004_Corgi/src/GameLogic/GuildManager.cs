@@ -1530,7 +1530,7 @@ namespace Corgi.GameLogic
             foreach (int nCode in aCodes)
             {
                 int subCategory = nCode % 100;
-                if (subCategory == i_nSubCategory) { lstResult.Add(nCode); }
+                if (subCategory == i_level) { lstResult.Add(nCode); }
             }
             return lstResult.ToArray();
         }
@@ -2284,15 +2284,14 @@ namespace Corgi.GameLogic
         {
             // Level 0 is treated as level 1, which has a baseline of 0.
             if (level == 0) { level = 1; }
-            // The baseline is read from the guild experience table (m_dicExp), not the
-            // contribution table. For any level other than 1, a row for level - 1 must exist or
-            // the indexer throws KeyNotFoundException.
-            long normalContributePoint = (level != 1) ? m_dicExp[level - 1].exp : 0;
+            // The baseline is read from the contribution table row for level - 1. A missing row
+            // gives a baseline of 0.
+            long normalContributePoint = (level != 1 && m_dicSpecGuildContribution.ContainsKey(level - 1)) ? m_dicSpecGuildContribution[level - 1].contributePoint : 0;
             long upContributePoint = m_dicSpecGuildContribution.ContainsKey(level) ? m_dicSpecGuildContribution[level].contributePoint : normalContributePoint;
             m_GuildContributionInfo.level = level;
             m_GuildContributionInfo.contributePoint = contributePoint - normalContributePoint;
             m_GuildContributionInfo.maxContributePoint = upContributePoint;
-            // Example: level 2, exp table level 1 = 500, contribution table level 2 = 1000, player
+            // Example: level 2, contribution table level 1 = 500, level 2 = 1000, player
             // points 750. That gives contributePoint 250, maxContributePoint 1000 and percent 25.
             // A zero relative point count gives 0 without dividing.
             m_GuildContributionInfo.percent = (m_GuildContributionInfo.contributePoint != 0) ? (float)m_GuildContributionInfo.contributePoint / (float)m_GuildContributionInfo.maxContributePoint * 100f : 0;
