@@ -306,6 +306,7 @@ namespace Corgi.GameLogic
                 if (CorgiJson.IsValid(status, "memberStatus"))
                 {
 					List<JSONObject> array = CorgiJson.ParseArray(status, "memberStatus");
+					m_memberList.Clear();
 					foreach (var obj in array)
 					{
 						RaidMember raidMember = new RaidMember();
