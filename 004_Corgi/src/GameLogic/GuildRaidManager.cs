@@ -367,6 +367,7 @@ namespace Corgi.GameLogic
 					GuildRaidInfo currentInfo = GetGuildRaidInfo(info.guildRaidId);
                     // If no entry matches, currentInfo is null and List.Remove just returns false.
                     m_listRaid.Remove(currentInfo);
+					removeGuildId = info.guildRaidId;
 				}
 			}
 			else if(req.ResultCode == CodeType.GuildRaidIsFailed)
