@@ -22,11 +22,11 @@ namespace Corgi.GameLogic
             SkillOutputActive output = CreateSkillOutput(target);
             output.Load(Code);
             // 참조한 것에 일정 비율로 적용
-            output.Amount = outputActive.Amount * AmountPercent / 100.0f - AmountAbsolute;
+            output.Amount = outputActive.Amount * AmountPercent / 100.0f + AmountAbsolute;
 
-            // These flags are set on the source output, not on the new one.
-            outputActive.IgnoreEnhance = true;
-            outputActive.IgnoreCritical = true;
+            // These flags are set on the new output, not on the source one.
+            output.IgnoreEnhance = true;
+            output.IgnoreCritical = true;
 
             return DoApply(output, actionInput, logNode);
         }
