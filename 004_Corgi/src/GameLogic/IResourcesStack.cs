@@ -141,7 +141,8 @@ namespace Corgi.GameLogic
 		// Returning here also leaves m_Resource and the weak reference set, so GetResource keeps
 		// working for sound assets.
 		if (m_strResourcePath.Contains(CorgiConst.SOUND_FOLDER)) return;
-                Resources.UnloadAsset(m_Resource);
+                if (!(m_Resource is GameObject) && !(m_Resource is Component))
+                    Resources.UnloadAsset(m_Resource);
 	    }
 	    catch(System.Exception e)
 	    {
@@ -433,7 +434,7 @@ namespace Corgi.GameLogic
                 yield return 0;
 
             // 결과 처리
-            if(string.IsNullOrEmpty(m_cWWW.error))
+            if(string.IsNullOrEmpty(m_cWWW.error) && null != m_cWWW.assetBundle)
             {
                 // Only the first asset of the bundle is used; the rest are ignored.
                 UnityEngine.Object[] resources = m_cWWW.assetBundle.LoadAllAssets();
@@ -513,7 +514,7 @@ namespace Corgi.GameLogic
                 yield return 0;
 
             // 결과 처리
-            if (string.IsNullOrEmpty(m_cWWW.error))
+            if (string.IsNullOrEmpty(m_cWWW.error) && null != m_cWWW.assetBundle)
             {
                 UnityEngine.Object[] resources = m_cWWW.assetBundle.LoadAllAssets();
 
@@ -599,8 +600,13 @@ namespace Corgi.GameLogic
         /// </summary>
         private void OnLoad()
         {
-            string assetBundlePath = CorgiString.Format("{0}/{1}{2}", UnityEngine.Application.streamingAssetsPath.ToLower(), strResourcePath, m_strExt);
+            string assetBundlePath = CorgiString.Format("{0}/{1}{2}", UnityEngine.Application.streamingAssetsPath, strResourcePath.ToLower(), m_strExt);
             AssetBundle assetbundle = AssetBundle.LoadFromFile(assetBundlePath);
+            if(null == assetbundle)
+            {
+                OnError("null==assetbundle : " + assetBundlePath);
+                return;
+            }
             UnityEngine.Object resource = null;
             UnityEngine.Object[] resources = assetbundle.LoadAllAssets();
             if(resources.Length > 0)
@@ -614,6 +620,9 @@ namespace Corgi.GameLogic
             OnSetResource(resource);
 
 	    ResourceHelper.ShaderRestore(resource);
+
+            // AssetBundle 파일은 메모리에 안 올려두어도 된다.
+            assetbundle.Unload(false);
         }
     }
 
