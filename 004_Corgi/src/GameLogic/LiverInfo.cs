@@ -163,6 +163,7 @@ namespace Corgi.GameLogic {
             _commonInfo.Clear();
             _characterInfo.Clear();
             _stageInfo.Clear();
+            _unitInfoInStage.Clear();
         }
 
         public virtual bool Load(JSONObject json)
