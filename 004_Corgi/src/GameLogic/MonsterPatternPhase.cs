@@ -399,7 +399,9 @@ namespace Corgi.GameLogic
                 // 몬스터 그룹 전원 사망
                 foreach (Monster linkedMonster in DungeonManager.Instance.MonsterList)
                 {
-                    if (linkedMonster != null)
+                    if (linkedMonster != null
+                        && linkedMonster != _owner
+                        && _owner.IsLinked(linkedMonster.GetCode()) == true)
                     {
                         if (linkedMonster.IsAlive() == true)
                         {
@@ -417,6 +419,7 @@ namespace Corgi.GameLogic
                 {
                     return true;
                 }
+                return false;
             }
             else if (patternConType == PatternConType.LiveLink)
             {
