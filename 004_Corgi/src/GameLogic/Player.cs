@@ -1772,7 +1772,7 @@ namespace Corgi.GameLogic
                 // The VIP rank is derived from the new point total through the spec table.
                 SpecVipBonusInfo vipBonusInfo = CorgiLogicHelper.GetVipBonusInfo(vip);
 
-                VipRankType newVipType = (VipRankType)vipBonusInfo.vipRank;
+                VipRankType newVipType = vipBonusInfo != null ? (VipRankType)vipBonusInfo.vipRank : _vipType;
                 // The bonus list and every character's max stamina are recalculated only when the
                 // rank actually changes, not on every point change.
                 if (_vipType != newVipType)
