@@ -470,7 +470,7 @@ namespace Corgi.GameLogic
 			List<JSONObject> monsterJson = CorgiJson.ParseArray( raidStatus, "monsters" );
 			foreach( JSONObject jm in monsterJson )
 			{
-				for(int i=0; i < _stage.MonsterCount ; ++i)
+				for(int i=0; _stage != null && i < _stage.MonsterCount ; ++i)
 				{
 					Monster monster = _stage.GetMonster(i);
 					if(String.Compare(monster.Id, CorgiJson.ParseString(jm,"monsterId")) ==0 )
