@@ -68,7 +68,11 @@ namespace Corgi.GameLogic
                 }
             }
             if (isResult)
+            {
+                _isRun = true;
+                _targetList.Add(target);
                 return isResult;
+            }
 
             // With no match on the caster, the search is repeated using the chain from the input's
             // own skill actor and the target's skills.
@@ -102,6 +106,11 @@ namespace Corgi.GameLogic
                     isResult = true;
                     break;
                 }
+            }
+            if (isResult)
+            {
+                _isRun = true;
+                _targetList.Add(target);
             }
             // True only when exactly one cooldown was changed.
             return isResult;
