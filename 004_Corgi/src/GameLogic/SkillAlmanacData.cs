@@ -217,6 +217,7 @@ namespace Corgi.GameLogic
 		public SkillBook CreateMaxLevelSkillBook( SkillGradeType i_eGrade )
 		{
 			SpecSkillScrollInfo l_pScrollData = OnGetScrollSkillInfo( i_eGrade );
+			if( l_pScrollData == null ) return null;
 
 			SkillBook l_pData = new SkillBook();
 			l_pData.Load( l_pScrollData.code, l_pScrollData.maxSkillLevel, 0 );
