@@ -127,6 +127,14 @@ namespace Corgi.GameLogic
                 // already equals the progress.
                 if (_level <= 1) return;
             }
+            else
+            {
+                // Past the table's end, as at max level, nothing is left to fill: 0 of 0, as on a
+                // new book, not the values of the level loaded before.
+                _maxExp = 0;
+                _curExp = 0;
+                return;
+            }
 
             SpecSkillExpInfo sbExpMinInfo = CorgiLogicHelper.GetSkillBookExpInfo(skillExpTable, _level - 1);
             if (sbExpMinInfo != null)
