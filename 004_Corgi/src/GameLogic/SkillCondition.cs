@@ -357,7 +357,7 @@ namespace Corgi.GameLogic
         }
 
         /// <summary>
-        /// Order matters here. The CannotBeCrowdControlled passive check runs first and returns 0,
+        /// Order matters here. The CannotBeCrowdControlled passive check runs first and returns 1,
         /// so it takes precedence over both the elite check and the buff scan. A null unit returns
         /// 1.
         /// </summary>
@@ -370,7 +370,7 @@ namespace Corgi.GameLogic
             unit.GetPassiveComp(SkillContinuousType.Passive, PassiveEffectType.CannotBeCrowdControlled, passiveSkillCompsAll);
             if (passiveSkillCompsAll.Count > 0)
             {
-                return 0;
+                return 1;
             }
             
             //엘리트 몬스터는 CrowdControl 계통 어빌리티에 무효화된다
