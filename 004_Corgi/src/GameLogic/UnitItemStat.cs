@@ -56,9 +56,13 @@ namespace Corgi.GameLogic
             return 0;
         }
 
+        /// <summary>
+        /// Only a subclass with a post pass fills _charFinalStat; here the result of the last
+        /// OnUpdateStat is the final stat.
+        /// </summary>
         public virtual int GetStat()
         {
-            return _charFinalStat;
+            return _charStat;
         }
 
         public int GetStaticStat()
