@@ -120,6 +120,8 @@ public class HUDText : MonoBehaviour
 			NGUITools.SetActive(ent.label.gameObject, true);
 			ent.offsetX = 0.0f;
 			ent.offsetY = 0.0f;
+			ent.lbLeft.text = m_leftExtraInfo.m_testString;
+			ent.lbRight.text = m_rightExtraInfo.m_testString;
 			mList.Add(ent);
 			return ent;
 		}
