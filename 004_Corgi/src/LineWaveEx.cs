@@ -100,6 +100,8 @@ public class LineWaveEx : MonoBehaviour
 
 	private SkillEffectTransformInfo _transformInfo;
 
+	private Material _materialInstance;
+
 	bool drawingStart;
 
 	/// <summary>
@@ -182,7 +184,8 @@ public class LineWaveEx : MonoBehaviour
 			return;
 		}
 		// Setting .material gives this renderer its own material instance.
-		renderer.material.mainTextureScale = new Vector2(1.0f, 1.0f);
+		_materialInstance = renderer.material;
+		_materialInstance.mainTextureScale = new Vector2(1.0f, 1.0f);
 	}
 
 	void ClearLine() // clear line
@@ -206,6 +209,10 @@ public class LineWaveEx : MonoBehaviour
 		
 		lrComp.enabled = true;
 
+		if (_materialInstance != null)
+		{
+			Destroy(_materialInstance);
+		}
 		lrComp.material = traceMaterial;
 
 		lrComp.SetColors(StartColor, EndColor);
@@ -412,7 +419,8 @@ public class LineWaveEx : MonoBehaviour
 		
 		Vector2 offset = new Vector2(u * size.x, 1.0f - size.y - (v * size.y));
 		
-		GetComponent<Renderer>().material.SetTextureOffset ("_MainTex", offset);
-		GetComponent<Renderer>().material.SetTextureScale ("_MainTex", size);
+		_materialInstance = GetComponent<Renderer>().material;
+		_materialInstance.SetTextureOffset ("_MainTex", offset);
+		_materialInstance.SetTextureScale ("_MainTex", size);
 	}
 }//class
