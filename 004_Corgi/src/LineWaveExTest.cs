@@ -98,6 +98,7 @@ public class LineWaveExTest : MonoBehaviour
 	private LineRenderer lrComp;
 	private Vector3 startPos;
 	private Vector3 targetPos;
+	private Material _materialInstance;
 
 	// Use this for initialization
 	void OnEnable()
@@ -187,7 +188,13 @@ public class LineWaveExTest : MonoBehaviour
 
 		lrComp.enabled = true;
 
+		if (_materialInstance != null)
+		{
+			Destroy(_materialInstance);
+		}
+
 		lrComp.material = traceMaterial;
+		_materialInstance = lrComp.material;
 
 		lrComp.SetColors(StartColor, EndColor);
 
