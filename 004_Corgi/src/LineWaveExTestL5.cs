@@ -96,6 +96,7 @@ public class LineWaveExTestL5 : MonoBehaviour
 	private float sinAngleZ;
 	private double walkShift;
 	private LineRenderer lrComp;
+	private Material _uvMaterial;
 	private Vector3 startPos;
 	private Vector3 targetPos;
 
@@ -369,7 +370,13 @@ public class LineWaveExTestL5 : MonoBehaviour
 		
 		Vector2 offset = new Vector2(u * size.x, 1.0f - size.y - (v * size.y));
 		
-		GetComponent<Renderer>().material.SetTextureOffset ("_MainTex", offset);
-		GetComponent<Renderer>().material.SetTextureScale ("_MainTex", size);
+		Material mat = GetComponent<Renderer>().material;
+		if (_uvMaterial != null && _uvMaterial != mat)
+		{
+			Destroy(_uvMaterial);
+		}
+		_uvMaterial = mat;
+		mat.SetTextureOffset ("_MainTex", offset);
+		mat.SetTextureScale ("_MainTex", size);
 	}
 }//class
