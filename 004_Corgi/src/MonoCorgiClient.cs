@@ -236,7 +236,7 @@ public class MonoCorgiClient : MonoSingleton<MonoCorgiClient>
 
         Dictionary<string, string> header = new Dictionary<string, string>();
         header.Add("Content-Type","application/json");
-        header.Add("Content-Length", Convert.ToString(param.Length));
+        header.Add("Content-Length", Convert.ToString(System.Text.Encoding.UTF8.GetByteCount(param)));
         header.Add("Expect", "100-continue");
         header.Add("Connection", "close");
 
