@@ -30,6 +30,8 @@ namespace Corgi
 
 		protected string _prefabName = null;
 		protected long _loadStartTimeStamp = 0;
+		protected int _loadedPrefabCount = 0;
+		protected int _loadedPathCount = 0;
 		
 
 		//===========================================
@@ -146,8 +148,12 @@ namespace Corgi
 			isLoading = true;
 			_loadStartTimeStamp = CorgiTime.GetUtcNowMillisOffset();
 
+			int prefabIndex = 0;
 			foreach(var prefabGo in prefabList)
 			{
+				if(prefabIndex++ < _loadedPrefabCount)
+					continue;
+
 				if(prefabGo!=null)
 				{
 					// One frame per prefab spreads instantiation across frames.
@@ -158,6 +164,7 @@ namespace Corgi
 
 					//find gameobject
 					var go = Object.Instantiate(prefabGo) as GameObject;
+					_loadedPrefabCount = prefabIndex;
 				
 					if(go!=null)
 					{
@@ -195,8 +202,12 @@ namespace Corgi
 				}
 			}
 
+			int pathIndex = 0;
 			foreach(var prefabPath in prefabPathList)
 			{
+				if(pathIndex++ < _loadedPathCount)
+					continue;
+
 				if(prefabPath!=null)
 				{
 					IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(prefabPath);
@@ -207,6 +218,7 @@ namespace Corgi
 							yield return 0;
 
 						var go = resStack.Alloc();
+						_loadedPathCount = pathIndex;
 						if(go!=null)
 						{
 							if(!ignoreRootLayer)
