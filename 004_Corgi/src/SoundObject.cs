@@ -103,6 +103,11 @@ public class SoundObject : MonoBehaviour {
 
     /// Play
     public bool Play(AudioClip clip, bool loop, float delay) {
+        if(clip == null) {
+            this.isEmpty = true;
+            return false;
+        }
+
         this.soundName = clip.name.ToLower();
         this.isEmpty = false;
 
