@@ -873,8 +873,8 @@ namespace Corgi.UI
 
                 // The check uses the incoming list, so with no feats no slots are built and the
                 // message is shown instead.
+                tabInfo.IsEmpty = featList.Count == 0;
                 if (featList.Count == 0) {
-                    tabInfo.IsEmpty = true;
                     ShowEmptyMessage(tabInfo.tabType);
                 }
             }
