@@ -111,6 +111,7 @@ namespace Corgi.UI
                 if (info != null)
                 {
                     SetIcon(info.iconName);
+                    iconSprite.enabled = true;
 
                     // A relic with a zero stack shows no amount.
                     if (rewardStack > 0)
