@@ -331,15 +331,21 @@ namespace Corgi.UI
                             // The stat is a fraction shown as a percent with two decimals: 0.1234
                             // shows as 12.34. Only a bare "{0}" is rewritten, so a format that
                             // already has a specifier keeps it.
-                            textFormat = textFormat.Replace("{0}", "{0:F2}");
-                            text = CorgiString.Format(textFormat, value * 100);
+                            if (textFormat != null)
+                            {
+                                textFormat = textFormat.Replace("{0}", "{0:F2}");
+                                text = CorgiString.Format(textFormat, value * 100);
+                            }
                         }
                         else
                         {
                             // Without a character, the same text shows 0.00.
                             string textFormat = Singleton<CorgiStaticStringData>.Instance.GetString(Corgi.LangStringType.system, guideKey);
-                            textFormat = textFormat.Replace("{0}", "{0:F2}");
-                            text = CorgiString.Format(textFormat, 0.0f);
+                            if (textFormat != null)
+                            {
+                                textFormat = textFormat.Replace("{0}", "{0:F2}");
+                                text = CorgiString.Format(textFormat, 0.0f);
+                            }
                         }
                     }
                     break;
