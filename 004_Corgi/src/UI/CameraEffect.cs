@@ -32,6 +32,7 @@ namespace Corgi.UI
 
             // Returns to the local origin in half the zoom time. When the tween completes it snaps
             // position and rotation to exact zero.
+            LeanTween.cancel(_cameraContainer);
             LeanTween.moveLocal(_cameraContainer, direction * _spec.EffectStrength, (float)_spec.Duration * 0.5f).setOnComplete(InitCameraPosition).setEase(CorgiTools.GetLeanTweenEaseType(_spec.EaseFunc));
         }
 
@@ -56,6 +57,7 @@ namespace Corgi.UI
         protected Camera[] _cameras = null;
         private Vector3 _targetEulerAngle = Vector3.zero;
         private float _duration = 0.0f;
+        private float _angleFactor = 0.0f;
         LeanTweenType _tweenType = LeanTweenType.linear;
 
         public override void Duration()
@@ -101,14 +103,16 @@ namespace Corgi.UI
             {
                 // Starts from the current field of view, so an interrupted zoom unwinds from where
                 // it stopped back to the stored original.
+                LeanTween.cancel(_cameraContainer);
                 float fov = _cameras[0].fieldOfView;
-                LeanTween.value(_cameraContainer, SetEulerAngle, 1f, 0f, _duration * 0.5f).setEase(_tweenType);
+                LeanTween.value(_cameraContainer, SetEulerAngle, _angleFactor, 0f, _duration * 0.5f).setEase(_tweenType);
                 LeanTween.value(_cameraContainer, SetFieldOfView, fov, _fieldOfView, _duration * 0.5f).setEase(_tweenType).setOnComplete(InitCameraPosition);
             }
         }
 
         void SetEulerAngle(float value)
         {
+            _angleFactor = value;
             if (_cameraContainer != null)
                 _cameraContainer.transform.localEulerAngles = _targetEulerAngle * value;
         }
