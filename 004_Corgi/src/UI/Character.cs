@@ -473,6 +473,7 @@ namespace Corgi.UI
             {
                 System.Action callBack = () =>
                 {
+                    _hpUpdateDescr = null;
                     SetHPFinally(character);
                     return;
                 };
