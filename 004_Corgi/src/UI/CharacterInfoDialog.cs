@@ -335,6 +335,8 @@ namespace Corgi.UI
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.CHARACTER_UPGRADE_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
             if (resStack == null)
             {
+                if (GamePhaseManager.Instance.GetGNB() != null)
+                    GamePhaseManager.Instance.GetGNB().ShowEffectCover(false);
                 yield break;
             }
             // Waits one frame at a time until the resource is loaded.
