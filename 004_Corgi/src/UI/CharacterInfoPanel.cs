@@ -247,6 +247,11 @@ namespace Corgi.UI
 		// 의상 상점
 		public void OnClickSkilShopButton()
 		{
+			if (this.cachedCharacterItem == null)
+			{
+				return;
+			}
+
 			var dlg = Singleton<GamePhaseManager>.Instance.GetSkinShopDialog();
 			if (dlg != null)
 			{
