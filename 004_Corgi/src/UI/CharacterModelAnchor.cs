@@ -244,7 +244,7 @@ namespace Corgi.UI
 		public Animator GetCharacterAnimator(string modelName) {
 			if(_modelName != modelName)	return null;
 			
-			var animator = _characterAnimatorRef.Target as Animator;
+			var animator = _characterAnimatorRef != null ? _characterAnimatorRef.Target as Animator : null;
 			if(animator == null) {
 				animator = _anchor.GetComponentInChildren<Animator>();
 				_characterAnimatorRef = new WeakReference(animator);
