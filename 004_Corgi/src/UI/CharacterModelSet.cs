@@ -261,10 +261,11 @@ namespace Corgi.UI
 		}
 
 		/// <summary>
-		/// Friend dialogs and the skin shop force the models on in any phase. INIT, TITLE and
-		/// LOADING leave them on. In LOBBY only the full-screen dialog hides them. In the inventory
-		/// and info phases any of five dialogs hides them, except in the promotion scene. In SHOP
-		/// they show only on the character shop page with no info or full-screen dialog open.
+		/// Friend dialogs and the skin shop force the models on in any phase. INIT, TITLE, LOADING
+		/// and the heroes screen leave them on. In LOBBY only the full-screen dialog hides them. In
+		/// the inventory and info phases any of five dialogs hides them, except in the promotion
+		/// scene. In SHOP they show only on the character shop page with no info or full-screen
+		/// dialog open. Any other phase turns them off.
 		/// </summary>
 		private void SetCharacterModelEnableAndPosition()
 		{
@@ -279,6 +280,7 @@ namespace Corgi.UI
 					case EGamePhase.Unknown:
 					case EGamePhase.Login:
 					case EGamePhase.Loading:
+					case EGamePhase.Character:
 						break;
 					case EGamePhase.MainMenu:
 						isDialogOpen = _isGNBFullScreenDialogOpen;
@@ -305,7 +307,7 @@ namespace Corgi.UI
 						break;
 					default:
 						isEnabled = false;
-						return;
+						break;
 				}
 			}
 
