@@ -49,7 +49,7 @@ namespace Corgi.UI
                 if (_maxCount != value)
                 {
                     _maxCount = value;
-                    CurrentPage = _current;
+                    SetIndicatorPage();
                 }
             }
         }
