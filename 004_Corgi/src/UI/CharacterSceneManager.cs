@@ -200,14 +200,14 @@ namespace Corgi.UI
             // Reset runs first, so the dialogs close even when no character matches the code.
             Reset();
 
-            if (Player.Instance.CharList == null)
+            if (Player.Instance.SortedCharList == null)
                 return;
 
             // Player가 가지고 있는 Character의 slotIndex, 캐릭터 code가 같으면 정보 표시
-            for(int i = 0; i < Player.Instance.CharList.Count; i++)
+            for(int i = 0; i < Player.Instance.SortedCharList.Count; i++)
             {
-                var characterItem = Player.Instance.CharList[i];
-                // The first match wins. Its position in CharList is used as the slot index.
+                var characterItem = Player.Instance.SortedCharList[i];
+                // The first match wins. Its position in SortedCharList is used as the slot index.
                 if (characterItem != null && characterItem.Code == characterCode)
                 {
                     SetCharacterInfo(characterItem, i);
@@ -219,6 +219,7 @@ namespace Corgi.UI
 
         public void UpdateCharacterList()
         {
+            if (SelectedCharacter == null) return;
             this.characterInventoryPanel.UpdateCharacterList(SelectedCharacter.Id);
         }
 
@@ -239,8 +240,8 @@ namespace Corgi.UI
         {
             if (characterItem == null) return;
 
-            // Refreshes the panels with the stored selection rather than with characterItem.
-            UpdateCharacterInfo(CharacterSceneManager.selectedCharacterItem);
+            // Selects characterItem and refreshes the panels with it.
+            UpdateCharacterInfo(characterItem);
 
             // 캐릭터 슬라이드 이동
             if (this.characterInventoryPanel != null)
