@@ -105,8 +105,9 @@ namespace Corgi.UI
 				return;
 			}
 			
-			// Unlike CharacterSelectScroll, this does not call OnSelectSlot and leaves
-			// selectedSlot unchanged. It only unselects the other slots and centres on the first.
+			// Unlike CharacterSelectScroll, this does not call OnSelectSlot and clears
+			// selectedSlot. It only unselects the other slots and centres on the first.
+			this.selectedSlot = null;
 			foreach (CharacterSelectSlotS2 slot in this.characterSlotList)
 			{
 				if (slot == this.characterSlotList[0])
@@ -190,6 +191,7 @@ namespace Corgi.UI
 		{
 			// Uses the caller's list and order. Nothing is selected or recentred afterwards.
 			Reset();
+			selectedSlot = null;
 
 			for (int i = 0; i < charList.Count; i++)
 			{
@@ -229,6 +231,7 @@ namespace Corgi.UI
 				selectedSlot.GetComponent<UICenterOnChild>().enabled = true;
 				selectedSlot.GetComponent<UICenterOnChild>().Recenter();
 			}
+			selectedSlot = null;
 		}
 
 		public void AddCharacterSlot(int slotIndex, CharacterItem characterItem)
