@@ -139,6 +139,8 @@ namespace Corgi.UI
 				slot.SetFlagship(false);
 			}
 
+			selectedSlot = null;
+
 			UIScrollView scrollView = this.GetComponent<UIScrollView>();
 			if (scrollView != null)
 			{
