@@ -149,8 +149,8 @@ namespace Corgi.UI
 
 		public void SetCurrentCharacter()
 		{
-			// The page index is used directly as an index into Player.Instance.CharList.
-			CharacterItem targetChar = Player.Instance.CharList[_currentPage];
+			// The page index is used directly as an index into Player.Instance.SortedCharList.
+			CharacterItem targetChar = Player.Instance.SortedCharList[_currentPage];
 
 			_currentCharacterCode = targetChar.Code;
 			if (characterModel != null)
