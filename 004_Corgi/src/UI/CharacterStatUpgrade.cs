@@ -276,17 +276,15 @@ namespace Corgi.UI
 
             IResourcesStack stackEffectGO = ResourcePool.instance.GetResourcesStack(CorgiConst.CHARACTER_STAT_UPGRADE_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 
-            if (stackEffectGO == null)
+            if (stackEffectGO != null)
             {
-                yield break;
+                while (!stackEffectGO.IsDone)
+                {
+                    yield return 0;
+                }
             }
 
-            while (!stackEffectGO.IsDone)
-            {
-                yield return 0;
-            }
-
-            GameObject effectGO = stackEffectGO.Alloc();
+            GameObject effectGO = (stackEffectGO != null) ? stackEffectGO.Alloc() : null;
 
             if (effectGO != null)
             {
