@@ -162,7 +162,7 @@ namespace Corgi.UI
                 // This flips touch on the notice field; each call switches between editable and
                 // locked.
                 m_uiNotifyInput.GetComponent<Collider>().enabled = !m_uiNotifyInput.GetComponent<Collider>().enabled;
-                if(true == m_uiNotifyInput.enabled)
+                if(true == m_uiNotifyInput.GetComponent<Collider>().enabled)
                 {
                     m_uiNotifyInput.isSelected = true;
                 }
