@@ -283,9 +283,9 @@ public class CombatOrderList : MonoBehaviour
         }
 
         // return when there is no change
-        if (hasChange == false)
+        if (hasChange == false && activeCount > 0)
         {            
-            // Without an order change nothing moves, and inactive units are not cleared either.
+            // Without an order change nothing moves, and inactive units are not cleared while any unit is active.
             yield break;
         }
 
