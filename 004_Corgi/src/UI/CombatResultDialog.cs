@@ -557,6 +557,7 @@ namespace Corgi.UI
 			StageProgressLabel = null;
 			DefeatTipLabel = GameDataString.GetLabelString("labelString_AbyssDesc");
 			VisibleGoldAndExp = true;
+			m_isAbyssDone = true;
 			
 			if (GiveupButton != null)
 			{
