@@ -1558,8 +1558,9 @@ namespace Corgi.UI
 		}
 
 		/// <summary>
-		/// Applies a raid action answer. A missing or failed response returns before _isRaidAction
-		/// is cleared. Monsters in the MAX_CP state are never marked dead here.
+		/// Applies a raid action answer. A missing response returns before _isRaidAction is
+		/// cleared, and a failed one clears it before returning. Monsters in the MAX_CP state are
+		/// never marked dead here.
 		/// </summary>
 		public void OnRaidAction(CorgiRequest req)
 		{
@@ -1575,7 +1576,7 @@ namespace Corgi.UI
 
 			if (!req.IsOk)
 			{
-				return;
+				_isRaidAction = false;
 			}
 
 			if (CorgiJson.IsValid(req.Response, "result"))
