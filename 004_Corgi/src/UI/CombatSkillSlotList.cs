@@ -158,8 +158,8 @@ namespace Corgi.UI
 		
 		void ScaleUp( int slotIndex, float tweenTime )
 		{
-			// Accepts only 1 through Count-1, so slot 0 is never scaled.
-			if( slotIndex <= 0 || slotIndex >= _combatSkillSlotList.Count )
+			// Accepts 0 through Count-1.
+			if( slotIndex < 0 || slotIndex >= _combatSkillSlotList.Count )
 			{
 				return;
 			}
@@ -172,7 +172,7 @@ namespace Corgi.UI
 		
 		void ScaleDown( int slotIndex, float tweenTime )
 		{			
-			if( slotIndex <= 0 || slotIndex >= _combatSkillSlotList.Count )
+			if( slotIndex < 0 || slotIndex >= _combatSkillSlotList.Count )
 			{
 				return;
 			}
