@@ -177,10 +177,10 @@ namespace Corgi.UI
 				unitPortrait.SetCharacterRoleType(charData.CharRoleType, charData.CharacterGrade);
 			}
 
-			// The slot is cleared and refilled only when the character has a RelicSkill.
-			if (charRelicSlot != null && charInst.RelicSkill != null) {
+			// The slot is always cleared and refilled only when the character has a RelicSkill.
+			if (charRelicSlot != null) {
 				charRelicSlot.Clear();
-				if (charInst.RelicSkill.Relic != null) {
+				if (charInst.RelicSkill != null && charInst.RelicSkill.Relic != null) {
 					charRelicSlot.SetItem(charInst.RelicSkill.Relic);
 				}
 			}
