@@ -95,6 +95,9 @@ namespace Corgi.UI
 
 		private void Clear()
 		{
+			StopCoroutine("CrtGetCommentItem");
+			_isProcessLoadList = false;
+
 			foreach (var comment in _managedCommentItemList) {
 				// Only clones are in this list, so the template survives.
 				GameObject.Destroy(comment.gameObject);
@@ -271,6 +274,12 @@ namespace Corgi.UI
 				moreButton.gameObject.SetActive(false);
 			}
 
+			// A request left by a stopped load is answered first, so its result is not taken for
+			// this one.
+			while (_isGetProcess) {
+				yield return 0;
+			}
+
 			// The callback clears this flag whether or not the request succeeds.
 			_isGetProcess = true;
 			if ("guildRaid" == _subjectType)
@@ -315,7 +324,7 @@ namespace Corgi.UI
 			}
 
 			// A full page of comments suggests that more may exist.
-			if (_commentBoard.CommentList.Count >= _defaultLimit) {
+			if (_commentBoard.CommentList.Count >= _limit) {
 				ShowMoreReadButton(true);
 			}
 			else {
