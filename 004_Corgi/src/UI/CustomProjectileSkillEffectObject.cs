@@ -104,7 +104,7 @@ namespace Corgi.UI
             else
             {
                 _remainedrepeatCount = _projectileSpec.RepeatCount;
-                _effectObjectIndex = 0;
+                _effectObjectIndex = _effectObjectList != null ? _effectObjectList.Count : 0;
             }
 
             _repeatDelay = (float)_projectileSpec.RepeatDelay;
@@ -149,6 +149,7 @@ namespace Corgi.UI
                     // can reach the target.
                     float delay = _remainedrepeatCount == 0 ? durationDelay : _repeatDelay;
                     yield return new WaitForSeconds(delay);
+                    if (_remainedrepeatCount == 0) { break; }
 
                     // Allocates and places the next projectile. ShootProjectile always takes the
                     // newest one.
