@@ -20,6 +20,8 @@ namespace Corgi.UI
 		
 		protected LTDescr _openCloseTweenHandle;
 		
+		private bool _openTweenPending;
+		
 		protected bool _useOpenCloseAnimation = true;
 		
 		public CorgiLayer CurLayer
@@ -168,6 +170,7 @@ namespace Corgi.UI
 				_openCloseTweenHandle.cancel();
 			}
 			
+			_openTweenPending = true;
 			_openCloseTweenHandle = LeanTween.scale(this.gameObject, Vector3.one, 0.2f).setEase(LeanTweenType.easeOutBack).setOnComplete(OnOpenComplete);
 		}
 
@@ -178,12 +181,21 @@ namespace Corgi.UI
 				_openCloseTweenHandle.cancel();
 			}
 			
+			if(_openTweenPending)
+			{
+				_openTweenPending = false;
+				Singleton<TutorialManager>.Instance.PauseEnabledTutorial = false;
+				Singleton<GamePhaseManager>.Instance.HoldUICameraRayCast(false);
+			}
+			
 			// Shrinks to 0.5 over 0.2 s, then OnCloseComplete runs.
 			_openCloseTweenHandle = LeanTween.scale(this.gameObject, Vector3.one * 0.5f, 0.2f).setEase(LeanTweenType.easeInBack).setOnComplete(OnCloseComplete);
 		}
 		
 		protected virtual void OnOpenComplete()
 		{
+			_openTweenPending = false;
+			
 			Singleton<TutorialManager>.Instance.PauseEnabledTutorial = false;
 			
 			Singleton<GamePhaseManager>.Instance.HoldUICameraRayCast(false);
