@@ -82,8 +82,8 @@ namespace Corgi.UI
                 m_centerOnChild.onPrevPage = this.OnNextPageCallback;
             }
 
-            // All slots are switched on once here. Later passes in this class toggle only the
-            // explore slot.
+            // All slots are switched on once here. Later passes in this class toggle the explore
+            // slot and hide dungeon slots the shown group does not use.
             this.OnCreateSlotDungeon();
         }
         #endregion // mono
@@ -411,8 +411,17 @@ namespace Corgi.UI
 			{
 				countDungeon = dungeonGroupInfo.dungeonCodeList.Count;
 			}
-            for (int i = 0; i < countDungeon; ++i)
+            int countSlot = null != m_aSlotDungeons ? m_aSlotDungeons.Length : 0;
+            for (int i = 0; i < countSlot; ++i)
             {
+                if (i >= countDungeon)
+                {
+                    if (null != m_aSlotDungeons[i])
+                    {
+                        m_aSlotDungeons[i].gameObject.SetActive(false);
+                    }
+                    continue;
+                }
                 long code = -1;
                 SpecDungeonInfo dungeonInfo = null;
                 // The heroic map reads dungeon data from the "heroicDungeonInfo" table, and every
@@ -431,6 +440,7 @@ namespace Corgi.UI
                 SlotItemDungeon slot = m_aSlotDungeons[i];
                 if (null != slot)
                 {
+                    slot.gameObject.SetActive(true);
                     slot.worldSceneManager = mng;
                     slot.SetDungeonInfoS2(code, dungeonInfo);
                 }
