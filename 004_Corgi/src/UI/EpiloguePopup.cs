@@ -79,7 +79,7 @@ namespace Corgi.UI
 
             GlobalUI.instance.uiLoadingDoor.OpenDoor();
 
-            while (!GlobalUI.instance.uiLoadingDoor.IsClose)
+            while (GlobalUI.instance.uiLoadingDoor.IsClose)
             {
                 yield return 0;
             }
@@ -125,7 +125,6 @@ namespace Corgi.UI
                     // time.
                     StopAllCoroutines();
                     StartCoroutine(OnCrtClose());
-                    this.Close();
                 }
             }
         }
