@@ -120,7 +120,7 @@ namespace Corgi.UI
                 {
                     MonoSingleton<GlobalUI>.instance.uiLoadingDoor.OpenDoor();
 
-                    while (false == MonoSingleton<GlobalUI>.instance.uiLoadingDoor.IsClose)
+                    while (true == MonoSingleton<GlobalUI>.instance.uiLoadingDoor.IsClose)
                     {
                         yield return 0;
                     }
@@ -232,6 +232,7 @@ namespace Corgi.UI
                 return;
             }
 
+            StopAllCoroutines();
             StartCoroutine(OnCrtClose());
         }
 
@@ -274,7 +275,6 @@ namespace Corgi.UI
             {
                 StopAllCoroutines();
                 StartCoroutine(OnCrtClose());
-                Close();
             }
         }
 
