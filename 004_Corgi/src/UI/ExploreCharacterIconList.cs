@@ -42,7 +42,7 @@ namespace Corgi.UI
                     // Character type values start at 1: type 1 maps to icon 0 and type 16 to icon
                     // 15. Higher types are skipped.
                     int iconIndex = (int)chrType - 1;
-                    if (m_aIcons.Length <= iconIndex)
+                    if (iconIndex < 0 || m_aIcons.Length <= iconIndex)
                     {
                         continue;
                     }
