@@ -86,6 +86,7 @@ namespace Corgi.UI {
 			// For example, 9 monsters gives ceil(9/4) = 3 pages. 0 monsters gives 0 pages, which
 			// SetPage treats like a single page and hides the paging controls.
 			_maxPage		= Mathf.CeilToInt((float)number / (float)FORMATION_EDITOR_COUNT_PER_PAGE);
+			_currentPage	= Mathf.Clamp(_currentPage, 1, Mathf.Max(_maxPage, 1));
 
 			SetPage();
 		}
