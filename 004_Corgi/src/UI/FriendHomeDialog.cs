@@ -165,7 +165,12 @@ namespace Corgi.UI
 				return -1;
 			}
 			
-			return 1;
+			if(a.CharacterScore < b.CharacterScore)
+			{
+				return 1;
+			}
+
+			return 0;
 		}
 		
 		void Reset()
