@@ -175,15 +175,17 @@ namespace Corgi.UI
 				return;
 			}
 			
+			bool isOpend = _isOpend;
 			Clear();
+			_isOpend = isOpend;
 			
 			_cachedFriendList.AddRange(friendList);
-			_processLoadFriends = true;
 			
 			StopCoroutine("CrtSetFriendList");
 			// Coroutines cannot start on an inactive object.
 			if(gameObject.activeInHierarchy == true)
 			{
+				_processLoadFriends = true;
 				StartCoroutine("CrtSetFriendList");
 			}
 		}
