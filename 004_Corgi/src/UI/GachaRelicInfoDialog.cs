@@ -66,7 +66,7 @@ namespace Corgi.UI
 				
 				// This pass rewrites the same pooled slots from the banner's own list, so whatever
 				// it sets is what stays shown.
-				if (bannerInfo != null && bannerInfo.targetData != null)
+				if (bannerInfo != null && bannerInfo.targetData != null && bannerInfo.targetData.Count > 0)
 				{
 					for (int index = Mathf.Max(10, bannerInfo.targetData.Count), i = 0; i < index; ++i)
 					{
