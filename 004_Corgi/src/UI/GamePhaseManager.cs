@@ -87,7 +87,8 @@ namespace Corgi.UI
             {
                 if (_gamePhase != value)
                 {
-                    OnEndPhaseHandler();
+                    if (null != OnEndPhaseHandler)
+                        OnEndPhaseHandler();
 
                     _gamePhase = value;
 
@@ -104,7 +105,8 @@ namespace Corgi.UI
                     string sceneName = GetSceneName();
                     if (String.Compare(sceneName, currentSceneName) == 0)
                     {
-                        OnBeginPhaseHandler();
+                        if (null != OnBeginPhaseHandler)
+                            OnBeginPhaseHandler();
                     }
                     else
                     {
