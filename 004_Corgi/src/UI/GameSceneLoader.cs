@@ -62,7 +62,7 @@ namespace Corgi.UI
 
 			loadSceneName = GamePhaseManager.Instance.NextSceneName;
 
-			// Any other scene name leaves targetLoadingLevel as it was (-1 on first use). Then no
+			// Any other scene name sets targetLoadingLevel to -1. Then no
 			// level-specific cleanup or frame rate refresh runs.
 			if (loadSceneName == "scene0_main")
 			{
@@ -71,6 +71,10 @@ namespace Corgi.UI
 			else if (loadSceneName == "scene3_combat")
 			{
 				targetLoadingLevel = (int)MY_LOADING_LEVEL.COMBAT;
+			}
+			else
+			{
+				targetLoadingLevel = -1;
 			}
 
 			Invoke("StartLoadScene", 0.0f);
