@@ -50,7 +50,8 @@ namespace Corgi.UI
 
             // Dividing by the current TimeScale counts phase lengths at the unscaled rate, so
             // slowing the game does not stretch the fades.
-            _timeCount += (Time.deltaTime / Singleton<GamePhaseManager>.Instance.TimeScale);
+            float timeScale = Singleton<GamePhaseManager>.Instance.TimeScale;
+            _timeCount += (timeScale > 0f ? (Time.deltaTime / timeScale) : Time.unscaledDeltaTime);
 
             switch (_phase)
             {
