@@ -205,6 +205,8 @@ namespace Corgi.UI
 
 			_useShortDesc = useShortDesc;
 
+			CancelInvoke("ProcessMonthlyRewardRemainTime");
+
 			if (itemInfoLabel != null)
 			{
 				itemInfoLabel.text = string.Empty;
