@@ -75,13 +75,14 @@ namespace Corgi.UI
 			if (freeGemItem != null)
 			{
 				freeGemItem.gameObject.SetActive(false);
+				_gemShopItemList.Remove(freeGemItem);
 			}
 			if (CommonModuleDelegate.IsActiveOfferwall && freeGemItem != null)
 			{
 				freeGemItem.gameObject.SetActive(true);
 				if (_gemShopItemList.Contains(freeGemItem) == false)
 				{
-					_gemShopItemList.Add(freeGemItem);
+					_gemShopItemList.Insert(0, freeGemItem);
 				}
 				gemItemIndex = 1;
 			}
