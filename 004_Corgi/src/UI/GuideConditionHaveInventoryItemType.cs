@@ -27,7 +27,14 @@ public class GuideConditionHaveInventoryItemType : GuideCondition
 		{
 			// Enum.Parse also accepts numeric text such as "3". Comparing the text with the parsed
 			// name rejects that, and the text is then tried as an EquipType.
-			_itemType = (InventoryItemType)Enum.Parse(typeof(InventoryItemType), paramList[0]);
+			try
+			{
+				_itemType = (InventoryItemType)Enum.Parse(typeof(InventoryItemType), paramList[0]);
+			}
+			catch (ArgumentException)
+			{
+				_itemType = (InventoryItemType) 99;
+			}
 			if (paramList[0].ToLower() != _itemType.ToString().ToLower())
 			{
 				// This same value 99 is tested in IsSatisfying, so both places must stay in step.
