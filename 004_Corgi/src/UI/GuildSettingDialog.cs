@@ -490,7 +490,14 @@ namespace Corgi.UI
 			}
 			
 			SetOfficerNumLabel();
+			bool noticeEdited = IsChange && Notify != null;
+			string editedNotice = noticeEdited ? Notify.value : null;
 			SetInfo(GuildManager.Instance.MyGuildInfo);
+			if(noticeEdited)
+			{
+				Notify.value = editedNotice;
+				IsChange = true;
+			}
 			ScrollviewReposition();
 		}
 
