@@ -386,7 +386,7 @@ namespace Corgi.UI
 				case GuildShopSellType.TicketSetOrPotion:
 					for (int i = 0; i < this._cachedShopInfo.itemPrice.Count; i++)
 					{
-						var item = this._cachedShopInfo.itemPrice[0];
+						var item = this._cachedShopInfo.itemPrice[i];
 						var specItemInfo =
 							Singleton<CorgiStaticData>.Instance.GetData("itemInfo",
 								item[0]) as SpecItemInfo;
@@ -399,6 +399,7 @@ namespace Corgi.UI
 							if (item[1] > count)
 							{
 								this.BuyButton.isEnabled = false;
+								break;
 							}
 							else
 							{
