@@ -254,14 +254,17 @@ namespace Corgi.UI
         /// </summary>
         private void UpdateDropDownList(ItemSortType sortType)
         {
+            int index = 0;
             List<InventorySortInfo> list = CurInventorySortList;
             foreach (InventorySortInfo info in list)
             {
                 if(info.sortType == sortType)
                 {
+                    SelectedSortIndex = index;
                     sortDropDown.value = info.dropDownName;
                     break;
                 }
+                ++index;
             }
         }
 
