@@ -1813,8 +1813,16 @@ namespace Corgi.UI
                 {
                     // The drop's stack is written into the looked-up spec record before it is
                     // used. It is then applied to the slot again after SetItem.
+                    var specStackCount = specItemInfo.stackCount;
                     specItemInfo.stackCount = dropItem.Stack;
-                    SetItem(specItemInfo);
+                    try
+                    {
+                        SetItem(specItemInfo);
+                    }
+                    finally
+                    {
+                        specItemInfo.stackCount = specStackCount;
+                    }
                     this.Stack = dropItem.Stack;
                 }
                 break;
