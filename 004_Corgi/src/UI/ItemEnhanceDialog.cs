@@ -170,9 +170,9 @@ namespace Corgi.UI
                     if (slotList != null)
                     {
                         slotList.Clear();
-                        // Only one equip or dust slot can be selected at a time, whatever
-                        // dustCountModifier is.
-                        slotList.MaxSelectableNum = 1;
+                        // Toggle is limited to dustCountModifier, so the confirm check below can
+                        // be met exactly.
+                        slotList.MaxSelectableNum = _neededSourceItemNumber;
 
                         sourceItemList.Clear();
 
