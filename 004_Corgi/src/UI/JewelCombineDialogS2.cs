@@ -177,7 +177,10 @@ namespace Corgi.UI
 			int vipBuffInt = vipbuff != null ? vipbuff.luxuryEnhanceCostDiscount : 0;
 			if (vipBuffInt > 0)
 			{ 
-				groupVipTag.SetActive(true);
+				if(groupVipTag != null)
+				{
+					groupVipTag.SetActive(true);
+				}
 				if(labelVipBonus != null)
 				{
 					labelVipBonus.fontSize = 24;
@@ -462,6 +465,8 @@ namespace Corgi.UI
 			var res = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 			if (res == null)
 			{
+				GamePhaseManager.Instance.GetGNB().ShowEffectCover(false);
+				SetJewelCombine();
 				yield break;
 			}
 			while (!res.IsDone)
