@@ -933,6 +933,7 @@ namespace Corgi.UI
 					
 					int count = Mathf.Min(characterModelNameList.Count, Singleton<CharacterModelLoadManager>.Instance.PreloadModelCount);
 					characterModelNameList = characterModelNameList.GetRange(0, count);
+					characterModelTypeList = characterModelTypeList.GetRange(0, count);
 					totalCharacterCount = characterModelNameList.Count;
 				}
 				
@@ -943,6 +944,7 @@ namespace Corgi.UI
 				// B, C with no code-2 character gives bonus, A, B, C; with PreloadModelCount 3
 				// that becomes bonus, A, B and loads as B, A, bonus.
 				characterModelNameList.Reverse();
+				characterModelTypeList.Reverse();
 				
 				for (int i = 0; i < characterModelNameList.Count; ++i)
 				{
