@@ -244,7 +244,8 @@ namespace Corgi.UI
 			    else
 			    {
                     UnityEngine.Debug.Log("[DeepLink] MainSceneManager No Coupon");
-                    DeepLink.instance.print();
+                    if (null != DeepLink.instance)
+                        DeepLink.instance.print();
 			    }
 
                 // Broadcasts stay off until the Main phase turns them back on.
@@ -309,8 +310,10 @@ namespace Corgi.UI
                     // Called again here because the next dungeon may have changed since Start.
                     SetMainBG();
                     SetVipInfo();
-                    vipPanel.gameObject.SetActive(true);
-                    m_DungeonprogressPopup.gameObject.SetActive(true);
+                    if (vipPanel != null)
+                        vipPanel.gameObject.SetActive(true);
+                    if (null != m_DungeonprogressPopup)
+                        m_DungeonprogressPopup.gameObject.SetActive(true);
                     SetDungeonProgressInfo();
                     if (Player.Instance.FlagShipChar != null && flagshipCharacter != null)
                     {
