@@ -258,7 +258,7 @@ namespace Corgi.UI
 
         public void OnClickNextButton()
         {
-            if (curIndex < missionStepCodes.Length)
+            if (curIndex < missionStepCodes.Length - 1)
             {
                 curIndex = curIndex + 1;
             }
