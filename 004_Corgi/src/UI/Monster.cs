@@ -472,6 +472,7 @@ namespace Corgi.UI
 				if(_hpUpdateDescr == null)
 				{					
 					System.Action ac = () => {
+						_hpUpdateDescr = null;
 						SetHPFinally(monster);
 						return;
 					};
