@@ -21,6 +21,13 @@ namespace Corgi.UI
                 return;
             }
             
+            if (null != _effectGO)
+            {
+                CancelInvoke("HideEffect");
+                LeanTween.cancel(_effectGO);
+                HideEffect();
+            }
+            
             _effectGO = Singleton<MemoryManager>.Instance.New(systemEffectPrefab) as GameObject;
             if (null == _effectGO)
             {
