@@ -35,6 +35,11 @@ public class MonsterModelSet : UIWidgetRegister
 		Corgi.GameLogic.ResourcePool.instance.Dispose(CorgiConst.MONSTER_MODEL_FOLDER);
 	}
 	
+	void OnDestroy()
+	{
+		Destroy();
+	}
+	
 	/// <summary>
 	/// Shows only the model stored under index and hides every other one; an index that was never
 	/// loaded hides them all.
