@@ -284,21 +284,17 @@ namespace Corgi.UI
         {
             Load();
 
-            // The badge shows only when no current friend appears among the saved names. One match
-            // anywhere clears it, and an empty friend list never shows it. Requests below follow
-            // the same rule.
-            bool isNew = true;
+            // The badge shows when any current friend is missing from the saved names, and an
+            // empty friend list never shows it. Requests below follow the same rule.
+            bool isNew = false;
 
             var friendList = FriendManager.Instance.FriendList;
             foreach(var friend in friendList)
             {
-                foreach(var userName in _friendList)
+                if(!_friendList.Contains(friend.Name))
                 {
-                    if(friend.Name == userName)
-                    {
-                        isNew = false;
-                        break;
-                    }
+                    isNew = true;
+                    break;
                 }
             }
 
@@ -316,18 +312,15 @@ namespace Corgi.UI
         {
             Load();
 
-            bool isNew = true;
+            bool isNew = false;
 
             var friendReqList = FriendManager.Instance.RequestedList;
             foreach (var friend in friendReqList)
             {
-                foreach (var userName in _requestedFriendList)
+                if (!_requestedFriendList.Contains(friend.Name))
                 {
-                    if (friend.Name == userName)
-                    {
-                        isNew = false;
-                        break;
-                    }
+                    isNew = true;
+                    break;
                 }
             }
 
