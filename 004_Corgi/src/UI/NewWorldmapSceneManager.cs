@@ -161,7 +161,7 @@ namespace Corgi.UI
 		}
 
 
-        protected void OnDestory()
+        protected void OnDestroy()
         {
             DestoryWorldmapRT();
 
@@ -3006,7 +3006,7 @@ namespace Corgi.UI
                 SetNormalMapS2();
             }
 
-            while (!m_worldmapS2.isLoading)
+            while (m_worldmapS2.isLoading)
             {
                 yield return 0;
             }
