@@ -137,25 +137,25 @@ namespace Corgi.UI
             // Lower priority values are listed first.
             _skillPackageList.Sort(delegate (Corgi.UI.PackageInfo s1, Corgi.UI.PackageInfo s2)
             {
-                return s1.specShop.priority >= s2.specShop.priority ? 1 : -1;
+                return s1.specShop.priority.CompareTo(s2.specShop.priority);
             }
                                  );
 
             _equipPackageList.Sort(delegate (Corgi.UI.PackageInfo s1, Corgi.UI.PackageInfo s2)
             {
-                return s1.specShop.priority >= s2.specShop.priority ? 1 : -1;
+                return s1.specShop.priority.CompareTo(s2.specShop.priority);
             }
                                  );
 
             _dailyPackageList.Sort(delegate (Corgi.UI.PackageInfo s1, Corgi.UI.PackageInfo s2) 
             {
-                return s1.specShop.priority >= s2.specShop.priority ? 1 : -1;
+                return s1.specShop.priority.CompareTo(s2.specShop.priority);
             }
                                  );
 
             _specialPackageList.Sort(delegate (Corgi.UI.PackageInfo s1, Corgi.UI.PackageInfo s2) 
             {
-                return s1.specShop.priority >= s2.specShop.priority ? 1 : -1;
+                return s1.specShop.priority.CompareTo(s2.specShop.priority);
             }
                                  );
 
