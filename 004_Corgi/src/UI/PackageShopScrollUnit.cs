@@ -572,6 +572,7 @@ namespace Corgi.UI
             PackageShopItemInfo firstItemInfo = packageShopItemInfoList[0];
             PackageShopItemInfo newItemInfo = new PackageShopItemInfo("bonusmark", -1, 0);
             // The bonus marker goes second, so it follows the large first item.
+            packageShopItemInfoList = new List<PackageShopItemInfo>(packageShopItemInfoList);
             packageShopItemInfoList.Insert(1, newItemInfo);
             int index = 0;
             bool isBigSize = false;
