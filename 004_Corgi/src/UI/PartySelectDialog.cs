@@ -158,10 +158,10 @@ namespace Corgi.UI
             {
                 List<CharacterItem> temp = Singleton<Player>.Instance.CharList;
 
-                // Player character i goes into reserve slot i. Any list longer than
-                // reserveCharacterList would run past the array, and the same holds for the friend
-                // list below.
-                for (int i = 0; i < temp.Count; i++)
+                // Player character i goes into reserve slot i. Characters beyond the length of
+                // reserveCharacterList are not shown, and the same holds for the friend list
+                // below.
+                for (int i = 0; i < temp.Count && i < reserveCharacterList.Length; i++)
                 {
                     if (temp[i] != null && reserveCharacterList[i] != null)
                     {
@@ -171,7 +171,7 @@ namespace Corgi.UI
             }
             else
             {
-                for (int i = 0; i < suggestFriendList.Count; i++)
+                for (int i = 0; i < suggestFriendList.Count && i < reserveCharacterList.Length; i++)
                 {
                     if (suggestFriendList[i] != null && reserveCharacterList[i] != null)
                     {
