@@ -386,7 +386,7 @@ namespace Corgi.UI
             TabInfo tabInfo = SwitchTab(eTabMenu.eTab_BossRaidPlaying);
             if (tabInfo != null)
             {
-                if (raidPlayingList.IsProcessLoadFriends == false)
+                if (bossRaidPlayingList.IsProcessLoadFriends == false)
                 {
                     LoadBossRaidPlayingList(RaidManager.Instance.BossRaidPlayingList);
                 }
