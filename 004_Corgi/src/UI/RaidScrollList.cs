@@ -30,6 +30,7 @@ namespace Corgi.UI
         public int maxSlot = 6;
         private UIWrapContent _wrapContent;
         private List<RaidInfo> _cachedInfoList = new List<RaidInfo>();
+        private List<RaidInfo> _addedInfoList = new List<RaidInfo>();
 
         private bool _processLoad;
         public bool IsProcessLoadFriends
@@ -61,6 +62,7 @@ namespace Corgi.UI
             // The count starts at 1, which gives slots the names "1", "2", and so on.
             // SortAlphabetically orders the children by those names.
             _addedSlotNum++;
+            _addedInfoList.Add(info);
             if (_slotList.Count < maxSlot)
             {
                 GameObject go = GameObject.Instantiate(baseSlot.gameObject) as GameObject;
@@ -110,9 +112,9 @@ namespace Corgi.UI
                 return;
             }
 
-            if (_cachedInfoList.Count == raidList.Count)
+            if (_cachedInfoList.Count == raidList.Count && IsSameRaidList(raidList))
             {
-                //서버에서 sort해서 받아오기 때문에, 개수만 같다면 순서도 같다고 생각할 수 있다.
+                //개수와 내용이 모두 같을 때만 기존 슬롯을 그대로 쓴다.
                 Invoke("ScrollviewReposition", 0.0f);
                 return;
             }
@@ -170,12 +172,25 @@ namespace Corgi.UI
             _processLoad = false;
             _addedSlotNum = 0;
             _cachedInfoList.Clear();
+            _addedInfoList.Clear();
 
             foreach( SlotItemRaidBoss slot in _slotList )
             {
                 Destroy(slot.gameObject);
             }
             _slotList.Clear();
+        }
+
+        private bool IsSameRaidList(List<RaidInfo> raidList)
+        {
+            for (int i = 0; i < raidList.Count; i++)
+            {
+                if (!object.Equals(_cachedInfoList[i], raidList[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private void SetWrapMinMax(int min, int max)
@@ -206,7 +221,7 @@ namespace Corgi.UI
                 return;
             }
 
-            RaidInfo info = _cachedInfoList[convertedRealIndex];
+            RaidInfo info = _addedInfoList[convertedRealIndex];
 
 
             slot.gameObject.SetActive(true);
