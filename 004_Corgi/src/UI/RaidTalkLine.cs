@@ -30,6 +30,8 @@ namespace Corgi.UI
 
         private Queue<string> messageQueue = new Queue<string>();
 
+        private bool _rolling;
+
         public string ActiveLabelText
         {
             set
@@ -65,9 +67,9 @@ namespace Corgi.UI
                 
             Debug.LogWarning(raidTalk);
 
-            // While a tick is scheduled, new messages wait in the queue rather than overwrite the
-            // one on screen. Each later tick rolls in one queued message.
-            if (IsInvoking("UpdateRaidTalk")) {
+            // While a tick is scheduled or a roll is running, new messages wait in the queue rather
+            // than overwrite the one on screen. Each later tick rolls in one queued message.
+            if (IsInvoking("UpdateRaidTalk") || _rolling) {
                 this.messageQueue.Enqueue(raidTalk);
             } else {
                 if (!this.IsOpen)
@@ -99,6 +101,7 @@ namespace Corgi.UI
         private void RollLabels() {
             if (this._activeLabel != null && this._backupLabel != null)
             {
+                _rolling = true;
                 LeanTween.moveLocalY(this._activeLabel.gameObject, 40, switchDuration);
                 // Both tweens take switchDuration, so the swap hangs off the backup tween's
                 // completion alone.
@@ -126,6 +129,7 @@ namespace Corgi.UI
             // Puts the new active label at 0 and parks the old one, now at 40, back at -40 for the
             // next roll.
             ResetPosition();
+            _rolling = false;
             // Each shown message stays for updateDelay seconds, 5 by default, before the queue is
             // checked again.
             Invoke("UpdateRaidTalk", updateDelay);
