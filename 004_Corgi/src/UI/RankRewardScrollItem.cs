@@ -352,12 +352,14 @@ namespace Corgi.UI
 			SpecItemInfo itemInfo = CorgiStaticData.Instance.GetData("itemInfo", itemCode) as SpecItemInfo;
 			InventorySlot inventorySlot = this.rewardSlotList[slotIndex];
 
-			if (inventorySlot != null)
+			if (inventorySlot != null && itemInfo != null)
 			{
 				// stackCount is set before SetItem so the item handed to the slot already carries
-				// this reward's count.
+				// this reward's count, then restored because the record is shared static data.
+				var previousStackCount = itemInfo.stackCount;
 				itemInfo.stackCount = stack;
 				inventorySlot.SetItem(itemInfo);
+				itemInfo.stackCount = previousStackCount;
 				inventorySlot.Stack = stack;
 				inventorySlot.gameObject.SetActive(true);
 			}
