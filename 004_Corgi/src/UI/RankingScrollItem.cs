@@ -41,8 +41,8 @@ public class RankingScrollItem : MonoBehaviour
 	string				_rankerNickName;
 
 	/// <summary>
-	/// Set on the first click to the list button. From then on, clicks reopen the dialog with the
-	/// stored _rankListJson instead of requesting again.
+	/// Set on the first click to the list button and cleared if that request fails. While set,
+	/// clicks reopen the dialog with the stored _rankListJson instead of requesting again.
 	/// </summary>
 	bool				_sendRequest;
 
@@ -591,6 +591,9 @@ public class RankingScrollItem : MonoBehaviour
 	/// </summary>
 	void OnOnRankGetRankListCallback(CorgiRequest req)
 	{
+		if (req == null || !req.IsOk || req.Response == null)
+			_sendRequest = false;
+
 		if (req != null && req.IsOk)
 		{
 			JSONObject json = req.Response;
