@@ -241,6 +241,7 @@ namespace Corgi.UI
         public void SetCurRelic()
         {
             Corgi.GameLogic.CharacterItem character = Singleton<Corgi.GameLogic.Player>.Instance.GetCharacter(_cachedCharacterCode);
+            equipedRelicItem = null;
 
             // The character is not owned: the placeholder menu is shown instead of both relic
             // views.
