@@ -247,7 +247,9 @@ namespace Corgi.UI
 			}
 
 			if (vipBenefitPercenet > 0) {
-				groupVipTag.SetActive(true);
+				if (groupVipTag != null) {
+					groupVipTag.SetActive(true);
+				}
 				if (labelVipBonus != null) {
 					labelVipBonus.fontSize = 24;
 					labelVipBonus.text = CorgiString.Format(
