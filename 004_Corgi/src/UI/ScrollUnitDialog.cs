@@ -178,9 +178,9 @@ namespace Corgi.UI {
 		/// <param name="info">추가할 정보</param>
 		private void AddScrollUnitItemInfo<T>(ScrollUnitInfo info) where T : ScrollUnit {
 			int index = scrollUnitInfoList.Count - 1;
-			// With maxScrollUnitNumber 15, entries 0 to 14 get their own unit; from the 16th on
-			// only the wrap range widens.
-			bool isNewScrollUnit = (index >= 0 && index < maxScrollUnitNumber);
+			// With WrapContent and maxScrollUnitNumber 15, entries 0 to 14 get their own unit; from
+			// the 16th on only the wrap range widens. Without WrapContent every entry gets a unit.
+			bool isNewScrollUnit = (index >= 0 && (index < maxScrollUnitNumber || useWrapContent == false || wrapContent == null));
 
 			// 보여줄 갯수 만큼만 새로 Instantiate 하고 새로 생성한 정보로 세팅한다.
 			if(isNewScrollUnit) {
