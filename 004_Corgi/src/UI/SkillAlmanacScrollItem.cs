@@ -69,6 +69,11 @@ public class SkillAlmanacScrollItem : MonoBehaviour
 	{
 		// create new slot
 
+		foreach (InventorySlot slot in slotList)
+		{
+			if (slot != null)
+				Destroy(slot.gameObject);
+		}
 		slotList.Clear ();
 
 		for (int i = 0; i < _slotCount; i++)
