@@ -541,9 +541,10 @@ namespace Corgi.UI
         private void OnSkillEquipCallback(CorgiRequest req)
         {
             CharacterItem selectedCharacter = GetSelectCharacterItem();
+            SkillBook equippedSkillBook = cachedSkillBook;
             // Rebuilds the list and the equipped slots for the cached character.
             SetCharacterSkillBook(selectedCharacter);
-            ShowEquipFx(cachedSkillBook);
+            ShowEquipFx(equippedSkillBook);
 
             if (null != skillEquipGuide)
             {
