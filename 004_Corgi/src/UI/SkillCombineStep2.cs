@@ -436,20 +436,19 @@ namespace Corgi.UI
 
                         var effectStack = ResourcePool.instance.GetResourcesStack(
                                 CorgiConst.SKILL_LEARN_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-                        if (effectStack == null)
+                        GameObject effectGO = null;
+                        if (effectStack != null)
                         {
-                                yield break;
+                                while (effectStack.IsDone == false)
+                                {
+                                        yield return null;
+                                }
+
+                                effectGO = effectStack.Alloc();
+
+                                // The effect plays for a fixed 4.2 seconds before the result is shown.
+                                yield return new WaitForSeconds(4.2f);
                         }
-
-                        while (effectStack.IsDone == false)
-                        {
-                                yield return null;
-                        }
-
-                        GameObject effectGO = effectStack.Alloc();
-
-                        // The effect plays for a fixed 4.2 seconds before the result is shown.
-                        yield return new WaitForSeconds(4.2f);
 
                         if (effectGO != null)
                         {
