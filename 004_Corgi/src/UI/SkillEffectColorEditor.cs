@@ -91,16 +91,24 @@ namespace Corgi.UI {
 		public bool UpdateColor() {
 			string vals									= (newInput != null) ? newInput.value : null;
 
-			// Needs exactly 8 characters read as RRGGBBAA. A non-hex pair makes Convert.ToInt32
-			// throw FormatException. "FF800080" gives r 1, g and a 128/255, b 0.
+			// Needs exactly 8 characters read as RRGGBBAA. A non-hex pair leaves the color as it
+			// was and returns false. "FF800080" gives r 1, g and a 128/255, b 0.
 			if (vals == null || vals.Length != 8) {
 				return false;
 			}
 
-			_newColor.r									= System.Convert.ToInt32(vals.Substring(0, 2), 16) / 255.0f;
-			_newColor.g									= System.Convert.ToInt32(vals.Substring(2, 2), 16) / 255.0f;
-			_newColor.b									= System.Convert.ToInt32(vals.Substring(4, 2), 16) / 255.0f;
-			_newColor.a									= System.Convert.ToInt32(vals.Substring(6, 2), 16) / 255.0f;
+			Color parsed								= _newColor;
+			try {
+				parsed.r								= System.Convert.ToInt32(vals.Substring(0, 2), 16) / 255.0f;
+				parsed.g								= System.Convert.ToInt32(vals.Substring(2, 2), 16) / 255.0f;
+				parsed.b								= System.Convert.ToInt32(vals.Substring(4, 2), 16) / 255.0f;
+				parsed.a								= System.Convert.ToInt32(vals.Substring(6, 2), 16) / 255.0f;
+			} catch (System.FormatException) {
+				return false;
+			} catch (System.ArgumentException) {
+				return false;
+			}
+			_newColor									= parsed;
 
 			ApplyColor();
 
