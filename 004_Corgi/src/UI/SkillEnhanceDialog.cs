@@ -340,7 +340,10 @@ namespace Corgi.UI
             int totalDiscount = eventDiscount + vipDiscount;
             if (totalDiscount > 0)
             {
-                groupVipTag.SetActive(true);
+                if (groupVipTag != null)
+                {
+                    groupVipTag.SetActive(true);
+                }
                 if (labelVipBonus != null && spriteVIPTag != null)
                 {
                     if (eventDiscount > 0)
@@ -828,6 +831,10 @@ namespace Corgi.UI
             List<string> itemList = new List<string>();
             foreach (IInventoryItem item in inventoryPanel.SelectedItemList)
             {
+                if (item == null)
+                {
+                    continue;
+                }
                 itemList.Add(item.Id);
             }
 
@@ -1107,6 +1114,7 @@ namespace Corgi.UI
             // the labels and the cost.
             ResetSelectSlot();
             SetEnahnceSkillbook(cachedSkillbook);
+            SetVip();
         }
     }
 }
