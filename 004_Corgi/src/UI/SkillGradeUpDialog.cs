@@ -251,24 +251,23 @@ namespace Corgi.UI
             MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup", false , 0.0f);
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_LEARN_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-            if(resStack == null)
+            if(resStack != null)
             {
-                yield break;
+                // ## set order
+                while(!resStack.IsDone)
+                {
+                    yield return 0;
+                }
+                GameObject effectGO = resStack.Alloc();
+                // The effect runs for a fixed 4.2 s. It is deactivated before it goes back to the
+                // pool.
+                yield return new WaitForSeconds(4.2f);
+                if(effectGO != null)
+                {
+                    effectGO.SetActive(false);
+                }
+                if( resStack != null) { resStack.Release( effectGO ); }
             }
-            // ## set order
-            while(!resStack.IsDone)
-            {
-                yield return 0;
-            }
-            GameObject effectGO = resStack.Alloc();
-            // The effect runs for a fixed 4.2 s. It is deactivated before it goes back to the
-            // pool.
-            yield return new WaitForSeconds(4.2f);
-            if(effectGO != null)
-            {
-                effectGO.SetActive(false);
-            }
-            if( resStack != null) { resStack.Release( effectGO ); }
             // ##==========
 
             SoundHelper.PlayUISound("sound_ui_skill_gradeup_result");
