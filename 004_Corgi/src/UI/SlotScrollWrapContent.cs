@@ -26,6 +26,7 @@ namespace Corgi.UI
 
         public static int SortSlotGroup(SlotGroup a, SlotGroup b)
         {
+            if (a == null || b == null) return (a == null ? 1 : 0) - (b == null ? 1 : 0);
             return a.Index.CompareTo(b.Index);
         }
         public int ItemCount
