@@ -50,6 +50,12 @@ namespace Corgi.UI
 			_cachedFriendList.Clear();
 		}
 
+		void OnEnable()
+		{
+			if (_processLoadFriends)
+				StartCoroutine("CrtSetFriendList");
+		}
+
 		void Awake()
 		{
 			if(baseSlot != null)
@@ -139,8 +145,8 @@ namespace Corgi.UI
 			_processLoadFriends = true;
 
 			StopCoroutine("CrtSetFriendList");
-			// When the object is inactive the coroutine is not started, and the busy flag stays
-			// set until Clear runs.
+			// When the object is inactive the coroutine is not started here; it starts when the
+			// object is next enabled.
 			if (gameObject.activeInHierarchy) 
 				StartCoroutine("CrtSetFriendList");
 		}
