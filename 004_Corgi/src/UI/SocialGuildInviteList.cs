@@ -194,6 +194,7 @@ namespace Corgi.UI
 			// Entries are not null-checked here, unlike in the friend list.
 			foreach( GuildInviteInfo inviteInfo in Singleton<GuildManager>.Instance.MyGuildInviteListInfo.aInviateInfo )
 			{
+				_cachedGuildList.Add( inviteInfo );
 				AddSlotItem( inviteInfo );
 			}
 			
