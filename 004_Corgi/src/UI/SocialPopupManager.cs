@@ -821,14 +821,14 @@ namespace Corgi.UI
 		
 		void OnFriendDeleteCallback(CorgiRequest req)
 		{
+			// The flag is cleared whether or not the request succeeded, and that is what lets
+			// ProcessDeleteFriend send the next request.
+			_isWaitDeleteFriend = false;
+
 			if(req.IsOk == false)
 			{
 				return;
 			}
-
-			// The flag is cleared only on success, and that is what lets ProcessDeleteFriend send
-			// the next request.
-			_isWaitDeleteFriend = false;
 		}
 
 		public void OnSelectCancelButton()
@@ -979,7 +979,7 @@ namespace Corgi.UI
 
             // Index 1 checks the guild invites and index 0 the friend requests; the hint shows if
             // the chosen list is empty.
-            if (cachedGuildAcceptList.Length == 0 && index == 1)
+            if ((cachedGuildAcceptList == null || cachedGuildAcceptList.Length == 0) && index == 1)
             {
                 ActiveEmptyBG = true;
             }
