@@ -263,20 +263,19 @@ namespace Corgi.UI
             MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup");
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_LEARN_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-            if (resStack == null)
+            GameObject effectGO = null;
+            if (resStack != null)
             {
-                yield break;
-            }
+                // The load is requested as synchronous, but the stack is still polled until IsDone
+                // before Alloc.
+                while (!resStack.IsDone)
+                {
+                    yield return null;
+                }
 
-            // The load is requested as synchronous, but the stack is still polled until IsDone
-            // before Alloc.
-            while (!resStack.IsDone)
-            {
-                yield return null;
+                effectGO = resStack.Alloc();
+                yield return new WaitForSeconds(4.2F);
             }
-
-            GameObject effectGO = resStack.Alloc();
-            yield return new WaitForSeconds(4.2F);
             if (effectGO != null)
             {
                 effectGO.SetActive(false);
