@@ -29,6 +29,7 @@ namespace Corgi.UI {
 		private long m_cachedTierDungeonGroupCode = 0L;
 
 		private float m_refreshCheckSec = 0f;
+		private long m_rankingGroupCode = 0L;
 		private bool m_hasRanker = false;
 
 		protected override void Awake() 
@@ -197,10 +198,11 @@ namespace Corgi.UI {
 			}	
 
 			var tierGroupRankingRefreshSec = CorgiStaticData.Instance.GetConfig("tierGroupRankingRefreshSec");
-			// The ranking request is throttled by real time across all groups and tabs. With a 60
-			// second refresh and a last request at 100 seconds, a call at 130 seconds sends
-			// nothing and keeps the current ranker display.
-			if (Time.realtimeSinceStartup - m_refreshCheckSec > tierGroupRankingRefreshSec) {
+			// The ranking request is throttled by real time across the tabs of one group; a
+			// different group always requests. With a 60 second refresh and a last request at
+			// 100 seconds, a call at 130 seconds for the same group sends nothing and keeps the
+			// current ranker display.
+			if (m_rankingGroupCode != tierDungeonGroupCode || Time.realtimeSinceStartup - m_refreshCheckSec > tierGroupRankingRefreshSec) {
 				if (null != m_RankingScrollItem) {
 					m_RankingScrollItem.gameObject.SetActive(false);
 				}
@@ -210,6 +212,7 @@ namespace Corgi.UI {
 				}
 
 				m_refreshCheckSec = Time.realtimeSinceStartup;
+				m_rankingGroupCode = tierDungeonGroupCode;
 				bool isScore = false;
 
 				// Only the exact value "score" asks for score ranking; any other value sends
