@@ -217,6 +217,8 @@ public void OnChangeCharacter()
 			if(character.Name == characterList.value)
 			{
 				SetCurrentCharacter(character);
+				_currentTier = Mathf.Min(_currentTier, Singleton<CorgiStaticData>.Instance.GetMaxTier(_currentCharType));
+				SetTierList();
 				SetTokenItems();
 				break;
 			}
