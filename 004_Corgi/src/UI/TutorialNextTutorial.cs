@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace Corgi.UI
@@ -9,7 +10,7 @@ namespace Corgi.UI
         public float Delay { get { return _delay; } }
 
         /// <summary>
-        /// Reads an optional delay in seconds from param0, parsed in the current culture's number
+        /// Reads an optional delay in seconds from param0, parsed in the invariant culture's number
         /// format.
         /// </summary>
         public override bool Load(long code)
@@ -25,7 +26,7 @@ namespace Corgi.UI
             {
                 try
                 {
-                    _delay = float.Parse(_spec.param0);
+                    _delay = float.Parse(_spec.param0, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
