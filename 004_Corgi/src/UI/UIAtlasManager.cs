@@ -193,8 +193,8 @@ namespace Corgi.UI
                 return true;
             }
             UIAtlasAsset atlasAsset = GetUIAtlasWithKey(atlasKey, spriteName);
-            // Returns false while the atlas is still loading or has failed. No retry is scheduled
-            // in that case.
+            // Returns false while the atlas is still loading or has failed. A retry is scheduled
+            // in that case only for guaranteed atlases.
             if (atlasAsset != null && atlasAsset.CanUse)
             {
                 bool isSet = SetSprite(sprite, atlasAsset.Atlas, spriteName, makePixelPerfect, size);
@@ -206,6 +206,10 @@ namespace Corgi.UI
                     StaticCoroutine.DoCoroutine(CrtSetUISprite(sprite, atlasKey, spriteName, makePixelPerfect, size));
                 }
                 return true;
+            }
+            if (atlasAsset != null && atlasAsset.GuaranteedSetIcon)
+            {
+                StaticCoroutine.DoCoroutine(CrtSetUISprite(sprite, atlasKey, spriteName, makePixelPerfect, size));
             }
             return false;
         }
