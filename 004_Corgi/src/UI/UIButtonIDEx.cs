@@ -341,6 +341,7 @@ namespace Corgi.UI
 
 				if(isPressed)
 				{
+					pressingTriggered = false;
 					// A long press is armed only if an enabled OnPressing event exists,
 					// pressingDuration is positive and the long-key option is on.
 					if (isPressingButton && pressingDuration > 0 && Singleton<OptionManager>.Instance.IsEnableLongKey)
