@@ -372,6 +372,22 @@ namespace Corgi.UI
 			return true;
 		}
 
+		private bool CheckAnyStaminaNotFull()
+		{
+			foreach (CharacterItem ci in Player.Instance.CharList)
+			{
+				if (null != ci && ci.CurStamina < ci.MaxStamina)
+				{
+					return true;
+				}
+			}
+
+			Singleton<GamePhaseManager>.Instance.GetDialogUI().ShowDialog(
+				GameDataString.GetString("DialogTextStaminaFull"),
+				DialogType.OKOnly);
+			return false;
+		}
+
 		// 일괄 체력 회복
 		public void OnClickChargeStaminaWithGemAll()
 		{
@@ -381,7 +397,7 @@ namespace Corgi.UI
 				return;
 			}
 
-			if (!CheckMaxStamina(m_cachedCharacterId))
+			if (!CheckAnyStaminaNotFull())
 			{
 				return;
 			}
