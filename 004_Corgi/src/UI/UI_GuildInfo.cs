@@ -186,13 +186,16 @@ namespace Corgi.UI
 
             // The gold amount is shown only for the player's own guild. Other guilds show just the
             // caption.
-            if (Singleton<GuildManager>.Instance.MyGuildID == info.guildId)
+            if (GuildMoneyLabel != null)
             {
-                GuildMoneyLabel.text = CorgiString.Format("{0} - {1}", strGuildGold, info.guildGold);
-            }
-            else
-            {
-                GuildMoneyLabel.text = strGuildGold;
+                if (Singleton<GuildManager>.Instance.MyGuildID == info.guildId)
+                {
+                    GuildMoneyLabel.text = CorgiString.Format("{0} - {1}", strGuildGold, info.guildGold);
+                }
+                else
+                {
+                    GuildMoneyLabel.text = strGuildGold;
+                }
             }
 
         }
