@@ -109,6 +109,10 @@ namespace Corgi.UI
             }
             else
             {
+                if (_currentSceneObject != null)
+                {
+                    _currentSceneObject.gameObject.SetActive(false);
+                }
                 _currentSceneObject = null;
             }
         }
