@@ -476,8 +476,8 @@ public class Unit : MonoBehaviour, IOptionObserver
 		float stepPosX = _shakingObjectPosX + Random.Range(-range * 0.5f, range * 0.5f);
 		float stepPosY = _shakingObjectPosY + Random.Range(-range * 0.5f, range * 0.5f);
 
-		stepPosX *= transform.localScale.x;
-		stepPosY *= transform.localScale.y;
+		stepPosX = _shakingObjectPosX + (stepPosX - _shakingObjectPosX) * transform.localScale.x;
+		stepPosY = _shakingObjectPosY + (stepPosY - _shakingObjectPosY) * transform.localScale.y;
 
 		transform.SetLocalPositionX(stepPosX);
 		transform.SetLocalPositionY(stepPosY);
