@@ -22,6 +22,7 @@ namespace Corgi.UI {
 
 		public void ShowWorldmapCover(bool isShow) {
 			LeanTween.cancel (spriteCover.gameObject);
+			LeanTween.cancel (gameObject);
 			// Both fades start from fixed values rather than the current alpha: fade in goes 0 to
 			// 0.5 over 1 second, fade out goes 0.5 to 0 over 0.5 seconds.
 			if (isShow) {
