@@ -49,6 +49,11 @@ public class UIAxisDragScrollView : MonoBehaviour
             }
             this.scrollViewY.Press(pressed);
         }
+        if (!pressed)
+        {
+            this.isDraggingX = false;
+            this.isDraggingY = false;
+        }
     }
 
     private void OnDrag(Vector2 delta)
