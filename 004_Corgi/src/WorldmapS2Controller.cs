@@ -235,11 +235,14 @@ namespace Corgi
                 map = eMap.MAP03;
 
             // Settling back on the same map only re-applies it. Only a change of map rebinds the
-            // Animator and raises eventScrollEnd.
+            // Animator; both cases raise eventScrollEnd.
             if (map == m_eMap)
             {
                 // 동일한 배경으로 드래그 되었을 때
                 OnSetMap(map);
+
+                if (null != eventScrollEnd)
+                    eventScrollEnd();
             }
             else
             {
