@@ -289,8 +289,11 @@ public class SkillComp<T> : GameObject<T>, ICorgiEvent, ISkillEffect, ISkillComp
 			{
 				// True counts as handled: no new apply, and ret stays true, so the cooldown still
 				// starts.
-				ret = this.CheckPossibleOverlapApply(target);
-				if (ret == false)
+				if (this.CheckPossibleOverlapApply(target))
+				{
+					ret = true;
+				}
+				else
 				{
 					bool tempRet = false;
 					if (null == output)
