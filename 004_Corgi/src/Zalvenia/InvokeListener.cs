@@ -142,7 +142,7 @@ namespace Corgi
 
 				// The types must match exactly, so a derived type is rejected. So is an int passed
 				// for a long.
-				if (p.ParameterType != par.GetType())
+				if (par == null || p.ParameterType != par.GetType())
 				{
 					OnLog("Params Type Wrong : " + i_cInfo.ReflectedType.Name + " / " + i_cInfo.Name + "()");
 					return false;
