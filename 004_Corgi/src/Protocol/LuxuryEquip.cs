@@ -88,9 +88,9 @@ namespace Corgi.Protocol
                 }
             }
 
-            // If no equip entry is found, _resultEquip is a default-constructed EquipItem, not
-            // null. The null check below therefore always passes.
-            _resultEquip = equipItem;
+            // If no equip entry is found, _resultEquip is null and the equip slot is not
+            // overwritten below.
+            _resultEquip = resultItemType == "equip" ? equipItem : null;
 
             CharacterItem ci = null;
             var itemCharacter = CorgiJson.ParseObject(jsonData["result"], "character");
