@@ -46,5 +46,24 @@ namespace Corgi.Tests.Misc
 			Assert.Equal(2, callbacks);
 			Assert.Equal(2, root.transform.childCount);
 		}
+
+		[Fact]
+		public void DisabledPartwayAndEnabledAgain_TheLoadGoesOnWithoutAPrefabTwice()
+		{
+			GameObject root = new GameObject("Root");
+			root.SetActive(false);
+			PrefabLoader loader = root.AddComponent<PrefabLoader>();
+			loader.prefabList.Add(Resources.Load<GameObject>("UI/First"));
+			loader.prefabList.Add(Resources.Load<GameObject>("UI/Second"));
+			root.SetActive(true);
+
+			Assert.True(EngineLoop.RunUntil(() => root.transform.childCount == 1, 100));
+			root.SetActive(false);
+			root.SetActive(true);
+
+			Assert.True(EngineLoop.RunUntil(() => loader.isLoaded, 100));
+			EngineLoop.RunFrames(3);
+			Assert.Equal(2, root.transform.childCount);
+		}
 	}
 }
