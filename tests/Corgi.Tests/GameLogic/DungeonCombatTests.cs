@@ -364,5 +364,24 @@ namespace Corgi.Tests.GameLogic
 			Assert.Same(Player.Instance.GetCharacter("c1"), dm.CharList[0].CharacterItem);
 			Assert.Contains(DungeonState.GameOver, Run());
 		}
+
+		[Fact]
+		public void TheTestToolsAbyssCodeTwiceThenADungeonCode_GoesBackToTheTestDungeon()
+		{
+			SignIn(("c1", 1, 10));
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
+			dm.OnEnterDungeon(null, null);
+
+			// The tool's dungeon by code: the abyss twice, its floors prebuilt, then the test dungeon again.
+			Assert.True(dm.ChangeDungeon(800001L));
+			Assert.True(dm.ChangeDungeon(800001L));
+			Abyss abyss = Assert.IsType<AbyssTest>(dm.GetCurDungeon());
+			Assert.True(abyss.DoNextStage());
+			Assert.IsType<DungeonStageTest>(abyss.GetCurStage());
+			Assert.Equal(2, abyss.StageList.Count);
+			Assert.True(dm.ChangeDungeon(11L));
+			Assert.IsType<DungeonTest>(dm.GetCurDungeon());
+		}
 	}
 }
