@@ -294,8 +294,10 @@ namespace Corgi.UI
                             {
                                 // The stack count is written onto the spec info before SetItem and
                                 // onto the slot after it.
+                                int specStackCount = specItemInfo.stackCount;
                                 specItemInfo.stackCount = dropItem.Stack;
                                 dropItemSlot.SetItem(specItemInfo);
+                                specItemInfo.stackCount = specStackCount;
                                 dropItemSlot.Stack = dropItem.Stack;
                             }
                         }
