@@ -365,7 +365,7 @@ namespace Corgi.UI
                 case GuildShopSellType.TicketSetOrPotion:
                 for (int i = 0; i < _cachedShopInfo.itemPrice.Count; i++)
                     {
-                        List<long> item = _cachedShopInfo.itemPrice[0];
+                        List<long> item = _cachedShopInfo.itemPrice[i];
                         SpecItemInfo specItem = (SpecItemInfo)CorgiStaticData.Instance.GetData("itemInfo", item[0]);
                         if (specItem != null)
                         {
@@ -374,6 +374,7 @@ namespace Corgi.UI
                             {
                                 ButtonCoverObj.SetActive(true);
                                 ButtonPrice.text = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_LIGHT_RED, ButtonPrice.text);
+                                break;
                             }
                             else
                                 ButtonCoverObj.SetActive(false);
