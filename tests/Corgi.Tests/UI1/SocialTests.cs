@@ -84,6 +84,30 @@ namespace Corgi.Tests.UI1
 			Assert.Equal(1f, board.EmptyLabel.alpha);
 		}
 
+		[Fact]
+		public void CommentBoard_TheSortChosenWhileAReloadRuns_IsTheOneShown()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("alice");
+			// Two threads with no likes: newest first they read Later, Earlier; by score, as stored.
+			foreach (string message in new[] { "Earlier", "Later" })
+				Server.State.BoardThreads.Add(new System.Text.Json.Nodes.JsonObject { ["threadId"] = message, ["subjectType"] = "dungeon", ["subjectCode"] = 11L, ["guildId"] = null, ["userId"] = me.UserId, ["message"] = message, ["likeCount"] = 0, ["likeUsers"] = new System.Text.Json.Nodes.JsonArray(), ["timestamp"] = Server.State.BoardThreads.Count + 1L, ["ct"] = System.DateTime.UtcNow.ToString("o") });
+			MainScene();
+			CommentBoardDialog board = GamePhaseManager.Instance.GetCommentBoardDialog();
+			board.SetBoard("dungeon", 11);
+			board.Open();
+			Flush();
+			Assert.Contains("Later", Items(board)[0].CommentLabel.text);
+
+			// A reload is asked, and before its answer the score sort is chosen.
+			board.UpdateCommentItemList();
+			board.toggleLastest.value = false;
+			board.toggleScore.value = true;
+			board.OnToggleSortScore();
+			Flush();
+			Assert.Equal(new[] { "Earlier", "Later" }, Items(board).Select(i => i.CommentLabel.text.Contains("Earlier") ? "Earlier" : "Later").ToArray());
+		}
+
 		/// <summary>The comment rows the board has made (the hidden template is not one).</summary>
 		private static CommentBoardItem[] Items(CommentBoardDialog board)
 		{
