@@ -272,6 +272,7 @@ namespace Corgi.UI
 			var res = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 			if (res == null)
 			{
+				GamePhaseManager.Instance.GetGNB().ShowEffectCover(false);
 				yield break;
 			}
 			while (!res.IsDone)
