@@ -346,7 +346,10 @@ namespace Corgi.UI
 
 			IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
 			if (resStack == null)
+			{
+				Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(false);
 				yield break;
+			}
 
 			// Polls once per frame until the effect resource is loaded.
 			while (!resStack.IsDone)
