@@ -124,6 +124,28 @@ namespace Corgi.Tests.Social
 			Assert.Equal(gold + 100, (int)alice.Doc["gold"]);
 		}
 
+		[Fact]
+		public void APersonalMissionOfOneStep_ItsDetailsNextButton_StaysOnThatStep()
+		{
+			RepoSpecForBoth();
+			GameServer.User alice = SignIn("alice");
+			FoundGuild("Corgis");
+			MainScene();
+			Flush();
+			Server.GuildPersonalMissionProgress(alice, "equipEnhanceCount", 1);
+
+			GuildMainPanel.instance.OnClickGuildMissionButton();
+			Flush();
+			GuildMissionDialog missions = GamePhaseManager.Instance.GetGuildMissionDialog();
+			missions.UserMissionRoot.GetComponentsInChildren<UserMissionPrefab>().Single().OnClick();
+			MissionDetailPopup detail = missions.missionDetailPopup;
+			Assert.Equal("Enhance equipment (1/1)", detail.MissionTitle.text);
+
+			// The only step is also the last; Next (left on at step one) keeps it shown.
+			detail.OnClickNextButton();
+			Assert.Equal("Enhance equipment (1/1)", detail.MissionTitle.text);
+		}
+
 		/// <summary>The member rows' names (the player's own is coloured).</summary>
 		private static string[] Names(GuildInfoDialog info)
 		{
