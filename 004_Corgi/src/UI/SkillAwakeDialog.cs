@@ -348,24 +348,23 @@ namespace Corgi.UI
 
 			IResourcesStack resStack = ResourcePool.instance.GetResourcesStack (CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD );
 			
-			if ( resStack == null )
+			GameObject effectGO = null;
+			if ( resStack != null )
 			{
-				yield break;
+				while ( ! resStack.IsDone )
+				{
+					yield return 0;
+				}
+				
+				effectGO = resStack.Alloc();
+				CorgiArtTools.SetLayer (effectGO, CorgiLayer.EffectLayer, true); 
+				
+				effectGO.transform.position = previewSkillbookSlot.transform.position;
+				effectGO.transform.localScale = Vector3.one * 0.4f;
+				
+				// The effect plays for 3 seconds before the result is shown.
+				yield return new WaitForSeconds (3);
 			}
-			
-			while ( ! resStack.IsDone )
-			{
-				yield return 0;
-			}
-			
-			GameObject effectGO = resStack.Alloc();
-			CorgiArtTools.SetLayer (effectGO, CorgiLayer.EffectLayer, true); 
-			
-			effectGO.transform.position = previewSkillbookSlot.transform.position;
-			effectGO.transform.localScale = Vector3.one * 0.4f;
-			
-			// The effect plays for 3 seconds before the result is shown.
-			yield return new WaitForSeconds (3);
 			
 			if( effectGO != null ) effectGO.SetActive(false);
 			if( resStack != null ) resStack.Release( effectGO );
