@@ -441,17 +441,17 @@ namespace Corgi.UI
             cachedResultSkillBook = resultSkillbook;
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_LEARN_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-            if(resStack == null)
+            GameObject effectGO = null;
+            if(resStack != null)
             {
-                yield break;
+                // ## set order
+                while(!resStack.IsDone)
+                {
+                    yield return 0;
+                }
+                effectGO = resStack.Alloc();
+                yield return new WaitForSeconds(4.2f);
             }
-            // ## set order
-            while(!resStack.IsDone)
-            {
-                yield return 0;
-            }
-            GameObject effectGO = resStack.Alloc();
-            yield return new WaitForSeconds(4.2f);
 
             HideResultPanel = true;
 
