@@ -301,25 +301,24 @@ namespace Corgi.UI
             MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup");
 
             IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-            if (resStack == null)
+            GameObject effectGO = null;
+            if (resStack != null)
             {
-                yield break;
+                while (!resStack.IsDone)
+                {
+                    yield return 0;
+                }
+
+                effectGO = resStack.Alloc();
+
+                // The effect is moved to the effect layer, placed over the source item slot and
+                // scaled to 0.4.
+                CorgiArtTools.SetLayer(effectGO, CorgiLayer.EffectLayer, true);
+                effectGO.transform.position = srcItem.transform.position;
+                effectGO.transform.localScale = Vector3.one * 0.4f;
+
+                yield return new WaitForSeconds(3.0f);
             }
-
-            while (!resStack.IsDone)
-            {
-                yield return 0;
-            }
-
-            GameObject effectGO = resStack.Alloc();
-
-            // The effect is moved to the effect layer, placed over the source item slot and scaled
-            // to 0.4.
-            CorgiArtTools.SetLayer(effectGO, CorgiLayer.EffectLayer, true);
-            effectGO.transform.position = srcItem.transform.position;
-            effectGO.transform.localScale = Vector3.one * 0.4f;
-
-            yield return new WaitForSeconds(3.0f);
 
             if (effectGO != null)
             {
