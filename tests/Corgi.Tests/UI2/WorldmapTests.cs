@@ -76,6 +76,50 @@ namespace Corgi.Tests.UI2
 		}
 
 		[Fact]
+		public void TheStaminaDialogsChargeAll_RefillsTheOtherHeroes_OnceItsOwnHeroIsFull()
+		{
+			RepoSpecForBoth();
+			string heroId = null, otherId = null;
+			GameServer.User me = SignIn("tired2", u =>
+			{
+				JsonObject hero = Server.AddCharacter(u, 1);
+				hero["lastStamina"] = 40;
+				heroId = (string)hero["characterId"];
+				JsonObject second = Server.AddCharacter(u, 2);
+				second["lastStamina"] = 40;
+				otherId = (string)second["characterId"];
+			});
+			MainScene();
+			GamePhaseManager phases = GamePhaseManager.Instance;
+			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickDungeonButton(13);
+			Flush();
+			SlotItemSubCharacter slot = Corgi.Tests.UI1.CombatTests.Heroes().First(s => s.CachedCharacter.Id == heroId);
+			CharacterItem other = Player.Instance.GetCharacter(otherId);
+
+			// The dialog opened for the first hero refills it alone (second row), and stays open.
+			slot.OnClickChargeStaminaButton();
+			UIStaminaUseDialog stamina = phases.GetStaminaUseDialog();
+			System.Func<UIStaminaSlot[]> rows = () => Object.FindObjectsOfType<UIStaminaSlot>().Where(r => r.name.EndsWith("(Clone)")).ToArray();
+			Assert.True(EngineLoop.RunUntil(() => stamina.IsOpen && rows().Length >= 3, 100));
+			rows()[1].UseStamina();
+			Dialog dialog = phases.GetDialogUI();
+			dialog.OnClickButton(0);
+			Flush();
+			dialog.OnClickButton(0);
+			Flush();
+			Assert.Equal(40, other.CurStamina);
+
+			// Its first row then refills every hero for instantAllStaminaGem gems, though its own
+			// hero is full now.
+			rows()[0].UseStamina();
+			Assert.Equal(string.Format(GameDataString.GetString("ConfirmTextChargeStaminaUseGem"), 30), dialog.Message);
+			dialog.OnClickButton(0);
+			Flush();
+			Assert.Equal(other.MaxStamina, Player.Instance.GetCharacter(otherId).CurStamina);
+			Assert.Equal(460, (int)me.Doc["gem"]);
+		}
+
+		[Fact]
 		public void Season1NormalMap_LoadsThroughThePool_AndAnExploringHeroFillsItsDungeonsGaugeAndFlag()
 		{
 			AllRepoSheets();
