@@ -178,7 +178,10 @@ namespace Corgi.UI
 			int num2 = (vipBonusInfo != null) ? vipBonusInfo.equipEnhanceCostDiscount : 0;
 			if (num2 > 0)
 			{
-				groupVipTag.SetActive(true);
+				if (groupVipTag != null)
+				{
+					groupVipTag.SetActive(true);
+				}
 				if (labelVipBonus != null && spriteVIPTag != null)
 				{
 					labelVipBonus.fontSize = 24;
