@@ -220,7 +220,10 @@ namespace Corgi.UI
 			var vipCostModifierValue = (vipBonus != null) ? vipBonus.equipEnhanceCostDiscount : 0;
 			if (vipCostModifierValue > 0)
 			{
-				groupVipTag.SetActive(true);
+				if (groupVipTag != null)
+				{
+					groupVipTag.SetActive(true);
+				}
 
 				if (labelVipBonus != null && spriteVIPTag != null)
 				{
