@@ -351,8 +351,10 @@ namespace Corgi.UI
 					SpecItemInfo itemInfo = CorgiStaticData.Instance.GetData("itemInfo", dropItem.ItemCode) as SpecItemInfo;
 					if (itemInfo != null)
 					{
+						int specStackCount = itemInfo.stackCount;
 						itemInfo.stackCount = dropItem.Stack;
 						slot.SetItem(itemInfo);
+						itemInfo.stackCount = specStackCount;
 						slot.Stack = dropItem.Stack;
 						slot.Emphasize(2.0f, 0.0f);
 						return true;
@@ -454,8 +456,10 @@ namespace Corgi.UI
 						slot = GetDropItemSlot(grid.gameObject, DropItemPrefab);
 						if (slot != null)
 						{
+							int specStackCount = itemInfo.stackCount;
 							itemInfo.stackCount = dropItem.Stack;
 							slot.SetItem(itemInfo);
+							itemInfo.stackCount = specStackCount;
 							slot.Stack = dropItem.Stack;
 						}
 					}
