@@ -171,13 +171,16 @@ namespace Corgi.UI
 			m_uiMaxLevel.text = CorgiString.Format("{0}{1}",MaxStr ,i_info.GetSkillMaxLevel( m_CurrentSkillGrade ) );
 			
 			// 스킬 설명 
-			m_uiDesc.text = sb.GetTooltipDesc();
+			if ( null != sb )
+				m_uiDesc.text = sb.GetTooltipDesc();
 			
 			// 쿨타임 
-			m_uiCooltime.text = sb.CoolTime.ToString();
+			if ( null != sb )
+				m_uiCooltime.text = sb.CoolTime.ToString();
 						
 			// 파워 소모 
-			m_uiCostPower.text = sb.PowerCost.ToString();
+			if ( null != sb )
+				m_uiCostPower.text = sb.PowerCost.ToString();
 			
 			// 액티브 낭비 여부 
 			m_uiActiveWaste.SetActive( !i_info.GetSkillActiveWaste(m_CurrentSkillGrade ) );
