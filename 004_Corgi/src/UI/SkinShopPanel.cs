@@ -598,8 +598,9 @@ namespace Corgi.UI
 			
 			PackageShopItemInfo bonusMark = new PackageShopItemInfo("bonusmark",-1,0);
 			
-			// The marker is inserted into the caller's list itself, right after the main item at
+			// The marker is inserted into a copy of the caller's list, right after the main item at
 			// index 0.
+			packageShopItemInfoList = new List<PackageShopItemInfo>(packageShopItemInfoList);
 			packageShopItemInfoList.Insert(1,bonusMark);
 			
 			int _arrangeSlotIndex = 0;
