@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J11: the achievement window from the navigation bar: claim a step's reward, wear a title.</summary>
+	/// <summary>The achievement window from the navigation bar: claim a step's reward, wear a title.</summary>
 	public class AchievementTests : Ui1Fixture
 	{
 		private static T[] Rows<T>() where T : Component

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J15: server-wide announcements polled from the server and scrolled in the host's system-message banner.</summary>
+	/// <summary>Server-wide announcements polled from the server and scrolled in the host's system-message banner.</summary>
 	public class BroadcastTests : Ui1Fixture
 	{
 		[Fact]

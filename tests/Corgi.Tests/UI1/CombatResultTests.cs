@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J7: the result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps, and leaving it.</summary>
+	/// <summary>The result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps, and leaving it.</summary>
 	public class CombatResultTests : Ui1Fixture
 	{
 		[Fact]

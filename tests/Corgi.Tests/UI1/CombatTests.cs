@@ -10,8 +10,8 @@ using Xunit;
 namespace Corgi.Tests.UI1
 {
 	/// <summary>
-	/// J6: a dungeon entered from the world map's party popup and fought on the host's combat
-	/// scene, from the loading door to the result and back; J19: the combat test tool of the
+	/// A dungeon entered from the world map's party popup and fought on the host's combat
+	/// scene, from the loading door to the result and back; the combat test tool of the
 	/// offline test dungeon, on the host's combat scene.
 	/// </summary>
 	public class CombatTests : Ui1Fixture

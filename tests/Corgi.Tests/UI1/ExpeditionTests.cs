@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J8: heroes sent on an expedition from the world map's party popup, finished early with gems, rewarded.</summary>
+	/// <summary>Heroes sent on an expedition from the world map's party popup, finished early with gems, rewarded.</summary>
 	public class ExpeditionTests : Corgi.Tests.Raids.RaidFixture
 	{
 		[Fact]

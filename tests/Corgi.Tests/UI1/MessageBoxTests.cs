@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J3: the message box of the host's main scene, as every screen opens it (GamePhaseManager.GetDialogUI).</summary>
+	/// <summary>The message box of the host's main scene, as every screen opens it (GamePhaseManager.GetDialogUI).</summary>
 	public class MessageBoxTests : Ui1Fixture
 	{
 		[Fact]

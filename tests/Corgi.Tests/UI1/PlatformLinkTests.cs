@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J17: the option screen's links: a page of the string table, and signing out of the platform account.</summary>
+	/// <summary>The option screen's links: a page of the string table, and signing out of the platform account.</summary>
 	public class PlatformLinkTests : Corgi.Tests.UI2.Ui2Fixture
 	{
 		[Fact]

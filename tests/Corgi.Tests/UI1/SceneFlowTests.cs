@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J1: the main scene's views, shown by the navigation bar (entering a combat: CombatTests).</summary>
+	/// <summary>The main scene's views, shown by the navigation bar (entering a combat: CombatTests).</summary>
 	public class SceneFlowTests : Ui1Fixture
 	{
 		[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J16: asking another player to be a friend, and a dungeon's comment board, in the host's main scene.</summary>
+	/// <summary>Asking another player to be a friend, and a dungeon's comment board, in the host's main scene.</summary>
 	public class SocialTests : Ui1Fixture
 	{
 		[Fact]

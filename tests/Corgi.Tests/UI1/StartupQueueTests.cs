@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI1
 {
-	/// <summary>J2 + J12: the navigation bar's start-up popup queue of the host's main scene, which opens the daily attendance.</summary>
+	/// <summary>The navigation bar's start-up popup queue of the host's main scene, which opens the daily attendance.</summary>
 	public class StartupQueueTests : Ui1Fixture
 	{
 		[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J5 the combat view: a monster place of the host's combat scene showing its unit's health, lowered by a hit after the hit's text.</summary>
+	/// <summary>The combat view: a monster place of the host's combat scene showing its unit's health, lowered by a hit after the hit's text.</summary>
 	[Collection("engine")]
 	public class CombatViewTests : Ui2Fixture
 	{

@@ -10,7 +10,7 @@ using Xunit;
 namespace Corgi.Tests.UI2
 {
 	/// <summary>
-	/// J29 the world map's special list: a periodic and a term event dungeon fought from their
+	/// The world map's special list: a periodic and a term event dungeon fought from their
 	/// slots to the result, and the side story fought with its preset heroes.
 	/// </summary>
 	[Collection("engine")]

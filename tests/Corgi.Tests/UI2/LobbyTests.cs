@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J2 the lobby's VIP panel: the status message and the VIP rank's entry reward.</summary>
+	/// <summary>The lobby's VIP panel: the status message and the VIP rank's entry reward.</summary>
 	[Collection("engine")]
 	public class LobbyTests : Ui2Fixture
 	{

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J1 logging in: a new player's Hive login, nickname, sign-up and sign-in, then the lobby.</summary>
+	/// <summary>Logging in: a new player's Hive login, nickname, sign-up and sign-in, then the lobby.</summary>
 	[Collection("engine")]
 	public class LoginTests : Ui2Fixture
 	{

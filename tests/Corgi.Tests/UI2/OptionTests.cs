@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J14 options and J15 the player's saved UI state.</summary>
+	/// <summary>Options and the player's saved UI state.</summary>
 	[Collection("engine")]
 	public class OptionTests : Ui2Fixture
 	{

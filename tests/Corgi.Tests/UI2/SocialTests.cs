@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J10 friends and mail: the social popup of the host's main scene, opened from the GNB mail button.</summary>
+	/// <summary>Friends and mail: the social popup of the host's main scene, opened from the GNB mail button.</summary>
 	[Collection("engine")]
 	public class SocialTests : Ui2Fixture
 	{

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J4 the periodic dungeons' timetable, opened from the world map's special dungeons' list.</summary>
+	/// <summary>The periodic dungeons' timetable, opened from the world map's special dungeons' list.</summary>
 	[Collection("engine")]
 	public class TimeTableTests : Ui2Fixture
 	{

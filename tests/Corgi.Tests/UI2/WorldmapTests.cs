@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Corgi.Tests.UI2
 {
-	/// <summary>J3 the world map: a dungeon button, the party popup, entering the dungeon, a hero's stamina refilled; season 1's exploration gauges.</summary>
+	/// <summary>The world map: a dungeon button, the party popup, entering the dungeon, a hero's stamina refilled; season 1's exploration gauges.</summary>
 	[Collection("engine")]
 	public class WorldmapTests : Ui2Fixture
 	{
