@@ -9,7 +9,7 @@ using Xunit;
 namespace Corgi.Tests.UI2
 {
 	/// <summary>The skin shop: a hero's skin chosen, bought for gold and worn.</summary>
-	public class ShopTests : Heroes.HeroesFixture
+	public class SkinShopTests : Heroes.HeroesFixture
 	{
 		[Fact]
 		public void ASkinChosenInTheSkinShop_IsBoughtForItsGold_AndWorn()

@@ -9,7 +9,7 @@ using Xunit;
 namespace Corgi.Tests.UI1
 {
 	/// <summary>The shop view: the gold draw for gems until the day's draws run out, gems for money (the store never pays), the equipment draw.</summary>
-	public class ShopTests : Heroes.HeroesFixture
+	public class ShopViewTests : Heroes.HeroesFixture
 	{
 		/// <summary>The shop view from the navigation bar, on the tab of the page.</summary>
 		private static T Shop<T>(System.Action<ShopTabPanel> tab) where T : ShopPage

@@ -8,7 +8,7 @@ using Xunit;
 namespace Corgi.Tests.UI1
 {
 	/// <summary>Asking another player to be a friend, and a dungeon's comment board, in the host's main scene.</summary>
-	public class SocialTests : Ui1Fixture
+	public class AddFriendAndCommentBoardTests : Ui1Fixture
 	{
 		[Fact]
 		public void AddFriend_RefusesAnEmptyNickname_SearchesTheNickname_ThenTheFoundPlayerIsAsked()
