@@ -27,7 +27,7 @@ namespace Corgi.Tests.Raids
 		/// <summary>The combat screen's frames (Ui1Fixture.Play), with room for a raid's longer fights.</summary>
 		protected static new bool Play(Func<bool> until, int maxFrames = 6000)
 		{
-			return Corgi.Tests.UI1.Ui1Fixture.Play(until, maxFrames);
+			return Corgi.Tests.Screens.Ui1Fixture.Play(until, maxFrames);
 		}
 
 		/// <summary>The player puts each of its heroes listed in the open party popup into the party.</summary>

@@ -11,7 +11,7 @@ namespace Corgi.Tests.Social
 	/// The social screens' tests: a fresh world first, then the engine, server and sign-in of the
 	/// screens' fixture (Ui1Fixture), and a way to play as another account of the same server.
 	/// </summary>
-	public abstract class SocialFixture : Corgi.Tests.UI1.Ui1Fixture
+	public abstract class SocialFixture : Corgi.Tests.Screens.Ui1Fixture
 	{
 		/// <summary>
 		/// Plays on as another account of the running server: the client signs in as it, and the

@@ -5,10 +5,10 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The option screen's links: a page of the string table, and signing out of the platform account.</summary>
-	public class PlatformLinkTests : Corgi.Tests.UI2.Ui2Fixture
+	public class PlatformLinkTests : Ui2Fixture
 	{
 		[Fact]
 		public void HelpOpensTheTablesUrl_AndAGuestSignedInToThePlatform_SignsOut_AndRestartsAtTheLauncher()

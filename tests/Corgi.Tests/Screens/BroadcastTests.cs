@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Server-wide announcements polled from the server and scrolled in the host's system-message banner.</summary>
 	public class BroadcastTests : Ui1Fixture

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Heroes sent on an expedition from the world map's party popup, finished early with gems, rewarded.</summary>
 	public class ExpeditionTests : Corgi.Tests.Raids.RaidFixture

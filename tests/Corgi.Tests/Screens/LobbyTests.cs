@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The lobby's VIP panel: the status message and the VIP rank's entry reward.</summary>
 	[Collection("engine")]

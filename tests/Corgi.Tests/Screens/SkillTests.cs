@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Skills: a hero's skill book fed with scrolls in the skill enhance dialog; scrolls combined from the bag.</summary>
 	public class SkillTests : Heroes.HeroesFixture

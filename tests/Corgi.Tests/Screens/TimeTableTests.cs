@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The periodic dungeons' timetable, opened from the world map's special dungeons' list.</summary>
 	[Collection("engine")]
@@ -60,7 +60,7 @@ namespace Corgi.Tests.UI2
 			SignIn("early bird");
 			Singleton<UserDataManager>.Instance.Init(null);
 			MainScene();
-			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickSpecialDungeonButton();
+			CombatTests.Worldmap().OnClickSpecialDungeonButton();
 			Flush();
 			GamePhaseManager.Instance.GetSceneManager<NewWorldmapSceneManager>().dugeonListPanel.OnClickGuerillaTimeTableButton();
 			TimeTableDialog dialog = GamePhaseManager.Instance.GetTimeTablePopup();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps, and leaving it.</summary>
 	public class CombatResultTests : Ui1Fixture

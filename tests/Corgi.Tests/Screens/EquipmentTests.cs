@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Equipment: a sword worn by a hero and taken off; a season-1 equipment enhanced with a spare copy of itself.</summary>
 	public class EquipmentTests : Heroes.HeroesFixture

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The bag of the heroes view: items chosen and sold for their table price; the bag expanded for gems.</summary>
 	public class InventoryTests : Heroes.HeroesFixture

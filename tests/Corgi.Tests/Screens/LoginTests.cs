@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Logging in: a new player's Hive login, nickname, sign-up and sign-in, then the lobby.</summary>
 	[Collection("engine")]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Asking another player to be a friend, and a dungeon's comment board, in the host's main scene.</summary>
 	public class AddFriendAndCommentBoardTests : Ui1Fixture

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The combat view: a monster place of the host's combat scene showing its unit's health, lowered by a hit after the hit's text.</summary>
 	[Collection("engine")]

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The shop view: the gold draw for gems until the day's draws run out, gems for money (the store never pays), the equipment draw.</summary>
 	public class ShopViewTests : Heroes.HeroesFixture

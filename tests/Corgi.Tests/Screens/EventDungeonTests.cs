@@ -1,13 +1,12 @@
 using System.Linq;
 using Corgi.GameLogic;
 using Corgi.Spec;
-using Corgi.Tests.UI1;
 using Corgi.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>
 	/// The world map's special list: a periodic and a term event dungeon fought from their

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The world map: a dungeon button, the party popup, entering the dungeon, a hero's stamina refilled; season 1's exploration gauges.</summary>
 	[Collection("engine")]
@@ -21,11 +21,11 @@ namespace Corgi.Tests.UI2
 			GamePhaseManager phases = GamePhaseManager.Instance;
 
 			// The dungeon button asks for the partners, then opens the party popup with the heroes.
-			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickDungeonButton(11);
+			CombatTests.Worldmap().OnClickDungeonButton(11);
 			Flush();
 			NewPartySelectPopup popup = phases.GetPartySelectDialog();
 			Assert.True(popup.IsOpen);
-			SlotItemSubCharacter hero = Corgi.Tests.UI1.CombatTests.Heroes()[0];
+			SlotItemSubCharacter hero = CombatTests.Heroes()[0];
 			hero.OnClickAddPartyButton();
 			Assert.Equal(hero.CachedCharacter.Id, popup.GetPartyMemeberList()[0]);
 
@@ -49,9 +49,9 @@ namespace Corgi.Tests.UI2
 			GameServer.User me = SignIn("tired", u => Server.AddCharacter(u, 1)["lastStamina"] = 40);
 			MainScene();
 			GamePhaseManager phases = GamePhaseManager.Instance;
-			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickDungeonButton(13);
+			CombatTests.Worldmap().OnClickDungeonButton(13);
 			Flush();
-			SlotItemSubCharacter slot = Corgi.Tests.UI1.CombatTests.Heroes().Single(s => s.CachedCharacter.CurStamina == 40);
+			SlotItemSubCharacter slot = CombatTests.Heroes().Single(s => s.CachedCharacter.CurStamina == 40);
 			string heroId = slot.CachedCharacter.Id;
 
 			// The slot's charge button opens the stamina dialog; its second row refills this hero
@@ -91,9 +91,9 @@ namespace Corgi.Tests.UI2
 			});
 			MainScene();
 			GamePhaseManager phases = GamePhaseManager.Instance;
-			Corgi.Tests.UI1.CombatTests.Worldmap().OnClickDungeonButton(13);
+			CombatTests.Worldmap().OnClickDungeonButton(13);
 			Flush();
-			SlotItemSubCharacter slot = Corgi.Tests.UI1.CombatTests.Heroes().First(s => s.CachedCharacter.Id == heroId);
+			SlotItemSubCharacter slot = CombatTests.Heroes().First(s => s.CachedCharacter.Id == heroId);
 			CharacterItem other = Player.Instance.GetCharacter(otherId);
 
 			// The dialog opened for the first hero refills it alone (second row), and stays open.
@@ -164,7 +164,7 @@ namespace Corgi.Tests.UI2
 			});
 			UnityEngine.SceneManagement.SceneManager.LoadScene("worldmap_art", UnityEngine.SceneManagement.LoadSceneMode.Additive);
 
-			Corgi.Tests.UI1.CombatTests.Worldmap();
+			CombatTests.Worldmap();
 			Assert.True(EngineLoop.RunUntil(() => WorldmapBuilder.IsInit && marker.dungeonGroupCode == 101, 300));
 			EngineLoop.RunFrames(2);
 

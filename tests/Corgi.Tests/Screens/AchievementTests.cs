@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The achievement window from the navigation bar: claim a step's reward, wear a title.</summary>
 	public class AchievementTests : Ui1Fixture

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The world map's heroic side and season 2 on the host's world map view: the portals, a season 2 group's dungeons, expedition and tier dungeons.</summary>
 	[Collection("engine")]

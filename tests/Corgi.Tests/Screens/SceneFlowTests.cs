@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The main scene's views, shown by the navigation bar (entering a combat: CombatTests).</summary>
 	public class SceneFlowTests : Ui1Fixture

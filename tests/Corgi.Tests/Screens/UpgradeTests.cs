@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>A relic's level raised from the hero's relic slot: the class's relics, the relic's tooltip, its enhance dialog.</summary>
 	public class UpgradeTests : Heroes.HeroesFixture

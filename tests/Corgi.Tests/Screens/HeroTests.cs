@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Heroes: a hero's info, a hero bought in the skin shop, a hero made flagship, from the heroes view.</summary>
 	public class HeroTests : Heroes.HeroesFixture

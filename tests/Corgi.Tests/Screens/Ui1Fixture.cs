@@ -7,7 +7,7 @@ using Corgi.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>
 	/// A fresh engine and a fresh screen registry for each test; the screens a test needs are made

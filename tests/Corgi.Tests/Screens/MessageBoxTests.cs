@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The message box of the host's main scene, as every screen opens it (GamePhaseManager.GetDialogUI).</summary>
 	public class MessageBoxTests : Ui1Fixture

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>Friends and mail: the social popup of the host's main scene, opened from the GNB mail button.</summary>
 	[Collection("engine")]

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>
 	/// A dungeon entered from the world map's party popup and fought on the host's combat

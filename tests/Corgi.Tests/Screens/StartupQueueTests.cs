@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI1
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The navigation bar's start-up popup queue of the host's main scene, which opens the daily attendance.</summary>
 	public class StartupQueueTests : Ui1Fixture

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>The skin shop: a hero's skin chosen, bought for gold and worn.</summary>
 	public class SkinShopTests : Heroes.HeroesFixture

@@ -6,13 +6,13 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-namespace Corgi.Tests.UI2
+namespace Corgi.Tests.Screens
 {
 	/// <summary>
 	/// The screens-I-Z tests: the fresh engine, server and sign-in of Ui1Fixture, and what these
 	/// screens need besides.
 	/// </summary>
-	public abstract class Ui2Fixture : Corgi.Tests.UI1.Ui1Fixture
+	public abstract class Ui2Fixture : Ui1Fixture
 	{
 		/// <summary>The stand-in server with no account yet, and the client pointed at it.</summary>
 		protected void StartServer()
