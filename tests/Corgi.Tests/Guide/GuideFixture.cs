@@ -11,7 +11,7 @@ namespace Corgi.Tests.Guide
 	/// button) on the repository's data set, for a player signed in on the stand-in
 	/// server.
 	/// </summary>
-	public abstract class GuideFixture : Corgi.Tests.Screens.Ui1Fixture
+	public abstract class GuideFixture : Corgi.Tests.Screens.ScreenFixture
 	{
 		protected GameObject MainMenu, WorldmapButton;
 

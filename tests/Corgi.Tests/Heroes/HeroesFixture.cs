@@ -8,7 +8,7 @@ using Xunit;
 namespace Corgi.Tests.Heroes
 {
 	/// <summary>
-	/// The heroes, equipment, shop, guild store and ranking screens' tests: the screens' fixture (Ui1Fixture, through
+	/// The heroes, equipment, shop, guild store and ranking screens' tests: the screens' fixture (ScreenFixture, through
 	/// SocialFixture's guild and text helpers), a new account in the host's main scene, and the taps these screens take.
 	/// </summary>
 	public abstract class HeroesFixture : Corgi.Tests.Social.SocialFixture

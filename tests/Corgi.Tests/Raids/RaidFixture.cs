@@ -24,10 +24,10 @@ namespace Corgi.Tests.Raids
 			return GamePhaseManager.Instance.GetSceneManager<NewWorldmapSceneManager>();
 		}
 
-		/// <summary>The combat screen's frames (Ui1Fixture.Play), with room for a raid's longer fights.</summary>
+		/// <summary>The combat screen's frames (ScreenFixture.Play), with room for a raid's longer fights.</summary>
 		protected static new bool Play(Func<bool> until, int maxFrames = 6000)
 		{
-			return Corgi.Tests.Screens.Ui1Fixture.Play(until, maxFrames);
+			return Corgi.Tests.Screens.ScreenFixture.Play(until, maxFrames);
 		}
 
 		/// <summary>The player puts each of its heroes listed in the open party popup into the party.</summary>

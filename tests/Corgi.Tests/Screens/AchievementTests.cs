@@ -9,7 +9,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>The achievement window from the navigation bar: claim a step's reward, wear a title.</summary>
-	public class AchievementTests : Ui1Fixture
+	public class AchievementTests : ScreenFixture
 	{
 		private static T[] Rows<T>() where T : Component
 		{

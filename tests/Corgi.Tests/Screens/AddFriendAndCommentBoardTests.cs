@@ -8,7 +8,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>Asking another player to be a friend, and a dungeon's comment board, in the host's main scene.</summary>
-	public class AddFriendAndCommentBoardTests : Ui1Fixture
+	public class AddFriendAndCommentBoardTests : ScreenFixture
 	{
 		[Fact]
 		public void AddFriend_RefusesAnEmptyNickname_SearchesTheNickname_ThenTheFoundPlayerIsAsked()

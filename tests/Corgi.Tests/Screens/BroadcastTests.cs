@@ -8,7 +8,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>Server-wide announcements polled from the server and scrolled in the host's system-message banner.</summary>
-	public class BroadcastTests : Ui1Fixture
+	public class BroadcastTests : ScreenFixture
 	{
 		[Fact]
 		public void AnAnnouncementOnTheServer_IsShownInTheBanner_OutsideTheMainMenu_AndAFirstClearIsWorded()

@@ -7,7 +7,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>The result of a lost dungeon on the host's combat scene, with the drop list the combat screen keeps, and leaving it.</summary>
-	public class CombatResultTests : Ui1Fixture
+	public class CombatResultTests : ScreenFixture
 	{
 		[Fact]
 		public void ADungeonLostAgainstAStrongMonster_ShowsTheDefeatAndTheStageReached_AndOpensTheDropPanelAfterAMoment()

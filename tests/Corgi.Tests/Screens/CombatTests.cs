@@ -14,7 +14,7 @@ namespace Corgi.Tests.Screens
 	/// scene, from the loading door to the result and back; the combat test tool of the
 	/// offline test dungeon, on the host's combat scene.
 	/// </summary>
-	public class CombatTests : Ui1Fixture
+	public class CombatTests : ScreenFixture
 	{
 		/// <summary>What CorgiInitObject does for GamePhaseManager each frame (the raid tests' scenes use it).</summary>
 		public class PhaseDriver : MonoBehaviour

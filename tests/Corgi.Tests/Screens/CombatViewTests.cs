@@ -9,7 +9,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>The combat view: a monster place of the host's combat scene showing its unit's health, lowered by a hit after the hit's text.</summary>
 	[Collection("engine")]
-	public class CombatViewTests : Ui2Fixture
+	public class CombatViewTests : ServerScreenFixture
 	{
 		[Fact]
 		public void MonsterPlace_ShowsItsUnitsHealth_AndAHitLowersItAfterTheHitsText()

@@ -13,7 +13,7 @@ namespace Corgi.Tests.Screens
 	/// slots to the result, and the side story fought with its preset heroes.
 	/// </summary>
 	[Collection("engine")]
-	public class EventDungeonTests : Ui2Fixture
+	public class EventDungeonTests : ServerScreenFixture
 	{
 		/// <summary>The shown slots of the world map's dungeon list (the special list, a group's dungeons), in the order they were made.</summary>
 		private static SlotItemDungeon[] Slots()

@@ -9,7 +9,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>Friends and mail: the social popup of the host's main scene, opened from the GNB mail button.</summary>
 	[Collection("engine")]
-	public class FriendsAndMailTests : Ui2Fixture
+	public class FriendsAndMailTests : ServerScreenFixture
 	{
 		/// <summary>The host's main scene, and the social popup opened as the mail button opens it.</summary>
 		private SocialPopupManager OpenSocial()

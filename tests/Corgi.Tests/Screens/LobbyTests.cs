@@ -9,7 +9,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>The lobby's VIP panel: the status message and the VIP rank's entry reward.</summary>
 	[Collection("engine")]
-	public class LobbyTests : Ui2Fixture
+	public class LobbyTests : ServerScreenFixture
 	{
 		[Fact]
 		public void StatusMessage_IsSavedOnTheServer_AndVipEntryReward_ComesByMailOnce()

@@ -9,7 +9,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>Logging in: a new player's Hive login, nickname, sign-up and sign-in, then the lobby.</summary>
 	[Collection("engine")]
-	public class LoginTests : Ui2Fixture
+	public class LoginTests : ServerScreenFixture
 	{
 		[Fact]
 		public void NewPlayer_ChoosesANickname_IsSignedUpAndIn_AndTheMainSceneOpens()

@@ -7,7 +7,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>The message box of the host's main scene, as every screen opens it (GamePhaseManager.GetDialogUI).</summary>
-	public class MessageBoxTests : Ui1Fixture
+	public class MessageBoxTests : ScreenFixture
 	{
 		[Fact]
 		public void Dialog_TheButtonPressed_ReachesTheHandler_AndTheBoxCloses()

@@ -12,7 +12,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>Options and the player's saved UI state.</summary>
 	[Collection("engine")]
-	public class OptionTests : Ui2Fixture
+	public class OptionTests : ServerScreenFixture
 	{
 		[Fact]
 		public void Options_SetInTheDialog_AreWrittenToTheFile_AndSentToTheServerWithTheUserData()

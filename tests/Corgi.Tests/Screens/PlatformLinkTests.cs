@@ -8,7 +8,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>The option screen's links: a page of the string table, and signing out of the platform account.</summary>
-	public class PlatformLinkTests : Ui2Fixture
+	public class PlatformLinkTests : ServerScreenFixture
 	{
 		[Fact]
 		public void HelpOpensTheTablesUrl_AndAGuestSignedInToThePlatform_SignsOut_AndRestartsAtTheLauncher()

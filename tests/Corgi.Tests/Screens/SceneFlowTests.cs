@@ -6,7 +6,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>The main scene's views, shown by the navigation bar (entering a combat: CombatTests).</summary>
-	public class SceneFlowTests : Ui1Fixture
+	public class SceneFlowTests : ScreenFixture
 	{
 		[Fact]
 		public void NavigationBar_ShowsTheViewsOfTheMainScene_TheWorldmapBehindTheDoor()

@@ -7,7 +7,7 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>The navigation bar's start-up popup queue of the host's main scene, which opens the daily attendance.</summary>
-	public class StartupQueueTests : Ui1Fixture
+	public class StartupQueueTests : ScreenFixture
 	{
 		[Fact]
 		public void MainMenuQueue_OpensTheAttendanceTheServerPaid_AndStopsWhenAsked()

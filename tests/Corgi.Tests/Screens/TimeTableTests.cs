@@ -12,7 +12,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>The periodic dungeons' timetable, opened from the world map's special dungeons' list.</summary>
 	[Collection("engine")]
-	public class TimeTableTests : Ui2Fixture
+	public class TimeTableTests : ServerScreenFixture
 	{
 		[Fact]
 		public void TimeTable_ListsTheServersPeriodicDungeons_AndKeepsAPinnedOne()

@@ -10,7 +10,7 @@ namespace Corgi.Tests.Screens
 {
 	/// <summary>The world map: a dungeon button, the party popup, entering the dungeon, a hero's stamina refilled; season 1's exploration gauges.</summary>
 	[Collection("engine")]
-	public class WorldmapTests : Ui2Fixture
+	public class WorldmapTests : ServerScreenFixture
 	{
 		[Fact]
 		public void TestDungeon_IsEnteredFromThePartyPopup_WithoutAServerRequest_AndAWinGoesStraightBack()

@@ -9,9 +9,9 @@ namespace Corgi.Tests.Social
 {
 	/// <summary>
 	/// The social screens' tests: a fresh world first, then the engine, server and sign-in of the
-	/// screens' fixture (Ui1Fixture), and a way to play as another account of the same server.
+	/// screens' fixture (ScreenFixture), and a way to play as another account of the same server.
 	/// </summary>
-	public abstract class SocialFixture : Corgi.Tests.Screens.Ui1Fixture
+	public abstract class SocialFixture : Corgi.Tests.Screens.ScreenFixture
 	{
 		/// <summary>
 		/// Plays on as another account of the running server: the client signs in as it, and the

@@ -9,10 +9,10 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>
-	/// The screens-I-Z tests: the fresh engine, server and sign-in of Ui1Fixture, and what these
+	/// The screens-I-Z tests: the fresh engine, server and sign-in of ScreenFixture, and what these
 	/// screens need besides.
 	/// </summary>
-	public abstract class Ui2Fixture : Ui1Fixture
+	public abstract class ServerScreenFixture : ScreenFixture
 	{
 		/// <summary>The stand-in server with no account yet, and the client pointed at it.</summary>
 		protected void StartServer()

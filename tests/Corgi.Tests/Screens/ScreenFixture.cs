@@ -13,18 +13,18 @@ namespace Corgi.Tests.Screens
 	/// A fresh engine and a fresh screen registry for each test; the screens a test needs are made
 	/// as a scene would hold them (placeholders: their inspector references get blank objects).
 	/// </summary>
-	public abstract class Ui1Fixture : IDisposable
+	public abstract class ScreenFixture : IDisposable
 	{
 		protected GameServer.Server Server;
 		/// <summary>The design tables of this test: what the server reads and the client loads.</summary>
 		protected readonly string DataDir;
 
-		protected Ui1Fixture()
+		protected ScreenFixture()
 		{
 			// The previous engine ends as when a player quits: its objects' OnDestroy unhook what
 			// they hung on static events (the network cover on CorgiRequest's notices...).
 			EngineLoop.Quit();
-			TestWorld.Fresh("ui1");
+			TestWorld.Fresh("screens");
 			// The options load first, as the game's start has them: the text language is this machine's.
 			OptionManager.Instance.Load();
 			DataDir = Path.Combine(EngineLoop.RunDirectory, "spec");
@@ -75,8 +75,8 @@ namespace Corgi.Tests.Screens
 		protected static void Scene(Action build)
 		{
 			// The sound manager stays from the game's first scene on.
-			EngineLoop.RegisterScene("ui1_test", () => { new GameObject("SoundManager", typeof(SoundManager)); build(); });
-			EngineLoop.LoadFirstScene("ui1_test");
+			EngineLoop.RegisterScene("screens_test", () => { new GameObject("SoundManager", typeof(SoundManager)); build(); });
+			EngineLoop.LoadFirstScene("screens_test");
 		}
 
 		/// <summary>
