@@ -9,8 +9,8 @@ using Xunit;
 namespace Corgi.Tests.Screens
 {
 	/// <summary>
-	/// The screens-I-Z tests: the fresh engine, server and sign-in of ScreenFixture, and what these
-	/// screens need besides.
+	/// The fresh engine, server and sign-in of ScreenFixture, and what some screens need besides:
+	/// the stand-in server on its own, its connect list, every table of the data set.
 	/// </summary>
 	public abstract class ServerScreenFixture : ScreenFixture
 	{

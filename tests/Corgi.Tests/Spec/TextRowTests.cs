@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Corgi.Tests.Spec
 {
-	/// <summary>The data set's English texts that the jobs' boxes and labels read, each in the table its screen reads it from.</summary>
+	/// <summary>The data set's English texts that the screens' boxes and labels read, each in the table its screen reads it from.</summary>
 	public class TextRowTests
 	{
 		public TextRowTests()
