@@ -1,7 +1,7 @@
 // Stand-in for the game's server: a hero's stat enhanced and its grade raised, an equipment smelted,
 // the guild store (the guild's and the member's purchases) and the members' personal guild missions,
 // and the rankings of the weeks, the abyss and the tier dungeon groups. The heroes, items, guilds and
-// dungeon records are the ones EndpointsUi1.cs / EndpointsUi2.cs / EndpointsSocial.cs keep; each
+// dungeon records are the ones EndpointsSquad.cs / EndpointsStash.cs / EndpointsSocial.cs keep; each
 // answer is derived from them and from the design tables of the data set (characterInfo, skillInfo,
 // configInfo, configCharacterEnhance, equipInfo, equipGradeInfo, smeltInfo, smeltStatInfo,
 // vipBonusInfo, guildShop, guildBenefit, guildEXP, guildContribution, guildPersonalMissionInfo,
@@ -505,7 +505,7 @@ namespace GameServer
 				.Select(u => new KeyValuePair<User, long>(u, codes.Count(u.DungeonTurns.ContainsKey))).ToList();
 		}
 
-		/// <summary>The abyss's ranking: the highest floor each player cleared (EndpointsUi2.cs's User.Abyss), highest first.</summary>
+		/// <summary>The abyss's ranking: the highest floor each player cleared (EndpointsStash.cs's User.Abyss), highest first.</summary>
 		private List<KeyValuePair<User, long>> AbyssRanking()
 		{
 			return State.Users.Values.Where(u => IntOf(u.Abyss, "highestClearFloor") > 0).OrderByDescending(u => IntOf(u.Abyss, "highestClearFloor")).ThenBy(u => u.UserId, StringComparer.Ordinal)

@@ -7,7 +7,7 @@
 // mail; guild raids: guild exp and ranking points). And the end of an abyss run (abyss/done): the
 // floors cleared, their rewards (abyssRewardSetInfo) and the account's abyss record. The boss and
 // guild raids are the ones EndpointsSocial.cs keeps (State.BossRaids, State.GuildRaids); the
-// abyss record is EndpointsUi2.cs's (User.Abyss).
+// abyss record is EndpointsStash.cs's (User.Abyss).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: guild management beyond founding and joining (exile, ranks,
 // notices, invitations, search, ranking), guild raids, boss raids and the raid list, and the
-// dungeon rankings. The guilds are the ones EndpointsUi1.cs keeps (State.Guilds, User.GuildId);
+// dungeon rankings. The guilds are the ones EndpointsSquad.cs keeps (State.Guilds, User.GuildId);
 // each answer is derived from them, the raids and records kept here, and the design tables of the
 // data set (guildEXP, guildRaidDungeon, guildRaidStageInfo, bossRaidDungeonInfo, bossRaidStageInfo,
 // shopBossRaidInfo, vipBonusInfo, dungeonInfo, unitInfo). Guild events go into the guild's chat.

@@ -2,7 +2,7 @@
 // lobby's status message and VIP reward, the inventory's selling, locking and fusing, equipping,
 // unbinding, jewels, soul stones, relics, skill books, stamina by FP or potion, the hero, skin,
 // token and package shops, the abyss entry and the periodic dungeons' schedule. Each answer is
-// derived from the account's state (User.Doc, the heroes and items of EndpointsUi1.cs, the mails,
+// derived from the account's state (User.Doc, the heroes and items of EndpointsSquad.cs, the mails,
 // relics, skill books here) and from the design tables of the data set.
 using System;
 using System.Collections.Generic;
@@ -253,7 +253,7 @@ namespace GameServer
 			result["itemChanges"] = ItemChanges(add: addItems);
 		}
 
-		// ---- friends (the lists are EndpointsUi1.cs's FriendIds / FriendRequestedIds) --------
+		// ---- friends (the lists are EndpointsSquad.cs's FriendIds / FriendRequestedIds) --------
 
 		private void AddUi2FriendRoutes()
 		{
@@ -964,7 +964,7 @@ namespace GameServer
 			});
 		}
 
-		// ---- stamina by FP or potion (the gem ones are EndpointsUi1.cs's) ------------------------
+		// ---- stamina by FP or potion (the gem ones are EndpointsSquad.cs's) ------------------------
 
 		private void AddUi2StaminaRoutes()
 		{
