@@ -60,7 +60,7 @@ namespace GameServer
 		private readonly Dictionary<string, JsonArray> m_sheets = new Dictionary<string, JsonArray>();
 		private readonly Random m_random = new Random();
 
-		private void RegisterUi1Endpoints()
+		private void RegisterSquadEndpoints()
 		{
 			SigninResult += (user, result) =>
 			{

@@ -37,7 +37,7 @@ namespace GameServer
 
 	public partial class Server
 	{
-		private void RegisterUi2Endpoints()
+		private void RegisterStashEndpoints()
 		{
 			AddUi2MailRoutes();
 			AddUi2FriendRoutes();
