@@ -39,17 +39,17 @@ namespace GameServer
 	{
 		private void RegisterStashEndpoints()
 		{
-			AddUi2MailRoutes();
-			AddUi2FriendRoutes();
-			AddUi2LobbyRoutes();
-			AddUi2InventoryRoutes();
-			AddUi2UpgradeRoutes();
-			AddUi2SkillRoutes();
-			AddUi2ShopRoutes();
-			AddUi2StaminaRoutes();
-			AddUi2EquipRoutes();
-			AddUi2AbyssRoutes();
-			AddUi2JewelRoutes();
+			AddMailRoutes();
+			AddFriendRoutes();
+			AddLobbyRoutes();
+			AddInventoryRoutes();
+			AddRelicAndSoulStoneRoutes();
+			AddHeroEquipAndSkillRoutes();
+			AddHeroSkinTokenShopRoutes();
+			AddStaminaRoutes();
+			AddUnbindRoutes();
+			AddAbyssRoutes();
+			AddJewelRoutes();
 			SigninResult += (user, result) =>
 			{
 				result["relics"] = user.Relics.DeepClone();
@@ -129,7 +129,7 @@ namespace GameServer
 			return SendMail(to, mail);
 		}
 
-		private void AddUi2MailRoutes()
+		private void AddMailRoutes()
 		{
 			// The operators' console: a mail from the system to the account of that nickname, with
 			// its attachment (attachType gold / gem / fp or an item type, attachValue).
@@ -255,7 +255,7 @@ namespace GameServer
 
 		// ---- friends (the lists are EndpointsSquad.cs's FriendIds / FriendRequestedIds) --------
 
-		private void AddUi2FriendRoutes()
+		private void AddFriendRoutes()
 		{
 			Game("friend/accept", call =>
 			{
@@ -322,7 +322,7 @@ namespace GameServer
 
 		// ---- lobby: status message, VIP entry reward -------------------------------------------
 
-		private void AddUi2LobbyRoutes()
+		private void AddLobbyRoutes()
 		{
 			// The client sends the text in base64 (its transport form) and reads it back plain.
 			Game("user/changeStatusMsg", call =>
@@ -362,7 +362,7 @@ namespace GameServer
 
 		// ---- inventory: sell, lock ---------------------------------------------------------------
 
-		private void AddUi2InventoryRoutes()
+		private void AddInventoryRoutes()
 		{
 			// Sells the items (each {itemId, itemType}) for their table sellingPrice (times the
 			// stack for stacked items); a worn or locked item refuses the whole sale.
@@ -519,7 +519,7 @@ namespace GameServer
 			return relic;
 		}
 
-		private void AddUi2UpgradeRoutes()
+		private void AddRelicAndSoulStoneRoutes()
 		{
 			// One level up: relicEnhanceInfo's row of the relic's level gives the copies (column of
 			// the relic's grade) and gold (<grade>Gold) it takes; copies held are used first, the
@@ -676,7 +676,7 @@ namespace GameServer
 
 		// ---- heroes' equipment and skill books -------------------------------------------------
 
-		private void AddUi2SkillRoutes()
+		private void AddHeroEquipAndSkillRoutes()
 		{
 			// equipEdit {weapon: itemId | null, armor: ...}: what each slot of the hero holds.
 			Game("character/equip", call => EditSlots(call, "equipEdit", id => FindItem(call.User, id)));
@@ -866,7 +866,7 @@ namespace GameServer
 
 		// ---- shop: heroes, skins, token equipment, nickname ----------------------------------------
 
-		private void AddUi2ShopRoutes()
+		private void AddHeroSkinTokenShopRoutes()
 		{
 			// A hero not yet owned, at the price shopCharacterPriceInfo gives for the number of heroes
 			// owned (gem price, else gold price).
@@ -966,7 +966,7 @@ namespace GameServer
 
 		// ---- stamina by FP or potion (the gem ones are EndpointsSquad.cs's) ------------------------
 
-		private void AddUi2StaminaRoutes()
+		private void AddStaminaRoutes()
 		{
 			// A hero's stamina filled for the FP price of the account's VIP rank
 			// (vipBonusInfo.freeStaminaRecoverPrice), freeStaminaRecoverCount times a day.
@@ -1016,7 +1016,7 @@ namespace GameServer
 
 		// ---- equipment: unbinding ----------------------------------------------------------------
 
-		private void AddUi2EquipRoutes()
+		private void AddUnbindRoutes()
 		{
 			// Frees a bound item (bindState 1) not worn by a hero, for the gem cost of its grade
 			// (the equipGradeInfo row whose code is the grade: clearBindType "gem", clearBindCost).
@@ -1038,7 +1038,7 @@ namespace GameServer
 
 		// ---- the abyss ---------------------------------------------------------------------------
 
-		private void AddUi2AbyssRoutes()
+		private void AddAbyssRoutes()
 		{
 			// Entering with heroes of the account: a new run id, the party, and the account's abyss
 			// record (its checkpoint floor is where the run starts).
@@ -1062,7 +1062,7 @@ namespace GameServer
 
 		// ---- jewels (luxury items) in equipment, and their combining ------------------------------
 
-		private void AddUi2JewelRoutes()
+		private void AddJewelRoutes()
 		{
 			// A jewel of the bag set into an equipment item (its jewelCode), for the fusion gold of
 			// the jewel's type and grade (luxuryAdvanceInfo luxuryFusionGold); a jewel already in it
