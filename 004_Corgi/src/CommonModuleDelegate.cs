@@ -401,7 +401,7 @@ public static class CommonModuleDelegate
         VelraRia.Parameter arg = new VelraRia.Parameter();
         if (vid.Length > 0) arg["vid"] = vid;
         VelraRia.Error error;
-        rq = new VelraRia.CompletionHandler((VelraRia.Parameter resultArg, VelraRia.Error resultError) =>
+        userInfoHandler = new VelraRia.CompletionHandler((VelraRia.Parameter resultArg, VelraRia.Error resultError) =>
         {
             if (null == resultError)
             {
@@ -418,7 +418,7 @@ public static class CommonModuleDelegate
             }
             return ;
         });
-        if (false == VelraRia.Sns.User(arg, out error, rq))
+        if (false == VelraRia.Sns.User(arg, out error, userInfoHandler))
         {
             Log(error);
         }
@@ -434,7 +434,7 @@ public static class CommonModuleDelegate
         return false;
     }
 
-    private static VelraRia.CompletionHandler rq;
+    private static VelraRia.CompletionHandler userInfoHandler;
     private static void ResultDelegate(VelraRia.Api api, VelraRia.Parameter arg, VelraRia.Error error)
     {
         Log("api => " + api.ToString());
