@@ -771,7 +771,7 @@ public static class CommonModuleDelegate
         }
     }
 
-    private static void rr(VelraRia.Parameter resultArg, VelraRia.Error resultError)
+    private static void OnHiveUserInfo(VelraRia.Parameter resultArg, VelraRia.Error resultError)
     {
         if (null == resultError)
         {
