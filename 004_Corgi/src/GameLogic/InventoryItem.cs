@@ -18,7 +18,7 @@ namespace Corgi.GameLogic
         /// Stays at one when the server record has no "stack".
         /// </summary>
         protected int                   _curStack = 1;
-        protected long                  su;
+        protected long                  _ctTicks;
 
         public InventoryItem()
         {
@@ -70,7 +70,7 @@ namespace Corgi.GameLogic
         /// </summary>
         public long Ct
         {
-            get { return su; }
+            get { return _ctTicks; }
         }
 
         public virtual string Name
@@ -148,7 +148,7 @@ namespace Corgi.GameLogic
             {
                 string ct = CorgiJson.ParseString(json, "ct");
                 // DateTime.Parse throws on text it cannot read.
-                su = DateTime.Parse(ct).Ticks;
+                _ctTicks = DateTime.Parse(ct).Ticks;
             }
 
             // Items built from a server record never start as new; callers set IsNew afterwards.
