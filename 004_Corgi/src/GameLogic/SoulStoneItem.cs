@@ -172,9 +172,9 @@ namespace Corgi.GameLogic
             // A list that is null or not exactly three long leaves its placeholder in the text.
             if (specLangSkill.p0 != null && specLangSkill.p0.Count == 3)
             {
-                int taipP0 = (int)(specLangSkill.p0[0] + specLangSkill.p0[1] * level);
+                int p0 = (int)(specLangSkill.p0[0] + specLangSkill.p0[1] * level);
 
-                sb.Append(taipP0);
+                sb.Append(p0);
                 if (specLangSkill.p0[2] > 0)
                 {
                     sb.Append(" (+");
@@ -194,9 +194,9 @@ namespace Corgi.GameLogic
 
             if (specLangSkill.p1 != null && specLangSkill.p1.Count == 3)
             {
-                int taip1 = (int)(specLangSkill.p1[0] + specLangSkill.p1[1] * level);
+                int p1 = (int)(specLangSkill.p1[0] + specLangSkill.p1[1] * level);
                 sb = new StringBuilder(50);
-                sb.Append(taip1);
+                sb.Append(p1);
                 if (specLangSkill.p1[2] > 0)
                 {
                     sb.Append(" (+");
