@@ -70,8 +70,8 @@ namespace Corgi.GameLogic
 			{
 				CharacterItem charItem = null;
 				CharacterTest testCharacter = null;
-				// A null id still adds a null slot to _charList, which keeps each character at the
-				// same position as in charList.
+				// SetCharacterUnitIndex has already removed the null ids from charList, so no slot here
+				// is null; UnitIndex keeps each character's position in the list as it was passed.
 				if (charId != null)
 				{
 					charItem = Singleton<Player>.Instance.GetCharacter(charId);
