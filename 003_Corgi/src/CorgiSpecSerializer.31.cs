@@ -7,88 +7,88 @@ using Corgi.Spec;
 
 public sealed partial class CorgiSpecSerializer : TypeModel
 {
-    private static void Write(SpecBlessingInfo a, ProtoBuf.ProtoWriter b)
+    private static void Write(SpecBlessingInfo obj, ProtoBuf.ProtoWriter dest)
     {
         
         // The subtype is written first, as a nested message under field 100, ahead of the base
         // fields. Read relies on field 100 to switch to the subtype, so this number must stay
         // unique among the base fields.
-        SpecGuildBlessingInfo c = a as SpecGuildBlessingInfo;
+        SpecGuildBlessingInfo c = obj as SpecGuildBlessingInfo;
         // Any other subclass of SpecBlessingInfo is not registered here and makes the write throw
         // instead of being silently saved as the base type.
-        if(a is SpecGuildBlessingInfo)
+        if(obj is SpecGuildBlessingInfo)
         {
-            ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.String, b);
-            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(null, b);
-            Write(c, b);
-            ProtoWriter.EndSubItem(token, b);
+            ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.String, dest);
+            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(null, dest);
+            Write(c, dest);
+            ProtoWriter.EndSubItem(token, dest);
         }
-        else if(a.GetType() != typeof(SpecBlessingInfo))
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecBlessingInfo), a.GetType());
-        BlessingProductType d = a.productType;
+        else if(obj.GetType() != typeof(SpecBlessingInfo))
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecBlessingInfo), obj.GetType());
+        BlessingProductType d = obj.productType;
         // A zero enum value is skipped, so the member whose underlying value is 0 never reaches
         // the wire. On read it falls back to the field's default.
         if(d != 0)
         {
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, b);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             {
                 BlessingProductType e = d;
                 // The wire numbers are mapped explicitly per member rather than by casting.
                 // Reordering or renumbering the C# enum therefore does not change the stored data,
                 // but each new member needs a branch here and in Read or it throws.
                 if(e == global::Corgi.BlessingProductType.Unkown)
-                    ProtoWriter.WriteInt32((int)0, b);
+                    ProtoWriter.WriteInt32((int)0, dest);
                 else if(e == global::Corgi.BlessingProductType.Blessing)
-                    ProtoWriter.WriteInt32((int)1, b);
+                    ProtoWriter.WriteInt32((int)1, dest);
                 else if(e == global::Corgi.BlessingProductType.GuildBlessing)
-                    ProtoWriter.WriteInt32((int)2, b);
+                    ProtoWriter.WriteInt32((int)2, dest);
                 else
-                    ProtoWriter.ThrowEnumException(b, e);
+                    ProtoWriter.ThrowEnumException(dest, e);
             }
         }
-        string f = a.icon;
+        string f = obj.icon;
         if(f != null)
         {
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, b);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(f, b);
+                ProtoWriter.WriteString(f, dest);
             }
         }
-        BlessingType g = a.blessingType;
+        BlessingType g = obj.blessingType;
         if(g != 0)
         {
-            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, b);
+            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             {
                 BlessingType h = g;
                 if(h == global::Corgi.BlessingType.Unkown)
-                    ProtoWriter.WriteInt32((int)0, b);
+                    ProtoWriter.WriteInt32((int)0, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceEarningExp)
-                    ProtoWriter.WriteInt32((int)1, b);
+                    ProtoWriter.WriteInt32((int)1, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceMaxHP)
-                    ProtoWriter.WriteInt32((int)2, b);
+                    ProtoWriter.WriteInt32((int)2, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceDamage)
-                    ProtoWriter.WriteInt32((int)3, b);
+                    ProtoWriter.WriteInt32((int)3, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceGuildRaidMaxHP)
-                    ProtoWriter.WriteInt32((int)4, b);
+                    ProtoWriter.WriteInt32((int)4, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceGuildRaidHealReceived)
-                    ProtoWriter.WriteInt32((int)5, b);
+                    ProtoWriter.WriteInt32((int)5, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceGuildRaidDamage)
-                    ProtoWriter.WriteInt32((int)6, b);
+                    ProtoWriter.WriteInt32((int)6, dest);
                 else if(h == global::Corgi.BlessingType.EnhanceGuildRaidArmor)
-                    ProtoWriter.WriteInt32((int)7, b);
+                    ProtoWriter.WriteInt32((int)7, dest);
                 else
-                    ProtoWriter.ThrowEnumException(b, h);
+                    ProtoWriter.ThrowEnumException(dest, h);
             }
         }
-        double i = a.valueFactor;
+        double i = obj.valueFactor;
         // Only an exact 0.0 is omitted. A negative zero compares equal to it and is dropped too,
         // reading back as positive zero.
         if(i != (double)0)
         {
-            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Fixed64, b);
-            ProtoWriter.WriteDouble(i, b);
+            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Fixed64, dest);
+            ProtoWriter.WriteDouble(i, dest);
         }
-        List<long> j = a.containedSkill;
+        List<long> j = obj.containedSkill;
         // A null list writes nothing, and so does an empty list. Both read back as whatever the
         // target instance already holds, typically null for a fresh object.
         if(j != null)
@@ -101,16 +101,16 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     long m = l.Current;
                     // Each element gets its own field header (unpacked encoding). For example, the
                     // list [5, 9] is written as two field-6 entries.
-                    ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, b);
-                    ProtoWriter.WriteInt64(m, b);
+                    ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
+                    ProtoWriter.WriteInt64(m, dest);
                 }
             }
         }
-        int n = a.duringTime;
+        int n = obj.duringTime;
         if(n != (int)0)
         {
-            ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, b);
-            ProtoWriter.WriteInt32(n, b);
+            ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
+            ProtoWriter.WriteInt32(n, dest);
         }
     }
 
@@ -119,25 +119,25 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     /// as 0. An existing instance passed in is updated in place: lists are appended to, and scalars
     /// present in the data overwrite current values.
     /// </summary>
-    private static SpecBlessingInfo Read(SpecBlessingInfo a, ProtoBuf.ProtoReader b)
+    private static SpecBlessingInfo Read(SpecBlessingInfo obj, ProtoBuf.ProtoReader source)
     {
         int num;
         
-        while((num = b.ReadFieldHeader()) > 0)
+        while((num = source.ReadFieldHeader()) > 0)
         {
             if(num == 2)
             {
                 
                 // The instance is created lazily on the first field and registered with
                 // NoteObject, so reference tracking sees it before any nested reads.
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 BlessingProductType collectionAdded = default(BlessingProductType);
-                int enumValue = b.ReadInt32();
+                int enumValue = source.ReadInt32();
                 switch(enumValue)
                 {
                     case 0:
@@ -152,38 +152,38 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     default:
                         // Wire values outside the mapped range throw rather than producing an
                         // undefined enum value.
-                        b.ThrowEnumException(typeof(BlessingProductType), enumValue);
+                        source.ThrowEnumException(typeof(BlessingProductType), enumValue);
                         break;
                 }
-                a.productType = collectionAdded;
+                obj.productType = collectionAdded;
             }
             else if(num == 3)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 string collectionAdded = default(string);
-                collectionAdded = b.ReadString();
+                collectionAdded = source.ReadString();
                 // A string read from the wire replaces the current value. A field that is absent
                 // leaves the existing value untouched, including a previous null.
                 if(collectionAdded != null)
-                    a.icon = collectionAdded;
+                    obj.icon = collectionAdded;
             }
             else if(num == 4)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 BlessingType collectionAdded = default(BlessingType);
-                int enumValue = b.ReadInt32();
+                int enumValue = source.ReadInt32();
                 switch(enumValue)
                 {
                     case 0:
@@ -211,58 +211,58 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                         collectionAdded = (global::Corgi.BlessingType)(global::Corgi.BlessingType.EnhanceGuildRaidArmor);
                         break;
                     default:
-                        b.ThrowEnumException(typeof(BlessingType), enumValue);
+                        source.ThrowEnumException(typeof(BlessingType), enumValue);
                         break;
                 }
-                a.blessingType = collectionAdded;
+                obj.blessingType = collectionAdded;
             }
             else if(num == 5)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 double collectionAdded = default(double);
-                collectionAdded = b.ReadDouble();
-                a.valueFactor = collectionAdded;
+                collectionAdded = source.ReadDouble();
+                obj.valueFactor = collectionAdded;
             }
             else if(num == 6)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                List<global::System.Int64> __item = a.containedSkill;
+                List<global::System.Int64> __item = obj.containedSkill;
                 List<global::System.Int64> collectionAdded = __item;
                 if(__item == null)
                     __item = new List<global::System.Int64>();
                 // Repeated int64 values may arrive either unpacked (one header per value,
                 // non-String wire type) or packed (one length-prefixed String block). Both layouts
                 // are accepted even though Write only emits the unpacked form.
-                if(b.WireType != global::ProtoBuf.WireType.String)
+                if(source.WireType != global::ProtoBuf.WireType.String)
                 {
                     // TryReadFieldHeader consumes the next header only if it carries this same
                     // field number. That lets consecutive unpacked entries be read in one pass,
                     // and leaves any other field for the outer loop.
-                    num = b.FieldNumber;
+                    num = source.FieldNumber;
                     do
                     {
-                        __item.Add(b.ReadInt64());
+                        __item.Add(source.ReadInt64());
                     }
-                    while(b.TryReadFieldHeader(num));
+                    while(source.TryReadFieldHeader(num));
                 }
                 else
                 {
-                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
-                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, b))
-                        __item.Add(b.ReadInt64());
-                    ProtoReader.EndSubItem(token, b);
+                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
+                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
+                        __item.Add(source.ReadInt64());
+                    ProtoReader.EndSubItem(token, source);
                 }
                 // Read-merge handling: if the list already existed, items were appended to it in
                 // place, so the comparison yields null and no reassignment happens. Only a freshly
@@ -270,186 +270,186 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 // and assigns an empty list.
                 collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
                 if(collectionAdded != null)
-                    a.containedSkill = collectionAdded;
+                    obj.containedSkill = collectionAdded;
             }
             else if(num == 7)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 int collectionAdded = default(int);
-                collectionAdded = (int)b.ReadInt32();
-                a.duringTime = collectionAdded;
+                collectionAdded = (int)source.ReadInt32();
+                obj.duringTime = collectionAdded;
             }
             else if(num == 100)
             {
                 
                 // Field 100 marks the data as the guild subtype. If a base instance was already
                 // built from earlier fields, its values are merged into a new
-                // SpecGuildBlessingInfo so nothing read so far is lost. The variable a then refers
+                // SpecGuildBlessingInfo so nothing read so far is lost. The variable obj then refers
                 // to the subtype.
-                if(a != null && !(a is SpecGuildBlessingInfo))
+                if(obj != null && !(obj is SpecGuildBlessingInfo))
                 {
-                    ProtoReader __reader = b;
-                    SpecBlessingInfo __value = a;
+                    ProtoReader __reader = source;
+                    SpecBlessingInfo __value = obj;
                     SpecGuildBlessingInfo __instance = new SpecGuildBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = (SpecBlessingInfo)ProtoReader.Merge(__reader, __value, __instance);
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = (SpecBlessingInfo)ProtoReader.Merge(__reader, __value, __instance);
                 }
-                // At this point a is either null or already a SpecGuildBlessingInfo. A null here
+                // At this point obj is either null or already a SpecGuildBlessingInfo. A null here
                 // makes the subtype Read create the instance itself.
-                SpecGuildBlessingInfo __newSubTypeInstance = (SpecGuildBlessingInfo)a;
-                ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
-                SpecGuildBlessingInfo value = Read(__newSubTypeInstance, b);
-                ProtoReader.EndSubItem(token, b);
-                a = value;
+                SpecGuildBlessingInfo __newSubTypeInstance = (SpecGuildBlessingInfo)obj;
+                ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
+                SpecGuildBlessingInfo value = Read(__newSubTypeInstance, source);
+                ProtoReader.EndSubItem(token, source);
+                obj = value;
             }
             else
             {
                 
                 // Unknown field numbers are skipped, so data written with extra fields still
                 // loads.
-                if(a == null)
+                if(obj == null)
                 {
                     SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
 
-                b.SkipField();
+                source.SkipField();
             }
         }
         // An empty message still yields a default instance rather than null.
-        if(a == null)
+        if(obj == null)
         {
             SpecBlessingInfo __instance = new SpecBlessingInfo();
-            ProtoReader.NoteObject(__instance, b);
-            a = __instance;
+            ProtoReader.NoteObject(__instance, source);
+            obj = __instance;
         }
 
-        return a;
+        return obj;
     }
     /// <summary>
     /// The guild subtype carries no fields of its own. Its payload is an empty nested message, and
     /// only its presence under field 100 matters.
     /// </summary>
-    private static void Write(SpecGuildBlessingInfo a, ProtoBuf.ProtoWriter b)
+    private static void Write(SpecGuildBlessingInfo obj, ProtoBuf.ProtoWriter dest)
     {
-        if(a.GetType() != typeof(SpecGuildBlessingInfo))
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildBlessingInfo), a.GetType());
+        if(obj.GetType() != typeof(SpecGuildBlessingInfo))
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildBlessingInfo), obj.GetType());
     }
 
     /// <summary>
     /// Every field inside the guild sub-message is skipped. The method only guarantees an instance
     /// exists.
     /// </summary>
-    private static SpecGuildBlessingInfo Read(SpecGuildBlessingInfo a, ProtoBuf.ProtoReader b)
+    private static SpecGuildBlessingInfo Read(SpecGuildBlessingInfo obj, ProtoBuf.ProtoReader source)
     {
         int num;
         
-        while((num = b.ReadFieldHeader()) > 0)
+        while((num = source.ReadFieldHeader()) > 0)
         {
-            if(a == null)
+            if(obj == null)
             {
                 SpecGuildBlessingInfo __instance = new SpecGuildBlessingInfo();
-                ProtoReader.NoteObject(__instance, b);
-                a = __instance;
+                ProtoReader.NoteObject(__instance, source);
+                obj = __instance;
             }
 
-            b.SkipField();
+            source.SkipField();
         }
-        if(a == null)
+        if(obj == null)
         {
             SpecGuildBlessingInfo __instance = new SpecGuildBlessingInfo();
-            ProtoReader.NoteObject(__instance, b);
-            a = __instance;
+            ProtoReader.NoteObject(__instance, source);
+            obj = __instance;
         }
 
-        return a;
+        return obj;
     }
-    private static void Write(SpecGuildLanguage a, ProtoBuf.ProtoWriter b)
+    private static void Write(SpecGuildLanguage obj, ProtoBuf.ProtoWriter dest)
     {
-        if(a.GetType() != typeof(SpecGuildLanguage))
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildLanguage), a.GetType());
-        string c = a.contryCode;
+        if(obj.GetType() != typeof(SpecGuildLanguage))
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildLanguage), obj.GetType());
+        string c = obj.contryCode;
         if(c != null)
         {
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, b);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(c, b);
+                ProtoWriter.WriteString(c, dest);
             }
         }
     }
 
-    private static SpecGuildLanguage Read(SpecGuildLanguage a, ProtoBuf.ProtoReader b)
+    private static SpecGuildLanguage Read(SpecGuildLanguage obj, ProtoBuf.ProtoReader source)
     {
         int num;
         
-        while((num = b.ReadFieldHeader()) > 0)
+        while((num = source.ReadFieldHeader()) > 0)
         {
             if(num == 2)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecGuildLanguage __instance = new SpecGuildLanguage();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 string collectionAdded = default(string);
-                collectionAdded = b.ReadString();
+                collectionAdded = source.ReadString();
                 if(collectionAdded != null)
-                    a.contryCode = collectionAdded;
+                    obj.contryCode = collectionAdded;
             }
             else
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecGuildLanguage __instance = new SpecGuildLanguage();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
 
-                b.SkipField();
+                source.SkipField();
             }
         }
-        if(a == null)
+        if(obj == null)
         {
             SpecGuildLanguage __instance = new SpecGuildLanguage();
-            ProtoReader.NoteObject(__instance, b);
-            a = __instance;
+            ProtoReader.NoteObject(__instance, source);
+            obj = __instance;
         }
 
-        return a;
+        return obj;
     }
-    private static void Write(SpecVipRewardInfo a, ProtoBuf.ProtoWriter b)
+    private static void Write(SpecVipRewardInfo obj, ProtoBuf.ProtoWriter dest)
     {
         // Exact-type check: subclasses are rejected because this type has no subtype field.
-        if(a.GetType() != typeof(SpecVipRewardInfo))
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecVipRewardInfo), a.GetType());
-        int c = a.vipRank;
+        if(obj.GetType() != typeof(SpecVipRewardInfo))
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecVipRewardInfo), obj.GetType());
+        int c = obj.vipRank;
         if(c != (int)0)
         {
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, b);
-            ProtoWriter.WriteInt32(c, b);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
+            ProtoWriter.WriteInt32(c, dest);
         }
-        NestedList<global::System.Int64> d = a.dailySkillSet;
+        NestedList<global::System.Int64> d = obj.dailySkillSet;
         if(d != null)
         {
             // A nested list is written as one length-prefixed sub-message, and its contents are
             // handled by the NestedList overload. Only a null value is omitted; an empty nested
             // list still writes an empty sub-item.
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, b);
-            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(d, b);
-            Write(d, b);
-            ProtoWriter.EndSubItem(token, b);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
+            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(d, dest);
+            Write(d, dest);
+            ProtoWriter.EndSubItem(token, dest);
         }
-        List<long> e = a.dailySkillSetRatio;
+        List<long> e = obj.dailySkillSetRatio;
         if(e != null)
         {
             List<long> f = e;
@@ -458,20 +458,20 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 while(g.MoveNext())
                 {
                     long h = g.Current;
-                    ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, b);
-                    ProtoWriter.WriteInt64(h, b);
+                    ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
+                    ProtoWriter.WriteInt64(h, dest);
                 }
             }
         }
-        NestedList<global::System.Int64> i = a.dailyItemSet;
+        NestedList<global::System.Int64> i = obj.dailyItemSet;
         if(i != null)
         {
-            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.String, b);
-            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(i, b);
-            Write(i, b);
-            ProtoWriter.EndSubItem(token, b);
+            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.String, dest);
+            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(i, dest);
+            Write(i, dest);
+            ProtoWriter.EndSubItem(token, dest);
         }
-        List<long> j = a.dailyItemSetRatio;
+        List<long> j = obj.dailyItemSetRatio;
         if(j != null)
         {
             List<long> k = j;
@@ -480,12 +480,12 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 while(l.MoveNext())
                 {
                     long m = l.Current;
-                    ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, b);
-                    ProtoWriter.WriteInt64(m, b);
+                    ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
+                    ProtoWriter.WriteInt64(m, dest);
                 }
             }
         }
-        List<JSONObject> n = a.entryRewardSet;
+        List<JSONObject> n = obj.entryRewardSet;
         if(n != null)
         {
             List<JSONObject> o = n;
@@ -496,275 +496,275 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     JSONObject q = p.Current;
                     // Each JSONObject becomes its own length-prefixed sub-message under field 7. A
                     // null element in the list is passed straight to StartSubItem and Write.
-                    ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, b);
-                    ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(q, b);
-                    Write(q, b);
-                    ProtoWriter.EndSubItem(token, b);
+                    ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, dest);
+                    ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(q, dest);
+                    Write(q, dest);
+                    ProtoWriter.EndSubItem(token, dest);
                 }
             }
         }
     }
 
-    private static SpecVipRewardInfo Read(SpecVipRewardInfo a, ProtoBuf.ProtoReader b)
+    private static SpecVipRewardInfo Read(SpecVipRewardInfo obj, ProtoBuf.ProtoReader source)
     {
         int num;
         
-        while((num = b.ReadFieldHeader()) > 0)
+        while((num = source.ReadFieldHeader()) > 0)
         {
             if(num == 2)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 int collectionAdded = default(int);
-                collectionAdded = (int)b.ReadInt32();
-                a.vipRank = collectionAdded;
+                collectionAdded = (int)source.ReadInt32();
+                obj.vipRank = collectionAdded;
             }
             else if(num == 3)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                NestedList<global::System.Int64> __ret = a.dailySkillSet;
-                ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
+                NestedList<global::System.Int64> __ret = obj.dailySkillSet;
+                ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                 // The existing nested list is passed in, so repeated occurrences of field 3 are
                 // handed to the same object rather than replacing it. A non-null result is
                 // assigned back.
-                NestedList<global::System.Int64> value = Read(__ret, b);
-                ProtoReader.EndSubItem(token, b);
+                NestedList<global::System.Int64> value = Read(__ret, source);
+                ProtoReader.EndSubItem(token, source);
                 NestedList<global::System.Int64> collectionAdded = value;
                 if(collectionAdded != null)
-                    a.dailySkillSet = collectionAdded;
+                    obj.dailySkillSet = collectionAdded;
             }
             else if(num == 4)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                List<global::System.Int64> __item = a.dailySkillSetRatio;
+                List<global::System.Int64> __item = obj.dailySkillSetRatio;
                 List<global::System.Int64> collectionAdded = __item;
                 if(__item == null)
                     __item = new List<global::System.Int64>();
-                if(b.WireType != global::ProtoBuf.WireType.String)
+                if(source.WireType != global::ProtoBuf.WireType.String)
                 {
-                    num = b.FieldNumber;
+                    num = source.FieldNumber;
                     do
                     {
-                        __item.Add(b.ReadInt64());
+                        __item.Add(source.ReadInt64());
                     }
-                    while(b.TryReadFieldHeader(num));
+                    while(source.TryReadFieldHeader(num));
                 }
                 else
                 {
-                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
-                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, b))
-                        __item.Add(b.ReadInt64());
-                    ProtoReader.EndSubItem(token, b);
+                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
+                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
+                        __item.Add(source.ReadInt64());
+                    ProtoReader.EndSubItem(token, source);
                 }
                 collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
                 if(collectionAdded != null)
-                    a.dailySkillSetRatio = collectionAdded;
+                    obj.dailySkillSetRatio = collectionAdded;
             }
             else if(num == 5)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                NestedList<global::System.Int64> __ret = a.dailyItemSet;
-                ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
-                NestedList<global::System.Int64> value = Read(__ret, b);
-                ProtoReader.EndSubItem(token, b);
+                NestedList<global::System.Int64> __ret = obj.dailyItemSet;
+                ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
+                NestedList<global::System.Int64> value = Read(__ret, source);
+                ProtoReader.EndSubItem(token, source);
                 NestedList<global::System.Int64> collectionAdded = value;
                 if(collectionAdded != null)
-                    a.dailyItemSet = collectionAdded;
+                    obj.dailyItemSet = collectionAdded;
             }
             else if(num == 6)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                List<global::System.Int64> __item = a.dailyItemSetRatio;
+                List<global::System.Int64> __item = obj.dailyItemSetRatio;
                 List<global::System.Int64> collectionAdded = __item;
                 if(__item == null)
                     __item = new List<global::System.Int64>();
-                if(b.WireType != global::ProtoBuf.WireType.String)
+                if(source.WireType != global::ProtoBuf.WireType.String)
                 {
-                    num = b.FieldNumber;
+                    num = source.FieldNumber;
                     do
                     {
-                        __item.Add(b.ReadInt64());
+                        __item.Add(source.ReadInt64());
                     }
-                    while(b.TryReadFieldHeader(num));
+                    while(source.TryReadFieldHeader(num));
                 }
                 else
                 {
-                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
-                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, b))
-                        __item.Add(b.ReadInt64());
-                    ProtoReader.EndSubItem(token, b);
+                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
+                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
+                        __item.Add(source.ReadInt64());
+                    ProtoReader.EndSubItem(token, source);
                 }
                 collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
                 if(collectionAdded != null)
-                    a.dailyItemSetRatio = collectionAdded;
+                    obj.dailyItemSetRatio = collectionAdded;
             }
             else if(num == 7)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                List<JSONObject> __item = a.entryRewardSet;
+                List<JSONObject> __item = obj.entryRewardSet;
                 List<JSONObject> collectionAdded = __item;
                 if(__item == null)
                     __item = new List<JSONObject>();
                 // JSON entries only accept the length-prefixed form. There is no packed branch
                 // because sub-messages cannot be packed.
-                num = b.FieldNumber;
+                num = source.FieldNumber;
                 do
                 {
                     List<JSONObject> __newValueListItem = __item;
 
-                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
+                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                     // Each entry is read into a fresh object, never merged into an existing
                     // element, so repeated reads append new entries.
-                    JSONObject value = Read((JSONObject)null, b);
-                    ProtoReader.EndSubItem(token, b);
+                    JSONObject value = Read((JSONObject)null, source);
+                    ProtoReader.EndSubItem(token, source);
                     __newValueListItem.Add(value);
                 }
-                while(b.TryReadFieldHeader(num));
+                while(source.TryReadFieldHeader(num));
                 collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
                 if(collectionAdded != null)
-                    a.entryRewardSet = collectionAdded;
+                    obj.entryRewardSet = collectionAdded;
             }
             else
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
 
-                b.SkipField();
+                source.SkipField();
             }
         }
-        if(a == null)
+        if(obj == null)
         {
             SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-            ProtoReader.NoteObject(__instance, b);
-            a = __instance;
+            ProtoReader.NoteObject(__instance, source);
+            obj = __instance;
         }
 
-        return a;
+        return obj;
     }
-    private static void Write(SpecStatValue a, ProtoBuf.ProtoWriter b)
+    private static void Write(SpecStatValue obj, ProtoBuf.ProtoWriter dest)
     {
-        if(a.GetType() != typeof(SpecStatValue))
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecStatValue), a.GetType());
-        string c = a.statType;
+        if(obj.GetType() != typeof(SpecStatValue))
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecStatValue), obj.GetType());
+        string c = obj.statType;
         if(c != null)
         {
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, b);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(c, b);
+                ProtoWriter.WriteString(c, dest);
             }
         }
-        double d = a.valueFactor;
+        double d = obj.valueFactor;
         // Same rule as the blessing factor: a factor of exactly zero is not stored and reads back
         // as the type's default.
         if(d != (double)0)
         {
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed64, b);
-            ProtoWriter.WriteDouble(d, b);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed64, dest);
+            ProtoWriter.WriteDouble(d, dest);
         }
     }
 
-    private static SpecStatValue Read(SpecStatValue a, ProtoBuf.ProtoReader b)
+    private static SpecStatValue Read(SpecStatValue obj, ProtoBuf.ProtoReader source)
     {
         int num;
         
-        while((num = b.ReadFieldHeader()) > 0)
+        while((num = source.ReadFieldHeader()) > 0)
         {
             if(num == 2)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecStatValue __instance = new SpecStatValue();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 string collectionAdded = default(string);
-                collectionAdded = b.ReadString();
+                collectionAdded = source.ReadString();
                 if(collectionAdded != null)
-                    a.statType = collectionAdded;
+                    obj.statType = collectionAdded;
             }
             else if(num == 3)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecStatValue __instance = new SpecStatValue();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 double collectionAdded = default(double);
-                collectionAdded = b.ReadDouble();
-                a.valueFactor = collectionAdded;
+                collectionAdded = source.ReadDouble();
+                obj.valueFactor = collectionAdded;
             }
             else
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecStatValue __instance = new SpecStatValue();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
 
-                b.SkipField();
+                source.SkipField();
             }
         }
-        if(a == null)
+        if(obj == null)
         {
             SpecStatValue __instance = new SpecStatValue();
-            ProtoReader.NoteObject(__instance, b);
-            a = __instance;
+            ProtoReader.NoteObject(__instance, source);
+            obj = __instance;
         }
 
-        return a;
+        return obj;
     }
-    private static void Write(SpecGuildAchievementInfo a, ProtoBuf.ProtoWriter b)
+    private static void Write(SpecGuildAchievementInfo obj, ProtoBuf.ProtoWriter dest)
     {
-        if(a.GetType() != typeof(SpecGuildAchievementInfo))
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildAchievementInfo), a.GetType());
+        if(obj.GetType() != typeof(SpecGuildAchievementInfo))
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildAchievementInfo), obj.GetType());
         // Step values are written in list order, and Read appends them in the order encountered.
         // Consumers can therefore rely on the order surviving a round trip.
-        List<long> c = a.steps;
+        List<long> c = obj.steps;
         if(c != null)
         {
             List<long> d = c;
@@ -773,101 +773,101 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 while(e.MoveNext())
                 {
                     long f = e.Current;
-                    ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, b);
-                    ProtoWriter.WriteInt64(f, b);
+                    ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
+                    ProtoWriter.WriteInt64(f, dest);
                 }
             }
         }
-        GuildAchievementType g = a.achievementType;
+        GuildAchievementType g = obj.achievementType;
         // As with the other enums, the member with underlying value 0 is never written. Wire
         // numbers 0 to 6 are fixed by the branches below, independent of the enum's declaration
         // order.
         if(g != 0)
         {
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, b);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             {
                 GuildAchievementType h = g;
                 if(h == global::Corgi.GuildAchievementType.Unkown)
-                    ProtoWriter.WriteInt32((int)0, b);
+                    ProtoWriter.WriteInt32((int)0, dest);
                 else if(h == global::Corgi.GuildAchievementType.RaidGroupClear)
-                    ProtoWriter.WriteInt32((int)1, b);
+                    ProtoWriter.WriteInt32((int)1, dest);
                 else if(h == global::Corgi.GuildAchievementType.TotalRankingPoint)
-                    ProtoWriter.WriteInt32((int)2, b);
+                    ProtoWriter.WriteInt32((int)2, dest);
                 else if(h == global::Corgi.GuildAchievementType.GuildGoldStack)
-                    ProtoWriter.WriteInt32((int)3, b);
+                    ProtoWriter.WriteInt32((int)3, dest);
                 else if(h == global::Corgi.GuildAchievementType.PurchaseCount)
-                    ProtoWriter.WriteInt32((int)4, b);
+                    ProtoWriter.WriteInt32((int)4, dest);
                 else if(h == global::Corgi.GuildAchievementType.GuildLevel)
-                    ProtoWriter.WriteInt32((int)5, b);
+                    ProtoWriter.WriteInt32((int)5, dest);
                 else if(h == global::Corgi.GuildAchievementType.GuildMissionCount)
-                    ProtoWriter.WriteInt32((int)6, b);
+                    ProtoWriter.WriteInt32((int)6, dest);
                 else
-                    ProtoWriter.ThrowEnumException(b, h);
+                    ProtoWriter.ThrowEnumException(dest, h);
             }
         }
-        string i = a.filterValue;
+        string i = obj.filterValue;
         if(i != null)
         {
-            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, b);
+            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(i, b);
+                ProtoWriter.WriteString(i, dest);
             }
         }
     }
 
-    private static SpecGuildAchievementInfo Read(SpecGuildAchievementInfo a, ProtoBuf.ProtoReader b)
+    private static SpecGuildAchievementInfo Read(SpecGuildAchievementInfo obj, ProtoBuf.ProtoReader source)
     {
         int num;
         
-        while((num = b.ReadFieldHeader()) > 0)
+        while((num = source.ReadFieldHeader()) > 0)
         {
             if(num == 2)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
-                List<global::System.Int64> __item = a.steps;
+                List<global::System.Int64> __item = obj.steps;
                 List<global::System.Int64> collectionAdded = __item;
                 if(__item == null)
                     __item = new List<global::System.Int64>();
                 // Both unpacked and packed step lists are accepted. For example, a packed block
                 // holding 10, 20, 30 appends three values just as three separate field-2 entries
                 // would.
-                if(b.WireType != global::ProtoBuf.WireType.String)
+                if(source.WireType != global::ProtoBuf.WireType.String)
                 {
-                    num = b.FieldNumber;
+                    num = source.FieldNumber;
                     do
                     {
-                        __item.Add(b.ReadInt64());
+                        __item.Add(source.ReadInt64());
                     }
-                    while(b.TryReadFieldHeader(num));
+                    while(source.TryReadFieldHeader(num));
                 }
                 else
                 {
-                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(b);
-                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, b))
-                        __item.Add(b.ReadInt64());
-                    ProtoReader.EndSubItem(token, b);
+                    ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
+                    while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
+                        __item.Add(source.ReadInt64());
+                    ProtoReader.EndSubItem(token, source);
                 }
                 collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
                 if(collectionAdded != null)
-                    a.steps = collectionAdded;
+                    obj.steps = collectionAdded;
             }
             else if(num == 3)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 GuildAchievementType collectionAdded = default(GuildAchievementType);
-                int enumValue = b.ReadInt32();
+                int enumValue = source.ReadInt32();
                 switch(enumValue)
                 {
                     case 0:
@@ -892,47 +892,47 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                         collectionAdded = (global::Corgi.GuildAchievementType)(global::Corgi.GuildAchievementType.GuildMissionCount);
                         break;
                     default:
-                        b.ThrowEnumException(typeof(GuildAchievementType), enumValue);
+                        source.ThrowEnumException(typeof(GuildAchievementType), enumValue);
                         break;
                 }
-                a.achievementType = collectionAdded;
+                obj.achievementType = collectionAdded;
             }
             else if(num == 4)
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
                 string collectionAdded = default(string);
-                collectionAdded = b.ReadString();
+                collectionAdded = source.ReadString();
                 // A filter string read from the wire replaces any current value. An empty string
                 // is kept as empty, not treated as null.
                 if(collectionAdded != null)
-                    a.filterValue = collectionAdded;
+                    obj.filterValue = collectionAdded;
             }
             else
             {
                 
-                if(a == null)
+                if(obj == null)
                 {
                     SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, b);
-                    a = __instance;
+                    ProtoReader.NoteObject(__instance, source);
+                    obj = __instance;
                 }
 
-                b.SkipField();
+                source.SkipField();
             }
         }
-        if(a == null)
+        if(obj == null)
         {
             SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-            ProtoReader.NoteObject(__instance, b);
-            a = __instance;
+            ProtoReader.NoteObject(__instance, source);
+            obj = __instance;
         }
 
-        return a;
+        return obj;
     }
 }
