@@ -13,104 +13,104 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         // The subtype is written first, as a nested message under field 100, ahead of the base
         // fields. Read relies on field 100 to switch to the subtype, so this number must stay
         // unique among the base fields.
-        SpecGuildBlessingInfo c = obj as SpecGuildBlessingInfo;
+        SpecGuildBlessingInfo guildBlessing = obj as SpecGuildBlessingInfo;
         // Any other subclass of SpecBlessingInfo is not registered here and makes the write throw
         // instead of being silently saved as the base type.
         if(obj is SpecGuildBlessingInfo)
         {
             ProtoWriter.WriteFieldHeader(100, global::ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-            Write(c, dest);
+            Write(guildBlessing, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
         else if(obj.GetType() != typeof(SpecBlessingInfo))
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecBlessingInfo), obj.GetType());
-        BlessingProductType d = obj.productType;
+        BlessingProductType productType = obj.productType;
         // A zero enum value is skipped, so the member whose underlying value is 0 never reaches
         // the wire. On read it falls back to the field's default.
-        if(d != 0)
+        if(productType != 0)
         {
             ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             {
-                BlessingProductType e = d;
+                BlessingProductType value = productType;
                 // The wire numbers are mapped explicitly per member rather than by casting.
                 // Reordering or renumbering the C# enum therefore does not change the stored data,
                 // but each new member needs a branch here and in Read or it throws.
-                if(e == global::Corgi.BlessingProductType.Unkown)
+                if(value == global::Corgi.BlessingProductType.Unkown)
                     ProtoWriter.WriteInt32((int)0, dest);
-                else if(e == global::Corgi.BlessingProductType.Blessing)
+                else if(value == global::Corgi.BlessingProductType.Blessing)
                     ProtoWriter.WriteInt32((int)1, dest);
-                else if(e == global::Corgi.BlessingProductType.GuildBlessing)
+                else if(value == global::Corgi.BlessingProductType.GuildBlessing)
                     ProtoWriter.WriteInt32((int)2, dest);
                 else
-                    ProtoWriter.ThrowEnumException(dest, e);
+                    ProtoWriter.ThrowEnumException(dest, value);
             }
         }
-        string f = obj.icon;
-        if(f != null)
+        string icon = obj.icon;
+        if(icon != null)
         {
             ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(f, dest);
+                ProtoWriter.WriteString(icon, dest);
             }
         }
-        BlessingType g = obj.blessingType;
-        if(g != 0)
+        BlessingType blessingType = obj.blessingType;
+        if(blessingType != 0)
         {
             ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             {
-                BlessingType h = g;
-                if(h == global::Corgi.BlessingType.Unkown)
+                BlessingType value = blessingType;
+                if(value == global::Corgi.BlessingType.Unkown)
                     ProtoWriter.WriteInt32((int)0, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceEarningExp)
+                else if(value == global::Corgi.BlessingType.EnhanceEarningExp)
                     ProtoWriter.WriteInt32((int)1, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceMaxHP)
+                else if(value == global::Corgi.BlessingType.EnhanceMaxHP)
                     ProtoWriter.WriteInt32((int)2, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceDamage)
+                else if(value == global::Corgi.BlessingType.EnhanceDamage)
                     ProtoWriter.WriteInt32((int)3, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidMaxHP)
+                else if(value == global::Corgi.BlessingType.EnhanceGuildRaidMaxHP)
                     ProtoWriter.WriteInt32((int)4, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidHealReceived)
+                else if(value == global::Corgi.BlessingType.EnhanceGuildRaidHealReceived)
                     ProtoWriter.WriteInt32((int)5, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidDamage)
+                else if(value == global::Corgi.BlessingType.EnhanceGuildRaidDamage)
                     ProtoWriter.WriteInt32((int)6, dest);
-                else if(h == global::Corgi.BlessingType.EnhanceGuildRaidArmor)
+                else if(value == global::Corgi.BlessingType.EnhanceGuildRaidArmor)
                     ProtoWriter.WriteInt32((int)7, dest);
                 else
-                    ProtoWriter.ThrowEnumException(dest, h);
+                    ProtoWriter.ThrowEnumException(dest, value);
             }
         }
-        double i = obj.valueFactor;
+        double valueFactor = obj.valueFactor;
         // Only an exact 0.0 is omitted. A negative zero compares equal to it and is dropped too,
         // reading back as positive zero.
-        if(i != (double)0)
+        if(valueFactor != (double)0)
         {
             ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Fixed64, dest);
-            ProtoWriter.WriteDouble(i, dest);
+            ProtoWriter.WriteDouble(valueFactor, dest);
         }
-        List<long> j = obj.containedSkill;
+        List<long> containedSkill = obj.containedSkill;
         // A null list writes nothing, and so does an empty list. Both read back as whatever the
         // target instance already holds, typically null for a fresh object.
-        if(j != null)
+        if(containedSkill != null)
         {
-            List<long> k = j;
-            using (var l = k.GetEnumerator())
+            List<long> list = containedSkill;
+            using (var enumerator = list.GetEnumerator())
             {
-                while(l.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    long m = l.Current;
+                    long current = enumerator.Current;
                     // Each element gets its own field header (unpacked encoding). For example, the
                     // list [5, 9] is written as two field-6 entries.
                     ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
-                    ProtoWriter.WriteInt64(m, dest);
+                    ProtoWriter.WriteInt64(current, dest);
                 }
             }
         }
-        int n = obj.duringTime;
-        if(n != (int)0)
+        int duringTime = obj.duringTime;
+        if(duringTime != (int)0)
         {
             ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
-            ProtoWriter.WriteInt32(n, dest);
+            ProtoWriter.WriteInt32(duringTime, dest);
         }
     }
 
@@ -375,12 +375,12 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     {
         if(obj.GetType() != typeof(SpecGuildLanguage))
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildLanguage), obj.GetType());
-        string c = obj.contryCode;
-        if(c != null)
+        string contryCode = obj.contryCode;
+        if(contryCode != null)
         {
             ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(c, dest);
+                ProtoWriter.WriteString(contryCode, dest);
             }
         }
     }
@@ -432,73 +432,73 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         // Exact-type check: subclasses are rejected because this type has no subtype field.
         if(obj.GetType() != typeof(SpecVipRewardInfo))
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecVipRewardInfo), obj.GetType());
-        int c = obj.vipRank;
-        if(c != (int)0)
+        int vipRank = obj.vipRank;
+        if(vipRank != (int)0)
         {
             ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
-            ProtoWriter.WriteInt32(c, dest);
+            ProtoWriter.WriteInt32(vipRank, dest);
         }
-        NestedList<global::System.Int64> d = obj.dailySkillSet;
-        if(d != null)
+        NestedList<global::System.Int64> dailySkillSet = obj.dailySkillSet;
+        if(dailySkillSet != null)
         {
             // A nested list is written as one length-prefixed sub-message, and its contents are
             // handled by the NestedList overload. Only a null value is omitted; an empty nested
             // list still writes an empty sub-item.
             ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, dest);
-            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(d, dest);
-            Write(d, dest);
+            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(dailySkillSet, dest);
+            Write(dailySkillSet, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
-        List<long> e = obj.dailySkillSetRatio;
-        if(e != null)
+        List<long> dailySkillSetRatio = obj.dailySkillSetRatio;
+        if(dailySkillSetRatio != null)
         {
-            List<long> f = e;
-            using (var g = f.GetEnumerator())
+            List<long> list = dailySkillSetRatio;
+            using (var enumerator = list.GetEnumerator())
             {
-                while(g.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    long h = g.Current;
+                    long current = enumerator.Current;
                     ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
-                    ProtoWriter.WriteInt64(h, dest);
+                    ProtoWriter.WriteInt64(current, dest);
                 }
             }
         }
-        NestedList<global::System.Int64> i = obj.dailyItemSet;
-        if(i != null)
+        NestedList<global::System.Int64> dailyItemSet = obj.dailyItemSet;
+        if(dailyItemSet != null)
         {
             ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.String, dest);
-            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(i, dest);
-            Write(i, dest);
+            ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(dailyItemSet, dest);
+            Write(dailyItemSet, dest);
             ProtoWriter.EndSubItem(token, dest);
         }
-        List<long> j = obj.dailyItemSetRatio;
-        if(j != null)
+        List<long> dailyItemSetRatio = obj.dailyItemSetRatio;
+        if(dailyItemSetRatio != null)
         {
-            List<long> k = j;
-            using (var l = k.GetEnumerator())
+            List<long> list = dailyItemSetRatio;
+            using (var enumerator = list.GetEnumerator())
             {
-                while(l.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    long m = l.Current;
+                    long current = enumerator.Current;
                     ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
-                    ProtoWriter.WriteInt64(m, dest);
+                    ProtoWriter.WriteInt64(current, dest);
                 }
             }
         }
-        List<JSONObject> n = obj.entryRewardSet;
-        if(n != null)
+        List<JSONObject> entryRewardSet = obj.entryRewardSet;
+        if(entryRewardSet != null)
         {
-            List<JSONObject> o = n;
-            using (var p = o.GetEnumerator())
+            List<JSONObject> list = entryRewardSet;
+            using (var enumerator = list.GetEnumerator())
             {
-                while(p.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    JSONObject q = p.Current;
+                    JSONObject current = enumerator.Current;
                     // Each JSONObject becomes its own length-prefixed sub-message under field 7. A
                     // null element in the list is passed straight to StartSubItem and Write.
                     ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, dest);
-                    ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(q, dest);
-                    Write(q, dest);
+                    ProtoBuf.SubItemToken token = ProtoWriter.StartSubItem(current, dest);
+                    Write(current, dest);
                     ProtoWriter.EndSubItem(token, dest);
                 }
             }
@@ -685,21 +685,21 @@ public sealed partial class CorgiSpecSerializer : TypeModel
     {
         if(obj.GetType() != typeof(SpecStatValue))
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecStatValue), obj.GetType());
-        string c = obj.statType;
-        if(c != null)
+        string statType = obj.statType;
+        if(statType != null)
         {
             ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(c, dest);
+                ProtoWriter.WriteString(statType, dest);
             }
         }
-        double d = obj.valueFactor;
+        double valueFactor = obj.valueFactor;
         // Same rule as the blessing factor: a factor of exactly zero is not stored and reads back
         // as the type's default.
-        if(d != (double)0)
+        if(valueFactor != (double)0)
         {
             ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Fixed64, dest);
-            ProtoWriter.WriteDouble(d, dest);
+            ProtoWriter.WriteDouble(valueFactor, dest);
         }
     }
 
@@ -764,53 +764,53 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(SpecGuildAchievementInfo), obj.GetType());
         // Step values are written in list order, and Read appends them in the order encountered.
         // Consumers can therefore rely on the order surviving a round trip.
-        List<long> c = obj.steps;
-        if(c != null)
+        List<long> steps = obj.steps;
+        if(steps != null)
         {
-            List<long> d = c;
-            using (var e = d.GetEnumerator())
+            List<long> list = steps;
+            using (var enumerator = list.GetEnumerator())
             {
-                while(e.MoveNext())
+                while(enumerator.MoveNext())
                 {
-                    long f = e.Current;
+                    long current = enumerator.Current;
                     ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
-                    ProtoWriter.WriteInt64(f, dest);
+                    ProtoWriter.WriteInt64(current, dest);
                 }
             }
         }
-        GuildAchievementType g = obj.achievementType;
+        GuildAchievementType achievementType = obj.achievementType;
         // As with the other enums, the member with underlying value 0 is never written. Wire
         // numbers 0 to 6 are fixed by the branches below, independent of the enum's declaration
         // order.
-        if(g != 0)
+        if(achievementType != 0)
         {
             ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             {
-                GuildAchievementType h = g;
-                if(h == global::Corgi.GuildAchievementType.Unkown)
+                GuildAchievementType value = achievementType;
+                if(value == global::Corgi.GuildAchievementType.Unkown)
                     ProtoWriter.WriteInt32((int)0, dest);
-                else if(h == global::Corgi.GuildAchievementType.RaidGroupClear)
+                else if(value == global::Corgi.GuildAchievementType.RaidGroupClear)
                     ProtoWriter.WriteInt32((int)1, dest);
-                else if(h == global::Corgi.GuildAchievementType.TotalRankingPoint)
+                else if(value == global::Corgi.GuildAchievementType.TotalRankingPoint)
                     ProtoWriter.WriteInt32((int)2, dest);
-                else if(h == global::Corgi.GuildAchievementType.GuildGoldStack)
+                else if(value == global::Corgi.GuildAchievementType.GuildGoldStack)
                     ProtoWriter.WriteInt32((int)3, dest);
-                else if(h == global::Corgi.GuildAchievementType.PurchaseCount)
+                else if(value == global::Corgi.GuildAchievementType.PurchaseCount)
                     ProtoWriter.WriteInt32((int)4, dest);
-                else if(h == global::Corgi.GuildAchievementType.GuildLevel)
+                else if(value == global::Corgi.GuildAchievementType.GuildLevel)
                     ProtoWriter.WriteInt32((int)5, dest);
-                else if(h == global::Corgi.GuildAchievementType.GuildMissionCount)
+                else if(value == global::Corgi.GuildAchievementType.GuildMissionCount)
                     ProtoWriter.WriteInt32((int)6, dest);
                 else
-                    ProtoWriter.ThrowEnumException(dest, h);
+                    ProtoWriter.ThrowEnumException(dest, value);
             }
         }
-        string i = obj.filterValue;
-        if(i != null)
+        string filterValue = obj.filterValue;
+        if(filterValue != null)
         {
             ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, dest);
             {
-                ProtoWriter.WriteString(i, dest);
+                ProtoWriter.WriteString(filterValue, dest);
             }
         }
     }
