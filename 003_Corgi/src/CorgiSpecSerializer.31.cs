@@ -132,9 +132,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 // NoteObject, so reference tracking sees it before any nested reads.
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 BlessingProductType collectionAdded = default(BlessingProductType);
                 int enumValue = source.ReadInt32();
@@ -162,9 +162,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 string collectionAdded = default(string);
                 collectionAdded = source.ReadString();
@@ -178,9 +178,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 BlessingType collectionAdded = default(BlessingType);
                 int enumValue = source.ReadInt32();
@@ -221,9 +221,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 double collectionAdded = default(double);
                 collectionAdded = source.ReadDouble();
@@ -234,14 +234,14 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                List<global::System.Int64> __item = obj.containedSkill;
-                List<global::System.Int64> collectionAdded = __item;
-                if(__item == null)
-                    __item = new List<global::System.Int64>();
+                List<global::System.Int64> list = obj.containedSkill;
+                List<global::System.Int64> collectionAdded = list;
+                if(list == null)
+                    list = new List<global::System.Int64>();
                 // Repeated int64 values may arrive either unpacked (one header per value,
                 // non-String wire type) or packed (one length-prefixed String block). Both layouts
                 // are accepted even though Write only emits the unpacked form.
@@ -253,7 +253,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     num = source.FieldNumber;
                     do
                     {
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     }
                     while(source.TryReadFieldHeader(num));
                 }
@@ -261,14 +261,14 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 {
                     ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                     while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     ProtoReader.EndSubItem(token, source);
                 }
                 // Read-merge handling: if the list already existed, items were appended to it in
                 // place, so the comparison yields null and no reassignment happens. Only a freshly
                 // created list is stored back. An empty packed block on a null field still creates
                 // and assigns an empty list.
-                collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
+                collectionAdded = (object)collectionAdded == (object)list ? null : list;
                 if(collectionAdded != null)
                     obj.containedSkill = collectionAdded;
             }
@@ -277,9 +277,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 int collectionAdded = default(int);
                 collectionAdded = (int)source.ReadInt32();
@@ -294,17 +294,17 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 // to the subtype.
                 if(obj != null && !(obj is SpecGuildBlessingInfo))
                 {
-                    ProtoReader __reader = source;
-                    SpecBlessingInfo __value = obj;
-                    SpecGuildBlessingInfo __instance = new SpecGuildBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = (SpecBlessingInfo)ProtoReader.Merge(__reader, __value, __instance);
+                    ProtoReader reader = source;
+                    SpecBlessingInfo baseInstance = obj;
+                    SpecGuildBlessingInfo created = new SpecGuildBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = (SpecBlessingInfo)ProtoReader.Merge(reader, baseInstance, created);
                 }
                 // At this point obj is either null or already a SpecGuildBlessingInfo. A null here
                 // makes the subtype Read create the instance itself.
-                SpecGuildBlessingInfo __newSubTypeInstance = (SpecGuildBlessingInfo)obj;
+                SpecGuildBlessingInfo guildBlessing = (SpecGuildBlessingInfo)obj;
                 ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
-                SpecGuildBlessingInfo value = Read(__newSubTypeInstance, source);
+                SpecGuildBlessingInfo value = Read(guildBlessing, source);
                 ProtoReader.EndSubItem(token, source);
                 obj = value;
             }
@@ -315,9 +315,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 // loads.
                 if(obj == null)
                 {
-                    SpecBlessingInfo __instance = new SpecBlessingInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecBlessingInfo created = new SpecBlessingInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
 
                 source.SkipField();
@@ -326,9 +326,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         // An empty message still yields a default instance rather than null.
         if(obj == null)
         {
-            SpecBlessingInfo __instance = new SpecBlessingInfo();
-            ProtoReader.NoteObject(__instance, source);
-            obj = __instance;
+            SpecBlessingInfo created = new SpecBlessingInfo();
+            ProtoReader.NoteObject(created, source);
+            obj = created;
         }
 
         return obj;
@@ -355,18 +355,18 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         {
             if(obj == null)
             {
-                SpecGuildBlessingInfo __instance = new SpecGuildBlessingInfo();
-                ProtoReader.NoteObject(__instance, source);
-                obj = __instance;
+                SpecGuildBlessingInfo created = new SpecGuildBlessingInfo();
+                ProtoReader.NoteObject(created, source);
+                obj = created;
             }
 
             source.SkipField();
         }
         if(obj == null)
         {
-            SpecGuildBlessingInfo __instance = new SpecGuildBlessingInfo();
-            ProtoReader.NoteObject(__instance, source);
-            obj = __instance;
+            SpecGuildBlessingInfo created = new SpecGuildBlessingInfo();
+            ProtoReader.NoteObject(created, source);
+            obj = created;
         }
 
         return obj;
@@ -396,9 +396,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecGuildLanguage __instance = new SpecGuildLanguage();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecGuildLanguage created = new SpecGuildLanguage();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 string collectionAdded = default(string);
                 collectionAdded = source.ReadString();
@@ -410,9 +410,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecGuildLanguage __instance = new SpecGuildLanguage();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecGuildLanguage created = new SpecGuildLanguage();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
 
                 source.SkipField();
@@ -420,9 +420,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         }
         if(obj == null)
         {
-            SpecGuildLanguage __instance = new SpecGuildLanguage();
-            ProtoReader.NoteObject(__instance, source);
-            obj = __instance;
+            SpecGuildLanguage created = new SpecGuildLanguage();
+            ProtoReader.NoteObject(created, source);
+            obj = created;
         }
 
         return obj;
@@ -516,9 +516,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 int collectionAdded = default(int);
                 collectionAdded = (int)source.ReadInt32();
@@ -529,16 +529,16 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                NestedList<global::System.Int64> __ret = obj.dailySkillSet;
+                NestedList<global::System.Int64> existing = obj.dailySkillSet;
                 ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                 // The existing nested list is passed in, so repeated occurrences of field 3 are
                 // handed to the same object rather than replacing it. A non-null result is
                 // assigned back.
-                NestedList<global::System.Int64> value = Read(__ret, source);
+                NestedList<global::System.Int64> value = Read(existing, source);
                 ProtoReader.EndSubItem(token, source);
                 NestedList<global::System.Int64> collectionAdded = value;
                 if(collectionAdded != null)
@@ -549,20 +549,20 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                List<global::System.Int64> __item = obj.dailySkillSetRatio;
-                List<global::System.Int64> collectionAdded = __item;
-                if(__item == null)
-                    __item = new List<global::System.Int64>();
+                List<global::System.Int64> list = obj.dailySkillSetRatio;
+                List<global::System.Int64> collectionAdded = list;
+                if(list == null)
+                    list = new List<global::System.Int64>();
                 if(source.WireType != global::ProtoBuf.WireType.String)
                 {
                     num = source.FieldNumber;
                     do
                     {
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     }
                     while(source.TryReadFieldHeader(num));
                 }
@@ -570,10 +570,10 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 {
                     ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                     while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     ProtoReader.EndSubItem(token, source);
                 }
-                collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
+                collectionAdded = (object)collectionAdded == (object)list ? null : list;
                 if(collectionAdded != null)
                     obj.dailySkillSetRatio = collectionAdded;
             }
@@ -582,13 +582,13 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                NestedList<global::System.Int64> __ret = obj.dailyItemSet;
+                NestedList<global::System.Int64> existing = obj.dailyItemSet;
                 ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
-                NestedList<global::System.Int64> value = Read(__ret, source);
+                NestedList<global::System.Int64> value = Read(existing, source);
                 ProtoReader.EndSubItem(token, source);
                 NestedList<global::System.Int64> collectionAdded = value;
                 if(collectionAdded != null)
@@ -599,20 +599,20 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                List<global::System.Int64> __item = obj.dailyItemSetRatio;
-                List<global::System.Int64> collectionAdded = __item;
-                if(__item == null)
-                    __item = new List<global::System.Int64>();
+                List<global::System.Int64> list = obj.dailyItemSetRatio;
+                List<global::System.Int64> collectionAdded = list;
+                if(list == null)
+                    list = new List<global::System.Int64>();
                 if(source.WireType != global::ProtoBuf.WireType.String)
                 {
                     num = source.FieldNumber;
                     do
                     {
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     }
                     while(source.TryReadFieldHeader(num));
                 }
@@ -620,10 +620,10 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 {
                     ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                     while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     ProtoReader.EndSubItem(token, source);
                 }
-                collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
+                collectionAdded = (object)collectionAdded == (object)list ? null : list;
                 if(collectionAdded != null)
                     obj.dailyItemSetRatio = collectionAdded;
             }
@@ -632,30 +632,30 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                List<JSONObject> __item = obj.entryRewardSet;
-                List<JSONObject> collectionAdded = __item;
-                if(__item == null)
-                    __item = new List<JSONObject>();
+                List<JSONObject> list = obj.entryRewardSet;
+                List<JSONObject> collectionAdded = list;
+                if(list == null)
+                    list = new List<JSONObject>();
                 // JSON entries only accept the length-prefixed form. There is no packed branch
                 // because sub-messages cannot be packed.
                 num = source.FieldNumber;
                 do
                 {
-                    List<JSONObject> __newValueListItem = __item;
+                    List<JSONObject> entryList = list;
 
                     ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                     // Each entry is read into a fresh object, never merged into an existing
                     // element, so repeated reads append new entries.
                     JSONObject value = Read((JSONObject)null, source);
                     ProtoReader.EndSubItem(token, source);
-                    __newValueListItem.Add(value);
+                    entryList.Add(value);
                 }
                 while(source.TryReadFieldHeader(num));
-                collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
+                collectionAdded = (object)collectionAdded == (object)list ? null : list;
                 if(collectionAdded != null)
                     obj.entryRewardSet = collectionAdded;
             }
@@ -664,9 +664,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecVipRewardInfo created = new SpecVipRewardInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
 
                 source.SkipField();
@@ -674,9 +674,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         }
         if(obj == null)
         {
-            SpecVipRewardInfo __instance = new SpecVipRewardInfo();
-            ProtoReader.NoteObject(__instance, source);
-            obj = __instance;
+            SpecVipRewardInfo created = new SpecVipRewardInfo();
+            ProtoReader.NoteObject(created, source);
+            obj = created;
         }
 
         return obj;
@@ -714,9 +714,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecStatValue __instance = new SpecStatValue();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecStatValue created = new SpecStatValue();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 string collectionAdded = default(string);
                 collectionAdded = source.ReadString();
@@ -728,9 +728,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecStatValue __instance = new SpecStatValue();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecStatValue created = new SpecStatValue();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 double collectionAdded = default(double);
                 collectionAdded = source.ReadDouble();
@@ -741,9 +741,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecStatValue __instance = new SpecStatValue();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecStatValue created = new SpecStatValue();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
 
                 source.SkipField();
@@ -751,9 +751,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         }
         if(obj == null)
         {
-            SpecStatValue __instance = new SpecStatValue();
-            ProtoReader.NoteObject(__instance, source);
-            obj = __instance;
+            SpecStatValue created = new SpecStatValue();
+            ProtoReader.NoteObject(created, source);
+            obj = created;
         }
 
         return obj;
@@ -826,14 +826,14 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecGuildAchievementInfo created = new SpecGuildAchievementInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
-                List<global::System.Int64> __item = obj.steps;
-                List<global::System.Int64> collectionAdded = __item;
-                if(__item == null)
-                    __item = new List<global::System.Int64>();
+                List<global::System.Int64> list = obj.steps;
+                List<global::System.Int64> collectionAdded = list;
+                if(list == null)
+                    list = new List<global::System.Int64>();
                 // Both unpacked and packed step lists are accepted. For example, a packed block
                 // holding 10, 20, 30 appends three values just as three separate field-2 entries
                 // would.
@@ -842,7 +842,7 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                     num = source.FieldNumber;
                     do
                     {
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     }
                     while(source.TryReadFieldHeader(num));
                 }
@@ -850,10 +850,10 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 {
                     ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(source);
                     while(ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
-                        __item.Add(source.ReadInt64());
+                        list.Add(source.ReadInt64());
                     ProtoReader.EndSubItem(token, source);
                 }
-                collectionAdded = (object)collectionAdded == (object)__item ? null : __item;
+                collectionAdded = (object)collectionAdded == (object)list ? null : list;
                 if(collectionAdded != null)
                     obj.steps = collectionAdded;
             }
@@ -862,9 +862,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecGuildAchievementInfo created = new SpecGuildAchievementInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 GuildAchievementType collectionAdded = default(GuildAchievementType);
                 int enumValue = source.ReadInt32();
@@ -902,9 +902,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecGuildAchievementInfo created = new SpecGuildAchievementInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
                 string collectionAdded = default(string);
                 collectionAdded = source.ReadString();
@@ -918,9 +918,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
                 
                 if(obj == null)
                 {
-                    SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-                    ProtoReader.NoteObject(__instance, source);
-                    obj = __instance;
+                    SpecGuildAchievementInfo created = new SpecGuildAchievementInfo();
+                    ProtoReader.NoteObject(created, source);
+                    obj = created;
                 }
 
                 source.SkipField();
@@ -928,9 +928,9 @@ public sealed partial class CorgiSpecSerializer : TypeModel
         }
         if(obj == null)
         {
-            SpecGuildAchievementInfo __instance = new SpecGuildAchievementInfo();
-            ProtoReader.NoteObject(__instance, source);
-            obj = __instance;
+            SpecGuildAchievementInfo created = new SpecGuildAchievementInfo();
+            ProtoReader.NoteObject(created, source);
+            obj = created;
         }
 
         return obj;
