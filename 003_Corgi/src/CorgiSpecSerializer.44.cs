@@ -10,14 +10,14 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// member by name, not by the enum's declared value, so data written earlier still loads if the
 	/// enum is reordered.
 	/// </summary>
-	private static global::Corgi.ActionType Read(global::Corgi.ActionType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.ActionType Read(global::Corgi.ActionType _, global::ProtoBuf.ProtoReader source)
 	{
 		// This default is never returned for bad input, because ThrowEnumException throws. It only
 		// satisfies definite assignment.
 		global::Corgi.ActionType result = default(global::Corgi.ActionType);
 		// Wire numbers run 0 to 5. Any other number, including a negative one, ends in
 		// ThrowEnumException.
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.ActionType.None;
@@ -56,7 +56,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 							{
 								// An unknown number means the data holds a member this build does
 								// not know, so reading stops rather than guessing a value.
-								b.ThrowEnumException(typeof(global::Corgi.ActionType), num);
+								source.ThrowEnumException(typeof(global::Corgi.ActionType), num);
 							}
 						}
 					}
@@ -71,60 +71,60 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// part of the stored format: changing or reusing one makes old data load as a different
 	/// activation mode.
 	/// </summary>
-	private static void Write(global::Corgi.ActionActivateType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.ActionActivateType value, global::ProtoBuf.ProtoWriter dest)
 	{
 		// The header goes out before the value is checked, so a value with no mapping leaves a
 		// header with no value in the stream before the throw. The stream should be thrown away
 		// when this fails.
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		// Matching by member rather than by casting keeps the wire number independent of the
 		// enum's declared numbering.
-		if (a == global::Corgi.ActionActivateType.None)
+		if (value == global::Corgi.ActionActivateType.None)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.ActionActivateType.Active)
+			if (value == global::Corgi.ActionActivateType.Active)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.ActionActivateType.Passive)
+				if (value == global::Corgi.ActionActivateType.Passive)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.ActionActivateType.Toggle)
+					if (value == global::Corgi.ActionActivateType.Toggle)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
-						if (a == global::Corgi.ActionActivateType.Channeling)
+						if (value == global::Corgi.ActionActivateType.Channeling)
 						{
-							ProtoWriter.WriteInt32(4, b);
+							ProtoWriter.WriteInt32(4, dest);
 						}
 						else
 						{
-							if (a == global::Corgi.ActionActivateType.Blank5)
+							if (value == global::Corgi.ActionActivateType.Blank5)
 							{
-								ProtoWriter.WriteInt32(5, b);
+								ProtoWriter.WriteInt32(5, dest);
 							}
 							else
 							{
-								if (a == global::Corgi.ActionActivateType.Blank10)
+								if (value == global::Corgi.ActionActivateType.Blank10)
 								{
-									ProtoWriter.WriteInt32(6, b);
+									ProtoWriter.WriteInt32(6, dest);
 								}
 								else
 								{
 									// Reached only by a value outside the named members, such as
 									// an integer cast to the enum. Writing it would produce data
 									// that the matching Read rejects.
-									ProtoWriter.ThrowEnumException(b, (object)a);
+									ProtoWriter.ThrowEnumException(dest, (object)value);
 								}
 							}
 						}
@@ -138,11 +138,11 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// The counterpart of the ActionActivateType writer. The number-to-member pairs must stay in
 	/// step with that method, or a round trip changes the value.
 	/// </summary>
-	private static global::Corgi.ActionActivateType Read(global::Corgi.ActionActivateType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.ActionActivateType Read(global::Corgi.ActionActivateType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.ActionActivateType result = default(global::Corgi.ActionActivateType);
 		// Only 0 to 6 are accepted. For example, 6 comes back as Blank10, and 7 throws.
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.ActionActivateType.None;
@@ -185,7 +185,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 								}
 								else
 								{
-									b.ThrowEnumException(typeof(global::Corgi.ActionActivateType), num);
+									source.ThrowEnumException(typeof(global::Corgi.ActionActivateType), num);
 								}
 							}
 						}
@@ -200,38 +200,38 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Writes a TargetType. There is no None member here, so wire number 0 means Self, not
 	/// "nothing".
 	/// </summary>
-	private static void Write(global::Corgi.TargetType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.TargetType value, global::ProtoBuf.ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		// Self takes 0, the protobuf default value. A reader that treats a missing field as 0
 		// therefore sees Self.
-		if (a == global::Corgi.TargetType.None)
+		if (value == global::Corgi.TargetType.None)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.TargetType.Targeting)
+			if (value == global::Corgi.TargetType.Targeting)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.TargetType.All)
+				if (value == global::Corgi.TargetType.All)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.TargetType.Random)
+					if (value == global::Corgi.TargetType.Random)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
 						// Values outside Self, Target, All and Random throw after the header has
 						// already been written.
-						ProtoWriter.ThrowEnumException(b, (object)a);
+						ProtoWriter.ThrowEnumException(dest, (object)value);
 					}
 				}
 			}
@@ -242,10 +242,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Reads a TargetType from wire numbers 0 to 3. Both 0 and an omitted value read as Self, so
 	/// Self cannot be told apart from "not set".
 	/// </summary>
-	private static global::Corgi.TargetType Read(global::Corgi.TargetType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.TargetType Read(global::Corgi.TargetType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.TargetType result = default(global::Corgi.TargetType);
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.TargetType.None;
@@ -270,7 +270,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 					}
 					else
 					{
-						b.ThrowEnumException(typeof(global::Corgi.TargetType), num);
+						source.ThrowEnumException(typeof(global::Corgi.TargetType), num);
 					}
 				}
 			}
@@ -282,40 +282,40 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Writes a TargetRelationType using 0 to 4, with None at 0. New relations must take new
 	/// numbers after 4 so that stored values keep their meaning.
 	/// </summary>
-	private static void Write(global::Corgi.TargetRelationType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.TargetRelationType value, global::ProtoBuf.ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		if (a == global::Corgi.TargetRelationType.None)
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+		if (value == global::Corgi.TargetRelationType.None)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.TargetRelationType.All)
+			if (value == global::Corgi.TargetRelationType.All)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.TargetRelationType.Friend)
+				if (value == global::Corgi.TargetRelationType.Friend)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.TargetRelationType.Enemy)
+					if (value == global::Corgi.TargetRelationType.Enemy)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
-						if (a == global::Corgi.TargetRelationType.Self)
+						if (value == global::Corgi.TargetRelationType.Self)
 						{
-							ProtoWriter.WriteInt32(4, b);
+							ProtoWriter.WriteInt32(4, dest);
 						}
 						else
 						{
-							ProtoWriter.ThrowEnumException(b, (object)a);
+							ProtoWriter.ThrowEnumException(dest, (object)value);
 						}
 					}
 				}
@@ -327,10 +327,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Reads a TargetRelationType. The pairs must stay identical to the writer above: 4 is Self
 	/// and 3 is Enemy.
 	/// </summary>
-	private static global::Corgi.TargetRelationType Read(global::Corgi.TargetRelationType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.TargetRelationType Read(global::Corgi.TargetRelationType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.TargetRelationType result = default(global::Corgi.TargetRelationType);
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.TargetRelationType.None;
@@ -361,7 +361,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 						}
 						else
 						{
-							b.ThrowEnumException(typeof(global::Corgi.TargetRelationType), num);
+							source.ThrowEnumException(typeof(global::Corgi.TargetRelationType), num);
 						}
 					}
 				}
@@ -375,41 +375,41 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// 4. Both methods depend on this order, so "None" must not be moved to 0 in one without the
 	/// other.
 	/// </summary>
-	private static void Write(global::Corgi.TargetAliveType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.TargetAliveType value, global::ProtoBuf.ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		// None takes the default wire value 0, so an absent or zero value reads as None.
-		if (a == global::Corgi.TargetAliveType.None)
+		if (value == global::Corgi.TargetAliveType.None)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.TargetAliveType.All)
+			if (value == global::Corgi.TargetAliveType.All)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.TargetAliveType.Alive)
+				if (value == global::Corgi.TargetAliveType.Alive)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.TargetAliveType.Available)
+					if (value == global::Corgi.TargetAliveType.Available)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
-						if (a == global::Corgi.TargetAliveType.Dead)
+						if (value == global::Corgi.TargetAliveType.Dead)
 						{
-							ProtoWriter.WriteInt32(4, b);
+							ProtoWriter.WriteInt32(4, dest);
 						}
 						else
 						{
-							ProtoWriter.ThrowEnumException(b, (object)a);
+							ProtoWriter.ThrowEnumException(dest, (object)value);
 						}
 					}
 				}
@@ -421,10 +421,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Reads a TargetAliveType. 4 maps to None and 3 maps to Available. Swapping either one changes which
 	/// targets a loaded rule accepts.
 	/// </summary>
-	private static global::Corgi.TargetAliveType Read(global::Corgi.TargetAliveType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.TargetAliveType Read(global::Corgi.TargetAliveType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.TargetAliveType result = default(global::Corgi.TargetAliveType);
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.TargetAliveType.None;
@@ -455,7 +455,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 						}
 						else
 						{
-							b.ThrowEnumException(typeof(global::Corgi.TargetAliveType), num);
+							source.ThrowEnumException(typeof(global::Corgi.TargetAliveType), num);
 						}
 					}
 				}
@@ -468,229 +468,229 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Writes an ActiveEffectType as wire numbers 0 to 36, in a fixed order. Stored effects depend
 	/// on each number, so a new effect must be added after 36 here and in Read at the same time.
 	/// </summary>
-	private static void Write(global::Corgi.ActiveEffectType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.ActiveEffectType value, global::ProtoBuf.ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		// None is 0, so an effect that was never set writes the protobuf default.
-		if (a == global::Corgi.ActiveEffectType.None)
+		if (value == global::Corgi.ActiveEffectType.None)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.ActiveEffectType.InstantDamage)
+			if (value == global::Corgi.ActiveEffectType.InstantDamage)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.ActiveEffectType.DamageCurHPPercent)
+				if (value == global::Corgi.ActiveEffectType.DamageCurHPPercent)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.ActiveEffectType.DamageMaxHPPercent)
+					if (value == global::Corgi.ActiveEffectType.DamageMaxHPPercent)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
-						if (a == global::Corgi.ActiveEffectType.DamageCurPowerPercent)
+						if (value == global::Corgi.ActiveEffectType.DamageCurPowerPercent)
 						{
-							ProtoWriter.WriteInt32(4, b);
+							ProtoWriter.WriteInt32(4, dest);
 						}
 						else
 						{
-							if (a == global::Corgi.ActiveEffectType.InstantHeal)
+							if (value == global::Corgi.ActiveEffectType.InstantHeal)
 							{
-								ProtoWriter.WriteInt32(5, b);
+								ProtoWriter.WriteInt32(5, dest);
 							}
 							else
 							{
-								if (a == global::Corgi.ActiveEffectType.InstantAggro)
+								if (value == global::Corgi.ActiveEffectType.InstantAggro)
 								{
-									ProtoWriter.WriteInt32(6, b);
+									ProtoWriter.WriteInt32(6, dest);
 								}
 								else
 								{
-									if (a == global::Corgi.ActiveEffectType.DrainHPDamagePercent)
+									if (value == global::Corgi.ActiveEffectType.DrainHPDamagePercent)
 									{
-										ProtoWriter.WriteInt32(7, b);
+										ProtoWriter.WriteInt32(7, dest);
 									}
 									else
 									{
-										if (a == global::Corgi.ActiveEffectType.Resurrection)
+										if (value == global::Corgi.ActiveEffectType.Resurrection)
 										{
-											ProtoWriter.WriteInt32(8, b);
+											ProtoWriter.WriteInt32(8, dest);
 										}
 										else
 										{
-											if (a == global::Corgi.ActiveEffectType.DispelBuff)
+											if (value == global::Corgi.ActiveEffectType.DispelBuff)
 											{
-												ProtoWriter.WriteInt32(9, b);
+												ProtoWriter.WriteInt32(9, dest);
 											}
 											else
 											{
-												if (a == global::Corgi.ActiveEffectType.DispelDebuff)
+												if (value == global::Corgi.ActiveEffectType.DispelDebuff)
 												{
-													ProtoWriter.WriteInt32(10, b);
+													ProtoWriter.WriteInt32(10, dest);
 												}
 												else
 												{
-													if (a == global::Corgi.ActiveEffectType.DispelContinuous)
+													if (value == global::Corgi.ActiveEffectType.DispelContinuous)
 													{
-														ProtoWriter.WriteInt32(11, b);
+														ProtoWriter.WriteInt32(11, dest);
 													}
 													else
 													{
-														if (a == global::Corgi.ActiveEffectType.DispelSelfContinuous)
+														if (value == global::Corgi.ActiveEffectType.DispelSelfContinuous)
 														{
-															ProtoWriter.WriteInt32(12, b);
+															ProtoWriter.WriteInt32(12, dest);
 														}
 														else
 														{
-															if (a == global::Corgi.ActiveEffectType.DispelOwnContinuous)
+															if (value == global::Corgi.ActiveEffectType.DispelOwnContinuous)
 															{
-																ProtoWriter.WriteInt32(13, b);
+																ProtoWriter.WriteInt32(13, dest);
 															}
 															else
 															{
-																if (a == global::Corgi.ActiveEffectType.DispelMez)
+																if (value == global::Corgi.ActiveEffectType.DispelMez)
 																{
-																	ProtoWriter.WriteInt32(14, b);
+																	ProtoWriter.WriteInt32(14, dest);
 																}
 																else
 																{
-																	if (a == global::Corgi.ActiveEffectType.HealMaxHPPercent)
+																	if (value == global::Corgi.ActiveEffectType.HealMaxHPPercent)
 																	{
-																		ProtoWriter.WriteInt32(15, b);
+																		ProtoWriter.WriteInt32(15, dest);
 																	}
 																	else
 																	{
-																		if (a == global::Corgi.ActiveEffectType.HealDamagePercent)
+																		if (value == global::Corgi.ActiveEffectType.HealDamagePercent)
 																		{
-																			ProtoWriter.WriteInt32(16, b);
+																			ProtoWriter.WriteInt32(16, dest);
 																		}
 																		else
 																		{
-																			if (a == global::Corgi.ActiveEffectType.InstantKill)
+																			if (value == global::Corgi.ActiveEffectType.InstantKill)
 																			{
-																				ProtoWriter.WriteInt32(17, b);
+																				ProtoWriter.WriteInt32(17, dest);
 																			}
 																			else
 																			{
-																				if (a == global::Corgi.ActiveEffectType.AggroPercent)
+																				if (value == global::Corgi.ActiveEffectType.AggroPercent)
 																				{
-																					ProtoWriter.WriteInt32(18, b);
+																					ProtoWriter.WriteInt32(18, dest);
 																				}
 																				else
 																				{
-																					if (a == global::Corgi.ActiveEffectType.AggroPercentOnMe)
+																					if (value == global::Corgi.ActiveEffectType.AggroPercentOnMe)
 																					{
-																						ProtoWriter.WriteInt32(19, b);
+																						ProtoWriter.WriteInt32(19, dest);
 																					}
 																					else
 																					{
-																						if (a == global::Corgi.ActiveEffectType.AggroCurTarget)
+																						if (value == global::Corgi.ActiveEffectType.AggroCurTarget)
 																						{
-																							ProtoWriter.WriteInt32(20, b);
+																							ProtoWriter.WriteInt32(20, dest);
 																						}
 																						else
 																						{
-																							if (a == global::Corgi.ActiveEffectType.ReduceCooldown)
+																							if (value == global::Corgi.ActiveEffectType.ReduceCooldown)
 																							{
-																								ProtoWriter.WriteInt32(21, b);
+																								ProtoWriter.WriteInt32(21, dest);
 																							}
 																							else
 																							{
-																								if (a == global::Corgi.ActiveEffectType.ReduceCooldownSelf)
+																								if (value == global::Corgi.ActiveEffectType.ReduceCooldownSelf)
 																								{
-																									ProtoWriter.WriteInt32(22, b);
+																									ProtoWriter.WriteInt32(22, dest);
 																								}
 																								else
 																								{
-																									if (a == global::Corgi.ActiveEffectType.ReduceCooldownAll)
+																									if (value == global::Corgi.ActiveEffectType.ReduceCooldownAll)
 																									{
-																										ProtoWriter.WriteInt32(23, b);
+																										ProtoWriter.WriteInt32(23, dest);
 																									}
 																									else
 																									{
-																										if (a == global::Corgi.ActiveEffectType.ResetCooldown)
+																										if (value == global::Corgi.ActiveEffectType.ResetCooldown)
 																										{
-																											ProtoWriter.WriteInt32(24, b);
+																											ProtoWriter.WriteInt32(24, dest);
 																										}
 																										else
 																										{
-																											if (a == global::Corgi.ActiveEffectType.ReflectDamage)
+																											if (value == global::Corgi.ActiveEffectType.ReflectDamage)
 																											{
-																												ProtoWriter.WriteInt32(25, b);
+																												ProtoWriter.WriteInt32(25, dest);
 																											}
 																											else
 																											{
-																												if (a == global::Corgi.ActiveEffectType.ResetAggroList)
+																												if (value == global::Corgi.ActiveEffectType.ResetAggroList)
 																												{
-																													ProtoWriter.WriteInt32(26, b);
+																													ProtoWriter.WriteInt32(26, dest);
 																												}
 																												else
 																												{
-																													if (a == global::Corgi.ActiveEffectType.SwitchAggro)
+																													if (value == global::Corgi.ActiveEffectType.SwitchAggro)
 																													{
-																														ProtoWriter.WriteInt32(27, b);
+																														ProtoWriter.WriteInt32(27, dest);
 																													}
 																													else
 																													{
-																														if (a == global::Corgi.ActiveEffectType.RestorePower)
+																														if (value == global::Corgi.ActiveEffectType.RestorePower)
 																														{
-																															ProtoWriter.WriteInt32(28, b);
+																															ProtoWriter.WriteInt32(28, dest);
 																														}
 																														else
 																														{
-																															if (a == global::Corgi.ActiveEffectType.RestoreCurPowerPercent)
+																															if (value == global::Corgi.ActiveEffectType.RestoreCurPowerPercent)
 																															{
-																																ProtoWriter.WriteInt32(29, b);
+																																ProtoWriter.WriteInt32(29, dest);
 																															}
 																															else
 																															{
-																																if (a == global::Corgi.ActiveEffectType.RestorePowerRegenPercent)
+																																if (value == global::Corgi.ActiveEffectType.RestorePowerRegenPercent)
 																																{
-																																	ProtoWriter.WriteInt32(30, b);
+																																	ProtoWriter.WriteInt32(30, dest);
 																																}
 																																else
 																																{
-																																	if (a == global::Corgi.ActiveEffectType.Interrupt)
+																																	if (value == global::Corgi.ActiveEffectType.Interrupt)
 																																	{
-																																		ProtoWriter.WriteInt32(31, b);
+																																		ProtoWriter.WriteInt32(31, dest);
 																																	}
 																																	else
 																																	{
-																																		if (a == global::Corgi.ActiveEffectType.Infection)
+																																		if (value == global::Corgi.ActiveEffectType.Infection)
 																																		{
-																																			ProtoWriter.WriteInt32(32, b);
+																																			ProtoWriter.WriteInt32(32, dest);
 																																		}
 																																		else
 																																		{
-																																			if (a == global::Corgi.ActiveEffectType.ResetContinuous)
+																																			if (value == global::Corgi.ActiveEffectType.ResetContinuous)
 																																			{
-																																				ProtoWriter.WriteInt32(33, b);
+																																				ProtoWriter.WriteInt32(33, dest);
 																																			}
 																																			else
 																																			{
-																																				if (a == global::Corgi.ActiveEffectType.ConsumePower)
+																																				if (value == global::Corgi.ActiveEffectType.ConsumePower)
 																																				{
-																																					ProtoWriter.WriteInt32(34, b);
+																																					ProtoWriter.WriteInt32(34, dest);
 																																				}
 																																				else
 																																				{
-																																					if (a == global::Corgi.ActiveEffectType.DamageSkillOutput)
+																																					if (value == global::Corgi.ActiveEffectType.DamageSkillOutput)
 																																					{
-																																						ProtoWriter.WriteInt32(35, b);
+																																						ProtoWriter.WriteInt32(35, dest);
 																																					}
 																																					else
 																																					{
-																																						if (a == global::Corgi.ActiveEffectType.HealSkillOutput)
+																																						if (value == global::Corgi.ActiveEffectType.HealSkillOutput)
 																																						{
-																																							ProtoWriter.WriteInt32(36, b);
+																																							ProtoWriter.WriteInt32(36, dest);
 																																						}
 																																						else
 																																						{
@@ -698,7 +698,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 																																							// value, throws here. Adding a member to the enum
 																																							// without extending this chain makes writing that
 																																							// member fail.
-																																							ProtoWriter.ThrowEnumException(b, (object)a);
+																																							ProtoWriter.ThrowEnumException(dest, (object)value);
 																																						}
 																																					}
 																																				}
@@ -742,12 +742,12 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Reads an ActiveEffectType. This must mirror the writer one-for-one across all 37 numbers.
 	/// For example, 17 is InstantKill, 21 is ReduceCooldown, and 36 is HealSkillOutput.
 	/// </summary>
-	private static global::Corgi.ActiveEffectType Read(global::Corgi.ActiveEffectType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.ActiveEffectType Read(global::Corgi.ActiveEffectType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.ActiveEffectType result = default(global::Corgi.ActiveEffectType);
 		// A value in the range 0 to 36 always maps to a member. Anything else throws, including
 		// data written by a build with more effects.
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.ActiveEffectType.None;
@@ -970,7 +970,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 																																						}
 																																						else
 																																						{
-																																							b.ThrowEnumException(typeof(global::Corgi.ActiveEffectType), num);
+																																							source.ThrowEnumException(typeof(global::Corgi.ActiveEffectType), num);
 																																						}
 																																					}
 																																				}
@@ -1015,28 +1015,28 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Writes an ActiveAmountType: None is 0, Physical is 1, Magical is 2. This is the smallest
 	/// enum here, and any addition must take 3.
 	/// </summary>
-	private static void Write(global::Corgi.ActiveAmountType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.ActiveAmountType value, global::ProtoBuf.ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		if (a == global::Corgi.ActiveAmountType.None)
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+		if (value == global::Corgi.ActiveAmountType.None)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.ActiveAmountType.Physical)
+			if (value == global::Corgi.ActiveAmountType.Physical)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.ActiveAmountType.Magical)
+				if (value == global::Corgi.ActiveAmountType.Magical)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					ProtoWriter.ThrowEnumException(b, (object)a);
+					ProtoWriter.ThrowEnumException(dest, (object)value);
 				}
 			}
 		}
@@ -1045,10 +1045,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// <summary>
 	/// Reads an ActiveAmountType. Only 0 to 2 are valid.
 	/// </summary>
-	private static global::Corgi.ActiveAmountType Read(global::Corgi.ActiveAmountType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.ActiveAmountType Read(global::Corgi.ActiveAmountType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.ActiveAmountType result = default(global::Corgi.ActiveAmountType);
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.ActiveAmountType.None;
@@ -1067,7 +1067,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 				}
 				else
 				{
-					b.ThrowEnumException(typeof(global::Corgi.ActiveAmountType), num);
+					source.ThrowEnumException(typeof(global::Corgi.ActiveAmountType), num);
 				}
 			}
 		}
@@ -1078,34 +1078,34 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Writes an ActiveAggroTargetType. There is no None member, so Caster takes 0 and is what
 	/// an unset value reads as.
 	/// </summary>
-	private static void Write(global::Corgi.ActiveAggroTargetType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.ActiveAggroTargetType value, global::ProtoBuf.ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		if (a == global::Corgi.ActiveAggroTargetType.Caster)
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+		if (value == global::Corgi.ActiveAggroTargetType.Caster)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.ActiveAggroTargetType.None)
+			if (value == global::Corgi.ActiveAggroTargetType.None)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.ActiveAggroTargetType.Self)
+				if (value == global::Corgi.ActiveAggroTargetType.Self)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.ActiveAggroTargetType.Attacker)
+					if (value == global::Corgi.ActiveAggroTargetType.Attacker)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
-						ProtoWriter.ThrowEnumException(b, (object)a);
+						ProtoWriter.ThrowEnumException(dest, (object)value);
 					}
 				}
 			}
@@ -1116,10 +1116,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// Reads an ActiveAggroTargetType from 0 to 3. 0 is Caster, so a missing value selects all
 	/// casted targets.
 	/// </summary>
-	private static global::Corgi.ActiveAggroTargetType Read(global::Corgi.ActiveAggroTargetType a, global::ProtoBuf.ProtoReader b)
+	private static global::Corgi.ActiveAggroTargetType Read(global::Corgi.ActiveAggroTargetType _, global::ProtoBuf.ProtoReader source)
 	{
 		global::Corgi.ActiveAggroTargetType result = default(global::Corgi.ActiveAggroTargetType);
-		int num = b.ReadInt32();
+		int num = source.ReadInt32();
 		if (num == 0)
 		{
 			result = global::Corgi.ActiveAggroTargetType.Caster;
@@ -1144,7 +1144,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 					}
 					else
 					{
-						b.ThrowEnumException(typeof(global::Corgi.ActiveAggroTargetType), num);
+						source.ThrowEnumException(typeof(global::Corgi.ActiveAggroTargetType), num);
 					}
 				}
 			}
@@ -1157,206 +1157,206 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
 	/// ActiveEffectType, so the same name (Damage, Healing, Aggro) has different wire numbers in
 	/// the two enums. For example, Damage is 3 there but 19 here.
 	/// </summary>
-	private static void Write(global::Corgi.PassiveEffectType a, global::ProtoBuf.ProtoWriter b)
+	private static void Write(global::Corgi.PassiveEffectType value, global::ProtoBuf.ProtoWriter dest)
 	{
 		// As with the other writers, field 1 with varint encoding is written first, and the value
 		// follows only if it is a named member.
-		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, b);
-		if (a == global::Corgi.PassiveEffectType.Stat)
+		ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+		if (value == global::Corgi.PassiveEffectType.Stat)
 		{
-			ProtoWriter.WriteInt32(0, b);
+			ProtoWriter.WriteInt32(0, dest);
 		}
 		else
 		{
-			if (a == global::Corgi.PassiveEffectType.Enhance)
+			if (value == global::Corgi.PassiveEffectType.Enhance)
 			{
-				ProtoWriter.WriteInt32(1, b);
+				ProtoWriter.WriteInt32(1, dest);
 			}
 			else
 			{
-				if (a == global::Corgi.PassiveEffectType.DisableEnhance)
+				if (value == global::Corgi.PassiveEffectType.DisableEnhance)
 				{
-					ProtoWriter.WriteInt32(2, b);
+					ProtoWriter.WriteInt32(2, dest);
 				}
 				else
 				{
-					if (a == global::Corgi.PassiveEffectType.DisableTarget)
+					if (value == global::Corgi.PassiveEffectType.DisableTarget)
 					{
-						ProtoWriter.WriteInt32(3, b);
+						ProtoWriter.WriteInt32(3, dest);
 					}
 					else
 					{
-						if (a == global::Corgi.PassiveEffectType.Duration)
+						if (value == global::Corgi.PassiveEffectType.Duration)
 						{
-							ProtoWriter.WriteInt32(4, b);
+							ProtoWriter.WriteInt32(4, dest);
 						}
 						else
 						{
-							if (a == global::Corgi.PassiveEffectType.MezGrade)
+							if (value == global::Corgi.PassiveEffectType.MezGrade)
 							{
-								ProtoWriter.WriteInt32(5, b);
+								ProtoWriter.WriteInt32(5, dest);
 							}
 							else
 							{
-								if (a == global::Corgi.PassiveEffectType.Barrier)
+								if (value == global::Corgi.PassiveEffectType.Barrier)
 								{
-									ProtoWriter.WriteInt32(6, b);
+									ProtoWriter.WriteInt32(6, dest);
 								}
 								else
 								{
-									if (a == global::Corgi.PassiveEffectType.Mez)
+									if (value == global::Corgi.PassiveEffectType.Mez)
 									{
-										ProtoWriter.WriteInt32(7, b);
+										ProtoWriter.WriteInt32(7, dest);
 									}
 									else
 									{
-										if (a == global::Corgi.PassiveEffectType.Taunt)
+										if (value == global::Corgi.PassiveEffectType.Taunt)
 										{
-											ProtoWriter.WriteInt32(8, b);
+											ProtoWriter.WriteInt32(8, dest);
 										}
 										else
 										{
-											if (a == global::Corgi.PassiveEffectType.Targeting)
+											if (value == global::Corgi.PassiveEffectType.Targeting)
 											{
-												ProtoWriter.WriteInt32(9, b);
+												ProtoWriter.WriteInt32(9, dest);
 											}
 											else
 											{
-												if (a == global::Corgi.PassiveEffectType.IgnoreArmor)
+												if (value == global::Corgi.PassiveEffectType.IgnoreArmor)
 												{
-													ProtoWriter.WriteInt32(10, b);
+													ProtoWriter.WriteInt32(10, dest);
 												}
 												else
 												{
-													if (a == global::Corgi.PassiveEffectType.IgnoreInitial)
+													if (value == global::Corgi.PassiveEffectType.IgnoreInitial)
 													{
-														ProtoWriter.WriteInt32(11, b);
+														ProtoWriter.WriteInt32(11, dest);
 													}
 													else
 													{
-														if (a == global::Corgi.PassiveEffectType.Immune)
+														if (value == global::Corgi.PassiveEffectType.Immune)
 														{
-															ProtoWriter.WriteInt32(12, b);
+															ProtoWriter.WriteInt32(12, dest);
 														}
 														else
 														{
-															if (a == global::Corgi.PassiveEffectType.EnableMez)
+															if (value == global::Corgi.PassiveEffectType.EnableMez)
 															{
-																ProtoWriter.WriteInt32(13, b);
+																ProtoWriter.WriteInt32(13, dest);
 															}
 															else
 															{
-																if (a == global::Corgi.PassiveEffectType.PowerCost)
+																if (value == global::Corgi.PassiveEffectType.PowerCost)
 																{
-																	ProtoWriter.WriteInt32(14, b);
+																	ProtoWriter.WriteInt32(14, dest);
 																}
 																else
 																{
-																	if (a == global::Corgi.PassiveEffectType.SaveFromDeath)
+																	if (value == global::Corgi.PassiveEffectType.SaveFromDeath)
 																	{
-																		ProtoWriter.WriteInt32(15, b);
+																		ProtoWriter.WriteInt32(15, dest);
 																	}
 																	else
 																	{
-																		if (a == global::Corgi.PassiveEffectType.HoldTarget)
+																		if (value == global::Corgi.PassiveEffectType.HoldTarget)
 																		{
-																			ProtoWriter.WriteInt32(16, b);
+																			ProtoWriter.WriteInt32(16, dest);
 																		}
 																		else
 																		{
-																			if (a == global::Corgi.PassiveEffectType.AdditionalSkillComp)
+																			if (value == global::Corgi.PassiveEffectType.AdditionalSkillComp)
 																			{
-																				ProtoWriter.WriteInt32(17, b);
+																				ProtoWriter.WriteInt32(17, dest);
 																			}
 																			else
 																			{
-																				if (a == global::Corgi.PassiveEffectType.SwitchAttack)
+																				if (value == global::Corgi.PassiveEffectType.SwitchAttack)
 																				{
-																					ProtoWriter.WriteInt32(18, b);
+																					ProtoWriter.WriteInt32(18, dest);
 																				}
 																				else
 																				{
-																					if (a == global::Corgi.PassiveEffectType.CloneAction)
+																					if (value == global::Corgi.PassiveEffectType.CloneAction)
 																					{
-																						ProtoWriter.WriteInt32(19, b);
+																						ProtoWriter.WriteInt32(19, dest);
 																					}
 																					else
 																					{
-																						if (a == global::Corgi.PassiveEffectType.Unique)
+																						if (value == global::Corgi.PassiveEffectType.Unique)
 																						{
-																							ProtoWriter.WriteInt32(20, b);
+																							ProtoWriter.WriteInt32(20, dest);
 																						}
 																						else
 																						{
-																							if (a == global::Corgi.PassiveEffectType.TransferDamage)
+																							if (value == global::Corgi.PassiveEffectType.TransferDamage)
 																							{
-																								ProtoWriter.WriteInt32(21, b);
+																								ProtoWriter.WriteInt32(21, dest);
 																							}
 																							else
 																							{
-																								if (a == global::Corgi.PassiveEffectType.TransferHeal)
+																								if (value == global::Corgi.PassiveEffectType.TransferHeal)
 																								{
-																									ProtoWriter.WriteInt32(22, b);
+																									ProtoWriter.WriteInt32(22, dest);
 																								}
 																								else
 																								{
-																									if (a == global::Corgi.PassiveEffectType.AccumulateDamage)
+																									if (value == global::Corgi.PassiveEffectType.AccumulateDamage)
 																									{
-																										ProtoWriter.WriteInt32(23, b);
+																										ProtoWriter.WriteInt32(23, dest);
 																									}
 																									else
 																									{
-																										if (a == global::Corgi.PassiveEffectType.AccDamageHP)
+																										if (value == global::Corgi.PassiveEffectType.AccDamageHP)
 																										{
-																											ProtoWriter.WriteInt32(24, b);
+																											ProtoWriter.WriteInt32(24, dest);
 																										}
 																										else
 																										{
-																											if (a == global::Corgi.PassiveEffectType.Amount)
+																											if (value == global::Corgi.PassiveEffectType.Amount)
 																											{
-																												ProtoWriter.WriteInt32(25, b);
+																												ProtoWriter.WriteInt32(25, dest);
 																											}
 																											else
 																											{
-																												if (a == global::Corgi.PassiveEffectType.Salvation)
+																												if (value == global::Corgi.PassiveEffectType.Salvation)
 																												{
-																													ProtoWriter.WriteInt32(26, b);
+																													ProtoWriter.WriteInt32(26, dest);
 																												}
 																												else
 																												{
-																													if (a == global::Corgi.PassiveEffectType.AdditionalAttackToHoldTarget)
+																													if (value == global::Corgi.PassiveEffectType.AdditionalAttackToHoldTarget)
 																													{
-																														ProtoWriter.WriteInt32(27, b);
+																														ProtoWriter.WriteInt32(27, dest);
 																													}
 																													else
 																													{
-																														if (a == global::Corgi.PassiveEffectType.ClonePassiveTargetSkill)
+																														if (value == global::Corgi.PassiveEffectType.ClonePassiveTargetSkill)
 																														{
-																															ProtoWriter.WriteInt32(28, b);
+																															ProtoWriter.WriteInt32(28, dest);
 																														}
 																														else
 																														{
-																															if (a == global::Corgi.PassiveEffectType.ChangeActionWaste)
+																															if (value == global::Corgi.PassiveEffectType.ChangeActionWaste)
 																															{
-																																ProtoWriter.WriteInt32(29, b);
+																																ProtoWriter.WriteInt32(29, dest);
 																															}
 																															else
 																															{
-																																if (a == global::Corgi.PassiveEffectType.ChangeCastingTurn)
+																																if (value == global::Corgi.PassiveEffectType.ChangeCastingTurn)
 																																{
-																																	ProtoWriter.WriteInt32(30, b);
+																																	ProtoWriter.WriteInt32(30, dest);
 																																}
 																																else
 																																{
-																																	if (a == global::Corgi.PassiveEffectType.IgnoreStatMezResist)
+																																	if (value == global::Corgi.PassiveEffectType.IgnoreStatMezResist)
 																																	{
-																																		ProtoWriter.WriteInt32(31, b);
+																																		ProtoWriter.WriteInt32(31, dest);
 																																	}
 																																	else
 																																	{
 																																		// Aggro, at 31, is the last mapped member. Unmapped
 																																		// values throw with the header already written.
-																																		ProtoWriter.ThrowEnumException(b, (object)a);
+																																		ProtoWriter.ThrowEnumException(dest, (object)value);
 																																	}
 																																}
 																															}
