@@ -24,9 +24,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         // which reference tracking needs in order to resolve later back-references
                         // to this object.
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // Values are appended to any list the instance already holds; nothing here
                         // clears it. Reading into a reused instance, or a message that repeats the
@@ -44,7 +44,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         // same way.
                         if (source.WireType != proto::WireType.String)
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             // TryReadFieldHeader consumes the next header only when it has the
@@ -52,11 +52,11 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                             // one pass, and any other header is left for the outer loop.
                             list.Add(source.ReadInt32());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         else
                         {
-                            global::ProtoBuf.SubItemToken __token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            global::ProtoBuf.SubItemToken packedToken = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             // This reads varints until the packed block's declared length is used
                             // up. An empty block adds nothing but still sets the list.
                             while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
@@ -65,7 +65,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                             }
                             // EndSubItem must be called with the token from StartSubItem so the
                             // reader returns to the enclosing message's bounds.
-                            global::ProtoBuf.ProtoReader.EndSubItem(__token1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(packedToken, source);
                         }
                         List<int> list2 = list;
 
@@ -75,9 +75,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 3:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<string> list3 = instance.parts;
                         List<string> list4 = list3;
@@ -86,12 +86,12 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         if(list3 == null)
                             list3 = new List<string>();
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list3.Add(source.ReadString());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         List<string> list5 = list3;
 
@@ -99,21 +99,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 4:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<string> list6 = instance.disableGameObjects;
                         List<string> list7 = list6;
                         if(list6 == null)
                             list6 = new List<string>();
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list6.Add(source.ReadString());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         List<string> list8 = list6;
 
@@ -121,21 +121,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 5:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<string> list9 = instance.activeGameObjects1;
                         List<string> list10 = list9;
                         if(list9 == null)
                             list9 = new List<string>();
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list9.Add(source.ReadString());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         List<string> list11 = list9;
 
@@ -143,9 +143,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 6:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // environmentColor is read as a flat list of ints. Any grouping into
                         // components depends on the caller; it is not checked here.
@@ -155,21 +155,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                             list12 = new List<int>();
                         if (source.WireType != proto::WireType.String)
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list12.Add(source.ReadInt32());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         else
                         {
-                            global::ProtoBuf.SubItemToken __token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            global::ProtoBuf.SubItemToken packedToken = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
                             {
                             list12.Add(source.ReadInt32());
                             }
-                            global::ProtoBuf.ProtoReader.EndSubItem(__token1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(packedToken, source);
                         }
                         List<int> list14 = list12;
 
@@ -177,21 +177,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 7:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<string> list15 = instance.activeGameObjects2;
                         List<string> list16 = list15;
                         if(list15 == null)
                             list15 = new List<string>();
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list15.Add(source.ReadString());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         List<string> list17 = list15;
 
@@ -199,21 +199,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 8:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<string> list18 = instance.activeGameObjects3;
                         List<string> list19 = list18;
                         if(list18 == null)
                             list18 = new List<string>();
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list18.Add(source.ReadString());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         List<string> list20 = list18;
 
@@ -223,9 +223,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                     // extra fields still loads, and those fields are dropped.
                     default:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         source.SkipField();
                         break;
@@ -234,9 +234,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
             // An empty message, with no fields at all, still yields a new, registered instance, so
             // callers never get null back.
             if (instance == null) {
-                var __typed_key = new global::Corgi.Spec.SpecAbyssBGInfo();
-                global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                instance = __typed_key;
+                var created = new global::Corgi.Spec.SpecAbyssBGInfo();
+                global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                instance = created;
             }
             return instance;
         }
@@ -285,9 +285,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                 {
                     case 2:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // A repeated field 2 overwrites the name; the last value in the stream
                         // wins.
@@ -295,34 +295,34 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 3:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         instance.ranking = source.ReadString();
                         break;
                     case 4:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         instance.rankingReward = source.ReadString();
                         break;
                     default:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         source.SkipField();
                         break;
                 }
             }
             if (instance == null) {
-                var __typed_key = new global::Corgi.Spec.SpecRankingInfo();
-                global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                instance = __typed_key;
+                var created = new global::Corgi.Spec.SpecRankingInfo();
+                global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                instance = created;
             }
             return instance;
         }
@@ -405,9 +405,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                 {
                     case 2:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // Wire values are read as 32-bit ints. A varint written as a wider value
                         // would not fit this member.
@@ -416,18 +416,18 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 3:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         num1 = source.ReadInt32();
                         instance.gem = num1;
                         break;
                     case 4:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // Any existing NestedList is passed in to be filled. A null result keeps
                         // the current value instead of clearing it.
@@ -442,9 +442,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 5:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<long> list = instance.skillList;
                         List<long> list1 = list;
@@ -454,21 +454,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         // forms, although the writer always emits the unpacked one.
                         if (source.WireType != proto::WireType.String)
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list.Add(source.ReadInt64());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         else
                         {
-                            global::ProtoBuf.SubItemToken __token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            global::ProtoBuf.SubItemToken packedToken = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
                             {
                             list.Add(source.ReadInt64());
                             }
-                            global::ProtoBuf.ProtoReader.EndSubItem(__token1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(packedToken, source);
                         }
                         List<long> list2 = list;
 
@@ -478,9 +478,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 6:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<long> list3 = instance.equipList;
                         List<long> list4 = list3;
@@ -488,21 +488,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                             list3 = new List<long>();
                         if (source.WireType != proto::WireType.String)
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list3.Add(source.ReadInt64());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         else
                         {
-                            global::ProtoBuf.SubItemToken __token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            global::ProtoBuf.SubItemToken packedToken = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
                             {
                             list3.Add(source.ReadInt64());
                             }
-                            global::ProtoBuf.ProtoReader.EndSubItem(__token1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(packedToken, source);
                         }
                         List<long> list5 = list3;
 
@@ -510,9 +510,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 7:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         List<long> list6 = instance.ticketList;
                         List<long> list7 = list6;
@@ -520,21 +520,21 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                             list6 = new List<long>();
                         if (source.WireType != proto::WireType.String)
                         {
-                            int __fieldNumber = source.FieldNumber;
+                            int fieldNumber = source.FieldNumber;
                             do
                             {
                             list6.Add(source.ReadInt64());
                             }
-                            while (source.TryReadFieldHeader(__fieldNumber));
+                            while (source.TryReadFieldHeader(fieldNumber));
                         }
                         else
                         {
-                            global::ProtoBuf.SubItemToken __token1 = global::ProtoBuf.ProtoReader.StartSubItem(source);
+                            global::ProtoBuf.SubItemToken packedToken = global::ProtoBuf.ProtoReader.StartSubItem(source);
                             while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
                             {
                             list6.Add(source.ReadInt64());
                             }
-                            global::ProtoBuf.ProtoReader.EndSubItem(__token1, source);
+                            global::ProtoBuf.ProtoReader.EndSubItem(packedToken, source);
                         }
                         List<long> list8 = list6;
 
@@ -542,18 +542,18 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     default:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         source.SkipField();
                         break;
                 }
             }
             if (instance == null) {
-                var __typed_key = new global::Corgi.Spec.SpecRankingRewardSetInfo();
-                global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                instance = __typed_key;
+                var created = new global::Corgi.Spec.SpecRankingRewardSetInfo();
+                global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                instance = created;
             }
             return instance;
         }
@@ -613,9 +613,9 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                 {
                     case 2:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // num2 is only a scratch value for the read; it carries nothing between
                         // cases.
@@ -624,17 +624,17 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 3:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         instance.type = source.ReadString();
                         break;
                     case 4:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         // Passing the existing synthesisList lets the nested reader add to it. A
                         // null result leaves the member unchanged.
@@ -646,36 +646,36 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                         break;
                     case 5:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         num2 = source.ReadInt32();
                         instance.scrollCount = num2;
                         break;
                     case 6:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         num2 = source.ReadInt32();
                         instance.synthesisCost = num2;
                         break;
                     default:
                         if (instance == null) {
-                            var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                            global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                            instance = __typed_key;
+                            var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                            global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                            instance = created;
                         }
                         source.SkipField();
                         break;
                 }
             }
             if (instance == null) {
-                var __typed_key = new global::Corgi.Spec.SpecScrollSynthesisInfo();
-                global::ProtoBuf.ProtoReader.NoteObject(__typed_key, source);
-                instance = __typed_key;
+                var created = new global::Corgi.Spec.SpecScrollSynthesisInfo();
+                global::ProtoBuf.ProtoReader.NoteObject(created, source);
+                instance = created;
             }
             return instance;
         }
