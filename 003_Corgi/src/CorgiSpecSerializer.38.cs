@@ -413,10 +413,10 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 
 		// Field 2: reqLevelList
 		{
-			System.Collections.Generic.List<int> __pb_field = instance.reqLevelList;
-			if (__pb_field != null)
+			System.Collections.Generic.List<int> value = instance.reqLevelList;
+			if (value != null)
 			{
-				System.Collections.Generic.List<int>.Enumerator enumerator = __pb_field.GetEnumerator();
+				System.Collections.Generic.List<int>.Enumerator enumerator = value.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
 						int member = enumerator.Current;
@@ -430,10 +430,10 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 
 		// Field 3: reqSkillList
 		{
-			System.Collections.Generic.List<long> __pb_field = instance.reqSkillList;
-			if (__pb_field != null)
+			System.Collections.Generic.List<long> value = instance.reqSkillList;
+			if (value != null)
 			{
-				System.Collections.Generic.List<long>.Enumerator enumerator = __pb_field.GetEnumerator();
+				System.Collections.Generic.List<long>.Enumerator enumerator = value.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
 						long member = enumerator.Current;
@@ -444,14 +444,14 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 
 		// Field 4: soulStoneFusionGold
 		{
-			int __pb_field = instance.soulStoneFusionGold;
+			int value = instance.soulStoneFusionGold;
 			// Zero is not written. On read, a missing field leaves the instance's current value
 			// unchanged. A zero therefore comes back as zero only when the target starts at its
 			// default value.
-			if (__pb_field != default(int))
+			if (value != default(int))
 				{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt32(__pb_field, dest);
+				ProtoBuf.ProtoWriter.WriteInt32(value, dest);
 			}
 		}
 
@@ -459,19 +459,19 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		{
 			// A null string is omitted. An empty string is still written, because the check is
 			// only for null.
-			string __pb_field = instance.soulStoneExpType; if (__pb_field != null)
+			string value = instance.soulStoneExpType; if (value != null)
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.String, dest);
-				ProtoBuf.ProtoWriter.WriteString(__pb_field, dest);
+				ProtoBuf.ProtoWriter.WriteString(value, dest);
 			}
 		}
 
 		// Field 6: iconName
 		{
-			string __pb_field = instance.iconName; if (__pb_field != null)
+			string value = instance.iconName; if (value != null)
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.String, dest);
-				ProtoBuf.ProtoWriter.WriteString(__pb_field, dest);
+				ProtoBuf.ProtoWriter.WriteString(value, dest);
 			}
 		}
 	}
@@ -507,10 +507,10 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 
 		// Field 5: type
 		{
-			string __pb_field = instance.type; if (__pb_field != null)
+			string value = instance.type; if (value != null)
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.String, dest);
-				ProtoBuf.ProtoWriter.WriteString(__pb_field, dest);
+				ProtoBuf.ProtoWriter.WriteString(value, dest);
 			}
 		}
 	}
@@ -525,10 +525,10 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 
 		// Field 2: productType
 		{
-			string __pb_field = instance.productType; if (__pb_field != null)
+			string value = instance.productType; if (value != null)
 			{
 				ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-				ProtoBuf.ProtoWriter.WriteString(__pb_field, dest);
+				ProtoBuf.ProtoWriter.WriteString(value, dest);
 			}
 		}
 
@@ -580,10 +580,10 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
 		{
 			// Each permissionBenefitCode entry is written as its own field-6 header with an int64
 			// value. The order of the items is kept.
-			System.Collections.Generic.List<long> __pb_field = instance.permissionBenefitCode;
-			if (__pb_field != null)
+			System.Collections.Generic.List<long> value = instance.permissionBenefitCode;
+			if (value != null)
 			{
-				System.Collections.Generic.List<long>.Enumerator enumerator = __pb_field.GetEnumerator();
+				System.Collections.Generic.List<long>.Enumerator enumerator = value.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
 						long member = enumerator.Current;
