@@ -84,22 +84,22 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         {
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Corgi.Spec.SpecSmeltInfo), ((object)instance).GetType());
         }
-        float __value_dustCountModifier;
+        float dustCountModifier;
         // The member is read once into a local, so the value tested and the value written are the
         // same read. Field 2 plus Fixed32 gives the tag byte (2 << 3) | 5 = 21, followed by 4
         // bytes of the float.
-        if((__value_dustCountModifier = instance.dustCountModifier) != 0F)
+        if((dustCountModifier = instance.dustCountModifier) != 0F)
         {
             // The wire type here must match the one ReadSingle expects in Read. Writing Variant
             // for a float would make the reader misread the value.
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Fixed32, dest);
-            ProtoBuf.ProtoWriter.WriteSingle(__value_dustCountModifier, dest);
+            ProtoBuf.ProtoWriter.WriteSingle(dustCountModifier, dest);
         }
-        float __value_dustRatio;
-        if((__value_dustRatio = instance.dustRatio) != 0F)
+        float dustRatio;
+        if((dustRatio = instance.dustRatio) != 0F)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Fixed32, dest);
-            ProtoBuf.ProtoWriter.WriteSingle(__value_dustRatio, dest);
+            ProtoBuf.ProtoWriter.WriteSingle(dustRatio, dest);
         }
     }
     /// <summary>
@@ -147,156 +147,156 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         {
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Corgi.Spec.SpecSmeltStatInfo), ((object)instance).GetType());
         }
-        int __value_level;
+        int level;
         // Field numbers here must stay equal to the case labels in the matching Read method. If
         // one is changed on only one side, values load into the wrong stat or are skipped without
         // error.
-        if((__value_level = instance.level) != 0)
+        if((level = instance.level) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
             // WriteInt32 with Variant encodes a negative value as ten bytes, because the value is
             // sign-extended to 64 bits. Non-negative values below 128 take a single byte.
-            ProtoBuf.ProtoWriter.WriteInt32(__value_level, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(level, dest);
         }
-        int __value_critRating;
-        if((__value_critRating = instance.critRating) != 0)
+        int critRating;
+        if((critRating = instance.critRating) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_critRating, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(critRating, dest);
         }
-        int __value_luckRating;
-        if((__value_luckRating = instance.luckRating) != 0)
+        int luckRating;
+        if((luckRating = instance.luckRating) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_luckRating, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(luckRating, dest);
         }
-        int __value_bitterRating;
-        if((__value_bitterRating = instance.bitterRating) != 0)
+        int bitterRating;
+        if((bitterRating = instance.bitterRating) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_bitterRating, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(bitterRating, dest);
         }
-        int __value_counterRating;
-        if((__value_counterRating = instance.counterRating) != 0)
+        int counterRating;
+        if((counterRating = instance.counterRating) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_counterRating, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(counterRating, dest);
         }
-        int __value_physicalPenetrate;
-        if((__value_physicalPenetrate = instance.physicalPenetrate) != 0)
+        int physicalPenetrate;
+        if((physicalPenetrate = instance.physicalPenetrate) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_physicalPenetrate, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(physicalPenetrate, dest);
         }
-        int __value_magicalPenetrate;
-        if((__value_magicalPenetrate = instance.magicalPenetrate) != 0)
+        int magicalPenetrate;
+        if((magicalPenetrate = instance.magicalPenetrate) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_magicalPenetrate, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(magicalPenetrate, dest);
         }
-        int __value_parryRating;
-        if((__value_parryRating = instance.parryRating) != 0)
+        int parryRating;
+        if((parryRating = instance.parryRating) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_parryRating, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(parryRating, dest);
         }
-        int __value_physicalMastery;
-        if((__value_physicalMastery = instance.physicalMastery) != 0)
+        int physicalMastery;
+        if((physicalMastery = instance.physicalMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_physicalMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(physicalMastery, dest);
         }
-        int __value_elementalMastery;
-        if((__value_elementalMastery = instance.elementalMastery) != 0)
+        int elementalMastery;
+        if((elementalMastery = instance.elementalMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_elementalMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(elementalMastery, dest);
         }
-        int __value_marksmanshipMastery;
-        if((__value_marksmanshipMastery = instance.marksmanshipMastery) != 0)
+        int marksmanshipMastery;
+        if((marksmanshipMastery = instance.marksmanshipMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_marksmanshipMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(marksmanshipMastery, dest);
         }
-        int __value_natureMastery;
-        if((__value_natureMastery = instance.natureMastery) != 0)
+        int natureMastery;
+        if((natureMastery = instance.natureMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_natureMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(natureMastery, dest);
         }
-        int __value_shadowMastery;
-        if((__value_shadowMastery = instance.shadowMastery) != 0)
+        int shadowMastery;
+        if((shadowMastery = instance.shadowMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_shadowMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(shadowMastery, dest);
         }
-        int __value_holyMastery;
-        if((__value_holyMastery = instance.holyMastery) != 0)
+        int holyMastery;
+        if((holyMastery = instance.holyMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_holyMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(holyMastery, dest);
         }
-        int __value_primalMastery;
-        if((__value_primalMastery = instance.primalMastery) != 0)
+        int primalMastery;
+        if((primalMastery = instance.primalMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_primalMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(primalMastery, dest);
         }
-        int __value_spritMastery;
-        if((__value_spritMastery = instance.spritMastery) != 0)
+        int spritMastery;
+        if((spritMastery = instance.spritMastery) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_spritMastery, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(spritMastery, dest);
         }
-        int __value_hpRegen;
-        if((__value_hpRegen = instance.hpRegen) != 0)
+        int hpRegen;
+        if((hpRegen = instance.hpRegen) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_hpRegen, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(hpRegen, dest);
         }
-        int __value_powerConsumption;
-        if((__value_powerConsumption = instance.powerConsumption) != 0)
+        int powerConsumption;
+        if((powerConsumption = instance.powerConsumption) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(19, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_powerConsumption, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(powerConsumption, dest);
         }
-        int __value_toughness;
-        if((__value_toughness = instance.toughness) != 0)
+        int toughness;
+        if((toughness = instance.toughness) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(20, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_toughness, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(toughness, dest);
         }
-        int __value_mezResist;
-        if((__value_mezResist = instance.mezResist) != 0)
+        int mezResist;
+        if((mezResist = instance.mezResist) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(21, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_mezResist, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(mezResist, dest);
         }
         // Fields 22 and 23 hold the smelt gold cost and its increase. The same zero-omission rule
         // applies, so a cost of 0 is not stored and reads back as 0.
-        int __value_smeltGoldCost;
-        if((__value_smeltGoldCost = instance.smeltGoldCost) != 0)
+        int smeltGoldCost;
+        if((smeltGoldCost = instance.smeltGoldCost) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(22, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_smeltGoldCost, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(smeltGoldCost, dest);
         }
-        int __value_smeltGoldCostIncrease;
-        if((__value_smeltGoldCostIncrease = instance.smeltGoldCostIncrease) != 0)
+        int smeltGoldCostIncrease;
+        if((smeltGoldCostIncrease = instance.smeltGoldCostIncrease) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(23, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_smeltGoldCostIncrease, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(smeltGoldCostIncrease, dest);
         }
-        int __value_enhanceEarningExp;
-        if((__value_enhanceEarningExp = instance.enhanceEarningExp) != 0)
+        int enhanceEarningExp;
+        if((enhanceEarningExp = instance.enhanceEarningExp) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(24, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_enhanceEarningExp, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(enhanceEarningExp, dest);
         }
-        int __value_enhanceEarningGold;
-        if((__value_enhanceEarningGold = instance.enhanceEarningGold) != 0)
+        int enhanceEarningGold;
+        if((enhanceEarningGold = instance.enhanceEarningGold) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(25, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_enhanceEarningGold, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(enhanceEarningGold, dest);
         }
     }
     /// <summary>
@@ -479,17 +479,17 @@ public sealed partial class CorgiSpecSerializer : ProtoBuf.Meta.TypeModel
         {
             ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Corgi.Spec.SpecSmeltResetInfo), ((object)instance).GetType());
         }
-        int __value_smeltResetGem;
-        if((__value_smeltResetGem = instance.smeltResetGem) != 0)
+        int smeltResetGem;
+        if((smeltResetGem = instance.smeltResetGem) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_smeltResetGem, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(smeltResetGem, dest);
         }
-        int __value_optionResetGem;
-        if((__value_optionResetGem = instance.optionResetGem) != 0)
+        int optionResetGem;
+        if((optionResetGem = instance.optionResetGem) != 0)
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(__value_optionResetGem, dest);
+            ProtoBuf.ProtoWriter.WriteInt32(optionResetGem, dest);
         }
     }
     /// <summary>
