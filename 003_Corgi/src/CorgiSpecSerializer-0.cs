@@ -6,7 +6,7 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
     {
         // Kept across fields, so a later grade field overwrites the earlier one; with no grade
         // field, obj.grade is left as it was.
-        var level = default(global::Corgi.EquipGrade);
+        var grade = default(global::Corgi.EquipGrade);
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
         {
@@ -25,10 +25,10 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                 case 3:
                     {
                         if (obj is null) global::ProtoBuf.ProtoReader.NoteObject(obj = new(), reader);
-                        var token = reader.ReadInt32();
+                        var value = reader.ReadInt32();
                         // Only values 0 through 5 are accepted; any other value, including a
                         // negative one, throws instead of being cast to an undefined grade.
-                        switch (token)
+                        switch (value)
                         {
                             case 0:
                             case 1:
@@ -36,14 +36,14 @@ public sealed partial class CorgiSpecSerializer : global::ProtoBuf.Meta.TypeMode
                             case 3:
                             case 4:
                             case 5:
-                                level = (global::Corgi.EquipGrade)token;
+                                grade = (global::Corgi.EquipGrade)value;
                                 break;
                             default:
-                                reader.ThrowEnumException(typeof(global::Corgi.EquipGrade), token);
+                                reader.ThrowEnumException(typeof(global::Corgi.EquipGrade), value);
                                 break;
                         }
 
-                        obj.grade = level;
+                        obj.grade = grade;
                         break;
                     }
                 case 4:
