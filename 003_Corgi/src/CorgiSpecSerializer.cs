@@ -26,11 +26,11 @@ public sealed partial class CorgiSpecSerializer : TypeModel
             ProtoWriter.WriteFieldHeader(3, WireType.String, dest);
             ProtoWriter.WriteString(val4, dest);
         }
-        List<int> cast = obj.stepsList;
-        if(cast != null) {
+        List<int> steps = obj.stepsList;
+        if(steps != null) {
             // Steps are written unpacked, one tagged varint per element, so an empty list writes
             // nothing and reads back as null rather than empty.
-            foreach (int val16 in cast)
+            foreach (int val16 in steps)
             {
                 ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(val16, dest);
