@@ -2,7 +2,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
-public sealed partial class @CorgiSpecSerializer  : ProtoBuf.Meta.TypeModel {    private static void Write(Corgi.Spec.SpecDungeonInfo value, ProtoBuf.ProtoWriter writer){
+public sealed partial class CorgiSpecSerializer  : ProtoBuf.Meta.TypeModel {    private static void Write(Corgi.Spec.SpecDungeonInfo value, ProtoBuf.ProtoWriter writer){
 // A sub-story record is written as field 100, nested inside the base message and placed before any
 // base field. Readers meet this field first and switch the instance to the subtype before base
 // fields land on it.
