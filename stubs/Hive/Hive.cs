@@ -1,5 +1,5 @@
 // Stand-in for the sign-in, in-app, push, promotion and tracker SDK (namespace VelraRia); Api and the result delegates
-// are the project's own 005_VelraRia/src/CallSnsModule.cs. No store, no web screens: calls answer at once through
+// are the project's own VelraRia/CallSnsModule.cs. No store, no web screens: calls answer at once through
 // the delegate that Social.SetCommonResultDelegate registered (or the handler passed), as the callers handle it.
 using System;
 using System.Collections.Generic;

@@ -285,7 +285,7 @@ namespace Corgi
         Etc,
     }
 
-#if false // built once: the screens bind to Corgi.UI.UIShortTopltipButtonType (004_Corgi/src/UI/ShortTooltip.cs, same values 0-23)
+#if false // built once: the screens bind to Corgi.UI.UIShortTopltipButtonType (UI/ShortTooltip.cs, same values 0-23)
     public enum UIShortTopltipButtonType
     {
         EquipEnhance,
