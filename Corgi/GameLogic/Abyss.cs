@@ -124,16 +124,13 @@ namespace Corgi.GameLogic
 		}
 
         /// <summary>
-        /// Returns null when _curStage is outside [0, StageSize). Otherwise it returns the single
-        /// cached stage, or for AbyssTest the prebuilt stage whose Index matches.
+        /// Returns null when _curStage is outside [0, StageSize). Otherwise it always returns the
+        /// single cached stage.
         /// </summary>
-        public IDungeonStage GetCurStage()
+        public virtual IDungeonStage GetCurStage()
 		{
 			if(_curStage < 0 || _curStage >= StageSize)
 				return null;
-
-			if( this is AbyssTest )
-				return _stages.Find( s => s.Index == _curStage );
 
 			// 갱신
 			LoadStage( _curStage );
@@ -202,5 +199,13 @@ namespace Corgi.GameLogic
             return true;
         }
 
+        /// <summary>
+        /// The prebuilt stage whose Index is the current floor; null where none was built, as
+        /// outside [0, StageSize).
+        /// </summary>
+        public override IDungeonStage GetCurStage()
+        {
+            return _stages.Find( s => s.Index == _curStage );
+        }
     }
 }
