@@ -577,7 +577,7 @@ namespace Corgi.Spec
 				string pathFile = path + "/" + name;
 				using(var stream =  File.Open(pathFile, FileMode.Open)) {
 					
-					Add(name, Serializer.Deserialize<Dictionary<string, SpecLangInfo>>(stream));
+					Add(name, Serializer.Deserialize<List<SpecLangInfo>>(stream));
 					
 					DebugUtils.LogForce("DeSerialize : " + pathFile);
 				}

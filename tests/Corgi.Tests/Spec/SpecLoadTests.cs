@@ -96,6 +96,16 @@ namespace Corgi.Tests.Spec
 		}
 
 		[Fact]
+		public void ExportedTextTable_DeserializedByTheTextStore_GivesItsTexts()
+		{
+			Export();
+
+			CorgiStaticStringDataOrig texts = new CorgiStaticStringDataOrig();
+			texts.Deserialize(CorgiFile.PathForDocuments("binData"), "lang_characterInfo_ko");
+			Assert.Equal("가디언", texts.GetString(LangType.ko, LangStringType.characterInfo, "charName", (long)CharacterType.Guardian));
+		}
+
+		[Fact]
 		public void SheetFaults_AMissingTableFallsBackToTheBuffer_ABadChecksumDropsTheSheet()
 		{
 			// a lang table not loaded is read from the JSON sheet buffer, under its sheet name
