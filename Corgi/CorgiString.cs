@@ -27,9 +27,10 @@ namespace Corgi {
         }
 
          public static string Truncate(string str, int cutOff) {
-            // Needs cutOff >= 3 and str at least cutOff-3 long. Shorten then swaps the last three
-            // characters for "...": "HelloWorld!!" with 10 gives "Hell...".
-            string s = str.Substring(0, cutOff - 3);
+            // Needs cutOff >= 3; a string that fits in cutOff comes back as it is. Shorten then
+            // swaps the last three characters for "...": "HelloWorld!!" with 10 gives "HelloWo...".
+            if (str.Length <= cutOff) { return str; }
+            string s = str.Substring(0, cutOff);
             string n = Corgi.CorgiString.Shorten(s, "...");
             return n;
         }

@@ -52,5 +52,20 @@ namespace Corgi.Tests.Heroes
 			Assert.Equal(gold - 1200, (int)me.Doc["gold"]);
 			Assert.Equal(5, Player.Instance.Inventory.GetInventoryItemCount(5001));
 		}
+
+		[Fact]
+		public void StoreItemWithALongDescription_ShowsItCutToThirtyCharacters()
+		{
+			NewAccount("reader");
+			CorgiStaticStringData.Instance.RemoveString("lang_itemInfo_" + OptionConst.GetDefaultLanguage(Application.systemLanguage));
+			Texts("itemInfo", "itemInfo_desc_5001", "Dust of broken equipment, ground fine.");
+			FoundGuild("Corgis");
+
+			GuildMainPanel.instance.OnClickGuildShopButton();
+			Flush();
+			GuildShopDialog shop = GamePhaseManager.Instance.GetGuildShopDialog();
+			GuildShopItemPrefab dust = shop.ShopList[1].gridRoot.GetComponentsInChildren<GuildShopItemPrefab>().Single(r => r._cachedShopInfo.code == 21);
+			Assert.Equal("Dust of broken equipment, g...", dust.ItemDesc.text);
+		}
 	}
 }
