@@ -305,12 +305,12 @@ namespace Corgi.UI
 					AddComparerList(ComparerCode);
 					break;
 				case ItemSortType.EquipSlotHigh:
-					AddComparerList(ComparerEquipLevelHigh);
+					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerEquipTierHigh);
+					AddComparerList(ComparerEquipLevelHigh);
 					AddComparerList(ComparerEquipGradeHigh);
 					AddComparerList(ComparerEquipEnhanceHigh);
 					AddComparerList(ComparerEquipSmeltHigh);
-					AddComparerList(ComparerEquipSlotHigh);
 					AddComparerList(ComparerCode);
 					break;
 				case ItemSortType.EquipLevelLow:

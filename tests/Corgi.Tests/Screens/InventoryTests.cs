@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Corgi.GameLogic;
 using Corgi.UI;
 using UnityEngine;
@@ -7,7 +9,7 @@ using Xunit;
 
 namespace Corgi.Tests.Screens
 {
-	/// <summary>The bag of the heroes view: items chosen and sold for their table price; the bag expanded for gems.</summary>
+	/// <summary>The bag of the heroes view: items chosen and sold for their table price; the bag expanded for gems; its sort.</summary>
 	public class InventoryTests : Heroes.HeroesFixture
 	{
 		[Fact]
@@ -63,6 +65,34 @@ namespace Corgi.Tests.Screens
 			Assert.Equal(gem - 50, (int)me.Doc["gem"]);
 			Assert.Equal(gem - 50, Player.Instance.Gem);
 			Assert.EndsWith("/110", bag.labelItemNum.text);
+		}
+
+		/// <summary>The repository's equipment table and a copy of its row of the code like, with the given columns, for both sides (before the sign-in).</summary>
+		private void Equipment(long like, string columns)
+		{
+			JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(TestWorld.RepoRoot, "data", "spec", "equipInfo.json")));
+			JsonObject row = (JsonObject)rows.Single(r => (long)r["code"] == like).DeepClone();
+			foreach (var column in JsonNode.Parse(columns).AsObject())
+				row[column.Key] = column.Value.DeepClone();
+			rows.Add(row);
+			Sheet("equipInfo", rows.ToJsonString());
+		}
+
+		[Fact]
+		public void TheSlotSort_PutsTheWeaponsBeforeAHigherLevelArmour()
+		{
+			NewAccount("sorter", me => { Equipment(8001, "{\"code\": 8201, \"equipType\": \"Armor\", \"equipLevel\": 20}"); Server.AddItem(me, "equip", 8201, 1); });
+			InventoryPopup bag = Heroes(CharacterType.Cleric).inventoryPopup;
+			// The tabs as the scene holds them (a background and a caption each).
+			bag.tabButtonList.AddRange(Many<UITabButton>("Tab", 4).Select(t => { t.backgroundSprite = Make<UISprite>("Bg"); t.nameLabel = Make<UILabel>("Name"); return t; }));
+			bag.OnClickInventoryButton();
+			bag.OnClickTabButton((int)InventorySortType.Equip);
+			bag.sortDropDown.value = GameDataString.GetString("InventorySortEquipSlot");
+			bag.OnSelectSortDropDown();
+			EngineLoop.RunFrames(5);
+
+			EquipType[] order = bag.inventoryPanel.GetComponentsInChildren<InventorySlot>().Select(s => s.InventoryItem).OfType<EquipItem>().Select(e => e.EquipType).ToArray();
+			Assert.Equal(new[] { EquipType.Weapon, EquipType.Weapon, EquipType.Weapon, EquipType.Armor }, order);
 		}
 	}
 }
