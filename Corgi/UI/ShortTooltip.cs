@@ -1774,7 +1774,7 @@ namespace Corgi.UI
 
                 if (equip != null)
                 {
-                    if (equip.EquipGrade == EquipGrade.Legendary && equip.EquipType != EquipType.Armor)
+                    if (equip.EquipGrade != EquipGrade.Legendary && equip.EquipType != EquipType.Armor)
                         isNeedConfirm = false;
                 }
             }

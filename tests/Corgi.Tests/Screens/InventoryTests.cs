@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Corgi.Tests.Screens
 {
-	/// <summary>The bag of the heroes view: items chosen and sold for their table price; the bag expanded for gems; its sort.</summary>
+	/// <summary>The bag of the heroes view: items chosen and sold for their table price; the bag expanded for gems; its sort; a sale from the tooltip.</summary>
 	public class InventoryTests : Heroes.HeroesFixture
 	{
 		[Fact]
@@ -93,6 +93,30 @@ namespace Corgi.Tests.Screens
 
 			EquipType[] order = bag.inventoryPanel.GetComponentsInChildren<InventorySlot>().Select(s => s.InventoryItem).OfType<EquipItem>().Select(e => e.EquipType).ToArray();
 			Assert.Equal(new[] { EquipType.Weapon, EquipType.Weapon, EquipType.Weapon, EquipType.Armor }, order);
+		}
+
+		[Fact]
+		public void SellingFromTheTooltip_AsksFirstForALegendary_NotForACommonSword()
+		{
+			GameServer.User me = NewAccount("trader", user => { Equipment(8101, "{\"code\": 8301, \"equipGrade\": \"Legendary\"}"); Server.AddItem(user, "equip", 8301, 1); });
+			InventoryPopup bag = Heroes(CharacterType.Cleric).inventoryPopup;
+			bag.OnClickInventoryButton();
+			EngineLoop.RunFrames(5);
+
+			Slot(bag.inventoryPanel, 8301).OnClickSlot(0);
+			TapTooltip(UIShortTopltipButtonType.ItemSell);
+			EngineLoop.RunFrames(5);
+			Dialog dialog = GamePhaseManager.Instance.GetDialogUI();
+			Assert.True(dialog.IsOpen);
+			dialog.OnClickButton(1);
+			Flush();
+			Assert.Contains(me.Items, i => (long)i["itemCode"] == 8301);
+
+			Slot(bag.inventoryPanel, 8101).OnClickSlot(0);
+			TapTooltip(UIShortTopltipButtonType.ItemSell);
+			Flush();
+			Assert.False(dialog.IsOpen);
+			Assert.DoesNotContain(me.Items, i => (long)i["itemCode"] == 8101);
 		}
 	}
 }
