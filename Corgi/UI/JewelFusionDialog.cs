@@ -270,20 +270,19 @@ namespace Corgi.UI
 			GamePhaseManager.Instance.GetGNB().ShowEffectCover(true);
 			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup", false, 0f);
 			var res = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-			if (res == null)
+			GameObject effectGO = null;
+			if (res != null)
 			{
-				GamePhaseManager.Instance.GetGNB().ShowEffectCover(false);
-				yield break;
+				while (!res.IsDone)
+					yield return 0;
+				
+				effectGO = res.Alloc();
+				CorgiArtTools.SetLayer(effectGO,CorgiLayer.EffectLayer,true);
+				effectGO.transform.position = srcItem.transform.position;
+				effectGO.transform.localScale = Vector3.one * 0.4f;
+				
+				yield return new WaitForSeconds(3f);
 			}
-			while (!res.IsDone)
-				yield return 0;
-			
-			GameObject effectGO = res.Alloc();
-			CorgiArtTools.SetLayer(effectGO,CorgiLayer.EffectLayer,true);
-			effectGO.transform.position = srcItem.transform.position;
-			effectGO.transform.localScale = Vector3.one * 0.4f;
-			
-			yield return new WaitForSeconds(3f);
 			
 			if(effectGO != null)
 			{

@@ -335,8 +335,9 @@ namespace Corgi.UI
 			StartCoroutine("ShowEffectFusion", req);
 		}
 		/// <summary>
-		/// Covers the screen, plays the effect for 3 seconds, marks inventory, character and
-		/// resources for refresh, shows the resulting item, then closes the dialog.
+		/// Covers the screen, plays the effect (when its resource is found) for 3 seconds, marks
+		/// inventory, character and resources for refresh, shows the resulting item, then closes
+		/// the dialog.
 		/// </summary>
 		private IEnumerator ShowEffectFusion(CorgiRequest req)
 		{
@@ -345,26 +346,24 @@ namespace Corgi.UI
 			MonoSingleton<SoundManager>.instance.PlaySound(SoundType.UI, "sound_ui_skill_gradeup");
 
 			IResourcesStack resStack = ResourcePool.instance.GetResourcesStack(CorgiConst.SKILL_INSTALLATION_EFFECT_PATH, ResourcePool.eLoadType.E_SYNC_LOAD);
-			if (resStack == null)
+			GameObject effectGO = null;
+			if (resStack != null)
 			{
-				Singleton<GamePhaseManager>.Instance.GetGNB().ShowEffectCover(false);
-				yield break;
+				// Polls once per frame until the effect resource is loaded.
+				while (!resStack.IsDone)
+				{
+					yield return 0;
+				}
+
+				effectGO = resStack.Alloc();
+				CorgiArtTools.SetLayer(effectGO, CorgiLayer.UILayer, true);
+
+				effectGO.transform.position = srcItem.transform.position;
+				// Places the effect on the source slot at 0.4 of its prefab scale.
+				effectGO.transform.localScale = Vector3.one * 0.4f;
+
+				yield return new WaitForSeconds(3);
 			}
-
-			// Polls once per frame until the effect resource is loaded.
-			while (!resStack.IsDone)
-			{
-				yield return 0;
-			}
-
-			GameObject effectGO = resStack.Alloc();
-			CorgiArtTools.SetLayer(effectGO, CorgiLayer.UILayer, true);
-
-			effectGO.transform.position = srcItem.transform.position;
-			// Places the effect on the source slot at 0.4 of its prefab scale.
-			effectGO.transform.localScale = Vector3.one * 0.4f;
-
-			yield return new WaitForSeconds(3);
 
 			if (effectGO != null)
 				effectGO.SetActive(false);
