@@ -219,11 +219,12 @@ namespace Corgi.UI
 
             switch (manageType)
             {
-                // Exile leaves _tempType and the button's enabled state as they were.
+                // Exile leaves the button's enabled state as it was.
                 case ManageType.Manage:
                     // 1. Exile Button
                     strText = Singleton<CorgiStaticStringData>.Instance.GetString(LangStringType.guildSystem, "Exile");
                     ManageButtonLabel.text = CorgiString.Format("{0}{1}", CorgiColor.BBC_COLOR_RED, strText);
+                    _tempType = ManageType.Manage;
                     break;
                 case ManageType.Appoint:
                 case ManageType.Demotion:
