@@ -901,10 +901,14 @@ namespace Corgi.UI
 		public void RequestGiveup()
 		{
 			CombatSceneManager sceneManager = GamePhaseManager.Instance.GetSceneManager() as CombatSceneManager;
-			// In the abyss, a Yes answer sends no give-up request from here.
+			// In the abyss, a Yes answer ends the run with the floors cleared (abyss/done).
 			if (sceneManager != null && false == sceneManager.IsAbyss())
 			{
 				sceneManager.RequestDungeonGiveup();
+			}
+			else if (sceneManager != null)
+			{
+				sceneManager.RequestAbyssDone();
 			}
 		}
 

@@ -41,5 +41,29 @@ namespace Corgi.Tests.Raids
 			Assert.Equal(gold + 25, Player.Instance.Gold);
 			Assert.Equal(1, Player.Instance.AbyssInfo.nCheckPointFloor);
 		}
+
+		[Fact]
+		public void AnAbyssRunGivenUp_FromTheResultsGiveUpButton_EndsTheRunOnTheServer()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("quitter");
+			Worldmap().OnClickAbyssStartPopupButton();
+			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
+			AddHeroes(3);
+			GamePhaseManager.Instance.GetAbyssPartySelectDialog().OnClickStartButton();
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
+			Assert.Equal(1, (int)me.Abyss["isTrying"]);
+
+			// Give up from the drop info opens the result; its give-up, answered Yes, ends the run.
+			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
+			combat.OnClickDropInfoButton();
+			combat.dropItemInfoDialog.OnClickGiveupButton();
+			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
+			combat.combatResultDialog.OnClickGiveupButton();
+			GamePhaseManager.Instance.GetDialogUI().OnClickButton(0);
+			Flush();
+			Assert.Equal(0, (int)me.Abyss["isTrying"]);
+		}
 	}
 }
