@@ -628,9 +628,10 @@ namespace Corgi.GameLogic
                 guildAchievementInfo = m_aGuildAchievementInfo[i];
                 if (guildAchievementInfo.achievementCode != GuildAchievementCode)
                     continue;
+                return guildAchievementInfo;
             }
 
-            return guildAchievementInfo;
+            return null;
         }
 
         /// <summary>

@@ -146,6 +146,14 @@ namespace Corgi.Tests.Social
 			Assert.Equal("Enhance equipment (1/1)", detail.MissionTitle.text);
 		}
 
+		[Fact]
+		public void AGuildAchievementLookup_OfTheFirstOfTwoCodes_GivesThatAchievement()
+		{
+			GuildAchievement achievements = new GuildAchievement();
+			achievements.Load(new JSONObject("{\"guildAchievements\":[{\"achievementCode\":7},{\"achievementCode\":8}]}"));
+			Assert.Equal(7, achievements.GetGuildAchievementInfo(7).achievementCode);
+		}
+
 		/// <summary>The member rows' names (the player's own is coloured).</summary>
 		private static string[] Names(GuildInfoDialog info)
 		{
