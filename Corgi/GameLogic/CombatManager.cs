@@ -1907,7 +1907,6 @@ namespace Corgi.GameLogic
 						character.OnEvent(CombatEventType.OnFriendDead, new EventParamUnit(unit), logNode);
 						character.OnEvent (CombatEventType.OnOtherDead, new EventParamUnit(unit), logNode);
 					}
-					break;
 				}
             }
             else

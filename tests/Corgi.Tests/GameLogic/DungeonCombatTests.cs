@@ -120,6 +120,24 @@ namespace Corgi.Tests.GameLogic
 			return reply;
 		}
 
+		// Design rows put into the loaded spec data as a table holding them would be: each row is the table's row
+		// of code `like` (none: an empty row) with the given fields, and takes the place of a row of its code.
+		static void AddSpec(string table, long like, string rows)
+		{
+			string file = Path.Combine(TestWorld.RepoRoot, "data", "spec", table + ".json");
+			JSONObject json = new JSONObject(File.Exists(file) ? File.ReadAllText(file) : "[]");
+			foreach (JSONObject fields in new JSONObject(rows).list)
+			{
+				JSONObject row = like > 0 ? new JSONObject(json.list.First(r => (long)r["code"].n == like).print()) : new JSONObject(JSONObject.Type.OBJECT);
+				for (int i = 0; i < fields.keys.Count; ++i)
+					row.SetField(fields.keys[i], fields.list[i]);
+				json.list.RemoveAll(r => (long)r["code"].n == (long)row["code"].n);
+				json.Add(row);
+			}
+			CorgiStaticData.Instance.GetOrig().SaveSpec(table, 0, json);
+			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+		}
+
 		// Every player turn: the normal attack on the first living monster.
 		static ActionInput AttackFirstMonster(DungeonManager dm)
 		{
@@ -382,6 +400,26 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(2, abyss.StageList.Count);
 			Assert.True(dm.ChangeDungeon(11L));
 			Assert.IsType<DungeonTest>(dm.GetCurDungeon());
+		}
+
+		[Fact]
+		public void ACharacterDies_EveryOtherLivingCharacterHearsOfItsFriendsDeath()
+		{
+			SignIn(("c1", 1, 1), ("c2", 2, 1), ("c3", 3, 1));
+			// The heroes' first passive gives each a lasting buff that, on a friend's death, puts a barrier on its holder.
+			AddSpec("skillInfo", 1501, "[{\"code\":1501,\"onEvent\":[[[\"self\"],9101]]}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9101,\"duration\":0,\"onEvent\":[[[\"self\"],\"onFriendDead\",20002]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			List<string> party = new List<string> { "c1", "c2", "c3" };
+			Assert.True(dm.EnterDungeon(12L, party));
+			dm.CombatRandom.SetSeed(100);
+			dm.OnEnterDungeon(EnterReply(12L, party), null);
+			while (dm.CharList.All(c => c.IsAlive()))
+				Assert.True(Step(dm, AttackFirstMonster));
+
+			List<Character> living = dm.CharList.Where(c => c.IsAlive()).ToList();
+			Assert.Equal(2, living.Count);
+			Assert.All(living, c => Assert.Contains(c.BuffList, b => b.Code == 20002L));
 		}
 	}
 }
