@@ -88,7 +88,7 @@ namespace Corgi.GameLogic
             }
             else if (action.TargetType == TargetType.All)
             {
-                if (action.TargetRelation == TargetRelationType.Enemy)
+                if (action.TargetRelation == TargetRelationType.All)
                 {
                     foreach (IUnit unit in DungeonManager.Instance.CharList)
                     {

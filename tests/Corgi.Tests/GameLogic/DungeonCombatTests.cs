@@ -421,5 +421,24 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(2, living.Count);
 			Assert.All(living, c => Assert.Contains(c.BuffList, b => b.Code == 20002L));
 		}
+
+		[Fact]
+		public void ASkillOnAllEnemies_HitsEveryMonsterAndNoHero()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill: the normal attack's damage on every enemy (the targets of the input's action).
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"activateTargetType\":\"all\",\"powerCost\":0,\"onEvent\":[[[\"inputTarget\"],10001]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+			int[] heroHP = dm.CharList.Select(c => c.CurHP).ToArray();
+			int[] monsterHP = dm.MonsterList.Select(m => m.CurHP).ToArray();
+
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, dm.MonsterList[0].UnitIndex)));
+			Assert.Equal(heroHP, dm.CharList.Select(c => c.CurHP).ToArray());
+			Assert.All(dm.MonsterList.Select((m, i) => m.CurHP < monsterHP[i]), Assert.True);
+		}
 	}
 }
