@@ -10,9 +10,8 @@ namespace Corgi.GameLogic
         public override bool DoApply(IUnit target, ActionInput actionInput, CombatLogNode logNode)
         {
             SkillOutputActive output = CreateSkillOutput(target);
-            // Scales by both the target's power and the caster's weighted stats. CurPower 50,
-            // AmountPercent 10 and a stat total of 100 give 500. _activeCount is not applied here.
-            output.Amount = (target.CurPower * AmountPercent / 100.0f) * (AttackPower * apFactor + SpellPower * spFactor);
+            // Example: CurPower 50, AmountPercent 10 and _activeCount 1 give 5 before StackCount.
+            output.Amount = (target.CurPower * AmountPercent / 100.0f) * _activeCount;
             output.Amount *= StackCount;
 
             // 데미지는 방어력과 무시한다.

@@ -440,5 +440,24 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(heroHP, dm.CharList.Select(c => c.CurHP).ToArray());
 			Assert.All(dm.MonsterList.Select((m, i) => m.CurHP < monsterHP[i]), Assert.True);
 		}
+
+		[Fact]
+		public void DamageOfAPercentOfTheTargetsPower_TakesThatPercentOfItsPower()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill on a friend: damage of 10% of the target's current power.
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9301,\"effectType\":\"damageCurPowerPercent\",\"basePercent\":10}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"activateTargetRelation\":\"friend\",\"powerCost\":0,\"onEvent\":[[[\"target\"],9301]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
+			RunUntilTurnOf(dm, guardian);
+			int hp = wizard.CurHP, power = wizard.CurPower;
+			Assert.True(power > 0);
+
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, wizard.UnitIndex)));
+			Assert.Equal(hp - power * 10 / 100, wizard.CurHP);
+		}
 	}
 }
