@@ -133,11 +133,11 @@ namespace Corgi.GameLogic
             // stack gives 250 * 10 / 100 = 25.
             if(this.StatChangeType == StatChangeType.AttackPowerPercent)
             {
-                absValue += (int)((float)unitStat.Owner.GetStat(StatType.AttackPower) * StatValue * StackCount / 100.0f);
+                absValue += (int)((float)unitStat.Owner.GetStat(StatType.AttackPower) * StatValue / 100.0f);
             }
             else if(this.StatChangeType == StatChangeType.SpellPowerPercent)
             {
-                absValue += (int)((float)unitStat.Owner.GetStat(StatType.SpellPower) * StatValue * StackCount / 100.0f);
+                absValue += (int)((float)unitStat.Owner.GetStat(StatType.SpellPower) * StatValue / 100.0f);
             }
 
             return true;

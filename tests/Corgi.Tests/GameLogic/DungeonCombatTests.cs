@@ -459,5 +459,23 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, wizard.UnitIndex)));
 			Assert.Equal(hp - power * 10 / 100, wizard.CurHP);
 		}
+
+		[Fact]
+		public void APassiveOfSpellPowerByAttackPower_OfTwoStacks_GivesTwiceItsPercent()
+		{
+			SignIn(("c1", 1, 10));
+			// The first passive gives a lasting buff of two stacks: spell power of 10% of attack power a stack.
+			AddSpec("skillInfo", 1501, "[{\"code\":1501,\"onEvent\":[[[\"self\"],9401]]}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9401,\"duration\":0,\"stackable\":true,\"initStack\":2,\"maxStack\":2,\"onEvent\":[[[\"self\"],\"onPassive\",9402]]}]");
+			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9402,\"stackable\":true,\"basePercent\":0,\"param0\":\"spellPower\",\"param1\":\"attackPowerPercent\",\"param2\":10}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+
+			Assert.Equal(2, Assert.Single(guardian.BuffList, b => b.Code == 9401L).StackCount);
+			Assert.Equal(guardian.CharacterItem.SpellPower + guardian.AttackPower * 20 / 100, guardian.SpellPower);
+		}
 	}
 }
