@@ -336,13 +336,9 @@ namespace Corgi.GameLogic
                 IUnit target = targetList[i];
                 if (target != null && target.UnitIndex != Owner.UnitIndex)
                 {
-                    // The aura is cancelled only if the conditions still pass now; otherwise the
-                    // target stays in _targetList.
+                    // The aura is cancelled whether or not the conditions still pass now.
                     _activeCount = this.CheckActive(target, outputData, logNode);
-                    if (_activeCount > 0)
-                    {
-                        this.DoCancel(target, logNode);
-                    }
+                    this.DoCancel(target, logNode);
                 }
                 else
                 {

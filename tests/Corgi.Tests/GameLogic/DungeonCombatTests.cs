@@ -477,5 +477,34 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(2, Assert.Single(guardian.BuffList, b => b.Code == 9401L).StackCount);
 			Assert.Equal(guardian.CharacterItem.SpellPower + guardian.AttackPower * 20 / 100, guardian.SpellPower);
 		}
+
+		[Fact]
+		public void AnAuraWhoseConditionNoLongerHolds_EndsWithItsBuff()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill: a one-turn buff on itself whose aura gives its friends +50% armor while exactly
+			// two enemies live, then a blow that kills its target.
+			AddSpec("skillConditionInfo", 0, "[{\"code\":9504,\"name\":\"checkEnemyAlive\",\"criteriaType\":\"target\",\"param1\":2}]");
+			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9502,\"basePercent\":50,\"activeConditionCode\":9504}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9501,\"duration\":1,\"onEvent\":[[[\"friendAllButSelf\"],\"onPassive\",9502]]}]");
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9503,\"baseAbsolute\":10000}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"self\"],9501],[[\"target\"],9503]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
+			RunUntilTurnOf(dm, guardian);
+			int armor = wizard.Armor;
+
+			Monster target = dm.MonsterList[0];
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, target.UnitIndex)));
+			Assert.False(target.IsAlive());
+			Assert.Equal(armor * 3 / 2, wizard.Armor);
+
+			// The buff runs out at the guardian's next turn, with one enemy left: the aura goes with it.
+			RunUntilTurnOf(dm, guardian);
+			Assert.DoesNotContain(guardian.BuffList, b => b.Code == 9501L);
+			Assert.Equal(armor, wizard.Armor);
+		}
 	}
 }
