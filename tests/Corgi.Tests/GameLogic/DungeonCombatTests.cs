@@ -120,6 +120,24 @@ namespace Corgi.Tests.GameLogic
 			return reply;
 		}
 
+		// Design rows put into the loaded spec data as a table holding them would be: each row is the table's row
+		// of code `like` (none: an empty row) with the given fields, and takes the place of a row of its code.
+		static void AddSpec(string table, long like, string rows)
+		{
+			string file = Path.Combine(TestWorld.RepoRoot, "data", "spec", table + ".json");
+			JSONObject json = new JSONObject(File.Exists(file) ? File.ReadAllText(file) : "[]");
+			foreach (JSONObject fields in new JSONObject(rows).list)
+			{
+				JSONObject row = like > 0 ? new JSONObject(json.list.First(r => (long)r["code"].n == like).print()) : new JSONObject(JSONObject.Type.OBJECT);
+				for (int i = 0; i < fields.keys.Count; ++i)
+					row.SetField(fields.keys[i], fields.list[i]);
+				json.list.RemoveAll(r => (long)r["code"].n == (long)row["code"].n);
+				json.Add(row);
+			}
+			CorgiStaticData.Instance.GetOrig().SaveSpec(table, 0, json);
+			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+		}
+
 		// Every player turn: the normal attack on the first living monster.
 		static ActionInput AttackFirstMonster(DungeonManager dm)
 		{
@@ -382,6 +400,111 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(2, abyss.StageList.Count);
 			Assert.True(dm.ChangeDungeon(11L));
 			Assert.IsType<DungeonTest>(dm.GetCurDungeon());
+		}
+
+		[Fact]
+		public void ACharacterDies_EveryOtherLivingCharacterHearsOfItsFriendsDeath()
+		{
+			SignIn(("c1", 1, 1), ("c2", 2, 1), ("c3", 3, 1));
+			// The heroes' first passive gives each a lasting buff that, on a friend's death, puts a barrier on its holder.
+			AddSpec("skillInfo", 1501, "[{\"code\":1501,\"onEvent\":[[[\"self\"],9101]]}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9101,\"duration\":0,\"onEvent\":[[[\"self\"],\"onFriendDead\",20002]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			List<string> party = new List<string> { "c1", "c2", "c3" };
+			Assert.True(dm.EnterDungeon(12L, party));
+			dm.CombatRandom.SetSeed(100);
+			dm.OnEnterDungeon(EnterReply(12L, party), null);
+			while (dm.CharList.All(c => c.IsAlive()))
+				Assert.True(Step(dm, AttackFirstMonster));
+
+			List<Character> living = dm.CharList.Where(c => c.IsAlive()).ToList();
+			Assert.Equal(2, living.Count);
+			Assert.All(living, c => Assert.Contains(c.BuffList, b => b.Code == 20002L));
+		}
+
+		[Fact]
+		public void ASkillOnAllEnemies_HitsEveryMonsterAndNoHero()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill: the normal attack's damage on every enemy (the targets of the input's action).
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"activateTargetType\":\"all\",\"powerCost\":0,\"onEvent\":[[[\"inputTarget\"],10001]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+			int[] heroHP = dm.CharList.Select(c => c.CurHP).ToArray();
+			int[] monsterHP = dm.MonsterList.Select(m => m.CurHP).ToArray();
+
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, dm.MonsterList[0].UnitIndex)));
+			Assert.Equal(heroHP, dm.CharList.Select(c => c.CurHP).ToArray());
+			Assert.All(dm.MonsterList.Select((m, i) => m.CurHP < monsterHP[i]), Assert.True);
+		}
+
+		[Fact]
+		public void DamageOfAPercentOfTheTargetsPower_TakesThatPercentOfItsPower()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill on a friend: damage of 10% of the target's current power.
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9301,\"effectType\":\"damageCurPowerPercent\",\"basePercent\":10}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"activateTargetRelation\":\"friend\",\"powerCost\":0,\"onEvent\":[[[\"target\"],9301]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
+			RunUntilTurnOf(dm, guardian);
+			int hp = wizard.CurHP, power = wizard.CurPower;
+			Assert.True(power > 0);
+
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, wizard.UnitIndex)));
+			Assert.Equal(hp - power * 10 / 100, wizard.CurHP);
+		}
+
+		[Fact]
+		public void APassiveOfSpellPowerByAttackPower_OfTwoStacks_GivesTwiceItsPercent()
+		{
+			SignIn(("c1", 1, 10));
+			// The first passive gives a lasting buff of two stacks: spell power of 10% of attack power a stack.
+			AddSpec("skillInfo", 1501, "[{\"code\":1501,\"onEvent\":[[[\"self\"],9401]]}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9401,\"duration\":0,\"stackable\":true,\"initStack\":2,\"maxStack\":2,\"onEvent\":[[[\"self\"],\"onPassive\",9402]]}]");
+			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9402,\"stackable\":true,\"basePercent\":0,\"param0\":\"spellPower\",\"param1\":\"attackPowerPercent\",\"param2\":10}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+
+			Assert.Equal(2, Assert.Single(guardian.BuffList, b => b.Code == 9401L).StackCount);
+			Assert.Equal(guardian.CharacterItem.SpellPower + guardian.AttackPower * 20 / 100, guardian.SpellPower);
+		}
+
+		[Fact]
+		public void AnAuraWhoseConditionNoLongerHolds_EndsWithItsBuff()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill: a one-turn buff on itself whose aura gives its friends +50% armor while exactly
+			// two enemies live, then a blow that kills its target.
+			AddSpec("skillConditionInfo", 0, "[{\"code\":9504,\"name\":\"checkEnemyAlive\",\"criteriaType\":\"target\",\"param1\":2}]");
+			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9502,\"basePercent\":50,\"activeConditionCode\":9504}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9501,\"duration\":1,\"onEvent\":[[[\"friendAllButSelf\"],\"onPassive\",9502]]}]");
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9503,\"baseAbsolute\":10000}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"self\"],9501],[[\"target\"],9503]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
+			RunUntilTurnOf(dm, guardian);
+			int armor = wizard.Armor;
+
+			Monster target = dm.MonsterList[0];
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, target.UnitIndex)));
+			Assert.False(target.IsAlive());
+			Assert.Equal(armor * 3 / 2, wizard.Armor);
+
+			// The buff runs out at the guardian's next turn, with one enemy left: the aura goes with it.
+			RunUntilTurnOf(dm, guardian);
+			Assert.DoesNotContain(guardian.BuffList, b => b.Code == 9501L);
+			Assert.Equal(armor, wizard.Armor);
 		}
 	}
 }
