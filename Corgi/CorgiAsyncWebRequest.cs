@@ -92,7 +92,6 @@ public class CorgiAsyncWebRequest
 
             MemoryStream memoryStream = new MemoryStream(result2, 0, d.dataBufferSlow.Count);
             GZipInputStream gzipStream = new GZipInputStream(memoryStream);
-            memoryStream.Close();
 
             StringBuilder sb = new StringBuilder();
 
@@ -107,6 +106,8 @@ public class CorgiAsyncWebRequest
                 string tempString = System.Text.Encoding.UTF8.GetString(buffer, 0, size);
                 sb.Append(tempString);
             }
+
+            memoryStream.Close();
 
             return sb.ToString();
         }

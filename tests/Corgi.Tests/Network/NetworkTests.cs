@@ -128,6 +128,37 @@ namespace Corgi.Tests.Network
 		}
 
 		[Fact]
+		public void GzippedDataReplyWithoutLength_IsUnzipped_AndApplied()
+		{
+			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			using (System.Net.HttpListener gzipServer = new System.Net.HttpListener())
+			{
+				gzipServer.Prefixes.Add(url);
+				gzipServer.Start();
+				// A reply sent in chunks carries no Content-Length.
+				System.Threading.Tasks.Task.Run(() =>
+				{
+					System.Net.HttpListenerContext ctx = gzipServer.GetContext();
+					ctx.Response.SendChunked = true;
+					using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(ctx.Response.OutputStream, System.IO.Compression.CompressionMode.Compress))
+					{
+						byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"result\":{\"name\":\"x\"},\"status\":{\"code\":\"ok\",\"msg\":\"\",\"timestamp\":0}}");
+						gzip.Write(body, 0, body.Length);
+					}
+				});
+				Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(url);
+
+				DataGetEncrypted req = Send(new DataGetEncrypted("x", r => { }));
+
+				Assert.True(req.IsOk);
+				Assert.Equal("x", CorgiJson.ParseString(req.Response["result"], "name"));
+			}
+		}
+
+		[Fact]
 		public void ChatLine_GoesOutAndComesBack()
 		{
 			CorgiSocketClient client = new CorgiSocketClient();
