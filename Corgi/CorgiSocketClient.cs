@@ -391,7 +391,7 @@ namespace Corgi
                 OnClearBuffer();
                 OnListen();
                 
-                m_queueConnect.Enqueue(true);
+                lock (m_queueConnect) m_queueConnect.Enqueue(true);
             }
             catch(Exception e)
             {
@@ -447,7 +447,7 @@ namespace Corgi
 
                 // The disconnect notice is queued only when EndDisconnect succeeds. The finally
                 // block closes the socket and resets the flags either way.
-                m_queueConnect.Enqueue(false);
+                lock (m_queueConnect) m_queueConnect.Enqueue(false);
             }
             catch(Exception e)
             {
@@ -667,7 +667,7 @@ namespace Corgi
     	    
     	    // Only queues the result; EndReceive, parsing and event dispatch run later from
     	    // Update.
-    	    m_queueRecieve.Enqueue(i_ar);
+    	    lock (m_queueRecieve) m_queueRecieve.Enqueue(i_ar);
         }
 	
 	    private void OnQueueReceiveCallback(IAsyncResult i_ar)
@@ -763,7 +763,8 @@ namespace Corgi
             // then sends, then receives.
             while(0 != m_queueConnect.Count)
             {
-                bool isConnect = m_queueConnect.Dequeue();
+                bool isConnect;
+                lock (m_queueConnect) isConnect = m_queueConnect.Dequeue();
                 if (isConnect)
                 {
                     OnConnectCallback();
@@ -793,7 +794,8 @@ namespace Corgi
 
             while (0 != m_queueRecieve.Count)
             {
-                IAsyncResult aynRET = m_queueRecieve.Dequeue();
+                IAsyncResult aynRET;
+                lock (m_queueRecieve) aynRET = m_queueRecieve.Dequeue();
                 OnQueueReceiveCallback(aynRET);
             }
         }
