@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
 using UnityEngine.StandIn;
 
 namespace Corgi.Tests
@@ -133,6 +134,25 @@ namespace Corgi.Tests
 					CorgiStaticData.Instance.GetOrig().SaveSpec(name, 0, json);
 			}
 			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
+		}
+
+		/// <summary>A table of the repository's data set (data/spec; none: an empty one) as JSON text, with design rows
+		/// put in as the table would hold them: each row is the table's row of code like (none: an empty row) with the
+		/// given fields, and takes the place of a row of its code.</summary>
+		public static string RepoTableWith(string table, long like, string rows)
+		{
+			string file = Path.Combine(RepoRoot, "data", "spec", table + ".json");
+			JsonArray json = (JsonArray)JsonNode.Parse(File.Exists(file) ? File.ReadAllText(file) : "[]");
+			foreach (JsonObject fields in JsonNode.Parse(rows).AsArray())
+			{
+				JsonObject row = like > 0 ? (JsonObject)json.First(r => (long)r["code"] == like).DeepClone() : new JsonObject();
+				foreach (var field in fields)
+					row[field.Key] = field.Value.DeepClone();
+				foreach (JsonNode old in json.Where(r => (long)r["code"] == (long)row["code"]).ToList())
+					json.Remove(old);
+				json.Add(row);
+			}
+			return json.ToJsonString();
 		}
 
 		public static string Fresh(string name)

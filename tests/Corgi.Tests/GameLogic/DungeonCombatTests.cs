@@ -120,21 +120,10 @@ namespace Corgi.Tests.GameLogic
 			return reply;
 		}
 
-		// Design rows put into the loaded spec data as a table holding them would be: each row is the table's row
-		// of code `like` (none: an empty row) with the given fields, and takes the place of a row of its code.
+		// Design rows put into the loaded spec data as a table holding them would be (TestWorld.RepoTableWith).
 		static void AddSpec(string table, long like, string rows)
 		{
-			string file = Path.Combine(TestWorld.RepoRoot, "data", "spec", table + ".json");
-			JSONObject json = new JSONObject(File.Exists(file) ? File.ReadAllText(file) : "[]");
-			foreach (JSONObject fields in new JSONObject(rows).list)
-			{
-				JSONObject row = like > 0 ? new JSONObject(json.list.First(r => (long)r["code"].n == like).print()) : new JSONObject(JSONObject.Type.OBJECT);
-				for (int i = 0; i < fields.keys.Count; ++i)
-					row.SetField(fields.keys[i], fields.list[i]);
-				json.list.RemoveAll(r => (long)r["code"].n == (long)row["code"].n);
-				json.Add(row);
-			}
-			CorgiStaticData.Instance.GetOrig().SaveSpec(table, 0, json);
+			CorgiStaticData.Instance.GetOrig().SaveSpec(table, 0, new JSONObject(TestWorld.RepoTableWith(table, like, rows)));
 			CorgiStaticData.Instance.FinishProcessNew(new List<DataStatus>());
 		}
 

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Corgi.GameLogic;
 using Corgi.UI;
 using UnityEngine;
@@ -67,21 +65,10 @@ namespace Corgi.Tests.Screens
 			Assert.EndsWith("/110", bag.labelItemNum.text);
 		}
 
-		/// <summary>The repository's equipment table and a copy of its row of the code like, with the given columns, for both sides (before the sign-in).</summary>
-		private void Equipment(long like, string columns)
-		{
-			JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(TestWorld.RepoRoot, "data", "spec", "equipInfo.json")));
-			JsonObject row = (JsonObject)rows.Single(r => (long)r["code"] == like).DeepClone();
-			foreach (var column in JsonNode.Parse(columns).AsObject())
-				row[column.Key] = column.Value.DeepClone();
-			rows.Add(row);
-			Sheet("equipInfo", rows.ToJsonString());
-		}
-
 		[Fact]
 		public void TheSlotSort_PutsTheWeaponsBeforeAHigherLevelArmour()
 		{
-			NewAccount("sorter", me => { Equipment(8001, "{\"code\": 8201, \"equipType\": \"Armor\", \"equipLevel\": 20}"); Server.AddItem(me, "equip", 8201, 1); });
+			NewAccount("sorter", me => { Sheet("equipInfo", TestWorld.RepoTableWith("equipInfo", 8001, "[{\"code\": 8201, \"equipType\": \"Armor\", \"equipLevel\": 20}]")); Server.AddItem(me, "equip", 8201, 1); });
 			InventoryPopup bag = Heroes(CharacterType.Cleric).inventoryPopup;
 			// The tabs as the scene holds them (a background and a caption each).
 			bag.tabButtonList.AddRange(Many<UITabButton>("Tab", 4).Select(t => { t.backgroundSprite = Make<UISprite>("Bg"); t.nameLabel = Make<UILabel>("Name"); return t; }));
@@ -98,7 +85,7 @@ namespace Corgi.Tests.Screens
 		[Fact]
 		public void SellingFromTheTooltip_AsksFirstForALegendary_NotForACommonSword()
 		{
-			GameServer.User me = NewAccount("trader", user => { Equipment(8101, "{\"code\": 8301, \"equipGrade\": \"Legendary\"}"); Server.AddItem(user, "equip", 8301, 1); });
+			GameServer.User me = NewAccount("trader", user => { Sheet("equipInfo", TestWorld.RepoTableWith("equipInfo", 8101, "[{\"code\": 8301, \"equipGrade\": \"Legendary\"}]")); Server.AddItem(user, "equip", 8301, 1); });
 			InventoryPopup bag = Heroes(CharacterType.Cleric).inventoryPopup;
 			bag.OnClickInventoryButton();
 			EngineLoop.RunFrames(5);
