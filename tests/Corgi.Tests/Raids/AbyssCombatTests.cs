@@ -9,23 +9,29 @@ namespace Corgi.Tests.Raids
 	/// <summary>The abyss: a challenge from its start dialog, floors fought until the party falls, the run's result from abyss/done.</summary>
 	public class AbyssCombatTests : RaidFixture
 	{
-		[Fact]
-		public void AnAbyssChallenge_ClearsAFloorAndFallsOnTheNext_AndTheResultShowsTheClearedFloorsReward()
+		/// <summary>The challenge from the world map's abyss start dialog, with the three heroes, until the first player
+		/// turn of the run's combat.</summary>
+		private DungeonManager Challenge()
 		{
-			RepoSpecForBoth();
-			GameServer.User me = SignIn("diver");
-
-			// The challenge from the world map's abyss start dialog, with the three heroes.
 			Worldmap().OnClickAbyssStartPopupButton();
 			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
 			AbyssPartySelectPopup popup = GamePhaseManager.Instance.GetAbyssPartySelectDialog();
 			Assert.True(popup.IsOpen);
 			AddHeroes(3);
 			popup.OnClickStartButton();
-
-			// Floor 1 (two goblins, a checkpoint) is cleared; the troll of floor 2 beats the party.
 			DungeonManager dm = DungeonManager.Instance;
 			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
+			return dm;
+		}
+
+		[Fact]
+		public void AnAbyssChallenge_ClearsAFloorAndFallsOnTheNext_AndTheResultShowsTheClearedFloorsReward()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("diver");
+			DungeonManager dm = Challenge();
+
+			// Floor 1 (two goblins, a checkpoint) is cleared; the troll of floor 2 beats the party.
 			// A new account's gold is not only initInfo's (the main screen's day reward comes first).
 			int gold = (int)me.Doc["gold"];
 			CombatSceneManager combat = Object.FindObjectOfType<CombatSceneManager>();
@@ -47,12 +53,7 @@ namespace Corgi.Tests.Raids
 		{
 			RepoSpecForBoth();
 			GameServer.User me = SignIn("quitter");
-			Worldmap().OnClickAbyssStartPopupButton();
-			GamePhaseManager.Instance.GetAbyssStartDialog().ClickChallenge();
-			AddHeroes(3);
-			GamePhaseManager.Instance.GetAbyssPartySelectDialog().OnClickStartButton();
-			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(Play(() => GamePhaseManager.Instance.GamePhase == EGamePhase.Combat && dm.GetCurDungeon() is Abyss && dm.State == DungeonState.PlayerAction));
+			Challenge();
 			Assert.Equal(1, (int)me.Abyss["isTrying"]);
 
 			// Give up from the drop info opens the result; its give-up, answered Yes, ends the run.
