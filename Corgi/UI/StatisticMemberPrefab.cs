@@ -65,7 +65,7 @@ namespace Corgi.UI
 		}
 
 		/// <summary>
-		/// index is a zero-based stage index. The cached character must have a record at index.
+		/// index is a zero-based stage index. A character with no record at index shows zero.
 		/// </summary>
 		public void SetTurnMemberRecord(int index)
 		{
@@ -105,9 +105,10 @@ namespace Corgi.UI
 				turnHitDamage += member.BattleRecords[index].HitDamage;
 			}
 
-            damageValue.SetValue(_cachedCharacter.BattleRecords[index].AccDamage, turnDamage);
-            healValue.SetValue(_cachedCharacter.BattleRecords[index].AccHeal, turnHeal);
-            hitValue.SetValue(_cachedCharacter.BattleRecords[index].HitDamage, turnHitDamage);
+            UnitBattleRecordInfo record = _cachedCharacter.BattleRecords.Count > index ? _cachedCharacter.BattleRecords[index] : new UnitBattleRecordInfo();
+            damageValue.SetValue(record.AccDamage, turnDamage);
+            healValue.SetValue(record.AccHeal, turnHeal);
+            hitValue.SetValue(record.HitDamage, turnHitDamage);
 		}
 	}
 }
