@@ -656,6 +656,7 @@ namespace Corgi.UI
                 case EGamePhase.Equipment:
                 case EGamePhase.Character:
 			      case EGamePhase.CharacterInfo:
+                case EGamePhase.Prologue:
                 case EGamePhase.Epilogue:
                 case EGamePhase.Shop:
                     return "scene0_main";
@@ -687,6 +688,7 @@ namespace Corgi.UI
 					 case EGamePhase.MainCombat:
                 case EGamePhase.Equipment:
                 case EGamePhase.Character:
+                case EGamePhase.Prologue:
                 case EGamePhase.Epilogue:
                 case EGamePhase.Shop:
 					case EGamePhase.CharacterInfo:

@@ -374,7 +374,7 @@ namespace Corgi.UI
         private void StartProloguePhase()
         {
             Singleton<NewTagIconManager>.Instance.isShowPrologue = false;
-            GamePhaseManager.Instance.GamePhase = EGamePhase.Epilogue;
+            GamePhaseManager.Instance.GamePhase = EGamePhase.Prologue;
         }
 
         private bool HaveUnfinishedDungeon()
