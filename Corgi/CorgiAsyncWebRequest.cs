@@ -8,7 +8,7 @@ using ICSharpCode.SharpZipLib.GZip;
 
 /// <summary>
 /// Turns the callback-based WebRequest download into a blocking call. Request returns only after
-/// ReadCallBack has seen the end of the stream.
+/// ReadCallBack has seen the end of the stream, or throws what the response or a read failed with.
 /// </summary>
 public class CorgiAsyncWebRequest
 {
@@ -28,6 +28,7 @@ public class CorgiAsyncWebRequest
 
         public WebRequest Request;
         public Stream ResponseStream;
+        public Exception Error;
 
         public DownloadProgressHandler ProgressCallback;
 
@@ -66,8 +67,11 @@ public class CorgiAsyncWebRequest
         // Start the asynchronous request
         IAsyncResult result = request.BeginGetResponse(new AsyncCallback(ResponseCallback), d);
 
-        // Released by ReadCallBack once EndRead returns 0.
+        // Released by ReadCallBack once EndRead returns 0, or by a callback whose End call failed.
         allDone.WaitOne();
+
+        if (d.Error != null)
+            throw d.Error;
 
         if (d.useFastBuffers)
         {
@@ -95,6 +99,7 @@ public class CorgiAsyncWebRequest
 
             StringBuilder sb = new StringBuilder();
 
+            Decoder decoder = Encoding.UTF8.GetDecoder();
             int size = -1;
             while (size != 0)
             {
@@ -103,8 +108,10 @@ public class CorgiAsyncWebRequest
                 if (size == 0)
                     break;
 
-                string tempString = System.Text.Encoding.UTF8.GetString(buffer, 0, size);
-                sb.Append(tempString);
+                // The decoder keeps a character split across two reads until its last bytes come.
+                char[] chars = new char[decoder.GetCharCount(buffer, 0, size)];
+                decoder.GetChars(buffer, 0, size, chars, 0);
+                sb.Append(chars);
             }
 
             memoryStream.Close();
@@ -119,7 +126,9 @@ public class CorgiAsyncWebRequest
 
         WebRequest request = d.Request;
 
-        WebResponse response = request.EndGetResponse(ar);
+        WebResponse response;
+        try { response = request.EndGetResponse(ar); }
+        catch (Exception e) { d.Error = e; allDone.Set(); return; }
         string sContentLength = response.Headers["Content-Length"];
 
         if (sContentLength != null)
@@ -151,7 +160,9 @@ public class CorgiAsyncWebRequest
         DownloadInfo d = (DownloadInfo)asyncResult.AsyncState;
 
         Stream responseStream = d.ResponseStream;
-        int bytesRead = responseStream.EndRead(asyncResult);
+        int bytesRead;
+        try { bytesRead = responseStream.EndRead(asyncResult); }
+        catch (Exception e) { d.Error = e; allDone.Set(); return; }
 
         if (bytesRead > 0)
         {

@@ -527,7 +527,7 @@ public class CorgiClient : Singleton<CorgiClient>
                     stream.Close();
                 }
             }
-            catch (WebException e)
+            catch (Exception e)
             {
                 // A send failure is recorded as the request's error, so CorgiResponseCheck still
                 // receives the request back.
@@ -552,6 +552,8 @@ public class CorgiClient : Singleton<CorgiClient>
 
                     if (text.Length > 0)
                         _processor.SetResponse(text);
+                    else
+                        _processor.SetError("empty response");
                 }
                 else
                 {

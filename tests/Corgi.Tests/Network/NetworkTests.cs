@@ -127,35 +127,76 @@ namespace Corgi.Tests.Network
 			Assert.True(Send(new UserCheckNickname("erin", r => { })).IsOk);
 		}
 
-		[Fact]
-		public void GzippedDataReplyWithoutLength_IsUnzipped_AndApplied()
+		/// <summary>
+		/// A data request (the one whose reply is read by CorgiAsyncWebRequest) sent to a server of one reply, on a free
+		/// port, that answer writes.
+		/// </summary>
+		private static DataGetEncrypted DataReply(Action<System.Net.HttpListenerResponse> answer)
 		{
 			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 			probe.Start();
 			string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
 			probe.Stop();
-			using (System.Net.HttpListener gzipServer = new System.Net.HttpListener())
+			using (System.Net.HttpListener dataServer = new System.Net.HttpListener())
 			{
-				gzipServer.Prefixes.Add(url);
-				gzipServer.Start();
-				// A reply sent in chunks carries no Content-Length.
+				dataServer.Prefixes.Add(url);
+				dataServer.Start();
 				System.Threading.Tasks.Task.Run(() =>
 				{
-					System.Net.HttpListenerContext ctx = gzipServer.GetContext();
-					ctx.Response.SendChunked = true;
-					using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(ctx.Response.OutputStream, System.IO.Compression.CompressionMode.Compress))
-					{
-						byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"result\":{\"name\":\"x\"},\"status\":{\"code\":\"ok\",\"msg\":\"\",\"timestamp\":0}}");
-						gzip.Write(body, 0, body.Length);
-					}
+					System.Net.HttpListenerContext ctx = dataServer.GetContext();
+					answer(ctx.Response);
+					ctx.Response.Close();
 				});
 				Singleton<CorgiClient>.Instance.SetForceCurrServerAddress(url);
 
-				DataGetEncrypted req = Send(new DataGetEncrypted("x", r => { }));
-
-				Assert.True(req.IsOk);
-				Assert.Equal("x", CorgiJson.ParseString(req.Response["result"], "name"));
+				return Send(new DataGetEncrypted("x", r => { }));
 			}
+		}
+
+		/// <summary>A reply sent in chunks carries no Content-Length.</summary>
+		private static void Gzipped(System.Net.HttpListenerResponse response, string body)
+		{
+			response.SendChunked = true;
+			using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(response.OutputStream, System.IO.Compression.CompressionMode.Compress))
+			{
+				byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+				gzip.Write(bytes, 0, bytes.Length);
+			}
+		}
+
+		[Fact]
+		public void GzippedDataReplyWithoutLength_IsUnzipped_AndApplied()
+		{
+			DataGetEncrypted req = DataReply(r => Gzipped(r, "{\"result\":{\"name\":\"x\"},\"status\":{\"code\":\"ok\",\"msg\":\"\",\"timestamp\":0}}"));
+
+			Assert.True(req.IsOk);
+			Assert.Equal("x", CorgiJson.ParseString(req.Response["result"], "name"));
+		}
+
+		[Fact]
+		public void GzippedDataReply_KeepsACharacterThatEndsOneReadAndStartsTheNext()
+		{
+			// The unzipped text is read 4096 bytes at a time: byte 4096 is the middle of a two-byte é.
+			string name = new string('é', 3000);
+			DataGetEncrypted req = DataReply(r => Gzipped(r, "{\"result\":{\"name\":\"" + name + "\"},\"status\":{\"code\":\"ok\",\"msg\":\"\",\"timestamp\":0}}"));
+
+			Assert.Equal(name, CorgiJson.ParseString(req.Response["result"], "name"));
+		}
+
+		[Fact]
+		public void DataReplyWithAnErrorStatus_EndsAsAnError()
+		{
+			// Sent on a worker, so that a request that never comes back fails the test instead of holding it.
+			System.Threading.Tasks.Task<DataGetEncrypted> sent = System.Threading.Tasks.Task.Run(() => DataReply(r => r.StatusCode = 500));
+
+			Assert.True(sent.Wait(10000));
+			Assert.False(sent.Result.IsOk);
+		}
+
+		[Fact]
+		public void EmptyDataReply_EndsAsAnError()
+		{
+			Assert.False(DataReply(r => r.ContentLength64 = 0).IsOk);
 		}
 
 		[Fact]
