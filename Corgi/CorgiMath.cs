@@ -9,9 +9,9 @@ namespace Corgi {
         }
 
         public static double Evaluate(string input) {
-            // Input must be non-empty, because Substring(0, 1) throws otherwise. Wrapping the
-            // input in parentheses makes the final ")" trigger the reduction.
-            string str = input.Substring(0, 1) == "(" ? input : "(" + input + ")";
+            // Wrapping the input in parentheses makes the final ")" trigger the reduction. An
+            // empty input leaves no value, and the final Pop throws.
+            string str = "(" + input + ")";
             Stack<string> stack = new Stack<string>();
             Stack<double> stack2 = new Stack<double>();
             String operand = "";
@@ -20,32 +20,38 @@ namespace Corgi {
                 string substr = str.Substring(i, 1);
                 bool notOperand = true;
                 if (substr.Equals("(")) {
+                    // GROUP
+                    stack.Push(substr);
                 } else if (substr.Equals("+")) {
                     // ADDITION
                     stack.Push(substr);
-                    // Each operator pushes the digits read before it, so every operator must
-                    // follow a number. double.Parse throws on empty text.
-                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
+                    // Each operator pushes the digits read before it. After a ")" there are none:
+                    // the group's value already stands on the stack.
+                    if (!string.IsNullOrWhiteSpace(operand))
+                        stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals("-")) {
                     // SUBTRACTION
                     stack.Push(substr);
-                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
+                    if (!string.IsNullOrWhiteSpace(operand))
+                        stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals("*")) {
                     // MULTIPLICATION
                     stack.Push(substr);
-                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
+                    if (!string.IsNullOrWhiteSpace(operand))
+                        stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals("/")) {
                     // DIVISION
                     stack.Push(substr);
-                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
+                    if (!string.IsNullOrWhiteSpace(operand))
+                        stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
                 } else if (substr.Equals(")")) {
                     // CALCULATION
-                    stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
-                    // Reduces every stacked operator from right to left with no precedence.
-                    // "1-2+3" gives 1-(2+3) = -4, and "2*3+4" gives 2*(3+4) = 14.
-                    int z = stack.Count;
-                    while (z > 0) {
-                        string oper = stack.Pop();
+                    if (!string.IsNullOrWhiteSpace(operand))
+                        stack2.Push(double.Parse(operand, CultureInfo.InvariantCulture));
+                    // Reduces the group's operators, back to its "(", from right to left with no
+                    // precedence. "1-2+3" gives 1-(2+3) = -4, and "2*3+4" gives 2*(3+4) = 14.
+                    string oper;
+                    while (!(oper = stack.Pop()).Equals("(")) {
                         double val = stack2.Pop();
                         if (oper.Equals("+"))
                             val = stack2.Pop() + val;
@@ -56,7 +62,6 @@ namespace Corgi {
                         else if (oper.Equals("/"))
                             val = stack2.Pop() / val;
                         stack2.Push(val);
-                        z--;
                     }
                 } else {
                     // STORE TEMPORARILY

@@ -69,5 +69,12 @@ namespace Corgi.Tests.Spec
 			foreach (SpecSkillContinuousInfo effect in CorgiStaticData.Instance.GetData("skillContinuousInfo"))
 				Assert.DoesNotContain("Invalid", effect.name + effect.desc);
 		}
+
+		/// <summary>A skill's description template: a formula in braces may group its terms in parentheses.</summary>
+		[Fact]
+		public void ADescriptionFormulaWithParentheses_IsWorkedOutGroupFirst()
+		{
+			Assert.Equal("Deals 50 damage", Corgi.GameLogic.Skill.ConvertToDesc("Deals {100 - (Level + 2) * 10} damage", 3));
+		}
 	}
 }
