@@ -277,10 +277,12 @@ namespace Corgi
 				}
 
 				int[] checkMinVersion = m_VersionInfo.nMinVersion;
+				// The minimum was converted to four parts: a three-part build is compared the same way.
+				int[] buildVersions = ConvertCdnVersion3to4(ms_buildVersions);
 				Debug.Log("Check Update");
-				for (int i = 0; i < ms_buildVersions.Length; i++)
+				for (int i = 0; i < buildVersions.Length; i++)
 				{
-					int nNow = ms_buildVersions[i];
+					int nNow = buildVersions[i];
 					int nCheck = checkMinVersion[i];
 					if (nCheck > nNow)
 					{

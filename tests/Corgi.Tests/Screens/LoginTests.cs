@@ -45,5 +45,20 @@ namespace Corgi.Tests.Screens
 			Assert.NotNull(Object.FindObjectOfType<UnifiedSceneManager>());
 			Assert.Equal(EGamePhase.MainMenu, GamePhaseManager.Instance.GamePhase);
 		}
+
+		/// <summary>The version check of the start against the CDN's version.xml: a build of three parts below the minimum must be updated.</summary>
+		[Fact]
+		public void ABuildOfThreePartsBelowTheCdnMinimum_NeedsTheUpdate()
+		{
+			StartServer();
+			Server.ReleaseVersion = "1.1.0";
+			ResourceHelper.CDN_ROOT = Server.BaseUrl.TrimEnd('/');
+			System.IO.Directory.CreateDirectory(Application.dataPath + "/Resources");
+			System.IO.File.WriteAllText(Application.dataPath + "/Resources/build_version.txt", "1.0.5");
+
+			StaticCoroutine.DoCoroutine(CorgiVersion.CrtLoadVersionInfo());
+			Assert.True(EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return CorgiVersion.GetVersionType() == CorgiVersion.eVersionType.E_RELEASE; }, 3000));
+			Assert.True(CorgiVersion.NeedApplicationUpdate());
+		}
 	}
 }
