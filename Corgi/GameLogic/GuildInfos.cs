@@ -645,18 +645,20 @@ namespace Corgi.GameLogic
                 return false;
 
             GuildAchievementInfo guildAchievementInfo = null;
+            bool found = false;
             for (int i = 0; i < m_aGuildAchievementInfo.Length; i++)
             {
                 guildAchievementInfo = m_aGuildAchievementInfo[i];
                 if (guildAchievementInfo.achievementCode != GuildAchievementCode)
                     continue;
+                found = true;
                 // 완료가 안된 미션스탭(퀘스트)가 있으면 완료/수령불가
                 // 마지막 지급여부는 확인 안함.
                 if (guildAchievementInfo.accomplished == false)
                     return false;
             }
 
-            return true;
+            return found;
         }
     }
 

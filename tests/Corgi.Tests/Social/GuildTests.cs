@@ -154,6 +154,15 @@ namespace Corgi.Tests.Social
 			Assert.Equal(7, achievements.GetGuildAchievementInfo(7).achievementCode);
 		}
 
+		[Fact]
+		public void AGuildAchievementCode_ThatIsNotLoaded_IsNotComplete()
+		{
+			GuildAchievement achievements = new GuildAchievement();
+			achievements.Load(new JSONObject("{\"guildAchievements\":[{\"achievementCode\":7,\"accomplished\":true}]}"));
+			Assert.True(achievements.IsCompleteGuildMission(7));
+			Assert.False(achievements.IsCompleteGuildMission(8));
+		}
+
 		/// <summary>The member rows' names (the player's own is coloured).</summary>
 		private static string[] Names(GuildInfoDialog info)
 		{
