@@ -63,12 +63,13 @@ namespace Corgi.UI
 			{
 				SkillBook skillbookInfo = characterItem.GetSkillBook(i);
 
-				// A missing book leaves that slot's previous contents. Only slots with a book are
-				// cleared and refilled.
+				// Every slot is cleared, so a missing book leaves it empty; only slots with a book
+				// are refilled.
+				slotList[i].Clear();
+
 				if (skillbookInfo == null)
 					continue;
 
-				slotList[i].Clear();
 				slotList[i].SetItem(skillbookInfo, characterItem.Level);
 			}
 		}
@@ -82,10 +83,10 @@ namespace Corgi.UI
 			{
 				SpecSkillInfo skillbookInfo = friend.GetSkillSpec(i);
 
+				slotList[i].Clear();
+
 				if (skillbookInfo == null)
 					continue;
-
-				slotList[i].Clear();
 
 				if (friend.Character == null)
 				{

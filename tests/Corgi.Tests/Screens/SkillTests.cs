@@ -44,6 +44,25 @@ namespace Corgi.Tests.Screens
 		}
 
 		[Fact]
+		public void AHeroWithoutABook_ShownAfterOneWithABook_HasEmptySkillSlots()
+		{
+			// The cleric holds a Holy Strike book in his first slot; the wizard none.
+			NewAccount("tutor", u =>
+			{
+				u.Seeded = true;
+				Server.AddCharacter(u, 2);
+				JsonObject cleric = Server.AddCharacter(u, 3);
+				cleric["skill0"] = "book1";
+				u.SkillBooks.Add(new JsonObject { ["skillBookId"] = "book1", ["characterId"] = (string)cleric["characterId"], ["itemBaseCode"] = 1003, ["itemCode"] = 1003, ["level"] = 1, ["exp"] = 0 });
+			});
+			SkillBookSlot[] slots = Heroes(CharacterType.Cleric).characterSkillPanel.grid.GetComponentsInChildren<SkillBookSlot>();
+			Assert.Equal(1003, slots[0].SkillBook.Code);
+
+			Heroes(CharacterType.Wizard);
+			Assert.All(slots, s => Assert.Null(s.SkillBook));
+		}
+
+		[Fact]
 		public void ThreeApprenticeScrollsAndTheMaterials_CombineIntoAnAdeptScrollOfTheType()
 		{
 			GameServer.User me = NewAccount("alchemist");

@@ -55,5 +55,23 @@ namespace Corgi.Tests.Social
 			Assert.Equal(new[] { me.UserId }, bob.FriendRequestedIds.ToArray());
 			Assert.Equal("Asked bob to be your friend.", GamePhaseManager.Instance.GetDialogUI().MessageLabel.text);
 		}
+
+		[Fact]
+		public void AFriendWithoutSkills_ShownAfterOneWithASkill_HasEmptySkillSlots()
+		{
+			RepoSpecForBoth();
+			SignIn("alice");
+			MainScene();
+			FriendInfoDialog dialog = GamePhaseManager.Instance.GetFriendInfoDialog();
+			Friend scholar = new Friend(), novice = new Friend();
+			scholar.Load(new JSONObject("{\"userId\": \"b\", \"characterCode\": 3, \"level\": 1, \"skill0Code\": 1003}"));
+			novice.Load(new JSONObject("{\"userId\": \"c\", \"characterCode\": 2, \"level\": 1}"));
+			SkillBookSlot[] slots = dialog.characterSkillPanel.grid.GetComponentsInChildren<SkillBookSlot>(true);
+
+			dialog.SetFriendInfo("b", "bob", scholar);
+			Assert.Equal(1003, slots[0].SkillBook.Code);
+			dialog.SetFriendInfo("c", "carol", novice);
+			Assert.All(slots, s => Assert.Null(s.SkillBook));
+		}
 	}
 }
