@@ -1505,12 +1505,13 @@ namespace Corgi.UI
                 relicDesc += item.GetTooltipDesc(item.RelicSkill);
                 Desc = relicDesc;
 
-                if (cachedCharacterItem.RelicItem != null)
+                // With no owner character (the one-argument Open) there is nothing to equip on.
+                if (cachedCharacterItem != null && cachedCharacterItem.RelicItem != null)
                 {
                     if (cachedCharacterItem.RelicItem != item)
                         AddButton(UIShortTopltipButtonType.RelicEquip);
                 }
-                else
+                else if (cachedCharacterItem != null)
                 {
                     AddButton(UIShortTopltipButtonType.RelicEquip);
                 }

@@ -105,5 +105,19 @@ namespace Corgi.Tests.Screens
 			Assert.False(dialog.IsOpen);
 			Assert.DoesNotContain(me.Items, i => (long)i["itemCode"] == 8101);
 		}
+
+		[Fact]
+		public void ARelicInTheTooltipOfNoHero_OpensWithoutTheEquipButton()
+		{
+			NewAccount("curator");
+			ShortTooltip tooltip = GamePhaseManager.Instance.GetShortTooltip();
+			tooltip.Open(Player.Instance.GetCharacterRelic(CharacterType.Guardian).First());
+			EngineLoop.RunFrames(5);
+
+			Assert.True(tooltip.IsOpen);
+			string[] buttons = tooltip.GetComponentsInChildren<UIButton>().Select(b => b.gameObject.name).ToArray();
+			Assert.Contains(UIShortTopltipButtonType.RelicDetail.ToString(), buttons);
+			Assert.DoesNotContain(UIShortTopltipButtonType.RelicEquip.ToString(), buttons);
+		}
 	}
 }
