@@ -20,7 +20,7 @@ namespace Corgi.UI
 
 		protected long		_dungeonGroupCode;
 
-		private int _cachedExploreTime;
+		protected int _cachedExploreTime;
 		private string _dungeonName;
 
 		protected SpecDungeonGroupInfo _cachedDungeonInfo;

@@ -260,6 +260,8 @@ namespace Corgi.UI
 
 
             SpecExploreInfo exploreInfo = CorgiStaticData.Instance.GetExploreInfo(_exploreCode);
+            // The base Open's VIP time discount reads the cached explore time.
+            _cachedExploreTime = exploreInfo != null ? exploreInfo.exploreTime : 0;
             if (exploreInfo != null && null != m_lbExplorenInfo)
             {
                 m_lbExplorenInfo.text = CorgiString.Format(CorgiStaticStringData.Instance.GetLabelString("ExploreSelectDialog11"), exploreInfo.exploreLevel, exploreInfo.exploreStamina, CorgiLogicHelper.CalcExploreTime(exploreInfo.exploreTime) / 60);

@@ -146,6 +146,22 @@ namespace Corgi.Tests.Screens
 		}
 
 		[Fact]
+		public void ASeason2ExpeditionsPartyPopup_WithAVipTimeDiscount_ShowsTheExpeditionsShortenedTime()
+		{
+			// A VIP rank (4) that takes a fifth off an expedition's time: expedition 302's 600 s are 480.
+			RepoSpecForBoth();
+			SignIn("traveller", u =>
+			{
+				Sheet("vipBonusInfo", TestWorld.RepoTableWith("vipBonusInfo", 3, "[{\"code\": 4, \"vipRank\": 4, \"needVipPoint\": 5000, \"exploreTimeDiscount\": 20}]"));
+				u.Doc["vip"] = 5000;
+			});
+			Worldmap().OnClickExploreS2Button(302, 4001);
+			ExplorePartySelectPopupS2 party = GamePhaseManager.Instance.GetExplorePartySelectDialogS2();
+			Assert.True(party.groupVipTag.activeSelf);
+			Assert.Contains(": 8 min 0 s with VIP", party.labelDungeonName.text);
+		}
+
+		[Fact]
 		public void ANewAccountsWorldmap_IsTheNormalMap_AndStaysSoUntilDungeon13IsCleared()
 		{
 			RepoSpecForBoth();
