@@ -328,9 +328,9 @@ namespace Corgi.GameLogic
             }
             else if (_changeType == StatChangeType.Percent)
             {
-                // Percentage mode divides the chosen unit's lost HP by the caster's MaxHP. With
-                // 250 HP lost, caster MaxHP 1000 and param1 = 10, per is 25 and the result is 2.
-                float per = (float)lost / (float)_caster.MaxHP * 100.0f;
+                // Percentage mode divides the chosen unit's lost HP by its own MaxHP. With
+                // 250 HP lost, MaxHP 1000 and param1 = 10, per is 25 and the result is 2.
+                float per = (float)lost / (float)unit.MaxHP * 100.0f;
                 return (int)(per / _spec.param1);
             }
             else return 0;

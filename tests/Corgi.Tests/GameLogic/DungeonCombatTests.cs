@@ -495,5 +495,31 @@ namespace Corgi.Tests.GameLogic
 			Assert.DoesNotContain(guardian.BuffList, b => b.Code == 9501L);
 			Assert.Equal(armor, wizard.Armor);
 		}
+
+		[Fact]
+		public void DamageCountedByTheTargetsLostHPPercent_CountsAgainstTheTargetsMaxHP()
+		{
+			SignIn(1201, ("c1", 1, 10));
+			// The guardian's skill: 10% of the target's max HP, once for each 10% of its own max HP that the target has lost.
+			AddSpec("skillConditionInfo", 0, "[{\"code\":9602,\"name\":\"perDamagedHP\",\"criteriaType\":\"target\",\"param0\":\"percent\",\"param1\":10}]");
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9601,\"effectType\":\"damageMaxHPPercent\",\"basePercent\":10,\"activeConditionCode\":9602}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"target\"],9601]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
+			dm.CombatRandom.SetSeed(100);
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+			Monster target = dm.MonsterList[0];
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 1, target.UnitIndex)));
+			RunUntilTurnOf(dm, guardian);
+			int hp = target.CurHP, lostSteps = (target.MaxHP - hp) * 10 / target.MaxHP;
+			Assert.NotEqual(guardian.MaxHP, target.MaxHP);
+			Assert.True(lostSteps > 0);
+
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, target.UnitIndex)));
+			Assert.Equal(Math.Max(0, hp - target.MaxHP / 10 * lostSteps), target.CurHP);
+		}
+
 	}
 }
