@@ -196,7 +196,7 @@ namespace Corgi.GameLogic
                     _target = linkTarget;
                 }
             }
-            else if(_holdTargetType == HoldTargetType.LowestHP)
+            else if(_holdTargetType == HoldTargetType.HighestHP)
             {
                 IUnit worstTarget = null;
                 List<IUnit> targets = new List<IUnit>();
@@ -250,7 +250,7 @@ namespace Corgi.GameLogic
                     _target = worstTarget;
                 }
             }
-            else if (_holdTargetType == HoldTargetType.HighestHP)
+            else if (_holdTargetType == HoldTargetType.LowestHP)
             {
                 IUnit worstTarget = null;
                 List<IUnit> targets = new List<IUnit>();

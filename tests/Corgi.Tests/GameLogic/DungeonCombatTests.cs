@@ -521,5 +521,28 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(Math.Max(0, hp - target.MaxHP / 10 * lostSteps), target.CurHP);
 		}
 
+		[Fact]
+		public void AnAttackThatHelpsTheHeldAllyOfLowestHP_HelpsTheAllyOfTheLowestHPRatio()
+		{
+			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
+			// The guardian's skill: a blow of 10% of max HP on its friends, then a lasting buff on itself that holds the
+			// ally of the lowest HP ratio and puts the barrier 20002 on it at each of the guardian's normal attacks.
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9703,\"effectType\":\"damageMaxHPPercent\",\"basePercent\":10}]");
+			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9702,\"passiveType\":\"additionalAttackToHoldTarget\",\"param0\":\"lowestHP\",\"param1\":\"attack\",\"param2\":20002}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9701,\"duration\":0,\"onEvent\":[[[\"self\"],\"onPassive\",9702]]}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"friendAllButSelf\"],9703],[[\"self\"],9701]]}]");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
+			dm.CombatRandom.SetSeed(100);
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, dm.MonsterList[0].UnitIndex)));
+			Character lowest = dm.CharList.OrderBy(c => (float)c.CurHP / c.MaxHP).First();
+
+			RunUntilTurnOf(dm, guardian);
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(AttackFirstMonster(dm)));
+			Assert.All(dm.CharList, c => Assert.Equal(c == lowest, c.BuffList.Any(b => b.Code == 20002L)));
+		}
 	}
 }
