@@ -951,10 +951,10 @@ namespace Corgi.GameLogic
 
 					eventTimestamp = CorgiJson.ParseLong(evt, "eventTimestamp");
 
-					// Skips events older than the last processed queue entry or older than this
+					// Skips events up to the last processed queue entry or older than this
 					// client's join time, so entries already handled in an earlier reply are not
 					// applied again.
-					if( eventTimestamp < _lastRaidActionEventTimeStamp || eventTimestamp < _lastRaidJoinTimeStamp)
+					if( eventTimestamp <= _lastRaidActionEventTimeStamp || eventTimestamp < _lastRaidJoinTimeStamp)
 						continue;
 
 					string eventType = CorgiJson.ParseString(evt, "eventType");
