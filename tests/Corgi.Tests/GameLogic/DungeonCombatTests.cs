@@ -176,6 +176,19 @@ namespace Corgi.Tests.GameLogic
 			throw new InvalidOperationException("combat did not end: " + string.Join(",", seen.Skip(Math.Max(0, seen.Count - 12))));
 		}
 
+		// The offline test dungeon 11 entered with the party, its dice set so that the turns are the same in every run,
+		// played on until the guardian (the first hero) is asked for its action.
+		static Character EnterUntilGuardiansTurn(params string[] party)
+		{
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.True(dm.EnterDungeon(11L, party.ToList()));
+			dm.CombatRandom.SetSeed(100);
+			dm.OnEnterDungeon(null, null);
+			Character guardian = dm.CharList[0];
+			RunUntilTurnOf(dm, guardian);
+			return guardian;
+		}
+
 		// Plays on (every other character attacking) until the unit's own action is asked for.
 		static void RunUntilTurnOf(DungeonManager dm, IUnit unit, Func<DungeonManager, ActionInput> playerAction = null)
 		{
@@ -249,14 +262,10 @@ namespace Corgi.Tests.GameLogic
 		public void SkillHitsAppliesItsDebuffAndCoolsDownThenBothRunOut()
 		{
 			SignIn(1201, ("c1", 1, 10));
+			// The set seed matters here: with some (81, 508) the guardian's luck gives it a second action in
+			// turn 2 and the debuff outlasts the turns counted here.
+			Character guardian = EnterUntilGuardiansTurn("c1");
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
-			// A set seed, so the turns are the same in every run: with some (81, 508) the guardian's luck
-			// gives it a second action in turn 2 and the debuff outlasts the turns counted here.
-			dm.CombatRandom.SetSeed(100);
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0];
-			RunUntilTurnOf(dm, guardian);
 
 			Skill skill = (Skill)guardian.GetAction(2);
 			Monster target = dm.MonsterList.First(m => m.IsAlive());
@@ -417,11 +426,8 @@ namespace Corgi.Tests.GameLogic
 			SignIn(1201, ("c1", 1, 10), ("c2", 2, 10));
 			// The guardian's skill: the normal attack's damage on every enemy (the targets of the input's action).
 			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"activateTargetType\":\"all\",\"powerCost\":0,\"onEvent\":[[[\"inputTarget\"],10001]]}]");
+			Character guardian = EnterUntilGuardiansTurn("c1", "c2");
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0];
-			RunUntilTurnOf(dm, guardian);
 			int[] heroHP = dm.CharList.Select(c => c.CurHP).ToArray();
 			int[] monsterHP = dm.MonsterList.Select(m => m.CurHP).ToArray();
 
@@ -437,11 +443,9 @@ namespace Corgi.Tests.GameLogic
 			// The guardian's skill on a friend: damage of 10% of the target's current power.
 			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9301,\"effectType\":\"damageCurPowerPercent\",\"basePercent\":10}]");
 			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"activateTargetRelation\":\"friend\",\"powerCost\":0,\"onEvent\":[[[\"target\"],9301]]}]");
+			Character guardian = EnterUntilGuardiansTurn("c1", "c2");
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
-			RunUntilTurnOf(dm, guardian);
+			Character wizard = dm.CharList[1];
 			int hp = wizard.CurHP, power = wizard.CurPower;
 			Assert.True(power > 0);
 
@@ -457,11 +461,7 @@ namespace Corgi.Tests.GameLogic
 			AddSpec("skillInfo", 1501, "[{\"code\":1501,\"onEvent\":[[[\"self\"],9401]]}]");
 			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9401,\"duration\":0,\"stackable\":true,\"initStack\":2,\"maxStack\":2,\"onEvent\":[[[\"self\"],\"onPassive\",9402]]}]");
 			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9402,\"stackable\":true,\"basePercent\":0,\"param0\":\"spellPower\",\"param1\":\"attackPowerPercent\",\"param2\":10}]");
-			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0];
-			RunUntilTurnOf(dm, guardian);
+			Character guardian = EnterUntilGuardiansTurn("c1");
 
 			Assert.Equal(2, Assert.Single(guardian.BuffList, b => b.Code == 9401L).StackCount);
 			Assert.Equal(guardian.CharacterItem.SpellPower + guardian.AttackPower * 20 / 100, guardian.SpellPower);
@@ -478,11 +478,9 @@ namespace Corgi.Tests.GameLogic
 			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9501,\"duration\":1,\"onEvent\":[[[\"friendAllButSelf\"],\"onPassive\",9502]]}]");
 			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9503,\"baseAbsolute\":10000}]");
 			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"self\"],9501],[[\"target\"],9503]]}]");
+			Character guardian = EnterUntilGuardiansTurn("c1", "c2");
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0], wizard = dm.CharList[1];
-			RunUntilTurnOf(dm, guardian);
+			Character wizard = dm.CharList[1];
 			int armor = wizard.Armor;
 
 			Monster target = dm.MonsterList[0];
@@ -504,12 +502,8 @@ namespace Corgi.Tests.GameLogic
 			AddSpec("skillConditionInfo", 0, "[{\"code\":9602,\"name\":\"perDamagedHP\",\"criteriaType\":\"target\",\"param0\":\"percent\",\"param1\":10}]");
 			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9601,\"effectType\":\"damageMaxHPPercent\",\"basePercent\":10,\"activeConditionCode\":9602}]");
 			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"target\"],9601]]}]");
+			Character guardian = EnterUntilGuardiansTurn("c1");
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1" }));
-			dm.CombatRandom.SetSeed(100);
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0];
-			RunUntilTurnOf(dm, guardian);
 			Monster target = dm.MonsterList[0];
 			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 1, target.UnitIndex)));
 			RunUntilTurnOf(dm, guardian);
@@ -531,12 +525,8 @@ namespace Corgi.Tests.GameLogic
 			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9702,\"passiveType\":\"additionalAttackToHoldTarget\",\"param0\":\"lowestHP\",\"param1\":\"attack\",\"param2\":20002}]");
 			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9701,\"duration\":0,\"onEvent\":[[[\"self\"],\"onPassive\",9702]]}]");
 			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"friendAllButSelf\"],9703],[[\"self\"],9701]]}]");
+			Character guardian = EnterUntilGuardiansTurn("c1", "c2");
 			DungeonManager dm = DungeonManager.Instance;
-			Assert.True(dm.EnterDungeon(11L, new List<string> { "c1", "c2" }));
-			dm.CombatRandom.SetSeed(100);
-			dm.OnEnterDungeon(null, null);
-			Character guardian = dm.CharList[0];
-			RunUntilTurnOf(dm, guardian);
 			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, dm.MonsterList[0].UnitIndex)));
 			Character lowest = dm.CharList.OrderBy(c => (float)c.CurHP / c.MaxHP).First();
 
