@@ -114,12 +114,15 @@ namespace Corgi.GameLogic
             {
                 List<IUnit> availableAll = new List<IUnit>();
 
-                // Dead units are included here. GetAvailableTarget later refuses a dead held
-                // target.
+                // Only living units are drawn: GetAvailableTarget refuses a dead held target.
                 if(Owner.UnitType == UnitType.Monster)
                 {
                     foreach(var target in DungeonManager.Instance.CharList)
                     {
+                        if (!target.IsAlive())
+                        {
+                            continue;
+                        }
                         availableAll.Add(target);
                     }
                 }
@@ -127,6 +130,10 @@ namespace Corgi.GameLogic
                 {
                     foreach (var target in DungeonManager.Instance.MonsterList)
                     {
+                        if (!target.IsAlive())
+                        {
+                            continue;
+                        }
                         availableAll.Add(target);
                     }
                 }

@@ -534,5 +534,25 @@ namespace Corgi.Tests.GameLogic
 			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(AttackFirstMonster(dm)));
 			Assert.All(dm.CharList, c => Assert.Equal(c == lowest, c.BuffList.Any(b => b.Code == 20002L)));
 		}
+
+		[Fact]
+		public void AHoldOfARandomEnemyWhileAnEnemyIsDead_HoldsALivingEnemy()
+		{
+			SignIn(1201, ("c1", 1, 10));
+			// The guardian's skill: a blow that kills its target, then a lasting buff on itself that holds a random enemy
+			// and puts the debuff 20001 on it at each of the guardian's normal attacks (the set dice would draw the dead one).
+			AddSpec("skillOnActiveInfo", 10001, "[{\"code\":9803,\"baseAbsolute\":10000}]");
+			AddSpec("skillOnPassiveInfo", 30001, "[{\"code\":9802,\"passiveType\":\"additionalAttackToHoldTarget\",\"param0\":\"randomEnemy\",\"param1\":\"attack\",\"param2\":20001}]");
+			AddSpec("skillContinuousInfo", 20002, "[{\"code\":9801,\"duration\":0,\"onEvent\":[[[\"self\"],\"onPassive\",9802]]}]");
+			AddSpec("skillInfo", 1201, "[{\"code\":1201,\"powerCost\":0,\"onEvent\":[[[\"target\"],9803],[[\"self\"],9801]]}]");
+			Character guardian = EnterUntilGuardiansTurn("c1");
+			DungeonManager dm = DungeonManager.Instance;
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(new ActionInput(guardian, 2, dm.MonsterList[0].UnitIndex)));
+			Monster living = Assert.Single(dm.MonsterList, m => m.IsAlive());
+
+			RunUntilTurnOf(dm, guardian);
+			Assert.Equal(ActionProgress.Over, dm.DoPlayerAction(AttackFirstMonster(dm)));
+			Assert.Contains(living.DebuffList, b => b.Code == 20001L);
+		}
 	}
 }
