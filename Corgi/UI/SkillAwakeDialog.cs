@@ -103,7 +103,7 @@ namespace Corgi.UI
 
 			if (null != prevDescLabel) 
 			{ 
-				prevDescLabel.text = GetShortenSkillBookDesc (prevDescLabel, previewSkillBook.GetTooltipDesc () + previewSkillBook.GetTooltipDesc ());
+				prevDescLabel.text = GetShortenSkillBookDesc (prevDescLabel, previewSkillBook.GetTooltipDesc ());
 			}
 
 			if (null != prevSkillTurnCostInfo)
