@@ -2724,9 +2724,16 @@ namespace Corgi.UI
                 dialog.ShowDialog(GameDataString.GetString("DialogTextEquipUnbindSuccees"), DialogType.OKOnly);
             }
 
-            // Reopening through the EquipItem overload rebuilds the layout with the new bind
-            // state. This needs a non-null cachedCharacterItem.
-            Open(cachedInventoryItem as EquipItem, cachedCharacterItem);
+            // Reopening rebuilds the layout with the new bind state: on the equip layout with a
+            // character context, on the generic one without.
+            if (cachedCharacterItem == null)
+            {
+                Open(cachedInventoryItem);
+            }
+            else
+            {
+                Open(cachedInventoryItem as EquipItem, cachedCharacterItem);
+            }
         }
 
         private void OnClickItemLockButton()

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using Corgi.GameLogic;
 using Corgi.UI;
 using UnityEngine;
@@ -104,6 +105,38 @@ namespace Corgi.Tests.Screens
 			Flush();
 			Assert.False(dialog.IsOpen);
 			Assert.DoesNotContain(me.Items, i => (long)i["itemCode"] == 8101);
+		}
+
+		[Fact]
+		public void UnbindingASwordFromTheBag_ReopensItsTooltipUnbound()
+		{
+			GameServer.User me = NewAccount("unbinder", u =>
+			{
+				u.Seeded = true;
+				JsonObject guardian = Server.AddCharacter(u, 1);
+				JsonObject sword = Server.AddItem(u, "equip", 8101, 1);
+				sword["bindState"] = 1;
+				sword["bindId"] = (string)guardian["characterId"];
+			});
+			InventoryPopup bag = Heroes(CharacterType.Guardian).inventoryPopup;
+			bag.OnClickInventoryButton();
+			EngineLoop.RunFrames(5);
+			Slot(bag.inventoryPanel, 8101).OnClickSlot(0);
+			EngineLoop.RunFrames(10);
+			ShortTooltip tooltip = GamePhaseManager.Instance.GetShortTooltip();
+			ShortTooltip.SubTooltipPage page = tooltip.subPageList[(int)ShortTooltip.subTooltipPageType.equip];
+			Assert.True(page.unBindButton.activeSelf);
+
+			// The scene's unbind button; the unbind (free for a common grade) is asked, then its success told.
+			tooltip.OnClickEquipUnbindButton();
+			Answer();
+			Flush();
+			Answer();
+			EngineLoop.RunFrames(10);
+
+			Assert.Equal(0, (int)me.Items.OfType<JsonObject>().Single(i => (long)i["itemCode"] == 8101)["bindState"]);
+			Assert.True(tooltip.IsOpen);
+			Assert.False(page.unBindButton.activeSelf);
 		}
 
 		[Fact]
