@@ -2,6 +2,7 @@ using Corgi.GameLogic;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Corgi.UI
@@ -92,8 +93,8 @@ namespace Corgi.UI
 
 		public void SetMailList(List<Mail> mailList)
 		{
-			// A list with the same count is treated as unchanged, so only the position is reset.
-			if (_cachedMailList.Count == mailList.Count)
+			// The same mails, already built as slots, are treated as unchanged, so only the position is reset.
+			if (_addedNum == mailList.Count && _cachedMailList.SequenceEqual(mailList))
             {
 				Invoke("ScrollviewReposition", 0f);
 				return;

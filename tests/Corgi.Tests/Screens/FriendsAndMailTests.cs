@@ -84,6 +84,30 @@ namespace Corgi.Tests.Screens
 		}
 
 		[Fact]
+		public void MailTab_ShownAgainFromTheFriendTab_ListsTheMailsTheServerHoldsNow()
+		{
+			RepoSpecForBoth();
+			GameServer.User me = SignIn("erin", u => Server.SystemMail(u, "first", null, 0));
+			SocialPopupManager social = OpenSocial();
+			// The friend tab is back before the mail list comes, so it comes to a hidden page.
+			social.OnMailBoxTabButton();
+			social.OnFriendListTabButton();
+			Flush();
+			social.OnMailBoxTabButton();
+			Flush();
+			Assert.Equal("first", social.mailScrollList.GetComponentsInChildren<SlotItemMail>().Single(s => s.gameObject.activeSelf).MailTextLabel.text);
+
+			social.OnFriendListTabButton();
+			Flush();
+			// As many mails as before: the first one is gone and another has come.
+			me.Mails[0]["deleteTime"] = System.DateTime.UtcNow.ToString("o");
+			Server.SystemMail(me, "second", null, 0);
+			social.OnMailBoxTabButton();
+			Flush();
+			Assert.Equal("second", social.mailScrollList.GetComponentsInChildren<SlotItemMail>().Single(s => s.gameObject.activeSelf).MailTextLabel.text);
+		}
+
+		[Fact]
 		public void RewardAll_PaysEachMail_ShowsTheSummedGoldAndGems_AndWithNothingLeftSaysSo()
 		{
 			RepoSpecForBoth();
