@@ -613,10 +613,10 @@ namespace Corgi
             }
 
             // Maps the JSON "type" to a handler key: "chat" becomes "RECV_CHAT" and "chat list"
-            // becomes "RECV_CHAT_LIST". A missing type throws, which reaches
+            // (or "chatList") becomes "RECV_CHATLIST". A missing type throws, which reaches
             // OnQueueReceiveCallback's catch and disconnects.
             receiveFunctionName = "RECV_" + receiveFunctionName.ToUpper();
-            receiveFunctionName = receiveFunctionName.Replace(" ", "_");
+            receiveFunctionName = receiveFunctionName.Replace(" ", string.Empty);
             
             return receiveFunctionName;
         }

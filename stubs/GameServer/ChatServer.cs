@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the guild chat socket. One compact JSON object a line, ended
 // by "\r\n". Up: {"type":"join",userId,nickname,guildId,auth,lastId} and {"type":"chat",message}.
-// Down: {"type":"chatList","chatList":[chat...]} after a join, {"type":"chat",...chat} to every
+// Down: {"type":"chat list","chatList":[chat...]} after a join, {"type":"chat",...chat} to every
 // member of the guild, {"type":"error","errorType":...} for a chat before a join.
 using System;
 using System.Collections.Generic;
@@ -96,7 +96,7 @@ namespace GameServer
 				int from = history.FindIndex(c => (string)c["id"] == lastId) + 1;
 				foreach (JsonObject chat in history.Skip(from)) list.Add(chat.DeepClone());
 			}
-			ChatSend(member, new JsonObject { ["type"] = "chatList", ["chatList"] = list });
+			ChatSend(member, new JsonObject { ["type"] = "chat list", ["chatList"] = list });
 		}
 
 		private void ChatSay(ChatMember member, JsonObject msg)
