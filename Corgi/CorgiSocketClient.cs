@@ -690,11 +690,12 @@ namespace Corgi
                 }
 
                 nRecvBytes = cReceivePacket.WorkingSocket.EndReceive(i_ar);
-                // A zero-byte read means the peer closed the stream. Returning here posts no new
-                // receive, so reading stops.
+                // A zero-byte read means the peer closed the stream: the session is ended with
+                // Disconnect and no new receive is posted.
                 if (0 == nRecvBytes)
                 {
                     OnWarring("[Recv]0==nRecvBytes");
+                    Disconnect();
                     return;
                 }
                 OnLog("[Recv]nRecvBytes : " + nRecvBytes + " -> " + cReceivePacket.PrintBuffer);

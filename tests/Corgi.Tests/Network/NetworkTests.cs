@@ -228,6 +228,33 @@ namespace Corgi.Tests.Network
 			}
 		}
 
+		[Fact]
+		public void ChatServerClosingTheConnection_DisconnectsTheClient()
+		{
+			CorgiSocketClient client = new CorgiSocketClient();
+			bool joined = false, disconnected = false;
+			CorgiSocketClient.CB_RECV_CHATLIST onList = j => joined = true;
+			CorgiSocketClient.CB_OnDisconnectCallback onDisconnect = () => disconnected = true;
+			CorgiSocketClient.RECV_CHATLIST += onList;
+			CorgiSocketClient.H_OnDisconnectCallback += onDisconnect;
+			try
+			{
+				client.Connect("127.0.0.1", m_server.ChatPort);
+				Pump(client, () => client.IsConnected);
+				client.Send(new PacketJoinChat("u1", "alice", "guild1", "MASTER", string.Empty));
+				Pump(client, () => joined);
+
+				m_server.Stop();
+				Pump(client, () => !client.IsConnected && disconnected);
+			}
+			finally
+			{
+				CorgiSocketClient.RECV_CHATLIST -= onList;
+				CorgiSocketClient.H_OnDisconnectCallback -= onDisconnect;
+				client.Disconnect();
+			}
+		}
+
 		private static void Pump(CorgiSocketClient client, Func<bool> done)
 		{
 			for (int i = 0; i < 200 && !done(); i++)
