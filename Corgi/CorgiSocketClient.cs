@@ -613,10 +613,10 @@ namespace Corgi
             }
 
             // Maps the JSON "type" to a handler key: "chat" becomes "RECV_CHAT" and "chat list"
-            // becomes "RECV_CHAT_LIST". A missing type throws, which reaches
+            // (or "chatList") becomes "RECV_CHATLIST". A missing type throws, which reaches
             // OnQueueReceiveCallback's catch and disconnects.
             receiveFunctionName = "RECV_" + receiveFunctionName.ToUpper();
-            receiveFunctionName = receiveFunctionName.Replace(" ", "_");
+            receiveFunctionName = receiveFunctionName.Replace(" ", string.Empty);
             
             return receiveFunctionName;
         }
@@ -690,11 +690,12 @@ namespace Corgi
                 }
 
                 nRecvBytes = cReceivePacket.WorkingSocket.EndReceive(i_ar);
-                // A zero-byte read means the peer closed the stream. Returning here posts no new
-                // receive, so reading stops.
+                // A zero-byte read means the peer closed the stream: the session is ended with
+                // Disconnect and no new receive is posted.
                 if (0 == nRecvBytes)
                 {
                     OnWarring("[Recv]0==nRecvBytes");
+                    Disconnect();
                     return;
                 }
                 OnLog("[Recv]nRecvBytes : " + nRecvBytes + " -> " + cReceivePacket.PrintBuffer);
