@@ -1299,7 +1299,7 @@ namespace Corgi
 				
 				if( !string.IsNullOrEmpty(www.error))
 				{
-					OnLog("[OnCrtCheckMcc]" + www.error);
+					OnFailed("[OnCrtCheckMcc]" + www.error);
 					yield break;
 				}
 				

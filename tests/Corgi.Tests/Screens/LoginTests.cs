@@ -60,5 +60,32 @@ namespace Corgi.Tests.Screens
 			Assert.True(EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return CorgiVersion.GetVersionType() == CorgiVersion.eVersionType.E_RELEASE; }, 3000));
 			Assert.True(CorgiVersion.NeedApplicationUpdate());
 		}
+
+		/// <summary>The launcher's country check (mcc) against a CDS address that answers an error: the start stops there with the error shown.</summary>
+		[Fact]
+		public void ACountryCheckAnsweringAnError_StopsTheStart_WithTheErrorShown()
+		{
+			StartServer();
+			string cds = System.Environment.GetEnvironmentVariable("CORGI_CDS_URL");
+			System.Environment.SetEnvironmentVariable("CORGI_CDS_URL", Server.BaseUrl + "missing");
+			try
+			{
+				Host.SceneTable.Register();
+				EngineLoop.LoadFirstScene(CorgiSceneName.LAUNCHER);
+				GameLauncher launcher = Object.FindObjectOfType<GameLauncher>();
+				UILoading loading = (UILoading)FieldOf(launcher, "m_uiLoading").GetValue(launcher);
+				UILabel desc = (UILabel)FieldOf(loading, "m_uiLoadingProgressDesc").GetValue(loading);
+				Assert.True(EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(1); return desc.text.StartsWith("[OnCrtCheckMcc]404"); }, 3000));
+				EngineLoop.RunFrames(30);
+
+				// Still the error, and the start went no further: the Hive SDK was not started.
+				Assert.StartsWith("[OnCrtCheckMcc]404", desc.text);
+				Assert.False(CommonModuleDelegate.isInitilized);
+			}
+			finally
+			{
+				System.Environment.SetEnvironmentVariable("CORGI_CDS_URL", cds);
+			}
+		}
 	}
 }
