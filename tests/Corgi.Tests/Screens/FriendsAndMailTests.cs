@@ -22,6 +22,12 @@ namespace Corgi.Tests.Screens
 			return popup;
 		}
 
+		/// <summary>The one mail row shown in the mail tab.</summary>
+		private static SlotItemMail ShownMail(SocialPopupManager social)
+		{
+			return social.mailScrollList.GetComponentsInChildren<SlotItemMail>().Single(s => s.gameObject.activeSelf);
+		}
+
 		[Fact]
 		public void FriendRequest_IsAcceptedFromTheRequestTab_OnBothAccounts()
 		{
@@ -69,7 +75,7 @@ namespace Corgi.Tests.Screens
 
 			social.OnMailBoxTabButton();
 			Flush();
-			SlotItemMail row = social.mailScrollList.GetComponentsInChildren<SlotItemMail>().Single(s => s.gameObject.activeSelf);
+			SlotItemMail row = ShownMail(social);
 			Assert.Equal("welcome", row.MailTextLabel.text);
 			row.OnRewardGetButton();
 			Flush();
@@ -95,7 +101,7 @@ namespace Corgi.Tests.Screens
 			Flush();
 			social.OnMailBoxTabButton();
 			Flush();
-			Assert.Equal("first", social.mailScrollList.GetComponentsInChildren<SlotItemMail>().Single(s => s.gameObject.activeSelf).MailTextLabel.text);
+			Assert.Equal("first", ShownMail(social).MailTextLabel.text);
 
 			social.OnFriendListTabButton();
 			Flush();
@@ -104,7 +110,7 @@ namespace Corgi.Tests.Screens
 			Server.SystemMail(me, "second", null, 0);
 			social.OnMailBoxTabButton();
 			Flush();
-			Assert.Equal("second", social.mailScrollList.GetComponentsInChildren<SlotItemMail>().Single(s => s.gameObject.activeSelf).MailTextLabel.text);
+			Assert.Equal("second", ShownMail(social).MailTextLabel.text);
 		}
 
 		[Fact]
